@@ -1,0 +1,20 @@
+namespace Dratavex.Particles
+{
+    /// <summary>
+    /// Sets a velocity from pitch, yaw and speed ranges.
+    /// </summary>
+    public class Event_Velocity : Event
+    {
+        public OrderedFloatRange Pitch;
+        public OrderedFloatRange Yaw;
+        public OrderedFloatRange Speed;
+
+        /// <summary>
+        /// Double dispatch: selects the visitor's Event_Velocity overload.
+        /// </summary>
+        public override void Accept(IEventVisitor visitor)
+        {
+            visitor.Visit(this);
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Windows.Forms;
+namespace Dratavex.Theme
+{
+    /// <summary>
+    /// Theme picture box, kept so picture boxes share the theme namespace.
+    /// </summary>
+    public class PictureBox : System.Windows.Forms.PictureBox // this class inherits from "PictureBox"
+    {
+        public PictureBox() // this is the constructor
+        {
+        }
+    }
+}

@@ -1,0 +1,52 @@
+using System;
+using System.Runtime.InteropServices;
+namespace Dratavex.Engine
+{
+	/// <summary>
+	/// Disposing destroys the native billboard through the resource manager. Disposing twice would
+	/// destroy it twice, because nothing is recorded here.
+	/// </summary>
+	public class Billboard : Resource, IDisposable
+	{
+		unsafe public Billboard(dratavex.Resource *parg) : base(parg)
+		{
+		}
+
+		public unsafe string Name
+		{
+			get
+			{
+				return new string( Module1.GetResourceName( resource_ ) );
+			}
+		}
+
+		unsafe private void DestroyResource()
+		{
+			Module1.DestroyBillboardResource( (dratavex.ResourceManager*)Module1.GetResourceManager(), (dratavex.Billboard*)resource_ );
+		}
+
+		unsafe public dratavex.Billboard* GetRawBillboard()
+		{
+			return (dratavex.Billboard*)resource_;
+		}
+
+		/// <summary>
+		/// Native destruction happens only on explicit disposal; a false argument does nothing.
+		/// </summary>
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool isDisposing)
+		{
+			if (isDisposing)
+				DestroyResource();
+		}
+
+		// Implementation of the IDisposable interface
+		public void Dispose()
+		{
+			// Invoke the worker dispose method
+			Dispose(true);
+
+			// Supress calling the finalizer, since we did an explicit cleanup already
+			GC.SuppressFinalize(this);
+		}
+	}
+}

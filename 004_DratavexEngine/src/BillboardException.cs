@@ -1,0 +1,16 @@
+namespace Dratavex.Engine
+{
+    using System;
+
+    /// <summary>
+    /// Exception raised for billboard errors.
+    /// </summary>
+    public class BillboardException : ApplicationException
+    {
+        public BillboardException(string str) :
+            base(str)
+        {
+        }
+
+    }
+}

@@ -1,0 +1,911 @@
+using dratavex;
+using TreeMapNode = std.TreeMapNodeBase._Node;
+using TreeSetNode = std.TreeSetNodeBase._Node;
+using MapNode = std.MapNodeBase._Node;
+using SetNode = std.SetNodeBase._Node;
+using QueueNode = std.QueueNodeBase._Node;
+
+internal unsafe partial class Module1 {
+    /// <summary>
+    /// Lower-bound search: walks from the root and returns the first node whose key is not less
+    /// than _Keyval. If every key is less, or the tree is empty, the head node stored at offset 4
+    /// comes back, which callers treat as "not found" or end.
+    /// </summary>
+    internal static TreeMapNode* FindLowerBound(TreeMap* b, String* _Keyval) {
+        TreeMapNode* _Pnode = *GetTreeMapRootLink(b);
+        TreeMapNode* _Pdnode = *(TreeMapNode**)(((byte*)b) + 4);
+        // A non-zero byte at the node's nil-flag offset marks the head or a leaf sentinel, so the
+        // walk stops when it runs off the real nodes.
+        while (*GetTreeMapNodeNilFlag(_Pnode) == 0) {
+            // Key is less than the target, so the answer can only lie to the right. This node is
+            // not recorded as a candidate.
+            if (CompareStringKeysLess((KeyComparer*)b, GetTreeMapNodeKey(_Pnode), _Keyval)) {
+                _Pnode = *GetTreeMapNodeRightLink(_Pnode);
+            } else {
+                // This key is not less than the target, so it is the best candidate so far. Keep
+                // going left in case a smaller key still qualifies.
+                _Pdnode = _Pnode;
+                _Pnode = *GetTreeMapNodeLeftLink(_Pnode);
+            }
+        }
+        return _Pdnode;
+    }
+    internal static String* AsString(StringHolder* _Val) {
+        String* _Ret = (String*)_Val;
+        return _Ret;
+    }
+    internal static uint GetContainerMaxSize(TreeSet* b) {
+        // Hands the size helper a pointer to byte 3 of the set. ComputeMaxSize never dereferences
+        // its argument, so only the pointer value is passed along.
+        uint _Count = ComputeMaxSize((SizeProbe*)(((byte*)b) + 3));
+        return _Count;
+    }
+    internal static TreeSet.const_iterator* AdvanceTreeSetIterator(TreeSet.const_iterator* b) {
+        IncrementTreeSetIterator(b);
+        TreeSet.const_iterator* _Ret = b;
+        return _Ret;
+    }
+    /// <summary>
+    /// Returns a fixed element ceiling. The ternary clamps a zero limit up to 1, so callers never
+    /// see a maximum of zero.
+    /// </summary>
+    internal static uint ComputeMaxSize(SizeProbe* b) {
+        uint ret = 119304647U;
+        uint _Count = (ret) > (0U) ? ret : 1U;
+        return _Count;
+    }
+    internal static TreeSetNode* AllocateTreeNodes(NodeAllocator2* b, uint _Count) {
+        TreeSetNode* _Head = AllocateTreeNodeStorage(_Count, 0);
+        return _Head;
+    }
+    /// <summary>
+    /// Steps a set iterator toward smaller keys, which is the reverse of the map and set increments
+    /// further down. From the head sentinel it moves to the link stored at offset 8.
+    /// </summary>
+    internal static void IncrementTreeSetIterator(TreeSet.const_iterator* b) {
+        TreeSetNode** _Ptr = (TreeSetNode**)b;
+        // Starting at the sentinel wraps the iterator to the node held in the head's right link.
+        if (*GetTreeSetNodeNilFlag(*_Ptr) != 0) {
+            *_Ptr = *GetTreeSetNodeRightLink(*_Ptr);
+        } else if (*GetTreeSetNodeNilFlag(*GetTreeSetNodeLeftLink(*_Ptr)) == 0) {
+            *_Ptr = FindTreeSetMaxNode(*GetTreeSetNodeLeftLink(*_Ptr));
+        } else {
+            // With no left subtree, climb while the current node is its parent's left child. The
+            // first ancestor reached from the right is the predecessor.
+            TreeSetNode* _Pnode;
+            while (true) {
+                _Pnode = *GetTreeSetNodeParentLink(*_Ptr);
+                if ((*GetTreeSetNodeNilFlag(_Pnode) != 0) || (*_Ptr != *GetTreeSetNodeLeftLink(_Pnode))) {
+                    break;
+                }
+                *_Ptr = _Pnode;
+            }
+            // The parent is only taken when the climb ended on a real node. If the climb itself
+            // stopped on the sentinel, the iterator stays where it is.
+            if (*GetTreeSetNodeNilFlag(*_Ptr) == 0) {
+                *_Ptr = _Pnode;
+            }
+        }
+    }
+    internal static std.bidirectional_iterator_tag* GetIteratorCategory(std.bidirectional_iterator_tag* b, TreeSet.const_iterator* g) {
+        std.bidirectional_iterator_tag* _Deftag = b;
+        return _Deftag;
+    }
+    /// <summary>
+    /// Writes the packed 32-bit clear colour straight into the render target at byte offset 116.
+    /// Any change to the native layout must move this offset too.
+    /// </summary>
+    internal static void SetClearColour(RenderTarget* b, uint colour) {
+        *(uint*)(((byte*)b) + 116) = colour;
+    }
+    internal static RenderTarget* GetActiveRenderTarget(RenderTargetContainer* b) {
+        RenderTarget* _Object = *(RenderTarget**)(((byte*)b) + 52);
+        return _Object;
+    }
+    [global::System.Diagnostics.DebuggerStepThroughAttribute]
+    internal static RenderTargetContainer* GetRenderTargetContainer() {
+        // Returns the shared global container without a null check. A caller that runs before it
+        // is set up gets null back.
+        RenderTargetContainer* _instance = renderTargetmanager;
+        return _instance;
+    }
+    internal static void SetVector4(Vector4* b, float _x, float _y, float _z, float _w) {
+        float* _Element = (float*)b;
+        _Element[0] = _x;
+        _Element[1] = _y;
+        _Element[2] = _z;
+        _Element[3] = _w;
+    }
+    /// <summary>
+    /// Light fields sit at fixed byte offsets: kind at 1444, main-light flag at 1448, position at
+    /// 1452, diffuse at 1464 and specular at 1480. Each Vector4 takes 16 bytes, for example 1464 +
+    /// 16 = 1480.
+    /// </summary>
+    internal static void SetLightKind(Light* b, Light.Type lightType) {
+        *(Light.Type*)(((byte*)b) + 1444) = lightType;
+    }
+    internal static Light.Type GetLightKind(Light* b) {
+        Light.Type ret = *(Light.Type*)(((byte*)b) + 1444);
+        return ret;
+    }
+    /// <summary>
+    /// The flag is marshalled as a single byte (U1), which matches the one-byte store at offset
+    /// 1448.
+    /// </summary>
+    internal static void SetMainLight(Light* b, [global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)]bool mainLight) {
+        *(bool*)(((byte*)b) + 1448) = mainLight;
+    }
+    [return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)]
+    internal static bool IsMainLight(Light* b) {
+        // Any non-zero byte counts as true, not only the value 1.
+        bool ret = *(((byte*)b) + 1448) != 0;
+        return ret;
+    }
+    /// <summary>
+    /// The returned pointer points into the light itself, so writes through it change the light
+    /// directly.
+    /// </summary>
+    internal static Vector3* GetLightPosition(Light* b) {
+        Vector3* ptr = (Vector3*)(((byte*)b) + 1452);
+        return ptr;
+    }
+    internal static void SetDiffuseColour(Light* b, float red, float green, float blue) {
+        // Alpha is always forced to 1. Only the red, green and blue channels come from the caller.
+        SetVector4((Vector4*)(((byte*)b) + 1464), red, green, blue, 1f);
+    }
+    internal static Vector4* GetDiffuseColour(Light* b) {
+        Vector4* ptr = (Vector4*)(((byte*)b) + 1464);
+        return ptr;
+    }
+    internal static void SetSpecularColour(Light* b, float red, float green, float blue) {
+        SetVector4((Vector4*)(((byte*)b) + 1480), red, green, blue, 1f);
+    }
+    internal static Vector4* GetSpecularColour(Light* b) {
+        Vector4* ptr = (Vector4*)(((byte*)b) + 1480);
+        return ptr;
+    }
+    /// <summary>
+    /// Destroys the list held at the start of the file object and returns the same pointer, so
+    /// calls can be chained.
+    /// </summary>
+    internal static MaterialFile* ResetMaterialFile(MaterialFile* b) {
+        DestroyMaterialList((MaterialList*)b);
+        return b;
+    }
+    [global::System.Diagnostics.DebuggerStepThroughAttribute]
+    internal static MaterialContainer* GetMaterialContainer() {
+        MaterialContainer* _instance = m_materialContainer;
+        return _instance;
+    }
+    [global::System.Diagnostics.DebuggerStepThroughAttribute]
+    internal static TextureContainer* GetTextureContainer() {
+        TextureContainer* _instance = m_textureContainer;
+        return _instance;
+    }
+    internal static void DisposeMaterialListBase(MaterialListBase* b) {
+        DisposeNothing((MaterialAllocatorTag*)b);
+    }
+    [return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)]
+    internal static bool ReserveMaterials(MaterialList* b, uint _Capacity) {
+        MaterialFile.loaded_material** _First = (MaterialFile.loaded_material**)(((byte*)b) + 4);
+        MaterialFile.loaded_material** _Last = (MaterialFile.loaded_material**)(((byte*)b) + 8);
+        MaterialFile.loaded_material** _End = (MaterialFile.loaded_material**)(((byte*)b) + 12);
+        *_First = null;
+        *_Last = null;
+        *_End = null;
+        bool _Temp;
+        // A capacity of zero allocates nothing and reports false. Any non-zero request reports
+        // true.
+        if (_Capacity == 0U) {
+            _Temp = false;
+        } else {
+            // A request above the fixed ceiling raises the length error instead of allocating.
+            if (GetMaterialCapacity(b) < _Capacity) {
+                ThrowMaterialLengthError();
+            } else {
+                *_First = AllocateMaterials((NativeCopyHelper*)b, _Capacity);
+                *_Last = *_First;
+                *_End = (MaterialFile.loaded_material*)(((byte*)*_First) + _Capacity * 36U);
+            }
+            _Temp = true;
+        }
+        return _Temp;
+    }
+    /// <summary>
+    /// Destroys the live range [first, last) before freeing the block. Afterwards all three
+    /// pointers are null, so calling this again does nothing.
+    /// </summary>
+    internal static void ReleaseMaterials(MaterialList* b) {
+        MaterialFile.loaded_material** _First = (MaterialFile.loaded_material**)(((byte*)b) + 4);
+        MaterialFile.loaded_material** _Last = (MaterialFile.loaded_material**)(((byte*)b) + 8);
+        MaterialFile.loaded_material** _End = (MaterialFile.loaded_material**)(((byte*)b) + 12);
+        if (*_First != null) {
+            DestroyMaterialRange(b, *_First, *_Last);
+            // The element count is recovered from the byte span divided by 36. FreeMaterials
+            // ignores the count and simply deletes the block.
+            FreeMaterials((NativeCopyHelper*)b, *_First, (uint)((((byte*)*_End) - ((byte*)*_First)) / 36));
+        }
+        *_First = null;
+        *_Last = null;
+        *_End = null;
+    }
+    internal static void DisposeNothing(MaterialAllocatorTag* b) {
+    }
+    internal static NativeCopyHelper* GetMaterialAllocator(NativeCopyHelper* b) {
+        return b;
+    }
+    internal static NativeCopyHelper* AssignMaterialAllocator(NativeCopyHelper* b, NativeCopyHelper* g) {
+        return b;
+    }
+    internal static uint GetMaterialCapacity(MaterialList* b) {
+        uint _Count = ComputeMaxMaterials((NativeCopyHelper*)b);
+        return _Count;
+    }
+    internal static void DestroyMaterialRange(MaterialList* b, MaterialFile.loaded_material* _First, MaterialFile.loaded_material* _Last) {
+        DestroyMaterialElements(_First, _Last, (NativeCopyHelper*)b, default(std._Nonscalar_ptr_iterator_tag));
+    }
+    internal static MaterialAllocatorTag* SelectMaterialAllocator(MaterialAllocatorTag* b, NativeCopyHelper* g) {
+        return b;
+    }
+    /// <summary>
+    /// Frees the whole block in one go. Element destructors must already have run, as
+    /// ReleaseMaterials makes sure.
+    /// </summary>
+    internal static void FreeMaterials(NativeCopyHelper* b, MaterialFile.loaded_material* _Ptr, uint _Count) {
+        delete((void*)_Ptr);
+    }
+    internal static MaterialFile.loaded_material* AllocateMaterials(NativeCopyHelper* b, uint _Count) {
+        MaterialFile.loaded_material* _Head = AllocateMaterialStorage(_Count, 0);
+        return _Head;
+    }
+    /// <summary>
+    /// Uses the same fixed ceiling as ComputeMaxSize, with zero clamped to 1.
+    /// </summary>
+    internal static uint ComputeMaxMaterials(NativeCopyHelper* b) {
+        uint ret = 119304647U;
+        uint _Count = (ret) > (0U) ? ret : 1U;
+        return _Count;
+    }
+    /// <summary>
+    /// Begin is the head node's left link, which holds the smallest node. End is the head node
+    /// itself, found at offset 4 of the map.
+    /// </summary>
+    internal static MapBase2.iterator* BeginMapIterator(MapBase2* b, MapBase2.iterator* g) {
+        SetMapIteratorNode(g, *GetMapLeftmostLink(b));
+        MapBase2.iterator* _Tmp = g;
+        return _Tmp;
+    }
+    internal static MapBase2.iterator* EndMapIterator(MapBase2* b, MapBase2.iterator* g) {
+        SetMapIteratorNode(g, *(MapNode**)(((byte*)b) + 4));
+        MapBase2.iterator* _Tmp = g;
+        return _Tmp;
+    }
+    internal static KeyValueStorage* GetMapIteratorValue(MapBase2.iterator* b) {
+        KeyValueStorage* ret = GetMapIteratorElement(b);
+        return ret;
+    }
+    internal static MapBase2.const_iterator* AdvanceMapConstIterator(MapBase2.const_iterator* b) {
+        IncrementMapConstIterator2(b);
+        MapBase2.const_iterator* _Ret = b;
+        return _Ret;
+    }
+    [return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)]
+    internal static bool IsNotEqualMapIterator(MapBase2.const_iterator* b, MapBase2.const_iterator* _Right) {
+        bool _Temp;
+        if (!IsEqualMapIterator(b, _Right)) {
+            _Temp = true;
+        } else {
+            _Temp = false;
+        }
+        return _Temp;
+    }
+    /// <summary>
+    /// Node layout: left link at 0, parent at 4, right at 8, value from 12, a byte at 48 and a
+    /// sentinel byte at 49. The walks in this section test byte 49.
+    /// </summary>
+    internal static sbyte* GetMapNodeNilFlag(MapNode* _Pnode) {
+        sbyte* ret = (sbyte*)(((byte*)_Pnode) + 48);
+        return ret;
+    }
+    internal static sbyte* GetMapNodeColorFlag(MapNode* _Pnode) {
+        sbyte* ret = (sbyte*)(((byte*)_Pnode) + 49);
+        return ret;
+    }
+    internal static String* GetMapNodeKey(MapNode* _Pnode) {
+        String* _Temp = AsKeyString(GetMapNodeValueRef(_Pnode));
+        return _Temp;
+    }
+    internal static MapNode** GetMapNodeLeftLink(MapNode* _Pnode) {
+        MapNode** ret = (MapNode**)(_Pnode);
+        return ret;
+    }
+    internal static MapNode** GetMapNodeParentLink(MapNode* _Pnode) {
+        MapNode** ret = (MapNode**)(((byte*)_Pnode) + 4);
+        return ret;
+    }
+    internal static MapNode** GetMapNodeRightLink(MapNode* _Pnode) {
+        MapNode** ret = (MapNode**)(((byte*)_Pnode) + 8);
+        return ret;
+    }
+    /// <summary>
+    /// Despite the name, this positions the iterator at the lower bound, which is the first key not
+    /// less than _Keyval. Callers must compare that key themselves to tell an exact hit from a
+    /// miss.
+    /// </summary>
+    internal static MapBase2.iterator* FindMapIterator(MapBase2* b, MapBase2.iterator* g, String* _Keyval) {
+        SetMapIteratorNode(g, FindMapLowerBoundNode(b, _Keyval));
+        MapBase2.iterator* _Tmp = g;
+        return _Tmp;
+    }
+    /// <summary>
+    /// The head node's left, parent and right links hold the leftmost node, the root and the
+    /// rightmost node.
+    /// </summary>
+    internal static MapNode** GetMapLeftmostLink(MapBase2* b) {
+        MapNode** _Tmp = GetMapNodeLeftLink(*(MapNode**)(((byte*)b) + 4));
+        return _Tmp;
+    }
+    /// <summary>
+    /// Left rotation around _Wherenode: its right child takes its place, and _Wherenode becomes
+    /// that child's left child.
+    /// </summary>
+    internal static void EraseMapNode(MapBase2* b, MapNode* _Wherenode) {
+        MapNode* _Pnode = *GetMapNodeRightLink(_Wherenode);
+        *GetMapNodeRightLink(_Wherenode) = *GetMapNodeLeftLink(_Pnode);
+        // Only real nodes get a parent link written. The sentinel's parent is never touched here.
+        if (*GetMapNodeColorFlag(*GetMapNodeLeftLink(_Pnode)) == 0) {
+            *GetMapNodeParentLink(*GetMapNodeLeftLink(_Pnode)) = _Wherenode;
+        }
+        *GetMapNodeParentLink(_Pnode) = *GetMapNodeParentLink(_Wherenode);
+        // If _Wherenode was the root, the head's root link moves to the new subtree top. Otherwise
+        // the parent's matching child link is updated.
+        if (_Wherenode == *GetMapRootLink(b)) {
+            *GetMapRootLink(b) = _Pnode;
+        } else if (_Wherenode == *GetMapNodeLeftLink(*GetMapNodeParentLink(_Wherenode))) {
+            *GetMapNodeLeftLink(*GetMapNodeParentLink(_Wherenode)) = _Pnode;
+        } else {
+            *GetMapNodeRightLink(*GetMapNodeParentLink(_Wherenode)) = _Pnode;
+        }
+        *GetMapNodeLeftLink(_Pnode) = _Wherenode;
+        *GetMapNodeParentLink(_Wherenode) = _Pnode;
+    }
+    internal static MapNode* FindMapMaxNode(MapNode* _Pnode) {
+        while (*GetMapNodeColorFlag(*GetMapNodeRightLink(_Pnode)) == 0) {
+            _Pnode = *GetMapNodeRightLink(_Pnode);
+        }
+        MapNode* _Parent = _Pnode;
+        return _Parent;
+    }
+    internal static MapNode* FindMapMinNode(MapNode* _Pnode) {
+        while (*GetMapNodeColorFlag(*GetMapNodeLeftLink(_Pnode)) == 0) {
+            _Pnode = *GetMapNodeLeftLink(_Pnode);
+        }
+        MapNode* _Parent = _Pnode;
+        return _Parent;
+    }
+    internal static MapNode** GetMapRightmostLink(MapBase2* b) {
+        MapNode** _Tmp = GetMapNodeRightLink(*(MapNode**)(((byte*)b) + 4));
+        return _Tmp;
+    }
+    internal static MapNode** GetMapRootLink(MapBase2* b) {
+        MapNode** _Tmp = GetMapNodeParentLink(*(MapNode**)(((byte*)b) + 4));
+        return _Tmp;
+    }
+    /// <summary>
+    /// Right rotation, the mirror image of EraseMapNode: the left child rises, and _Wherenode
+    /// becomes its right child.
+    /// </summary>
+    internal static void EraseMapNodeMirrored(MapBase2* b, MapNode* _Wherenode) {
+        MapNode* _Pnode = *GetMapNodeLeftLink(_Wherenode);
+        *GetMapNodeLeftLink(_Wherenode) = *GetMapNodeRightLink(_Pnode);
+        if (*GetMapNodeColorFlag(*GetMapNodeRightLink(_Pnode)) == 0) {
+            *GetMapNodeParentLink(*GetMapNodeRightLink(_Pnode)) = _Wherenode;
+        }
+        *GetMapNodeParentLink(_Pnode) = *GetMapNodeParentLink(_Wherenode);
+        if (_Wherenode == *GetMapRootLink(b)) {
+            *GetMapRootLink(b) = _Pnode;
+        } else if (_Wherenode == *GetMapNodeRightLink(*GetMapNodeParentLink(_Wherenode))) {
+            *GetMapNodeRightLink(*GetMapNodeParentLink(_Wherenode)) = _Pnode;
+        } else {
+            *GetMapNodeLeftLink(*GetMapNodeParentLink(_Wherenode)) = _Pnode;
+        }
+        *GetMapNodeRightLink(_Pnode) = _Wherenode;
+        *GetMapNodeParentLink(_Wherenode) = _Pnode;
+    }
+    /// <summary>
+    /// The count is ignored. The pointer must come from the matching node allocation.
+    /// </summary>
+    internal static void FreeMapNodeStorage(MapNodeAllocator* b, MapNode* _Ptr, uint _Count) {
+        delete((void*)_Ptr);
+    }
+    /// <summary>
+    /// Destroys the stored key only. The flag of 0 means the node's memory is not freed here.
+    /// </summary>
+    internal static void DestroyMapNode(MapNodeAllocator* b, MapNode* _Ptr) {
+        DeleteMapNode(_Ptr);
+    }
+    internal static MapBase2.iterator* SetMapIteratorNode(MapBase2.iterator* b, MapNode* _Pnode) {
+        SetMapConstIteratorNode((MapBase2.const_iterator*)b, _Pnode);
+        return b;
+    }
+    internal static KeyValueStorage* GetMapIteratorElement(MapBase2.iterator* b) {
+        KeyValueStorage* ret = GetMapConstIteratorElement((MapBase2.const_iterator*)b);
+        return ret;
+    }
+    [return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)]
+    internal static bool IsEqualMapIterator(MapBase2.const_iterator* b, MapBase2.const_iterator* _Right) {
+        bool _Temp;
+        // Two iterators are equal only when they point at the same node. The keys are never
+        // compared.
+        if (*(MapNode**)b == *(MapNode**)_Right) {
+            _Temp = true;
+        } else {
+            _Temp = false;
+        }
+        return _Temp;
+    }
+    /// <summary>
+    /// Moves to the in-order successor. On the sentinel (byte 49 non-zero) it stays put, so
+    /// incrementing end leaves it at end.
+    /// </summary>
+    internal static void IncrementMapConstIterator2(MapBase2.const_iterator* b) {
+        MapNode** _Ptr = (MapNode**)b;
+        if (*GetMapNodeColorFlag(*_Ptr) != 0) {
+        } else if (*GetMapNodeColorFlag(*GetMapNodeRightLink(*_Ptr)) == 0) {
+            *_Ptr = FindMapMinNode(*GetMapNodeRightLink(*_Ptr));
+        } else {
+            // Otherwise climb while the current node is a right child. The first parent reached
+            // from its left is the successor; if the climb reaches the sentinel, the result is
+            // end.
+            MapNode* _Pnode;
+            while (true) {
+                _Pnode = *GetMapNodeParentLink(*_Ptr);
+                if ((*GetMapNodeColorFlag(_Pnode) != 0) || (*_Ptr != *GetMapNodeRightLink(_Pnode))) {
+                    break;
+                }
+                *_Ptr = _Pnode;
+            }
+            *_Ptr = _Pnode;
+        }
+    }
+    internal static MapNode* GetMapConstIteratorNode(MapBase2.const_iterator* b) {
+        MapNode* _Tmp = *(MapNode**)b;
+        return _Tmp;
+    }
+    internal static KeyValueStorage* GetMapNodeValueRef(MapNode* _Pnode) {
+        KeyValueStorage* ret = (KeyValueStorage*)(((byte*)_Pnode) + 12);
+        return ret;
+    }
+    /// <summary>
+    /// Same lower-bound walk as FindLowerBound, but it tests the byte at offset 49 instead of 48.
+    /// It returns the head when no key is at or above _Keyval.
+    /// </summary>
+    internal static MapNode* FindMapLowerBoundNode(MapBase2* b, String* _Keyval) {
+        MapNode* _Pnode = *GetMapRootLink(b);
+        MapNode* _Pdnode = *(MapNode**)(((byte*)b) + 4);
+        while (*GetMapNodeColorFlag(_Pnode) == 0) {
+            if (CompareStringKeysLess((KeyComparer*)b, GetMapNodeKey(_Pnode), _Keyval)) {
+                _Pnode = *GetMapNodeRightLink(_Pnode);
+            } else {
+                _Pdnode = _Pnode;
+                _Pnode = *GetMapNodeLeftLink(_Pnode);
+            }
+        }
+        return _Pdnode;
+    }
+    /// <summary>
+    /// The key string is taken to sit at the very start of the node value, so a cast is enough.
+    /// </summary>
+    internal static String* AsKeyString(KeyValueStorage* _Val) {
+        String* _Ret = (String*)_Val;
+        return _Ret;
+    }
+    internal static MapBase2.const_iterator* SetMapConstIteratorNode(MapBase2.const_iterator* b, MapNode* _Pnode) {
+        *(MapNode**)b = _Pnode;
+        return b;
+    }
+    internal static KeyValueStorage* GetMapConstIteratorElement(MapBase2.const_iterator* b) {
+        KeyValueStorage* ret = GetMapNodeValueRef(*(MapNode**)b);
+        return ret;
+    }
+    internal static std._Nonscalar_ptr_iterator_tag GetMaterialIteratorCategory(MaterialFile.loaded_material** b, MaterialFile.loaded_material** g) {
+        std._Nonscalar_ptr_iterator_tag _Cat = default(std._Nonscalar_ptr_iterator_tag);
+        return _Cat;
+    }
+    internal static void DestroyMaterialElements(MaterialFile.loaded_material* _First, MaterialFile.loaded_material* _Last, NativeCopyHelper* _Al, std._Nonscalar_ptr_iterator_tag _Cat) {
+        // Runs element destructors one by one in 36-byte steps. _Last must be reachable from
+        // _First in those steps, or the loop overruns.
+        for (; _First != _Last; _First = (MaterialFile.loaded_material*)(((byte*)_First) + 36)) {
+            DestroyMaterialElement(_Al, _First);
+        }
+    }
+    internal static void DeleteMapNode(MapNode* _Ptr) {
+        DestroyMapNodeAndFree(_Ptr, 0U);
+    }
+    /// <summary>
+    /// Bit 0 of g decides whether the memory is freed after destruction. Every caller shown here
+    /// passes 0, so storage is released separately.
+    /// </summary>
+    internal static void* DestroyMapNodeAndFree(MapNode* b, uint g) {
+        DestroyMapNodeValue(b);
+        if ((g & (1U)) != 0) {
+            delete((void*)b);
+        }
+        void* ret = (void*)(b);
+        return ret;
+    }
+    internal static void DestroyMapNodeValue(MapNode* b) {
+        DestroyMapNodeKey((KeyValueStorage*)(((byte*)b) + 12));
+    }
+    internal static void DestroyMapNodeKey(KeyValueStorage* b) {
+        DestroyString((String*)b);
+    }
+    internal static void DestroyMaterialElement(NativeCopyHelper* b, MaterialFile.loaded_material* _Ptr) {
+        DestroyMaterialEntry(_Ptr);
+    }
+    internal static void DestroyMaterialEntry(MaterialFile.loaded_material* _Ptr) {
+        DestroyMaterialAndFree(_Ptr, 0U);
+    }
+    internal static void* DestroyMaterialAndFree(MaterialFile.loaded_material* b, uint g) {
+        DestroyMaterialName(b);
+        if ((g & (1U)) != 0) {
+            delete((void*)b);
+        }
+        void* ret = (void*)(b);
+        return ret;
+    }
+    internal static void DestroyMaterialName(MaterialFile.loaded_material* b) {
+        // The material name string starts 4 bytes into each 36-byte entry. It is the only member
+        // destroyed.
+        DestroyString((String*)(((byte*)b) + 4));
+    }
+    [global::System.Diagnostics.DebuggerStepThroughAttribute]
+    internal static ModelContainer* GetModelContainer() {
+        ModelContainer* _instance = m_modelContainer;
+        return _instance;
+    }
+    /// <summary>
+    /// These assignment stubs copy no state and just return the destination. The types they work on
+    /// carry no data to copy.
+    /// </summary>
+    internal static NativeValueC* AssignHandleBase(NativeValueC* b, NativeValueC* g) {
+        return b;
+    }
+    internal static NativeCopyForwarder* AssignCursorBase(NativeCopyForwarder* b, NativeCopyForwarder* g) {
+        return b;
+    }
+    internal static NativeSlotCopier* AssignChannelBase(NativeSlotCopier* b, NativeSlotCopier* g) {
+        return b;
+    }
+    internal static NativeRangeCopier* AssignRecordBase(NativeRangeCopier* b, NativeRangeCopier* g) {
+        return b;
+    }
+    internal static NativeCellCopier* AssignTransformBase(NativeCellCopier* b, NativeCellCopier* g) {
+        return b;
+    }
+    internal static NativeNodeCopier* AssignWriterBase(NativeNodeCopier* b, NativeNodeCopier* g) {
+        return b;
+    }
+    internal static NativeTableCopier* AssignBindingBase(NativeTableCopier* b, NativeTableCopier* g) {
+        return b;
+    }
+    internal static NativeListCopier* AssignPolicyBase(NativeListCopier* b, NativeListCopier* g) {
+        return b;
+    }
+    internal static NativeCopyAssigner* AssignPairBase(NativeCopyAssigner* b, NativeCopyAssigner* g) {
+        return b;
+    }
+    /// <summary>
+    /// Set and queue iterators follow the same head-node rules as the map: begin is the head's left
+    /// link, end is the head at offset 4.
+    /// </summary>
+    internal static SetBase.iterator* BeginSetIterator(SetBase* b, SetBase.iterator* g) {
+        SetSetIteratorNode2(g, *GetSetLeftmostLink(b));
+        SetBase.iterator* _Tmp = g;
+        return _Tmp;
+    }
+    internal static SetBase.iterator* EndSetIterator(SetBase* b, SetBase.iterator* g) {
+        SetSetIteratorNode2(g, *(SetNode**)(((byte*)b) + 4));
+        SetBase.iterator* _Tmp = g;
+        return _Tmp;
+    }
+    internal static SetKeyStorage* GetSetIteratorElement(SetBase.iterator* b) {
+        SetKeyStorage* ret = GetSetIteratorValue(b);
+        return ret;
+    }
+    internal static SetBase.const_iterator* AdvanceSetConstIterator(SetBase.const_iterator* b) {
+        IncrementSetConstIterator(b);
+        SetBase.const_iterator* _Ret = b;
+        return _Ret;
+    }
+    [return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)]
+    internal static bool IsNotEqualSetIterator(SetBase.const_iterator* b, SetBase.const_iterator* _Right) {
+        bool _Temp;
+        if (!IsEqualSetIterator(b, _Right)) {
+            _Temp = true;
+        } else {
+            _Temp = false;
+        }
+        return _Temp;
+    }
+    internal static sbyte* GetSetNodeNilFlag(SetNode* _Pnode) {
+        sbyte* ret = (sbyte*)(((byte*)_Pnode) + 48);
+        return ret;
+    }
+    internal static sbyte* GetSetNodeColorFlag(SetNode* _Pnode) {
+        sbyte* ret = (sbyte*)(((byte*)_Pnode) + 49);
+        return ret;
+    }
+    internal static String* GetSetNodeKey2(SetNode* _Pnode) {
+        String* _Temp = AsSetKeyString(GetSetNodeValueRef(_Pnode));
+        return _Temp;
+    }
+    internal static SetNode** GetSetNodeLeftLink(SetNode* _Pnode) {
+        SetNode** ret = (SetNode**)(_Pnode);
+        return ret;
+    }
+    internal static SetNode** GetSetNodeParentLink(SetNode* _Pnode) {
+        SetNode** ret = (SetNode**)(((byte*)_Pnode) + 4);
+        return ret;
+    }
+    internal static SetNode** GetSetNodeRightLink(SetNode* _Pnode) {
+        SetNode** ret = (SetNode**)(((byte*)_Pnode) + 8);
+        return ret;
+    }
+    internal static SetBase.iterator* FindSetIterator(SetBase* b, SetBase.iterator* g, String* _Keyval) {
+        SetSetIteratorNode2(g, FindSetLowerBoundNode(b, _Keyval));
+        SetBase.iterator* _Tmp = g;
+        return _Tmp;
+    }
+    internal static SetNode** GetSetLeftmostLink(SetBase* b) {
+        SetNode** _Tmp = GetSetNodeLeftLink(*(SetNode**)(((byte*)b) + 4));
+        return _Tmp;
+    }
+    internal static void EraseSetNode(SetBase* b, SetNode* _Wherenode) {
+        SetNode* _Pnode = *GetSetNodeRightLink(_Wherenode);
+        *GetSetNodeRightLink(_Wherenode) = *GetSetNodeLeftLink(_Pnode);
+        if (*GetSetNodeColorFlag(*GetSetNodeLeftLink(_Pnode)) == 0) {
+            *GetSetNodeParentLink(*GetSetNodeLeftLink(_Pnode)) = _Wherenode;
+        }
+        *GetSetNodeParentLink(_Pnode) = *GetSetNodeParentLink(_Wherenode);
+        if (_Wherenode == *GetSetRootLink(b)) {
+            *GetSetRootLink(b) = _Pnode;
+        } else if (_Wherenode == *GetSetNodeLeftLink(*GetSetNodeParentLink(_Wherenode))) {
+            *GetSetNodeLeftLink(*GetSetNodeParentLink(_Wherenode)) = _Pnode;
+        } else {
+            *GetSetNodeRightLink(*GetSetNodeParentLink(_Wherenode)) = _Pnode;
+        }
+        *GetSetNodeLeftLink(_Pnode) = _Wherenode;
+        *GetSetNodeParentLink(_Wherenode) = _Pnode;
+    }
+    internal static SetNode* FindSetMaxNode(SetNode* _Pnode) {
+        while (*GetSetNodeColorFlag(*GetSetNodeRightLink(_Pnode)) == 0) {
+            _Pnode = *GetSetNodeRightLink(_Pnode);
+        }
+        SetNode* _Parent = _Pnode;
+        return _Parent;
+    }
+    internal static SetNode* FindSetMinNode(SetNode* _Pnode) {
+        while (*GetSetNodeColorFlag(*GetSetNodeLeftLink(_Pnode)) == 0) {
+            _Pnode = *GetSetNodeLeftLink(_Pnode);
+        }
+        SetNode* _Parent = _Pnode;
+        return _Parent;
+    }
+    internal static SetNode** GetSetRightmostLink(SetBase* b) {
+        SetNode** _Tmp = GetSetNodeRightLink(*(SetNode**)(((byte*)b) + 4));
+        return _Tmp;
+    }
+    internal static SetNode** GetSetRootLink(SetBase* b) {
+        SetNode** _Tmp = GetSetNodeParentLink(*(SetNode**)(((byte*)b) + 4));
+        return _Tmp;
+    }
+    internal static void EraseSetNodeMirrored(SetBase* b, SetNode* _Wherenode) {
+        SetNode* _Pnode = *GetSetNodeLeftLink(_Wherenode);
+        *GetSetNodeLeftLink(_Wherenode) = *GetSetNodeRightLink(_Pnode);
+        if (*GetSetNodeColorFlag(*GetSetNodeRightLink(_Pnode)) == 0) {
+            *GetSetNodeParentLink(*GetSetNodeRightLink(_Pnode)) = _Wherenode;
+        }
+        *GetSetNodeParentLink(_Pnode) = *GetSetNodeParentLink(_Wherenode);
+        if (_Wherenode == *GetSetRootLink(b)) {
+            *GetSetRootLink(b) = _Pnode;
+        } else if (_Wherenode == *GetSetNodeRightLink(*GetSetNodeParentLink(_Wherenode))) {
+            *GetSetNodeRightLink(*GetSetNodeParentLink(_Wherenode)) = _Pnode;
+        } else {
+            *GetSetNodeLeftLink(*GetSetNodeParentLink(_Wherenode)) = _Pnode;
+        }
+        *GetSetNodeRightLink(_Pnode) = _Wherenode;
+        *GetSetNodeParentLink(_Wherenode) = _Pnode;
+    }
+    internal static void FreeSetNodeStorage(SetNodeAllocator* b, SetNode* _Ptr, uint _Count) {
+        delete((void*)_Ptr);
+    }
+    internal static void DestroySetNode(SetNodeAllocator* b, SetNode* _Ptr) {
+        DestroySetNodeEntry(_Ptr);
+    }
+    internal static SetBase.iterator* SetSetIteratorNode2(SetBase.iterator* b, SetNode* _Pnode) {
+        SetSetConstIteratorNode((SetBase.const_iterator*)b, _Pnode);
+        return b;
+    }
+    internal static SetKeyStorage* GetSetIteratorValue(SetBase.iterator* b) {
+        SetKeyStorage* ret = GetSetConstIteratorValue((SetBase.const_iterator*)b);
+        return ret;
+    }
+    [return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)]
+    internal static bool IsEqualSetIterator(SetBase.const_iterator* b, SetBase.const_iterator* _Right) {
+        bool _Temp;
+        if (*(SetNode**)b == *(SetNode**)_Right) {
+            _Temp = true;
+        } else {
+            _Temp = false;
+        }
+        return _Temp;
+    }
+    /// <summary>
+    /// Successor step for sets, with the same rules as the map version: end stays at end, and
+    /// stepping off the largest key gives end.
+    /// </summary>
+    internal static void IncrementSetConstIterator(SetBase.const_iterator* b) {
+        SetNode** _Ptr = (SetNode**)b;
+        if (*GetSetNodeColorFlag(*_Ptr) != 0) {
+        } else if (*GetSetNodeColorFlag(*GetSetNodeRightLink(*_Ptr)) == 0) {
+            *_Ptr = FindSetMinNode(*GetSetNodeRightLink(*_Ptr));
+        } else {
+            SetNode* _Pnode;
+            while (true) {
+                _Pnode = *GetSetNodeParentLink(*_Ptr);
+                if ((*GetSetNodeColorFlag(_Pnode) != 0) || (*_Ptr != *GetSetNodeRightLink(_Pnode))) {
+                    break;
+                }
+                *_Ptr = _Pnode;
+            }
+            *_Ptr = _Pnode;
+        }
+    }
+    internal static SetNode* GetSetConstIteratorNode(SetBase.const_iterator* b) {
+        SetNode* _Tmp = *(SetNode**)b;
+        return _Tmp;
+    }
+    internal static SetKeyStorage* GetSetNodeValueRef(SetNode* _Pnode) {
+        SetKeyStorage* ret = (SetKeyStorage*)(((byte*)_Pnode) + 12);
+        return ret;
+    }
+    /// <summary>
+    /// Lower bound for sets. It returns the head when every key is less than _Keyval or the set is
+    /// empty.
+    /// </summary>
+    internal static SetNode* FindSetLowerBoundNode(SetBase* b, String* _Keyval) {
+        SetNode* _Pnode = *GetSetRootLink(b);
+        SetNode* _Pdnode = *(SetNode**)(((byte*)b) + 4);
+        while (*GetSetNodeColorFlag(_Pnode) == 0) {
+            if (CompareStringKeysLess((KeyComparer*)b, GetSetNodeKey2(_Pnode), _Keyval)) {
+                _Pnode = *GetSetNodeRightLink(_Pnode);
+            } else {
+                _Pdnode = _Pnode;
+                _Pnode = *GetSetNodeLeftLink(_Pnode);
+            }
+        }
+        return _Pdnode;
+    }
+    internal static String* AsSetKeyString(SetKeyStorage* _Val) {
+        String* _Ret = (String*)_Val;
+        return _Ret;
+    }
+    internal static SetBase.const_iterator* SetSetConstIteratorNode(SetBase.const_iterator* b, SetNode* _Pnode) {
+        *(SetNode**)b = _Pnode;
+        return b;
+    }
+    internal static SetKeyStorage* GetSetConstIteratorValue(SetBase.const_iterator* b) {
+        SetKeyStorage* ret = GetSetNodeValueRef(*(SetNode**)b);
+        return ret;
+    }
+    internal static void DestroySetNodeEntry(SetNode* _Ptr) {
+        DestroySetNodeAndFree(_Ptr, 0U);
+    }
+    /// <summary>
+    /// Bit 0 of g decides whether the node memory is freed. All callers shown here pass 0, so only
+    /// the key string is destroyed.
+    /// </summary>
+    internal static void* DestroySetNodeAndFree(SetNode* b, uint g) {
+        DestroySetNodeValue(b);
+        if ((g & (1U)) != 0) {
+            delete((void*)b);
+        }
+        void* ret = (void*)(b);
+        return ret;
+    }
+    internal static void DestroySetNodeValue(SetNode* b) {
+        DestroySetKeyString((SetKeyStorage*)(((byte*)b) + 12));
+    }
+    internal static void DestroySetKeyString(SetKeyStorage* b) {
+        DestroyString((String*)b);
+    }
+    [global::System.Diagnostics.DebuggerStepThroughAttribute]
+    internal static Render2DManager* GetRender2DManager() {
+        Render2DManager* _instance = render2dManager;
+        return _instance;
+    }
+    [global::System.Diagnostics.DebuggerStepThroughAttribute]
+    internal static RenderTargetManager* GetRenderTargetManager() {
+        RenderTargetManager* _instance = m_renderTargetManager;
+        return _instance;
+    }
+    /// <summary>
+    /// Width and height are stored as adjacent 32-bit values at byte offsets 92 and 96 of the
+    /// texture.
+    /// </summary>
+    internal static uint GetTextureWidth(Texture* b) {
+        uint ret = *(uint*)(((byte*)b) + 92);
+        return ret;
+    }
+    internal static uint GetTextureHeight(Texture* b) {
+        uint ret = *(uint*)(((byte*)b) + 96);
+        return ret;
+    }
+    /// <summary>
+    /// Queue nodes use the same layout and head-node rules as the map and set: begin is the
+    /// leftmost node and end is the head.
+    /// </summary>
+    internal static QueueBase.iterator* BeginQueueIterator(QueueBase* b, QueueBase.iterator* g) {
+        SetQueueIteratorNode(g, *GetQueueLeftmostLink(b));
+        QueueBase.iterator* _Tmp = g;
+        return _Tmp;
+    }
+    internal static QueueBase.iterator* EndQueueIterator(QueueBase* b, QueueBase.iterator* g) {
+        SetQueueIteratorNode(g, *(QueueNode**)(((byte*)b) + 4));
+        QueueBase.iterator* _Tmp = g;
+        return _Tmp;
+    }
+    internal static QueueKeyStorage* GetQueueIteratorValue(QueueBase.iterator* b) {
+        QueueKeyStorage* ret = GetQueueIteratorElement(b);
+        return ret;
+    }
+    internal static QueueBase.const_iterator* AdvanceQueueConstIterator(QueueBase.const_iterator* b) {
+        IncrementQueueConstIterator(b);
+        QueueBase.const_iterator* _Ret = b;
+        return _Ret;
+    }
+    [return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)]
+    internal static bool IsNotEqualQueueIterator(QueueBase.const_iterator* b, QueueBase.const_iterator* _Right) {
+        bool _Temp;
+        if (!IsEqualQueueIterator(b, _Right)) {
+            _Temp = true;
+        } else {
+            _Temp = false;
+        }
+        return _Temp;
+    }
+    internal static sbyte* GetQueueNodeNilFlag(QueueNode* _Pnode) {
+        sbyte* ret = (sbyte*)(((byte*)_Pnode) + 48);
+        return ret;
+    }
+    internal static sbyte* GetQueueNodeColorFlag(QueueNode* _Pnode) {
+        sbyte* ret = (sbyte*)(((byte*)_Pnode) + 49);
+        return ret;
+    }
+    internal static String* GetQueueNodeKey(QueueNode* _Pnode) {
+        String* _Temp = AsQueueKeyString(GetQueueNodeValueRef(_Pnode));
+        return _Temp;
+    }
+    internal static QueueNode** GetQueueNodeLeftLink(QueueNode* _Pnode) {
+        QueueNode** ret = (QueueNode**)(_Pnode);
+        return ret;
+    }
+    internal static QueueNode** GetQueueNodeParentLink(QueueNode* _Pnode) {
+        QueueNode** ret = (QueueNode**)(((byte*)_Pnode) + 4);
+        return ret;
+    }
+    internal static QueueNode** GetQueueNodeRightLink(QueueNode* _Pnode) {
+        QueueNode** ret = (QueueNode**)(((byte*)_Pnode) + 8);
+        return ret;
+    }
+    internal static QueueBase.iterator* FindQueueIterator(QueueBase* b, QueueBase.iterator* g, String* _Keyval) {
+        SetQueueIteratorNode(g, FindQueueLowerBoundNode(b, _Keyval));
+        QueueBase.iterator* _Tmp = g;
+        return _Tmp;
+    }
+    internal static QueueNode** GetQueueLeftmostLink(QueueBase* b) {
+        QueueNode** _Tmp = GetQueueNodeLeftLink(*(QueueNode**)(((byte*)b) + 4));
+        return _Tmp;
+    }
+}

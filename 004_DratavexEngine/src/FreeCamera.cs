@@ -1,0 +1,24 @@
+namespace Dratavex.Engine
+{
+    using Dratavex.Maths;
+
+    /// <summary>
+    /// A camera that also keeps its free-camera-typed native pointer, so that pointer can be handed
+    /// back without a cast.
+    /// </summary>
+    public class FreeCamera : Camera
+    {
+        unsafe public FreeCamera(dratavex.FreeCamera *rawCamera) :
+            base((dratavex.Camera *)rawCamera)
+        {
+            _rawCamera = rawCamera;
+        }
+        
+        unsafe public dratavex.FreeCamera *GetRawCamera()
+        {
+            return _rawCamera;
+        }
+
+        unsafe private dratavex.FreeCamera *_rawCamera;
+    }
+}

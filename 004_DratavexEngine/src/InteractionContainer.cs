@@ -1,0 +1,31 @@
+namespace Dratavex.Engine
+{
+    using System.Collections.Generic;
+
+    public partial class InteractionContainer
+    {
+        /// <summary>
+        /// Groups all interactions by FileName and builds a fresh dictionary on every read.
+        /// </summary>
+        public static Dictionary<string, List<Interaction>> ResourcesPerFile
+        {
+            get
+            {
+                List<Interaction> resources = null;
+                Dictionary<string, List<Interaction>> sortedResources = null;
+
+                resources = Resources;
+                sortedResources = new Dictionary<string, List<Interaction>>();
+                foreach (Interaction interact in resources)
+                {
+                    if (!sortedResources.ContainsKey(interact.FileName))
+                    {
+                        sortedResources.Add(interact.FileName, new List<Interaction>());
+                    }
+                    sortedResources[interact.FileName].Add(interact);
+                }
+                return sortedResources;
+            }
+        }
+    }
+}

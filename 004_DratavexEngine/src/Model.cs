@@ -1,0 +1,85 @@
+using System.Runtime.InteropServices;
+namespace Dratavex.Engine
+{
+	/// <summary>
+	/// Wraps a native model held in the base resource pointer; every member casts that pointer back
+	/// to a model.
+	/// </summary>
+	public class Model : Resource
+	{
+		unsafe public Model( dratavex.Model *rawModel ) : base( ((dratavex.Resource*)rawModel) )
+		{
+		}
+
+		unsafe public float Height
+		{
+			get
+			{
+				return Module1.GetModelHeight( (dratavex.Model*)resource_ );
+			}
+		}
+
+		unsafe public float Width
+		{
+			get
+			{
+				return Module1.GetModelWidth( (dratavex.Model*)resource_ );
+			}
+		}
+
+		unsafe public float Depth
+		{
+			get
+			{
+				return Module1.GetModelDepth( (dratavex.Model*)resource_ );
+			}
+		}
+
+		unsafe public float Base
+		{
+			get
+			{
+				return Module1.GetModelBase( (dratavex.Model*)resource_ );
+			}
+		}
+
+		public unsafe bool IsVBS
+		{
+			[return: MarshalAs( UnmanagedType.U1 )]
+			get
+			{
+				return Module1.IsModelVbs( (dratavex.Model*)resource_ );
+			}
+		}
+
+		public unsafe bool IsCharacter
+		{
+			[return: MarshalAs( UnmanagedType.U1 )]
+			get
+			{
+				return Module1.IsModelCharacter( (dratavex.Model*)resource_ );
+			}
+		}
+
+		/// <summary>
+		/// Always passes zero and 0.0f as the two extra native arguments.
+		/// </summary>
+		public unsafe void InitialiseSkeleton()
+		{
+			Module1.InitialiseModelSkeleton( (dratavex.Model*)resource_, 0, 0.0f );
+		}
+
+		/// <summary>
+		/// Always passes zero as the second native argument.
+		/// </summary>
+		unsafe public void Render()
+		{
+			Module1.RenderModel( (dratavex.Model*)resource_, 0 );
+		}
+
+		unsafe public dratavex.Model* GetRawModel()
+		{
+			return (dratavex.Model*)resource_;
+		}
+	}
+}

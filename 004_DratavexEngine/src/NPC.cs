@@ -1,0 +1,16 @@
+namespace Dratavex.Engine
+{
+	/// <summary>
+	/// Keeps a typed native NPC pointer. It is pointed at the same object that is passed up to
+	/// Actor.
+	/// </summary>
+	public class NPC : Actor
+	{
+		unsafe private dratavex.NPC *_rawNPC;
+
+		unsafe public NPC( dratavex.NPC *rawNPC ) : base( (dratavex.Actor*)rawNPC )
+		{
+			_rawNPC = rawNPC;
+		}
+	}
+}

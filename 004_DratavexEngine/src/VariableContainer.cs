@@ -1,0 +1,9 @@
+namespace Dratavex.Engine
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    public class VariableContainer
+    {
+    }
+}

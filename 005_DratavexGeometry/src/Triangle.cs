@@ -1,0 +1,17 @@
+namespace Dratavex.Geometry
+{
+    /// <summary>
+    /// Holds three vertices. Only getters are exposed, so the vertices cannot be replaced through
+    /// this class.
+    /// </summary>
+    public class Triangle
+    {
+        private Vertex vertex1;
+        private Vertex vertex2;
+        private Vertex vertex3;
+
+        public Vertex Vertex1 { get { return vertex1; } }
+        public Vertex Vertex2 { get { return vertex2; } }
+        public Vertex Vertex3 { get { return vertex3; } }
+    }
+}

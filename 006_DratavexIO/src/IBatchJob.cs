@@ -1,0 +1,12 @@
+using Dratavex.Resource;
+using Dratavex.Utils;
+
+namespace Dratavex.IO {
+    /// <summary>
+    /// Contract for a job run by BatchProcessor, which reads Status to track progress.
+    /// </summary>
+    public interface IBatchJob {
+        BatchProcessor.JobStatus Status { get; }
+        void Run();
+    }
+}

@@ -1,0 +1,42 @@
+using System;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters;
+using System.Runtime.Serialization.Formatters.Binary;
+using Dratavex.Maths;
+
+namespace Dratavex.IO
+{
+    /// <summary>
+    /// Represents a layout bitmap image loaded from a file
+    /// </summary>
+    [Serializable()]
+    public class LayoutHudBitmapImageFileData : LayoutControlFileData, ISerializable
+    {
+        private bool hideDuringInteraction;
+        private string imagePathName;
+
+        private static int currentVersionNumber = 1;
+
+        public void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            info.AddValue("versionNumber", currentVersionNumber);
+            info.AddValue("uid", uid);
+            info.AddValue("name", name);
+            info.AddValue("mandatory", mandatory);
+            info.AddValue("bounds", bounds);
+            info.AddValue("imagePathName", imagePathName);
+            info.AddValue("hideDuringInteraction", hideDuringInteraction);
+        }
+
+        /// <summary>
+        /// Pathname to the backdrop image file
+        /// </summary>
+        public string ImagePathName {
+            get { return imagePathName; }
+        }
+
+        public bool HideDuringInteraction {
+            get { return hideDuringInteraction; }
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Dratavex.Utils.Selrovel
+{
+	/// <summary>
+	/// Both names have private setters that no shown code assigns, so they stay null.
+	/// </summary>
+	public class SkeletonBone
+	{
+		public string BoneName { get; private set; }
+		public string ParentBoneName { get; private set; }
+	}
+}

@@ -1,0 +1,55 @@
+using System;
+using Dratavex.Engine;
+
+using Dratavex.Utils;
+using Dratavex.IO;
+
+namespace JalleNix.Commands
+{
+    class DeleteNPCCommand : BaseCommand
+    {
+        SceneFile sceneFile;
+        SceneGraph sceneGraph;
+        Node deletionEntity;
+        MainForm mainForm;
+
+        NPCData deletedNPCData;
+        LocalisedString displayNameString;
+
+        protected override void DoImpl()
+        {
+            mainForm.MarkCurrentSceneDirty(true);
+
+            // Keep the display-name text before removing it, because undo needs it to recreate the
+            // entry.
+            displayNameString = sceneFile.LocalisedStringTable.GetLocalisedString(deletedNPCData.DisplayNameStringGuid);
+            
+            sceneFile.LocalisedStringTable.RemoveLocalisedString(deletedNPCData.DisplayNameStringGuid);
+
+            sceneGraph.RemoveChild(deletionEntity);
+
+            // Update the octree
+            sceneGraph.RebuildOctree();
+            MainForm.CurrentSceneFile.NPCData.Remove(deletionEntity.Name);
+        }
+
+        protected override void UndoImpl()
+        {
+            mainForm.MarkCurrentSceneDirty(true);
+
+            sceneGraph.AddChild(deletionEntity);
+            sceneGraph.RebuildOctree();
+
+            // Undo adds the text back under a new guid, so the NPC data is rebuilt with that guid
+            // rather than the old one.
+            Guid newDisplayNameStringGuid = this.sceneFile.LocalisedStringTable.AddLocalisedString(displayNameString);
+
+            deletedNPCData = new NPCData(deletedNPCData.CharacterFilePath, newDisplayNameStringGuid,
+                deletedNPCData.IsCollidable, deletedNPCData.IsVisible, deletedNPCData.RadarDisplay, deletedNPCData.InteractionDistance);
+
+            // Add throws if an entry with this name already exists.
+            MainForm.CurrentSceneFile.NPCData.Add(deletionEntity.Name, deletedNPCData);
+
+        }
+    }
+}

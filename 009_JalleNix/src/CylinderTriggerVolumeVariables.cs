@@ -1,0 +1,13 @@
+using System.Runtime.CompilerServices;
+
+namespace JalleNix
+{
+	/// <summary>
+	/// Adds radius and height variables for a cylindrical trigger volume.
+	/// </summary>
+	internal class CylinderTriggerVolumeVariables : TriggerVolumeVariables
+	{
+		public Variable RadiusVar;
+		public Variable HeightVar;
+	}
+}

@@ -1,0 +1,55 @@
+using System.Collections.Generic;
+using Dratavex.Utils;
+using Dratavex.Engine;
+using Dratavex.IO;
+
+namespace JalleNix
+{
+    namespace Commands
+    {
+        class DeleteTriggerVolumeCommand : BaseCommand
+        {
+            SceneGraph sceneGraph;
+            Node deletionEntity;
+            MainForm mainForm;
+
+            TriggerVolumeData triggerVolumeData;
+
+            public DeleteTriggerVolumeCommand(SceneGraph sceneGraph, Node deletionEntity, MainForm mainForm)
+            {
+                this.sceneGraph = sceneGraph;
+                this.deletionEntity = deletionEntity;
+                this.mainForm = mainForm;
+            }
+
+            /// <summary>
+            /// Removing the node changes the scene contents, so the octree is rebuilt after each
+            /// change.
+            /// </summary>
+            protected override void DoImpl()
+            {
+                mainForm.MarkCurrentSceneDirty(true);
+
+                sceneGraph.Root.RemoveChild(deletionEntity);
+                sceneGraph.RebuildOctree();
+
+                // The settings are read before removal so that undo can add them back under the
+                // same name; a missing name makes the indexer throw.
+                triggerVolumeData = MainForm.CurrentSceneFile.TriggerVolumeData[deletionEntity.Name];
+                MainForm.CurrentSceneFile.TriggerVolumeData.Remove(deletionEntity.Name);
+            }
+
+            protected override void UndoImpl()
+            {
+                mainForm.MarkCurrentSceneDirty(true);
+
+                sceneGraph.Root.AddChild(deletionEntity);
+                sceneGraph.RebuildOctree();
+
+                // Add throws if an entry with this name already exists, so undo must run only
+                // after a matching DoImpl.
+                MainForm.CurrentSceneFile.TriggerVolumeData.Add(deletionEntity.Name, triggerVolumeData);
+            }
+        }
+    }
+}

@@ -1,0 +1,1022 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using Dratavex.Asset;
+using Dratavex.Error;
+using Dratavex.IO;
+using Dratavex.Progress;
+
+namespace JalleNix
+{
+	public class ImportAssetsForm : Dratavex.Theme.Form
+	{
+		private struct ObjectData
+		{
+			public string FilePath;
+			public CompiledObjectFile Header;
+
+			public ObjectData(string filePath, CompiledObjectFile header)
+			{
+				FilePath = filePath;
+				Header = header;
+			}
+		}
+
+		private struct BillboardData
+		{
+			public string FilePath;
+			public CompiledBillboardFile Header;
+
+			public BillboardData(string filePath, CompiledBillboardFile header)
+			{
+				FilePath = filePath;
+				Header = header;
+			}
+		}
+
+		private struct CharacterData
+		{
+			public string FilePath;
+			public CompiledCharacterFile Header;
+
+			public CharacterData(string filePath, CompiledCharacterFile header)
+			{
+				FilePath = filePath;
+				Header = header;
+			}
+		}
+
+		private struct EnvironmentData
+		{
+			public string FilePath;
+			public CompiledEnvironmentFile Header;
+
+			public EnvironmentData(string filePath, CompiledEnvironmentFile header)
+			{
+				FilePath = filePath;
+				Header = header;
+			}
+		}
+
+		private struct AssetPackageData
+		{
+			public AssetPackageFile AssetPackage;
+			public Guid AssetGuid;
+			public AssetHeader Header;
+
+			public AssetPackageData(AssetPackageFile assetPackage, Guid assetGuid)
+			{
+				AssetPackage = assetPackage;
+				AssetGuid = assetGuid;
+				Header = AssetPackage.AssetHeaders[AssetGuid];
+			}
+		}
+
+		private IContainer components;
+
+		private Dratavex.Theme.Button buttonAddAssets;
+
+		private ListView listViewAssets;
+
+		private ColumnHeader columnHeader1;
+
+		private ColumnHeader columnHeader2;
+
+		private Dratavex.Theme.Panel page1;
+
+		private Dratavex.Theme.GroupBox groupBoxThumbnail;
+
+		private PictureBox pictureBoxThumbnail;
+
+		private Dratavex.Theme.GroupBox groupBoxDescription;
+
+		private Dratavex.Theme.TextBox textBoxDescription;
+
+		private Dratavex.Theme.Button buttonImport;
+
+		private Dratavex.Theme.Button buttonRemoveAsset;
+
+		private Dratavex.Theme.Button buttonDone;
+		private ColumnHeader columnHeader3;
+		private Dratavex.Theme.Button buttonSelectAll;
+		private Dratavex.Theme.Button buttonSelectNotImported;
+		private Dratavex.Theme.Button buttonSelectNone;
+		private Dratavex.Theme.Label label1;
+
+		private bool hasExistingGuid;
+
+		private Dictionary<Guid, object> assets;
+
+		private IReport errorReport;
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && components != null)
+			{
+				components.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
+		private void InitializeComponent()
+		{
+			this.buttonAddAssets = new Dratavex.Theme.Button();
+			this.listViewAssets = new System.Windows.Forms.ListView();
+			this.columnHeader1 = new System.Windows.Forms.ColumnHeader();
+			this.columnHeader2 = new System.Windows.Forms.ColumnHeader();
+			this.columnHeader3 = new System.Windows.Forms.ColumnHeader();
+			this.page1 = new Dratavex.Theme.Panel();
+			this.groupBoxThumbnail = new Dratavex.Theme.GroupBox();
+			this.pictureBoxThumbnail = new System.Windows.Forms.PictureBox();
+			this.groupBoxDescription = new Dratavex.Theme.GroupBox();
+			this.textBoxDescription = new Dratavex.Theme.TextBox();
+			this.buttonImport = new Dratavex.Theme.Button();
+			this.buttonRemoveAsset = new Dratavex.Theme.Button();
+			this.buttonDone = new Dratavex.Theme.Button();
+			this.buttonSelectAll = new Dratavex.Theme.Button();
+			this.buttonSelectNotImported = new Dratavex.Theme.Button();
+			this.buttonSelectNone = new Dratavex.Theme.Button();
+			this.label1 = new Dratavex.Theme.Label();
+			this.page1.SuspendLayout();
+			this.groupBoxThumbnail.SuspendLayout();
+			((System.ComponentModel.ISupportInitialize)(this.pictureBoxThumbnail)).BeginInit();
+			this.groupBoxDescription.SuspendLayout();
+			this.SuspendLayout();
+			// 
+			// buttonAddAssets
+			// 
+			this.buttonAddAssets.ForeColor = System.Drawing.Color.Black;
+			this.buttonAddAssets.Location = new System.Drawing.Point(436, 12);
+			this.buttonAddAssets.Name = "buttonAddAssets";
+			this.buttonAddAssets.Size = new System.Drawing.Size(75, 23);
+			this.buttonAddAssets.TabIndex = 0;
+			this.buttonAddAssets.Text = "Add...";
+			this.buttonAddAssets.UseVisualStyleBackColor = true;
+			this.buttonAddAssets.Click += new System.EventHandler(this.OnAddAssets);
+			// 
+			// listViewAssets
+			// 
+			this.listViewAssets.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
+            this.columnHeader1,
+            this.columnHeader2,
+            this.columnHeader3});
+			this.listViewAssets.FullRowSelect = true;
+			this.listViewAssets.Location = new System.Drawing.Point(12, 12);
+			this.listViewAssets.Name = "listViewAssets";
+			this.listViewAssets.Size = new System.Drawing.Size(418, 416);
+			this.listViewAssets.TabIndex = 1;
+			this.listViewAssets.UseCompatibleStateImageBehavior = false;
+			this.listViewAssets.View = System.Windows.Forms.View.Details;
+			this.listViewAssets.SelectedIndexChanged += new System.EventHandler(this.OnSelectedIndexChanged);
+			// 
+			// columnHeader1
+			// 
+			this.columnHeader1.Text = "Name";
+			this.columnHeader1.Width = 169;
+			// 
+			// columnHeader2
+			// 
+			this.columnHeader2.Text = "Asset type";
+			this.columnHeader2.Width = 118;
+			// 
+			// columnHeader3
+			// 
+			this.columnHeader3.Text = "Already imported";
+			this.columnHeader3.Width = 120;
+			// 
+			// page1
+			// 
+			this.page1.Controls.Add(this.groupBoxThumbnail);
+			this.page1.Controls.Add(this.groupBoxDescription);
+			this.page1.Location = new System.Drawing.Point(517, 12);
+			this.page1.Name = "page1";
+			this.page1.Size = new System.Drawing.Size(343, 416);
+			this.page1.TabIndex = 2;
+			// 
+			// groupBoxThumbnail
+			// 
+			this.groupBoxThumbnail.ForeColor = System.Drawing.Color.Black;
+			this.groupBoxThumbnail.Controls.Add(this.pictureBoxThumbnail);
+			this.groupBoxThumbnail.Location = new System.Drawing.Point(3, 3);
+			this.groupBoxThumbnail.Name = "groupBoxThumbnail";
+			this.groupBoxThumbnail.Size = new System.Drawing.Size(332, 266);
+			this.groupBoxThumbnail.TabIndex = 2;
+			this.groupBoxThumbnail.TabStop = false;
+			this.groupBoxThumbnail.Text = "Thumbnail";
+			// 
+			// pictureBoxThumbnail
+			// 
+			this.pictureBoxThumbnail.Location = new System.Drawing.Point(6, 19);
+			this.pictureBoxThumbnail.Name = "pictureBoxThumbnail";
+			this.pictureBoxThumbnail.Size = new System.Drawing.Size(320, 240);
+			this.pictureBoxThumbnail.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
+			this.pictureBoxThumbnail.TabIndex = 0;
+			this.pictureBoxThumbnail.TabStop = false;
+			// 
+			// groupBoxDescription
+			// 
+			this.groupBoxDescription.ForeColor = System.Drawing.Color.Black;
+			this.groupBoxDescription.Controls.Add(this.textBoxDescription);
+			this.groupBoxDescription.Location = new System.Drawing.Point(3, 275);
+			this.groupBoxDescription.Name = "groupBoxDescription";
+			this.groupBoxDescription.Size = new System.Drawing.Size(332, 134);
+			this.groupBoxDescription.TabIndex = 1;
+			this.groupBoxDescription.TabStop = false;
+			this.groupBoxDescription.Text = "Description";
+			// 
+			// textBoxDescription
+			// 
+			this.textBoxDescription.Location = new System.Drawing.Point(6, 19);
+			this.textBoxDescription.Multiline = true;
+			this.textBoxDescription.Name = "textBoxDescription";
+			this.textBoxDescription.ReadOnly = true;
+			this.textBoxDescription.Size = new System.Drawing.Size(320, 109);
+			this.textBoxDescription.TabIndex = 103;
+			this.textBoxDescription.TabStop = false;
+			// 
+			// buttonImport
+			// 
+			this.buttonImport.ForeColor = System.Drawing.Color.Black;
+			this.buttonImport.Location = new System.Drawing.Point(436, 405);
+			this.buttonImport.Name = "buttonImport";
+			this.buttonImport.Size = new System.Drawing.Size(75, 23);
+			this.buttonImport.TabIndex = 3;
+			this.buttonImport.Text = "Import";
+			this.buttonImport.UseVisualStyleBackColor = true;
+			this.buttonImport.Click += new System.EventHandler(this.OnImport);
+			// 
+			// buttonRemoveAsset
+			// 
+			this.buttonRemoveAsset.ForeColor = System.Drawing.Color.Black;
+			this.buttonRemoveAsset.Location = new System.Drawing.Point(436, 41);
+			this.buttonRemoveAsset.Name = "buttonRemoveAsset";
+			this.buttonRemoveAsset.Size = new System.Drawing.Size(75, 23);
+			this.buttonRemoveAsset.TabIndex = 4;
+			this.buttonRemoveAsset.Text = "Remove";
+			this.buttonRemoveAsset.UseVisualStyleBackColor = true;
+			this.buttonRemoveAsset.Click += new System.EventHandler(this.OnRemoveAssets);
+			// 
+			// buttonDone
+			// 
+			this.buttonDone.ForeColor = System.Drawing.Color.Black;
+			this.buttonDone.Location = new System.Drawing.Point(785, 437);
+			this.buttonDone.Name = "buttonDone";
+			this.buttonDone.Size = new System.Drawing.Size(75, 23);
+			this.buttonDone.TabIndex = 5;
+			this.buttonDone.Text = "Done";
+			this.buttonDone.UseVisualStyleBackColor = true;
+			this.buttonDone.Click += new System.EventHandler(this.OnDone);
+			// 
+			// buttonSelectAll
+			// 
+			this.buttonSelectAll.Location = new System.Drawing.Point(193, 438);
+			this.buttonSelectAll.Name = "buttonSelectAll";
+			this.buttonSelectAll.Size = new System.Drawing.Size(75, 22);
+			this.buttonSelectAll.TabIndex = 6;
+			this.buttonSelectAll.Text = "All";
+			this.buttonSelectAll.UseVisualStyleBackColor = true;
+			this.buttonSelectAll.Click += new System.EventHandler(this.buttonSelectAll_Click);
+			// 
+			// buttonSelectNotImported
+			// 
+			this.buttonSelectNotImported.Location = new System.Drawing.Point(274, 438);
+			this.buttonSelectNotImported.Name = "buttonSelectNotImported";
+			this.buttonSelectNotImported.Size = new System.Drawing.Size(75, 22);
+			this.buttonSelectNotImported.TabIndex = 6;
+			this.buttonSelectNotImported.Text = "Not imported";
+			this.buttonSelectNotImported.UseVisualStyleBackColor = true;
+			this.buttonSelectNotImported.Click += new System.EventHandler(this.buttonSelectNotImported_Click);
+			// 
+			// buttonSelectNone
+			// 
+			this.buttonSelectNone.Location = new System.Drawing.Point(355, 438);
+			this.buttonSelectNone.Name = "buttonSelectNone";
+			this.buttonSelectNone.Size = new System.Drawing.Size(75, 22);
+			this.buttonSelectNone.TabIndex = 6;
+			this.buttonSelectNone.Text = "None";
+			this.buttonSelectNone.UseVisualStyleBackColor = true;
+			this.buttonSelectNone.Click += new System.EventHandler(this.buttonSelectNone_Click);
+			// 
+			// label1
+			// 
+			this.label1.AutoSize = true;
+			this.label1.Location = new System.Drawing.Point(150, 443);
+			this.label1.Name = "label1";
+			this.label1.Size = new System.Drawing.Size(37, 13);
+			this.label1.TabIndex = 7;
+			this.label1.Text = "Select";
+			// 
+			// ImportAssetsForm
+			// 
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
+			this.BackColor = System.Drawing.SystemColors.Control;
+			this.ClientSize = new System.Drawing.Size(868, 472);
+			this.Controls.Add(this.label1);
+			this.Controls.Add(this.buttonSelectNone);
+			this.Controls.Add(this.buttonSelectNotImported);
+			this.Controls.Add(this.buttonSelectAll);
+			this.Controls.Add(this.buttonDone);
+			this.Controls.Add(this.buttonRemoveAsset);
+			this.Controls.Add(this.buttonImport);
+			this.Controls.Add(this.page1);
+			this.Controls.Add(this.listViewAssets);
+			this.Controls.Add(this.buttonAddAssets);
+			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+			this.MaximizeBox = false;
+			this.MaximumSize = new System.Drawing.Size(1725, 500);
+			this.MinimizeBox = false;
+			this.MinimumSize = new System.Drawing.Size(725, 500);
+			this.Name = "ImportAssetsForm";
+			this.ShowIcon = false;
+			this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Hide;
+			this.Text = "Import Assets";
+			this.Load += new System.EventHandler(this.ImportAssetsForm_Load);
+			this.page1.ResumeLayout(false);
+			this.groupBoxThumbnail.ResumeLayout(false);
+			((System.ComponentModel.ISupportInitialize)(this.pictureBoxThumbnail)).EndInit();
+			this.groupBoxDescription.ResumeLayout(false);
+			this.groupBoxDescription.PerformLayout();
+			this.ResumeLayout(false);
+			this.PerformLayout();
+
+		}
+
+		public ImportAssetsForm()
+		{
+			this.InitializeComponent();
+		}
+
+		private void ImportAssetsForm_Load(object sender, EventArgs e)
+		{
+			this.errorReport = ReportFactory.CreateReportForm();
+			this.hasExistingGuid = false;
+			this.assets = new Dictionary<Guid, object>();
+			this.ValidateForm();
+		}
+
+		private void OnAddAssets(object sender, EventArgs e)
+		{
+			string path;
+			if (Properties.Settings.Default.LastAssetDirectory == null)
+			{
+				path = Application.StartupPath;
+			}
+			else
+			{
+				path = ((Properties.Settings.Default.LastAssetDirectory.Length > 0) ? Properties.Settings.Default.LastAssetDirectory : Application.StartupPath);
+			}
+			IEnumerable<string> files = null;
+			if (FileBrowser.OpenBrowseForAssetFiles(path, ref files))
+			{
+				foreach (string text in files)
+				{
+					Properties.Settings.Default.LastAssetDirectory = text;
+					string extension = Path.GetExtension(text);
+					if (extension == ".compiledenvironment")
+					{
+						CompiledEnvironmentFile compiledEnvironmentFile = CompiledEnvironmentFile.LoadHeader(text);
+						if (!this.assets.ContainsKey(compiledEnvironmentFile.AssetGuid))
+						{
+							bool flag = AssetManager.Instance.CompiledAssetPathNames.ContainsKey(compiledEnvironmentFile.AssetGuid);
+							this.hasExistingGuid |= flag;
+							ListViewItem listViewItem = new ListViewItem(new string[]
+							{
+								compiledEnvironmentFile.Name, 
+								"Environment", 
+								flag.ToString()
+							});
+							listViewItem.Tag = compiledEnvironmentFile.AssetGuid;
+							this.listViewAssets.Items.Add(listViewItem);
+							EnvironmentData value = new EnvironmentData(text, compiledEnvironmentFile);
+							this.assets.Add(compiledEnvironmentFile.AssetGuid, value);
+						}
+					}
+					else if (extension == ".compiledobject")
+					{
+						CompiledObjectFile compiledObjectFile = (CompiledObjectFile)CompiledObjectFile.LoadHeader(text);
+						if (!this.assets.ContainsKey(compiledObjectFile.AssetGuid))
+						{
+							bool flag2 = AssetManager.Instance.CompiledAssetPathNames.ContainsKey(compiledObjectFile.AssetGuid);
+							this.hasExistingGuid |= flag2;
+							ListViewItem listViewItem2 = new ListViewItem(new string[]
+							{
+								compiledObjectFile.Name, 
+								"Object", 
+								flag2.ToString()
+							});
+							listViewItem2.Tag = compiledObjectFile.AssetGuid;
+							this.listViewAssets.Items.Add(listViewItem2);
+							ObjectData value2 = new ObjectData(text, compiledObjectFile);
+							this.assets.Add(compiledObjectFile.AssetGuid, value2);
+						}
+					}
+					else if (extension == ".compiledbillboard")
+					{
+						CompiledBillboardFile compiledBillboardFile = (CompiledBillboardFile)CompiledBillboardFile.LoadHeader(text);
+						if (!this.assets.ContainsKey(compiledBillboardFile.AssetGuid))
+						{
+							bool flag3 = AssetManager.Instance.CompiledAssetPathNames.ContainsKey(compiledBillboardFile.AssetGuid);
+							this.hasExistingGuid |= flag3;
+							ListViewItem listViewItem3 = new ListViewItem(new string[]
+							{
+								compiledBillboardFile.Name, 
+								"Object", 
+								flag3.ToString()
+							});
+							listViewItem3.Tag = compiledBillboardFile.AssetGuid;
+							this.listViewAssets.Items.Add(listViewItem3);
+							BillboardData value3 = new BillboardData(text, compiledBillboardFile);
+							this.assets.Add(compiledBillboardFile.AssetGuid, value3);
+						}
+					}
+					else if (extension == ".compiledcharacter")
+					{
+						CompiledCharacterFile compiledCharacterFile = CompiledCharacterFile.LoadHeader(text);
+						if (!this.assets.ContainsKey(compiledCharacterFile.AssetGuid))
+						{
+							bool flag4 = AssetManager.Instance.CompiledAssetPathNames.ContainsKey(compiledCharacterFile.AssetGuid);
+							this.hasExistingGuid |= flag4;
+							ListViewItem listViewItem4 = new ListViewItem(new string[]
+							{
+								compiledCharacterFile.Name, 
+								"Character", 
+								flag4.ToString()
+							});
+							listViewItem4.Tag = compiledCharacterFile.AssetGuid;
+							this.listViewAssets.Items.Add(listViewItem4);
+							CharacterData value4 = new CharacterData(text, compiledCharacterFile);
+							this.assets.Add(compiledCharacterFile.AssetGuid, value4);
+						}
+					}
+					else if (extension == ".assets")
+					{
+						AssetPackageFile assetPackageFile = AssetPackageFile.LoadHeaders(text);
+						foreach (KeyValuePair<Guid, AssetHeader> current in assetPackageFile.AssetHeaders)
+						{
+							if (!this.assets.ContainsKey(current.Key))
+							{
+								AssetPackageData value5 = new AssetPackageData(assetPackageFile, current.Key);
+								bool flag5 = false;
+								flag5 = AssetManager.Instance.CompiledAssetPathNames.ContainsKey(current.Key);
+								if (!flag5)
+								{
+									if (current.Value.OriginalRelativePathName != "")
+									{
+										string path2 = Path.Combine(Application.StartupPath, current.Value.OriginalRelativePathName);
+										if (File.Exists(path2))
+										{
+											flag5 = true;
+										}
+									}
+								}
+								this.hasExistingGuid |= flag5;
+								string[] array = new string[3];
+								array[0] = current.Value.Name;
+								array[2] = flag5.ToString();
+								switch (current.Value.Type)
+								{
+								case AssetHeader.AssetType.Character:
+									array[1] = "Character";
+									break;
+								case AssetHeader.AssetType.Environment:
+									array[1] = "Environment";
+									break;
+								case AssetHeader.AssetType.Object:
+									array[1] = "Object";
+									break;
+								case AssetHeader.AssetType.Billboard:
+									array[1] = "Billboard";
+									break;
+								}
+								ListViewItem value6 = new ListViewItem(array)
+								{
+									Tag = current.Key
+								};
+								this.listViewAssets.Items.Add(value6);
+								this.assets.Add(current.Key, value5);
+							}
+						}
+					}
+				}
+				this.ValidateForm();
+			}
+		}
+
+		private void OnRemoveAssets(object sender, EventArgs e)
+		{
+			foreach (ListViewItem listViewItem in this.listViewAssets.SelectedItems)
+			{
+				Guid key = (Guid)listViewItem.Tag;
+				this.assets.Remove(key);
+				this.listViewAssets.Items.Remove(listViewItem);
+			}
+			this.hasExistingGuid = false;
+			using (Dictionary<Guid, object>.Enumerator enumerator2 = this.assets.GetEnumerator())
+			{
+				while (enumerator2.MoveNext())
+				{
+					KeyValuePair<Guid, object> current = enumerator2.Current;
+					if (AssetManager.Instance.CompiledAssetPathNames.ContainsKey(current.Key))
+					{
+						this.hasExistingGuid = true;
+						break;
+					}
+				}
+			}
+			this.ValidateForm();
+		}
+
+		private void OnImport(object sender, EventArgs e)
+		{
+			this.errorReport.Clear();
+			this.errorReport.AutoShowOnNewMessage(false);
+			Dratavex.Progress.IProgressReport progressReport = null;
+			if (this.hasExistingGuid && MessageBox.Show("This will overwrite existing matching assets, do you still wish to proceed?", "Overwrite?", MessageBoxButtons.YesNo) == DialogResult.No)
+			{
+				return;
+			}
+			try
+			{
+				List<Guid> list = new List<Guid>();
+				progressReport = ProgressTask.Start("Importing Assets...", this.assets.Count + this.listViewAssets.Items.Count + 2);
+				Dictionary<AssetPackageFile, List<Guid>> dictionary = new Dictionary<AssetPackageFile, List<Guid>>();
+				progressReport.UpdateStatus("importing assets");
+				progressReport.Step();
+				foreach (KeyValuePair<Guid, object> current in this.assets)
+				{
+					if (current.Value is AssetPackageData)
+					{
+						AssetPackageData assetPackageData = (AssetPackageData)current.Value;
+						if (!dictionary.ContainsKey(assetPackageData.AssetPackage))
+						{
+							dictionary.Add(assetPackageData.AssetPackage, new List<Guid>());
+						}
+						dictionary[assetPackageData.AssetPackage].Add(current.Key);
+					}
+					else
+					{
+						if (!this.ImportAsset(current.Key, current.Value))
+						{
+							list.Add(current.Key);
+						}
+						progressReport.Step();
+					}
+				}
+				foreach (KeyValuePair<AssetPackageFile, List<Guid>> current2 in dictionary)
+				{
+					try
+					{
+						current2.Key.Load();
+					}
+					catch
+					{
+						this.errorReport.AddError("Failed to load asset package", string.Format("A problem occured while loading asset package \"{0}\".", current2.Key.LoadedFilePath));
+						continue;
+					}
+					foreach (Guid current3 in current2.Value)
+					{
+						bool flag = true;
+						string text = "";
+						AssetPackageData assetPackageData2 = (AssetPackageData)this.assets[current3];
+						if (assetPackageData2.Header.OriginalRelativePathName == "")
+						{
+							if (!AssetManager.Instance.CompiledAssetPathNames.ContainsKey(current3))
+							{
+								AssetHeader.AssetType type = assetPackageData2.Header.Type;
+								if (type != AssetHeader.AssetType.Character)
+								{
+									if (type != AssetHeader.AssetType.Environment)
+									{
+										if (type != AssetHeader.AssetType.Object)
+										{
+											if (type == AssetHeader.AssetType.Billboard)
+											{
+												text = Application.StartupPath + string.Format("\\Billboards\\{0} {1}.compiledbillboard", assetPackageData2.Header.Name, current3);
+											}
+										}
+										else
+										{
+											text = Application.StartupPath + string.Format("\\Objects\\{0} {1}.compiledobject", assetPackageData2.Header.Name, current3);
+										}
+									}
+									else
+									{
+										text = Application.StartupPath + string.Format("\\Environments\\{0} {1}.compiledenvironment", assetPackageData2.Header.Name, current3);
+									}
+								}
+								else
+								{
+									text = Application.StartupPath + string.Format("\\Characters\\{0} {1}.compiledcharacter", assetPackageData2.Header.Name, current3);
+								}
+								if (File.Exists(text))
+								{
+									DialogResult dialogResult = MessageBox.Show(string.Concat(new string[]
+									{
+										"A different asset with a matching filename exists, ",
+										"replacing the asset will affect scenes using this asset. ",
+										"Do you want to replace the asset with the imported asset?"
+									}), "Replace asset?", MessageBoxButtons.YesNo);
+									if (dialogResult == DialogResult.No)
+									{
+										flag = false;
+										list.Add(current3);
+										this.errorReport.AddError("Asset not Imported", string.Format("Asset was not imported due to asset with a matching filename \"{0}\".", Path.GetFileName(text)));
+									}
+								}
+							}
+							else
+							{
+								text = AssetManager.Instance.CompiledAssetPathNames[current3];
+							}
+						}
+						else
+						{
+							text = Path.Combine(Application.StartupPath, assetPackageData2.Header.OriginalRelativePathName);
+							if (AssetManager.Instance.CompiledAssetPathNames.ContainsKey(current3))
+							{
+								string text2 = AssetManager.Instance.CompiledAssetPathNames[current3];
+								if (text.ToLower() != text2.ToLower())
+								{
+									if (File.Exists(text))
+									{
+										DialogResult dialogResult2 = MessageBox.Show(string.Format("{0}{1}{2}", "A different asset with a matching filename exists, ", "replacing the asset will affect scenes using this asset. ", "Do you want to replace the asset with the imported asset?"), "Replace asset?", MessageBoxButtons.YesNo);
+										if (dialogResult2 == DialogResult.Yes)
+										{
+											try
+											{
+												File.Delete(text2);
+											}
+											catch
+											{
+												flag = false;
+												list.Add(current3);
+												this.errorReport.AddError("Asset delete error", string.Format("An error occured while attempting to delete asset at \"{0}\".", Path.GetFileName(text2)));
+											}
+										}
+										else
+										{
+											flag = false;
+											list.Add(current3);
+											this.errorReport.AddError("Asset not imported", string.Format("Asset was not imported due to existence of matching asset \"{0}\".", Path.GetFileName(text2)));
+										}
+									}
+									else
+									{
+										DialogResult dialogResult3 = MessageBox.Show(string.Format("{0}{1}{2}", "A matching asset with a different file name exists, ", "replacing the matching asset may break Dependencies in some scenes. ", "Do you want to replace the matching asset with the imported asset?"), "Replace matching asset?", MessageBoxButtons.YesNo);
+										if (dialogResult3 == DialogResult.Yes)
+										{
+											try
+											{
+												File.Delete(text2);
+											}
+											catch
+											{
+												flag = false;
+												list.Add(current3);
+												this.errorReport.AddError("Asset delete error", string.Format("An error occured while attempting to delete asset at \"{0}\".", Path.GetFileName(text2)));
+											}
+										}
+										else
+										{
+											flag = false;
+											list.Add(current3);
+											this.errorReport.AddError("Asset not Imported", string.Format("Asset was not imported due to existence of matching asset \"{0}\".", Path.GetFileName(text2)));
+										}
+									}
+								}
+							}
+							else if (File.Exists(text))
+							{
+								DialogResult dialogResult4 = MessageBox.Show(string.Concat(new string[]
+								{
+									"A different asset with a matching filename exists, ",
+									"replacing the asset will affect scenes using this asset. ",
+									"Do you want to replace the asset with the imported asset?"
+								}), "Replace asset?", MessageBoxButtons.YesNo);
+								if (dialogResult4 == DialogResult.No)
+								{
+									flag = false;
+									list.Add(current3);
+									this.errorReport.AddError("Asset not Imported", string.Format("Asset was not imported due to asset with a matching filename \"{0}\".", Path.GetFileName(text)));
+								}
+							}
+						}
+						if (flag)
+						{
+							try
+							{
+								File.WriteAllBytes(text, current2.Key.GetAssetData(current3));
+							}
+							catch
+							{
+								this.errorReport.AddError("Asset file created problem", string.Format("There was a problem extracting packaged asset \"{0}\", from asset package \"{1}\".", assetPackageData2.Header.Name, current2.Key.LoadedFilePath));
+								list.Add(current3);
+							}
+						}
+						progressReport.Step();
+					}
+				}
+				progressReport.Step("Updating interface...");
+				foreach (ListViewItem listViewItem in this.listViewAssets.Items)
+				{
+					Guid item = (Guid)listViewItem.Tag;
+					if (!list.Contains(item))
+					{
+						listViewItem.BackColor = Color.Green;
+						listViewItem.SubItems[2] = new ListViewItem.ListViewSubItem(listViewItem, "True");
+						this.hasExistingGuid = true;
+					}
+					else
+					{
+						listViewItem.BackColor = Color.Red;
+					}
+					progressReport.Step();
+				}
+				if (!this.errorReport.HasErrors())
+				{
+					this.errorReport.AddInfo("Success!", "Assets sucessfully imported.");
+				}
+				progressReport.End();
+			}
+			catch (Exception ex)
+			{
+				this.errorReport.AddError("Asset import failure", string.Format("The asset import failed unexpectedly - {0}", ex.Message));
+				progressReport.End();
+			}
+			this.errorReport.ShowIfNotEmpty();
+			this.listViewAssets.SelectedItems.Clear();
+			AssetManager.Instance.Refresh();
+			if (this.hasExistingGuid && MainForm.CurrentSceneFile != null)
+			{
+				MainForm.TheMainForm.MarkCurrentSceneDirty(true);
+			}
+		}
+
+		private void OnDone(object sender, EventArgs e)
+		{
+			base.DialogResult = DialogResult.Cancel;
+		}
+
+		private void OnSelectedIndexChanged(object sender, EventArgs e)
+		{
+			this.UpdatePreview();
+			this.ValidateForm();
+		}
+
+		private bool ImportAsset(Guid assetGuid, object asset)
+		{
+			string text = "";
+			string text2 = "";
+			if (AssetManager.Instance.CompiledAssetPathNames.ContainsKey(assetGuid))
+			{
+				text = AssetManager.Instance.CompiledAssetPathNames[assetGuid];
+				if (asset is CharacterData)
+				{
+					text2 = ((CharacterData)asset).FilePath;
+				}
+				else if (asset is ObjectData)
+				{
+					text2 = ((ObjectData)asset).FilePath;
+				}
+				else if (asset is EnvironmentData)
+				{
+					text2 = ((EnvironmentData)asset).FilePath;
+				}
+			}
+			else if (asset is CharacterData)
+			{
+				CharacterData characterData = (CharacterData)asset;
+				text = string.Format("{0}\\Characters\\{1} {2}{3}", new object[]
+				{
+					Application.StartupPath,
+					characterData.Header.Name,
+					assetGuid,
+					Path.GetExtension(characterData.FilePath)
+				});
+				text2 = characterData.FilePath;
+			}
+			else if (asset is ObjectData)
+			{
+				ObjectData objectData = (ObjectData)asset;
+				text = string.Format("{0}\\Objects\\{1} {2}{3}", new object[]
+				{
+					Application.StartupPath,
+					objectData.Header.Name,
+					assetGuid,
+					Path.GetExtension(objectData.FilePath)
+				});
+				text2 = objectData.FilePath;
+			}
+			else if (asset is EnvironmentData)
+			{
+				EnvironmentData environmentData = (EnvironmentData)asset;
+				text = string.Format("{0}\\Environments\\{1} {2}{3}", new object[]
+				{
+					Application.StartupPath,
+					environmentData.Header.Name,
+					assetGuid,
+					Path.GetExtension(environmentData.FilePath)
+				});
+				text2 = environmentData.FilePath;
+			}
+			if (text2 == "")
+			{
+				this.errorReport.AddError("Unrecognised asset type", string.Format("\"{0}\" was not a recognised asset type.", asset.ToString()));
+				return false;
+			}
+			return this.SafeCopyFile(text2, text);
+		}
+
+		private bool SafeCopyFile(string source, string destination)
+		{
+			bool result;
+			if (source != destination)
+			{
+				try
+				{
+					File.Copy(source, destination, true);
+					result = true;
+				}
+				catch
+				{
+					MessageBox.Show(string.Format("", Path.GetFileName(source)), "Could Not Copy");
+					this.errorReport.AddError("Could not copy file", string.Format("Could not copy file \"{0}\", another process may be using the file.", Path.GetFileName(source)));
+					result = false;
+				}
+			}
+			else
+			{
+				result = true;
+			}
+			return result;
+		}
+
+		private void UpdatePreview()
+		{
+			if (this.listViewAssets.SelectedItems.Count != 1)
+			{
+				this.pictureBoxThumbnail.Image = null;
+				this.textBoxDescription.Text = "";
+				return;
+			}
+			ListViewItem listViewItem = this.listViewAssets.SelectedItems[0];
+			if (listViewItem.Text == "")
+			{
+				this.pictureBoxThumbnail.Image = null;
+				this.textBoxDescription.Text = "";
+				return;
+			}
+			Guid key = (Guid)listViewItem.Tag;
+			byte[] array = null;
+			if (this.assets[key] is ObjectData)
+			{
+				ObjectData objectData = (ObjectData)this.assets[key];
+				array = objectData.Header.ThumbnailData;
+				this.textBoxDescription.Text = objectData.Header.Description;
+			}
+			else if (this.assets[key] is CharacterData)
+			{
+				CharacterData characterData = (CharacterData)this.assets[key];
+				array = characterData.Header.ThumbnailData;
+				this.textBoxDescription.Text = characterData.Header.Description;
+			}
+			else if (this.assets[key] is EnvironmentData)
+			{
+				EnvironmentData environmentData = (EnvironmentData)this.assets[key];
+				array = environmentData.Header.ThumbnailData;
+				this.textBoxDescription.Text = environmentData.Header.Description;
+			}
+			else if (this.assets[key] is AssetPackageData)
+			{
+				AssetPackageData assetPackageData = (AssetPackageData)this.assets[key];
+				array = assetPackageData.Header.Thumbnail;
+				this.textBoxDescription.Text = assetPackageData.Header.Description;
+			}
+			if (array != null)
+			{
+				using (MemoryStream memoryStream = new MemoryStream(array))
+				{
+					this.pictureBoxThumbnail.Image = Image.FromStream(memoryStream);
+				}
+			}
+		}
+
+		private void ValidateForm()
+		{
+			this.buttonRemoveAsset.Enabled = (this.listViewAssets.SelectedItems.Count > 0);
+			this.buttonImport.Enabled = (this.listViewAssets.SelectedItems.Count > 0);
+		}
+
+		private void CopyContentsOfDirectory(string directoryPath, string assetName, int depth)
+		{
+			if (!Directory.Exists(directoryPath))
+			{
+				Directory.CreateDirectory(directoryPath);
+			}
+			string text = directoryPath;
+			int num = 0;
+			for (int i = 0; i < depth; i++)
+			{
+				num = text.LastIndexOf("\\");
+				text = text.Substring(0, num);
+			}
+			string text2 = directoryPath.Substring(num + 1);
+			string path = string.Concat(new string[]
+			{
+				Application.StartupPath,
+				"\\VBS2\\importDir\\",
+				Path.GetFileNameWithoutExtension(assetName),
+				"\\",
+				text2
+			});
+			if (!Directory.Exists(path))
+			{
+				Directory.CreateDirectory(string.Concat(new string[]
+				{
+					Application.StartupPath,
+					"\\VBS2\\importDir\\",
+					Path.GetFileNameWithoutExtension(assetName),
+					"\\",
+					text2
+				}));
+			}
+			string[] files = Directory.GetFiles(directoryPath);
+			int num2;
+			if (files.Length > 0)
+			{
+				string[] array = files;
+				for (num2 = 0; num2 < array.Length; num2++)
+				{
+					string text3 = array[num2];
+					string destination = string.Concat(new string[]
+					{
+						Application.StartupPath,
+						"\\VBS2\\importDir\\",
+						Path.GetFileNameWithoutExtension(assetName),
+						"\\",
+						text2,
+						"\\",
+						Path.GetFileName(text3)
+					});
+					this.SafeCopyFile(text3, destination);
+				}
+			}
+			string[] directories = Directory.GetDirectories(directoryPath);
+			if (directories.Length > 0)
+			{
+				string[] array2 = directories;
+				for (num2 = 0; num2 < array2.Length; num2++)
+				{
+					string directoryPath2 = array2[num2];
+					this.CopyContentsOfDirectory(directoryPath2, assetName, depth + 1);
+				}
+			}
+		}
+
+		private void CreateFoldersForPBOExtract(string assetName, string expandedPath)
+		{
+			int num = assetName.IndexOf("\\");
+			if (num == -1)
+			{
+				return;
+			}
+			expandedPath = expandedPath + "\\" + assetName.Substring(0, num);
+			string path = Application.StartupPath + "\\VBS2\\importDir\\PBOExtract\\" + expandedPath;
+			Directory.CreateDirectory(path);
+			string assetName2 = assetName.Substring(num + 1);
+			this.CreateFoldersForPBOExtract(assetName2, expandedPath);
+		}
+
+		private void buttonSelectAll_Click(object sender, EventArgs e)
+		{
+			this.listViewAssets.SelectedItems.Clear();
+			foreach (ListViewItem listViewItem in this.listViewAssets.Items)
+			{
+				listViewItem.Selected = true;
+			}
+			this.listViewAssets.Focus();
+		}
+
+		private void buttonSelectNotImported_Click(object sender, EventArgs e)
+		{
+			this.listViewAssets.SelectedItems.Clear();
+			foreach (ListViewItem listViewItem in this.listViewAssets.Items)
+			{
+				if (listViewItem.SubItems.Count >= 3 && listViewItem.SubItems[2].Text == "False")
+				{
+					listViewItem.Selected = true;
+				}
+			}
+			this.listViewAssets.Focus();
+		}
+
+		private void buttonSelectNone_Click(object sender, EventArgs e)
+		{
+			this.listViewAssets.SelectedItems.Clear();
+			this.listViewAssets.Focus();
+		}
+	}
+}

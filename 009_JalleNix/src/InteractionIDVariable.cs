@@ -1,0 +1,33 @@
+using System.Runtime.CompilerServices;
+
+namespace JalleNix
+{
+    internal class InteractionIDVariable : Variable
+    {
+        private string interactionName;
+
+		/// <summary>
+		/// The variable name is the interaction name plus "_InteractionID", e.g. "Door" gives
+		/// "Door_InteractionID".
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public InteractionIDVariable(string interactionName) :
+            base(string.Format("{0}_InteractionID", (object)interactionName))
+        {
+            this.interactionName = interactionName;
+        }
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override string GetDeclarationScript()
+        {
+            return string.Format("integer {0}", (object)this.Name);
+        }
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override string GetInitialisationScript()
+        {
+            // Looks the interaction up by name at runtime, so the ID is not fixed at export time.
+            return string.Format("{0} := GetInteraction( \"{1}\" )", (object)this.Name, (object)this.interactionName);
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using System;
+using System.Text.RegularExpressions;
+
+namespace JalleNix
+{
+	public abstract class Variable
+	{
+        private string name;
+		public abstract string GetDeclarationScript();
+		public abstract string GetInitialisationScript();
+		public static string CreateValidIdentifier(string name)
+		{
+			// Each disallowed character becomes one underscore, so length is kept; "a b-c" gives
+			// "a_b_c". Leading digits are not altered.
+			Regex invalidChars = new Regex(@"[^\p{Ll}\p{Lu}\p{Lt}\p{Lo}\p{Nd}\p{Nl}\p{Mn}\p{Mc}\p{Cf}\p{Pc}\p{Lm}]");
+			return invalidChars.Replace(name, "_");
+		}
+        public Variable(string name)
+        {
+            // The name is sanitised once here, so Name always returns the identifier form.
+            this.name = CreateValidIdentifier(name);
+        }
+        public string Name
+        {
+            get
+            {
+                return name;
+            }
+        }
+	}
+}
