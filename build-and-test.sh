@@ -1,0 +1,12 @@
+#!/usr/bin/env bash
+# Installs what is missing (Mono, Xvfb), builds every part and runs the tests under Mono and Xvfb.
+set -euo pipefail
+cd "$(dirname "$0")"
+if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null; then
+    SUDO=$(command -v sudo >/dev/null && [ "$(id -u)" != 0 ] && echo sudo || true)
+    $SUDO apt-get update
+    DEBIAN_FRONTEND=noninteractive $SUDO apt-get install -y mono-complete xvfb xauth
+fi
+dotnet build Games.sln -nologo
+export MONO_IOMAP=all
+xvfb-run -a mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe tests/Dratavex.Tests/bin/Debug/net48/Dratavex.Tests.dll
