@@ -1076,6 +1076,20 @@ namespace TalraTec
 				private set { node = value; }
 			}
 
+			/// <summary>
+			/// Starts with an empty contact list on every border of the node.
+			/// </summary>
+			/// <param name="node"></param>
+			public WireConnections(Node node)
+			{
+				Node = node;
+				Contacts = new EnumArray<List<Contact>, NodeBorder>();
+				foreach (NodeBorder border in EnumHelper.Enumerate<NodeBorder>())
+				{
+					Contacts[border] = new List<Contact>();
+				}
+			}
+
 			private EnumArray<List<Contact>, NodeBorder> contacts;
 			/// <summary>
 			/// The collection of contacts attached to this node.
@@ -1114,6 +1128,17 @@ namespace TalraTec
 				{
 					get { return type; }
 					private set { type = value; }
+				}
+
+				/// <summary>
+				/// Records which end of the wire attaches at this contact.
+				/// </summary>
+				/// <param name="wire"></param>
+				/// <param name="wire_contact_type"></param>
+				public Contact(Wire wire, WireContactType wire_contact_type)
+				{
+					Wire = wire;
+					WireContactType = wire_contact_type;
 				}
 			}
 		}

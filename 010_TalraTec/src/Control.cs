@@ -187,6 +187,26 @@ namespace TalraTec
         {
         }
 
+        public Control(Canvas canvas)
+        {
+            box_select_pen_ = new Pen(Color.Black);
+            box_select_pen_.DashStyle = DashStyle.Dash;
+            selection_pen_ = new Pen(Color.Orange, 3f);
+            dragging_pen_ = new Pen(Color.Gray);
+            dragging_pen_.DashStyle = DashStyle.Dot;
+            wire_connect_highlight_brush_ = new SolidBrush(Color.FromArgb(128, Color.LimeGreen));
+            selected_nodes_ = new List<Node>();
+            selected_comments_ = new List<Comment>();
+            edit_mode_ = new EditMode_Normal();
+
+            InitializeComponent();
+
+            Resources.ResourcesDisposed += new Resources.ResourcesDisposedEventHandler(OnResourcesDisposed);
+            resources_ = true;
+
+            RegisterData(canvas);
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing)

@@ -48,7 +48,7 @@ namespace TalraTec {
 			return -1;
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static Type AtIndex<Type>(IEnumerable<Type> enumerable, int index) {
+		public static Type AtIndex<Type>(this IEnumerable<Type> enumerable, int index) {
 			foreach (Type t in enumerable) {
 				if (index-- == 0)
 					return t;

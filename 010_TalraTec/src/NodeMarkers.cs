@@ -20,6 +20,46 @@ namespace TalraTec
         public CanvasPoint ContactPoint { get; private set; }
 
         /// <summary>
+        /// The image sits just outside the node on its own border, centred along it, and the
+        /// contact point is the middle of the image's outer edge. Without an image both are the
+        /// border point.
+        /// </summary>
+        protected NodeMarker(Node node, NodeBorder border, int position_index, int type_index, Image image, CanvasPoint border_point)
+        {
+            Node = node;
+            Border = border;
+            PositionIndex = position_index;
+            TypeIndex = type_index;
+            Image = image;
+            border_point_ = border_point;
+            image_top_left_ = border_point;
+            ContactPoint = border_point;
+
+            if (image != null)
+            {
+                switch (border)
+                {
+                    case NodeBorder.Top:
+                        image_top_left_ = border_point - new CanvasDirection(image.Width / 2, image.Height);
+                        ContactPoint = border_point - new CanvasDirection(0, image.Height);
+                        break;
+                    case NodeBorder.Bottom:
+                        image_top_left_ = border_point - new CanvasDirection(image.Width / 2, 0);
+                        ContactPoint = border_point + new CanvasDirection(0, image.Height);
+                        break;
+                    case NodeBorder.Left:
+                        image_top_left_ = border_point - new CanvasDirection(image.Width, image.Height / 2);
+                        ContactPoint = border_point - new CanvasDirection(image.Width, 0);
+                        break;
+                    case NodeBorder.Right:
+                        image_top_left_ = border_point - new CanvasDirection(0, image.Height / 2);
+                        ContactPoint = border_point + new CanvasDirection(image.Width, 0);
+                        break;
+                }
+            }
+        }
+
+        /// <summary>
         /// Hit test against the border point, not the contact point or the image. A creation marker
         /// never reports a hit while its node shows no creation markers.
         /// </summary>

@@ -37,6 +37,15 @@ namespace TalraTec
             /// </summary>
             private static EnumArray<Image, NodeBorder> creation_markers_ = new EnumArray<Image, NodeBorder>();
 
+            /// <summary>
+            /// The image is drawn for the top border; the other borders get turned copies of it.
+            /// </summary>
+            public CreationMarkerImageIndexer(Image image)
+            {
+                foreach (var border in EnumHelper.Enumerate<NodeBorder>())
+                    creation_markers_[border] = Turned(image, border);
+            }
+
             ~CreationMarkerImageIndexer() { Dispose(false); }
 
             public void Dispose() { Dispose(true); GC.SuppressFinalize(this); }
@@ -68,6 +77,12 @@ namespace TalraTec
         {
             private static EnumArray<Image, NodeBorder> wire_contact_markers_ = new EnumArray<Image, NodeBorder>();
 
+            public ContactMarkerImageIndexer(Image image)
+            {
+                foreach (var border in EnumHelper.Enumerate<NodeBorder>())
+                    wire_contact_markers_[border] = Turned(image, border);
+            }
+
             ~ContactMarkerImageIndexer() { Dispose(false); }
 
             public void Dispose()
@@ -88,6 +103,24 @@ namespace TalraTec
             }
 
             public Image this[NodeBorder border] { get { return wire_contact_markers_[border]; } }
+        }
+
+        /// <summary>
+        /// An image drawn for the top border, turned to face outward from the given border. The top
+        /// border keeps the image itself; the others get turned copies.
+        /// </summary>
+        private static Image Turned(Image image, NodeBorder border)
+        {
+            if (border == NodeBorder.Top)
+                return image;
+            Image copy = (Image)image.Clone();
+            switch (border)
+            {
+                case NodeBorder.Bottom: copy.RotateFlip(RotateFlipType.Rotate180FlipNone); break;
+                case NodeBorder.Left: copy.RotateFlip(RotateFlipType.Rotate270FlipNone); break;
+                case NodeBorder.Right: copy.RotateFlip(RotateFlipType.Rotate90FlipNone); break;
+            }
+            return copy;
         }
 
         /// <summary>

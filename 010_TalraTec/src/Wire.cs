@@ -8,6 +8,21 @@ namespace TalraTec
         public Node Source { get; internal set; }
         public Node Target { get; internal set; }
 
+        /// <summary>
+        /// Derived from which ends are set.
+        /// </summary>
+        public WireType WireType
+        {
+            get
+            {
+                if (Source != null)
+                {
+                    return Target != null ? WireType.SourceToTarget : WireType.SourceToNowhere;
+                }
+                return Target != null ? WireType.NowhereToTarget : WireType.NowhereToNowhere;
+            }
+        }
+
         private static float arrow_head_height_ = 12f;
         private static float arrow_head_half_width_ = 6f;
 
