@@ -565,6 +565,17 @@ namespace TalraTec
 		}
         #endregion
 
+		// Starts every border with no wires and with its single creation marker
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		protected Node()
+		{
+			foreach (NodeBorder border in EnumHelper.Enumerate<NodeBorder>())
+			{
+				Wires.wires_[border] = new List<Wire>();
+			}
+			RecreateMarkers();
+		}
+
         public readonly CreationMarkersIndexer CreationMarkers = new CreationMarkersIndexer();
 		public readonly ContactMarkersIndexer ContactMarkers = new ContactMarkersIndexer();
 		public readonly WiresIndexer Wires = new WiresIndexer();
