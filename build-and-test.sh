@@ -9,4 +9,4 @@ if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null; then
 fi
 dotnet build Games.sln -nologo
 export MONO_IOMAP=all
-xvfb-run -a mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe tests/Dratavex.Tests/bin/Debug/net48/Dratavex.Tests.dll
+xvfb-run -a mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe tests/Dratavex.Tests/bin/Debug/net48/Dratavex.Tests.dll -parallel none
