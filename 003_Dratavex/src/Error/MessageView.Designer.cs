@@ -85,7 +85,7 @@ namespace Dratavex.Error
 		{
 			foreach (var e in messages)
 			{
-				if (e.ErrorLevel == ErrorLevel.Error)
+				if (e.ErrorLevel == MessageViewItem.Level.Error)
 				{
 					return true;
 				}
@@ -185,6 +185,14 @@ namespace Dratavex.Error
 		#endregion
 
 		#region Constructors
+
+		public MessageView()
+		{
+			messages = new System.Collections.Generic.List<MessageViewItem>();
+			messageBounds = new System.Collections.Generic.Dictionary<MessageViewItem, System.Drawing.RectangleF>();
+
+			InitializeComponent();
+		}
 
 		static MessageView()
 		{

@@ -24,6 +24,13 @@ namespace Dratavex.Error
         /// </summary>
         private Comparison<MessageViewItem> messageComparison;
 
+        public MessageViewForm()
+        {
+            InitializeComponent();
+
+            this.messageComparison = this.MessageComparison;
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && (components != null))

@@ -9,6 +9,14 @@ namespace Dratavex.Error
 
     internal class MessageViewItem
     {
+        internal MessageViewItem(string heading, string detail, Level errorLevel, IReportItemCallback callback)
+        {
+            this.heading = heading;
+            this.detail = detail;
+            this.errorLevel = errorLevel;
+            this.callback = callback;
+        }
+
         /// <summary>
         /// Raised after every expand/collapse so the owner can call CalculateDimensions again and
         /// repaint.

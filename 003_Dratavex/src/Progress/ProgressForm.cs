@@ -17,6 +17,15 @@ namespace Dratavex.Progress
         private Dratavex.Theme.TextBox textBoxInfo;
         private Timer timerUpdate;
 
+        public ProgressForm(string title, int numSubTasks)
+        {
+            InitializeComponent();
+
+            progressData = new ProgressData();
+            this.Text = title;
+            progressBar.Maximum = numSubTasks;
+        }
+
         private void OnFormLoad(object sender, EventArgs e)
         {
 

@@ -36,6 +36,18 @@ namespace Dratavex.Progress
             return startData.ProgressReport;
         }
 
+        /// <summary>
+        /// End a progress task started with Start; a null report (Start failed) is ignored
+        /// </summary>
+        /// <param name="progressReport">IProgressReport returned by Start</param>
+        public static void End(IProgressReport progressReport)
+        {
+            if (progressReport != null)
+            {
+                progressReport.End();
+            }
+        }
+
 #if ! JVC
         [MethodImpl(MethodImplOptions.NoInlining)]
 #endif

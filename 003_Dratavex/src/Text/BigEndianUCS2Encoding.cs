@@ -9,7 +9,7 @@ namespace Dratavex.Text
 	/// encoded using Big-Endian byte order format
 	/// ie. Most Significant byte is first, and Least Significant byte is last
 	/// </summary>
-	internal class BigEndianUCS2Encoding : Encoding
+	internal class BigEndianUCS2Encoding : System.Text.Encoding
 	{
 		static byte[] preamble;
 

@@ -344,7 +344,7 @@ namespace Dratavex.Text
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetToHashString(string original)
         {
-            var encoder = Encoding.ASCII;
+            var encoder = System.Text.Encoding.ASCII;
 
             byte[] byteDecrypt = encoder.GetBytes(original);
 

@@ -6,7 +6,7 @@ namespace Dratavex.Text
     /// <summary>
     /// Fixed two-byte little-endian encoding: one char always maps to exactly two bytes.
     /// </summary>
-    class UCS2Encoding : Encoding
+    class UCS2Encoding : System.Text.Encoding
     {
         static byte[] preamble;
 

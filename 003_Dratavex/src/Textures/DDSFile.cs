@@ -959,8 +959,11 @@ namespace Dratavex.Textures
         #endregion
 
         #region Constructors
-        private DDSFile()
+        public DDSFile()
         {
+            this.alphaBlocks = new List<DXTAlphaBlock3BitLinear>();
+            this.alphaBlocksExplicit = new List<DXTAlphaBlockExplicit>();
+            this.colourBlocks = new List<DXTColourBlock>();
         }
         #endregion
     }

@@ -17,6 +17,15 @@ namespace Dratavex.Theme
         }
 
         /// <summary>
+        /// Gives the control the theme colours.
+        /// </summary>
+        private static void ApplyTheme(System.Windows.Forms.Control control)
+        {
+            control.BackColor = ThemeManager.BackColor;
+            control.ForeColor = ThemeManager.ForeColor;
+        }
+
+        /// <summary>
         /// Colours are always read from ThemeManager; only the setter inherited from the base
         /// remains.
         /// </summary>

@@ -28,6 +28,8 @@ namespace Dratavex.Theme
         private static Color radioButtonBackColor_;
         private static Color checkBoxBackColor_;
         private static Color menuItemForeColor_;
+        private static Color menuStripBackColor_;
+        private static Color menuStripForeColor_;
 
         public static Color BackColor { get { return backColor_; } }
         public static Color ForeColor { get { return foreColor_; } }
@@ -45,6 +47,8 @@ namespace Dratavex.Theme
         public static Color RadioButtonBackColor { get { return radioButtonBackColor_; } }
         public static Color CheckBoxBackColor { get { return checkBoxBackColor_; } }
         public static Color MenuItemForeColor { get { return menuItemForeColor_; } }
+        public static Color MenuStripBackColor { get { return menuStripBackColor_; } }
+        public static Color MenuStripForeColor { get { return menuStripForeColor_; } }
 		
         #endregion
 
@@ -78,6 +82,10 @@ namespace Dratavex.Theme
 
             // Follows the system menu text colour rather than ForeColor.
             menuItemForeColor_ = Color.FromKnownColor(KnownColor.MenuText);
+
+            // Menu strips follow the system menu bar colours.
+            menuStripBackColor_ = Color.FromKnownColor(KnownColor.MenuBar);
+            menuStripForeColor_ = Color.FromKnownColor(KnownColor.MenuText);
         }
 
         #endregion
