@@ -19,6 +19,13 @@ namespace Dratavex.Exceptions
             this.ExpectedVersion = expectedVersion;
         }
 
+        protected UnsupportedVersionException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+            : base(info, context)
+        {
+            this.LoadedVersion = info.GetUInt32("LoadedVersion");
+            this.ExpectedVersion = info.GetUInt32("ExpectedVersion");
+        }
+
         public override void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
         {
             // Calls the base first so the message and stack trace are stored. The two version

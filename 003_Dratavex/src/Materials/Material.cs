@@ -46,6 +46,12 @@ namespace Dratavex.Materials
                 Name = name;
             }
 
+            protected MaterialVar(SerializationInfo info, StreamingContext context)
+            {
+                internalValue = (T)info.GetValue("internalValue", typeof(T));
+                IsSet = info.GetBoolean("isSet");
+            }
+
             #region Members
             private bool isSet;
             public bool IsSet
