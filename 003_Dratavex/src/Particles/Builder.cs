@@ -12,7 +12,12 @@ namespace Dratavex.Particles
     /// </summary>
     public class Event_Transparency : EventWithDuration
     {
-        public OrderedFloatRange Transparency;
+        public OrderedFloatRange Transparency = new OrderedFloatRange();
+
+        public Event_Transparency(TalraTec.CanvasPoint centre)
+            : base(centre)
+        {
+        }
 
         public override void Accept(IEventVisitor visitor)
         {
@@ -22,7 +27,13 @@ namespace Dratavex.Particles
 
     public class Event_Speed : EventWithDuration
     {
-        public OrderedFloatRange Speed;
+        public OrderedFloatRange Speed = new OrderedFloatRange();
+
+        public Event_Speed(TalraTec.CanvasPoint centre)
+            : base(centre)
+        {
+        }
+
         public override void Accept(IEventVisitor visitor) { visitor.Visit(this); }
     }
 
@@ -90,7 +101,7 @@ namespace Dratavex.Particles
                             // node are never added to any timeline.
                             while (n.OutgoingWireCount > 0)
                             {
-                                Wire wire = n.OutgoingWires.AtIndex(0);
+                                Wire wire = IEnumerableHelper.AtIndex(n.OutgoingWires, 0);
                                 n = wire.Target;
                                 timeline.AddEvent((Event)n);
                             }

@@ -31,6 +31,13 @@ namespace Dratavex.Particles
 		private const int spacing_x_ = 110;
 		private const int spacing_y_ = 100;
 
+		protected Event(CanvasPoint centre)
+		{
+			Centre = centre;
+			Width = box_width_;
+			Height = box_height_;
+		}
+
 		public string Name
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -56,7 +63,7 @@ namespace Dratavex.Particles
 			// event repeats the existing one.
 			if (IncomingWireCount == 1)
 			{
-				var w = IncomingWires.AtIndex(0);
+				var w = IEnumerableHelper.AtIndex(IncomingWires, 0);
 				if (w != moving)
 					return (w.Source == source) && (w.Target == this);
 			}
@@ -64,7 +71,7 @@ namespace Dratavex.Particles
 			// A source keeps at most one outgoing wire unless that wire is the one being moved.
 			if (source.OutgoingWireCount == 1)
 			{
-				var o = source.OutgoingWires.AtIndex(0);
+				var o = IEnumerableHelper.AtIndex(source.OutgoingWires, 0);
 				if (o != moving)
 					return false;
 			}

@@ -6,7 +6,13 @@ namespace Dratavex.Particles
     /// </summary>
     public class Event_Alpha : EventWithDuration
     {
-        public OrderedFloatRange Alpha;
+        public OrderedFloatRange Alpha = new OrderedFloatRange();
+
+        public Event_Alpha(TalraTec.CanvasPoint centre)
+            : base(centre)
+        {
+        }
+
         public override void Accept(IEventVisitor visitor)
         {
             visitor.Visit(this);

@@ -10,6 +10,11 @@ namespace Dratavex.Particles
 		public OrderedFloatRange Blue = new OrderedFloatRange();
 		public OrderedFloatRange Alpha = new OrderedFloatRange();
 
+		public Event_Colour(TalraTec.CanvasPoint centre)
+			: base(centre)
+		{
+		}
+
 		/// <summary>
 		/// Double dispatch so a visitor reaches the colour-specific overload.
 		/// </summary>

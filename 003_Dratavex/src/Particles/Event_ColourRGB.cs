@@ -13,6 +13,11 @@ namespace Dratavex.Particles
 
         public OrderedFloatRange Blue = new OrderedFloatRange();
 
+        public Event_ColourRGB(TalraTec.CanvasPoint centre)
+            : base(centre)
+        {
+        }
+
         public override void Accept(IEventVisitor visitor)
         {
             visitor.Visit(this);

@@ -7,6 +7,11 @@ namespace Dratavex.Particles
         /// </summary>
         public OrderedFloatRange Damping = new OrderedFloatRange();
 
+        public Event_Damping(TalraTec.CanvasPoint centre)
+            : base(centre)
+        {
+        }
+
         public override void Accept(IEventVisitor visitor)
         {
             visitor.Visit(this);

@@ -9,7 +9,12 @@ namespace Dratavex.Particles
 	/// </summary>
 	public class Event_Gravity : Event
 	{
-		public OrderedFloatRange Gravity;
+		public OrderedFloatRange Gravity = new OrderedFloatRange();
+
+		public Event_Gravity(TalraTec.CanvasPoint centre)
+			: base(centre)
+		{
+		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void Accept(IEventVisitor visitor)

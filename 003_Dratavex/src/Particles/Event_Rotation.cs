@@ -8,7 +8,12 @@ namespace Dratavex.Particles
 	/// </summary>
 	public class Event_Rotation : EventWithDuration
 	{
-		public OrderedFloatRange Angle;
+		public OrderedFloatRange Angle = new OrderedFloatRange();
+
+		public Event_Rotation(TalraTec.CanvasPoint centre)
+			: base(centre)
+		{
+		}
 
 		public override void Accept(IEventVisitor visitor) { visitor.Visit(this); }
 

@@ -7,7 +7,12 @@ namespace Dratavex.Particles
     /// </summary>
     public class Event_Scale : EventWithDuration
     {
-        public OrderedFloatRange Scale;
+        public OrderedFloatRange Scale = new OrderedFloatRange();
+
+        public Event_Scale(TalraTec.CanvasPoint centre)
+            : base(centre)
+        {
+        }
 
         public override void Accept(IEventVisitor visitor)
         {

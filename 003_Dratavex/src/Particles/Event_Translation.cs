@@ -3,9 +3,9 @@ namespace Dratavex.Particles
 {
     public class Event_Translation : Event
     {
-        public OrderedFloatRange X;
-        public OrderedFloatRange Y;
-        public OrderedFloatRange Z;
+        public OrderedFloatRange X = new OrderedFloatRange();
+        public OrderedFloatRange Y = new OrderedFloatRange();
+        public OrderedFloatRange Z = new OrderedFloatRange();
         /// <summary>
         /// Lets a visitor handle translation events without type checks.
         /// </summary>
@@ -13,12 +13,13 @@ namespace Dratavex.Particles
         {
             visitor.Visit(this);
         }
-        public Event_Translation()
+        public Event_Translation(TalraTec.CanvasPoint centre)
+            : base(centre)
         {
             // Any change to one axis range marks the whole event as changed.
-            X.Changed += this.UpdateChanged;
-            Y.Changed += this.UpdateChanged;
-            Z.Changed += this.UpdateChanged;
+            X.Changed += this.OnMemberChanged;
+            Y.Changed += this.OnMemberChanged;
+            Z.Changed += this.OnMemberChanged;
         }
     }
 }

@@ -5,9 +5,14 @@ namespace Dratavex.Particles
     /// </summary>
     public class Event_Velocity : Event
     {
-        public OrderedFloatRange Pitch;
-        public OrderedFloatRange Yaw;
-        public OrderedFloatRange Speed;
+        public OrderedFloatRange Pitch = new OrderedFloatRange();
+        public OrderedFloatRange Yaw = new OrderedFloatRange();
+        public OrderedFloatRange Speed = new OrderedFloatRange();
+
+        public Event_Velocity(TalraTec.CanvasPoint centre)
+            : base(centre)
+        {
+        }
 
         /// <summary>
         /// Double dispatch: selects the visitor's Event_Velocity overload.

@@ -5,8 +5,13 @@ namespace Dratavex.Particles
     /// </summary>
     public class Event_VelocityRotate : EventWithDuration
     {
-        public OrderedFloatRange Pitch;
-        public OrderedFloatRange Yaw;
+        public OrderedFloatRange Pitch = new OrderedFloatRange();
+        public OrderedFloatRange Yaw = new OrderedFloatRange();
+
+        public Event_VelocityRotate(TalraTec.CanvasPoint centre)
+            : base(centre)
+        {
+        }
 
         public override void Accept(IEventVisitor visitor)
         {
