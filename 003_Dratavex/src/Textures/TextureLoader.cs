@@ -92,8 +92,8 @@ namespace Dratavex.Textures
 
 				// Skips the header size and flags fields after the magic; height precedes width in
 				// the DDS header.
-				uint width = br.ReadUInt32();
 				uint height = br.ReadUInt32();
+				uint width = br.ReadUInt32();
 
 				TextureInfo ret = new TextureInfo( (int)width, (int)height );
 
