@@ -101,7 +101,7 @@ namespace Dratavex.Particles
                             // node are never added to any timeline.
                             while (n.OutgoingWireCount > 0)
                             {
-                                Wire wire = IEnumerableHelper.AtIndex(n.OutgoingWires, 0);
+                                Wire wire = n.OutgoingWires.AtIndex(0);
                                 n = wire.Target;
                                 timeline.AddEvent((Event)n);
                             }

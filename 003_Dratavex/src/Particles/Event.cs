@@ -63,7 +63,7 @@ namespace Dratavex.Particles
 			// event repeats the existing one.
 			if (IncomingWireCount == 1)
 			{
-				var w = IEnumerableHelper.AtIndex(IncomingWires, 0);
+				var w = IncomingWires.AtIndex(0);
 				if (w != moving)
 					return (w.Source == source) && (w.Target == this);
 			}
@@ -71,7 +71,7 @@ namespace Dratavex.Particles
 			// A source keeps at most one outgoing wire unless that wire is the one being moved.
 			if (source.OutgoingWireCount == 1)
 			{
-				var o = IEnumerableHelper.AtIndex(source.OutgoingWires, 0);
+				var o = source.OutgoingWires.AtIndex(0);
 				if (o != moving)
 					return false;
 			}
