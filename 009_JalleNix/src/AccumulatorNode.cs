@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 
-using Dratavex.Actors;
-using Dratavex.Core.Singletons;
 using Dratavex.IO;
 using Dratavex.Maths;
-using Dratavex.Visual.Drawing;
 
 using TalraTec;
 

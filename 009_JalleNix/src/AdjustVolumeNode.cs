@@ -5,7 +5,7 @@ using System.Text;
 
 using Dratavex.Error;
 using TalraTec;
-using JourneyExporter;
+using static JalleNix.JourneyExporter;
 using Dratavex.IO;
 using Dratavex.Resource;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Dratavex.IO;
-using Dratavex.Entity;
 
 namespace JalleNix
 {

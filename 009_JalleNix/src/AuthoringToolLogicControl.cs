@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using TalraTec;
 using System.Drawing;
-using Dratavex.IO.LogicNodeBorder;
 
 namespace JalleNix
 {

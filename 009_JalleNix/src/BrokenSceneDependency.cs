@@ -4,9 +4,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 
 using Dratavex.Maths;
 using Dratavex.Utils;
-using Dratavex.Utils.IO;
 using Dratavex.IO;
-using Dratavex.Utils.Serialize;
 
 using Dratavex.Asset;
 using Dratavex.Engine;

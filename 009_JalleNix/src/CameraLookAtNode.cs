@@ -4,7 +4,7 @@ using TalraTec;
 using Dratavex.IO;
 using Dratavex.Resource;
 using Dratavex.Error;
-using JourneyExporter;
+using static JalleNix.JourneyExporter;
 using System.Drawing;
 using System.Runtime.CompilerServices;
 using Dratavex.Utils;

@@ -9,7 +9,7 @@ namespace JalleNix
     using Dratavex.IO;
     using Dratavex.Utils;
     using TalraTec;
-    using JourneyExporter;
+    using static JalleNix.JourneyExporter;
 
     /// <summary>
     /// This is a single cut scene node on the logic diagram

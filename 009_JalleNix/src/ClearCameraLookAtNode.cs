@@ -1,11 +1,10 @@
 using System.Collections.Generic;
 using TalraTec;
 using System.Drawing;
-using JourneyExporter;
+using static JalleNix.JourneyExporter;
 using Dratavex.Maths;
 using Dratavex.Error;
 using Dratavex.IO;
-using Dratavex.UI;
 
 namespace JalleNix
 {

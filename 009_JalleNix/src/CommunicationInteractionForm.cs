@@ -4,7 +4,6 @@ using System.Drawing;
 using Dratavex.Theme;
 using System.Windows.Forms;
 using Dratavex.IO;
-using Dratavex.UI;
 using System.Collections.Generic;
 
 namespace JalleNix

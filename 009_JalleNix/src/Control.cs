@@ -413,7 +413,7 @@ namespace JalleNix
 
                     // Only a file that converts to a bitmap is accepted; on failure the path and
                     // image keep their previous values, even when the file was just copied in.
-                    Image tmpImage = TextureConverter.ConvertDDSToBitmap(value);
+                    Image tmpImage = Dratavex.Textures.ImageConverter.ConvertDDSToBitmap(value);
                     if (tmpImage != null)
                     {
                         imagePathName = value;

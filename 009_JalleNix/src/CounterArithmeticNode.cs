@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using Dratavex.Common;
 using Dratavex.Maths;
 using Dratavex.Utils;
 using Dratavex.IO;

@@ -1,7 +1,5 @@
 using System.Windows.Forms;
-using Dratavex.UI;
 using Dratavex.Utils;
-using Dratavex.Common;
 using Dratavex.IO;
 using Dratavex.Resource;
 using Dratavex.Maths;

@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
 
-using JourneyExporter;
+using static JalleNix.JourneyExporter;
 using TalraTec;
-using Dratavex.UI;
 using System.Drawing;
 using Dratavex.IO;
 using Dratavex.Error;

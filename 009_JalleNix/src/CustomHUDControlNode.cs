@@ -7,7 +7,7 @@ using TalraTec;
 
 using Dratavex.Error;
 using Dratavex.Utils;
-using JourneyExporter;
+using static JalleNix.JourneyExporter;
 
 namespace JalleNix
 {

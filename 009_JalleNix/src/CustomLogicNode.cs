@@ -6,10 +6,8 @@ using System.Windows.Forms;
 using System.Drawing;
 using TalraTec;
 using Dratavex.IO;
-using Dratavex.IO.DratavexAsset;
 using Dratavex.Error;
 using Dratavex.Utils;
-using JourneyPublisher.JourneyScript;
 using JalleNix.Properties;
 
 namespace JalleNix

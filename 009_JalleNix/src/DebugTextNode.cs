@@ -6,13 +6,10 @@ using System.Web;
 using System.Web.UI;
 
 using Dratavex.Resource;
-using Dratavex.Utility;
 using Dratavex.Asset;
 using Dratavex.IO;
 using Dratavex.Error;
-using Dratavex.Error.IOInterface;
 using Dratavex.Engine;
-using Dratavex.Script;
 
 using TalraTec;
 

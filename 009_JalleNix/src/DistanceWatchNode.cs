@@ -4,7 +4,7 @@ using System.Drawing;
 using Dratavex.Error;
 using Dratavex.IO;
 using TalraTec;
-using JourneyExporter;
+using static JalleNix.JourneyExporter;
 
 namespace JalleNix
 {

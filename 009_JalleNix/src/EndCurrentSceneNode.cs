@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using TalraTec;
-using JourneyExporter;
+using static JalleNix.JourneyExporter;
 using Dratavex.Error;
 using Dratavex.IO;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using TalraTec;
 using System.Drawing;
-using JourneyExporter;
+using static JalleNix.JourneyExporter;
 using Dratavex.IO;
 using Dratavex.Engine;
 using Dratavex.Utils;

@@ -4,12 +4,9 @@
 using Dratavex.Maths;
 
 using Dratavex.Asset;
-using Dratavex.Interaction;
-using Dratavex.Effect;
 using Dratavex.Engine;
 using Dratavex.IO;
 using Dratavex.Utils;
-using Dratavex.Utils.IO;
 
 using Dratavex.Resource;
 

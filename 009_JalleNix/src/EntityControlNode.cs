@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Dratavex.IO;
 using Dratavex.Resource;
 using TalraTec;
-using JourneyExporter;
+using static JalleNix.JourneyExporter;
 using Dratavex.Error;
 using System.Runtime.CompilerServices;
 using Dratavex.Utils;

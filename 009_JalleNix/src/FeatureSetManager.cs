@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Dratavex.Utils;
 using System.Windows.Forms;
-using Dratavex.IO.Interaction;
 
 namespace JalleNix
 {
@@ -24,6 +23,17 @@ namespace JalleNix
                 }
                 return theFeatureSetManager_;
             }
+        }
+
+        /// <summary>
+        /// Makes the lists of advanced types and reads the features of the stored licence key.
+        /// </summary>
+        private FeatureSetManager()
+        {
+            advancedNodeTypes = new List<System.Type>();
+            advancedInteractionTypes = new List<Dratavex.IO.Interaction.Type>();
+            PopulateAdvancedTypes();
+            ValidateFeatures();
         }
 
         // public members are exposed, though the values themselves are private with the

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
-using JourneyExporter;
+using static JalleNix.JourneyExporter;
 using Dratavex.IO;
 
 namespace JalleNix

@@ -5,7 +5,7 @@ using System.Drawing;
 using Dratavex.IO;
 using Dratavex.Error;
 
-using JourneyExporter;
+using static JalleNix.JourneyExporter;
 
 namespace JalleNix
 {

@@ -5,7 +5,7 @@ using System.Runtime.CompilerServices;
 using TalraTec;
 using Dratavex.Error;
 using Dratavex.IO;
-using JourneyExporter;
+using static JalleNix.JourneyExporter;
 
 namespace JalleNix
 {

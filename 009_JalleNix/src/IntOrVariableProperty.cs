@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
 
-using Dratavex.Renderer;
-using Dratavex.Scene;
 using Dratavex.Asset;
 using Dratavex.Resource;
 using Dratavex.Utils;

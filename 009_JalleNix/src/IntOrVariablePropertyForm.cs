@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using Dratavex.Forms;
 using Dratavex.IO;
 using Dratavex.Engine;
-using Dratavex.Scripting;
-using Dratavex.UI;
 
 namespace JalleNix
 {

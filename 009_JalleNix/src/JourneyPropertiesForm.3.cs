@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 using Dratavex.Theme;
-using Dratavex.TextureConverter;
 using Dratavex.IO;
 using Dratavex.Utils;
-using Dratavex.Utils.CSVParser;
 using System.Drawing;
-using Dratavex.Utils.Collections;
 
 namespace JalleNix
 {

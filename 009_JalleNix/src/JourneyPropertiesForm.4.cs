@@ -1,16 +1,10 @@
 using System;
 using System.Windows.Forms;
 using Dratavex.Resource;
-using Dratavex.Common;
 using Dratavex.Theme;
-using Dratavex.Drawing;
 using Dratavex.IO;
 using Dratavex.Maths;
-using Dratavex.Tools;
-using Dratavex.LogicControl;
 using System.Collections.Generic;
-using Dratavex.Windows.Forms;
-using Dratavex.TextureConverter;
 using Dratavex.Error;
 using Dratavex.Utils;
 using CSVRow = Dratavex.Utils.CSVParser.CSVRow;

@@ -2,7 +2,6 @@ using System;
 using System.Xml.Serialization;
 using System.Windows.Forms;
 using Dratavex.IO;
-using Dratavex.IO.CScriptKeyboard;
 using System.Drawing.Design;
 
 namespace JalleNix

@@ -9,13 +9,9 @@ using Dratavex.Error;
 using Dratavex.Utils;
 using Dratavex.Maths;
 using Dratavex.Resource;
-using Dratavex.Logic;
-using Dratavex.Rendering;
 using Dratavex.IO;
 using Dratavex.Asset;
-using Dratavex.Graphics.Runtime;
 using TalraTec;
-using DeviceData;
 
 namespace JalleNix
 {

@@ -4,12 +4,8 @@ using System.Windows.Forms;
 using TalraTec;
 using System.Xml.Serialization;
 using Dratavex.IO;
-using Dratavex.FormatConverter;
 using Dratavex.Resource;
-using Dratavex.Manager;
-using Dratavex.Core;
 using Dratavex.Utils;
-using Dratavex.UI;
 using Dratavex.Error;
 
 namespace JalleNix

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 
-using Dratavex.UI;
 using Dratavex.Utils;
 
 

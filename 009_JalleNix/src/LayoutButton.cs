@@ -105,7 +105,7 @@ namespace JalleNix
 
                 // Path and image are only replaced when loading succeeds; a failed load keeps the
                 // old values and just shows a message.
-                Image i = Dratavex.TextureConverter.ConvertDDSToBitmap(value);
+                Image i = Dratavex.Textures.ImageConverter.ConvertDDSToBitmap(value);
                 if (i != null)
                 {
                     imagePathName = value;

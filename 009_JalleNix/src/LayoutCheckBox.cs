@@ -111,7 +111,7 @@ namespace JalleNix
                 }
 
                 // Loaded into a temporary so a failed load keeps the old image and path.
-                Image tmp = TextureConverter.ConvertDDSToBitmap(value);
+                Image tmp = Dratavex.Textures.ImageConverter.ConvertDDSToBitmap(value);
                 if (tmp == null) // file not found
                 {
                     MessageBox.Show("Failed to load image at " + value, "Invalid image file specified");

@@ -5,7 +5,6 @@ using Dratavex.Engine;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
-using Dratavex.TextureConverter;
 using Dratavex.Utils;
 using Dratavex.IO;
 using Dratavex.Resource;

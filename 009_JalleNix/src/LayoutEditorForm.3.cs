@@ -4,16 +4,8 @@ namespace JalleNix
     using System.Collections.Generic;
     using System.Drawing;
     using System.Windows.Forms;
-    using Dratavex.Common;
-    using Dratavex.Common.Popups;
-    using Dratavex.Common.States;
-    using Dratavex.Editor;
     using Dratavex.Engine;
-    using Dratavex.Engine.Atg;
-    using Dratavex.Engine.Services;
     using Dratavex.IO;
-    using Dratavex.UI;
-    using Dratavex.UI.Events;
     using Dratavex.Utils;
 
     public partial class LayoutEditorForm : Dratavex.Theme.Form

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Dratavex.Theme;
-using Dratavex.Asset.Layout;
 using System.Windows.Forms;
 using Dratavex.Utils;
 using System.Drawing;

@@ -7,10 +7,7 @@ using ICSharpCode.SharpZipLib.Zip;
 using System.Runtime.CompilerServices;
 using System.Security.Permissions;
 
-using Dratavex.Common;
 using Dratavex.Engine;
-using Dratavex.Markup;
-using Dratavex.Layout;
 using Dratavex.Theme;
 using Dratavex.Utils;
 

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using System.Drawing;
-using Dratavex.Common;
 using Dratavex.IO;
 using Dratavex.Maths;
 using Dratavex.Utils;

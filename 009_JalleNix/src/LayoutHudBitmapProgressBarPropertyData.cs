@@ -2,9 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Dratavex.Utils;
-using Dratavex.TextureConverter;
 using System.Web.Services.Description;
-using JalleNix.ResourceAccess;
 
 namespace JalleNix
 {

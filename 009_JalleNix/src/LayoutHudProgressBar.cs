@@ -64,7 +64,7 @@ namespace JalleNix
 
                 // Loading comes before any assignment, so a null result leaves the existing path,
                 // image and size untouched.
-                Image tempImage = Dratavex.TextureConverter.ConvertDDSToBitmap(value);
+                Image tempImage = Dratavex.Textures.ImageConverter.ConvertDDSToBitmap(value);
 
                 if (tempImage == null)
                 {

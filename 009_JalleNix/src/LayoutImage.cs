@@ -131,7 +131,7 @@ namespace JalleNix
 					value = freeFilePath;
 				}
 
-				Image newImage = Dratavex.TextureConverter.ConvertDDSToBitmap(value);
+				Image newImage = Dratavex.Textures.ImageConverter.ConvertDDSToBitmap(value);
 				// On a failed load the previous path and image are kept, but a file already copied
 				// into Textures stays there.
 				if (newImage == null)

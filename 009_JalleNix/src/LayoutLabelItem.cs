@@ -112,7 +112,7 @@ namespace JalleNix
 
                 // Loaded into a temporary first, so a failed load leaves the previous path and
                 // image in place.
-                Image tmp = TextureConverter.ConvertDDSToBitmap(value);
+                Image tmp = Dratavex.Textures.ImageConverter.ConvertDDSToBitmap(value);
                 if (tmp == null) // file not found
                 {
                     MessageBox.Show("Failed to load image at " + value, "Invalid image file specified");

@@ -1,8 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using Dratavex.Resource;
-using Dratavex.UI;
-using Dratavex.Core;
 using System.Windows.Forms;
 using System.ComponentModel.Design;
 using Dratavex.Engine;
@@ -10,8 +8,6 @@ using System.Drawing;
 using System.Drawing.Design;
 using System.ComponentModel;
 using Dratavex.IO;
-using Dratavex.Engine.Data.Serialisers;
-using Dratavex.Engine.Data;
 using Dratavex.Utils;
 using Microsoft.Win32;
 using Dratavex.Error;

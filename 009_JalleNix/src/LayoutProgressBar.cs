@@ -66,7 +66,7 @@ namespace JalleNix
 
                 // The image is loaded before any field changes, so a failed load leaves the
                 // previous path and image in place.
-                Image tempImage = Dratavex.TextureConverter.ConvertDDSToBitmap(value);
+                Image tempImage = Dratavex.Textures.ImageConverter.ConvertDDSToBitmap(value);
 
                 if (tempImage == null)
                 {

@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Xml.Serialization;
 using System.Runtime.CompilerServices;
 
-using Dratavex.TextureConverter;
 using Dratavex.IO;
 
 namespace JalleNix

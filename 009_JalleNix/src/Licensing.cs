@@ -19,7 +19,7 @@ namespace JalleNix
 		public static void EnterKey(object sender, EventArgs e)
 		{
 			// Display the license key entry dialog.
-			using (var dialog = new LicenseEntryForm())
+			using (var dialog = new ManualAuthorisation())
 			{
 				dialog.ShowDialog();
 			}

@@ -8,7 +8,6 @@ using Dratavex.IO;
 using Dratavex.Maths;
 using Dratavex.Resource;
 using Dratavex.Theme;
-using Dratavex.TextureConverter;
 using Dratavex.Utils;
 
 namespace JalleNix

@@ -9,7 +9,6 @@ using TalraTec;
 using System.Drawing;
 using JalleNix.Properties;
 using System.Reflection;
-using JalleNix.IconLibrary;
 
 namespace JalleNix
 {

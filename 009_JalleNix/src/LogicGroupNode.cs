@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using JourneyExporter;
+using static JalleNix.JourneyExporter;
 using TalraTec;
 using Dratavex.Error;
 using Dratavex.IO;

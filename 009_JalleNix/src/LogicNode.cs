@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Reflection;
-using JourneyExporter;
+using static JalleNix.JourneyExporter;
 using Dratavex.IO;
 using TalraTec;
 using Dratavex.Error;

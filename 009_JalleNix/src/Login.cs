@@ -17,6 +17,20 @@ namespace JalleNix
         public static extern bool SetForegroundWindow(IntPtr hWnd);
 
         /// <summary>
+        /// Opens on the login panel, filled in with the details remembered from the last login.
+        /// </summary>
+        public Login()
+        {
+            InitializeComponent();
+
+            TbEmail.Text = Properties.Settings.Default.EmailAddress;
+            TbPIN.Text = GetPin();
+            checkBoxRememberLogin.Checked = !string.IsNullOrEmpty( TbEmail.Text );
+
+            SwitchToLogin();
+        }
+
+        /// <summary>
         /// Switches the screen to the login screen.
         /// </summary>
         private void SwitchToLogin()

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using Dratavex.App;
-using Dratavex.Application;
 using Dratavex.Error;
 using Dratavex.Forms;
 using Dratavex.IO;
@@ -16,11 +14,8 @@ using Dratavex.Engine;
 using Dratavex.Maths;
 using ICSharpCode.SharpZipLib.Zip;
 using TalraTec;
-using dratavex.texture.tools;
 using Dratavex.Resource;
-using Dratavex.Misc.Translation;
 using Dratavex.Theme;
-using Dratavex.Misc.Translation.DocumentGeneration;
 using Dratavex.Utils;
 
 namespace JalleNix
@@ -157,8 +152,8 @@ namespace JalleNix
                             Settings.Default.CollectionLayoutGuid,
                             Settings.Default.CommunicationLayoutGuid,
                             Settings.Default.ConversationLayoutGuid,
-                            Settings.Default.InventoryLayoutGuid,
-                            Settings.Default.HudLayoutGuid,
+                            Settings.Default.InventoryGuid,
+                            Settings.Default.HUDGuid,
                             Settings.Default.MapLayoutGuid);
 
                         try

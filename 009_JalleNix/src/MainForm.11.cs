@@ -15,10 +15,6 @@ using Quaternion = Dratavex.Maths.Quaternion;
 using Dratavex.IO;
 using JalleNix.Properties;
 using TalraTec;
-using TalraTec.Nodes;
-using TalraTec.Nodes.Attributes;
-using PackageEditDialog.UI;
-using Dratavex.Power;
 
 namespace JalleNix
 {

@@ -5,24 +5,17 @@ using System.Resources;
 
 using System.Xml.Serialization;
 
-using Dratavex.Utilities;
 using Dratavex.Engine;
 using Dratavex.Maths;
 using Dratavex.Resource;
-using Dratavex.Engine.Collada;
-using Dratavex.Engine.Renderables;
 using Dratavex.IO;
-using Dratavex.Utility;
-using Dratavex.Action;
 
 using drawing = System.Drawing;
 using System.Drawing.Imaging;
 using Matrix = Dratavex.Maths.Matrix;
 using Quaternion = Dratavex.Maths.Quaternion;
 using Dratavex.Asset;
-using Dratavex.AssetManager;
 
-using Dratavex.ThirdParty;
 
 namespace JalleNix
 {

@@ -4,18 +4,11 @@ using System.Windows.Forms;
 using System.Security.Cryptography;
 using Dratavex.Engine;
 using Dratavex.Utils;
-using Dratavex.Common;
 using Dratavex.IO;
 using Dratavex.Maths;
-using Dratavex.Loader;
 using Dratavex.Resource;
-using Dratavex.Renderer;
-using SpaceTime.Framework;
 using Microsoft.Win32;
-using SpaceTime.Framework.Constants.Entities;
-using SpaceTime.Framework.Constants.Worlds;
 using ICSharpCode.SharpZipLib.Zip;
-using Dratavex.TextureConverter;
 
 
 namespace JalleNix
@@ -349,7 +342,7 @@ namespace JalleNix
                 return;
             }
 
-            if (currentFormMode == FormMode.SceneMode)
+            if (currentFormMode == FormMode.EntityMode)
             {
                 // The raw wheel delta is subtracted. One forward notch (Delta 120) moves the
                 // camera 120 units closer, and a backward notch moves it away.

@@ -5,24 +5,15 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using ICSharpCode.SharpZipLib.Zip;
 using Dratavex.Engine;
-using Dratavex.Engine.Model;
-using Dratavex.Engine.Lighting;
-using Dratavex.Engine.Particle;
-using Dratavex.HelperClasses;
 using JalleNix.Properties;
-using Dratavex.Renderer;
 using Dratavex.Theme;
-using Dratavex.AssetPackager;
 using Dratavex.Asset;
 using Dratavex.Resource;
-using Dratavex.UI;
 using Dratavex.Maths;
 using Dratavex.Utils;
 using Dratavex.IO;
 using Dratavex.Error;
 using Dratavex.Exceptions;
-using Dratavex.Console;
-using Dratavex.LicenseManagement;
 
 namespace JalleNix
 {

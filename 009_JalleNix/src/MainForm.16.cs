@@ -22,7 +22,7 @@ namespace JalleNix
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		void OnMouseMoveOverViewportWithLeftButtonDown(Point mouseMovement, Point mousePos)
 		{
-			if(currentFormMode != FormMode.ExplorerMode)
+			if(currentFormMode != FormMode.EntityMode)
 				return;
 			// Zoom with [left mouse button] + both zoom keys
 			if(KeyboardInfo.GetKeyState(zoomKey1).IsPressed && KeyboardInfo.GetKeyState(zoomKey2).IsPressed) {
@@ -146,7 +146,7 @@ namespace JalleNix
 		{
 			// While creating, the preview entity follows the mouse and the usual hover-cursor
 			// logic is skipped.
-			if(currentFormMode == FormMode.ExplorerMode && creationMode != CreationMode.None) {
+			if(currentFormMode == FormMode.EntityMode && creationMode != CreationMode.None) {
 				if((creationMode != CreationMode.CreateSpline) &&
 					(creationMode != CreationMode.CreateCamera)) {
 					toolStripButtonSnap.Checked = true;
@@ -215,7 +215,7 @@ namespace JalleNix
 		{
 			// Keys are handled here because ProcessDialogKey runs before OnKeyDown, and some keys
 			// such as Return never reach OnKeyDown.
-			if(currentFormMode == FormMode.ExplorerMode) {
+			if(currentFormMode == FormMode.EntityMode) {
 				if(keyData == Keys.Return) {
 					// have to handle enter, for some reason it doesn't work.
 					// Reading the values commits the text typed into the focused control.

@@ -8,8 +8,6 @@ namespace JalleNix
     using Dratavex.Maths;
     using Dratavex.Resource;
     using Dratavex.Engine;
-    using Dratavex.Explore;
-    using Dratavex.LogicControl;
     using Dratavex.IO;
     using Dratavex.Asset;
 

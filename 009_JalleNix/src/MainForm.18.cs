@@ -5,10 +5,7 @@ using System.Windows.Forms;
 
 using ICSharpCode.SharpZipLib.Zip;
 
-using Dratavex.Common;
 using Dratavex.Engine;
-using Dratavex.Engine.Prefab;
-using Dratavex.Renderer;
 using Dratavex.Maths;
 using Dratavex.IO;
 using Dratavex.Utils;
@@ -16,7 +13,6 @@ using Dratavex.Theme;
 using Dratavex.Asset;
 
 using JalleNix.Commands;
-using JalleNix.GUI;
 
 #endregion
 

@@ -1,21 +1,10 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Dratavex.Common;
-using Dratavex.UI;
-using Dratavex.RenderEngine;
 using Dratavex.Resource;
 using Dratavex.Engine;
-using Dratavex.Engine.Logic;
-using Dratavex.Engine.Scripting;
 using Dratavex.Maths;
 using Dratavex.Asset;
-using JalleNix.EntityProperties;
-using Dratavex.Interaction;
-using Dratavex.AuthoringHelpers;
-using Dratavex.UndoRedoHelpers;
-using Dratavex.PerfInstrumentation;
-using Dratavex.Scripting;
 using JalleNix.Properties;
 using System.Collections.Generic;
 

@@ -7,19 +7,14 @@ using System.Threading;
 using System.Runtime.CompilerServices;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Dratavex.Curves;
 using Dratavex.Engine;
 using Dratavex.IO;
-using Dratavex.Input;
-using Dratavex.IPC;
 using Dratavex.Maths;
 using Dratavex.Text;
 using Dratavex.Theme;
 using Dratavex.Error;
 using Dratavex.Progress;
-using Dratavex.Progress.Windows;
 using Dratavex.Resource;
-using Dratavex.Update;
 using Dratavex.Utils;
 
 namespace JalleNix

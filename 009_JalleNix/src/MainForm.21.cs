@@ -9,7 +9,6 @@ using Dratavex.Maths;
 using Dratavex.Resource;
 using Dratavex.Theme;
 using Microsoft.Win32;
-using Dratavex.TextureConverter;
 using Dratavex.Utils;
 using System.Diagnostics;
 using Dratavex.Error;
@@ -476,7 +475,7 @@ namespace JalleNix
             // Any other mode is recorded but leaves the camera as it was.
             switch (currentFormMode)
             {
-                case FormMode.SelectMode:
+                case FormMode.EntityMode:
                     currentCamera.CurrentCameraMode = ToolCamera.CameraMode.Orbit;
                     break;
                 case FormMode.CameraMode:

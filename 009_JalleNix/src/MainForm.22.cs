@@ -2,16 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Dratavex.Asset;
-using Dratavex.Engine.Entity;
-using Dratavex.Framework;
-using Dratavex.Framework.Event.OS;
-using Dratavex.Framework.Event.Render;
-using Dratavex.Framework.Event.Sch;
 using Dratavex.IO;
-using Dratavex.Renderer.Entity;
 using Dratavex.Theme;
 using Dratavex.Error;
-using Dratavex.Logic.Library;
 using JalleNix.Helpers;
 using JalleNix.Properties;
 using Dratavex.Utils;
@@ -19,14 +12,10 @@ using System.Reflection.Emit;
 using Dratavex.Engine;
 using System.IO;
 using Dratavex.Maths;
-using Dratavex.Kernel.Renderer;
-using UndoEngine;
-using Dratavex.Renderer;
 using Dratavex.Resource;
 using System.Drawing;
 using System.Web;
 using System.Diagnostics;
-using ContentEditor;
 using System.ComponentModel;
 using JalleNix.TW_licensing2;
 using System.Text;
@@ -82,7 +71,7 @@ namespace JalleNix
             Key.MACValidate(ref MAC2);
 
             req = new LoginReq();
-            req.EMail = Settings.Default.EmailAddress;
+            req.Email = Settings.Default.EmailAddress;
             req.PIN = Login.GetPin();
             req.MAC1 = MAC1;
             req.MAC2 = MAC2;
@@ -91,7 +80,7 @@ namespace JalleNix
 
             // Starts from Error so that a thrown exception from the web service leaves a failed
             // result and falls through to manual authorisation.
-            resp.R = TW_licensing2.TW_Result.Error;
+            resp.result = TW_licensing2.TW_Result.Error;
             try
             {
                 resp = service.Login(req);
@@ -101,12 +90,12 @@ namespace JalleNix
             }
             // Any result other than Ok, including a network failure swallowed above, leads to
             // manual authorisation instead of the purchase page.
-            if (resp.R != TW_licensing2.TW_Result.Ok)
+            if (resp.result != TW_licensing2.TW_Result.Ok)
             {
                 // Try a Manual Reset
                 using (ManualAuthorisation dialog = new ManualAuthorisation())
                 {
-                    dialog.InitQueryResponse();
+                    dialog.SetToPurchaseFeaturesMode();
 
                     if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                     {

@@ -11,7 +11,6 @@ namespace JalleNix
     using Dratavex.IO;
     using Dratavex.Maths;
     using Dratavex.Resource;
-    using Dratavex.TextureConverter;
     using Dratavex.Theme;
     using ICSharpCode.SharpZipLib.Zip;
     using Dratavex.Utils;

@@ -9,10 +9,8 @@ using Dratavex.Utils;
 using Dratavex.IO;
 using Dratavex.Engine;
 using Dratavex.Maths;
-using Dratavex.DemoFramework;
 using Dratavex.Error;
 using Dratavex.Resource;
-using Dratavex.Animation;
 using Dratavex.Asset;
 
 

@@ -48,20 +48,6 @@ namespace JalleNix
         }
 
         /// <summary>
-        /// what dragging with the mouse does
-        /// </summary>
-        private enum MouseMode
-        {
-            /// <summary>
-            /// Select is 0, so an unset mouse mode means selecting.
-            /// </summary>
-            Select = 0,
-            Move = 1,
-            Rotate = 2,
-            Scale = 3,
-        }
-
-        /// <summary>
         /// the panels shown in the sidebar
         /// </summary>
         public enum SideBarPanel

@@ -7,30 +7,15 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
-using Dratavex.Audio;
 using Dratavex.Engine;
 using Dratavex.Error;
-using Dratavex.IO.LogicData;
 using Dratavex.Maths;
-using Dratavex.MediaBrowser;
-using Dratavex.Model;
 using Dratavex.Progress;
 using Dratavex.Resource;
-using Dratavex.Script;
-using Dratavex.Std.Error;
 using Dratavex.Theme;
-using Dratavex.UI;
-using Dratavex.UI.ViewportSupport.Gizmos;
 using Dratavex.Utils;
-using Dratavex.Visualisation;
-using Dratavex.Visualisation.Animation;
-using Dratavex.Visualisation.Audio;
-using Dratavex.Visualisation.Flash;
-using Dratavex.Visualisation.Video;
 
 using JalleNix.Properties;
-using JalleNix.Visualisation.Cameras;
-using DratavexTool.FileBrowser.GuiControls;
 using Dratavex.IO;
 
 namespace JalleNix
@@ -40,6 +25,27 @@ namespace JalleNix
         //
         // General GUI.
         //
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public
+        MainForm() : this(null)
+        {
+        }
+
+        /// <summary>
+        /// Builds the main window; journeyPath is the journey named on the command line, or null.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public
+        MainForm(string journeyPath)
+        {
+            commandManager = new CommandManager();
+            interactionManager = new InteractionManager();
+            nodeColourManager = new NodeColourManager();
+            initialJourneyPath = journeyPath;
+
+            InitForm();
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void
@@ -286,7 +292,7 @@ namespace JalleNix
             //
             // Hide the script editor option where the feature is not available.
             //
-            if (!FeatureSetManager.TheFeatureSetManager.CScriptEditorIsAvailable)
+            if (!FeatureSetManager.TheFeatureSetManager.IsCustomCScriptAvailable)
             {
                 menuViewCScriptEditor.Visible = false;
             }

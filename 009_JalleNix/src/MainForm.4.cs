@@ -13,7 +13,6 @@ using Dratavex.Asset;
 using Dratavex.Engine;
 using Dratavex.IO;
 using Dratavex.Maths;
-using Dratavex.TextureConverter;
 
 using JalleNix.Commands;
 

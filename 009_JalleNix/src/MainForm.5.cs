@@ -5,7 +5,6 @@ using Dratavex.Maths;
 using Dratavex.Resource;
 using Dratavex.Theme;
 using Dratavex.Utils;
-using Dratavex.Utils.ASDSL;
 using JalleNix;
 using JalleNix.Properties;
 using ICSharpCode.SharpZipLib.Zip;

@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using Dratavex.Collections.Generic;
 using Dratavex.Engine;
 using Dratavex.Maths;
-using Dratavex.Utils.CS;
 using Dratavex.Error;
 using Dratavex.IO;
 using Dratavex.Theme;

@@ -8,7 +8,6 @@ using Dratavex.Maths;
 using Dratavex.Theme;
 using Dratavex.IO;
 using Dratavex.Engine;
-using Dratavex.TextureConverter;
 
 namespace JalleNix
 {

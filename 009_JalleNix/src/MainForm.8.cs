@@ -128,7 +128,7 @@ namespace JalleNix
                         string message = "";
                         // Each reason found adds a line with a leading CRLF to the message, so
                         // every blocked feature is listed in a single dialog.
-                        if (!FeatureSetManager.TheFeatureSetManager.IsInBasicMode())
+                        if (!FeatureSetManager.TheFeatureSetManager.AreAdvancedFeaturesEnabled)
                         {
                             if (advancedNodesFound )
                             {

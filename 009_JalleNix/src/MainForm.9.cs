@@ -4,18 +4,12 @@ namespace JalleNix
 	using System.Windows.Forms;
 	using System.IO;
 	using System.ComponentModel;
-	using Dratavex.Common;
 	using Dratavex.Utils;
 	using Dratavex.Engine;
-	using Dratavex.Lib.View;
 	using Dratavex.Forms;
-	using Dratavex.Forms.Wizards.ProjectWizard;
-	using Dratavex.Forms.Wizards.PublishWizard;
 	using JalleNix.Commands;
     using Dratavex.IO;
     using Dratavex.Maths;
-	using Dratavex.Logic;
-	using Dratavex.Debug;
 using System.Security.Policy;
 using System.Linq;
 

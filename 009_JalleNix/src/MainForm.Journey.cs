@@ -8,7 +8,6 @@ using Dratavex.IO;
 using Dratavex.Maths;
 using Dratavex.Resource;
 using Dratavex.Utils;
-using Dratavex.Utils.Threading;
 
 namespace JalleNix
 {

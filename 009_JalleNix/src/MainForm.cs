@@ -10,10 +10,8 @@ using Dratavex.Engine;
 using Dratavex.Asset;
 using Dratavex.Maths;
 using Dratavex.Utils;
-using Dratavex.TextureConverter;
 
 using ICSharpCode.SharpZipLib.Zip;
-using JalleNix.LogicControl;
 
 namespace JalleNix
 {
@@ -120,18 +118,6 @@ namespace JalleNix
         private TutorialForm tutorialForm;
 
         #region Current state
-        /// <summary>
-        /// Decides what a click on a scene in the explorer does: edit it, or pick it to create an
-        /// interaction, edit an interaction or publish.
-        /// </summary>
-        enum FormMode
-        {
-            None,
-            SceneEdit,
-            SelectSceneToCreateInteraction,
-            SelectSceneToEditInteraction,
-            SelectSceneToPublish,
-        }
         private FormMode currentFormMode;
 
         private InteractionHandler interactionHandler;
@@ -161,19 +147,6 @@ namespace JalleNix
         private MouseMode mouseMode;
 
         private Node selectedEntityNode;
-
-        public enum CreationMode
-        {
-            None,
-            NPC,
-            Object,
-            Marker,
-            Camera,
-            Spline,
-            Billboard,
-            Interaction,
-            Trigger,
-        }
 
         private CreationMode creationMode;
         private EntityConstructionData entityConstructionData;

@@ -1,6 +1,6 @@
 using System.Drawing.Design;
 using System.ComponentModel;
-using JourneyExporter;
+using static JalleNix.JourneyExporter;
 using Dratavex.Utils;
 
 namespace JalleNix

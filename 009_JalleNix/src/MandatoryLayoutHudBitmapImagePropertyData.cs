@@ -5,7 +5,6 @@ using System.ComponentModel;
 using Dratavex.Engine;
 using Dratavex.Utils;
 using Dratavex.Maths;
-using Dratavex.Import;
 
 namespace JalleNix
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Dratavex.Utils;
-using Dratavex.Utils.Parsing;
 
 #pragma warning disable 0168
 

@@ -3,7 +3,6 @@
 
 using Dratavex.Maths;
 using Dratavex.Utils;
-using Dratavex.Utils.IO;
 using Dratavex.IO;
 
 using Dratavex.Asset;

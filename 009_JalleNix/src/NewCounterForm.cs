@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 using Dratavex.IO;
-using Dratavex.Utils.StringUtils;
 
 namespace JalleNix {
     /// <summary>

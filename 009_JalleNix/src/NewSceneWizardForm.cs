@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Dratavex.IO;
-using Dratavex.Engine.Cameras;
 using System.IO;
 using System.Collections.Specialized;
 using Dratavex.Engine;
 using Dratavex.Utils;
-using Dratavex.Engine.Widgets.ViewportWidgets;
 using Dratavex.Theme;
 
 namespace JalleNix

@@ -1,7 +1,5 @@
 using System;
-using Dratavex.Scene;
 using System.IO;
-using Dratavex.Logic;
 using System.Windows.Forms;
 using Dratavex.Utils;
 using Dratavex.Error;

@@ -9,7 +9,6 @@ using TalraTec;
 using Dratavex.IO;
 using Dratavex.Error;
 using Interaction = Dratavex.IO.Interaction;
-using JourneyPublisher.JourneyScript;
 using JalleNix.Properties;
 
 namespace JalleNix

@@ -4,7 +4,6 @@ using TalraTec;
 using Dratavex.IO;
 using Dratavex.Error;
 using System.Drawing;
-using Dratavex.Handles;
 using Dratavex.Resource;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;

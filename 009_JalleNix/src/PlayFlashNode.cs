@@ -1,11 +1,10 @@
 using System;
 using System.Drawing;
 using System.Collections.Generic;
-using Dratavex.UI;
 using Dratavex.IO;
 using System.IO;
 using TalraTec;
-using JourneyExporter;
+using static JalleNix.JourneyExporter;
 using Dratavex.Utils;
 using Dratavex.Maths;
 using Dratavex.Asset;

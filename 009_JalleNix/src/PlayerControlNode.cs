@@ -5,7 +5,6 @@ using System.Drawing;
 using TalraTec;
 
 using Dratavex.IO;
-using Dratavex.UI;
 
 using Dratavex.Error;
 

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-using Dratavex.Renderer;
-using Dratavex.Scene;
 using Dratavex.Asset;
 using Dratavex.Resource;
 using Dratavex.Utils;

@@ -7,9 +7,6 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 
-using Dratavex.Common.Messages.DataMessages;
-using Dratavex.Common.Module;
-using Dratavex.Core;
 using Dratavex.IO;
 using Dratavex.Theme;
 

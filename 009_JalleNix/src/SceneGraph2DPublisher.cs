@@ -7,7 +7,6 @@ using System.Runtime.CompilerServices;
 using Dratavex.Theme;
 using System.Drawing;
 using System.Windows.Forms;
-using Dratavex.Common;
 
 namespace JalleNix
 {

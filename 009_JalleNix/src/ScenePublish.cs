@@ -20,10 +20,8 @@ using Dratavex.Resource;
 using Dratavex.Text;
 using Dratavex.Asset;
 
-using Dratavex.Logic;
 using Dratavex.Engine;
 
-using Dratavex.TextureConverter;
 
 using TalraTec;
 

@@ -10,7 +10,6 @@ using System.Windows.Forms;
 
 using TalraTec;
 
-using Dratavex.TextureConverter;
 using System.Runtime.CompilerServices;
 
 namespace JalleNix

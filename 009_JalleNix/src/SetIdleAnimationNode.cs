@@ -8,7 +8,7 @@ using Dratavex.Error;
 using Dratavex.Maths;
 using Dratavex.Utils;
 
-using JourneyExporter;
+using static JalleNix.JourneyExporter;
 
 namespace JalleNix
 {

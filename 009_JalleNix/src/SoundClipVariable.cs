@@ -1,6 +1,5 @@
 using Dratavex.Maths;
 using Dratavex.Utils;
-using Dratavex.Utils.IO;
 using Dratavex.IO;
 
 using Dratavex.Asset;

@@ -12,7 +12,7 @@ using Dratavex.Utils;
 
 using TalraTec;
 
-using JourneyExporter;
+using static JalleNix.JourneyExporter;
 
 namespace JalleNix
 {

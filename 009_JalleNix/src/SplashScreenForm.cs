@@ -24,6 +24,27 @@ namespace JalleNix
 
         #region Methods
 
+        #region SplashScreenForm()
+
+        /// <summary>
+        /// Builds the form, its fonts and the timer that polls the close flag.
+        /// </summary>
+        public SplashScreenForm()
+        {
+            InitializeComponent();
+
+            components = new System.ComponentModel.Container();
+            closeTimer = new System.Windows.Forms.Timer(components);
+            closeTimer.Interval = 100;
+            closeTimer.Tick += new EventHandler(closeTimer_Tick);
+            closeTimer.Start();
+
+            versionFont = new Font("Arial", 12F, FontStyle.Bold);
+            startingFont = new Font("Arial", 9F);
+        }
+
+        #endregion
+
         #region Dispose()
 
         protected override void Dispose(bool disposing)

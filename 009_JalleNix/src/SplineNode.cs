@@ -3,10 +3,8 @@ using System.Drawing;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Dratavex.Error;
-using Dratavex.Common;
 using Dratavex.IO;
 using Dratavex.Utils;
-using Dratavex.UI;
 using TalraTec;
 
 namespace JalleNix

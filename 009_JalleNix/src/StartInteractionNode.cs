@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Dratavex.Common;
 using Dratavex.IO;
-using Dratavex.Geom;
 using Dratavex.Error;
-using Dratavex.Design;
 using Dratavex.Resource;
 using TalraTec;
 

@@ -11,7 +11,7 @@ using Dratavex.IO;
 
 using TalraTec;
 
-using JourneyExporter;
+using static JalleNix.JourneyExporter;
 
 namespace JalleNix
 {

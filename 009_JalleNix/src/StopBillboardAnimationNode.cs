@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using Dratavex.Error;
 using Dratavex.IO;
 
-using JourneyExporter;
+using static JalleNix.JourneyExporter;
 
 namespace JalleNix
 {

@@ -4,7 +4,7 @@ using Dratavex.IO;
 using System.Drawing;
 using TalraTec;
 using Dratavex.Error;
-using JourneyExporter;
+using static JalleNix.JourneyExporter;
 using Dratavex.Utils;
 
 namespace JalleNix

@@ -6,8 +6,6 @@ using System.Drawing;
 using Dratavex.Utils;
 using Dratavex.IO;
 using Dratavex.Error;
-using Dratavex.Import;
-using Dratavex.Export;
 using TalraTec;
 
 namespace JalleNix

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using Dratavex.Utils;
-using Dratavex.Common;
 using Dratavex.Maths;
 using Dratavex.IO;
 using Dratavex.Error;

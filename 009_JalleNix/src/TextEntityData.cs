@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using Dratavex.Utils;
-using Dratavex.TextureConverter;
 using Dratavex.IO;
 using System.Runtime.CompilerServices;
 

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 
 using Dratavex.Engine;
-using Dratavex.TextureConverter;
 
 using Dratavex.IO;
 using Dratavex.Utils;

@@ -1,5 +1,5 @@
 using System;
-using JourneyExporter;
+using static JalleNix.JourneyExporter;
 using Dratavex.IO;
 using Dratavex.Error;
 using System.Windows.Forms;

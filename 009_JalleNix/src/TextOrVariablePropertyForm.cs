@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using Dratavex.Common;
 using Dratavex.IO;
 
 namespace JalleNix

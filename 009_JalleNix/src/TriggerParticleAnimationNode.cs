@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using TalraTec;
 using Dratavex.IO;
-using JourneyExporter;
+using static JalleNix.JourneyExporter;
 using Dratavex.Error;
 using Dratavex.Maths;
 

@@ -4,7 +4,7 @@ using System.Drawing;
 using Dratavex.IO;
 using Dratavex.Error;
 using TalraTec;
-using JourneyExporter;
+using static JalleNix.JourneyExporter;
 
 namespace JalleNix
 {

@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using Dratavex.Common;
-using Dratavex.Common.NodeProperty;
-using Dratavex.Common.Script;
 using Dratavex.Error;
 using Dratavex.IO;
-using Dratavex.IO.Loaders.Translation;
 using Dratavex.Maths;
 using Dratavex.Resource;
 

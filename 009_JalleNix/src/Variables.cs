@@ -1,7 +1,4 @@
 using Dratavex.Engine;
-using Dratavex.Engine.Logic;
-using Dratavex.Engine.Entities;
-using Dratavex.Engine.Map;
 
 using Dratavex.Maths;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Dratavex.Utils;
 using Dratavex.Engine;
-using Dratavex.Actors;
 using Dratavex.IO;
 
 namespace JalleNix.Commands

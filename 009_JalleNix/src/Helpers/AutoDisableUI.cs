@@ -13,6 +13,15 @@ namespace JalleNix.Helpers
 
         Control control;
 
+        /// <summary>
+        /// Disables the control until this object is disposed.
+        /// </summary>
+        public AutoDisableUI(Control control)
+        {
+            this.control = control;
+            control.Enabled = false;
+        }
+
         ~AutoDisableUI()
         {
             Reenable(control);

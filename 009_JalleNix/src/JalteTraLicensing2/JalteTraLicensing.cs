@@ -3,6 +3,7 @@ namespace JalleNix.JalteTraLicensing2 {
     using System.Web.Services;
     using System.Web.Services.Protocols;
     using System;
+    using JalleNix.TW_licensing2;
     
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "2.0.50727.4927")]

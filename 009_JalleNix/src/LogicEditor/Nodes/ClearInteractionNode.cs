@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Dratavex.IO;
-using JourneyExporter;
-using Dratavex.Common;
+using static JalleNix.JourneyExporter;
 using Dratavex.Error;
 using TalraTec;
 
