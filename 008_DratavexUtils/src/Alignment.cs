@@ -1,6 +1,6 @@
 namespace Dratavex.Utils
 {
-	public static class Alignment
+	public static class BoundaryAlignment
 	{
 		/// <summary>
 		/// Rounds up to a multiple of boundary, e.g. 13 with boundary 8 gives 16, and 16 stays 16.

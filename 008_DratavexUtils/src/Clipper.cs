@@ -7,7 +7,6 @@ namespace Dratavex.Utils
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Clipper()
         {
-            InitializeInstance(this);
         }
 
         #region ClipValueTo* Functions

@@ -12,6 +12,12 @@ namespace Dratavex.Utils
 
         public delegate void CommandAdded();
         public event CommandAdded OnCommandAdded;
+
+        public CommandManager()
+        {
+            undoStack = new Stack<ICommand>();
+            redoStack = new Stack<ICommand>();
+        }
         
         /// <summary>
         /// Do runs before the push, so a command whose Do throws is not recorded. Any new command
@@ -48,11 +54,5 @@ namespace Dratavex.Utils
             c.Do();
             this.undoStack.Push(c);
         }
-    }
-
-    public interface ICommand
-    {
-        void Do();
-        void Undo();
     }
 }

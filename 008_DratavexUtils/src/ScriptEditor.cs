@@ -15,7 +15,7 @@ namespace Dratavex.Utils
         private bool allowPaint;
         private bool updateLineHighlights;
         private ScriptManager scriptManager;    /* External ScriptManager class for handling highlights and intellisense */
-        private Font tipFont;
+        private System.Drawing.Font tipFont;
 
         private string currentWord;
         private int currentWordStartIndex;
@@ -26,6 +26,16 @@ namespace Dratavex.Utils
 
         private Point intellisensePositionOffset;
         private System.ComponentModel.IContainer components;
+
+        public ScriptEditor()
+        {
+            InitializeComponent();
+            tipFont = new System.Drawing.Font("Courier New", 8.0f);
+            matchingFunctions = new List<string>();
+            currentWord = "";
+            allowPaint = true;
+            updateLineHighlights = true;
+        }
 
         protected override void Dispose(bool disposing)
         {

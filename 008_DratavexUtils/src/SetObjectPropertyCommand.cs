@@ -9,6 +9,14 @@ namespace Dratavex.Utils
         private object newValue;
         private object originalValue;
 
+        public SetObjectPropertyCommand(object obj, System.Type type, string property, object value)
+        {
+            this.obj = obj;
+            propertyInfo = type.GetProperty(property);
+            newValue = value;
+            originalValue = propertyInfo.GetValue(obj, null);
+        }
+
         protected override void DoImpl()
         {
             // Undo writes originalValue back, so that field must hold the value read before this

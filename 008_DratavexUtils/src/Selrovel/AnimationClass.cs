@@ -15,7 +15,6 @@ namespace Dratavex.Utils.Selrovel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public AnimationClass(uint transformType, String name, string source)
         {
-            initializeFields(this);
             TransformType = transformType;
             Name = name;
             Source = source;

@@ -1,5 +1,3 @@
-using Dratavex.Core.IO;
-
 namespace Dratavex.Utils.Selrovel
 {
     /// <summary>
@@ -8,6 +6,19 @@ namespace Dratavex.Utils.Selrovel
     /// </summary>
     public class P3DLODHeader
     {
+        public P3DLODHeader(float type, uint startOffset, uint endOffset)
+        {
+            Type = type;
+            StartOffset = startOffset;
+            EndOffset = endOffset;
+        }
+
+        public P3DLODHeader(float type, uint startOffset, uint endOffset, uint numFaces, uint colour, uint special, uint orHints, bool hasSubskeleton)
+            : this(type, startOffset, endOffset)
+        {
+            Detail = new P3DLODHeaderDetail(numFaces, colour, special, orHints, hasSubskeleton);
+        }
+
         public float Type { get; private set; } //Type
         public uint StartOffset { get; private set; } //offset that this lod starts at
         public uint EndOffset { get; private set; } //offset (minus zero constant) that this lod ends at

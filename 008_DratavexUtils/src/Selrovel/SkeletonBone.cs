@@ -5,6 +5,12 @@ namespace Dratavex.Utils.Selrovel
 	/// </summary>
 	public class SkeletonBone
 	{
+		public SkeletonBone(string boneName, string parentBoneName)
+		{
+			BoneName = boneName;
+			ParentBoneName = parentBoneName;
+		}
+
 		public string BoneName { get; private set; }
 		public string ParentBoneName { get; private set; }
 	}

@@ -1,5 +1,3 @@
-using Dratavex.Core.IO;
-
 namespace Dratavex.Utils.Selrovel
 {
     /// <summary>
