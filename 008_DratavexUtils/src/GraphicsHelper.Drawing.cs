@@ -222,7 +222,7 @@ namespace Dratavex.Utils
         /// the result with DrawStringLines.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void MeasureDrawString(Graphics graphics, string stringToDraw, bool antiAlias, Font font, Rectangle bounds, Brush brush, out StringLines stringLines, Justification justification)
+        public static void MeasureDrawString(Graphics graphics, string stringToDraw, bool antiAlias, System.Drawing.Font font, Rectangle bounds, Brush brush, out StringLines stringLines, Justification justification)
         {
             string[] words;
             SizeF sizea, sizeb;
@@ -311,7 +311,7 @@ namespace Dratavex.Utils
         /// at the end.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void DrawStringLines(Graphics graphics, Font font, Rectangle bounds, Brush brush, ref StringLines stringLines, Justification justification)
+        public static void DrawStringLines(Graphics graphics, System.Drawing.Font font, Rectangle bounds, Brush brush, ref StringLines stringLines, Justification justification)
         {
             Region clipRegion;
             int lineNumber;
@@ -465,7 +465,7 @@ namespace Dratavex.Utils
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void drawString(object graphics, object stringToDraw, object font, object brush, float xpos, float ypos)
         {
-            ((Graphics)graphics).DrawString((string)stringToDraw, (Font)font, (Brush)brush, xpos, ypos);
+            ((Graphics)graphics).DrawString((string)stringToDraw, (System.Drawing.Font)font, (Brush)brush, xpos, ypos);
         }
     }
 }
