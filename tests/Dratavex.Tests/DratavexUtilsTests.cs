@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using Dratavex.Utils;
 using Dratavex.Utils.Selrovel;
 using Xunit;
@@ -11,6 +14,15 @@ namespace Dratavex.Tests
     public class DratavexUtilsTests
     {
         public class Box { public int Size { get; set; } }
+
+        class KeywordManager : ScriptManager
+        {
+            public KeywordManager()
+            {
+                functionNames = new List<string> { "Print" };
+                scriptHighlights = new List<ScriptHighlight> { new ScriptHighlight(Color.Blue, new Regex(@"\bfunction\b")) };
+            }
+        }
 
         static ScriptNode Parse(string text, bool ignoreComments = true)
         {
@@ -97,6 +109,23 @@ namespace Dratavex.Tests
             Assert.Equal("function f()", function.Next.Line);
             Assert.True(function.Next.HasOpeningBrace && function.Next.HasClosingBrace);
             Assert.Null(function.Next.Child);
+        }
+
+        [Fact]
+        public void ScriptEditorColoursHighlightMatches()
+        {
+            using (var editor = new ScriptEditor())
+            {
+                editor.ScriptManager = new KeywordManager();
+                editor.Text = "x function";
+                editor.FindAllHighlightMatches();
+                editor.SelectionStart = 2;
+                editor.SelectionLength = 8;
+                Assert.Equal(Color.Blue.ToArgb(), editor.SelectionColor.ToArgb());
+                editor.SelectionStart = 0;
+                editor.SelectionLength = 1;
+                Assert.Equal(Color.Black.ToArgb(), editor.SelectionColor.ToArgb());
+            }
         }
 
         [Fact]
