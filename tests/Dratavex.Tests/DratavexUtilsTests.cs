@@ -129,6 +129,21 @@ namespace Dratavex.Tests
         }
 
         [Fact]
+        public void MeasureDrawStringWrapsWordsToBounds()
+        {
+            using (var bitmap = new Bitmap(200, 50))
+            using (var graphics = Graphics.FromImage(bitmap))
+            using (var font = new System.Drawing.Font(FontFamily.GenericSansSerif, 10f))
+            {
+                GraphicsHelper.StringLines lines;
+                GraphicsHelper.MeasureDrawString(graphics, "aaa bbb ccc", true, font, new Rectangle(0, 0, 1, 50), Brushes.Black, out lines, GraphicsHelper.Justification.Left);
+                Assert.Equal(new[] { "aaa", "bbb", "ccc" }, lines.textLines);
+                GraphicsHelper.MeasureDrawString(graphics, "aaa bbb ccc", true, font, new Rectangle(0, 0, 200, 50), Brushes.Black, out lines, GraphicsHelper.Justification.Centre);
+                Assert.Equal(new[] { "aaa bbb ccc" }, lines.textLines);
+            }
+        }
+
+        [Fact]
         public void EntityNamesNeedLeadingLetterAndOnlyLettersOrDigits()
         {
             string error = null;
