@@ -9,6 +9,13 @@ namespace JalleNix
         public AddWireForm()
         {
         }
+
+        public AddWireForm(LogicNode sourceNode, LogicNode targetNode)
+        {
+            InitializeComponent();
+            this.sourceNode = sourceNode;
+            this.targetNode = targetNode;
+        }
         public string EventName
         {
             get { return comboBoxOnEvent.Text; }

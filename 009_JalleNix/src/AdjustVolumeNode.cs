@@ -49,24 +49,24 @@ namespace JalleNix
 				// Each name is suffixed with the node ID, so several AdjustVolumeNode instances in
 				// one scene get their own state.
 				isRunningVariable = (Variable)variableCollection.AddIntVariable(
-					"adjustVolumeIsRunning" + ID, 0);
+					"adjustVolumeIsRunning1", 0);
 
 				startVolumeVariable = (Variable)variableCollection.AddFloatVariable(
-					"adjustVolumeStartVolume" + ID, 0.0f);
+					"adjustVolumeStartVolume1", 0.0f);
 
 				startTimeVariable = (Variable)variableCollection.AddFloatVariable(   
-					"adjustVolumeStartTime" + ID, 0.0f);
+					"adjustVolumeStartTime1", 0.0f);
 
 				volumeChangeVariable = (Variable)variableCollection.AddFloatVariable(
-					"adjustVolumeVolumeChange" + ID, 0.0f);
+					"adjustVolumeVolumeChange1", 0.0f);
 
 				// Holds the elapsed fraction of the duration. The loop script writes it on every
 				// frame.
 				scaleFactorVariable = variableCollection.AddFloatVariable(           
-					"adjustVolumeScaleFactor" + ID, 0.0f);
+					"adjustVolumeScaleFactor1", 0.0f);
 
 				thisUpdateVolumeVariable = (Variable)variableCollection.AddFloatVariable(  
-					"adjustVolumeThisUpdateVolume" + ID, 0.0f);
+					"adjustVolumeThisUpdateVolume1", 0.0f);
 			
 		}
 

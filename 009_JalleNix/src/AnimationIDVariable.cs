@@ -10,6 +10,13 @@ namespace JalleNix
         private string animationName;
         private string animationPathName;
 
+        public AnimationIDVariable(string name, string animationPathName)
+            : base(name)
+        {
+            animationName = name;
+            this.animationPathName = animationPathName;
+        }
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
         public override string GetDeclarationScript()

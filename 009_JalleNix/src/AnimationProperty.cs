@@ -13,8 +13,8 @@ namespace JalleNix
 		private string animationName;
 
 		public AnimationProperty(string name, string defaultAnimation)
+			: base(name, "Animation")
 		{
-		   base.NodePropertyConstructorHelper(name, "Animation");
 		   animationName = defaultAnimation;		
 
 		   filepath = ""; 

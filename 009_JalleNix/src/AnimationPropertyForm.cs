@@ -10,6 +10,12 @@ namespace JalleNix
     {
         AnimationProperty property;
 
+        public AnimationPropertyForm(AnimationProperty property)
+        {
+            InitializeComponent();
+            this.property = property;
+        }
+
         /// <summary>
         /// Kept as each list item's Tag so OK can write back the exact name and path shown.
         /// </summary>

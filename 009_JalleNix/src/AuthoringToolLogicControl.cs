@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using TalraTec;
 using System.Drawing;
+using static Dratavex.IO.LogicNodeBorder;
 
 namespace JalleNix
 {
@@ -182,12 +183,12 @@ namespace JalleNix
     {
       switch (border)
       {
-        case NodeBorder.Bottom: return Border.BOTTOM;
-        case NodeBorder.Left: return Border.LEFT;
-        case NodeBorder.Right: return Border.RIGHT;
-        case NodeBorder.Top: return Border.TOP;
+        case NodeBorder.Bottom: return Border.Bottom;
+        case NodeBorder.Left: return Border.Left;
+        case NodeBorder.Right: return Border.Right;
+        case NodeBorder.Top: return Border.Top;
         // Any other value maps to Border.DEFAULT.
-        default: return Border.DEFAULT;
+        default: return Border.Unknown;
       }
     }
 
@@ -200,10 +201,10 @@ namespace JalleNix
     {
       switch (border)
       {
-        case Border.BOTTOM: return NodeBorder.Bottom;
-        case Border.LEFT: return NodeBorder.Left;
-        case Border.RIGHT: return NodeBorder.Right;
-        case Border.TOP: return NodeBorder.Top;
+        case Border.Bottom: return NodeBorder.Bottom;
+        case Border.Left: return NodeBorder.Left;
+        case Border.Right: return NodeBorder.Right;
+        case Border.Top: return NodeBorder.Top;
         // Anything other than the four sides, including Border.DEFAULT, maps to Bottom, so
         // converting DEFAULT back and forth does not return DEFAULT.
         default: return NodeBorder.Bottom;

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Dratavex.IO;
+using TalraTec;
 using Dratavex.Error;
 using Dratavex.Utils;
 
@@ -28,7 +29,7 @@ namespace JalleNix
             Variable entityIDVariable;
             Variable spriteIDVariable;
 
-            if (platform == JourneyExporter.Platform.Playstation2)
+            if (platform.ToString() == "Playstation2")
             {
                 scriptItems = new ScriptItemCollection();
             }

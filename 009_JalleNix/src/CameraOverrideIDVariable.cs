@@ -5,6 +5,13 @@ namespace JalleNix
 		private string entityName;
 		private VariableCollection.InitMode initMode;
 
+		public CameraOverrideIDVariable(string entityName, VariableCollection.InitMode initMode)
+			: base(entityName)
+		{
+			this.entityName = entityName;
+			this.initMode = initMode;
+		}
+
 		public override string GetDeclarationScript()
 		{
 			return string.Format("integer {0}", Name);

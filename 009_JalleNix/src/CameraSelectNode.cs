@@ -35,7 +35,7 @@ namespace JalleNix
                 // the entity ID lookup below.
                 if (variableCollection.DoesCameraOverrideIDVariableExist(cameraProperty.PublishableEntityName))
                 {
-                    CameraOverrideIDVariable idVariable = variableCollection.GetCameraOverrideIDVariable(cameraProperty.PublishableEntityName);
+                    Variable idVariable = variableCollection.GetCameraOverrideIDVariable(cameraProperty.PublishableEntityName);
 
                     // Select the specified camera
                     retVal = new ScriptItemCollection();

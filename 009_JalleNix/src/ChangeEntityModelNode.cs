@@ -67,7 +67,7 @@ namespace JalleNix
             // model property is kept unchanged.
             if (createNewModelProperty)
 			{
-				modelProperty = new ModelProperty("Model", type);
+				modelProperty = new ModelProperty("Model", type, "");
 				RegisterProperty(modelProperty);
 				// The handler is attached only to a newly created property, so it is never
 				// subscribed twice to the same instance.

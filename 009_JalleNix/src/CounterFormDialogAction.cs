@@ -39,6 +39,15 @@ namespace JalleNix
         private CounterData.ContextType context;
 
         /// <summary>
+        /// Constructor.
+        /// </summary>
+        public CounterFormAddAction(string name, CounterData.ContextType context)
+        {
+            this.name = name;
+            this.context = context;
+        }
+
+        /// <summary>
         /// Returns the name of the counter.
         /// </summary>
         public string Name

@@ -183,7 +183,7 @@ namespace JalleNix
             // The Tag holds a new LogicVariableData built from the name and context and always
             // typed as Counter, whatever the source variable's type; SelectedCounterName reads its
             // name back from here.
-            item1.Tag = new LogicVariableData((LogicVariableData.ContextType)context, name, LogicVariableData.VariableType.Counter);
+            item1.Tag = new LogicVariableData((LogicVariableData.ContextType)context, name, LogicVariableData.VariableType.WholeNumber);
             listViewCounters.Items.Add(item1);
         }
 

@@ -182,12 +182,12 @@ namespace JalleNix
         {
             // Session counters go to the journey file, which is marked dirty. Local counters go to
             // the scene without a dirty mark here. Any other context value is ignored.
-            if (addAction.Context == CounterData.ContextType.Session)
+            if (addAction.Context == CounterData.ContextType.Journey)
             {
                 journeyCounters.Add(new CounterData(addAction.Context, addAction.Name));
                 MainForm.TheMainForm.MarkCurrentJourneyDirty(true);
             }
-            else if (addAction.Context == CounterData.ContextType.Local)
+            else if (addAction.Context == CounterData.ContextType.Scene)
             {
                 sceneCounters.Add(new CounterData(addAction.Context, addAction.Name));
             }

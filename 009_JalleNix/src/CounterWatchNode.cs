@@ -309,12 +309,12 @@ namespace JalleNix
         public static Availability GetAvailability()
         {
             // Deprecated availability is returned for this node type.
-            return TalraTec.LogicNode.Availability.Deprecated;
+            return LogicNode.Availability.Deprecated;
         }
 
         public static ActionType GetNodeActionType()
         {
-            return TalraTec.LogicNode.ActionType.Control;
+            return LogicNode.ActionType.Control;
         }
 
         public static string GetNodeTypeName()

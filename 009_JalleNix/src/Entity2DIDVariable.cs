@@ -11,6 +11,14 @@ namespace JalleNix
         private string entityType;
         private VariableCollection.InitMode initMode;
 
+        public Entity2DIDVariable( string entityName, VariableCollection.InitMode initMode, string entityType )
+            : base( entityName )
+        {
+            this.entityName = entityName;
+            this.initMode = initMode;
+            this.entityType = entityType;
+        }
+
         /// <summary>
         /// Returns the data declaration script specific to this command.
         /// </summary>

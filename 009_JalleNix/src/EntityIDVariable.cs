@@ -9,6 +9,13 @@ namespace JalleNix
 		private string entityName;
 		private VariableCollection.InitMode initMode;
 
+		public EntityIDVariable( string entityName, VariableCollection.InitMode initMode )
+			: base( entityName )
+		{
+			this.entityName = entityName;
+			this.initMode = initMode;
+		}
+
 		public override string GetDeclarationScript()
 		{
 			return String.Format( "integer {0}", Name );

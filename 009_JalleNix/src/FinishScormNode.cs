@@ -28,7 +28,7 @@ namespace JalleNix
                                           Events,
                                           Actions,
                                           Properties,
-                                          VersionNumber,
+                                          versionNumber,
                                           new Point( Centre.X, Centre.Y ),
                                           backBrush.Color,
                                           BuildIndexedConnections( logicWires ) );

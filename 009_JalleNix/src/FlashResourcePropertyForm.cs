@@ -33,6 +33,12 @@ namespace JalleNix
         private Dratavex.Theme.Button buttonRemove;
         private FlashResourceProperty property;
 
+        public FlashResourcePropertyForm(FlashResourceProperty property)
+        {
+            InitializeComponent();
+            this.property = property;
+        }
+
         #endregion Private Member Data
 
         #region Construction/Destruction

@@ -10,7 +10,7 @@ namespace JalleNix
 	[Serializable]
 	public class FloatOrVariableProperty : NodeProperty
 	{
-		public enum Mode { Value, Variable }
+		public enum Mode { Value, Variable, Constant = Value, Scalar = Value, Float = Value }
 
 		/// <summary>
 		/// A new property starts as the value 0 in Value mode with no variable.
@@ -24,6 +24,11 @@ namespace JalleNix
 		/// </summary>
 		float min = Single.MinValue;
 		float max = Single.MaxValue;
+
+		public FloatOrVariableProperty(string name)
+			: base(name, "Float")
+		{
+		}
 
 		public override DialogResult Edit()
 		{

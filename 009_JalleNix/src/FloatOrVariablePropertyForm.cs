@@ -9,6 +9,12 @@ namespace JalleNix
     {
         private FloatOrVariableProperty property;
 
+        public FloatOrVariablePropertyForm(FloatOrVariableProperty property)
+        {
+            InitializeComponent();
+            this.property = property;
+        }
+
         private void OnFormLoad(object sender, EventArgs e)
         {
             BringToFront();
@@ -49,7 +55,7 @@ namespace JalleNix
         private void OnSelectVariable(object sender, EventArgs e)
         {
             List<LogicVariableData.VariableType> validTypes = new List<LogicVariableData.VariableType>();
-            validTypes.Add(LogicVariableData.VariableType.Float);
+            validTypes.Add(LogicVariableData.VariableType.DecimalNumber);
 
             // Only float variables are offered, starting from the current name.
             using (VariablePropertyForm form = new VariablePropertyForm(textBoxVariable.Text, validTypes, false))

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 
 using Dratavex.IO;
+using TalraTec;
 using Dratavex.Error;
 
 using static JalleNix.JourneyExporter;
@@ -33,7 +34,7 @@ namespace JalleNix
             ScriptItemCollection scriptItems = null;
             string entityIDVariableName;
 
-            if (platform == JourneyExporter.Platform.Playstation2)
+            if (platform.ToString() == "Playstation2")
             {
                 scriptItems = new ScriptItemCollection();
             }

@@ -13,6 +13,12 @@ namespace JalleNix
 	{
 		private IntCounterHybridProperty property;
 
+		public IntCounterHybridPropertyForm(IntCounterHybridProperty property)
+		{
+			InitializeComponent();
+			this.property = property;
+		}
+
 		private System.ComponentModel.IContainer components = null;
 		private Dratavex.Theme.Button buttonCancel;
 		private Dratavex.Theme.Button buttonOK;

@@ -18,6 +18,10 @@ namespace JalleNix
     {
       Value,
       Variable,
+      Constant = Value,
+      Scalar = Value,
+      Integer = Value,
+      Int = Value,
     }
 
     //
@@ -37,6 +41,11 @@ namespace JalleNix
     /// </summary>
     int min;
     int max;
+
+    public IntOrVariableProperty(string name)
+      : base(name, "Int")
+    {
+    }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override DialogResult Edit()

@@ -153,6 +153,12 @@ namespace JalleNix
 
         private IntOrVariableProperty property;
 
+        public IntOrVariablePropertyForm(IntOrVariableProperty property)
+        {
+            InitializeComponent();
+            this.property = property;
+        }
+
         private void OnFormLoad(object sender, EventArgs e)
         {
             BringToFront();
@@ -201,7 +207,7 @@ namespace JalleNix
             List<LogicVariableData.VariableType> types;
             {
                 types = new List<LogicVariableData.VariableType>();
-                types.Add(LogicVariableData.VariableType.Int);
+                types.Add(LogicVariableData.VariableType.WholeNumber);
             }
             using (VariablePropertyForm form = new VariablePropertyForm(textBoxVariable.Text, types, false))
             {

@@ -20,6 +20,14 @@ namespace JalleNix
         private int min;
         private int max;
 
+        public IntProperty(string name, int defaultValue, int min, int max)
+            : base(name, "Int", false)
+        {
+            val = defaultValue;
+            this.min = min;
+            this.max = max;
+        }
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override DialogResult Edit()
         {

@@ -24,6 +24,16 @@ namespace JalleNix
 
         #endregion
 
+        #region Constructor
+
+        public IntPropertyForm(IntProperty property)
+            : this()
+        {
+            this.property = property;
+        }
+
+        #endregion
+
         #region InitializeComponent
 
         /// <summary>

@@ -50,10 +50,10 @@ namespace JalleNix
 		{
 			return new List<Interaction.Type>()
 			{
-				Interaction.Type.MultipleChoice,
+				Interaction.Type.MCQ,
 				Interaction.Type.Conversation,
 				Interaction.Type.CheckList,
-				Interaction.Type.Freeform,
+				Interaction.Type.FreeformBranch,
 				Interaction.Type.Label,
 				Interaction.Type.Custom,
 				Interaction.Type.OptionList,
@@ -203,9 +203,9 @@ namespace JalleNix
 					variableProperties.Add(new VariableProperty("Correct", string.Format("{0}Correct", newInteractionName), VariableProperty.AllowedTypes.WholeNumbersOnly));
 					variableProperties.Add(new VariableProperty("Incorrect", string.Format("{0}Incorrect", newInteractionName), VariableProperty.AllowedTypes.WholeNumbersOnly));
 					variableProperties.Add(new VariableProperty("Time", string.Format("{0}Time", newInteractionName), VariableProperty.AllowedTypes.WholeNumbersOnly));
-					this.AddVariableToScene(string.Format("{0}Correct", newInteractionName), LogicVariableData.VariableType.Whole);
-					this.AddVariableToScene(string.Format("{0}Incorrect", newInteractionName), LogicVariableData.VariableType.Whole);
-					this.AddVariableToScene(string.Format("{0}Time", newInteractionName), LogicVariableData.VariableType.Whole);
+					this.AddVariableToScene(string.Format("{0}Correct", newInteractionName), LogicVariableData.VariableType.WholeNumber);
+					this.AddVariableToScene(string.Format("{0}Incorrect", newInteractionName), LogicVariableData.VariableType.WholeNumber);
+					this.AddVariableToScene(string.Format("{0}Time", newInteractionName), LogicVariableData.VariableType.WholeNumber);
 
 					if (bReportAdditional)
 					{
@@ -220,7 +220,7 @@ namespace JalleNix
 
 							variableProperties.Add(new VariableProperty(itemName, itemSlotName, VariableProperty.AllowedTypes.WholeNumbersOnly));
 
-							this.AddVariableToScene(string.Format(itemSlotName, newInteractionName), LogicVariableData.VariableType.Whole);
+							this.AddVariableToScene(string.Format(itemSlotName, newInteractionName), LogicVariableData.VariableType.WholeNumber);
 						}
 					}
 				}
@@ -277,9 +277,9 @@ namespace JalleNix
 					variableProperties.Add(new VariableProperty("Correct", string.Format("{0}Correct", newInteractionName), VariableProperty.AllowedTypes.WholeNumbersOnly));
 					variableProperties.Add(new VariableProperty("Incorrect", string.Format("{0}Incorrect", newInteractionName), VariableProperty.AllowedTypes.WholeNumbersOnly));
 					variableProperties.Add(new VariableProperty("Time", string.Format("{0}Time", newInteractionName), VariableProperty.AllowedTypes.WholeNumbersOnly));
-					this.AddVariableToScene(string.Format("{0}Correct", newInteractionName), LogicVariableData.VariableType.Whole);
-					this.AddVariableToScene(string.Format("{0}Incorrect", newInteractionName), LogicVariableData.VariableType.Whole);
-					this.AddVariableToScene(string.Format("{0}Time", newInteractionName), LogicVariableData.VariableType.Whole);
+					this.AddVariableToScene(string.Format("{0}Correct", newInteractionName), LogicVariableData.VariableType.WholeNumber);
+					this.AddVariableToScene(string.Format("{0}Incorrect", newInteractionName), LogicVariableData.VariableType.WholeNumber);
+					this.AddVariableToScene(string.Format("{0}Time", newInteractionName), LogicVariableData.VariableType.WholeNumber);
 
 					if (bReportAdditional)
 					{
@@ -328,9 +328,9 @@ namespace JalleNix
 					variableProperties.Add(new VariableProperty("Correct", string.Format("{0}Correct", newInteractionName), VariableProperty.AllowedTypes.WholeNumbersOnly));
 					variableProperties.Add(new VariableProperty("Incorrect", string.Format("{0}Incorrect", newInteractionName), VariableProperty.AllowedTypes.WholeNumbersOnly));
 					variableProperties.Add(new VariableProperty("Time", string.Format("{0}Time", newInteractionName), VariableProperty.AllowedTypes.WholeNumbersOnly));
-					this.AddVariableToScene(string.Format("{0}Correct", newInteractionName), LogicVariableData.VariableType.Whole);
-					this.AddVariableToScene(string.Format("{0}Incorrect", newInteractionName), LogicVariableData.VariableType.Whole);
-					this.AddVariableToScene(string.Format("{0}Time", newInteractionName), LogicVariableData.VariableType.Whole);
+					this.AddVariableToScene(string.Format("{0}Correct", newInteractionName), LogicVariableData.VariableType.WholeNumber);
+					this.AddVariableToScene(string.Format("{0}Incorrect", newInteractionName), LogicVariableData.VariableType.WholeNumber);
+					this.AddVariableToScene(string.Format("{0}Time", newInteractionName), LogicVariableData.VariableType.WholeNumber);
 
 					if (bReportAdditional)
 					{
@@ -344,7 +344,7 @@ namespace JalleNix
 
 							variableProperties.Add(new VariableProperty(answerName, fullAnswerName, VariableProperty.AllowedTypes.WholeNumbersOnly));
 
-							this.AddVariableToScene(string.Format(fullAnswerName, newInteractionName), LogicVariableData.VariableType.Whole);
+							this.AddVariableToScene(string.Format(fullAnswerName, newInteractionName), LogicVariableData.VariableType.WholeNumber);
 						}
 					}
 				}
@@ -371,9 +371,9 @@ namespace JalleNix
 					variableProperties.Add(new VariableProperty("Correct", string.Format("{0}Correct", newInteractionName), VariableProperty.AllowedTypes.WholeNumbersOnly));
 					variableProperties.Add(new VariableProperty("Incorrect", string.Format("{0}Incorrect", newInteractionName), VariableProperty.AllowedTypes.WholeNumbersOnly));
 					variableProperties.Add(new VariableProperty("Time", string.Format("{0}Time", newInteractionName), VariableProperty.AllowedTypes.WholeNumbersOnly));
-					this.AddVariableToScene(string.Format("{0}Correct", newInteractionName), LogicVariableData.VariableType.Whole);
-					this.AddVariableToScene(string.Format("{0}Incorrect", newInteractionName), LogicVariableData.VariableType.Whole);
-					this.AddVariableToScene(string.Format("{0}Time", newInteractionName), LogicVariableData.VariableType.Whole);
+					this.AddVariableToScene(string.Format("{0}Correct", newInteractionName), LogicVariableData.VariableType.WholeNumber);
+					this.AddVariableToScene(string.Format("{0}Incorrect", newInteractionName), LogicVariableData.VariableType.WholeNumber);
+					this.AddVariableToScene(string.Format("{0}Time", newInteractionName), LogicVariableData.VariableType.WholeNumber);
 
 					if (bReportAdditional)
 					{
@@ -386,7 +386,7 @@ namespace JalleNix
 
 							variableProperties.Add(new VariableProperty(itemName, itemSlotName, VariableProperty.AllowedTypes.WholeNumbersOnly));
 
-							this.AddVariableToScene(string.Format(itemSlotName, newInteractionName), LogicVariableData.VariableType.Whole);
+							this.AddVariableToScene(string.Format(itemSlotName, newInteractionName), LogicVariableData.VariableType.WholeNumber);
 						}
 					}
 				}
@@ -436,7 +436,7 @@ namespace JalleNix
 
 						variableProperties.Add(new VariableProperty(itemName, itemSlotName, VariableProperty.AllowedTypes.WholeNumbersOnly));
 
-						this.AddVariableToScene(string.Format(itemSlotName, this.InteractionName), LogicVariableData.VariableType.Whole);
+						this.AddVariableToScene(string.Format(itemSlotName, this.InteractionName), LogicVariableData.VariableType.WholeNumber);
 					}
 				}
 				else if (interaction is LabelInteractionData)
@@ -471,7 +471,7 @@ namespace JalleNix
 
 						variableProperties.Add(new VariableProperty(answerName, fullAnswerName, VariableProperty.AllowedTypes.WholeNumbersOnly));
 
-						this.AddVariableToScene(string.Format(fullAnswerName, this.InteractionName), LogicVariableData.VariableType.Whole);
+						this.AddVariableToScene(string.Format(fullAnswerName, this.InteractionName), LogicVariableData.VariableType.WholeNumber);
 					}
 				}
 				else if (interaction is OptionListInteractionData)
@@ -485,7 +485,7 @@ namespace JalleNix
 
 						variableProperties.Add(new VariableProperty(itemName, itemSlotName, VariableProperty.AllowedTypes.WholeNumbersOnly));
 
-						this.AddVariableToScene(string.Format(itemSlotName, this.InteractionName), LogicVariableData.VariableType.Whole);
+						this.AddVariableToScene(string.Format(itemSlotName, this.InteractionName), LogicVariableData.VariableType.WholeNumber);
 					}
 				}
 
@@ -579,7 +579,7 @@ namespace JalleNix
 
 			if (!bContainsVar)
 			{
-				MainForm.CurrentSceneFile.LogicVariables.Add(new LogicVariableData(LogicVariableData.ContextType.Scene, variableName, LogicVariableData.VariableType.Whole));
+				MainForm.CurrentSceneFile.LogicVariables.Add(new LogicVariableData(LogicVariableData.ContextType.Scene, variableName, LogicVariableData.VariableType.WholeNumber));
 			}
 		}
 

@@ -22,6 +22,12 @@ namespace JalleNix
         /// </summary>
         private KeyProperty property;
 
+        public KeyPropertyForm(KeyProperty property)
+        {
+            InitializeComponent();
+            this.property = property;
+        }
+
         private System.ComponentModel.IContainer components;
         private Dratavex.Theme.Label labelKey;
         private Dratavex.Theme.Button buttonOK;

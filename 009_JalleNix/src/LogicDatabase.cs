@@ -93,6 +93,18 @@ namespace JalleNix
         }
 
         /// <summary>
+        /// Creates an empty database for the given context.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public LogicDatabase(InteractionManager interactionManager, NodeColourManager nodeColourManager, LogicData.Context logicContext)
+        {
+            InteractionManager = interactionManager;
+            NodeColourManager = nodeColourManager;
+            LogicContext = logicContext;
+            ValidateReferencesOnLoad = true;
+        }
+
+        /// <summary>
         /// Runs only when loading from a serialized stream. The managers come from the main form,
         /// not the stream, so the main form must exist before any database is loaded.
         /// </summary>
@@ -101,6 +113,7 @@ namespace JalleNix
         {
             InteractionManager = MainForm.TheMainForm.InteractionManager;
             NodeColourManager = MainForm.TheMainForm.NodeColourManager;
+            ValidateReferencesOnLoad = true;
 
             LogicContext = (LogicData.Context)info.GetValue("logicContext", typeof(LogicData.Context));
 
@@ -584,7 +597,7 @@ namespace JalleNix
                             // save data.
                             wires[border].Add(new WireConnections.Contact(
                                 linkedWire, wire.Source == sourceNode ? 
-                                    WireContactType.Input : WireContactType.Output));
+                                    WireContactType.Source : WireContactType.Target));
                         }
                     }
                 }
@@ -1068,7 +1081,7 @@ namespace JalleNix
                 if (node is LogicGroupNode)
                 {
                     // We only load the database contents of group nodes in ChildCanvases
-                    if (ignoreBranchGroupNodes == false || database.LogicContext == LogicData.Context.NotSet)
+                    if (ignoreBranchGroupNodes == false || database.LogicContext == LogicData.Context.RootLogic)
                     {
                         LogicGroupNode group = (LogicGroupNode)node;
                         group.LogicGroupProperty.LogicDatabase.CreateNodesFromNodeData();
@@ -1096,14 +1109,14 @@ namespace JalleNix
 
                             LogicWire wire = (LogicWire)wires[wireIndex];
 
-                            WireContactType type = WireContactType.Input;
+                            WireContactType type = WireContactType.Source;
 
                             // If this node is the wire's target, the contact is an Output. If it
                             // is the wire's start, it is an Input. A wire that names neither node
                             // is rejected as invalid data.
                             if (wire.targetNodeIndex == i)
                             {
-                                type = WireContactType.Output;
+                                type = WireContactType.Target;
                             }
                             else if (wire.startNodeIndex != i)
                             {

@@ -47,6 +47,34 @@ namespace JalleNix
 		private Rectangle nodeNameRegionBounds;
 		private int maxWidth;
 
+		protected LogicNode(LogicDatabase logicDatabase, Point pos, string name, int versionNumber)
+		{
+			this.logicDatabase = logicDatabase;
+			name_ = name;
+			this.versionNumber = versionNumber;
+			Events = new List<string>();
+			Actions = new List<string>();
+			Properties = new List<NodeProperty>();
+			propertyRenderData = new List<PropertyRenderData>();
+			backBrush = new SolidBrush(logicDatabase.NodeColourManager.GetNodeBackgroundColor(this));
+			Centre = new CanvasPoint(pos.X, pos.Y);
+		}
+
+		protected LogicNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+		{
+			this.logicDatabase = logicDatabase;
+			name_ = savedData.Name;
+			versionNumber = savedData.VersionNumber;
+			Events = new List<string>(savedData.Events);
+			Actions = new List<string>(savedData.Actions);
+			Properties = new List<NodeProperty>();
+			propertyRenderData = new List<PropertyRenderData>();
+			foreach (NodeProperty property in savedData.Properties)
+				RegisterProperty(property);
+			backBrush = new SolidBrush(savedData.BackColor);
+			Centre = new CanvasPoint(savedData.Pos.X, savedData.Pos.Y);
+		}
+
 		public abstract LogicNodeSaveData BuildSaveData(IEnumerable<Wire> logicWires);
 
 		public abstract ScriptItemCollection GetActionScriptItems(Platform platform, string actionName, VariableCollection variableCollection, LogicDatabase flattenedDatabase);
@@ -586,7 +614,7 @@ namespace JalleNix
 				// Add wire data
 				foreach (Wire wire in Wires[border])
 				{
-					borderList.Add(logicWires.IndexOf(wire));
+					borderList.Add(IEnumerableHelper.IndexOf(logicWires, wire));
 				}
 			}
 

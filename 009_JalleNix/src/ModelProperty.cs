@@ -55,7 +55,7 @@ namespace JalleNix
                          string assetFilePath)
     {
       base.Name = name;
-      Category = "Model";
+      propertyName = "Model";
       DisplayInPropertyWindow = false;
 
       this.modelType = modelType;

@@ -51,6 +51,12 @@ namespace JalleNix
     /// </summary>
     partial class CompiledCharacterFileItem
     {
+      internal CompiledCharacterFileItem(string pathName)
+      {
+        this.compiledFile = Dratavex.IO.CompiledCharacterFile.LoadHeader(pathName);
+        this.pathName = pathName;
+      }
+
       /// <summary>
       /// Returns a string that represents this item's name.
       /// </summary>
@@ -132,6 +138,12 @@ namespace JalleNix
     /// </summary>
     partial class CompiledObjectFileItem
     {
+      internal CompiledObjectFileItem(string pathName)
+      {
+        this.compiledFile = Dratavex.IO.CompiledObjectFile.LoadHeader(pathName);
+        this.pathName = pathName;
+      }
+
       /// <summary>
       /// Returns a string that represents this item's name.
       /// </summary>
@@ -601,6 +613,12 @@ namespace JalleNix
     /// Object containing all properties of the model
     /// </summary>
     private ModelProperty property;
+
+    public ModelPropertyForm(ModelProperty property)
+    {
+      InitializeComponent();
+      this.property = property;
+    }
     /// <summary>
     /// Path to the previously selected model
     /// </summary>

@@ -36,8 +36,8 @@ namespace JalleNix {
             get {
                 // Any text other than "Journey" maps to SCENE, including an empty selection.
                 if (this.comboBoxCounterContext.Text == "Journey") {
-                    return CounterData.ContextType.JOURNEY;
-                } else { return CounterData.ContextType.SCENE; }
+                    return CounterData.ContextType.Journey;
+                } else { return CounterData.ContextType.Scene; }
             }
         }
 

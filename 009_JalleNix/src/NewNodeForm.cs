@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Reflection;
 using System.Reflection.Emit;
 using Dratavex.Theme;
+using TreeView = Dratavex.Theme.TreeView;
 using TalraTec;
 using Dratavex.IO;
 
@@ -268,13 +269,13 @@ namespace JalleNix
 
                 // Ignore nodes not available in the current logic context
                 LogicNode.Availability availability = LogicNode.GetAvailability(type);
-                if (availability != LogicNode.Availability.Any)
+                if (availability != LogicNode.Availability.All)
                 {
                     // A restricted node type is kept only when its restriction matches the
                     // database context. For example, RootLogicOnly is listed only in the Root
                     // context, and every other combination is skipped.
-                    if (!(logicDatabase.LogicContext == LogicData.Context.Root && availability == LogicNode.Availability.RootLogicOnly) &&
-                        !(logicDatabase.LogicContext == LogicData.Context.Branch && availability == LogicNode.Availability.BranchLogicOnly))
+                    if (!(logicDatabase.LogicContext == LogicData.Context.RootLogic && availability == LogicNode.Availability.RootLogicOnly) &&
+                        !(logicDatabase.LogicContext == LogicData.Context.BranchLogic && availability == LogicNode.Availability.BranchLogicOnly))
                         continue;
                 }
 

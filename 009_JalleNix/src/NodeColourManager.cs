@@ -19,6 +19,28 @@ namespace JalleNix
 		//
 		// Methods
 		//
+		public NodeColourManager()
+		{
+			familyColourData = new Dictionary<NodeFamily.Type, NodeFamilyColourData>();
+			foreach( NodeFamily.Type familyType in Enum.GetValues( typeof( NodeFamily.Type ) ) )
+			{
+				familyColourData[ familyType ] = new NodeFamilyColourData { Nodes = new List<string>() };
+			}
+
+			// Each family lists its node type names in order, so every node type gets its own shade.
+			foreach( Type type in typeof( LogicNode ).Assembly.GetTypes() )
+			{
+				if( type.IsSubclassOf( typeof( LogicNode ) ) && !type.IsAbstract )
+				{
+					familyColourData[ LogicNode.GetNodeFamilyType( type ) ].Nodes.Add( type.Name );
+				}
+			}
+			foreach( NodeFamilyColourData data in familyColourData.Values )
+			{
+				data.Nodes.Sort();
+			}
+		}
+
 		public Color GetNodeBackgroundColor( LogicNode node )
 		{
 			// Get the hue from the node family colour

@@ -38,7 +38,7 @@ namespace JalleNix
         [MethodImpl(MethodImplOptions.NoInlining)]
         List<Interaction.Type> GetAllowedInteractionTypes()
         {
-            return new List<Interaction.Type> { Interaction.Type.NonPlayer };
+            return new List<Interaction.Type> { Interaction.Type.Conversation };
         }
 
         #endregion

@@ -10,6 +10,13 @@ namespace JalleNix
     public partial class ParticleAnimationPropertyForm : Dratavex.Theme.Form
     {
         private ParticleAnimationProperty property;
+
+        public ParticleAnimationPropertyForm(ParticleAnimationProperty property)
+        {
+            InitializeComponent();
+            this.property = property;
+            particleNodes = new List<ScriptNode>();
+        }
         private List<ScriptNode> particleNodes;
 
         /// <summary>
@@ -108,6 +115,12 @@ namespace JalleNix
         {
             private string name;
             private string filepath;
+
+            public ParticleAnimationInfo(string name, string filepath)
+            {
+                this.name = name;
+                this.filepath = filepath;
+            }
 
             public override string ToString()
             {

@@ -58,7 +58,7 @@ namespace JalleNix
         {
             // The centre is copied into a new Point, so the save data keeps the position the node
             // had when it was saved.
-            LogicNodeSaveData node = new LogicNodeSaveData(this.Name, GetNodeTypeName(), this.GetType(), this.Events, this.Actions, this.Properties, LogicNode.versionNumber, new Point(this.Centre.X, this.Centre.Y), this.backBrush.Color, base.BuildIndexedConnections(logicWires));
+            LogicNodeSaveData node = new LogicNodeSaveData(this.Name, GetNodeTypeName(), this.GetType(), this.Events, this.Actions, this.Properties, versionNumber, new Point(this.Centre.X, this.Centre.Y), this.backBrush.Color, base.BuildIndexedConnections(logicWires));
 
             return node;
         }

@@ -35,7 +35,7 @@ namespace JalleNix
             {
                 LogicVariableData resultType = MainForm.TheMainForm.GetVariableData(newVariableName);
 
-                if (resultType.Type == LogicVariableData.VariableType.Int)
+                if (resultType.Type == LogicVariableData.VariableType.WholeNumber)
                 {
                     // An existing input is looked up by name before a new one is made, so that
                     // reloading or picking another variable of the same type keeps the values
@@ -79,7 +79,7 @@ namespace JalleNix
                 }
                 // This is a separate if and not an else-if, but Int and Float cannot both match.
                 // For any other type the bound inputs are left exactly as they were.
-                if (resultType.Type == LogicVariableData.VariableType.Float)
+                if (resultType.Type == LogicVariableData.VariableType.DecimalNumber)
                 {
                     if (PropertyExists("Lower bound"))
                     {
@@ -160,7 +160,7 @@ namespace JalleNix
 
                         string command;
 
-                        if (resultVariableData.Type == LogicVariableData.VariableType.Int)
+                        if (resultVariableData.Type == LogicVariableData.VariableType.WholeNumber)
                         {
                             // Integer results add 1 to the upper bound so that bound can itself be
                             // produced: bounds 1 and 6 become RandomInteger( 1, 6 + 1 ), which
@@ -168,7 +168,7 @@ namespace JalleNix
                             // results pass both bounds unchanged.
                             command = string.Format("{0} := RandomInteger( {1}, {2} + 1 )", resultName, lowerValue, upperValue);
                         }
-                        else if(resultVariableData.Type == LogicVariableData.VariableType.Float)
+                        else if(resultVariableData.Type == LogicVariableData.VariableType.DecimalNumber)
                         {
                             command = string.Format("{0} := RandomFloat( {1}, {2} )", resultName, lowerValue, upperValue);
                         }

@@ -16,8 +16,8 @@ namespace JalleNix
 		private string sceneFilePath = "";
 
 		public SceneProperty(string name)
+			: base(name, "Scene", false)
 		{
-			Construct(name,"Scene", false);
 			sceneName = "{None}";
 			sceneFilePath = "";
 		}

@@ -1,6 +1,8 @@
 using Dratavex.IO;
 using Dratavex.Resource;
 using Dratavex.Theme;
+using ListView = Dratavex.Theme.ListView;
+using ColumnHeader = Dratavex.Theme.ColumnHeader;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -16,6 +18,12 @@ namespace JalleNix
     public class ScenePropertyForm : Dratavex.Theme.Form
     {
         private SceneProperty property;
+
+        public ScenePropertyForm(SceneProperty property)
+        {
+            InitializeComponent();
+            this.property = property;
+        }
 
         private struct TagData
         {

@@ -9,6 +9,12 @@ namespace JalleNix
     /// </summary>
     public class ScriptEvent : ScriptItem
     {
+        public ScriptEvent(LogicNode node, string eventName)
+        {
+            Node = node;
+            EventName = eventName;
+        }
+
         public LogicNode Node
         {
             [MethodImpl(MethodImplOptions.NoInlining)]

@@ -18,7 +18,6 @@ namespace JalleNix
 		public ScriptItemCollection()
 		{
 			this.scriptItems = new List<ScriptItem>();
-			InitialiseInstance(this);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -32,14 +32,14 @@ namespace JalleNix
         List<Dratavex.IO.Interaction.Type> GetAllowedInteractionTypes()
         {
             System.Collections.Generic.List<Dratavex.IO.Interaction.Type> list = new System.Collections.Generic.List<Dratavex.IO.Interaction.Type>();
-            list.Add(Dratavex.IO.Interaction.Type.Checklist);
+            list.Add(Dratavex.IO.Interaction.Type.CheckList);
             list.Add(Dratavex.IO.Interaction.Type.Conversation);
             list.Add(Dratavex.IO.Interaction.Type.MCQ);
             list.Add(Dratavex.IO.Interaction.Type.Label);
             list.Add(Dratavex.IO.Interaction.Type.Branch);
             list.Add(Dratavex.IO.Interaction.Type.FreeformBranch);
             list.Add(Dratavex.IO.Interaction.Type.Custom);
-            list.Add(Dratavex.IO.Interaction.Type.Optionlist);
+            list.Add(Dratavex.IO.Interaction.Type.OptionList);
             return list;
         }
 

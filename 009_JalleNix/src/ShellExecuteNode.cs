@@ -36,7 +36,7 @@ namespace JalleNix
                 // warning describes.
                 switch( platform )
                 {
-                    case JourneyExporter.Platform.Windows:
+                    case JourneyExporter.Platform.Standalone:
                         // The property text is placed verbatim between the quotes of the
                         // ShellExecute argument. For example, notepad.exe becomes ShellExecute(
                         // "notepad.exe" ).
@@ -62,7 +62,7 @@ namespace JalleNix
                                           Events,
                                           Actions,
                                           Properties,
-                                          VersionNumber,
+                                          versionNumber,
                                           new Point( Centre.X, Centre.Y ),
                                           backBrush.Color,
                                           BuildIndexedConnections( logicWires ) );

@@ -10,6 +10,14 @@ namespace JalleNix
 		private string soundName;
 		private string soundPathName;
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public SoundIDVariable(string name, string soundPathName)
+			: base(name)
+		{
+			soundName = name;
+			this.soundPathName = soundPathName;
+		}
+
 		public string SoundPathName { [MethodImpl(MethodImplOptions.NoInlining)] get { return soundPathName; } }
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

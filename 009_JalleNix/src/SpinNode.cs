@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 
 using Dratavex.IO;
+using TalraTec;
 using Dratavex.Error;
 using Dratavex.Maths;
 using Dratavex.Utils;
@@ -39,7 +40,7 @@ namespace JalleNix
 
             if (actionName == "Adjust")
             {
-                if (platform == JourneyExporter.Platform.Playstation2)
+                if (platform.ToString() == "Playstation2")
                 {
                     scriptItems = new ScriptItemCollection();
                 }
@@ -86,7 +87,7 @@ namespace JalleNix
             {
                 if (actionName == "Set")
                 {
-                    if (platform == JourneyExporter.Platform.Playstation2)
+                    if (platform.ToString() == "Playstation2")
                     {
                         scriptItems = new ScriptItemCollection();
                     }

@@ -16,6 +16,13 @@ namespace JalleNix
 		string						texturePathName;
 		VariableCollection.InitMode	initMode;
 
+		public SpriteIDVariable(string spriteName, VariableCollection.InitMode initMode)
+			: base(spriteName)
+		{
+			this.spriteName = spriteName;
+			this.initMode = initMode;
+		}
+
 		/// <summary>
 		/// The declaration is always integer, since sprite IDs are integer handles.
 		/// </summary>

@@ -284,7 +284,7 @@ namespace JalleNix
             allowedInteractionDataTypes.Add(Interaction.Type.MCQ);
             allowedInteractionDataTypes.Add(Interaction.Type.OptionList);
             allowedInteractionDataTypes.Add(Interaction.Type.Branch);
-            allowedInteractionDataTypes.Add(Interaction.Type.BranchFreeform);
+            allowedInteractionDataTypes.Add(Interaction.Type.FreeformBranch);
             allowedInteractionDataTypes.Add(Interaction.Type.Label);
             allowedInteractionDataTypes.Add(Interaction.Type.Conversation);
             allowedInteractionDataTypes.Add(Interaction.Type.CheckList);

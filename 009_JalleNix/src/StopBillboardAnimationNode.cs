@@ -75,8 +75,8 @@ namespace JalleNix
 
 		public override LogicNodeSaveData BuildSaveData(IEnumerable<TalraTec.Wire> logicWires)
 		{
-			return new LogicNodeSaveData(Name, GetNodeTypeName(), GetType(), (string[])
-				Events, (string[])Actions, (object[])Properties, versionNumber, (Point)new Point(
+			return new LogicNodeSaveData(Name, GetNodeTypeName(), GetType(),
+				Events, Actions, Properties, versionNumber, new Point(
 				Centre.X, Centre.Y), backBrush.Color, BuildIndexedConnections(logicWires));
 		}
 

@@ -14,9 +14,9 @@ namespace JalleNix
         /// Both operands accept string, text or variable input, so either side of the comparison
         /// can be a literal or a variable.
         /// </summary>
-        private TextOrVariableProperty text1Property = TextOrVariableProperty.Create("String 1", TextOrVariableProperty.Modes.String | TextOrVariableProperty.Modes.Text | TextOrVariableProperty.Modes.Variable);
-        private TextOrVariableProperty text2Property = TextOrVariableProperty.Create("String 2", TextOrVariableProperty.Modes.String | TextOrVariableProperty.Modes.Text | TextOrVariableProperty.Modes.Variable);
-        private SelectionProperty caseProperty = new SelectionProperty("Case", new string[] { "Ignore case", "Respect case" }, "Ignore case");
+        private TextOrVariableProperty text1Property = new TextOrVariableProperty("String 1");
+        private TextOrVariableProperty text2Property = new TextOrVariableProperty("String 2");
+        private SelectionProperty caseProperty = new SelectionProperty("Case", new string[] { "Ignore case", "Respect case" }, 0);
 
         public override ScriptItemCollection GetActionScriptItems(JourneyExporter.Platform platform, string actionName, VariableCollection variableCollection, LogicDatabase flattenedDatabase)
 		{

@@ -13,7 +13,7 @@ namespace JalleNix
     [Serializable]
     public class TextOrVariableProperty : NodeProperty
     {
-        public enum Mode { Value, Variable };
+        public enum Mode { Value, Variable, Constant = Value, Scalar = Value, Text = Value, String = Value };
         Mode mode;
         string val;
         string variableName;

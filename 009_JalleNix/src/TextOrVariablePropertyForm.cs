@@ -20,6 +20,12 @@ namespace JalleNix
 
         private TextOrVariableProperty property;
 
+        public TextOrVariablePropertyForm(TextOrVariableProperty property)
+        {
+            InitializeComponent();
+            this.property = property;
+        }
+
         private void OnFormLoad(object sender, EventArgs e)
         {
             BringToFront();
@@ -51,7 +57,7 @@ namespace JalleNix
         {
             List<LogicVariableData.VariableType> visibleVariableTypes = new List<LogicVariableData.VariableType>();
             // Only counter variables are offered in the picker, matching the "Variable:" option.
-            visibleVariableTypes.Add(LogicVariableData.VariableType.Counter);
+            visibleVariableTypes.Add(LogicVariableData.VariableType.Text);
             using (VariablePropertyForm dialog = new VariablePropertyForm((string)textBoxVariable.Text, visibleVariableTypes, false))
             {
                 DialogResult result = dialog.ShowDialog();

@@ -28,7 +28,7 @@ namespace JalleNix
         public TextProperty(string name, string defaultText, bool validateString, string context)
         {
             base.Name = name;
-            base.Category = "Text";
+            propertyName = "Text";
             base.IsLocalisable = false;
 
             text = defaultText;

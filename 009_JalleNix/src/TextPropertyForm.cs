@@ -111,6 +111,15 @@ namespace JalleNix
         }
 
         /// <summary>
+        /// Gives the control the theme colours.
+        /// </summary>
+        private static void ApplyThemeColors(Control control)
+        {
+            control.BackColor = Dratavex.Theme.ThemeManager.BackColor;
+            control.ForeColor = Dratavex.Theme.ThemeManager.ForeColor;
+        }
+
+        /// <summary>
         /// TextPropertyForm constructor which expects a TextProperty that defines the context for this form instance.
         /// </summary>
         /// <param name="property">TextProperty that defines the context for this form instance</param>

@@ -63,7 +63,7 @@ namespace JalleNix
 
                 // Whole-number results need integer operands, so any operand of another property
                 // type is replaced with a fresh IntOrVariableProperty.
-                if (variableData.Type == LogicVariableData.VariableType.Integer)
+                if (variableData.Type == LogicVariableData.VariableType.WholeNumber)
                 {
                     NodeProperty oldOperand1Header;
 
@@ -148,7 +148,7 @@ namespace JalleNix
                     RegisterProperty(oldOperand2Header);
                     RegisterProperty(resultProperty);
                 }
-                else if (variableData.Type == LogicVariableData.VariableType.FloatingPoint)
+                else if (variableData.Type == LogicVariableData.VariableType.DecimalNumber)
                 {
                     NodeProperty oldOperand1Header;
 
@@ -277,12 +277,12 @@ namespace JalleNix
 
             // The operand property types were set by OnResultVariableChanged to match the result
             // type. These casts rely on that match.
-            if (resultData.Type == LogicVariableData.VariableType.Integer)
+            if (resultData.Type == LogicVariableData.VariableType.WholeNumber)
             {
                 operand1 = (string)variableCollection.GetIntOrVariableValue((IntOrVariableProperty)GetProperty("Operand 1"));
                 operand2 = (string)variableCollection.GetIntOrVariableValue((IntOrVariableProperty)GetProperty("Operand 2"));
             }
-            else if (resultData.Type == LogicVariableData.VariableType.FloatingPoint)
+            else if (resultData.Type == LogicVariableData.VariableType.DecimalNumber)
             {
                 operand1 = variableCollection.GetFloatOrVariableValue((FloatOrVariableProperty)GetProperty("Operand 1"));
                 operand2 = variableCollection.GetFloatOrVariableValue((FloatOrVariableProperty)GetProperty("Operand 2"));
@@ -355,7 +355,7 @@ namespace JalleNix
             LogicVariableData resultVariableData = MainForm.TheMainForm.GetVariableData(
                 resultProperty.VariableName);
 
-            if (resultVariableData.Type == LogicVariableData.VariableType.Integer)
+            if (resultVariableData.Type == LogicVariableData.VariableType.WholeNumber)
             {
                 IntOrVariableProperty operand1Property = null;
 
@@ -387,7 +387,7 @@ namespace JalleNix
                         sceneName, operand2Property, this, report) && result;
                 }
             }
-            else if (resultVariableData.Type == LogicVariableData.VariableType.FloatingPoint)
+            else if (resultVariableData.Type == LogicVariableData.VariableType.DecimalNumber)
             {
                 FloatOrVariableProperty operand1Property = null;
 

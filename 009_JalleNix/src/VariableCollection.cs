@@ -77,15 +77,15 @@ namespace JalleNix
 
             switch (type)
             {
-                case LogicVariableData.VariableType.Int:
+                case LogicVariableData.VariableType.WholeNumber:
                     variable = new IntVariable(rawVariableName, 0);
                     break;
 
-                case LogicVariableData.VariableType.Float:
+                case LogicVariableData.VariableType.DecimalNumber:
                     variable = new FloatVariable(rawVariableName, 0.0f);
                     break;
 
-                case LogicVariableData.VariableType.String:
+                case LogicVariableData.VariableType.Text:
                     variable = new StringVariable(rawVariableName, "");
                     break;
 
@@ -174,7 +174,7 @@ namespace JalleNix
 
             // The NPC is also stored under its entity name in entityIDVariables through
             // AddEntityIDVariable. Reusing an object or billboard name here throws there first.
-            npcVariables.Add(entityName, new NPCVariables(entityIDVar, lastInteractionIDVar, currentAnimFlagVar));
+            npcVariables.Add(entityName, new NPCVariables { EntityIDVar = entityIDVar, LastInteractionIDVar = lastInteractionIDVar, CurrentAnimFlagVar = currentAnimFlagVar });
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -187,7 +187,7 @@ namespace JalleNix
 
             lastInteractionIDVar = AddIntVariable(GenerateUniqueVariableName(entityName + "_LastInteractionID"), 0);
 
-            objectVariables.Add(entityName, new ObjectVariables(entityIDVar, lastInteractionIDVar));
+            objectVariables.Add(entityName, new ObjectVariables { EntityIDVar = entityIDVar, LastInteractionIDVar = lastInteractionIDVar });
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

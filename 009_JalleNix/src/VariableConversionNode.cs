@@ -35,7 +35,7 @@ namespace JalleNix
 				// A decimal target needs a whole-number source and a whole-number target needs a
 				// decimal source, so the Source property is rebuilt to allow only the opposite
 				// type.
-				if (target.Type == LogicVariableData.VariableType.Decimal)
+				if (target.Type == LogicVariableData.VariableType.DecimalNumber)
 				{
 					if (PropertyExists("Source"))
 					{
@@ -44,7 +44,7 @@ namespace JalleNix
 						// The property is replaced only when its allowed types include the
 						// target's own type, so an already-suitable Source is kept along with its
 						// chosen variable.
-						if (sourceVariableProperty.ValidTypes.Contains(LogicVariableData.VariableType.Decimal))
+						if (sourceVariableProperty.ValidTypes.Contains(LogicVariableData.VariableType.DecimalNumber))
 						{
 							UnregisterProperty(sourceVariableProperty);
 							sourceVariableProperty = new VariableProperty("Source", VariableProperty.AllowedTypes.WholeNumbersOnly);
@@ -59,13 +59,13 @@ namespace JalleNix
                     
                     
 				}
-				else if (target.Type == LogicVariableData.VariableType.Number)
+				else if (target.Type == LogicVariableData.VariableType.WholeNumber)
 				{
 					if (PropertyExists("Source"))
 					{
 						sourceVariableProperty = (VariableProperty)GetProperty("Source");
 
-						if (sourceVariableProperty.ValidTypes.Contains(LogicVariableData.VariableType.Number))
+						if (sourceVariableProperty.ValidTypes.Contains(LogicVariableData.VariableType.WholeNumber))
 						{
 							UnregisterProperty(sourceVariableProperty);
 							sourceVariableProperty = new VariableProperty("Source", VariableProperty.AllowedTypes.DecimalNumbersOnly);
@@ -95,9 +95,9 @@ namespace JalleNix
 				string operation = "";
 				// Only Number to Decimal or Decimal to Number produces an assignment; same-type or
 				// other pairs leave operation empty, and an empty ScriptCommand is still added.
-				if (sourceVariableData.Type == LogicVariableData.VariableType.Number)
+				if (sourceVariableData.Type == LogicVariableData.VariableType.WholeNumber)
 				{
-					if (targetVariableData.Type == LogicVariableData.VariableType.Decimal)
+					if (targetVariableData.Type == LogicVariableData.VariableType.DecimalNumber)
 					{
 						string outputName = variableCollection.GetLogicVariable(targetVariableProperty.VariableName).Name;
 						string sourceName = variableCollection.GetLogicVariable(sourceVariableProperty.VariableName).Name;
@@ -105,9 +105,9 @@ namespace JalleNix
 						operation = String.Format("{0} := {1}", outputName, sourceName);
 					}
 				}
-				else if (sourceVariableData.Type == LogicVariableData.VariableType.Decimal)
+				else if (sourceVariableData.Type == LogicVariableData.VariableType.DecimalNumber)
 				{
-					if (targetVariableData.Type == LogicVariableData.VariableType.Number)
+					if (targetVariableData.Type == LogicVariableData.VariableType.WholeNumber)
 					{
 						string outputName = variableCollection.GetLogicVariable(targetVariableProperty.VariableName).Name;
 						string sourceName = variableCollection.GetLogicVariable(sourceVariableProperty.VariableName).Name;

@@ -294,11 +294,11 @@ namespace JalleNix
 
             // Add the variable types that can be created
 
-            types.Add(LogicVariableData.VariableType.Integer);
+            types.Add(LogicVariableData.VariableType.WholeNumber);
             // Only these four types are offered when creating a variable.
-            types.Add(LogicVariableData.VariableType.Boolean);
-            types.Add(LogicVariableData.VariableType.String);
-            types.Add(LogicVariableData.VariableType.Float);
+            types.Add(LogicVariableData.VariableType.SoundClip);
+            types.Add(LogicVariableData.VariableType.Text);
+            types.Add(LogicVariableData.VariableType.DecimalNumber);
 
             // Add all journey variable names
 

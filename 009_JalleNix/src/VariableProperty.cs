@@ -15,6 +15,43 @@ namespace JalleNix
         public VariableProperty()
         {
         }
+
+        public VariableProperty(string name, AllowedTypes allowedTypes)
+            : this(name, "{None}", allowedTypes)
+        {
+        }
+
+        public VariableProperty(string name, string variableName, AllowedTypes allowedTypes)
+            : base(name, "Variable")
+        {
+            this.variableName = variableName;
+            validTypes = new List<LogicVariableData.VariableType>();
+            switch (allowedTypes)
+            {
+                case AllowedTypes.AnyVariable:
+                    validTypes.Add(LogicVariableData.VariableType.WholeNumber);
+                    validTypes.Add(LogicVariableData.VariableType.DecimalNumber);
+                    validTypes.Add(LogicVariableData.VariableType.Text);
+                    validTypes.Add(LogicVariableData.VariableType.SoundClip);
+                    break;
+                case AllowedTypes.AnyNumericVariable:
+                    validTypes.Add(LogicVariableData.VariableType.WholeNumber);
+                    validTypes.Add(LogicVariableData.VariableType.DecimalNumber);
+                    break;
+                case AllowedTypes.WholeNumbersOnly:
+                    validTypes.Add(LogicVariableData.VariableType.WholeNumber);
+                    break;
+                case AllowedTypes.DecimalNumbersOnly:
+                    validTypes.Add(LogicVariableData.VariableType.DecimalNumber);
+                    break;
+                case AllowedTypes.SoundClip:
+                    validTypes.Add(LogicVariableData.VariableType.SoundClip);
+                    break;
+                case AllowedTypes.TextOnly:
+                    validTypes.Add(LogicVariableData.VariableType.Text);
+                    break;
+            }
+        }
         #endregion
 
         #region Public events

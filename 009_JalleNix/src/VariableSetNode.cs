@@ -29,7 +29,7 @@ namespace JalleNix
             if (newVariableName != "{None}")
             {
                 LogicVariableData variableData = MainForm.TheMainForm.GetVariableData(newVariableName);
-                if (variableData.Type == LogicVariableData.VariableType.Integer)
+                if (variableData.Type == LogicVariableData.VariableType.WholeNumber)
                 {
                     if (PropertyExists("Value"))
                     {
@@ -47,7 +47,7 @@ namespace JalleNix
                         RegisterProperty(valueProperty);
                     }
                 }
-                else if (variableData.Type == LogicVariableData.VariableType.Float)
+                else if (variableData.Type == LogicVariableData.VariableType.DecimalNumber)
                 {
                     if (PropertyExists("Value"))
                     {

@@ -24,7 +24,7 @@ namespace JalleNix
 			// Variable data is looked up through the main form, so this only works while that form
 			// exists and knows the chosen name.
 			LogicVariableData logicVariable = MainForm.TheMainForm.GetVariableData(newVariableName);
-            if (logicVariable.Type == LogicVariableData.VariableType.Int)
+            if (logicVariable.Type == LogicVariableData.VariableType.WholeNumber)
 			{
 				// An existing Value of the right kind is kept, so switching between two variables
 				// of the same type leaves the entered constant or second variable in place. Only a
@@ -50,7 +50,7 @@ namespace JalleNix
 			}
             else
             {
-                if (logicVariable.Type == LogicVariableData.VariableType.Float)
+                if (logicVariable.Type == LogicVariableData.VariableType.DecimalNumber)
                 {
                     if (PropertyExists("Value"))
                     {

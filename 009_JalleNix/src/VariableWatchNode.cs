@@ -38,7 +38,7 @@ namespace JalleNix
 				LogicVariableData variableData = MainForm.TheMainForm.GetVariableData(newVariableName);
 				// Looks up variable data for any name other than "{None}". Variable types other
 				// than Scalar, Integer or String leave the property unchanged.
-				bool flag3 = variableData.Type == LogicVariableData.VariableType.Scalar;
+				bool flag3 = variableData.Type == LogicVariableData.VariableType.DecimalNumber;
 				if (flag3)
 				{
 					bool flag4 = this.PropertyExists("Value");
@@ -60,10 +60,10 @@ namespace JalleNix
 				}
 				else
 				{
-					bool flag6 = variableData.Type != LogicVariableData.VariableType.Integer;
+					bool flag6 = variableData.Type != LogicVariableData.VariableType.WholeNumber;
 					if (flag6)
 					{
-						bool flag7 = variableData.Type == LogicVariableData.VariableType.String;
+						bool flag7 = variableData.Type == LogicVariableData.VariableType.Text;
 						if (flag7)
 						{
 							bool flag8 = this.PropertyExists("Value");

@@ -14,6 +14,13 @@ namespace JalleNix
             // carry the value.
             isToBeInitialised = false;
         }
+
+        public Vector2Variable(string name, Vector2 value)
+            : base(name)
+        {
+            isToBeInitialised = true;
+            this.value = value;
+        }
         public override string GetDeclarationScript()
         {
             if (isToBeInitialised)

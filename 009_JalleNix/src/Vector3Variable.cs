@@ -14,6 +14,13 @@ namespace JalleNix
             this.isToBeInitialised = false;
         }
 
+        public Vector3Variable(String name, Vector3 value)
+            : base(name)
+        {
+            this.isToBeInitialised = true;
+            this.value = value;
+        }
+
         public override string GetDeclarationScript()
         {
             if (isToBeInitialised)
