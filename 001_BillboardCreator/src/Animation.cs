@@ -1,4 +1,3 @@
-using Dratavex.Core;
 using Dratavex.IO;
 using System;
 using System.Collections.Generic;
@@ -9,6 +8,20 @@ namespace BillboardCreator
 {
     internal partial class Animation : ICloneable
     {
+        #region Constructors
+
+        /// <summary>
+        /// Constructs an empty animation with the given name.
+        /// </summary>
+        /// <param name="name">Name of the animation.</param>
+        public Animation(string name)
+        {
+            Name = name;
+            Frames = new List<AnimationFrame>();
+        }
+
+        #endregion Constructors
+
         #region Methods
 
         /// <summary>
@@ -162,6 +175,26 @@ namespace BillboardCreator
             /// </summary>
             public Guid FrameID;
             private float _length;
+
+            /// <summary>
+            /// Constructs a frame showing the given FrameBank frame for the given time.
+            /// </summary>
+            /// <param name="id">Frame ID in the FrameBank.</param>
+            /// <param name="length">Time the frame lasts.</param>
+            public AnimationFrame(Guid id, float length)
+            {
+                FrameID = id;
+                Length = length;
+            }
+
+            /// <summary>
+            /// Sets the initial field values: no frame and no length.
+            /// </summary>
+            private void SetDefaults()
+            {
+                FrameID = Guid.Empty;
+                _length = 0f;
+            }
 
             /// <summary>
             /// End time of this frame.

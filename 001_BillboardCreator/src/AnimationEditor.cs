@@ -33,6 +33,27 @@ namespace BillboardCreator
     internal Animation Animation { get; private set; }
     internal FrameBank FrameBank { get { return frameBank; } }
 
+    /// <summary>
+    /// Edits the given animation; new frames go into the given frame bank. The name is checked
+    /// against the animations in animationsBank.
+    /// </summary>
+    internal AnimationEditor(AnimationsBank animationsBank, FrameBank frameBank, Animation animation)
+    {
+      InitializeComponent();
+
+      this.animationsBank = animationsBank;
+      this.frameBank = frameBank;
+      this.Animation = animation;
+
+      // Preview playback: one tick every 100 ms, matching the 0.1 s step of updateTimer_Tick.
+      components = new System.ComponentModel.Container();
+      updateTimer = new System.Windows.Forms.Timer(components);
+      updateTimer.Interval = 100;
+      updateTimer.Tick += new EventHandler(updateTimer_Tick);
+      playState = PlayState.Pause;
+      updateTimer.Start();
+    }
+
     protected override void Dispose(bool disposing)
     {
       if (disposing && (components != null))
@@ -492,7 +513,7 @@ namespace BillboardCreator
     {
       string data = "";
 
-      FileBrowser.OpenBrowseForImageFile(Settings.Default.LastTextureDir, out data);
+      FileBrowser.OpenBrowseForImageFile(Settings.Default.LastTextureDir, ref data);
     }
 
     void RemoveFrame()
@@ -617,7 +638,7 @@ namespace BillboardCreator
       string file;
       file = "";
 
-      if (FileBrowser.OpenBrowseForImageFile(Settings.Default.LastTextureDir, out file))
+      if (FileBrowser.OpenBrowseForImageFile(Settings.Default.LastTextureDir, ref file))
       {
         Settings.Default.LastTextureDir = Path.GetDirectoryName(file);
       }
@@ -638,7 +659,7 @@ namespace BillboardCreator
       // Name has to follow certain rules
       error = "";
 
-      if (StringValidator.IsValidEntityName(textBoxName.Text, out error))
+      if (StringValidator.IsValidEntityName(textBoxName.Text, ref error))
         labelWarning.Text = "";
       else
       {

@@ -2,6 +2,9 @@ using System.Runtime.CompilerServices;
 
 namespace BillboardCreator
 {
+    // The rest of the frame class nested in Animation (Animation.cs).
+    internal partial class Animation
+    {
     internal partial class AnimationFrame
     {
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
@@ -11,5 +14,6 @@ namespace BillboardCreator
             // class.
             SetDefaults();
         }
+    }
     }
 }

@@ -5,8 +5,6 @@ namespace BillboardCreator
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public FrameEventArgs()
         {
-            // Runs the shared frame setup on every newly built instance before it is used.
-            InitializeFrame(this);
         }
     }
 

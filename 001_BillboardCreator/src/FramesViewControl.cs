@@ -28,6 +28,15 @@ public class FramesViewControl : Control {
 
 	#region constructors
 
+	public FramesViewControl() {
+		this.InitializeComponent();
+
+		this.Items = new List<IFrameItem>();
+		this.foreColourPen = new Pen(this.ForeColor);
+		this.backColourBrush = new SolidBrush(this.BackColor);
+		this.selectedIndex = -1;
+	}
+
 	#endregion
 
 	#region destructors

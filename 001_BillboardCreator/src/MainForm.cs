@@ -24,6 +24,14 @@ namespace BillboardCreator
         FrameBank frameBank = null;
         IReport errorReport;
 
+        public MainForm()
+        {
+            InitializeComponent();
+
+            // Compile messages are collected here and shown in the report window.
+            errorReport = ReportFactory.CreateReportForm();
+        }
+
         private void MainForm_Load(object sender, EventArgs e)
         {
             // The install location is read from the registry only when the stored root is unset or
@@ -167,12 +175,12 @@ namespace BillboardCreator
 
             while (true)
             {
-                searchPath = Application.StartupPath + "\\data\\AssetCompilation\\";
+                searchPath = Path.Combine(Application.StartupPath, "data", "AssetCompilation");
 
                 textBoxName.Text = "NewBillboard";
                 textBoxDescription.Text = "Description of your new billboard.";
 
-                textBoxThumbnail.Text = searchPath + "DefaultBillboardThumbnail.png";
+                textBoxThumbnail.Text = Path.Combine(searchPath, "DefaultBillboardThumbnail.png");
                 pictureBoxPreview.ImageLocation = textBoxThumbnail.Text;
 
                 animationsBank = new AnimationsBank();
@@ -230,8 +238,8 @@ namespace BillboardCreator
 
                 progress.UpdateStatus("Creating materials");
 
-                string searchPath = string.Format(@"Textures\Billboards\{0}\",
-                    billboardFile.AssetGuid);
+                string searchPath = Path.Combine("Textures", "Billboards",
+                    billboardFile.AssetGuid.ToString());
 
                 if (!Directory.Exists(searchPath))
                     Directory.CreateDirectory(searchPath);
@@ -324,19 +332,19 @@ namespace BillboardCreator
                 // Save the batch file
                 try
                 {
-                    string assetToolPath = Settings.Default.ATRoot + "\\Billboards";
+                    string assetToolPath = Path.Combine(Settings.Default.ATRoot, "Billboards");
                     if (!Directory.Exists(assetToolPath))
                         Directory.CreateDirectory(assetToolPath);
 
                     // The package is written to a .tmp file first and only then copied over the
                     // final name, so a save that throws leaves any earlier .compiledbillboard
                     // unchanged.
-                    string tempPath = string.Format("{0}\\{1}.tmp", assetToolPath, billboardFile.Name);
+                    string tempPath = Path.Combine(assetToolPath, billboardFile.Name + ".tmp");
 
                     billboardFile.Save(errorReport, tempPath);
 
-                    string outPath = string.Format("{0}\\{1}.compiledbillboard",
-                        assetToolPath, billboardFile.Name);
+                    string outPath = Path.Combine(assetToolPath,
+                        billboardFile.Name + ".compiledbillboard");
 
                     File.Copy(tempPath, outPath, true);
                     File.Delete(tempPath);
@@ -376,9 +384,9 @@ namespace BillboardCreator
             {
                 // The output path is rebuilt with the same format as in the save block so the
                 // success message names the same file.
-                string assetToolPath = ((Settings)Settings.Default).ATRoot + "\\Billboards";
-                string outPath = string.Format("{0}\\{1}.compiledbillboard",
-                    assetToolPath, billboardFile.Name);
+                string assetToolPath = Path.Combine(((Settings)Settings.Default).ATRoot, "Billboards");
+                string outPath = Path.Combine(assetToolPath,
+                    billboardFile.Name + ".compiledbillboard");
                 errorReport.AddInfo("Billboard compiled successfully", string.Format("File saved to {0}", outPath));
             }
             
@@ -412,8 +420,8 @@ namespace BillboardCreator
             frameBank.Clear();
             animationsBank.Animations.Clear();
 
-            string texPath = "Textures\\Billboards\\";
-            string modelPath = "Models\\Billboards\\";
+            string texPath = Path.Combine("Textures", "Billboards");
+            string modelPath = Path.Combine("Models", "Billboards");
             billboardFile = (CompiledBillboardFile)CompiledBillboardFile.LoadHeader(filePath);
             // Textures and models are extracted under relative paths, so they land in the
             // process's current directory.

@@ -19,6 +19,24 @@ namespace BillboardCreator
         }
 
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
+        public SpriteAnimationPlayer()
+        {
+            InitializeComponent();
+
+            // Painted only in OnPaint, into a back buffer, so the frames do not flicker.
+            SetControlStyle(this, ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
+
+            Frames = new List<ISpriteFrame>();
+            playState = PlayState.Paused;
+
+            // One tick every 100 ms, matching the 0.1 step of updateTimer_Tick.
+            updateTimer = new Timer(components);
+            updateTimer.Interval = 100;
+            updateTimer.Tick += new EventHandler(updateTimer_Tick);
+            StartTimer(updateTimer);
+        }
+
+        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         protected override void OnPaint(PaintEventArgs pe)
         {
             base.OnPaint(pe);
