@@ -169,7 +169,7 @@ internal unsafe partial class Module1 {
     /// calls can be chained.
     /// </summary>
     internal static MaterialFile* ResetMaterialFile(MaterialFile* b) {
-        DestroyMaterialList((MaterialList*)b);
+        ReleaseMaterials((MaterialList*)b);
         return b;
     }
     [global::System.Diagnostics.DebuggerStepThroughAttribute]

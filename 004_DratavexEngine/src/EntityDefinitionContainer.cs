@@ -5,6 +5,28 @@ namespace Dratavex.Engine
     public partial class EntityDefinitionContainer
     {
         /// <summary>
+        /// Wraps each definition the native container holds, in the container's order; a new list is
+        /// built on every read.
+        /// </summary>
+        public static List<EntityDefinition> Resources
+        {
+            get
+            {
+                unsafe
+                {
+                    List<EntityDefinition> resources = new List<EntityDefinition>();
+                    void* container = Module1.GetEntityDefinitionContainer();
+                    int resourceCount = NativeMethods.ResourceContainer_GetCount(container);
+                    for (int index = 0; index < resourceCount; ++index)
+                    {
+                        resources.Add(new EntityDefinition((dratavex.EntityDefinition*)NativeMethods.ResourceContainer_GetAt(container, index)));
+                    }
+                    return resources;
+                }
+            }
+        }
+
+        /// <summary>
         /// Groups all definitions by FileName; a new dictionary is built on every read, so callers
         /// may change it freely.
         /// </summary>

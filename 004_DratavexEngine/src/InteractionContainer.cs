@@ -5,6 +5,28 @@ namespace Dratavex.Engine
     public partial class InteractionContainer
     {
         /// <summary>
+        /// Wraps each interaction the native container holds, in the container's order; a new list is
+        /// built on every read.
+        /// </summary>
+        public static List<Interaction> Resources
+        {
+            get
+            {
+                unsafe
+                {
+                    List<Interaction> resources = new List<Interaction>();
+                    void* container = Module1.GetInteractionContainer();
+                    int resourceCount = NativeMethods.ResourceContainer_GetCount(container);
+                    for (int index = 0; index < resourceCount; ++index)
+                    {
+                        resources.Add(new Interaction((dratavex.Interaction*)NativeMethods.ResourceContainer_GetAt(container, index)));
+                    }
+                    return resources;
+                }
+            }
+        }
+
+        /// <summary>
         /// Groups all interactions by FileName and builds a fresh dictionary on every read.
         /// </summary>
         public static Dictionary<string, List<Interaction>> ResourcesPerFile

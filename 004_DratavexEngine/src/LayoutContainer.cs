@@ -1,7 +1,31 @@
 namespace Dratavex.Engine
 {
+    using System.Collections.Generic;
+
     public partial class LayoutContainer
     {
+        /// <summary>
+        /// Wraps each layout the native container holds, in the container's order; a new list is
+        /// built on every read.
+        /// </summary>
+        public static List<Layout> Resources
+        {
+            get
+            {
+                unsafe
+                {
+                    List<Layout> resources = new List<Layout>();
+                    void* container = Module1.GetLayoutContainer();
+                    int resourceCount = NativeMethods.ResourceContainer_GetCount(container);
+                    for (int index = 0; index < resourceCount; ++index)
+                    {
+                        resources.Add(new Layout((dratavex.Layout*)NativeMethods.ResourceContainer_GetAt(container, index)));
+                    }
+                    return resources;
+                }
+            }
+        }
+
         /// <summary>
         /// Linear search by exact, case-sensitive name; returns null when no layout matches.
         /// </summary>

@@ -827,7 +827,7 @@ internal static unsafe partial class Module1
     }
     internal static dratavex.CollisionGeometry* GetRenderableCollisionGeometry(dratavex.RenderableEntity* entity)
     {
-        dratavex.CollisionGeometry* returnValue = *(dratavex.CollisionGeometry**)((nint)entity + (nint)1448);
+        dratavex.CollisionGeometry* returnValue = *(dratavex.CollisionGeometry**)((nint)entity + (nint)(1444 + sizeof(void*)));
         return returnValue;
     }
     /// <summary>

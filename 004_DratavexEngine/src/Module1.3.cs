@@ -981,7 +981,7 @@ internal partial class Module1
         {
             _Last = (std.NativeTimeline*)((nint)_Last - 16);
             _Dest = (std.NativeTimeline*)((nint)_Dest - 16);
-            MoveAssignBase(_Dest, _Last);
+            AssignEventVector(_Dest, _Last);
         }
         var result = _Dest;
         return result;
@@ -1039,7 +1039,7 @@ internal partial class Module1
 
     internal static unsafe void DestroyAt(std.NativeCurveCopier* self, std.NativeTimeline* _Ptr)
     {
-        ReleaseBuffer(_Ptr);
+        FreeEvents(_Ptr);
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -1081,7 +1081,7 @@ internal partial class Module1
                 // after the source's first event.
                 middle = (dratavex.ParticleAnimationEvent*)(*(int*)((nint)_Right + 4) + (int)(GetEventCountFromRange(self) * 44u));
                 CopyEvents(*(dratavex.ParticleAnimationEvent**)((nint)_Right + 4), middle, *(dratavex.ParticleAnimationEvent**)((nint)self + 4));
-                *(dratavex.ParticleAnimationEvent**)((nint)self + 8) = CopyRangeToPointer(self, middle, *(dratavex.ParticleAnimationEvent**)((nint)_Right + 8), *(dratavex.ParticleAnimationEvent**)((nint)self + 8));
+                *(dratavex.ParticleAnimationEvent**)((nint)self + 8) = CopyEventRange(self, middle, *(dratavex.ParticleAnimationEvent**)((nint)_Right + 8), *(dratavex.ParticleAnimationEvent**)((nint)self + 8));
             }
             else
             {
@@ -1098,7 +1098,7 @@ internal partial class Module1
                 // allocation.
                 if (ReserveEvents(self, GetEventCountFromRange(_Right)))
                 {
-                    *(dratavex.ParticleAnimationEvent**)((nint)self + 8) = CopyRangeToPointer(self, *(dratavex.ParticleAnimationEvent**)((nint)_Right + 4), *(dratavex.ParticleAnimationEvent**)((nint)_Right + 8), *(dratavex.ParticleAnimationEvent**)((nint)self + 4));
+                    *(dratavex.ParticleAnimationEvent**)((nint)self + 8) = CopyEventRange(self, *(dratavex.ParticleAnimationEvent**)((nint)_Right + 4), *(dratavex.ParticleAnimationEvent**)((nint)_Right + 8), *(dratavex.ParticleAnimationEvent**)((nint)self + 4));
                 }
             }
         }

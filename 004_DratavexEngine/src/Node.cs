@@ -44,6 +44,22 @@ namespace Dratavex.Engine
         public unsafe string Name { get { return new string(Module1.GetNodeName(_rawNode)); } }
         public unsafe UInt32 ReferenceCount { get { return (uint)Module1.GetNodeReferenceCount(_rawNode); } }
         /// <summary>
+        /// Wraps each native child in the parent's order; a new list is built on every read.
+        /// </summary>
+        public unsafe List<Node> Children
+        {
+            get
+            {
+                List<Node> children = new List<Node>();
+                int childCount = Module1.GetNodeChildCount(_rawNode);
+                for (int index = 0; index < childCount; ++index)
+                {
+                    children.Add(RawNodeToManagedNode(Module1.GetNodeChild(_rawNode, index)));
+                }
+                return children;
+            }
+        }
+        /// <summary>
         /// Requires a parent; on a root node Parent is null and reading Children throws.
         /// </summary>
         public Boolean IsFirstChild
@@ -54,7 +70,7 @@ namespace Dratavex.Engine
                 List<Node> parentsChildren = Parent.Children;
                 // The comparison is by name, so a sibling with the same name at this index also
                 // yields true.
-                firstChildName = parentsChildren[1].Name;
+                firstChildName = parentsChildren[0].Name;
 
                 return (Name == firstChildName);
             }
@@ -145,6 +161,16 @@ namespace Dratavex.Engine
         //
         // Private Methods
         //
+
+        // wraps a native node: entities get the wrapper of their own kind
+        private static unsafe Node RawNodeToManagedNode(dratavex.Node* rawNode)
+        {
+            if (Module1.IsNodeFlagged(rawNode))
+            {
+                return EntityContainer.GetManagedReferenceFromRawEntity((dratavex.Entity*)rawNode);
+            }
+            return new Node(rawNode);
+        }
 
         // returns index of this node within it's parents child list
         private int GetNodeIndex()

@@ -5,6 +5,33 @@ namespace Dratavex.Engine
     public partial class StringContainer
     {
         /// <summary>
+        /// Wraps each string the native resource manager holds, in the container's order; a new list is
+        /// built on every read.
+        /// </summary>
+        public static List<StringResource> Resources
+        {
+            get
+            {
+                unsafe
+                {
+                    List<StringResource> resources = new List<StringResource>();
+                    void* container = Module1.GetResourceManager();
+                    int resourceCount = NativeMethods.ResourceContainer_GetCount(container);
+                    for (int index = 0; index < resourceCount; ++index)
+                    {
+                        // The resource manager holds resources of every type; only strings are kept.
+                        dratavex.Resource* resource = (dratavex.Resource*)NativeMethods.ResourceContainer_GetAt(container, index);
+                        if (Module1.GetResourceType(resource) == dratavex.ResourceManager.Type.String)
+                        {
+                            resources.Add(new StringResource((dratavex.StringResource*)resource));
+                        }
+                    }
+                    return resources;
+                }
+            }
+        }
+
+        /// <summary>
         /// Groups all strings by FileName and builds a fresh dictionary on every read.
         /// </summary>
         public static Dictionary<string, List<StringResource>> ResourcesPerFile
