@@ -12,6 +12,23 @@ namespace Dratavex.Engine
 		{
 		}
 
+		/// <summary>
+		/// Creates a billboard showing the texture rectangle (u, v, width, height) of the
+		/// material.
+		/// </summary>
+		unsafe public Billboard( Engine engine, string name, Material material, float texU, float texV, float texWidth, float texHeight )
+			: base( (dratavex.Resource*)NativeMethods.ResourceManager_CreateBillboard( (dratavex.ResourceManager*)Module1.GetResourceManager(), name, material.GetRawMaterial(), texU, texV, texWidth, texHeight ) )
+		{
+		}
+
+		/// <summary>
+		/// A new native billboard with the same name, material and texture rectangle.
+		/// </summary>
+		unsafe public object Clone()
+		{
+			return new Billboard( (dratavex.Resource*)NativeMethods.ResourceManager_CloneBillboard( (dratavex.ResourceManager*)Module1.GetResourceManager(), (dratavex.Billboard*)resource_ ) );
+		}
+
 		public unsafe string Name
 		{
 			get

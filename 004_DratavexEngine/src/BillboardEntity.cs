@@ -10,6 +10,21 @@ namespace Dratavex.Engine
 		}
 
 		/// <summary>
+		/// Whether the billboard entity is in its hit state.
+		/// </summary>
+		unsafe public bool Hit
+		{
+			get
+			{
+				return Module1.IsBillboardHit( _rawBillboardEntity );
+			}
+			set
+			{
+				Module1.SetBillboardHit( _rawBillboardEntity, value );
+			}
+		}
+
+		/// <summary>
 		/// Each read wraps the native billboard in a new Billboard, so disposing that object
 		/// destroys the billboard still attached to this entity.
 		/// </summary>

@@ -12,6 +12,17 @@ namespace Dratavex.Engine
         /// </summary>
         unsafe private dratavex.Engine *engine_;
 
+        /// <summary>
+        /// Creates the native engine rendering into the viewport window; a failed create is
+        /// turned into an EngineException naming the subsystem that failed.
+        /// </summary>
+        unsafe public Engine(IntPtr hInstance, IntPtr viewportHandle, IntPtr windowHandle)
+        {
+            dratavex.Engine *rawEngine = null;
+            ThrowExceptionFromEngineCreateResult(CreateEngine(hInstance, viewportHandle, windowHandle, &rawEngine));
+            engine_ = rawEngine;
+        }
+
         unsafe public float TimeStep
         {
             get

@@ -167,6 +167,25 @@ namespace Dratavex.Engine
 				handler(entity);
 		}
 
+		/// <summary>
+		/// The definition the entity was made from; null when it has none.
+		/// </summary>
+		unsafe public EntityDefinition Definition
+		{
+			get
+			{
+				dratavex.EntityDefinition* rawDefinition = Module1.GetEntityDefinition( _rawEntity );
+				if ( rawDefinition != null )
+					return new EntityDefinition( rawDefinition );
+				else
+					return null;
+			}
+			set
+			{
+				Module1.SetEntityDefinition( _rawEntity, (value != null) ? value.GetRawEntityDefinition() : null );
+			}
+		}
+
 		unsafe public dratavex.Entity* GetRawEntity()
 		{
 			return _rawEntity;

@@ -1,5 +1,6 @@
 namespace Dratavex.Engine
 {
+    using System.Collections.Generic;
     using static Dratavex.Engine.NativeMethods;
 
     /// <summary>
@@ -8,6 +9,98 @@ namespace Dratavex.Engine
     /// </summary>
     public class EntityContainer
     {
+        /// <summary>
+        /// Every entity the native container holds, in the order they were created.
+        /// </summary>
+        public static List<Entity> Resources
+        {
+            get
+            {
+                unsafe
+                {
+                    List<Entity> resources = new List<Entity>();
+                    int entityCount = ResourceContainer_GetCount(GetEntityContainer());
+                    for (int index = 0; index < entityCount; ++index)
+                    {
+                        resources.Add(GetManagedReferenceFromRawEntity((dratavex.Entity *)ResourceContainer_GetAt(GetEntityContainer(), index)));
+                    }
+                    return resources;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Looks the entity up by name and takes a reference on it; null when there is none.
+        /// </summary>
+        unsafe public static Entity GetEntity(string name)
+        {
+            return ManagedReferenceOrNull(EntityContainer_GetEntity(GetEntityContainer(), name, true));
+        }
+
+        /// <summary>
+        /// Looks the entity up by name without taking a reference, so it can still be unloaded.
+        /// </summary>
+        unsafe public static Entity GetEntityAllowUnload(string name)
+        {
+            return ManagedReferenceOrNull(EntityContainer_GetEntity(GetEntityContainer(), name, false));
+        }
+
+        unsafe public static bool DoesEntityExist(string name)
+        {
+            return EntityContainer_GetEntity(GetEntityContainer(), name, false) != null;
+        }
+
+        unsafe public static RenderableEntity CreateRenderableEntity(string name)
+        {
+            return new RenderableEntity(EntityContainer_CreateRenderableEntity(GetEntityContainer(), name));
+        }
+
+        unsafe public static NPC CreateNPC(string name)
+        {
+            return new NPC(EntityContainer_CreateNPC(GetEntityContainer(), name));
+        }
+
+        unsafe public static BillboardEntity CreateBillboardEntity(string name)
+        {
+            return new BillboardEntity(EntityContainer_CreateBillboardEntity(GetEntityContainer(), name));
+        }
+
+        unsafe public static SplineEntity CreateSplineEntity(string name)
+        {
+            return new SplineEntity(EntityContainer_CreateSplineEntity(GetEntityContainer(), name));
+        }
+
+        unsafe public static InteractionEntity CreateInteractionEntity(string name)
+        {
+            return new InteractionEntity(EntityContainer_CreateInteractionEntity(GetEntityContainer(), name));
+        }
+
+        /// <summary>
+        /// An object is an interaction entity that a definition gives its model and geometry.
+        /// </summary>
+        unsafe public static InteractionEntity CreateObject(string name)
+        {
+            return CreateInteractionEntity(name);
+        }
+
+        unsafe public static void RenameEntity(Entity entity, string newName)
+        {
+            EntityContainer_RenameEntity(GetEntityContainer(), entity.GetRawEntity(), newName);
+        }
+
+        /// <summary>
+        /// Drops one reference; the last one removes the entity from the container.
+        /// </summary>
+        unsafe public static void ReleaseEntity(string name)
+        {
+            EntityContainer_ReleaseEntity(GetEntityContainer(), name);
+        }
+
+        unsafe private static Entity ManagedReferenceOrNull(dratavex.Entity *rawEntity)
+        {
+            return (rawEntity == null) ? null : GetManagedReferenceFromRawEntity(rawEntity);
+        }
+
         unsafe public static int GetRefCount(Entity entity)
         {
             // Returns whatever the native lookup reports for this entity's raw pointer.

@@ -5,6 +5,17 @@ namespace Dratavex.Engine
     public partial class EntityDefinitionContainer
     {
         /// <summary>
+        /// Creates an empty definition under the given name in the native container.
+        /// </summary>
+        public static EntityDefinition CreateEntityDefinition(string name)
+        {
+            unsafe
+            {
+                return new EntityDefinition(NativeMethods.EntityDefinitionContainer_Create(Module1.GetEntityDefinitionContainer(), name));
+            }
+        }
+
+        /// <summary>
         /// Wraps each definition the native container holds, in the container's order; a new list is
         /// built on every read.
         /// </summary>

@@ -1,6 +1,7 @@
 namespace Dratavex.Engine
 {
     using Dratavex.Maths;
+    using static Dratavex.Engine.NativeMethods;
 
     /// <summary>
     /// A camera that also keeps its free-camera-typed native pointer, so that pointer can be handed
@@ -14,6 +15,14 @@ namespace Dratavex.Engine
             _rawCamera = rawCamera;
         }
         
+        /// <summary>
+        /// Creates a new free camera at the origin.
+        /// </summary>
+        unsafe public static FreeCamera Create()
+        {
+            return new FreeCamera(FreeCamera_Create());
+        }
+
         unsafe public dratavex.FreeCamera *GetRawCamera()
         {
             return _rawCamera;

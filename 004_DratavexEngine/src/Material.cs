@@ -23,6 +23,15 @@ namespace Dratavex.Engine
             }
         }
 
+        /// <summary>
+        /// The material of this name from the material definition file, loading it on first use
+        /// and taking a reference on it.
+        /// </summary>
+        unsafe public static Material GetOrLoad(string materialDefinitionPath, string materialName)
+        {
+            return new Material(ResourceManager_GetOrLoadMaterial((dratavex.NativeMaterialCache *)GetMaterialContainer(), materialDefinitionPath, materialName));
+        }
+
         unsafe public dratavex.Material *GetRawMaterial()
         {
             return (dratavex.Material *)resource_;

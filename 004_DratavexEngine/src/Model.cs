@@ -77,6 +77,14 @@ namespace Dratavex.Engine
 			Module1.RenderModel( (dratavex.Model*)resource_, 0 );
 		}
 
+		/// <summary>
+		/// Builds the model's render meshes from its loaded data.
+		/// </summary>
+		unsafe public void CreateMeshes()
+		{
+			NativeMethods.Model_CreateMeshes( (dratavex.Model*)resource_ );
+		}
+
 		unsafe public dratavex.Model* GetRawModel()
 		{
 			return (dratavex.Model*)resource_;

@@ -45,6 +45,15 @@ namespace Dratavex.Engine
         }
 
         /// <summary>
+        /// The model loaded under this name, taking a reference on it; it is loaded on first use.
+        /// Give it back with Release.
+        /// </summary>
+        unsafe public static Model GetModel(string modelName)
+        {
+            return new Model(ModelContainer_GetModel((dratavex.NativeModelCache *)GetModelContainer(), modelName));
+        }
+
+        /// <summary>
         /// Hands the model back to the native model container.
         /// </summary>
         unsafe public static void Release(Model model)

@@ -12,5 +12,13 @@ namespace Dratavex.Engine
 		{
 			_rawNPC = rawNPC;
 		}
+
+		/// <summary>
+		/// Sets the NPC up from its definition (model, movement and animations).
+		/// </summary>
+		unsafe public void Initialise()
+		{
+			NativeMethods.NPC_Initialise( _rawNPC );
+		}
 	}
 }

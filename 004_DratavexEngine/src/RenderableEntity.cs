@@ -135,6 +135,19 @@ namespace Dratavex.Engine
 		}
 
 		/// <summary>
+		/// Parents the node under this entity.
+		/// </summary>
+		unsafe public void AddChild( Node child )
+		{
+			NativeMethods.Node_AddChild( (dratavex.Node*)_rawRenderableEntity, child.GetRawNode() );
+		}
+
+		unsafe public void RemoveChild( Node child )
+		{
+			NativeMethods.Node_RemoveChild( (dratavex.Node*)_rawRenderableEntity, child.GetRawNode() );
+		}
+
+		/// <summary>
 		/// Uses the model bounds when a model is attached, otherwise falls back to the entity's own
 		/// bounds.
 		/// </summary>

@@ -74,6 +74,40 @@ namespace Dratavex.Engine
             }
         }
 
+        /// <summary>
+        /// Parents the entity under this scene graph and places it in the scene's octree.
+        /// </summary>
+        public void AddChild(Entity entity)
+        {
+            unsafe
+            {
+                SceneGraph_AddChild(_rawSceneGraph, entity.GetRawEntity());
+            }
+        }
+
+        public void RemoveChild(Entity entity)
+        {
+            unsafe
+            {
+                SceneGraph_RemoveChild(_rawSceneGraph, entity.GetRawEntity());
+            }
+        }
+
+        /// <summary>
+        /// The first direct child with exactly this name, or null.
+        /// </summary>
+        public Node FindChildByName(string name)
+        {
+            foreach (Node child in Children)
+            {
+                if (child.Name == name)
+                {
+                    return child;
+                }
+            }
+            return null;
+        }
+
         public void AddEntityToOctree(Entity entity)
         {
             unsafe

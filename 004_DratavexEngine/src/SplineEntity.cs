@@ -38,6 +38,22 @@ namespace Dratavex.Engine
             SplineEntity_SetAddPointStyle(_rawSplineEntity, ManagedToRaw(addPointStyle));
         }
 
+        /// <summary>
+        /// Adds a point, relative to the spline's translation, in the current add point style.
+        /// </summary>
+        unsafe public void AddPoint(Vector3 point)
+        {
+            SplineEntity_AddPoint(_rawSplineEntity, point.X, point.Y, point.Z);
+        }
+
+        /// <summary>
+        /// Rebuilds the spline's curve from its points.
+        /// </summary>
+        unsafe public void Update()
+        {
+            SplineEntity_Update(_rawSplineEntity);
+        }
+
         unsafe public void Terminate()
         {
             SplineEntity_TerminateSpline(_rawSplineEntity);

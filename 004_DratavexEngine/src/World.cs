@@ -1,6 +1,7 @@
 namespace Dratavex.Engine
 {
     using System;
+    using System.Collections.Generic;
     using static Dratavex.Engine.NativeMethods;
 
     /// <summary>Provides dratavex runtime methods</summary>
@@ -28,6 +29,60 @@ namespace Dratavex.Engine
         public World(string world_name)
         {
             CommonInit(world_name);
+        }
+
+        /// <summary>
+        /// Creates the native world with its scene graph and particle system.
+        /// </summary>
+        unsafe private void CommonInit(string world_name)
+        {
+            rawWorld_ = World_Create(world_name);
+            if (rawWorld_ == null)
+            {
+                throw new WorldException("Unable to create world \"" + world_name + "\".  The game engine is not running.");
+            }
+            sceneGraph_ = new SceneGraph(World_GetSceneGraph(rawWorld_));
+            particleSystem_ = new ParticleSystem(World_GetParticleSystem(rawWorld_));
+        }
+
+        unsafe private void CleanupWorld()
+        {
+            World_Destroy(rawWorld_);
+            rawWorld_ = null;
+        }
+
+        unsafe public void Render()
+        {
+            World_Render(rawWorld_);
+        }
+
+        /// <summary>
+        /// Entities hit by the ray through the viewport point (x, y), nearest first.
+        /// </summary>
+        unsafe public List<IntersectionResult> IntersectionTest(int x, int y, int flags)
+        {
+            return GetIntersectionResults(World_IntersectionTest(rawWorld_, x, y, flags));
+        }
+
+        /// <summary>
+        /// Entities hit by a ray cast straight down onto the XZ plane from the given height above
+        /// the origin, nearest first.
+        /// </summary>
+        unsafe public List<IntersectionResult> XZPlaneIntersectionTest(float height)
+        {
+            return GetIntersectionResults(World_XZPlaneIntersectionTest(rawWorld_, height));
+        }
+
+        unsafe private List<IntersectionResult> GetIntersectionResults(int resultCount)
+        {
+            List<IntersectionResult> results = new List<IntersectionResult>();
+            for (int index = 0; index < resultCount; ++index)
+            {
+                float squaredDistance;
+                dratavex.Entity *rawEntity = World_GetIntersection(rawWorld_, index, &squaredDistance);
+                results.Add(new IntersectionResult(EntityContainer.GetManagedReferenceFromRawEntity(rawEntity), squaredDistance));
+            }
+            return results;
         }
 
         unsafe public void IncrementUpdateCount()

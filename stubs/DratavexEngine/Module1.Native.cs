@@ -705,7 +705,6 @@ internal unsafe partial class Module1
         (*(dratavex.Node***)((byte*)node + NodeChildrenOffset))[count] = child;
         *(int*)((byte*)node + NodeChildCountOffset) = count + 1;
         *(dratavex.Node**)((byte*)child + NodeParentFieldOffset) = node;
-        *(int*)((byte*)child + 60) += 1;
     }
 
     internal static void NodeRemoveChild(dratavex.Node* node, dratavex.Node* child)
@@ -718,7 +717,6 @@ internal unsafe partial class Module1
                 MoveChild(node, index, count - 1);
                 *(int*)((byte*)node + NodeChildCountOffset) = count - 1;
                 *(dratavex.Node**)((byte*)child + NodeParentFieldOffset) = null;
-                *(int*)((byte*)child + 60) -= 1;
                 return;
             }
         }
@@ -774,6 +772,29 @@ internal unsafe partial class Module1
     internal static void SetStateEntityFlagged(dratavex.StateEntity* entity, [MarshalAs(UnmanagedType.U1)] bool flagged)
     {
         *((byte*)entity + 97) = (byte)(flagged ? 1 : 0);
+    }
+
+    // The definition an entity was made from sits after its octree link, at 448.
+    internal static dratavex.EntityDefinition* GetEntityDefinition(dratavex.Entity* entity)
+    {
+        return *(dratavex.EntityDefinition**)((byte*)entity + 448);
+    }
+
+    internal static void SetEntityDefinition(dratavex.Entity* entity, dratavex.EntityDefinition* definition)
+    {
+        *(dratavex.EntityDefinition**)((byte*)entity + 448) = definition;
+    }
+
+    // A billboard entity's hit state follows its billboard pointer, at 1532.
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool IsBillboardHit(dratavex.BillboardEntity* billboardEntity)
+    {
+        return *((byte*)billboardEntity + 1532) != 0;
+    }
+
+    internal static void SetBillboardHit(dratavex.BillboardEntity* billboardEntity, [MarshalAs(UnmanagedType.U1)] bool hit)
+    {
+        *((byte*)billboardEntity + 1532) = (byte)(hit ? 1 : 0);
     }
 
     internal static void SetEntityInteraction(dratavex.InteractionEntity* entity, dratavex.Interaction* interaction)

@@ -93,9 +93,9 @@ internal static unsafe class NativeHeap
         return Find(table, name, 12);
     }
 
-    internal static dratavex.Resource* CreateResource(dratavex.ResourceTable* table, dratavex.ResourceManager.Type type, string name, string fileName)
+    internal static dratavex.Resource* CreateResource(dratavex.ResourceTable* table, dratavex.ResourceManager.Type type, string name, string fileName, int size)
     {
-        dratavex.Resource* resource = (dratavex.Resource*)Allocate(ResourceSize);
+        dratavex.Resource* resource = (dratavex.Resource*)Allocate(size);
         *(int*)resource = 1;
         *(dratavex.ResourceManager.Type*)((byte*)resource + 4) = type;
         Module1.SetResourceId(resource, (uint)++lastResourceId);

@@ -13,6 +13,7 @@ namespace Dratavex.Engine
         private const int RenderTargetSize = 120;
 
         private static dratavex.Engine* engine;
+        private static IntPtr viewportWindow;
 
         /// <summary>
         /// Sets up the engine and its singletons. Graphics need the viewport window and input the
@@ -54,6 +55,7 @@ namespace Dratavex.Engine
             Module1.render2dManager = (dratavex.Render2DManager*)NativeHeap.Allocate(ContainerSize);
             // The default render target is the active one (pointer at 52 of the container).
             *(dratavex.RenderTarget**)((byte*)Module1.renderTargetmanager + 52) = (dratavex.RenderTarget*)NativeHeap.Allocate(RenderTargetSize);
+            viewportWindow = viewportHandle;
             *rawEngine = engine;
             return dratavex.EngineCreateResult.Type.EngineCreateResult_Success;
         }
@@ -104,12 +106,17 @@ namespace Dratavex.Engine
             return *(float*)rawEngine;
         }
 
-        // World: scene graph at 0, particle system at 8, update count at 16, name at 24.
-        private const int WorldSize = 56;
+        // World: scene graph at 0, particle system at 8, update count at 16, name at 24, the hits of
+        // the last intersection test at 56.
+        private const int WorldSize = 80;
         private const int ParticleSystemSize = 16;
 
         internal static dratavex.World* World_Create(string worldName)
         {
+            if (engine == null)
+            {
+                return null;
+            }
             dratavex.World* world = (dratavex.World*)NativeHeap.Allocate(WorldSize);
             NativeHeap.SetString((dratavex.String*)((byte*)world + 24), worldName);
             dratavex.SceneGraph* sceneGraph = NativeHeap.New<dratavex.SceneGraph>();
@@ -144,6 +151,8 @@ namespace Dratavex.Engine
             FreeEntity((dratavex.Entity*)sceneGraph);
             NativeHeap.Free(World_GetParticleSystem(world));
             Module1.DestroyString((dratavex.String*)((byte*)world + 24));
+            NativeHeap.Free(*(void**)((byte*)world + 56));
+            NativeHeap.Free(*(void**)((byte*)world + 64));
             NativeHeap.Free(world);
         }
 
@@ -163,6 +172,271 @@ namespace Dratavex.Engine
             return true;
         }
 
+        // The stand-in draws nothing.
+        internal static void World_Render(dratavex.World* world)
+        {
+        }
+
+        // Intersections: the hits of the last test, nearest first (entities at 56, squared
+        // distances at 64, count at 72).
+        internal static int World_XZPlaneIntersectionTest(dratavex.World* world, float height)
+        {
+            float* origin = stackalloc float[] { 0f, height, 0f };
+            float* direction = stackalloc float[] { 0f, -1f, 0f };
+            return IntersectRay(world, origin, direction);
+        }
+
+        /// <summary>
+        /// Casts the ray from the camera set on the render target manager through the viewport
+        /// point; with no camera there is no ray and nothing is hit.
+        /// </summary>
+        internal static int World_IntersectionTest(dratavex.World* world, int x, int y, int flags)
+        {
+            dratavex.Camera* camera = *(dratavex.Camera**)Module1.GetRenderTargetManager();
+            if (camera == null)
+            {
+                return IntersectRay(world, null, null);
+            }
+            System.Windows.Forms.Control viewport = System.Windows.Forms.Control.FromHandle(viewportWindow);
+            float width = viewport == null ? 640f : viewport.ClientSize.Width;
+            float height = viewport == null ? 480f : viewport.ClientSize.Height;
+            float* projection = (float*)Camera_GetProjectionMatrix(camera);
+            float viewX = (2f * x / width - 1f) / projection[0];
+            float viewY = (1f - 2f * y / height) / projection[5];
+            float* world_ = (float*)Module1.GetEntityWorldTransform((dratavex.Entity*)camera);
+            float* origin = stackalloc float[] { world_[12], world_[13], world_[14] };
+            float* direction = stackalloc float[3];
+            for (int axis = 0; axis < 3; axis++)
+            {
+                direction[axis] = viewX * world_[axis] + viewY * world_[4 + axis] + world_[8 + axis];
+            }
+            return IntersectRay(world, origin, direction);
+        }
+
+        internal static dratavex.Entity* World_GetIntersection(dratavex.World* world, int index, float* squaredDistance)
+        {
+            *squaredDistance = (*(float**)((byte*)world + 64))[index];
+            return (*(dratavex.Entity***)((byte*)world + 56))[index];
+        }
+
+        // Tests the ray against the bounding sphere of every entity in the scene graph.
+        private static int IntersectRay(dratavex.World* world, float* origin, float* direction)
+        {
+            NativeHeap.Free(*(void**)((byte*)world + 56));
+            NativeHeap.Free(*(void**)((byte*)world + 64));
+            dratavex.Node* sceneGraph = (dratavex.Node*)World_GetSceneGraph(world);
+            int childCount = Module1.GetNodeChildCount(sceneGraph);
+            dratavex.Entity** hits = (dratavex.Entity**)NativeHeap.Allocate((childCount + 1) * sizeof(void*));
+            float* distances = (float*)NativeHeap.Allocate((childCount + 1) * sizeof(float));
+            int hitCount = 0;
+            for (int index = 0; origin != null && index < childCount; index++)
+            {
+                dratavex.Entity* entity = (dratavex.Entity*)Module1.GetNodeChild(sceneGraph, index);
+                float distance;
+                if (Module1.IsNodeFlagged((dratavex.Node*)entity) && RayHitsEntity(entity, origin, direction, &distance))
+                {
+                    int slot = hitCount++;
+                    for (; slot > 0 && distances[slot - 1] > distance * distance; slot--)
+                    {
+                        hits[slot] = hits[slot - 1];
+                        distances[slot] = distances[slot - 1];
+                    }
+                    hits[slot] = entity;
+                    distances[slot] = distance * distance;
+                }
+            }
+            *(void**)((byte*)world + 56) = hits;
+            *(void**)((byte*)world + 64) = distances;
+            *(int*)((byte*)world + 72) = hitCount;
+            return hitCount;
+        }
+
+        private static bool RayHitsEntity(dratavex.Entity* entity, float* origin, float* direction, float* distance)
+        {
+            dratavex.Model* model = Module1.IsEnabled(entity) ? Module1.GetRenderableModel((dratavex.RenderableEntity*)entity) : null;
+            float radius = Module1.GetBoundsRadius(model != null ? Module1.GetModelBounds(model) : Module1.GetEntityBounds(entity));
+            float* centre = (float*)Module1.GetEntityWorldTransform(entity) + 12;
+            float lengthSquared = direction[0] * direction[0] + direction[1] * direction[1] + direction[2] * direction[2];
+            float along = 0f;
+            float offsetSquared = 0f;
+            for (int axis = 0; axis < 3; axis++)
+            {
+                along += (centre[axis] - origin[axis]) * direction[axis];
+            }
+            along /= lengthSquared;
+            for (int axis = 0; axis < 3; axis++)
+            {
+                float offset = origin[axis] + along * direction[axis] - centre[axis];
+                offsetSquared += offset * offset;
+            }
+            if (radius <= 0f || along < 0f || offsetSquared > radius * radius)
+            {
+                return false;
+            }
+            *distance = (along - (float)Math.Sqrt((radius * radius - offsetSquared) / lengthSquared)) * (float)Math.Sqrt(lengthSquared);
+            return true;
+        }
+
+        /// <summary>
+        /// Collision: whether the vertical ray from the entity's position (down for a negative
+        /// direction) meets another entity of the scene that has collision geometry.
+        /// </summary>
+        internal static bool CollisionManager_TestVerticalRay(dratavex.CollisionManager* collisionManager, dratavex.SceneGraph* sceneGraph, dratavex.Entity* entity, float direction)
+        {
+            float distance;
+            return NearestCollisionHit(sceneGraph, entity, direction, &distance);
+        }
+
+        /// <summary>
+        /// Moves the entity down to the nearest collision geometry below it.
+        /// </summary>
+        internal static bool CollisionManager_SnapDown(dratavex.CollisionManager* collisionManager, dratavex.SceneGraph* sceneGraph, dratavex.Entity* entity)
+        {
+            float distance;
+            if (!NearestCollisionHit(sceneGraph, entity, -1f, &distance))
+            {
+                return false;
+            }
+            float* position = (float*)Module1.GetEntityPosition(entity);
+            Module1.SetEntityPosition(entity, position[0], position[1] - distance, position[2]);
+            return true;
+        }
+
+        private static bool NearestCollisionHit(dratavex.SceneGraph* sceneGraph, dratavex.Entity* entity, float direction, float* nearest)
+        {
+            float* position = (float*)Module1.GetEntityWorldTransform(entity) + 12;
+            float* origin = stackalloc float[] { position[0], position[1], position[2] };
+            float* ray = stackalloc float[] { 0f, direction, 0f };
+            dratavex.Node* scene = (dratavex.Node*)sceneGraph;
+            bool hit = false;
+            for (int index = 0; index < Module1.GetNodeChildCount(scene); index++)
+            {
+                dratavex.Entity* other = (dratavex.Entity*)Module1.GetNodeChild(scene, index);
+                float distance;
+                if (other != entity && Module1.IsNodeFlagged((dratavex.Node*)other) && Module1.IsEnabled(other)
+                    && Module1.GetRenderableCollisionGeometry((dratavex.RenderableEntity*)other) != null
+                    && RayHitsEntity(other, origin, ray, &distance) && (!hit || distance < *nearest))
+                {
+                    hit = true;
+                    *nearest = distance;
+                }
+            }
+            return hit;
+        }
+
+        // Splines: add point style at 1552, number of points at 1556, terminated flag at 1560.
+        internal static void SplineEntity_SetAddPointStyle(dratavex.SplineEntity* spline, dratavex.SplineEntity.add_point_style style)
+        {
+            *(dratavex.SplineEntity.add_point_style*)((byte*)spline + 1552) = style;
+        }
+
+        // The points (three floats each) are in an array at 1568.
+        internal static void SplineEntity_AddPoint(dratavex.SplineEntity* spline, float x, float y, float z)
+        {
+            int count = *(int*)((byte*)spline + 1556);
+            float* points = (float*)NativeHeap.Allocate((count + 1) * 12);
+            float* old = *(float**)((byte*)spline + 1568);
+            Buffer.MemoryCopy(old, points, count * 12, count * 12);
+            NativeHeap.Free(old);
+            points[count * 3] = x;
+            points[count * 3 + 1] = y;
+            points[count * 3 + 2] = z;
+            *(float**)((byte*)spline + 1568) = points;
+            *(int*)((byte*)spline + 1556) = count + 1;
+        }
+
+        /// <summary>
+        /// Fits the spline's bounds (minimum, maximum and radius about its origin) to its points.
+        /// </summary>
+        internal static void SplineEntity_Update(dratavex.SplineEntity* spline)
+        {
+            int count = *(int*)((byte*)spline + 1556);
+            float* points = *(float**)((byte*)spline + 1568);
+            float* bounds = (float*)Module1.GetEntityBounds((dratavex.Entity*)spline);
+            float radiusSquared = 0f;
+            for (int index = 0; index < count; index++)
+            {
+                float* point = points + index * 3;
+                float lengthSquared = 0f;
+                for (int axis = 0; axis < 3; axis++)
+                {
+                    bounds[axis] = index == 0 ? point[axis] : Math.Min(bounds[axis], point[axis]);
+                    bounds[3 + axis] = index == 0 ? point[axis] : Math.Max(bounds[3 + axis], point[axis]);
+                    lengthSquared += point[axis] * point[axis];
+                }
+                radiusSquared = Math.Max(radiusSquared, lengthSquared);
+            }
+            bounds[6] = (float)Math.Sqrt(radiusSquared);
+        }
+
+        internal static void SplineEntity_TerminateSpline(dratavex.SplineEntity* spline)
+        {
+            *((byte*)spline + 1560) = 1;
+        }
+
+        internal static void SplineEntity_ResetSplinePoints(dratavex.SplineEntity* spline)
+        {
+            *(int*)((byte*)spline + 1556) = 0;
+            *((byte*)spline + 1560) = 0;
+        }
+
+        // Scene graph
+        internal static void SceneGraph_AddChild(dratavex.SceneGraph* sceneGraph, dratavex.Entity* entity)
+        {
+            Module1.NodeAddChild((dratavex.Node*)sceneGraph, (dratavex.Node*)entity);
+            Module1.UpdateEntityTransform(entity);
+            OctreeNode_AddItem(Module1.GetSceneOctree(sceneGraph), &entity->OctreeLink_);
+        }
+
+        internal static void SceneGraph_RemoveChild(dratavex.SceneGraph* sceneGraph, dratavex.Entity* entity)
+        {
+            Octree_RemoveItem(Module1.GetSceneOctree(sceneGraph), entity);
+            Module1.NodeRemoveChild((dratavex.Node*)sceneGraph, (dratavex.Node*)entity);
+            Module1.UpdateEntityTransform(entity);
+        }
+
+        // Cameras: view matrix at 1444, projection at 1508 (45 degree field of view, 4:3, depth
+        // 1 to 10000, left-handed).
+        internal static dratavex.Matrix4* Camera_GetViewMatrix(dratavex.Camera* camera)
+        {
+            // The inverse of the camera's rigid world transform: transposed rotation, and the
+            // translation taken back through it.
+            float* world_ = (float*)Module1.GetEntityWorldTransform((dratavex.Entity*)camera);
+            float* view = (float*)((byte*)camera + 1444);
+            for (int row = 0; row < 3; row++)
+            {
+                for (int column = 0; column < 3; column++)
+                {
+                    view[row * 4 + column] = world_[column * 4 + row];
+                }
+                view[row * 4 + 3] = 0f;
+            }
+            for (int column = 0; column < 3; column++)
+            {
+                view[12 + column] = -(world_[12] * view[column] + world_[13] * view[4 + column] + world_[14] * view[8 + column]);
+            }
+            view[15] = 1f;
+            return (dratavex.Matrix4*)view;
+        }
+
+        internal static dratavex.Matrix4* Camera_GetProjectionMatrix(dratavex.Camera* camera)
+        {
+            float* projection = (float*)((byte*)camera + 1508);
+            float yScale = (float)(1.0 / Math.Tan(Math.PI / 8.0));
+            float near = 1f;
+            float far = 10000f;
+            for (int index = 0; index < 16; index++)
+            {
+                projection[index] = 0f;
+            }
+            projection[0] = yScale / (4f / 3f);
+            projection[5] = yScale;
+            projection[10] = far / (far - near);
+            projection[11] = 1f;
+            projection[14] = -near * far / (far - near);
+            return (dratavex.Matrix4*)projection;
+        }
+
         // Entities
         private static void InitEntity(dratavex.Entity* entity, string name, int typeFlags)
         {
@@ -172,10 +446,105 @@ namespace Dratavex.Engine
             Module1.SetEntityOffset(entity, 1f, 1f, 1f);
         }
 
+        // The entity container: each entity holds one reference for the container while it is
+        // created; names are unique, and a taken name makes a create return null.
+        private static T* CreateEntity<T>(dratavex.EntityContainer* container, string name, int typeFlags) where T : unmanaged
+        {
+            if (EntityContainer_GetEntity(container, name, false) != null)
+            {
+                return null;
+            }
+            T* entity = NativeHeap.New<T>();
+            InitEntity((dratavex.Entity*)entity, name, typeFlags);
+            *(int*)((byte*)entity + 60) = 1;
+            *(int*)((byte*)entity + 24) = ++lastEntityId;
+            Module1.SetRenderableVisible((dratavex.RenderableEntity*)entity, (typeFlags & RenderableTypes) != 0);
+            NativeHeap.Add((dratavex.ResourceTable*)container, entity);
+            return entity;
+        }
+
+        // The type tags of the kinds with a model (see EntityContainer.GetManagedReferenceFromRawEntity).
+        private const int RenderableTypes = 1 | 2 | 64 | 128 | 2048 | 4096;
+        private static int lastEntityId;
+
+        internal static dratavex.RenderableEntity* EntityContainer_CreateRenderableEntity(dratavex.EntityContainer* container, string name)
+        {
+            return CreateEntity<dratavex.RenderableEntity>(container, name, 1);
+        }
+
+        internal static dratavex.InteractionEntity* EntityContainer_CreateInteractionEntity(dratavex.EntityContainer* container, string name)
+        {
+            return CreateEntity<dratavex.InteractionEntity>(container, name, 2);
+        }
+
+        internal static dratavex.NPC* EntityContainer_CreateNPC(dratavex.EntityContainer* container, string name)
+        {
+            return CreateEntity<dratavex.NPC>(container, name, 64);
+        }
+
+        internal static dratavex.BillboardEntity* EntityContainer_CreateBillboardEntity(dratavex.EntityContainer* container, string name)
+        {
+            return CreateEntity<dratavex.BillboardEntity>(container, name, 2048);
+        }
+
+        internal static dratavex.SplineEntity* EntityContainer_CreateSplineEntity(dratavex.EntityContainer* container, string name)
+        {
+            return CreateEntity<dratavex.SplineEntity>(container, name, 4096);
+        }
+
+        internal static dratavex.Entity* EntityContainer_GetEntity(dratavex.EntityContainer* container, string name, bool addReference)
+        {
+            IntPtr chars = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(name);
+            dratavex.Entity* entity = (dratavex.Entity*)NativeHeap.Find((dratavex.ResourceTable*)container, (sbyte*)chars, 28);
+            System.Runtime.InteropServices.Marshal.FreeHGlobal(chars);
+            if (entity != null && addReference)
+            {
+                *(int*)((byte*)entity + 60) += 1;
+            }
+            return entity;
+        }
+
+        internal static void EntityContainer_RenameEntity(dratavex.EntityContainer* container, dratavex.Entity* entity, string newName)
+        {
+            NativeHeap.SetString((dratavex.String*)((byte*)entity + 28), newName);
+        }
+
+        /// <summary>
+        /// Drops one reference; the last one takes the entity out of its parent and its children
+        /// out of it, removes it from the container and frees it.
+        /// </summary>
+        internal static void EntityContainer_ReleaseEntity(dratavex.EntityContainer* container, string name)
+        {
+            dratavex.Entity* entity = EntityContainer_GetEntity(container, name, false);
+            if (entity == null || --*(int*)((byte*)entity + 60) > 0)
+            {
+                return;
+            }
+            dratavex.Node* parent = Module1.GetNodeParent((dratavex.Node*)entity);
+            if (parent != null)
+            {
+                if (entity->OctreeLink_.Octree_ != null)
+                {
+                    Octree_RemoveItem(entity->OctreeLink_.Octree_, entity);
+                }
+                Module1.NodeRemoveChild(parent, (dratavex.Node*)entity);
+            }
+            while (Module1.GetNodeChildCount((dratavex.Node*)entity) > 0)
+            {
+                Module1.NodeRemoveChild((dratavex.Node*)entity, Module1.GetNodeChild((dratavex.Node*)entity, 0));
+            }
+            NativeHeap.Remove((dratavex.ResourceTable*)container, entity);
+            FreeEntity(entity);
+        }
+
         private static void FreeEntity(dratavex.Entity* entity)
         {
             Module1.DestroyString((dratavex.String*)((byte*)entity + 28));
             NativeHeap.Free(*(void**)((byte*)entity + 72));
+            if (Module1.IsPendingRemoval(entity))
+            {
+                NativeHeap.Free(*(void**)((byte*)entity + 1568));
+            }
             NativeHeap.Free(entity);
         }
 
@@ -214,6 +583,7 @@ namespace Dratavex.Engine
 
         // Forwarded Module1 helpers
         internal static dratavex.EntityContainer* GetEntityContainer() { return Module1.GetEntityContainer(); }
+        internal static dratavex.CollisionManager* GetCollisionManager() { return Module1.GetCollisionManager(); }
         internal static int GetEntityIndex(dratavex.NativeEntityLookup* lookup, dratavex.Entity* entity) { return Module1.GetEntityIndex(lookup, entity); }
         internal static bool IsEnabled(dratavex.Entity* entity) { return Module1.IsEnabled(entity); }
         internal static bool IsVisible(dratavex.Entity* entity) { return Module1.IsVisible(entity); }
@@ -241,6 +611,110 @@ namespace Dratavex.Engine
         internal static uint GetTextureHeight(dratavex.Texture* texture) { return Module1.GetTextureHeight(texture); }
         internal static dratavex.Material* GetMaterial(dratavex.Sprite2D* sprite) { return Module1.GetMaterial(sprite); }
         internal static uint GetVariableFlags(dratavex.Variable* variable) { return Module1.GetVariableFlags(variable); }
+
+        // Resources: loaded by name on first use; later uses take a reference.
+        private static dratavex.Resource* GetOrCreateResource(void* container, dratavex.ResourceManager.Type type, string name, string fileName, int size)
+        {
+            IntPtr chars = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(name);
+            dratavex.Resource* resource = (dratavex.Resource*)NativeHeap.FindByName((dratavex.ResourceTable*)container, (sbyte*)chars);
+            System.Runtime.InteropServices.Marshal.FreeHGlobal(chars);
+            if (resource != null)
+            {
+                *(int*)resource += 1;
+                return resource;
+            }
+            return NativeHeap.CreateResource((dratavex.ResourceTable*)container, type, name, fileName, size);
+        }
+
+        internal static dratavex.Model* ModelContainer_GetModel(dratavex.NativeModelCache* cache, string modelName)
+        {
+            return (dratavex.Model*)GetOrCreateResource(cache, dratavex.ResourceManager.Type.Model, modelName, modelName, NativeHeap.ResourceSize);
+        }
+
+        internal static dratavex.CollisionGeometry* CollisionGeometryContainer_GetCollisionGeometry(dratavex.MemoryOwner* owner, string geometryName)
+        {
+            return (dratavex.CollisionGeometry*)GetOrCreateResource(owner, dratavex.ResourceManager.Type.CollisionGeometry, geometryName, geometryName, NativeHeap.ResourceSize);
+        }
+
+        internal static dratavex.Material* ResourceManager_GetOrLoadMaterial(dratavex.NativeMaterialCache* cache, string materialDefinitionPath, string materialName)
+        {
+            return (dratavex.Material*)GetOrCreateResource(cache, dratavex.ResourceManager.Type.Material, materialName, materialDefinitionPath, NativeHeap.ResourceSize);
+        }
+
+        // Entity definitions: the fields run to 0x320 (see EntityDefinition).
+        internal static dratavex.EntityDefinition* EntityDefinitionContainer_Create(dratavex.EntityDefinitionContainer* container, string name)
+        {
+            return (dratavex.EntityDefinition*)NativeHeap.CreateResource((dratavex.ResourceTable*)container, dratavex.ResourceManager.Type.EntityDefinition, name, "", 0x320);
+        }
+
+        // Billboards: material at 92, texture rectangle (u, v, width, height) at 100.
+        internal static dratavex.Billboard* ResourceManager_CreateBillboard(dratavex.ResourceManager* resourceManager, string name, dratavex.Material* material, float texU, float texV, float texWidth, float texHeight)
+        {
+            dratavex.Resource* billboard = NativeHeap.CreateResource((dratavex.ResourceTable*)resourceManager, dratavex.ResourceManager.Type.Billboard, name, "", NativeHeap.ResourceSize);
+            *(dratavex.Material**)((byte*)billboard + 92) = material;
+            float* rectangle = (float*)((byte*)billboard + 100);
+            rectangle[0] = texU;
+            rectangle[1] = texV;
+            rectangle[2] = texWidth;
+            rectangle[3] = texHeight;
+            return (dratavex.Billboard*)billboard;
+        }
+
+        internal static dratavex.Billboard* ResourceManager_CloneBillboard(dratavex.ResourceManager* resourceManager, dratavex.Billboard* billboard)
+        {
+            float* rectangle = (float*)((byte*)billboard + 100);
+            return ResourceManager_CreateBillboard(resourceManager, new string(Module1.GetResourceName((dratavex.Resource*)billboard)), *(dratavex.Material**)((byte*)billboard + 92), rectangle[0], rectangle[1], rectangle[2], rectangle[3]);
+        }
+
+        /// <summary>
+        /// The stand-in loads no mesh data; it records that the meshes were built (at 247).
+        /// </summary>
+        internal static void Model_CreateMeshes(dratavex.Model* model)
+        {
+            *((byte*)model + 247) = 1;
+        }
+
+        /// <summary>
+        /// Gives the NPC the model its definition names (the Model string at 0x100).
+        /// </summary>
+        internal static void NPC_Initialise(dratavex.NPC* npc)
+        {
+            dratavex.EntityDefinition* definition = Module1.GetEntityDefinition((dratavex.Entity*)npc);
+            if (definition == null)
+            {
+                return;
+            }
+            string modelName = new string(Module1.GetStringChars((dratavex.String*)((byte*)definition + 0x100)));
+            if (modelName.Length > 0)
+            {
+                Module1.SetRenderableModel((dratavex.RenderableEntity*)npc, ModelContainer_GetModel((dratavex.NativeModelCache*)Module1.GetModelContainer(), modelName));
+            }
+        }
+
+        internal static dratavex.FreeCamera* FreeCamera_Create()
+        {
+            dratavex.FreeCamera* camera = NativeHeap.New<dratavex.FreeCamera>();
+            InitEntity((dratavex.Entity*)camera, "", 0);
+            return camera;
+        }
+
+        internal static void Node_AddChild(dratavex.Node* node, dratavex.Node* child)
+        {
+            Module1.NodeAddChild(node, child);
+            if (Module1.IsNodeFlagged(child))
+            {
+                Module1.UpdateEntityTransform((dratavex.Entity*)child);
+            }
+        }
+
+        internal static void Node_RemoveChild(dratavex.Node* node, dratavex.Node* child)
+        {
+            Module1.NodeRemoveChild(node, child);
+            if (Module1.IsNodeFlagged(child))
+            {
+                Module1.UpdateEntityTransform((dratavex.Entity*)child);
+            }
+        }
 
         // Resources
         internal static int ResourceContainer_GetCount(void* container)
@@ -296,6 +770,86 @@ namespace Dratavex.Engine
         internal static dratavex.Variable* Variable_GetNode(dratavex.Variable* variable, uint index)
         {
             return (*(dratavex.Variable***)((byte*)variable + 136))[index];
+        }
+
+        // Particle animations: the timelines (16 bytes each: events, count, capacity) sit in an
+        // array at 96 of the animation, their number at 104.
+        private const int TimelineSize = 16;
+        private const int EventSize = 44;
+
+        /// <summary>
+        /// Builds the native animation from the builder: one native timeline per timeline of the
+        /// builder, filled with its events in order.
+        /// </summary>
+        internal static dratavex.ParticleAnimation* ParticleAnimation_Create(string name, Dratavex.Particles.Builder builder)
+        {
+            dratavex.ResourceTable* container = (dratavex.ResourceTable*)Module1.GetAnimationContainer();
+            dratavex.Resource* animation = NativeHeap.CreateResource(container, dratavex.ResourceManager.Type.ParticleAnimation, name, "", NativeHeap.ResourceSize);
+            int timelineCount = 0;
+            foreach (Dratavex.Particles.Timeline timeline in builder.Timelines)
+            {
+                timelineCount++;
+            }
+            std.NativeTimeline* timelines = (std.NativeTimeline*)NativeHeap.Allocate(timelineCount * TimelineSize);
+            *(std.NativeTimeline**)((byte*)animation + 96) = timelines;
+            *(int*)((byte*)animation + 104) = timelineCount;
+            int index = 0;
+            foreach (Dratavex.Particles.Timeline timeline in builder.Timelines)
+            {
+                ParticleAnimationBuilderVisitor visitor = new ParticleAnimationBuilderVisitor((std.NativeTimeline*)((byte*)timelines + index++ * TimelineSize));
+                foreach (Dratavex.Particles.Event animationEvent in timeline.Events)
+                {
+                    animationEvent.Accept(visitor);
+                }
+            }
+            return (dratavex.ParticleAnimation*)animation;
+        }
+
+        private static dratavex.ParticleAnimationEvent* AppendEvent(std.NativeTimeline* timeline, dratavex.ParticleAnimationEvent.Type type)
+        {
+            byte** events = (byte**)timeline;
+            int* count = (int*)((byte*)timeline + 8);
+            int* capacity = (int*)((byte*)timeline + 12);
+            if (*count == *capacity)
+            {
+                int grownCapacity = *capacity == 0 ? 8 : *capacity * 2;
+                byte* grown = (byte*)NativeHeap.Allocate(grownCapacity * EventSize);
+                Buffer.MemoryCopy(*events, grown, grownCapacity * EventSize, *count * EventSize);
+                NativeHeap.Free(*events);
+                *events = grown;
+                *capacity = grownCapacity;
+            }
+            dratavex.ParticleAnimationEvent* added = (dratavex.ParticleAnimationEvent*)(*events + (*count)++ * EventSize);
+            *(dratavex.ParticleAnimationEvent.Type*)added = type;
+            return added;
+        }
+
+        internal static void Timeline_AddEvent(std.NativeTimeline* timeline, dratavex.ParticleAnimationEvent.Type type, params float[] values)
+        {
+            float* parameters = (float*)((byte*)AppendEvent(timeline, type) + 4);
+            for (int index = 0; index < values.Length; index++)
+            {
+                parameters[index] = values[index];
+            }
+        }
+
+        /// <summary>
+        /// Billboards are found by name among the resource manager's resources.
+        /// </summary>
+        internal static void Timeline_AddBillboardEvent(std.NativeTimeline* timeline, string billboardName)
+        {
+            IntPtr chars = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(billboardName);
+            void* billboard = NativeHeap.FindByName((dratavex.ResourceTable*)Module1.GetResourceManager(), (sbyte*)chars);
+            System.Runtime.InteropServices.Marshal.FreeHGlobal(chars);
+            *(void**)((byte*)AppendEvent(timeline, dratavex.ParticleAnimationEvent.Type.Billboard) + 4) = billboard;
+        }
+
+        /// <summary>
+        /// Starts a particle; the particle system counts the particles it has started (at 0).
+        /// </summary>
+        internal static void Effect_CreateParticleConst(dratavex.ParticleSystem* particleSystem, dratavex.Billboard* billboard, dratavex.ParticleAnimation* animation, float lifespan, float x, float y, float z)
+        {
+            *(int*)particleSystem += 1;
         }
 
         // Rendering: the stand-in draws nothing.

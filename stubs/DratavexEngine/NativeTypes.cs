@@ -10,7 +10,7 @@ namespace dratavex
     /// <summary>
     /// Entities (offsets read by Module1): node flags 16, type flags 20, id 24, name 28, reference
     /// count 60, parent 64, children 72 (count 80), processor 88, position 376, orientation 388,
-    /// scale 416, octree link 432, bounds 476, transforms 512 and 576, enabled 712.
+    /// scale 416, octree link 432, definition 448, bounds 476, transforms 512 and 576, enabled 712.
     /// </summary>
     [StructLayout(LayoutKind.Explicit, Size = 720)]
     public struct Entity
@@ -155,8 +155,35 @@ namespace dratavex
     public unsafe struct ParticleAnimation { }
     public unsafe struct ParticleAnimationBuilder { }
     public unsafe struct ParticleAnimationContainer { }
+    /// <summary>
+    /// One event of a timeline: its type, then up to ten floats (or the billboard pointer).
+    /// </summary>
     [StructLayout(LayoutKind.Sequential, Size = 44)]
-    public unsafe struct ParticleAnimationEvent { }
+    public unsafe struct ParticleAnimationEvent
+    {
+        public enum Type
+        {
+            Alpha,
+            AngularSpeed,
+            Billboard,
+            Colour,
+            ColourRGB,
+            Damping,
+            End,
+            Gravity,
+            ResetTranslation,
+            Rotate,
+            Rotation,
+            Scale,
+            Speed,
+            SpeedMultiplier,
+            Translation,
+            Transparency,
+            Velocity,
+            VelocityRotate,
+            Wait,
+        }
+    }
     public unsafe struct ParticleAnimationStore { }
     public unsafe struct ParticleSystem { }
     [StructLayout(LayoutKind.Sequential, Size = 1552)]
@@ -217,7 +244,7 @@ namespace dratavex
     public unsafe struct SetKeyStorage { }
     public unsafe struct SetNodeAllocator { }
     public unsafe struct SizeProbe { }
-    [StructLayout(LayoutKind.Sequential, Size = 1568)]
+    [StructLayout(LayoutKind.Sequential, Size = 1576)]
     public unsafe struct SplineEntity
     {
         public enum add_point_style
