@@ -29,6 +29,21 @@ namespace Dratavex.IO
         private uint flags;
 
         /// <summary>
+        /// Reads the header: a 16 character version tag, then boneCount, rootBone, keyFrameCount,
+        /// totalBoneNameLength and flags as UInt32 values.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public AnimFileHeader(System.IO.BinaryReader binaryReader)
+        {
+            version = new string(binaryReader.ReadChars(16)).TrimEnd('\0');
+            boneCount = binaryReader.ReadUInt32();
+            rootBone = binaryReader.ReadUInt32();
+            keyFrameCount = binaryReader.ReadUInt32();
+            totalBoneNameLength = binaryReader.ReadUInt32();
+            flags = binaryReader.ReadUInt32();
+        }
+
+        /// <summary>
         /// For future expansion.
         /// </summary>
         public string Version

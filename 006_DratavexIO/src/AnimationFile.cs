@@ -44,6 +44,17 @@ namespace Dratavex.IO
 		}
 
 		/// <summary>
+		/// Reads the header, the bone names and the keyframes in file order
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private AnimationFile(BinaryReader binaryReader)
+		{
+			LoadHeader(binaryReader);
+			LoadBoneNames(binaryReader);
+			LoadKeyFrames(binaryReader);
+		}
+
+		/// <summary>
 		/// Accessor for the .anim file header
 		/// </summary>
 		public AnimFileHeader Header

@@ -8,9 +8,8 @@ namespace Dratavex.IO
     /// <summary>
     ///     Defines a pending job
     /// </summary>
-    public interface IBatchJob
+    public partial interface IBatchJob
     {
-        void Run();
     }
 
     /// <summary>

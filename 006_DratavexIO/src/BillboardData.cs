@@ -31,6 +31,24 @@ namespace Dratavex.IO
 			info.AddValue("interactionDistance", interactionDistance);
 			info.AddValue("version", currentVersion);
 		}
+
+		private BillboardData(SerializationInfo info, StreamingContext context)
+		{
+			billboardFilePath = info.GetString("billboardFilePath");
+			this.assetGuid = (Guid)info.GetValue("assetGuid", typeof(Guid));
+			displayNameStringGuid = (Guid)info.GetValue("displayNameStringGuid", typeof(Guid));
+			descriptionStringGuid = (Guid)info.GetValue("descriptionStringGuid", typeof(Guid));
+			inventoryDescriptionStringGuid = (Guid)info.GetValue("inventoryDescriptionStringGuid", typeof(Guid));
+			isCollidable = info.GetBoolean("isCollidable");
+			isVisible = info.GetBoolean("isVisible");
+			radarDisplay = info.GetString("radarDisplay");
+			videoResourceGuid = (Guid)info.GetValue("videoResourceGuid", typeof(Guid));
+			translation = (Position)info.GetValue("translation", typeof(Position));
+			rotationAngles = (Vector3)info.GetValue("rotationAngles", typeof(Vector3));
+			scale = (Vector3)info.GetValue("scale", typeof(Vector3));
+			interaction = info.GetString("interaction");
+			interactionDistance = info.GetSingle("interactionDistance");
+		}
 		#endregion
 
 		#region Public Methods

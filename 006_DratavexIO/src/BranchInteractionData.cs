@@ -25,6 +25,11 @@ namespace Dratavex.IO
 			info.AddValue("itemData", itemData);
 		}
 
+		private BranchInteractionData(SerializationInfo info, StreamingContext context)
+		{
+			itemData = (List<BranchInteractionItemData>)info.GetValue("itemData", typeof(List<BranchInteractionItemData>));
+		}
+
 		/// <summary>
 		/// Releases each branch item's localised text so the string table keeps no entries for a
 		/// removed interaction.

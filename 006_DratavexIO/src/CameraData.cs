@@ -56,6 +56,16 @@ namespace Dratavex.IO
             info.AddValue("absoluteRotation", absoluteRotation);
         }
 
+        private CameraData(SerializationInfo info, StreamingContext context)
+        {
+            type = (CameraType)info.GetValue("type", typeof(CameraType));
+            pointOfInterest = (Position)info.GetValue("pointOfInterest", typeof(Position));
+            rotationAboutInterest = (Vector3)info.GetValue("rotationAboutInterest", typeof(Vector3));
+            distance = info.GetSingle("distance");
+            translation = (Position)info.GetValue("translation", typeof(Position));
+            absoluteRotation = (Vector3)info.GetValue("absoluteRotation", typeof(Vector3));
+        }
+
         public enum CameraType
         {
             Tool, User

@@ -435,9 +435,9 @@ namespace Dratavex.IO
         {
             // To this nodes tokens first
             if (scriptNode.Tokens.Count == 2 &&
-                scriptNode.Tokens[0].Type == Dratavex.Utils.Token.TokenType.Identifier &&
+                scriptNode.Tokens[0].Type == Dratavex.Utils.Token.TokenType.KEYWORD &&
                 scriptNode.Tokens[0].Value == "TextureMap" &&
-                scriptNode.Tokens[1].Type == Dratavex.Utils.Token.TokenType.StringLiteral)
+                scriptNode.Tokens[1].Type == Dratavex.Utils.Token.TokenType.STRING)
             {
                 // Only a node with exactly two tokens, the identifier TextureMap followed by a
                 // string literal, counts. NormalMap and other forms are not collected here.

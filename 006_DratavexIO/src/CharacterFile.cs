@@ -2,8 +2,6 @@ using System;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
-using Dratavex.Utility;
-using Dratavex.Common;
 
 namespace Dratavex.IO
 {

@@ -31,6 +31,17 @@ namespace Dratavex.IO
 			info.AddValue("controlIDs", controlIDs);
 		}
 
+		private CheckListInteractionData(SerializationInfo info, StreamingContext context)
+		{
+			titleTextGuid = (System.Guid)info.GetValue("titleTextGuid", typeof(System.Guid));
+			descriptionTextGuid = (System.Guid)info.GetValue("descriptionTextGuid", typeof(System.Guid));
+			incorrectAnswersAllowed = info.GetInt32("incorrectAnswersAllowed");
+			headingTextGuid = (System.Guid)info.GetValue("headingTextGuid", typeof(System.Guid));
+			itemData = (List<CheckListItemData>)info.GetValue("itemData", typeof(List<CheckListItemData>));
+			layoutData = (LayoutFileData)info.GetValue("layoutData", typeof(LayoutFileData));
+			controlIDs = (Dictionary<string, System.Guid>)info.GetValue("controlIDs", typeof(Dictionary<string, System.Guid>));
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void OnRemove(LocalisedStringTable localisedStringTable)
 		{

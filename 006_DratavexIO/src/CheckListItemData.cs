@@ -51,6 +51,12 @@ namespace Dratavex.IO
             info.AddValue("version", currentVersion);
         }
 
+        private CheckListItemData(SerializationInfo info, StreamingContext context)
+        {
+            textGuid = (Guid)info.GetValue("textGuid", typeof(Guid));
+            correct = info.GetBoolean("correct");
+        }
+
         #endregion
 
         #region Properties

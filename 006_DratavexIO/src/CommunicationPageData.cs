@@ -1,12 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
-using Dratavex.LogicControl;
-using Dratavex.COM;
-using Dratavex.Drawing;
-using Dratavex.Device;
-using Dratavex.UI;
-using Dratavex.Common;
 using System.Drawing.Drawing2D;
 using Dratavex.Resource;
 
@@ -44,6 +38,11 @@ namespace Dratavex.IO
         {
             info.AddValue("version", currentVersion);
             info.AddValue("textGuid", this.textGuid);
+        }
+
+        private CommunicationPageData(SerializationInfo info, StreamingContext context)
+        {
+            this.textGuid = (Guid)info.GetValue("textGuid", typeof(Guid));
         }
 
         #endregion

@@ -37,6 +37,13 @@ namespace Dratavex.IO
 			[NonSerialized]
 			private readonly CompiledBillboardFile billboardFile;
 
+			internal BillboardAnimation(string name, CompiledBillboardFile billboardFile)
+			{
+				this.Name = name;
+				this.Frames = new List<BillboardFrame>();
+				this.billboardFile = billboardFile;
+			}
+
 			public void AddFrame(string name, Material material, float time)
 			{
 				BillboardFrame f = new BillboardFrame();
@@ -90,6 +97,25 @@ namespace Dratavex.IO
 		}
 
 		private static uint CurrentVersion = 1;
+
+		private CompiledBillboardFile()
+		{
+		}
+
+		/// <summary>
+		/// A new billboard with its own asset guid; the texel rectangle covers the whole texture.
+		/// </summary>
+		public CompiledBillboardFile(string name, string description)
+		{
+			this.AssetGuid = Guid.NewGuid();
+			this.Name = name;
+			this.Description = description;
+			this.Animations = new List<BillboardAnimation>();
+			this.Materials = new List<Material>();
+			this.textureCompressedFileHeaderMap = new Dictionary<Guid, CompressedFileHeader>();
+			this.texWidth = 1.0f;
+			this.texHeight = 1.0f;
+		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static CompiledBillboardFile LoadHeader(string pathName)
@@ -155,7 +181,7 @@ namespace Dratavex.IO
 		public void Extract(string texturePathName, string billboardMaterialScriptPathName)
 		{
 			string targetPathname;
-			if (texturePathName[texturePathName.Length - 1] != '\\') { texturePathName = texturePathName + '\\'; }
+			if (texturePathName[texturePathName.Length - 1] != Path.DirectorySeparatorChar) { texturePathName = texturePathName + Path.DirectorySeparatorChar; }
 
 			List<Guid> filesToPull = new List<Guid>();
 			foreach (KeyValuePair<Guid, CompressedFileHeader> kvp in this.textureCompressedFileHeaderMap)
@@ -269,7 +295,7 @@ namespace Dratavex.IO
 		}
 		private string GetExtractPathName(string basePathName, string fileName)
 		{
-			string folder = string.Format("{0}{1}\\", basePathName, this.AssetGuid.ToString());
+			string folder = Path.Combine(basePathName, this.AssetGuid.ToString()) + Path.DirectorySeparatorChar;
 			string pathName = folder + fileName;
 			if (!Path.GetFullPath(pathName).StartsWith(Path.GetFullPath(folder), StringComparison.OrdinalIgnoreCase))
 			{

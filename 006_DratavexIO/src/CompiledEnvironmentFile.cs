@@ -27,6 +27,10 @@ namespace Dratavex.IO
 		string loadedPathName;
 
 		#region Constructors
+		private CompiledEnvironmentFile()
+		{
+		}
+
 		public CompiledEnvironmentFile( Guid guid, string name, List<string> modelPathNames, List<string> texturePathNames, string geometryPathName, string description, byte[] thumbnailData )
 		{
 			this.environmentGuid		= Guid.Empty;
@@ -117,8 +121,8 @@ namespace Dratavex.IO
 		{
 			//At the very least, we append a slash onto the end for easier
 			//path constructions.
-			if ( pathName[pathName.Length - 1] != '\\' ) {
-				pathName = pathName + '\\';
+			if ( pathName[pathName.Length - 1] != Path.DirectorySeparatorChar ) {
+				pathName = pathName + Path.DirectorySeparatorChar;
 			}
 
 			//Select items to extract	
@@ -130,7 +134,7 @@ namespace Dratavex.IO
 
 				//If the file exists with the same write time, nothing needs to be done.
 				//If it doesn't have the same write time, we make it writable and extract anyway.
-				string fullPath		= string.Format( "{0}{1}\\{2}", pathName, environmentGuid.ToString(), pair.Value.FileName );
+				string fullPath		= Path.Combine( Path.Combine( pathName, environmentGuid.ToString() ), pair.Value.FileName );
 
 				if ( System.IO.File.Exists( fullPath ) ) {
 					DateTime writeTime	= System.IO.File.GetLastWriteTime( fullPath );
@@ -171,7 +175,7 @@ namespace Dratavex.IO
 
 				foreach ( Guid extractId in extractIds ) {
 					//Files are extracted to: pathname\\(enviro_guid)
-					string saveName		= string.Format( "{0}{1}\\{2}", pathName, environmentGuid.ToString(), compressedFileHeaderMap[extractId].FileName );
+					string saveName		= Path.Combine( Path.Combine( pathName, environmentGuid.ToString() ), compressedFileHeaderMap[extractId].FileName );
 					
 					//We only overwrite it if the filetime is different
 					compressedFileDataMap[extractId].Extract( saveName );

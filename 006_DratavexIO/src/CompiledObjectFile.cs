@@ -14,6 +14,10 @@ namespace Dratavex.IO
 	/// </summary>
 	public partial class CompiledObjectFile
 	{
+		private CompiledObjectFile()
+		{
+		}
+
 		/// <summary>
 		/// Initialises a new instance of the CompiledObjectFile using the supplied data.
 		/// The file data is compressed into a new asset guid.

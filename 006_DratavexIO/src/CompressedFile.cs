@@ -37,6 +37,29 @@ namespace Dratavex.IO
             data = (byte[])info.GetValue("data", typeof(byte[]));
         }
 
+        /// <summary>
+        /// Zips the file at sourcePathName into a single entry held in memory.
+        /// </summary>
+        private CompressedFile(string sourcePathName)
+        {
+            MemoryStream ms = new MemoryStream();
+            using (ZipOutputStream outputStream = new ZipOutputStream(ms))
+            using (FileStream inputStream = File.OpenRead(sourcePathName))
+            {
+                ZipEntry entry = new ZipEntry(compressedFileEntryName);
+                entry.Size = inputStream.Length;
+                outputStream.PutNextEntry(entry);
+
+                byte[] buffer = new byte[fileBufferSize];
+                int count;
+                while ((count = inputStream.Read(buffer, 0, buffer.Length)) > 0)
+                {
+                    outputStream.Write(buffer, 0, count);
+                }
+            }
+            data = ms.ToArray();
+        }
+
         #endregion
 
         #region ISerializable Methods

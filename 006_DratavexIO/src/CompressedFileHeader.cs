@@ -15,6 +15,23 @@ namespace Dratavex.IO
 
 		private static UInt32 currentVersion = 1;
 
+		/// <summary>
+		/// Describes the file at pathName: its name and last write time.
+		/// </summary>
+		internal CompressedFileHeader(String pathName)
+		{
+			OriginalPathName = pathName;
+			FileName = System.IO.Path.GetFileName(pathName);
+			LastWriteFileTime = System.IO.File.GetLastWriteTime(pathName).ToFileTime();
+		}
+
+		private CompressedFileHeader(SerializationInfo info, StreamingContext context)
+		{
+			info.GetUInt32("version");
+			FileName = info.GetString("FileName");
+			LastWriteFileTime = info.GetInt64("LastWriteFileTime");
+		}
+
 		///
 		/// Writes the version, file name and last write time to the serialization stream.
 		///

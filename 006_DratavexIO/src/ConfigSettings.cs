@@ -3,8 +3,6 @@ namespace Dratavex.IO
 	using System;
 	using System.Runtime.Serialization;
 
-	using Dratavex.Import;
-	using Dratavex.Script;
 
 	/// <summary>
 	/// Settings for the player, written through ISerializable so each value is stored under a fixed
@@ -101,6 +99,38 @@ namespace Dratavex.IO
 			info.AddValue( "lodAttenuation", lodAttenuation );
 			info.AddValue( "accelerometer", accelerometer );
 			info.AddValue( "webStartURL", webStartURL );
+		}
+
+		private ConfigSettings(SerializationInfo info, StreamingContext context)
+		{
+			string loadedFileID = info.GetString("fileID");
+			if (loadedFileID != fileID)
+			{
+				throw new ApplicationException("invalid fileID when loading journey config settings");
+			}
+
+			loadedVersion = info.GetUInt32("version");
+			displayWidth = info.GetUInt32("displayWidth");
+			displayHeight = info.GetUInt32("displayHeight");
+			playerForwardKey = (CScriptKeyboard.KeyboardKey)info.GetValue("playerForwardKey", typeof(CScriptKeyboard.KeyboardKey));
+			playerBackwardKey = (CScriptKeyboard.KeyboardKey)info.GetValue("playerBackwardKey", typeof(CScriptKeyboard.KeyboardKey));
+			playerLeftKey = (CScriptKeyboard.KeyboardKey)info.GetValue("playerLeftKey", typeof(CScriptKeyboard.KeyboardKey));
+			playerRightKey = (CScriptKeyboard.KeyboardKey)info.GetValue("playerRightKey", typeof(CScriptKeyboard.KeyboardKey));
+			playerStrafeLeftKey = (CScriptKeyboard.KeyboardKey)info.GetValue("playerStrafeLeftKey", typeof(CScriptKeyboard.KeyboardKey));
+			playerStrafeRightKey = (CScriptKeyboard.KeyboardKey)info.GetValue("playerStrafeRightKey", typeof(CScriptKeyboard.KeyboardKey));
+			playerRunKey = (CScriptKeyboard.KeyboardKey)info.GetValue("playerRunKey", typeof(CScriptKeyboard.KeyboardKey));
+			fullscreen = info.GetBoolean("fullscreen");
+			vsyncLock = info.GetBoolean("vsyncLock");
+			cscriptDebug = info.GetBoolean("cscriptDebug");
+			framerateMin = info.GetUInt32("framerateMin");
+			framerateMax = info.GetUInt32("framerateMax");
+			playerTitle = info.GetString("playerTitle");
+			bigIcon = (byte[])info.GetValue("bigIcon", typeof(byte[]));
+			smallIcon = (byte[])info.GetValue("smallIcon", typeof(byte[]));
+			virtualDPad = info.GetBoolean("virtualDPad");
+			lodAttenuation = info.GetInt32("lodAttenuation");
+			accelerometer = info.GetBoolean("accelerometer");
+			webStartURL = info.GetString("webStartURL");
 		}
 
 		#endregion

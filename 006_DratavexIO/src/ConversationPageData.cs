@@ -39,6 +39,12 @@ namespace Dratavex.IO
             info.AddValue("textGuid", this.textGuid);
         }
 
+        private ConversationPageData(SerializationInfo info, StreamingContext context)
+        {
+            this.speaker = info.GetInt32("speaker");
+            this.textGuid = (Guid)info.GetValue("textGuid", typeof(Guid));
+        }
+
         #region Properties
 
         public int Speaker

@@ -114,5 +114,10 @@ namespace Dratavex.IO
 			info.AddValue("version", currentVersion);
 			info.AddValue("layoutData", layoutData);
 		}
+
+		private CustomInteractionData(SerializationInfo info, StreamingContext context)
+		{
+			layoutData = (LayoutFileData)info.GetValue("layoutData", typeof(LayoutFileData));
+		}
 	}
 }

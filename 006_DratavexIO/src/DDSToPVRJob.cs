@@ -4,7 +4,6 @@ using System.Drawing.Imaging;
 using System.Drawing.Drawing2D;
 using System.Runtime.Serialization.Formatters.Binary;
 using Dratavex.Utils;
-using Dratavex.Common;
 namespace Dratavex.IO {
     public class DDSToPVRJob : IBatchJob {
 

@@ -36,6 +36,11 @@ namespace Dratavex.IO
             defaultCamera = Camera.ThirdPerson;
         }
 
+        /// <summary>
+        /// Hook run before saved settings are read; no part implements it.
+        /// </summary>
+        partial void OnDeserializing(DefaultSceneSettings defaultSceneSettings);
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         private DefaultSceneSettings(SerializationInfo info, StreamingContext context)
         {

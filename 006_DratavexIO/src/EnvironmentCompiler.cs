@@ -205,9 +205,9 @@ namespace Dratavex.IO
 			// Only a line of exactly two tokens, the word TextureMap followed by a quoted string,
 			// counts as a texture reference.
 			if ((scriptNode.Tokens.Count == 2) &&
-				(scriptNode.Tokens[0].Type == Dratavex.Utils.Token.TokenType.Text) &&
+				(scriptNode.Tokens[0].Type == Dratavex.Utils.Token.TokenType.KEYWORD) &&
 				(scriptNode.Tokens[0].Value == "TextureMap") &&
-				(scriptNode.Tokens[1].Type == Dratavex.Utils.Token.TokenType.String))
+				(scriptNode.Tokens[1].Type == Dratavex.Utils.Token.TokenType.STRING))
 			{
 				string textureName = scriptNode.Tokens[1].Value;
 

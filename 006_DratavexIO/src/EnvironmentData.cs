@@ -28,6 +28,13 @@ namespace Dratavex.IO
             info.AddValue("assetGuid", this.assetGuid);
         }
 
+        private EnvironmentData(SerializationInfo info, StreamingContext context)
+        {
+            this.environmentFilePath = info.GetString("environmentFilePath");
+            this.isCompiled = info.GetBoolean("isCompiled");
+            this.assetGuid = (Guid)info.GetValue("assetGuid", typeof(Guid));
+        }
+
 
         #endregion
 

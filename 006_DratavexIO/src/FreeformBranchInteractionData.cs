@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using Dratavex.Common;
 using Dratavex.Error;
 using Dratavex;
 
@@ -34,6 +33,12 @@ namespace Dratavex.IO
             info.AddValue("layoutData", layoutData);
 
             info.AddValue("controlIDs", controlIDs);
+        }
+
+        private FreeformBranchInteractionData(SerializationInfo info, StreamingContext context)
+        {
+            layoutData = (LayoutFileData)info.GetValue("layoutData", typeof(LayoutFileData));
+            controlIDs = (Dictionary<String, Guid>)info.GetValue("controlIDs", typeof(Dictionary<String, Guid>));
         }
 
         public LayoutFileData LayoutData

@@ -26,6 +26,11 @@ namespace Dratavex.IO
             info.AddValue("layoutControls", layoutControls);
         }
 
+        private HUDFileData(SerializationInfo info, StreamingContext context)
+        {
+            layoutControls = (List<LayoutControlFileData>)info.GetValue("layoutControls", typeof(List<LayoutControlFileData>));
+        }
+
         /// <summary>
         /// Each control appends its own errors to the shared list; an empty HUD adds nothing.
         /// </summary>

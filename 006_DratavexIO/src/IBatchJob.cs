@@ -5,7 +5,7 @@ namespace Dratavex.IO {
     /// <summary>
     /// Contract for a job run by BatchProcessor, which reads Status to track progress.
     /// </summary>
-    public interface IBatchJob {
+    public partial interface IBatchJob {
         BatchProcessor.JobStatus Status { get; }
         void Run();
     }

@@ -86,7 +86,6 @@ namespace Dratavex.IO
 		public InteractionManager()
         {
             interactionData = new Dictionary<string, InteractionData>();
-            OnConstructed(this);
         }
     }
 }

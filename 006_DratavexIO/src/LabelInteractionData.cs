@@ -36,6 +36,11 @@ namespace Dratavex.IO
             info.AddValue("layoutData", layoutData);
         }
 
+        private LabelInteractionData(SerializationInfo info, StreamingContext context)
+        {
+            layoutData = (LayoutFileData)info.GetValue("layoutData", typeof(LayoutFileData));
+        }
+
         /// <summary>
         /// Inform the label interaction information that the interaction is being removed from the owner
         /// </summary>

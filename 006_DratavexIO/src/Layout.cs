@@ -4,15 +4,11 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using Microsoft.Win32;
 using Dratavex.Maths;
-using Dratavex.Utility;
 using Dratavex.Resource;
-using Dratavex.Media;
 using System.Runtime.Serialization;
-using Dratavex.Media.Exceptions;
 using System.Runtime.Serialization.Formatters.Binary;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Windows.Forms;
-using Dratavex.Logic;
 namespace Dratavex.IO
 {
     #region MCQInteraction Data
@@ -69,6 +65,16 @@ namespace Dratavex.IO
             // of the layout controls created in CreateDefaultLayout. It is saved so the names
             // still resolve to the same controls after loading.
             info.AddValue("controlIDs", controlIDs);
+        }
+
+        private MCQInteractionData(SerializationInfo info, StreamingContext context)
+        {
+            questionPages = (List<MCQQuestionPageData>)info.GetValue("questionPages", typeof(List<MCQQuestionPageData>));
+            randomiseQuestionOrder = info.GetBoolean("randomiseQuestionOrder");
+            maxAnswers = info.GetInt32("maxAnswers");
+            incorrectAllowed = info.GetInt32("incorrectAllowed");
+            layoutData = (LayoutFileData)info.GetValue("layoutData", typeof(LayoutFileData));
+            controlIDs = (Dictionary<string, Guid>)info.GetValue("controlIDs", typeof(Dictionary<string, Guid>));
         }
         #endregion
 
@@ -372,6 +378,14 @@ namespace Dratavex.IO
             // values are read back by key.
             info.AddValue("versionNumber", currentVersionNumber);
         }
+
+        private LayoutThumbnailFileData(SerializationInfo info, StreamingContext context)
+        {
+            uid = (Guid)info.GetValue("uid", typeof(Guid));
+            name = info.GetString("name");
+            mandatory = info.GetBoolean("mandatory");
+            bounds = (Rectangle)info.GetValue("bounds", typeof(Rectangle));
+        }
         #endregion
     }
     #endregion
@@ -432,6 +446,35 @@ namespace Dratavex.IO
             // Version 2 of this format writes the keys above. Raise the number whenever a key is
             // added or removed.
             info.AddValue("versionNumber", currentVersionNumber);
+        }
+
+        public LayoutHudTextBoxFileData(Guid uid, string name, bool mandatory, Rectangle bounds, string displayName, bool shadow, DratavexFont font, Color color, Alignment.Type xAlignment, Alignment.Type yAlignment, bool hideDuringInteraction, Justification.Type justification)
+            : base(uid, name, mandatory, bounds)
+        {
+            this.displayName = displayName;
+            this.shadow = shadow;
+            this.font = font;
+            this.color = color;
+            this.xAlignment = xAlignment;
+            this.yAlignment = yAlignment;
+            this.hideDuringInteraction = hideDuringInteraction;
+            this.justification = justification;
+        }
+
+        private LayoutHudTextBoxFileData(SerializationInfo info, StreamingContext context)
+        {
+            uid = (Guid)info.GetValue("uid", typeof(Guid));
+            name = info.GetString("name");
+            mandatory = info.GetBoolean("mandatory");
+            bounds = (Rectangle)info.GetValue("bounds", typeof(Rectangle));
+            displayName = info.GetString("displayName");
+            shadow = info.GetBoolean("shadow");
+            font = (DratavexFont)info.GetValue("font", typeof(DratavexFont));
+            color = (Color)info.GetValue("color", typeof(Color));
+            xAlignment = (Alignment.Type)info.GetValue("xAlignment", typeof(Alignment.Type));
+            yAlignment = (Alignment.Type)info.GetValue("yAlignment", typeof(Alignment.Type));
+            justification = (Justification.Type)info.GetValue("justification", typeof(Justification.Type));
+            hideDuringInteraction = info.GetBoolean("hideDuringInteraction");
         }
         #endregion
 

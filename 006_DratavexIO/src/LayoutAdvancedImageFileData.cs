@@ -66,6 +66,33 @@ namespace Dratavex.IO
             info.AddValue("highlightTextureCoords", highlightTextureCoords);
         }
 
+        public LayoutAdvancedImageFileData(Guid uid, string name, bool mandatory, System.Drawing.Rectangle bounds, bool useTextureCoords, string imagePathName, string highlightImagePathName, float[] textureCoords, float[] highlightTextureCoords, float[] widths, float[] heights)
+            : base(uid, name, mandatory, bounds)
+        {
+            this.useTextureCoords = useTextureCoords;
+            this.imagePathName = imagePathName;
+            this.highlightImagePathName = highlightImagePathName;
+            this.textureCoords = textureCoords;
+            this.highlightTextureCoords = highlightTextureCoords;
+            this.widths = widths;
+            this.heights = heights;
+        }
+
+        private LayoutAdvancedImageFileData(SerializationInfo info, StreamingContext context)
+        {
+            uid = (Guid)info.GetValue("uid", typeof(Guid));
+            name = info.GetString("name");
+            mandatory = info.GetBoolean("mandatory");
+            bounds = (System.Drawing.Rectangle)info.GetValue("bounds", typeof(System.Drawing.Rectangle));
+            widths = (float[])info.GetValue("widths", typeof(float[]));
+            heights = (float[])info.GetValue("heights", typeof(float[]));
+            useTextureCoords = info.GetBoolean("useTextureCoords");
+            imagePathName = info.GetString("imagePathName");
+            highlightImagePathName = info.GetString("highlightImagePathName");
+            textureCoords = (float[])info.GetValue("textureCoords", typeof(float[]));
+            highlightTextureCoords = (float[])info.GetValue("highlightTextureCoords", typeof(float[]));
+        }
+
         private static int currentVersionNumber = 2;
         private bool useTextureCoords;
         private string imagePathName;

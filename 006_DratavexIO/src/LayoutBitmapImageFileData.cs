@@ -43,6 +43,15 @@ namespace Dratavex.IO
             info.AddValue("imagePathName", imagePathName);
         }
 
+        private LayoutBitmapImageFileData(SerializationInfo info, StreamingContext context)
+        {
+            uid = (Guid)info.GetValue("uid", typeof(Guid));
+            name = info.GetString("name");
+            mandatory = info.GetBoolean("mandatory");
+            bounds = (Rectangle)info.GetValue("bounds", typeof(Rectangle));
+            imagePathName = info.GetString("imagePathName");
+        }
+
         public String ImagePathName
         {
             get { return imagePathName; }

@@ -25,6 +25,23 @@ namespace Dratavex.IO
             info.AddValue("emptyPathName", emptyPathName);
         }
 
+        public LayoutBitmapProgressBarFileData(Guid uid, string name, bool mandatory, System.Drawing.Rectangle bounds, string imagePathName, string emptyPathName)
+            : base(uid, name, mandatory, bounds)
+        {
+            this.imagePathName = imagePathName;
+            this.emptyPathName = emptyPathName;
+        }
+
+        private LayoutBitmapProgressBarFileData(SerializationInfo info, StreamingContext context)
+        {
+            uid = (Guid)info.GetValue("uid", typeof(Guid));
+            name = info.GetString("name");
+            mandatory = info.GetBoolean("mandatory");
+            bounds = (System.Drawing.Rectangle)info.GetValue("bounds", typeof(System.Drawing.Rectangle));
+            imagePathName = info.GetString("imagePathName");
+            emptyPathName = info.GetString("emptyPathName");
+        }
+
         public override void Validate(List<string> variableNames, List<string> errors)
         {
         }

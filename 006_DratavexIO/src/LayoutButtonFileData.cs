@@ -42,6 +42,30 @@ namespace Dratavex.IO
 			info.AddValue("versionNumber", currentVersionNumber);
 		}
 
+		public LayoutButtonFileData(Guid uid, string name, bool mandatory, Rectangle bounds, string imagePathName, string highlightImagePathName)
+			: this(uid, name, mandatory, bounds, imagePathName, highlightImagePathName, false)
+		{
+		}
+
+		public LayoutButtonFileData(Guid uid, string name, bool mandatory, Rectangle bounds, string imagePathName, string highlightImagePathName, bool stretchToFit)
+			: base(uid, name, mandatory, bounds)
+		{
+			this.imagePathName = imagePathName;
+			this.highlightImagePathName = highlightImagePathName;
+			this.stretchToFit = stretchToFit;
+		}
+
+		private LayoutButtonFileData(SerializationInfo info, StreamingContext context)
+		{
+			uid = (Guid)info.GetValue("uid", typeof(Guid));
+			name = info.GetString("name");
+			mandatory = info.GetBoolean("mandatory");
+			bounds = (Rectangle)info.GetValue("bounds", typeof(Rectangle));
+			imagePathName = info.GetString("imagePathName");
+			highlightImagePathName = info.GetString("highlightImagePathName");
+			stretchToFit = info.GetBoolean("stretchToFit");
+		}
+
 		#endregion
 
 		#region properties

@@ -22,6 +22,14 @@ namespace Dratavex.IO
         {
         }
 
+        public LayoutControlFileData(Guid uid, string name, bool mandatory, Rectangle bounds)
+        {
+            this.uid = uid;
+            this.name = name;
+            this.mandatory = mandatory;
+            this.bounds = bounds;
+        }
+
         /// <summary>
         /// Does nothing by default; controls that refer to named values override it and append
         /// messages to errors instead of throwing.

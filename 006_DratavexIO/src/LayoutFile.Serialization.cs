@@ -69,6 +69,23 @@ namespace Dratavex.IO
             info.AddValue("stretchImage", this.stretchImage);
         }// GetObjectData().
 
+        public LayoutImageFileData(Guid uid, string name, bool mandatory, Rectangle bounds, string imagePathName, bool stretchImage)
+            : base(uid, name, mandatory, bounds)
+        {
+            this.imagePathName = imagePathName;
+            this.stretchImage = stretchImage;
+        }
+
+        private LayoutImageFileData(SerializationInfo info, StreamingContext context)
+        {
+            this.uid = (Guid)info.GetValue("uid", typeof(Guid));
+            this.name = info.GetString("name");
+            this.mandatory = info.GetBoolean("mandatory");
+            this.bounds = (Rectangle)info.GetValue("bounds", typeof(Rectangle));
+            this.imagePathName = info.GetString("imagePathName");
+            this.stretchImage = info.GetBoolean("stretchImage");
+        }
+
         /// <summary>
         /// Accessor for the image path name.
         /// </summary>
@@ -172,6 +189,35 @@ namespace Dratavex.IO
             // sets it through PublishedTextRectName.
             info.AddValue("justification", this.justification);
         }// GetObjectData().
+
+        public LayoutHudLocalisedTextBoxFileData(Guid uid, string name, bool mandatory, Rectangle bounds, Guid textGuid, bool shadow, DratavexFont font, Color color, Alignment.Type xAlignment, Alignment.Type yAlignment, bool hideDuringInteraction, Justification.Type justification)
+            : base(uid, name, mandatory, bounds)
+        {
+            this.textGuid = textGuid;
+            this.shadow = shadow;
+            this.font = font;
+            this.color = color;
+            this.xAlignment = xAlignment;
+            this.yAlignment = yAlignment;
+            this.hideDuringInteraction = hideDuringInteraction;
+            this.justification = justification;
+        }
+
+        private LayoutHudLocalisedTextBoxFileData(SerializationInfo info, StreamingContext context)
+        {
+            this.uid = (Guid)info.GetValue("uid", typeof(Guid));
+            this.name = info.GetString("name");
+            this.mandatory = info.GetBoolean("mandatory");
+            this.bounds = (Rectangle)info.GetValue("bounds", typeof(Rectangle));
+            this.textGuid = (Guid)info.GetValue("textGuid", typeof(Guid));
+            this.shadow = info.GetBoolean("shadow");
+            this.font = (DratavexFont)info.GetValue("font", typeof(DratavexFont));
+            this.color = (Color)info.GetValue("color", typeof(Color));
+            this.xAlignment = (Alignment.Type)info.GetValue("xAlignment", typeof(Alignment.Type));
+            this.yAlignment = (Alignment.Type)info.GetValue("yAlignment", typeof(Alignment.Type));
+            this.hideDuringInteraction = info.GetBoolean("hideDuringInteraction");
+            this.justification = (Justification.Type)info.GetValue("justification", typeof(Justification.Type));
+        }
 
         /// <summary>
         /// The Guid of the HudLocalisedText element that this control points to.
@@ -356,6 +402,16 @@ namespace Dratavex.IO
             // come back null after loading.
             info.AddValue("checkedImagePathName", this.checkedImagePathName);
         }// GetObjectData.
+
+        private LayoutCheckBoxFileData(SerializationInfo info, StreamingContext context)
+        {
+            this.uid = (Guid)info.GetValue("uid", typeof(Guid));
+            this.name = info.GetString("name");
+            this.mandatory = info.GetBoolean("mandatory");
+            this.bounds = (Rectangle)info.GetValue("bounds", typeof(Rectangle));
+            this.imagePathName = info.GetString("imagePathName");
+            this.checkedImagePathName = info.GetString("checkedImagePathName");
+        }
 
         /// <summary>
         /// The image path name accessor.

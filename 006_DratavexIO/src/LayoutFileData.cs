@@ -22,6 +22,18 @@ namespace Dratavex.IO
         private List<LayoutControlFileData> layoutControls;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
+        public LayoutFileData()
+        {
+            interactionType = Interaction.Type.Unknown;
+            layoutControls = new List<LayoutControlFileData>();
+        }
+
+        /// <summary>
+        /// Hook run before a saved layout is read; no part implements it.
+        /// </summary>
+        partial void OnDeserializing(LayoutFileData layoutFileData);
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
         private LayoutFileData(SerializationInfo info, StreamingContext context)
         {
             // Defaults are set before any checks, so OnDeserializing and any code running after a

@@ -3,7 +3,6 @@ namespace Dratavex.IO
 	using System;
 	using System.Runtime.Serialization;
 
-	using Dratavex.Import;
 
 	/// <summary>
 	/// HUD image control whose shared control fields live in LayoutControlFileData and are written
@@ -60,6 +59,35 @@ namespace Dratavex.IO
 			info.AddValue( "widths", widths );
 			info.AddValue( "heights", heights );
 			info.AddValue( "hideDuringInteraction", hideDuringInteraction );
+		}
+
+		public LayoutHudAdvancedImageFileData(Guid uid, string name, bool mandatory, System.Drawing.Rectangle bounds, bool useTextureCoords, string imagePathName, string highlightImagePathName, float[] textureCoords, float[] highlightTextureCoords, float[] widths, float[] heights, bool hideDuringInteraction)
+			: base(uid, name, mandatory, bounds)
+		{
+			this.useTextureCoords = useTextureCoords;
+			this.imagePathName = imagePathName;
+			this.highlightImagePathName = highlightImagePathName;
+			this.textureCoords = textureCoords;
+			this.highlightTextureCoords = highlightTextureCoords;
+			this.widths = widths;
+			this.heights = heights;
+			this.hideDuringInteraction = hideDuringInteraction;
+		}
+
+		private LayoutHudAdvancedImageFileData(SerializationInfo info, StreamingContext context)
+		{
+			uid = (Guid)info.GetValue("uid", typeof(Guid));
+			name = info.GetString("name");
+			mandatory = info.GetBoolean("mandatory");
+			bounds = (System.Drawing.Rectangle)info.GetValue("bounds", typeof(System.Drawing.Rectangle));
+			useTextureCoords = info.GetBoolean("useTextureCoords");
+			imagePathName = info.GetString("imagePathName");
+			highlightImagePathName = info.GetString("highlightImagePathName");
+			textureCoords = (float[])info.GetValue("textureCoords", typeof(float[]));
+			highlightTextureCoords = (float[])info.GetValue("highlightTextureCoords", typeof(float[]));
+			widths = (float[])info.GetValue("widths", typeof(float[]));
+			heights = (float[])info.GetValue("heights", typeof(float[]));
+			hideDuringInteraction = info.GetBoolean("hideDuringInteraction");
 		}
 
 		#endregion

@@ -28,6 +28,23 @@ namespace Dratavex.IO
             info.AddValue("hideDuringInteraction", hideDuringInteraction);
         }
 
+        public LayoutHudBitmapImageFileData(Guid uid, string name, bool mandatory, System.Drawing.Rectangle bounds, string imagePathName, bool hideDuringInteraction)
+            : base(uid, name, mandatory, bounds)
+        {
+            this.imagePathName = imagePathName;
+            this.hideDuringInteraction = hideDuringInteraction;
+        }
+
+        private LayoutHudBitmapImageFileData(SerializationInfo info, StreamingContext context)
+        {
+            uid = (Guid)info.GetValue("uid", typeof(Guid));
+            name = info.GetString("name");
+            mandatory = info.GetBoolean("mandatory");
+            bounds = (System.Drawing.Rectangle)info.GetValue("bounds", typeof(System.Drawing.Rectangle));
+            imagePathName = info.GetString("imagePathName");
+            hideDuringInteraction = info.GetBoolean("hideDuringInteraction");
+        }
+
         /// <summary>
         /// Pathname to the backdrop image file
         /// </summary>

@@ -37,6 +37,25 @@ namespace Dratavex.IO
             // this key.
             info.AddValue("hideDuringInteraction", this.hideDuringInteraction);
         }
+
+        public LayoutHudBitmapProgressBarFileData(Guid uid, string name, bool mandatory, System.Drawing.Rectangle bounds, string imagePathName, string emptyPathName, bool hideDuringInteraction)
+            : base(uid, name, mandatory, bounds)
+        {
+            this.imagePathName = imagePathName;
+            this.emptyPathName = emptyPathName;
+            this.hideDuringInteraction = hideDuringInteraction;
+        }
+
+        private LayoutHudBitmapProgressBarFileData(SerializationInfo info, StreamingContext context)
+        {
+            this.uid = (Guid)info.GetValue("uid", typeof(Guid));
+            this.name = info.GetString("name");
+            this.mandatory = info.GetBoolean("mandatory");
+            this.bounds = (System.Drawing.Rectangle)info.GetValue("bounds", typeof(System.Drawing.Rectangle));
+            this.imagePathName = info.GetString("imagePathName");
+            this.emptyPathName = info.GetString("emptyPathName");
+            this.hideDuringInteraction = info.GetBoolean("hideDuringInteraction");
+        }
  
         
         /// <summary>

@@ -34,6 +34,25 @@ namespace Dratavex.IO
             info.AddValue("hideDuringInteraction", hideDuringInteraction);
         }
 
+        public LayoutHudImageFileData(Guid uid, string name, bool mandatory, System.Drawing.Rectangle bounds, String imagePathName, Boolean stretchImage, Boolean hideDuringInteraction)
+            : base(uid, name, mandatory, bounds)
+        {
+            this.imagePathName = imagePathName;
+            this.stretchImage = stretchImage;
+            this.hideDuringInteraction = hideDuringInteraction;
+        }
+
+        private LayoutHudImageFileData(SerializationInfo info, StreamingContext context)
+        {
+            uid = (Guid)info.GetValue("uid", typeof(Guid));
+            name = info.GetString("name");
+            mandatory = info.GetBoolean("mandatory");
+            bounds = (System.Drawing.Rectangle)info.GetValue("bounds", typeof(System.Drawing.Rectangle));
+            imagePathName = info.GetString("imagePathName");
+            stretchImage = (Boolean)info.GetValue("stretchImage", typeof(Boolean));
+            hideDuringInteraction = (Boolean)info.GetValue("hideDuringInteraction", typeof(Boolean));
+        }
+
         /// <summary>
         /// Public access for the image path name
         /// </summary>

@@ -30,6 +30,31 @@ namespace Dratavex.IO
             info.AddValue("bounds", bounds);
         }
 
+        public LayoutHudProgressBarFileData(Guid uid, string name, bool mandatory, System.Drawing.Rectangle bounds, string imagePathName, Orientation orientation, int minimum, int maximum, string variableName, bool hideDuringInteraction)
+            : base(uid, name, mandatory, bounds)
+        {
+            this.imagePathName = imagePathName;
+            this.orientation = orientation;
+            this.minimum = minimum;
+            this.maximum = maximum;
+            this.variableName = variableName;
+            this.hideDuringInteraction = hideDuringInteraction;
+        }
+
+        private LayoutHudProgressBarFileData(SerializationInfo info, StreamingContext context)
+        {
+            uid = (Guid)info.GetValue("uid", typeof(Guid));
+            name = info.GetString("name");
+            mandatory = info.GetBoolean("mandatory");
+            imagePathName = info.GetString("imagePathName");
+            orientation = (Orientation)info.GetValue("orientation", typeof(Orientation));
+            minimum = info.GetInt32("minimum");
+            maximum = info.GetInt32("maximum");
+            variableName = info.GetString("variableName");
+            hideDuringInteraction = info.GetBoolean("hideDuringInteraction");
+            bounds = (System.Drawing.Rectangle)info.GetValue("bounds", typeof(System.Drawing.Rectangle));
+        }
+
         /// <summary>
         /// Only checks that the variable exists; a null variableNames throws, and minimum and
         /// maximum are not checked against each other.

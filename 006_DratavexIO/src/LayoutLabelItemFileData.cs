@@ -44,6 +44,16 @@ namespace Dratavex.IO
             info.AddValue("uid", uid);
             info.AddValue("versionNumber", currentVersionNumber);
         }
+
+        private LayoutLabelItemFileData(SerializationInfo info, StreamingContext context)
+        {
+            name = info.GetString("name");
+            mandatory = info.GetBoolean("mandatory");
+            bounds = (Rectangle)info.GetValue("bounds", typeof(Rectangle));
+            imagePathName = info.GetString("imagePathName");
+            validSlotUIDs = (Guid[])info.GetValue("validSlotUIDs", typeof(Guid[]));
+            uid = (Guid)info.GetValue("uid", typeof(Guid));
+        }
         
         #endregion
 

@@ -1,5 +1,4 @@
 using System;
-using Dratavex.Common;
 using System.Runtime.Serialization;
 
 namespace Dratavex.IO {
@@ -27,6 +26,15 @@ namespace Dratavex.IO {
 			info.AddValue("mandatory", mandatory);
 			info.AddValue("bounds", bounds);
 			info.AddValue("imagePathName", imagePathName);
+		}
+
+		private LayoutLabelSlotFileData(SerializationInfo info, StreamingContext context)
+		{
+			uid = (Guid)info.GetValue("uid", typeof(Guid));
+			name = info.GetString("name");
+			mandatory = info.GetBoolean("mandatory");
+			bounds = (System.Drawing.Rectangle)info.GetValue("bounds", typeof(System.Drawing.Rectangle));
+			imagePathName = info.GetString("imagePathName");
 		}
 
 		#endregion

@@ -52,6 +52,33 @@ namespace Dratavex.IO
             // the save throws.
             info.AddValue("font", font); 
         }
+
+        public LayoutLocalisedTextBoxFileData(Guid uid, string name, bool mandatory, Rectangle bounds, Guid textGuid, bool shadow, DratavexFont font, Color color, Alignment.Type xAlignment, Alignment.Type yAlignment, Justification.Type justification)
+            : base(uid, name, mandatory, bounds)
+        {
+            this.textGuid = textGuid;
+            this.shadow = shadow;
+            this.font = font;
+            this.color = color;
+            this.xAlignment = xAlignment;
+            this.yAlignment = yAlignment;
+            this.justification = justification;
+        }
+
+        private LayoutLocalisedTextBoxFileData(SerializationInfo info, StreamingContext context)
+        {
+            uid = (Guid)info.GetValue("uid", typeof(Guid));
+            name = info.GetString("name");
+            mandatory = info.GetBoolean("mandatory");
+            bounds = (Rectangle)info.GetValue("bounds", typeof(Rectangle));
+            textGuid = (Guid)info.GetValue("textGuid", typeof(Guid));
+            color = (Color)info.GetValue("color", typeof(Color));
+            xAlignment = (Alignment.Type)info.GetValue("xAlignment", typeof(Alignment.Type));
+            yAlignment = (Alignment.Type)info.GetValue("yAlignment", typeof(Alignment.Type));
+            justification = (Justification.Type)info.GetValue("justification", typeof(Justification.Type));
+            shadow = info.GetBoolean("shadow");
+            font = (DratavexFont)info.GetValue("font", typeof(DratavexFont));
+        }
         
         #endregion
 

@@ -49,6 +49,29 @@ namespace Dratavex.IO
             info.AddValue("variableName", variableName);
         }
 
+        public LayoutProgressBarFileData(Guid uid, string name, bool mandatory, System.Drawing.Rectangle bounds, String imagePathName, Orientation orientation, int minimum, int maximum, String variableName)
+            : base(uid, name, mandatory, bounds)
+        {
+            this.imagePathName = imagePathName;
+            this.orientation = orientation;
+            this.minimum = minimum;
+            this.maximum = maximum;
+            this.variableName = variableName;
+        }
+
+        private LayoutProgressBarFileData(SerializationInfo info, StreamingContext context)
+        {
+            uid = (Guid)info.GetValue("uid", typeof(Guid));
+            name = info.GetString("name");
+            mandatory = info.GetBoolean("mandatory");
+            bounds = (System.Drawing.Rectangle)info.GetValue("bounds", typeof(System.Drawing.Rectangle));
+            imagePathName = info.GetString("imagePathName");
+            orientation = (Orientation)info.GetValue("orientation", typeof(Orientation));
+            minimum = info.GetInt32("minimum");
+            maximum = info.GetInt32("maximum");
+            variableName = info.GetString("variableName");
+        }
+
         /// <summary>
         /// A control whose variable name is null or absent from the list is reported once; errors
         /// are appended, never cleared.

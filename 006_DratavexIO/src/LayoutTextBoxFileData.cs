@@ -39,6 +39,33 @@ namespace Dratavex.IO
             info.AddValue("justification", justification);
         }
 
+        public LayoutTextBoxFileData(Guid uid, string name, bool mandatory, Rectangle bounds, string displayName, bool shadow, DratavexFont font, Color color, Alignment.Type xAlignment, Alignment.Type yAlignment, Justification.Type justification)
+            : base(uid, name, mandatory, bounds)
+        {
+            this.displayName = displayName;
+            this.shadow = shadow;
+            this.font = font;
+            this.color = color;
+            this.xAlignment = xAlignment;
+            this.yAlignment = yAlignment;
+            this.justification = justification;
+        }
+
+        private LayoutTextBoxFileData(SerializationInfo info, StreamingContext context)
+        {
+            name = info.GetString("name");
+            uid = (Guid)info.GetValue("uid", typeof(Guid));
+            mandatory = info.GetBoolean("mandatory");
+            bounds = (Rectangle)info.GetValue("bounds", typeof(Rectangle));
+            displayName = info.GetString("displayName");
+            shadow = info.GetBoolean("shadow");
+            font = (DratavexFont)info.GetValue("font", typeof(DratavexFont));
+            color = (Color)info.GetValue("color", typeof(Color));
+            xAlignment = (Alignment.Type)info.GetValue("xAlignment", typeof(Alignment.Type));
+            yAlignment = (Alignment.Type)info.GetValue("yAlignment", typeof(Alignment.Type));
+            justification = (Justification.Type)info.GetValue("justification", typeof(Justification.Type));
+        }
+
         #endregion
         
         #region Properties

@@ -49,6 +49,37 @@ namespace Dratavex.IO
             // reload.
             info.AddValue("cursorFlashFrequency", cursorFlashFrequency);
         }
+
+        public LayoutTextInputFileData(Guid uid, string name, bool mandatory, Rectangle bounds, String variableName, String errorFlagName, bool shadow, DratavexFont font, Color color, Alignment.Type xAlignment, Alignment.Type yAlignment, int maxLength, float cursorFlashFrequency)
+            : base(uid, name, mandatory, bounds)
+        {
+            this.variableName = variableName;
+            this.errorFlagName = errorFlagName;
+            this.shadow = shadow;
+            this.font = font;
+            this.color = color;
+            this.xAlignment = xAlignment;
+            this.yAlignment = yAlignment;
+            this.maxLength = maxLength;
+            this.cursorFlashFrequency = cursorFlashFrequency;
+        }
+
+        private LayoutTextInputFileData(SerializationInfo info, StreamingContext context)
+        {
+            this.uid = (Guid)info.GetValue("uid", typeof(Guid));
+            this.name = info.GetString("name");
+            this.mandatory = info.GetBoolean("mandatory");
+            this.bounds = (Rectangle)info.GetValue("bounds", typeof(Rectangle));
+            this.variableName = info.GetString("variableName");
+            errorFlagName = info.GetString("errorFlagName");
+            shadow = info.GetBoolean("shadow");
+            font = (DratavexFont)info.GetValue("font", typeof(DratavexFont));
+            color = (Color)info.GetValue("color", typeof(Color));
+            xAlignment = (Alignment.Type)info.GetValue("xAlignment", typeof(Alignment.Type));
+            yAlignment = (Alignment.Type)info.GetValue("yAlignment", typeof(Alignment.Type));
+            maxLength = info.GetInt32("maxLength");
+            cursorFlashFrequency = info.GetSingle("cursorFlashFrequency");
+        }
         
         /// <summary>
         ///   Indicates whether the control has been set up correctly (e.g. referring to variables and 

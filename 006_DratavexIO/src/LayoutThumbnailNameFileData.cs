@@ -61,6 +61,27 @@ namespace Dratavex.IO
                 }
         }
 
+        public LayoutThumbnailNameFileData(Guid uid, string name, bool mandatory, Rectangle bounds, bool shadow, DratavexFont font, Color color, Justification.Type justification)
+            : base(uid, name, mandatory, bounds)
+        {
+            this.shadow = shadow;
+            this.font = font;
+            this.color = color;
+            this.justification = justification;
+        }
+
+        private LayoutThumbnailNameFileData(SerializationInfo info, StreamingContext context)
+        {
+            uid = (Guid)info.GetValue("uid", typeof(Guid));
+            name = info.GetString("name");
+            mandatory = info.GetBoolean("mandatory");
+            bounds = (Rectangle)info.GetValue("bounds", typeof(Rectangle));
+            shadow = info.GetBoolean("shadow");
+            font = (DratavexFont)info.GetValue("font", typeof(DratavexFont));
+            color = (Color)info.GetValue("color", typeof(Color));
+            justification = (Justification.Type)info.GetValue("justification", typeof(Justification.Type));
+        }
+
         #endregion
         public bool Shadow
         {

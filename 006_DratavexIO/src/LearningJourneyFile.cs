@@ -8,7 +8,6 @@ using System.Windows.Forms;
 
 using Dratavex.Theme;
 using Dratavex.Resource;
-using Dratavex.Common;
 using Dratavex.Utils;
 
 namespace Dratavex.IO
@@ -190,6 +189,36 @@ namespace Dratavex.IO
 			info.AddValue("embeddedResources", embeddedResources);
 			info.AddValue("configSettings", configSettings);
 			info.AddValue("defaultSceneSettings", defaultSceneSettings);
+		}
+
+		private LearningJourneyFile(SerializationInfo info, StreamingContext context)
+		{
+			string loadedFileID = info.GetString("fileID");
+			if (loadedFileID != fileID)
+			{
+				throw new ApplicationException("invalid fileID when loading journey file");
+			}
+
+			loadedVersion = info.GetUInt32("version");
+			journeyGuid = (Guid)info.GetValue("journeyGuid", typeof(Guid));
+			lastEditedScene = (Guid)info.GetValue("lastEditedScene", typeof(Guid));
+			sceneFileInfo = (List<SceneInfo>)info.GetValue("sceneFileInfo", typeof(List<SceneInfo>));
+			counterData = (List<CounterData>)info.GetValue("counterData", typeof(List<CounterData>));
+			logicVariableData = (List<LogicVariableData>)info.GetValue("logicVariableData", typeof(List<LogicVariableData>));
+			lastExportDirectory = info.GetString("lastExportDirectory");
+			locales = (Dictionary<Guid, LocaleInfo>)info.GetValue("locales", typeof(Dictionary<Guid, LocaleInfo>));
+			currentLocaleGuid = (Guid)info.GetValue("currentLocaleGuid", typeof(Guid));
+			lastExportedLocaleGuid = (Guid)info.GetValue("lastExportedLocaleGuid", typeof(Guid));
+			lastExportedPlatform = info.GetString("lastExportedPlatform");
+			collectionLayoutGuid = (Guid)info.GetValue("collectionLayoutGuid", typeof(Guid));
+			conversationLayoutGuid = (Guid)info.GetValue("conversationLayoutGuid", typeof(Guid));
+			communicationLayoutGuid = (Guid)info.GetValue("communicationLayoutGuid", typeof(Guid));
+			hudGuid = (Guid)info.GetValue("hudGuid", typeof(Guid));
+			loadingScreenGuid = (Guid)info.GetValue("loadingScreenGuid", typeof(Guid));
+			inventoryGuid = (Guid)info.GetValue("inventoryGuid", typeof(Guid));
+			embeddedResources = (SortedDictionary<Guid, EmbeddedResource>)info.GetValue("embeddedResources", typeof(SortedDictionary<Guid, EmbeddedResource>));
+			configSettings = (ConfigSettings)info.GetValue("configSettings", typeof(ConfigSettings));
+			defaultSceneSettings = (DefaultSceneSettings)info.GetValue("defaultSceneSettings", typeof(DefaultSceneSettings));
 		}
 
 		#endregion

@@ -12,6 +12,13 @@ namespace Dratavex.IO
     {
         private static UInt32 currentVersion = 2;
 
+        public LocaleInfo(String localeName, String collectText, String leaveText)
+        {
+            this.localeName = localeName;
+            this.collectText = collectText;
+            this.leaveText = leaveText;
+        }
+
         /// <summary>
         /// Deserialising constructor
         /// </summary>

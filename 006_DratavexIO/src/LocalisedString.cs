@@ -24,6 +24,11 @@ namespace Dratavex.IO
 			info.AddValue("localisedStrings", localisedStrings);
 		}
 
+		private LocalisedString(SerializationInfo info, StreamingContext context)
+		{
+			localisedStrings = (SortedDictionary<Guid, string>)info.GetValue("localisedStrings", typeof(SortedDictionary<Guid, string>));
+		}
+
 		/// <summary>
 		/// Retrieve a deep copy of this LocalisedString
 		/// </summary>

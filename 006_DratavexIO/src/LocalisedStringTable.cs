@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using Dratavex.Common;
 namespace Dratavex.IO
 {
     /// <summary>
@@ -34,6 +33,11 @@ namespace Dratavex.IO
         {
             info.AddValue("currentVersion", currentVersion);
             info.AddValue("strings", strings);
+        }
+
+        private LocalisedStringTable(SerializationInfo info, StreamingContext context)
+        {
+            strings = (SortedDictionary<Guid, LocalisedString>)info.GetValue("strings", typeof(SortedDictionary<Guid, LocalisedString>));
         }
 
         #endregion ISerializable Members

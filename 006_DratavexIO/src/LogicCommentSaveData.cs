@@ -2,10 +2,6 @@ using System;
 using System.Drawing;
 using System.Runtime.Serialization;
 
-using Dratavex.UI;
-using Dratavex.Drawing;
-using Dratavex.LogicControl;
-using Dratavex.COM;
 
 namespace Dratavex.IO
 {
@@ -33,6 +29,13 @@ namespace Dratavex.IO
 
             info.AddValue("position", position);
             info.AddValue("size", size);
+        }
+
+        private LogicCommentSaveData(SerializationInfo info, StreamingContext context)
+        {
+            text = info.GetString("text");
+            position = (Point)info.GetValue("position", typeof(Point));
+            size = (Size)info.GetValue("size", typeof(Size));
         }
 
         /// <summary>

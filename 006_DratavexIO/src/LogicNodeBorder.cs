@@ -4,7 +4,6 @@ namespace Dratavex.IO
     {
         public LogicNodeBorder()
         {
-            InitializeInstance(this);
         }
 
         public enum Border

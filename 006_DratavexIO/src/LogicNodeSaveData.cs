@@ -86,6 +86,33 @@ namespace Dratavex.IO
             info.AddValue("bottomConnections", indexConnections[LogicNodeBorder.Border.Bottom]);
         }
 
+        private LogicNodeSaveData(SerializationInfo info, StreamingContext context)
+        {
+            name = info.GetString("name");
+            nodeName = info.GetString("typeName");
+            nodeType = (Type)info.GetValue("nodeType", typeof(Type));
+            events = (List<string>)info.GetValue("events", typeof(List<string>));
+            actions = (List<string>)info.GetValue("actions", typeof(List<string>));
+
+            int numProperties = info.GetInt32("numProperties");
+            properties = new List<NodeProperty>();
+            for (int i=0; i<numProperties; ++i)
+            {
+                string propertyName = string.Format("property{0}", i);
+                properties.Add((NodeProperty)info.GetValue(propertyName, typeof(NodeProperty)));
+            }
+
+            versionNumber = info.GetInt32("versionNumber");
+
+            pos = (Point)info.GetValue("pos", typeof(Point));
+            backColor = (Color)info.GetValue("backColor", typeof(Color));
+
+            indexConnections[LogicNodeBorder.Border.Top] = (List<int>)info.GetValue("topConnections", typeof(List<int>));
+            indexConnections[LogicNodeBorder.Border.Left] = (List<int>)info.GetValue("leftConnections", typeof(List<int>));
+            indexConnections[LogicNodeBorder.Border.Right] = (List<int>)info.GetValue("rightConnections", typeof(List<int>));
+            indexConnections[LogicNodeBorder.Border.Bottom] = (List<int>)info.GetValue("bottomConnections", typeof(List<int>));
+        }
+
         public string Name
         {
             [MethodImpl(MethodImplOptions.NoInlining)]

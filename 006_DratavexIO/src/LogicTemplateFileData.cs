@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 // TalraTec
-using Dratavex.AI;
 
 
 namespace Dratavex.IO
@@ -36,6 +35,11 @@ namespace Dratavex.IO
         /// <param name="nodes">list of serialised logic nodes.</param>
         /// <param name="wires">list of serialised logic wires.</param>
         /// <param name="comments">list of serialised logic comments.</param>
+        public LogicTemplateFileData()
+        {
+            this.versionNumber = currentVersionNumber;
+        }
+
         public LogicTemplateFileData(string name, string description, List<LogicNodeSaveData> nodes, List<LogicWireSaveData> wires, List<LogicCommentSaveData> comments)
         {
             // New data is stamped with the current version, so UpdateToLatestVersion leaves it

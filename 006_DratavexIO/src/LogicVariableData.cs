@@ -13,6 +13,16 @@ namespace Dratavex.IO
         private VariableType variableType; //!< The type of the variable
 
         /// <summary>
+        /// Creates the data for a variable of the given context, name and type
+        /// </summary>
+        public LogicVariableData(ContextType context, string name, VariableType variableType)
+        {
+            this.context = context;
+            this.name = name;
+            this.variableType = variableType;
+        }
+
+        /// <summary>
         /// Serialises object data
         /// </summary>
         /// <param name="info">The serialisation information into which the data is serialised</param>
@@ -23,6 +33,13 @@ namespace Dratavex.IO
             info.AddValue("context", context);
             info.AddValue("name", name);
             info.AddValue("variableType", variableType);
+        }
+
+        private LogicVariableData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext streamingContext)
+        {
+            this.context = (ContextType)info.GetValue("context", typeof(ContextType));
+            name = info.GetString("name");
+            variableType = (VariableType)info.GetValue("variableType", typeof(VariableType));
         }
 
         private static int currentVersion = 1;

@@ -86,6 +86,16 @@ namespace Dratavex.IO
 			info.AddValue("answersShown", answersShown);
 			info.AddValue("randomiseAnswerOrder", randomiseAnswerOrder);
 		}
+
+		private MCQQuestionPageData(SerializationInfo info, StreamingContext context)
+		{
+			name = info.GetString("name");
+			speaker = info.GetInt32("speaker");
+			questionTextGuid = (Guid)info.GetValue("questionTextGuid", typeof(Guid));
+			answerTextGuids = (List<Guid>)info.GetValue("answerTextGuids", typeof(List<Guid>));
+			answersShown = info.GetInt32("answersShown");
+			randomiseAnswerOrder = info.GetBoolean("randomiseAnswerOrder");
+		}
 		/// <summary>
 		/// Gets or sets the name of this question or this page.
 		/// </summary>

@@ -38,6 +38,14 @@ namespace Dratavex.IO
             info.AddValue("name", name);
         }
 
+        private MarkerData(SerializationInfo info, StreamingContext context)
+        {
+            translation = (Position)info.GetValue("translation", typeof(Position));
+            rotationAngles = (Vector3)info.GetValue("rotationAngles", typeof(Vector3));
+            scale = (Vector3)info.GetValue("scale", typeof(Vector3));
+            name = info.GetString("name");
+        }
+
         public Position Translation
         {
             get { return translation; }

@@ -33,5 +33,28 @@ namespace Dratavex.IO
             ColB = reader.ReadByte();
             ColA = reader.ReadByte();
         }
+
+        /// <summary>
+        /// Reads position and normal, then only the UV sets and colour the file holds for each
+        /// vertex (uvCount and colourCount); absent parts are left unset.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public ModelVertex(BinaryReader reader, uint uvCount, uint colourCount)
+        {
+            Position = new Vector3(reader);
+            Normal = new Vector3(reader);
+            if (uvCount > 0)
+                UV0 = new Vector2(reader);
+            if (uvCount > 1)
+                UV1 = new Vector2(reader);
+
+            if (colourCount > 0)
+            {
+                ColR = reader.ReadByte();
+                ColG = reader.ReadByte();
+                ColB = reader.ReadByte();
+                ColA = reader.ReadByte();
+            }
+        }
     }
 }

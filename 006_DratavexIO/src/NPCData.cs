@@ -60,6 +60,22 @@ namespace Dratavex.IO
             info.AddValue("interactionDistance", interactionDistance);
         }
 
+        private NPCData(SerializationInfo info, StreamingContext context)
+        {
+            characterFilePath = info.GetString("characterFilePath");
+            isCompiled = info.GetBoolean("isCompiled");
+            assetGuid = (Guid)info.GetValue("assetGuid", typeof(Guid));
+            displayNameStringGuid = (Guid)info.GetValue("displayNameStringGuid", typeof(Guid));
+            translation = (Position)info.GetValue("translation", typeof(Position));
+            rotationAngles = (Vector3)info.GetValue("rotationAngles", typeof(Vector3));
+            scale = (Vector3)info.GetValue("scale", typeof(Vector3));
+            interaction = info.GetString("interaction");
+            isCollidable = info.GetBoolean("isCollidable");
+            isVisible = info.GetBoolean("isVisible");
+            radarDisplay = info.GetString("radarDisplay");
+            interactionDistance = info.GetSingle("interactionDistance");
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void FixLocalisedStringRefs(LearningJourneyFile journeyFile, SceneFile sceneFile)
         {

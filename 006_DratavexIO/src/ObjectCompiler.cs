@@ -236,7 +236,7 @@ namespace Dratavex.IO
 		/// </summary>
 		private static void GetTextureFileNamesFromScriptNode(ScriptNode scriptNode, List<string> textureFileNames)
 		{
-			if (scriptNode.Tokens.Count == 2 && scriptNode.Tokens[0].Type == Token.TokenType.STRING && scriptNode.Tokens[0].Value == "TextureMap" && scriptNode.Tokens[1].Type == Token.TokenType.QUOTED_STRING)
+			if (scriptNode.Tokens.Count == 2 && scriptNode.Tokens[0].Type == Token.TokenType.KEYWORD && scriptNode.Tokens[0].Value == "TextureMap" && scriptNode.Tokens[1].Type == Token.TokenType.STRING)
 			{
 				string textureName = scriptNode.Tokens[1].Value;
 

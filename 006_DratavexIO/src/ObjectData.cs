@@ -79,6 +79,26 @@ namespace Dratavex.IO
 			info.AddValue("interactionDistance", this.interactionDistance);
 		}
 
+		private ObjectData(SerializationInfo info, StreamingContext context)
+		{
+			this.objectFilePath = info.GetString("objectFilePath");
+			this.isCompiled = info.GetBoolean("isCompiled");
+			this.assetGuid = (Guid)info.GetValue("assetGuid", typeof(Guid));
+			this.displayNameStringGuid = (Guid)info.GetValue("displayNameStringGuid", typeof(Guid));
+			this.descriptionStringGuid = (Guid)info.GetValue("descriptionStringGuid", typeof(Guid));
+			this.inventoryDescriptionStringGuid = (Guid)info.GetValue("inventoryDescriptionStringGuid", typeof(Guid));
+			this.isCollectable = info.GetBoolean("isCollectable");
+			this.isCollidable = info.GetBoolean("isCollidable");
+			this.isVisible = info.GetBoolean("isVisible");
+			this.radarDisplay = info.GetString("radarDisplay");
+			this.translation = (Position)info.GetValue("translation", typeof(Position));
+			this.rotationAngles = (Vector3)info.GetValue("rotationAngles", typeof(Vector3));
+			this.scale = (Vector3)info.GetValue("scale", typeof(Vector3));
+			this.interaction = info.GetString("interaction");
+			this.videoResourceGuid = (Guid)info.GetValue("videoResourceGuid", typeof(Guid));
+			this.interactionDistance = info.GetSingle("interactionDistance");
+		}
+
 		// Adds the object's texts to the scene's string table for the journey's current locale.
 		public void FixLocalisedStringRefs(LearningJourneyFile journeyFile, SceneFile sceneFile)
 		{

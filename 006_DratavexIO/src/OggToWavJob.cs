@@ -2,7 +2,6 @@ using System.Linq;
 using System.Text;
 using System.Diagnostics;
 
-using BatchProcessor;
 
 namespace Dratavex.IO
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Dratavex.Error;
-using Logic;
 namespace Dratavex.IO
 {
 	/// <summary>
@@ -79,6 +78,18 @@ namespace Dratavex.IO
 			info.AddValue("wrongAllowed", wrongAllowed);
 			info.AddValue("layoutData", layoutData);
 			info.AddValue("controlIDs", controlIDs);
+		}
+
+		private OptionListInteractionData(SerializationInfo info, StreamingContext context)
+		{
+			titleTextGuid = (Guid)info.GetValue("titleTextGuid", typeof(Guid));
+			descriptionTextGuid = (Guid)info.GetValue("descriptionTextGuid", typeof(Guid));
+			columnHeadingTextGuids = (List<Guid>)info.GetValue("columnHeadingTextGuids", typeof(List<Guid>));
+			sets = (List<OptionListSetData>)info.GetValue("sets", typeof(List<OptionListSetData>));
+			allowUncheck = info.GetBoolean("allowUncheck");
+			wrongAllowed = info.GetInt32("wrongAllowed");
+			layoutData = (LayoutFileData)info.GetValue("layoutData", typeof(LayoutFileData));
+			controlIDs = (Dictionary<string, Guid>)info.GetValue("controlIDs", typeof(Dictionary<string, Guid>));
 		}
 		/// <summary>
 		/// Called when the interaction is being removed from a scene.

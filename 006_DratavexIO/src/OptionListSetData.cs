@@ -26,6 +26,13 @@ namespace Dratavex.IO
 			info.AddValue("checkBoxes", checkBoxes);
 		}
 
+		private OptionListSetData(SerializationInfo info, StreamingContext context)
+		{
+			optionTextGuid = (System.Guid)info.GetValue("optionTextGuid", typeof(System.Guid));
+			correctCheckBox = info.GetInt32("correctCheckBox");
+			checkBoxes = (List<CheckBoxData>)info.GetValue("checkBoxes", typeof(List<CheckBoxData>));
+		}
+
 		/// <summary>
 		/// Accessor to get/set the option text of the OptionListSet
 		/// </summary>

@@ -9,6 +9,16 @@ namespace Dratavex.IO
 {
     public class PackFileBuilder
     {
+        /// <summary>
+        /// Only files under rootDirectory can be added; they are stored by their path relative to it.
+        /// </summary>
+        public PackFileBuilder(string rootDirectory)
+        {
+            this.rootDirectory = rootDirectory.Replace('\\', '/').TrimEnd('/') + "/";
+            this.filePathNames = new List<string>();
+            this.fileAliases = new Dictionary<string, string>();
+        }
+
         public int FileCount
         {
             get { return filePathNames.Count; }

@@ -1,5 +1,5 @@
 using System.IO;
-using Dratavex.Utils.WinLatinFile;
+using static Dratavex.Utils.WinLatinFile;
 using Dratavex.Utils;
 
 namespace Dratavex.IO
@@ -16,6 +16,31 @@ namespace Dratavex.IO
 
         private string pathName; //!< The full file name, including path
         private string relativePathName; //!< The relative path name of the file
+
+        /// <summary>
+        /// Creates the header of a file to be packed.
+        /// </summary>
+        public PackFileEntryHeader(uint nameLength, uint size, long timestamp, uint offset, string pathName, string relativePathName)
+        {
+            this.nameLength = nameLength;
+            this.size = size;
+            this.timestamp = (ulong)timestamp;
+            this.offset = offset;
+            this.pathName = pathName;
+            this.relativePathName = relativePathName;
+        }
+
+        /// <summary>
+        /// Reads the fixed part of an entry header written by WriteHeader; the caller reads the
+        /// marker and the name that follow.
+        /// </summary>
+        public PackFileEntryHeader(BinaryReader reader)
+        {
+            this.nameLength = reader.ReadUInt32();
+            this.size = reader.ReadUInt32();
+            this.timestamp = reader.ReadUInt64();
+            this.offset = reader.ReadUInt32();
+        }
 
         /// <summary>
         /// Gets the exported size of this header in bytes. This is the number of bytes required

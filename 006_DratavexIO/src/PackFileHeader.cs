@@ -75,6 +75,29 @@ namespace Dratavex.IO
 		}
 
 		/// <summary>
+		/// Constructor for a header to be written: the number of files, the offset at which the
+		/// file data starts and the hdrFlags.
+		/// </summary>
+		public PackFileHeader( uint fileCount, uint dataOffset, uint flags )
+		{
+			this.fileCount = fileCount;
+			this.dataOffset = dataOffset;
+			this.flags = flags;
+		}
+
+		/// <summary>
+		/// Writes the header in the layout the reading constructor expects: the 16 char version
+		/// string (padded with nulls), then fileCount, dataOffset and flags.
+		/// </summary>
+		public void Write( BinaryWriter binaryWriter )
+		{
+			binaryWriter.Write( ( versionString ?? "" ).PadRight( 16, '\0' ).Substring( 0, 16 ).ToCharArray() );
+			binaryWriter.Write( fileCount );
+			binaryWriter.Write( dataOffset );
+			binaryWriter.Write( flags );
+		}
+
+		/// <summary>
 		/// Constructor for reading the file header off of a packfile's end.
 		/// </summary>
 		/// <param name="binaryReader">BinaryReader aimed at the header on the end of the packfile.  We assume the binaryreader is setup when we're called.</param>

@@ -28,6 +28,19 @@ namespace Dratavex.IO
 			info.AddValue( "assetGuid", assetGuid);
 			info.AddValue("version", currentVersion);
 		}
+
+		private PlayerCharacterData(SerializationInfo info, StreamingContext context)
+		{
+			characterFilePath = info.GetString("characterFilePath");
+			playerStartX = info.GetSingle("playerStartX");
+			playerStartY = info.GetSingle("playerStartY");
+			playerStartZ = info.GetSingle("playerStartZ");
+			playerAngle = info.GetSingle("playerAngle");
+			playerName = info.GetString("playerName");
+			playerNameStringGuid = (Guid)info.GetValue("playerNameStringGuid", typeof(Guid));
+			isCompiled = info.GetBoolean("isCompiled");
+			assetGuid = (Guid)info.GetValue("assetGuid", typeof(Guid));
+		}
 		#endregion
 		
 		#region Properties

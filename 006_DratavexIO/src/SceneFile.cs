@@ -6,7 +6,6 @@ using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
 using Dratavex.Maths;
-using Dratavex.Core;
 using Dratavex.Resource;
 using TalraTec;
 using Dratavex.Theme;
@@ -126,6 +125,59 @@ namespace Dratavex.IO
 			info.AddValue("productName", ThemeManager.ProductName);
 			info.AddValue("useHackedFontRendering", this.UseHackedFontRendering);
 			info.AddValue("billboardData", this.BillboardData);
+		}
+
+		private SceneFile(SerializationInfo info, StreamingContext context)
+		{
+			string loadedFileID = info.GetString("fileID");
+			if (loadedFileID != fileID)
+			{
+				throw new ApplicationException("invalid fileID when loading scene file");
+			}
+
+			loadedVersion = info.GetUInt32("version");
+			sceneGuid = (Guid)info.GetValue("sceneGuid", typeof(Guid));
+			environmentData = (EnvironmentData)info.GetValue("environmentData", typeof(EnvironmentData));
+			playerCharacterData = (PlayerCharacterData)info.GetValue("playerCharacterData", typeof(PlayerCharacterData));
+			currentCamera = info.GetString("currentCamera");
+			cameraData = (Dictionary<string, CameraData>)info.GetValue("cameraData", typeof(Dictionary<string, CameraData>));
+			npcData = (Dictionary<string, NPCData>)info.GetValue("npcData", typeof(Dictionary<string, NPCData>));
+			containsSelrovelData = info.GetBoolean("containsSelrovelData");
+			if (containsSelrovelData) selrovelCharacterData = (Dictionary<string, SelrovelCharacterData>)info.GetValue("selrovelCharacterData", typeof(Dictionary<string, SelrovelCharacterData>));
+			objectData = (Dictionary<string, ObjectData>)info.GetValue("objectData", typeof(Dictionary<string, ObjectData>));
+			markerData = (Dictionary<string, MarkerData>)info.GetValue("markerData", typeof(Dictionary<string, MarkerData>));
+			splineData = (Dictionary<string, SplineData>)info.GetValue("splineData", typeof(Dictionary<string, SplineData>));
+			triggerVolumeData = (Dictionary<string, TriggerVolumeData>)info.GetValue("triggerVolumeData", typeof(Dictionary<string, TriggerVolumeData>));
+			interactionData = (Dictionary<string, InteractionData>)info.GetValue("interactionData", typeof(Dictionary<string, InteractionData>));
+			videoData = (Dictionary<string, VideoData>)info.GetValue("videoData", typeof(Dictionary<string, VideoData>));
+			counterData = (List<CounterData>)info.GetValue("counterData", typeof(List<CounterData>));
+			logicVariables = (List<LogicVariableData>)info.GetValue("logicVariableData", typeof(List<LogicVariableData>));
+			logicContext = (LogicData.Context)info.GetValue("logicContext", typeof(LogicData.Context));
+			canvasCentre = (CanvasPoint)info.GetValue("canvasCentre", typeof(CanvasPoint));
+			zoomLevel = info.GetInt32("zoomLevel");
+			wireData = (List<LogicWireSaveData>)info.GetValue("wireData", typeof(List<LogicWireSaveData>));
+			nodeData = (List<LogicNodeSaveData>)info.GetValue("nodeData", typeof(List<LogicNodeSaveData>));
+			localisedStringTable = (LocalisedStringTable)info.GetValue("localisedStringTable", typeof(LocalisedStringTable));
+			this.audioResources = (SortedDictionary<Guid, EmbeddedResource>)info.GetValue("audioResources", typeof(SortedDictionary<Guid, EmbeddedResource>));
+			this.collectionLayoutGuid = (Guid)info.GetValue("collectionLayoutGuid", typeof(Guid));
+			this.communicationLayoutGuid = (Guid)info.GetValue("communicationLayoutGuid", typeof(Guid));
+			this.conversationLayoutGuid = (Guid)info.GetValue("conversationLayoutGuid", typeof(Guid));
+			this.hudGuid = (Guid)info.GetValue("hudGuid", typeof(Guid));
+			this.inventoryGuid = (Guid)info.GetValue("inventoryGuid", typeof(Guid));
+			showCommunicationBackButton = info.GetBoolean("showCommunicationBackButton");
+			this.animationResources = (SortedDictionary<Guid, EmbeddedResource>)info.GetValue("animationResources", typeof(SortedDictionary<Guid, EmbeddedResource>));
+			this.themeResources = (SortedDictionary<Guid, EmbeddedResource>)info.GetValue("themeResources", typeof(SortedDictionary<Guid, EmbeddedResource>));
+			this.hudResources = (SortedDictionary<Guid, EmbeddedResource>)info.GetValue("hudResources", typeof(SortedDictionary<Guid, EmbeddedResource>));
+			this.videoResources = (SortedDictionary<Guid, EmbeddedResource>)info.GetValue("videoResources", typeof(SortedDictionary<Guid, EmbeddedResource>));
+			this.imageResources = (SortedDictionary<string, EmbeddedFile>)info.GetValue("imageResources", typeof(SortedDictionary<string, EmbeddedFile>));
+			this.particleResources = (SortedDictionary<string, EmbeddedFile>)info.GetValue("particleResources", typeof(SortedDictionary<string, EmbeddedFile>));
+			this.flashResources = (SortedDictionary<Guid, EmbeddedResource>)info.GetValue("flashResources", typeof(SortedDictionary<Guid, EmbeddedResource>));
+			commentData = (List<LogicCommentSaveData>)info.GetValue("commentData", typeof(List<LogicCommentSaveData>));
+			this.userDefinedResources = (SortedDictionary<string, EmbeddedFile>)info.GetValue("userDefinedResources", typeof(SortedDictionary<string, EmbeddedFile>));
+			this.handCodedFiles = (SortedDictionary<string, EmbeddedFile>)info.GetValue("handCodedFiles", typeof(SortedDictionary<string, EmbeddedFile>));
+			productName = info.GetString("productName");
+			useHackedFontRendering = info.GetBoolean("useHackedFontRendering");
+			billboardData = (Dictionary<string, BillboardData>)info.GetValue("billboardData", typeof(Dictionary<string, BillboardData>));
 		}
 		#endregion
 

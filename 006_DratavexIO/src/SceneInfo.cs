@@ -28,6 +28,13 @@ namespace Dratavex.IO
 			info.AddValue( "sceneName", this.sceneName );
 			info.AddValue( "sceneGuid", this.sceneGuid );
 		}
+
+		private SceneInfo(SerializationInfo info, StreamingContext context)
+		{
+			this.relativePathName = info.GetString("relativePathName");
+			this.sceneName = info.GetString("sceneName");
+			this.sceneGuid = (Guid)info.GetValue("sceneGuid", typeof(Guid));
+		}
 		#endregion
 		
 		#region Accessors

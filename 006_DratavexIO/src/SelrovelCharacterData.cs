@@ -137,6 +137,20 @@ namespace Dratavex.IO
             info.AddValue("version", currentVersion);
         }
 
+        private SelrovelCharacterData(SerializationInfo info, StreamingContext context)
+        {
+            characterFilePath = info.GetString("characterFilePath");
+            displayNameStringGuid = (Guid)info.GetValue("displayNameStringGuid", typeof(Guid));
+            translation = (Position)info.GetValue("translation", typeof(Position));
+            rotationAngles = (Vector3)info.GetValue("rotationAngles", typeof(Vector3));
+            scale = (Vector3)info.GetValue("scale", typeof(Vector3));
+            interaction = info.GetString("interaction");
+            isCollidable = info.GetBoolean("isCollidable");
+            isVisible = info.GetBoolean("isVisible");
+            radarDisplay = info.GetString("radarDisplay");
+            interactionDistance = info.GetSingle("interactionDistance");
+        }
+
         /// <summary>
         /// Moves displayName into the scene's localised string table under the journey's current
         /// locale and keeps only the returned Guid.

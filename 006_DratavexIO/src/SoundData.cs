@@ -39,6 +39,13 @@ namespace Dratavex.IO
             info.AddValue("maxPolyphony", this.maxPolyphony);
         }
 
+        private SoundData(SerializationInfo info, StreamingContext context)
+        {
+            this.soundFilePath = (System.String)info.GetValue("soundFilePath", typeof(System.String));
+            soundName = (System.String)info.GetValue("soundName", typeof(System.String));
+            this.maxPolyphony = (System.Int32)info.GetValue("maxPolyphony", typeof(System.Int32));
+        }
+
         #endregion
 
         /// <summary>

@@ -48,5 +48,11 @@ namespace Dratavex.IO
             info.AddValue("translation", translation);
             info.AddValue("type", type);
         }
+
+        private SplinePointData(SerializationInfo info, StreamingContext context)
+        {
+            translation = (Position)info.GetValue("translation", typeof(Position));
+            type = (SplinePointType)info.GetValue("type", typeof(SplinePointType));
+        }
     }
 }

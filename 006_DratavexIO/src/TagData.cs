@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Dratavex.Scripting;
 using Dratavex.Utils;
 using Dratavex.Maths;
 
@@ -59,6 +58,12 @@ namespace Dratavex.IO
             info.AddValue("identifier", identifier);
             info.AddValue("textGuid", textGuid);
         }
+
+        private BranchInteractionItemData(SerializationInfo info, StreamingContext context)
+        {
+            identifier = info.GetString("identifier");
+            textGuid = (Guid)info.GetValue("textGuid", typeof(Guid));
+        }
     }
 
     /// <summary>
@@ -85,6 +90,15 @@ namespace Dratavex.IO
             // The point list is written as a single object, so its elements must be serializable
             // too.
             info.AddValue("points", points);
+        }
+
+        private SplineData(SerializationInfo info, StreamingContext context)
+        {
+            name = info.GetString("name");
+            translation = (Position)info.GetValue("translation", typeof(Position));
+            rotationAngles = (Vector3)info.GetValue("rotationAngles", typeof(Vector3));
+            scale = (Vector3)info.GetValue("scale", typeof(Vector3));
+            points = (List<SplinePointData>)info.GetValue("points", typeof(List<SplinePointData>));
         }
 
         public string Name

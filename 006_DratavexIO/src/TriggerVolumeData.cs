@@ -30,6 +30,14 @@ namespace Dratavex.IO
             info.AddValue("triggerVolumeShape", triggerVolumeShape);
         }
 
+        private TriggerVolumeData(SerializationInfo info, StreamingContext context)
+        {
+            name = info.GetString("name");
+            translation = (Position)info.GetValue("translation", typeof(Position));
+            scale = (Vector3)info.GetValue("scale", typeof(Vector3));
+            triggerVolumeShape = (TriggerVolumeShape)info.GetValue("triggerVolumeShape", typeof(TriggerVolumeShape));
+        }
+
         #region Private types
 
         // Note: Bare in mind there is no "type converter" that can serialise the enum correctly, converting a string <=> enum

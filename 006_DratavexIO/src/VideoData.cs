@@ -29,6 +29,12 @@ namespace Dratavex.IO
             info.AddValue("videoName", this.videoName);
         }
 
+        private VideoData(SerializationInfo info, StreamingContext context)
+        {
+            this.videoFilePath = info.GetString("videoFilePath");
+            this.videoName = info.GetString("videoName");
+        }
+
         #region Properties
 
         public string VideoFilePath
