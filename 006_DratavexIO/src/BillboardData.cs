@@ -32,6 +32,28 @@ namespace Dratavex.IO
 			info.AddValue("version", currentVersion);
 		}
 
+		/// <summary>
+		/// Refers to an already loaded compiled billboard file at pathName.
+		/// </summary>
+		public BillboardData(string pathName, CompiledBillboardFile compiledBillboardFile)
+		{
+			this.billboardFilePath = pathName;
+			this.assetGuid = compiledBillboardFile.AssetGuid;
+		}
+
+		public BillboardData(string billboardFilePath, Guid displayNameStringGuid, Guid descriptionStringGuid, Guid inventoryDescriptionStringGuid, bool isCollidable, bool isVisible, string radarDisplay, Guid videoResourceGuid, float interactionDistance)
+		{
+			UpdateBillboardFilePath(billboardFilePath);
+			this.displayNameStringGuid = displayNameStringGuid;
+			this.descriptionStringGuid = descriptionStringGuid;
+			this.inventoryDescriptionStringGuid = inventoryDescriptionStringGuid;
+			this.isCollidable = isCollidable;
+			this.isVisible = isVisible;
+			this.radarDisplay = radarDisplay;
+			this.videoResourceGuid = videoResourceGuid;
+			this.interactionDistance = interactionDistance;
+		}
+
 		private BillboardData(SerializationInfo info, StreamingContext context)
 		{
 			billboardFilePath = info.GetString("billboardFilePath");

@@ -56,6 +56,11 @@ namespace Dratavex.IO
             info.AddValue("absoluteRotation", absoluteRotation);
         }
 
+        public CameraData(CameraType type)
+        {
+            this.type = type;
+        }
+
         private CameraData(SerializationInfo info, StreamingContext context)
         {
             type = (CameraType)info.GetValue("type", typeof(CameraType));

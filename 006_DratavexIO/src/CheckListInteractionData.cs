@@ -31,6 +31,10 @@ namespace Dratavex.IO
 			info.AddValue("controlIDs", controlIDs);
 		}
 
+		public CheckListInteractionData()
+		{
+		}
+
 		private CheckListInteractionData(SerializationInfo info, StreamingContext context)
 		{
 			titleTextGuid = (System.Guid)info.GetValue("titleTextGuid", typeof(System.Guid));

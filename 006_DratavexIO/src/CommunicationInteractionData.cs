@@ -30,6 +30,11 @@ namespace Dratavex.IO
             info.AddValue("pages", pages);
         }
 
+        private CommunicationInteractionData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+        {
+            pages = (List<CommunicationPageData>)info.GetValue("pages", typeof(List<CommunicationPageData>));
+        }
+
         //! The current version of the serialised state
         private static int currentVersion = 1;
 

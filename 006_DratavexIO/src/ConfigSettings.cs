@@ -101,6 +101,10 @@ namespace Dratavex.IO
 			info.AddValue( "webStartURL", webStartURL );
 		}
 
+		public ConfigSettings()
+		{
+		}
+
 		private ConfigSettings(SerializationInfo info, StreamingContext context)
 		{
 			string loadedFileID = info.GetString("fileID");

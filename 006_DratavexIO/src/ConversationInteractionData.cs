@@ -30,6 +30,11 @@ namespace Dratavex.IO
             info.AddValue("pages", pages);
         }
 
+        private ConversationInteractionData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+        {
+            pages = (List<ConversationPageData>)info.GetValue("pages", typeof(List<ConversationPageData>));
+        }
+
         //! The current version of the serialised state
         private static int currentVersion = 1;
 

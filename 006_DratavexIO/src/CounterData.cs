@@ -34,6 +34,12 @@ namespace Dratavex.IO
 		/// Reads entries by name, so field order does not matter; a missing field keeps its default
 		/// value.
 		/// </summary>
+		public CounterData(ContextType counterContext, string name)
+		{
+			this.counterContext = counterContext;
+			this.name = name;
+		}
+
 		private CounterData(SerializationInfo info, StreamingContext context)
 		{
 			int version = 0;

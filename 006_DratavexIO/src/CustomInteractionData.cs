@@ -115,6 +115,10 @@ namespace Dratavex.IO
 			info.AddValue("layoutData", layoutData);
 		}
 
+		public CustomInteractionData()
+		{
+		}
+
 		private CustomInteractionData(SerializationInfo info, StreamingContext context)
 		{
 			layoutData = (LayoutFileData)info.GetValue("layoutData", typeof(LayoutFileData));

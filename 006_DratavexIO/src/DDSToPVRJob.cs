@@ -13,6 +13,15 @@ namespace Dratavex.IO {
         private uint quality_;
         private int numMipMaps_;
 
+        public DDSToPVRJob(string sourcePathName, string targetPathName, uint quality, int numMipMaps)
+        {
+            this.SourcePathName = sourcePathName;
+            this.TargetPathName = targetPathName;
+            this.Quality = quality;
+            this.NumMipMaps = numMipMaps;
+            status_ = BatchProcessor.JobStatus.NotExecuted;
+        }
+
         public string SourcePathName {
             get { return sourcePathName_; }
             private set { sourcePathName_ = value; }

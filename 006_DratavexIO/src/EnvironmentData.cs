@@ -28,6 +28,20 @@ namespace Dratavex.IO
             info.AddValue("assetGuid", this.assetGuid);
         }
 
+        /// <summary>
+        /// Refers to an already loaded compiled environment file at pathName.
+        /// </summary>
+        public EnvironmentData(string pathName, CompiledEnvironmentFile compiledEnvironmentFile)
+        {
+            this.environmentFilePath = pathName;
+            this.isCompiled = true;
+            this.assetGuid = compiledEnvironmentFile.AssetGuid;
+        }
+
+        public EnvironmentData()
+        {
+        }
+
         private EnvironmentData(SerializationInfo info, StreamingContext context)
         {
             this.environmentFilePath = info.GetString("environmentFilePath");

@@ -67,6 +67,10 @@ namespace Dratavex.IO
             info.AddValue("controlIDs", controlIDs);
         }
 
+        public MCQInteractionData()
+        {
+        }
+
         private MCQInteractionData(SerializationInfo info, StreamingContext context)
         {
             questionPages = (List<MCQQuestionPageData>)info.GetValue("questionPages", typeof(List<MCQQuestionPageData>));

@@ -403,6 +403,13 @@ namespace Dratavex.IO
             info.AddValue("checkedImagePathName", this.checkedImagePathName);
         }// GetObjectData.
 
+        public LayoutCheckBoxFileData(Guid uid, string name, bool mandatory, Rectangle bounds, string imagePathName, string checkedImagePathName)
+            : base(uid, name, mandatory, bounds)
+        {
+            this.imagePathName = imagePathName;
+            this.checkedImagePathName = checkedImagePathName;
+        }
+
         private LayoutCheckBoxFileData(SerializationInfo info, StreamingContext context)
         {
             this.uid = (Guid)info.GetValue("uid", typeof(Guid));

@@ -45,6 +45,13 @@ namespace Dratavex.IO
             info.AddValue("versionNumber", currentVersionNumber);
         }
 
+        public LayoutLabelItemFileData(Guid uid, string name, bool mandatory, System.Drawing.Rectangle bounds, string imagePathName, Guid[] validSlotUIDs)
+            : base(uid, name, mandatory, bounds)
+        {
+            this.imagePathName = imagePathName;
+            this.validSlotUIDs = validSlotUIDs;
+        }
+
         private LayoutLabelItemFileData(SerializationInfo info, StreamingContext context)
         {
             name = info.GetString("name");

@@ -191,6 +191,34 @@ namespace Dratavex.IO
 			info.AddValue("defaultSceneSettings", defaultSceneSettings);
 		}
 
+		/// <summary>
+		/// A new journey at pathName using the given theme layouts, with one default locale.
+		/// </summary>
+		public LearningJourneyFile(string pathName, Guid collectionLayoutGuid, Guid communicationLayoutGuid, Guid conversationLayoutGuid, Guid inventoryGuid, Guid hudGuid, Guid loadingScreenGuid)
+		{
+			this.pathName = pathName;
+			this.journeyGuid = Guid.NewGuid();
+			this.loadedVersion = currentVersion;
+			this.isDirty = true;
+			this.sceneFileInfo = new List<SceneInfo>();
+			this.counterData = new List<CounterData>();
+			this.logicVariableData = new List<LogicVariableData>();
+			this.lastExportedPlatform = "Standalone";
+			this.locales = new Dictionary<Guid, LocaleInfo>();
+			this.currentLocaleGuid = Guid.NewGuid();
+			this.locales.Add(currentLocaleGuid, new LocaleInfo(defaultLocaleName, defaultCollectText, defaultLeaveText));
+			this.lastExportedLocaleGuid = currentLocaleGuid;
+			this.collectionLayoutGuid = collectionLayoutGuid;
+			this.communicationLayoutGuid = communicationLayoutGuid;
+			this.conversationLayoutGuid = conversationLayoutGuid;
+			this.inventoryGuid = inventoryGuid;
+			this.hudGuid = hudGuid;
+			this.loadingScreenGuid = loadingScreenGuid;
+			this.embeddedResources = new SortedDictionary<Guid, EmbeddedResource>();
+			this.configSettings = new ConfigSettings();
+			this.defaultSceneSettings = new DefaultSceneSettings();
+		}
+
 		private LearningJourneyFile(SerializationInfo info, StreamingContext context)
 		{
 			string loadedFileID = info.GetString("fileID");

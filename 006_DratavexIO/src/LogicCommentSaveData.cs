@@ -31,6 +31,13 @@ namespace Dratavex.IO
             info.AddValue("size", size);
         }
 
+        public LogicCommentSaveData(String text, Point position, Size size)
+        {
+            this.text = text;
+            this.position = position;
+            this.size = size;
+        }
+
         private LogicCommentSaveData(SerializationInfo info, StreamingContext context)
         {
             text = info.GetString("text");

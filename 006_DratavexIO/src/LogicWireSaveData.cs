@@ -31,6 +31,25 @@ namespace Dratavex.IO
         }
 
         /// <summary>
+        /// Creates the data for a wire from the node at startNodeIndex to the node at targetNodeIndex
+        /// </summary>
+        public LogicWireSaveData(int startNodeIndex, int targetNodeIndex, string eventName, string actionName)
+        {
+            this.startNodeIndex = startNodeIndex;
+            this.targetNodeIndex = targetNodeIndex;
+            this.eventName = eventName;
+            this.actionName = actionName;
+        }
+
+        private LogicWireSaveData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+        {
+            startNodeIndex = info.GetInt32("startNodeIndex");
+            targetNodeIndex = info.GetInt32("targetNodeIndex");
+            eventName = info.GetString("eventName");
+            actionName = info.GetString("actionName");
+        }
+
+        /// <summary>
         /// Gets the index of the starting node of the wire
         /// </summary>
         /// <value>The index of the starting node in the containing logic set</value>

@@ -60,6 +60,16 @@ namespace Dratavex.IO
             info.AddValue("interactionDistance", interactionDistance);
         }
 
+        public NPCData(string characterFilePath, Guid displayNameStringGuid, bool isCollidable, bool isVisible, string radarDisplay, float interactionDistance)
+        {
+            UpdateCharacterFilePath(characterFilePath);
+            this.displayNameStringGuid = displayNameStringGuid;
+            this.isCollidable = isCollidable;
+            this.isVisible = isVisible;
+            this.radarDisplay = radarDisplay;
+            this.interactionDistance = interactionDistance;
+        }
+
         private NPCData(SerializationInfo info, StreamingContext context)
         {
             characterFilePath = info.GetString("characterFilePath");

@@ -79,6 +79,30 @@ namespace Dratavex.IO
 			info.AddValue("interactionDistance", this.interactionDistance);
 		}
 
+		/// <summary>
+		/// Refers to an already loaded compiled object file at pathName.
+		/// </summary>
+		public ObjectData(string pathName, CompiledObjectFile compiledObjectFile)
+		{
+			this.objectFilePath = pathName;
+			this.isCompiled = true;
+			this.assetGuid = compiledObjectFile.ObjectGuid;
+		}
+
+		public ObjectData(string objectFilePath, Guid displayNameStringGuid, Guid descriptionStringGuid, Guid inventoryDescriptionStringGuid, bool isCollectable, bool isCollidable, bool isVisible, string radarDisplay, Guid videoResourceGuid, float interactionDistance)
+		{
+			UpdateObjectFilePath(objectFilePath);
+			this.displayNameStringGuid = displayNameStringGuid;
+			this.descriptionStringGuid = descriptionStringGuid;
+			this.inventoryDescriptionStringGuid = inventoryDescriptionStringGuid;
+			this.isCollectable = isCollectable;
+			this.isCollidable = isCollidable;
+			this.isVisible = isVisible;
+			this.radarDisplay = radarDisplay;
+			this.videoResourceGuid = videoResourceGuid;
+			this.interactionDistance = interactionDistance;
+		}
+
 		private ObjectData(SerializationInfo info, StreamingContext context)
 		{
 			this.objectFilePath = info.GetString("objectFilePath");

@@ -80,6 +80,10 @@ namespace Dratavex.IO
 			info.AddValue("controlIDs", controlIDs);
 		}
 
+		public OptionListInteractionData()
+		{
+		}
+
 		private OptionListInteractionData(SerializationInfo info, StreamingContext context)
 		{
 			titleTextGuid = (Guid)info.GetValue("titleTextGuid", typeof(Guid));

@@ -26,6 +26,20 @@ namespace Dratavex.IO
 			info.AddValue("checkBoxes", checkBoxes);
 		}
 
+		/// <summary>
+		/// An option with numCheckBoxes unchecked boxes, of which correctCheckBox is the right one.
+		/// </summary>
+		public OptionListSetData(System.Guid optionTextGuid, int correctCheckBox, int numCheckBoxes)
+		{
+			this.optionTextGuid = optionTextGuid;
+			this.correctCheckBox = correctCheckBox;
+			this.checkBoxes = new List<CheckBoxData>();
+			for (int i = 0; i < numCheckBoxes; i++)
+			{
+				this.checkBoxes.Add(new CheckBoxData(false));
+			}
+		}
+
 		private OptionListSetData(SerializationInfo info, StreamingContext context)
 		{
 			optionTextGuid = (System.Guid)info.GetValue("optionTextGuid", typeof(System.Guid));

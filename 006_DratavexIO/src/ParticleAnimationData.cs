@@ -14,6 +14,12 @@ namespace Dratavex.IO
         private string particleAnimationFilePath;
         private string particleAnimationName;
 
+        public ParticleAnimationData(string particleAnimationName, string particleAnimationFilePath)
+        {
+            this.particleAnimationName = particleAnimationName;
+            this.particleAnimationFilePath = particleAnimationFilePath;
+        }
+
         public string ParticleAnimationFilePath
         {
             [MethodImpl(MethodImplOptions.NoInlining)]

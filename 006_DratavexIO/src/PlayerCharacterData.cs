@@ -29,6 +29,10 @@ namespace Dratavex.IO
 			info.AddValue("version", currentVersion);
 		}
 
+		public PlayerCharacterData()
+		{
+		}
+
 		private PlayerCharacterData(SerializationInfo info, StreamingContext context)
 		{
 			characterFilePath = info.GetString("characterFilePath");

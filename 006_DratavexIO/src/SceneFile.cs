@@ -127,6 +127,24 @@ namespace Dratavex.IO
 			info.AddValue("billboardData", this.BillboardData);
 		}
 
+		/// <summary>
+		/// A new scene at pathName on the given environment and player character; the player's name
+		/// string is added to the scene's string table in the given locale.
+		/// </summary>
+		public SceneFile(Guid localeGuid, string pathName, string environmentPathName, string characterPathName)
+		{
+			this.pathName = pathName;
+			this.sceneGuid = Guid.NewGuid();
+			this.loadedVersion = currentVersion;
+			this.isDirty = true;
+			this.environmentData = new EnvironmentData();
+			this.environmentData.EnvironmentFilePath = environmentPathName;
+			this.playerCharacterData = new PlayerCharacterData();
+			this.playerCharacterData.CharacterFilePath = characterPathName;
+			this.localisedStringTable = new LocalisedStringTable();
+			this.playerCharacterData.PlayerNameStringGuid = this.localisedStringTable.AddLocaleString(localeGuid, this.playerCharacterData.PlayerName);
+		}
+
 		private SceneFile(SerializationInfo info, StreamingContext context)
 		{
 			string loadedFileID = info.GetString("fileID");

@@ -29,6 +29,13 @@ namespace Dratavex.IO
 			info.AddValue( "sceneGuid", this.sceneGuid );
 		}
 
+		public SceneInfo( string relativePathName, string sceneName, Guid sceneGuid )
+		{
+			this.relativePathName = relativePathName;
+			this.sceneName = sceneName;
+			this.sceneGuid = sceneGuid;
+		}
+
 		private SceneInfo(SerializationInfo info, StreamingContext context)
 		{
 			this.relativePathName = info.GetString("relativePathName");

@@ -137,6 +137,16 @@ namespace Dratavex.IO
             info.AddValue("version", currentVersion);
         }
 
+        public SelrovelCharacterData(string characterFilePath, Guid displayNameStringGuid, bool isCollidable, bool isVisible, string radarDisplay, float interactionDistance)
+        {
+            this.characterFilePath = characterFilePath;
+            this.displayNameStringGuid = displayNameStringGuid;
+            this.isCollidable = isCollidable;
+            this.isVisible = isVisible;
+            this.radarDisplay = radarDisplay;
+            this.interactionDistance = interactionDistance;
+        }
+
         private SelrovelCharacterData(SerializationInfo info, StreamingContext context)
         {
             characterFilePath = info.GetString("characterFilePath");

@@ -49,6 +49,19 @@ namespace Dratavex.IO
             info.AddValue("type", type);
         }
 
+        public SplinePointData(SplinePointType type)
+        {
+            this.type = type;
+        }
+
+        /// <summary>
+        /// Copies the type of another point; the caller gives the copy its own translation.
+        /// </summary>
+        public SplinePointData(SplinePointData other)
+        {
+            this.type = other.type;
+        }
+
         private SplinePointData(SerializationInfo info, StreamingContext context)
         {
             translation = (Position)info.GetValue("translation", typeof(Position));

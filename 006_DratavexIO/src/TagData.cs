@@ -92,6 +92,12 @@ namespace Dratavex.IO
             info.AddValue("points", points);
         }
 
+        public SplineData(string name)
+        {
+            this.name = name;
+            this.points = new List<SplinePointData>();
+        }
+
         private SplineData(SerializationInfo info, StreamingContext context)
         {
             name = info.GetString("name");

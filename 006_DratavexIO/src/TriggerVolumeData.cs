@@ -30,6 +30,11 @@ namespace Dratavex.IO
             info.AddValue("triggerVolumeShape", triggerVolumeShape);
         }
 
+        public TriggerVolumeData(String name)
+        {
+            this.name = name;
+        }
+
         private TriggerVolumeData(SerializationInfo info, StreamingContext context)
         {
             name = info.GetString("name");
