@@ -191,7 +191,7 @@ namespace Dratavex.IO
 			{
 				// Texture names from the material are resolved beside the model and given a .dds
 				// extension; for example, model dir\a.mdl with texture "rock" gives dir\rock.dds.
-				string texturePathName = string.Format("{0}\\{1}.dds", Path.GetDirectoryName(modelPathName), textureFileName);
+				string texturePathName = Path.Combine(Path.GetDirectoryName(modelPathName), textureFileName + ".dds");
 				texturePathNames.Add(texturePathName);
 			}
 		}

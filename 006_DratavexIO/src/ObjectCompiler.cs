@@ -224,7 +224,7 @@ namespace Dratavex.IO
 			{
 				// Each texture name is resolved to a .dds file in the model's folder. For example,
 				// model "C:\m\chair.obj" with TextureMap "wood" gives "C:\m\wood.dds".
-				string filePathName = string.Format("{0}\\{1}.dds", Path.GetDirectoryName(modelPathName), textureFileName);
+				string filePathName = Path.Combine(Path.GetDirectoryName(modelPathName), textureFileName + ".dds");
 				texturePathNames.Add(filePathName);
 			}
 		}
