@@ -31,6 +31,13 @@ namespace Dratavex.Particles
 		private const int spacing_x_ = 110;
 		private const int spacing_y_ = 100;
 
+		protected Event(CanvasPoint centre)
+		{
+			Centre = centre;
+			Width = box_width_;
+			Height = box_height_;
+		}
+
 		public string Name
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
