@@ -5,19 +5,22 @@ using System.IO;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using System.Runtime.Serialization.Formatters.Binary;
+using System.Drawing;
 using Dratavex.Error;
 using Dratavex.IO;
+using Dratavex.Maths;
+using Dratavex.Progress;
 using Xunit;
 
 namespace Dratavex.Tests
 {
     public class DratavexIOTests
     {
-        // Records the titles of errors a compiler reports; every other report call is ignored.
+        // Records the titles of errors a compiler reports; every other call (report or progress) is ignored.
         class ErrorTitles : RealProxy
         {
             public readonly List<string> Errors = new List<string>();
-            public ErrorTitles() : base(typeof(IReport)) { }
+            public ErrorTitles(Type type = null) : base(type ?? typeof(IReport)) { }
             public IReport Report { get { return (IReport)GetTransparentProxy(); } }
             public override IMessage Invoke(IMessage msg)
             {
@@ -139,6 +142,67 @@ namespace Dratavex.Tests
 
             Assert.NotEqual(BatchProcessor.JobStatus.Success, job.Status);
             Assert.False(File.Exists(Path.Combine(dir, "a.pvr")));
+        }
+    
+        [Fact]
+        public void SceneEntitiesLayoutAndLogicLoadBack()
+        {
+            SplineData spline = new SplineData("path");
+            SplinePointData point = new SplinePointData(SplinePointData.SplinePointType.Curve);
+            point.Translation = new Position(1, 2, 3);
+            spline.Points.Add(point);
+            TriggerVolumeData volume = new TriggerVolumeData("zone");
+            volume.Translation = new Position(4, 5, 6);
+            LayoutFileData layout = new LayoutFileData();
+            layout.LayoutControls.Add(new LayoutButtonFileData(Guid.NewGuid(), "Button1", true, new Rectangle(1, 2, 3, 4), "a.dds", "b.dds"));
+            layout.LayoutControls.Add(new LayoutTextBoxFileData(Guid.NewGuid(), "Text", true, new Rectangle(5, 6, 7, 8), "Hi", true,
+                new DratavexFont(DratavexFont.Type.Arial12), Color.White, Alignment.Type.Left, Alignment.Type.Top, Justification.Type.Left));
+            Dictionary<LogicNodeBorder.Border, List<int>> connections = new Dictionary<LogicNodeBorder.Border, List<int>>();
+            foreach (LogicNodeBorder.Border border in new[] { LogicNodeBorder.Border.Top, LogicNodeBorder.Border.Left, LogicNodeBorder.Border.Right, LogicNodeBorder.Border.Bottom })
+                connections[border] = new List<int> { (int)border };
+            object[] saved = { spline, volume, new CameraData(CameraData.CameraType.User), layout,
+                new LogicNodeSaveData("start", "Start", typeof(string), new List<string> { "Go" }, new List<string>(), new List<NodeProperty>(), 3, new Point(7, 8), Color.Red, connections),
+                new LogicCommentSaveData("note", new Point(1, 1), new Size(20, 10)), new LogicWireSaveData(0, 2, "Done", "Start") };
+
+            object[] loaded = RoundTrip(saved);
+
+            SplineData splineBack = (SplineData)loaded[0];
+            Assert.Equal("path", splineBack.Name);
+            Assert.Equal(SplinePointData.SplinePointType.Curve, splineBack.Points[0].Type);
+            Assert.Equal(3f, splineBack.Points[0].Translation.Z);
+            Assert.Equal(5f, ((TriggerVolumeData)loaded[1]).Translation.Y);
+            Assert.Equal(CameraData.CameraType.User, ((CameraData)loaded[2]).Type);
+            List<LayoutControlFileData> controls = ((LayoutFileData)loaded[3]).LayoutControls;
+            Assert.Equal("b.dds", ((LayoutButtonFileData)controls[0]).HighlightImagePathName);
+            Assert.Equal(new Rectangle(1, 2, 3, 4), controls[0].Bounds);
+            LayoutTextBoxFileData text = (LayoutTextBoxFileData)controls[1];
+            Assert.Equal(new object[] { "Hi", true, Alignment.Type.Top, DratavexFont.DratavexFontToSystemFont(DratavexFont.Type.Arial12) }, new object[] { text.DisplayName, text.Shadow, text.YAlignment, text.Font.Font });
+            LogicNodeSaveData node = (LogicNodeSaveData)loaded[4];
+            Assert.Equal(new object[] { "Start", typeof(string), "Go", new Point(7, 8) }, new object[] { node.NodeName, node.NodeType, node.Events[0], node.Pos });
+            Assert.Equal("note", ((LogicCommentSaveData)loaded[5]).Text);
+            LogicWireSaveData wire = (LogicWireSaveData)loaded[6];
+            Assert.Equal(new object[] { 0, 2, "Done", "Start" }, new object[] { wire.StartNodeIndex, wire.TargetNodeIndex, wire.EventName, wire.ActionName });
+        }
+
+        [Fact]
+        public void PackFileBuiltFromFilesUnderItsRootIsReadBack()
+        {
+            string root = TestPaths.NewTempDirectory();
+            Directory.CreateDirectory(Path.Combine(root, "sub"));
+            string first = Write(root, "a.txt", "alpha"), second = Write(Path.Combine(root, "sub"), "b.txt", "bravo!");
+            PackFileBuilder builder = new PackFileBuilder(root.ToLower());
+            Assert.True(builder.AddFile(first));
+            Assert.True(builder.AddFile(second, "renamed.txt"));
+            Assert.False(builder.AddFile(first));
+            Assert.False(builder.AddFile("/elsewhere/c.txt"));
+            string pack = Path.Combine(TestPaths.NewTempDirectory(), "out.pak");
+
+            Assert.True(builder.Build((IProgressReport)new ErrorTitles(typeof(IProgressReport)).GetTransparentProxy(), pack, true));
+
+            PackFile loaded = PackFile.Load(pack);
+            Assert.True(loaded.Header.IsObfuscated && loaded.Header.IsTrial);
+            Assert.Equal(new[] { "a.txt", "renamed.txt" }, loaded.PackFileEntryHeaders.ConvertAll(e => e.RelativePathName.TrimEnd('\0')));
+            Assert.Equal(new uint[] { 5, 6 }, loaded.PackFileEntryHeaders.ConvertAll(e => e.Size));
         }
     }
 }
