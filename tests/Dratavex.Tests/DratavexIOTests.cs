@@ -114,21 +114,22 @@ namespace Dratavex.Tests
         }
 
         [Fact]
-        public void CompiledObjectSavedHeaderLoadsBack()
+        public void ObjectCompilerWritesACompiledObjectWhoseHeaderLoadsBack()
         {
             string dir = TestPaths.NewTempDirectory();
             string model = Write(dir, "chair.p3d", "model");
-            Write(dir, "chair.mtrl", "material");
-            string texture = Write(dir, "chair.dds", "texture");
+            Write(dir, "chair.mtrl", "Material\n{\n\tTextureMap \"wood\"\n}\n");
+            Write(dir, "wood.dds", "texture");
+            string thumbnail = Write(dir, "thumb.dds", "thumbnail");
             string target = Path.Combine(dir, "chair.compiledobject");
-            CompiledObjectFile file = new CompiledObjectFile("Chair", model, new List<string> { texture }, "", "A chair", new byte[] { 1 }, texture, "", new Dictionary<string, string>());
+            ErrorTitles report = new ErrorTitles();
 
-            Assert.True(file.Save(new ErrorTitles().Report, target));
+            Assert.True(ObjectCompiler.Compile(report.Report, target, "Chair", model, "", "A chair", new byte[] { 1 }, thumbnail, "", new Dictionary<string, string>()));
 
             CompiledObjectFile loaded = CompiledObjectFile.LoadHeader(target);
-            Assert.Equal(file.ObjectGuid, loaded.ObjectGuid);
-            Assert.Equal("Chair", loaded.Name);
-            Assert.Equal("A chair", loaded.Description);
+            Assert.Equal(new object[] { "Chair", "A chair" }, new object[] { loaded.Name, loaded.Description });
+            Assert.NotEqual(Guid.Empty, loaded.ObjectGuid);
+            Assert.Empty(report.Errors);
         }
 
         [Fact]
