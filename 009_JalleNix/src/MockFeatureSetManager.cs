@@ -17,7 +17,7 @@ namespace JalleNix
             return false;
         }
 
-        public bool IsAdvancedInteractionType(Interaction.Type type)
+        public bool IsAdvancedInteractionType(Dratavex.IO.Interaction.Type type)
         {
             return false;
         }
