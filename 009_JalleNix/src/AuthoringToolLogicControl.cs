@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using TalraTec;
 using System.Drawing;
+using static Dratavex.IO.LogicNodeBorder;
 
 namespace JalleNix
 {

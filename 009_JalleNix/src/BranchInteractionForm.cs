@@ -626,8 +626,8 @@ namespace JalleNix
         #endregion
 
         private Dratavex.Theme.Button buttonCancel;
-        private ColumnHeader columnHeaderText;
-        private ColumnHeader columnHeaderID;
+        private System.Windows.Forms.ColumnHeader columnHeaderText;
+        private System.Windows.Forms.ColumnHeader columnHeaderID;
         private Dratavex.Theme.TextBox textBoxDetailIdentifier;
         private Dratavex.Theme.GroupBox groupBoxChoiceDetails;
         private Dratavex.Theme.TextBox textBoxDetailText;
@@ -639,7 +639,7 @@ namespace JalleNix
         private Dratavex.Theme.Button buttonOptionDelete;
         private Dratavex.Theme.Button buttonOptionAdd;
         private Dratavex.Theme.GroupBox groupBoxChoices;
-        private ListView listViewChoices;
+        private System.Windows.Forms.ListView listViewChoices;
         private Dratavex.Theme.Label labelChoiceWarning;
         private Dratavex.Theme.PictureBox pictureBoxDuplicateID;
 

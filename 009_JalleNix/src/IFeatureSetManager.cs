@@ -11,7 +11,7 @@ namespace JalleNix
 	internal interface IFeatureSetManager
 	{
 		bool IsAdvancedNodeType (Type type);
-		bool IsAdvancedInteractionType (Interaction.Type type);
+		bool IsAdvancedInteractionType (Dratavex.IO.Interaction.Type type);
 
 		bool AreAdvancedFeaturesEnabled
 		{

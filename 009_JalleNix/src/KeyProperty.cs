@@ -2,6 +2,7 @@ using System;
 using System.Xml.Serialization;
 using System.Windows.Forms;
 using Dratavex.IO;
+using static Dratavex.IO.CScriptKeyboard;
 using System.Drawing.Design;
 
 namespace JalleNix

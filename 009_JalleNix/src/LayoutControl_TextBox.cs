@@ -31,8 +31,8 @@ namespace JalleNix
 		private Color color;
 		private Brush textBrush;
 
-		private Alignment.Type xAlignment;
-		private Alignment.Type yAlignment; //Text below, on or above the line. Bottom, middle, top.
+		private Dratavex.IO.Alignment.Type xAlignment;
+		private Dratavex.IO.Alignment.Type yAlignment; //Text below, on or above the line. Bottom, middle, top.
 
 		private Justification.Type justification;
 		private bool hideDuringInteraction;
@@ -168,7 +168,7 @@ namespace JalleNix
 		/// <summary>
 		/// The xAlignment of the text
 		/// </summary>
-		public Alignment.Type XAlignment
+		public Dratavex.IO.Alignment.Type XAlignment
 		{
 			get
 			{
@@ -187,7 +187,7 @@ namespace JalleNix
 		}
 
 
-		public Alignment.Type YAlignment
+		public Dratavex.IO.Alignment.Type YAlignment
 		{
 			get
 			{

@@ -29,8 +29,8 @@ namespace JalleNix
         Color color;
         Brush textBrush;
 
-        Alignment.Type xAlignment;
-        Alignment.Type yAlignment;
+        Dratavex.IO.Alignment.Type xAlignment;
+        Dratavex.IO.Alignment.Type yAlignment;
 
         Justification.Type justification;
 
@@ -198,7 +198,7 @@ namespace JalleNix
             add { alignmentChangedEvent += value; }
             remove { alignmentChangedEvent -= value; }
         }
-        public Alignment.Type XAlignment
+        public Dratavex.IO.Alignment.Type XAlignment
         {
             get { return xAlignment; }
             set
@@ -210,7 +210,7 @@ namespace JalleNix
                     alignmentChangedEvent();
             }
         }
-        public Alignment.Type YAlignment
+        public Dratavex.IO.Alignment.Type YAlignment
         {
             get { return yAlignment; }
             set

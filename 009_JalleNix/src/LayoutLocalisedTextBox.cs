@@ -38,8 +38,8 @@ namespace JalleNix
         private DratavexFont         font;
         private Color               color;
         private Brush               textBrush;
-        private Alignment.Type      xAlignment;
-        private Alignment.Type      yAlignment;
+        private Dratavex.IO.Alignment.Type      xAlignment;
+        private Dratavex.IO.Alignment.Type      yAlignment;
         private Justification.Type justification;
 
         /// <summary>
@@ -276,7 +276,7 @@ namespace JalleNix
             }
         }
 
-        public Alignment.Type XAlignment
+        public Dratavex.IO.Alignment.Type XAlignment
         {
             get
             {
@@ -294,7 +294,7 @@ namespace JalleNix
             }
         }
 
-        public Alignment.Type YAlignment
+        public Dratavex.IO.Alignment.Type YAlignment
         {
             get
             {

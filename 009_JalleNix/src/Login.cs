@@ -497,7 +497,11 @@ namespace JalleNix
         /// <param name="e"></param>
         private void Login_Shown( object sender, EventArgs e )
         {
-            SetForegroundWindow( this.Handle );
+            // user32 exists only on Windows; elsewhere (Mono) the form activates itself.
+            if( Environment.OSVersion.Platform == PlatformID.Win32NT )
+                SetForegroundWindow( this.Handle );
+            else
+                Activate();
         }
 	}
 }

@@ -9,6 +9,7 @@ using System.Windows.Forms;
 
 using Dratavex.Engine;
 using Dratavex.Error;
+using static Dratavex.IO.LogicData;
 using Dratavex.Maths;
 using Dratavex.Progress;
 using Dratavex.Resource;

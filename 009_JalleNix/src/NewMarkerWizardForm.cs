@@ -258,7 +258,7 @@ namespace JalleNix
         
         private Dratavex.Theme.Button buttonCancel;
         private System.Windows.Forms.Label labelHeading;
-        private PictureBox pictureBoxHeading;
+        private System.Windows.Forms.PictureBox pictureBoxHeading;
         private Dratavex.Theme.Label labelName;
         private Dratavex.Theme.TextBox textBoxName;
         private Dratavex.Theme.Panel page1;

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Dratavex.IO;
+using TalraTec;
 using Dratavex.Error;
 using Dratavex.Maths;
 using Dratavex.Utils;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 
 using Dratavex.IO;
+using TalraTec;
 using Dratavex.Error;
 using Dratavex.Maths;
 using Dratavex.Utils;

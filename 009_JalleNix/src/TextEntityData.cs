@@ -15,8 +15,8 @@ namespace JalleNix
         private DratavexFont font;
         private Color color;
         private bool shadow;
-        private Alignment.Type xAlignment;
-        private Alignment.Type yAlignment;
+        private Dratavex.IO.Alignment.Type xAlignment;
+        private Dratavex.IO.Alignment.Type yAlignment;
         private Justification.Type justification;
 
 
@@ -114,7 +114,7 @@ namespace JalleNix
             set { shadow = value; }
         }
 
-        public Alignment.Type XAlignment
+        public Dratavex.IO.Alignment.Type XAlignment
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get { return xAlignment; }
@@ -122,7 +122,7 @@ namespace JalleNix
             set { xAlignment = value; }
         }
 
-        public Alignment.Type YAlignment
+        public Dratavex.IO.Alignment.Type YAlignment
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get { return yAlignment; }

@@ -13,8 +13,8 @@ namespace JalleNix
         private Color color;
         private bool shadow;
         private bool optional;
-        private Alignment.Type xAlignment;
-        private Alignment.Type yAlignment;
+        private Dratavex.IO.Alignment.Type xAlignment;
+        private Dratavex.IO.Alignment.Type yAlignment;
         private Justification.Type justification;
 
         /// <summary>
@@ -106,7 +106,7 @@ namespace JalleNix
             }
         }
 
-        public Alignment.Type XAlignment
+        public Dratavex.IO.Alignment.Type XAlignment
         {
             get
             {
@@ -118,7 +118,7 @@ namespace JalleNix
             }
         }
 
-        public Alignment.Type YAlignment
+        public Dratavex.IO.Alignment.Type YAlignment
         {
             get
             {
