@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Input;
 using Drawing = System.Drawing;
-using MathsUtil = Dratavex.Maths.MathsFunctions;
 using System.Drawing.Drawing2D;
 using Dratavex.Error;
 using Dratavex.Utils;

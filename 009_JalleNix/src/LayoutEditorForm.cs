@@ -12,7 +12,6 @@ using Dratavex.Resource;
 using Dratavex.Theme;
 using Dratavex.Utils;
 using Control = Dratavex.Theme.Control;
-using Timer = Dratavex.Utils.Timer;
 
 namespace JalleNix {
     public partial class LayoutEditorForm : Dratavex.Theme.Form {

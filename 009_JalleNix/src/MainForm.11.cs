@@ -11,7 +11,6 @@ using Dratavex.Theme;
 using Dratavex.Maths;
 using Dratavex.Engine;
 using Vector3 = Dratavex.Maths.Vector3;
-using Quaternion = Dratavex.Maths.Quaternion;
 using Dratavex.IO;
 using JalleNix.Properties;
 using TalraTec;

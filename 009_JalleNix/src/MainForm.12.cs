@@ -12,8 +12,6 @@ using Dratavex.IO;
 
 using drawing = System.Drawing;
 using System.Drawing.Imaging;
-using Matrix = Dratavex.Maths.Matrix;
-using Quaternion = Dratavex.Maths.Quaternion;
 using Dratavex.Asset;
 
 

@@ -18,8 +18,6 @@ using JalleNix.Commands;
 
 using ICSharpCode.SharpZipLib.Zip;
 
-using ColorFactory = Dratavex.Maths.ColorFactory;
-using Quaternion = Dratavex.Maths.Quaternion;
 using Vector3 = Dratavex.Maths.Vector3;
 
 #endregion

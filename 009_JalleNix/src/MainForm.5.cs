@@ -8,7 +8,6 @@ using Dratavex.Utils;
 using JalleNix;
 using JalleNix.Properties;
 using ICSharpCode.SharpZipLib.Zip;
-using MaterialDefinition = Dratavex.Engine.MaterialDefinition;
 using ToolStripButton = Dratavex.Theme.ToolStripButton;
 using ToolStripMenuItem = Dratavex.Theme.ToolStripMenuItem;
 using ToolStripSeparator = Dratavex.Theme.ToolStripSeparator;
