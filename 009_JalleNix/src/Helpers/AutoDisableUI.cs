@@ -46,6 +46,8 @@ namespace JalleNix.Helpers
         public void Dispose()
         {
             Reenable(control);
+            // Already re-enabled: the finalizer must not run later on a control that may be gone.
+            GC.SuppressFinalize(this);
         }
     }
 }
