@@ -13,6 +13,12 @@ namespace JalleNix
         private string statement;
         private List<ICScriptElement> childElements;
 
+        public CScriptConditional(string statement)
+        {
+            this.statement = statement;
+            this.childElements = new List<ICScriptElement>();
+        }
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void AddChildElement(ICScriptElement childElement)
         {

@@ -15,6 +15,13 @@ public class CScriptFunction : ICScriptElement
 	
 	// Child elements within this function
 	private List<ICScriptElement> childElements;
+
+	public CScriptFunction(string functionSignature, string functionComment)
+	{
+		this.functionSignature = functionSignature;
+		this.functionComment = functionComment;
+		childElements = new List<ICScriptElement>();
+	}
 	
 	// Adds a child element to this function
 	public void AddChildElement(ICScriptElement childElement)

@@ -78,7 +78,6 @@ namespace JalleNix
 		public StringBank()
         {
             this.strings = new List<string>();
-            InitialiseInstance(this);
         }
     }
 }
