@@ -15,9 +15,14 @@ namespace Dratavex.Resource {
 
     [MethodImplAttribute(MethodImplOptions.NoInlining)]
     public EmbeddedFile(string absolutePathName) {
-      lfERLVBoIjuBMv9Ace(this);
       this.fileTime_ = File.GetLastWriteTime(absolutePathName).ToFileTime();
       resourceData_ = File.ReadAllBytes(absolutePathName);
+    }
+
+    [MethodImplAttribute(MethodImplOptions.NoInlining)]
+    protected EmbeddedFile(SerializationInfo info, StreamingContext context) {
+      this.fileTime_ = info.GetInt64("fileTime_");
+      this.resourceData_ = (byte[])info.GetValue("resourceData_", typeof(byte[]));
     }
 
     [MethodImplAttribute(MethodImplOptions.NoInlining)]

@@ -137,6 +137,21 @@ namespace Dratavex.Resource
 
         #endregion
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public EmbeddedResource(System.Guid resourceGuid, ResourcePackagePair packagePair)
+		{
+			ResourcePackageEntry entry = packagePair.GetResourceEntry(resourceGuid);
+			string pathName = (packagePair.GetResourceContext(resourceGuid) == ResourcePackagePair.Context.System)
+				? packagePair.GetSystemResourcePathName(resourceGuid)
+				: packagePair.GetUserResourcePathName(resourceGuid);
+
+			resourceGuid_ = resourceGuid;
+			name_ = entry.Name;
+			fileTime_ = entry.FileTime;
+			fileSize_ = entry.FileSize;
+			resourceData_ = File.ReadAllBytes(pathName);
+		}
+
 
 		//! Read only guid identifier of this instance.
 		System.Guid resourceGuid_ = new Guid();

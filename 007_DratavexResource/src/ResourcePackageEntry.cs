@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Runtime.CompilerServices;
 
 namespace Dratavex.Resource {
@@ -13,8 +15,19 @@ namespace Dratavex.Resource {
     }
 
     [MethodImplAttribute(MethodImplOptions.NoInlining)]
+    internal ResourcePackageEntry(string pathName, FileTimeLocation fileTimeLocation) {
+      this.name_ = Path.GetFileName(pathName);
+      this.filesize_ = new FileInfo(pathName).Length;
+      if (fileTimeLocation == FileTimeLocation.FileWriteTime) {
+        this.filetime_ = File.GetLastWriteTime(pathName).ToFileTime();
+      }
+      else {
+        this.filetime_ = DateTime.Now.ToFileTime();
+      }
+    }
+
+    [MethodImplAttribute(MethodImplOptions.NoInlining)]
     public ResourcePackageEntry(string name, long fileTime, long filesize) {
-      c(this);
       this.filesize_ = filesize;
       this.name_ = name;
       this.filetime_ = fileTime;

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Collections.Generic;
-using Dratavex.Common;
 
 namespace Dratavex.Resource {
   public class ResourcePackagePair {
@@ -9,6 +8,23 @@ namespace Dratavex.Resource {
     private ResourcePackageFile systemPackageFile;
     private ResourcePackageFile userPackageFile;
     private List<ResourcePackageFile> packageFiles;
+
+    [MethodImplAttribute(MethodImplOptions.NoInlining)]
+    public ResourcePackagePair(string systemIndexPathName, string userIndexPathName) {
+      this.systemPackageFile = OpenOrCreate(systemIndexPathName, ResourcePackageFile.Context.System);
+      this.userPackageFile = OpenOrCreate(userIndexPathName, ResourcePackageFile.Context.User);
+      this.packageFiles = new List<ResourcePackageFile>();
+      this.packageFiles.Add(this.systemPackageFile);
+      this.packageFiles.Add(this.userPackageFile);
+    }
+
+    [MethodImplAttribute(MethodImplOptions.NoInlining)]
+    private static ResourcePackageFile OpenOrCreate(string pathName, ResourcePackageFile.Context context) {
+      if (System.IO.File.Exists(pathName)) {
+        return ResourcePackageFile.Load(pathName);
+      }
+      return ResourcePackageFile.Create(pathName, context);
+    }
 
     public enum Context {
       System,
