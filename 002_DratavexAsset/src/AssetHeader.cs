@@ -23,6 +23,16 @@ namespace Dratavex.Asset
         #region "Constructors/Destructors"
 
         [MethodImpl(MethodImplOptions.NoInlining)]
+        public AssetHeader(string originalRelativePathName, string name, string description, byte[] thumbnail, AssetType assetType)
+        {
+            originalRelativePathName_ = originalRelativePathName;
+            name_ = name;
+            description_ = description;
+            thumbnail_ = thumbnail;
+            assetType_ = assetType;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public AssetHeader(SerializationInfo info, StreamingContext context)
         {
             var ver = info.GetUInt32("version");

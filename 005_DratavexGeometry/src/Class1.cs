@@ -53,6 +53,31 @@ namespace Dratavex.Geometry
 		List<Triangle> triangles;
 
 		/// <summary>
+		/// The material name is kept as 32 characters, padded with NULs, as the model file stores it.
+		/// </summary>
+		public RenderCommandBuilder(string name, string texturePathName, Transparentcy transparentcy, VertexFormat vertexFormat)
+		{
+			this.name = name;
+			this.materialName = new char[32];
+			for (int index = 0; index < materialName.Length; index++)
+			{
+				if (index < name.Length)
+				{
+					materialName[index] = name[index];
+				}
+				else
+				{
+					materialName[index] = '\0';
+				}
+			}
+			this.texturePathName = texturePathName;
+			this.primitiveType = PrimitiveType.TriList;
+			this.transparentcy = transparentcy;
+			this.vertexFormat = vertexFormat;
+			this.triangles = new List<Triangle>();
+		}
+
+		/// <summary>
 		/// A null vertex fails its type check, so it raises the same FormatException as a vertex of
 		/// the wrong type.
 		/// </summary>

@@ -11,6 +11,17 @@ namespace Dratavex.Geometry
         protected byte green;
         protected byte blue;
         protected byte alpha;
+
+        public ColouredVertex(float x, float y, float z, float u, float v, byte red, byte green, byte blue, byte alpha)
+        {
+            SetPosition(x, y, z);
+            this.u = u;
+            this.v = v;
+            this.red = red;
+            this.green = green;
+            this.blue = blue;
+            this.alpha = alpha;
+        }
         /// <summary>
         /// Keep the field order in line with the stride and with the colour flag in the header.
         /// </summary>

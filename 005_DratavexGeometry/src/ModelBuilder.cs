@@ -16,6 +16,13 @@ namespace Dratavex.Geometry
 
         private VertexFormat vertexFormat;
         private List<RenderCommandBuilder> renderCommandBuilders;
+
+        public ModelBuilder(VertexFormat vertexFormat)
+        {
+            this.vertexFormat = vertexFormat;
+            this.renderCommandBuilders = new List<RenderCommandBuilder>();
+        }
+
         /// <summary>
         /// The builder is added to the list at once, so the order of creation sets the order of
         /// meshes in the file.
