@@ -31,6 +31,46 @@ namespace Dratavex.IO
 			info.AddValue("interactionDistance", interactionDistance);
 			info.AddValue("version", currentVersion);
 		}
+
+		/// <summary>
+		/// Refers to an already loaded compiled billboard file at pathName.
+		/// </summary>
+		public BillboardData(string pathName, CompiledBillboardFile compiledBillboardFile)
+		{
+			this.billboardFilePath = pathName;
+			this.assetGuid = compiledBillboardFile.AssetGuid;
+		}
+
+		public BillboardData(string billboardFilePath, Guid displayNameStringGuid, Guid descriptionStringGuid, Guid inventoryDescriptionStringGuid, bool isCollidable, bool isVisible, string radarDisplay, Guid videoResourceGuid, float interactionDistance)
+		{
+			UpdateBillboardFilePath(billboardFilePath);
+			this.displayNameStringGuid = displayNameStringGuid;
+			this.descriptionStringGuid = descriptionStringGuid;
+			this.inventoryDescriptionStringGuid = inventoryDescriptionStringGuid;
+			this.isCollidable = isCollidable;
+			this.isVisible = isVisible;
+			this.radarDisplay = radarDisplay;
+			this.videoResourceGuid = videoResourceGuid;
+			this.interactionDistance = interactionDistance;
+		}
+
+		private BillboardData(SerializationInfo info, StreamingContext context)
+		{
+			billboardFilePath = info.GetString("billboardFilePath");
+			this.assetGuid = (Guid)info.GetValue("assetGuid", typeof(Guid));
+			displayNameStringGuid = (Guid)info.GetValue("displayNameStringGuid", typeof(Guid));
+			descriptionStringGuid = (Guid)info.GetValue("descriptionStringGuid", typeof(Guid));
+			inventoryDescriptionStringGuid = (Guid)info.GetValue("inventoryDescriptionStringGuid", typeof(Guid));
+			isCollidable = info.GetBoolean("isCollidable");
+			isVisible = info.GetBoolean("isVisible");
+			radarDisplay = info.GetString("radarDisplay");
+			videoResourceGuid = (Guid)info.GetValue("videoResourceGuid", typeof(Guid));
+			translation = (Position)info.GetValue("translation", typeof(Position));
+			rotationAngles = (Vector3)info.GetValue("rotationAngles", typeof(Vector3));
+			scale = (Vector3)info.GetValue("scale", typeof(Vector3));
+			interaction = info.GetString("interaction");
+			interactionDistance = info.GetSingle("interactionDistance");
+		}
 		#endregion
 
 		#region Public Methods
