@@ -205,5 +205,36 @@ namespace Dratavex.Tests
             Assert.Equal(new[] { "a.txt", "renamed.txt" }, loaded.PackFileEntryHeaders.ConvertAll(e => e.RelativePathName.TrimEnd('\0')));
             Assert.Equal(new uint[] { 5, 6 }, loaded.PackFileEntryHeaders.ConvertAll(e => e.Size));
         }
+
+        [Fact]
+        public void JourneyAndSceneSavedToDiskLoadBack()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            LearningJourneyFile journey = new LearningJourneyFile(Path.Combine(dir, "j.journey"), Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid());
+            journey.SceneFileInfo.Add(new SceneInfo("one.scene", "one", Guid.NewGuid()));
+            journey.SceneFileInfo.Add(new SceneInfo("two.scene", "two", Guid.NewGuid()));
+            journey.Locales.Add(Guid.NewGuid(), new LocaleInfo("French", "Prendre", "Partir"));
+            journey.LogicVariables.Add(new LogicVariableData(LogicVariableData.ContextType.Journey, "score", LogicVariableData.VariableType.WholeNumber));
+            journey.Save(journey.PathName);
+
+            LearningJourneyFile journeyBack = LearningJourneyFile.Load(journey.PathName, null, null, null, null, null, null);
+            Assert.Equal(new[] { "one", "two" }, journeyBack.SceneFileInfo.ConvertAll(s => s.SceneName));
+            Assert.Equal(2, journeyBack.Locales.Count);
+            Assert.Equal("score", journeyBack.LogicVariables[0].Name);
+            Assert.Equal(journey.JourneyGuid, journeyBack.JourneyGuid);
+
+            SceneFile scene = new SceneFile(journey.CurrentLocaleGuid, Path.Combine(dir, "one.scene"), "room.environment", "hero.character");
+            scene.MarkerData.Add("m", new MarkerData("m"));
+            scene.CameraData.Add("c", new CameraData(CameraData.CameraType.User));
+            scene.InteractionData.Add("talk", new CommunicationInteractionData());
+            scene.Save(scene.PathName);
+
+            SceneFile sceneBack = SceneFile.Load(scene.PathName, null, null, null, null, null, null, null, null, null);
+            Assert.Equal(scene.SceneGuid, sceneBack.SceneGuid);
+            Assert.Equal("room.environment", sceneBack.EnvironmentData.EnvironmentFilePath);
+            Assert.Equal("hero.character", sceneBack.PlayerCharacterData.CharacterFilePath);
+            Assert.True(sceneBack.MarkerData.ContainsKey("m") && sceneBack.CameraData.ContainsKey("c"));
+            Assert.IsType<CommunicationInteractionData>(sceneBack.InteractionData["talk"]);
+        }
     }
 }
