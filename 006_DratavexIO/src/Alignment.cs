@@ -39,13 +39,5 @@ namespace Dratavex.IO
               return "Centre";
         }
       }
-
-      /// <summary>
-      /// Rounds value up to the next multiple of boundary, e.g. 5 to 8 for a boundary of 4.
-      /// </summary>
-      public static uint AlignValueToNextBoundary(uint value, uint boundary)
-      {
-        return ((value + boundary - 1) / boundary) * boundary;
-      }
 	}
 }

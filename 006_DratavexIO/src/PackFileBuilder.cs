@@ -81,7 +81,7 @@ namespace Dratavex.IO
                 {
                     path = StringHelper.RemoveICaseSubStringFromStart(file, rootDirectory);
                 }
-                nameSize = Alignment.AlignValueToNextBoundary(
+                nameSize = BoundaryAlignment.AlignValueToNextBoundary(
                     (uint)(path.Length + 1), 4);
                 FileInfo fileInfo = new FileInfo(file);
                 entrySize = (uint)fileInfo.Length;

@@ -31,8 +31,8 @@ namespace JalleNix
 		private Color color;
 		private Brush textBrush;
 
-		private Dratavex.IO.Alignment.Type xAlignment;
-		private Dratavex.IO.Alignment.Type yAlignment; //Text below, on or above the line. Bottom, middle, top.
+		private Alignment.Type xAlignment;
+		private Alignment.Type yAlignment; //Text below, on or above the line. Bottom, middle, top.
 
 		private Justification.Type justification;
 		private bool hideDuringInteraction;
@@ -168,7 +168,7 @@ namespace JalleNix
 		/// <summary>
 		/// The xAlignment of the text
 		/// </summary>
-		public Dratavex.IO.Alignment.Type XAlignment
+		public Alignment.Type XAlignment
 		{
 			get
 			{
@@ -187,7 +187,7 @@ namespace JalleNix
 		}
 
 
-		public Dratavex.IO.Alignment.Type YAlignment
+		public Alignment.Type YAlignment
 		{
 			get
 			{

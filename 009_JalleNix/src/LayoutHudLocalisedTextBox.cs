@@ -29,8 +29,8 @@ namespace JalleNix
         Color color;
         Brush textBrush;
 
-        Dratavex.IO.Alignment.Type xAlignment;
-        Dratavex.IO.Alignment.Type yAlignment;
+        Alignment.Type xAlignment;
+        Alignment.Type yAlignment;
 
         Justification.Type justification;
 
@@ -198,7 +198,7 @@ namespace JalleNix
             add { alignmentChangedEvent += value; }
             remove { alignmentChangedEvent -= value; }
         }
-        public Dratavex.IO.Alignment.Type XAlignment
+        public Alignment.Type XAlignment
         {
             get { return xAlignment; }
             set
@@ -210,7 +210,7 @@ namespace JalleNix
                     alignmentChangedEvent();
             }
         }
-        public Dratavex.IO.Alignment.Type YAlignment
+        public Alignment.Type YAlignment
         {
             get { return yAlignment; }
             set

@@ -38,8 +38,8 @@ namespace JalleNix
         private DratavexFont         font;
         private Color               color;
         private Brush               textBrush;
-        private Dratavex.IO.Alignment.Type      xAlignment;
-        private Dratavex.IO.Alignment.Type      yAlignment;
+        private Alignment.Type      xAlignment;
+        private Alignment.Type      yAlignment;
         private Justification.Type justification;
 
         /// <summary>
@@ -276,7 +276,7 @@ namespace JalleNix
             }
         }
 
-        public Dratavex.IO.Alignment.Type XAlignment
+        public Alignment.Type XAlignment
         {
             get
             {
@@ -294,7 +294,7 @@ namespace JalleNix
             }
         }
 
-        public Dratavex.IO.Alignment.Type YAlignment
+        public Alignment.Type YAlignment
         {
             get
             {

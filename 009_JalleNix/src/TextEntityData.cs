@@ -15,8 +15,8 @@ namespace JalleNix
         private DratavexFont font;
         private Color color;
         private bool shadow;
-        private Dratavex.IO.Alignment.Type xAlignment;
-        private Dratavex.IO.Alignment.Type yAlignment;
+        private Alignment.Type xAlignment;
+        private Alignment.Type yAlignment;
         private Justification.Type justification;
 
 
@@ -114,7 +114,7 @@ namespace JalleNix
             set { shadow = value; }
         }
 
-        public Dratavex.IO.Alignment.Type XAlignment
+        public Alignment.Type XAlignment
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get { return xAlignment; }
@@ -122,7 +122,7 @@ namespace JalleNix
             set { xAlignment = value; }
         }
 
-        public Dratavex.IO.Alignment.Type YAlignment
+        public Alignment.Type YAlignment
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get { return yAlignment; }

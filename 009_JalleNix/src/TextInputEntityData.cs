@@ -17,8 +17,8 @@ namespace JalleNix
         private DratavexFont font;
         private Color color;
         private bool shadow;
-        private Dratavex.IO.Alignment.Type xAlignment;
-        private Dratavex.IO.Alignment.Type yAlignment;
+        private Alignment.Type xAlignment;
+        private Alignment.Type yAlignment;
         private int maxLength;
         private float cursorFlashFrequency;
 
@@ -106,8 +106,8 @@ namespace JalleNix
         public DratavexFont Font { get { return font; } set { font = value; } }
         public Color Color { get { return color; } set { color = value; } }
         public bool Shadow { get { return shadow; } set { shadow = value; } }
-        public Dratavex.IO.Alignment.Type XAlignment { get { return xAlignment; } set { xAlignment = value; } }
-        public Dratavex.IO.Alignment.Type YAlignment { get { return yAlignment; } set { yAlignment = value; } }
+        public Alignment.Type XAlignment { get { return xAlignment; } set { xAlignment = value; } }
+        public Alignment.Type YAlignment { get { return yAlignment; } set { yAlignment = value; } }
         public int MaxLength { get { return maxLength; } set { maxLength = value; } }
         public float CursorFlashFrequency { get { return cursorFlashFrequency; } set { cursorFlashFrequency = value; } }
     }

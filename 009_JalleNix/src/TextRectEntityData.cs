@@ -13,8 +13,8 @@ namespace JalleNix
         private Color color;
         private bool shadow;
         private bool optional;
-        private Dratavex.IO.Alignment.Type xAlignment;
-        private Dratavex.IO.Alignment.Type yAlignment;
+        private Alignment.Type xAlignment;
+        private Alignment.Type yAlignment;
         private Justification.Type justification;
 
         /// <summary>
@@ -106,7 +106,7 @@ namespace JalleNix
             }
         }
 
-        public Dratavex.IO.Alignment.Type XAlignment
+        public Alignment.Type XAlignment
         {
             get
             {
@@ -118,7 +118,7 @@ namespace JalleNix
             }
         }
 
-        public Dratavex.IO.Alignment.Type YAlignment
+        public Alignment.Type YAlignment
         {
             get
             {
