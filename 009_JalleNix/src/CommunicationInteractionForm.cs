@@ -23,8 +23,8 @@ namespace JalleNix
 				Text = pageToCopy.Text;
 			}
 		
-			private PictureBox pictureBox;
-			public PictureBox PictureBox
+			private Dratavex.Theme.PictureBox pictureBox;
+			public Dratavex.Theme.PictureBox PictureBox
 			{
 				get { return pictureBox; }
 				set { pictureBox = value; }
@@ -160,7 +160,7 @@ namespace JalleNix
 		{
 			int pageIndex = pages.Count;
 
-			PictureBox newPictureBox = new PictureBox();
+			Dratavex.Theme.PictureBox newPictureBox = new Dratavex.Theme.PictureBox();
 			// Thumbnails are stacked vertically by index, e.g. index 2 sits at y = 7 + (64 + 7) *
 			// 2 = 149.
 			Point newPicturePos = new Point( pagePaddingSizeX, pagePaddingSizeY + ( previewSizeY + pagePaddingSizeY ) * pageIndex );

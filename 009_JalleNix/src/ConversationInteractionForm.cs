@@ -20,12 +20,12 @@ namespace JalleNix
             /// <summary>
             /// The preview box is shared with the copy, not duplicated.
             /// </summary>
-            private PictureBox pictureBox;
+            private Dratavex.Theme.PictureBox pictureBox;
             private int speaker;
             private Guid textGuid;
             private string text;
 
-            public PictureBox PictureBox
+            public Dratavex.Theme.PictureBox PictureBox
             {
                 get { return pictureBox; }
                 set { pictureBox = value; }
@@ -550,7 +550,7 @@ namespace JalleNix
             int i = pages.Count;
 
             // Create a picture box.
-            PictureBox pictureBox = new PictureBox();
+            Dratavex.Theme.PictureBox pictureBox = new Dratavex.Theme.PictureBox();
             // Previews are stacked vertically at a fixed pitch of 128 + 7 = 135 pixels, so page 2
             // sits at y = 7 + 135 * 2 = 277.
             pictureBox.Location = new Point(pagePaddingSizeX, pagePaddingSizeY + (previewSize + pagePaddingSizeY) * i);

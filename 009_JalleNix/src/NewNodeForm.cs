@@ -70,7 +70,7 @@ namespace JalleNix
 
         // Form var
         private Dratavex.Theme.GroupBox groupBoxNodeTypes;
-        private TreeView treeViewNodeTypes;
+        private Dratavex.Theme.TreeView treeViewNodeTypes;
         private Dratavex.Theme.GroupBox groupBoxDescription;
         private Dratavex.Theme.TextBox textBoxDescription;
         private Dratavex.Theme.Button buttonCreate;
@@ -108,7 +108,7 @@ namespace JalleNix
         private void InitializeComponent()
         {
             groupBoxNodeTypes = new Dratavex.Theme.GroupBox();
-            treeViewNodeTypes = new TreeView();
+            treeViewNodeTypes = new Dratavex.Theme.TreeView();
             groupBoxDescription = new Dratavex.Theme.GroupBox();
             textBoxDescription = new Dratavex.Theme.TextBox();
             buttonCreate = new Dratavex.Theme.Button();

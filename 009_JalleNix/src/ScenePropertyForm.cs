@@ -126,8 +126,8 @@ namespace JalleNix
         {
             this.buttonOK = new Dratavex.Theme.Button();
             this.buttonCancel = new Dratavex.Theme.Button();
-            this.listViewScenes = new ListView();
-            this.columnHeader1 = new ColumnHeader();
+            this.listViewScenes = new Dratavex.Theme.ListView();
+            this.columnHeader1 = new Dratavex.Theme.ColumnHeader();
             this.SuspendLayout();
             // 
             // buttonCancel
@@ -162,7 +162,7 @@ namespace JalleNix
             this.listViewScenes.Anchor = ((AnchorStyles) ((((AnchorStyles.Top | AnchorStyles.Bottom)
                                                             | AnchorStyles.Left)
                                                            | AnchorStyles.Right)));
-            this.listViewScenes.Columns.AddRange(new ColumnHeader[] {
+            this.listViewScenes.Columns.AddRange(new Dratavex.Theme.ColumnHeader[] {
                                                                         this.columnHeader1});
             this.listViewScenes.FullRowSelect = true;
             this.listViewScenes.Location = new Point(12, 12);
@@ -210,8 +210,8 @@ namespace JalleNix
 
         private Dratavex.Theme.Button buttonOK;
         private Dratavex.Theme.Button buttonCancel;
-        private ListView listViewScenes;
-        private ColumnHeader columnHeader1;
+        private Dratavex.Theme.ListView listViewScenes;
+        private Dratavex.Theme.ColumnHeader columnHeader1;
 
         #endregion
     }
