@@ -114,5 +114,14 @@ namespace Dratavex.IO
 			info.AddValue("version", currentVersion);
 			info.AddValue("layoutData", layoutData);
 		}
+
+		public CustomInteractionData()
+		{
+		}
+
+		private CustomInteractionData(SerializationInfo info, StreamingContext context)
+		{
+			layoutData = (LayoutFileData)info.GetValue("layoutData", typeof(LayoutFileData));
+		}
 	}
 }

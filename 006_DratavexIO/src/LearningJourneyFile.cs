@@ -8,7 +8,6 @@ using System.Windows.Forms;
 
 using Dratavex.Theme;
 using Dratavex.Resource;
-using Dratavex.Common;
 using Dratavex.Utils;
 
 namespace Dratavex.IO
@@ -190,6 +189,64 @@ namespace Dratavex.IO
 			info.AddValue("embeddedResources", embeddedResources);
 			info.AddValue("configSettings", configSettings);
 			info.AddValue("defaultSceneSettings", defaultSceneSettings);
+		}
+
+		/// <summary>
+		/// A new journey at pathName using the given theme layouts, with one default locale.
+		/// </summary>
+		public LearningJourneyFile(string pathName, Guid collectionLayoutGuid, Guid communicationLayoutGuid, Guid conversationLayoutGuid, Guid inventoryGuid, Guid hudGuid, Guid loadingScreenGuid)
+		{
+			this.pathName = pathName;
+			this.journeyGuid = Guid.NewGuid();
+			this.loadedVersion = currentVersion;
+			this.isDirty = true;
+			this.sceneFileInfo = new List<SceneInfo>();
+			this.counterData = new List<CounterData>();
+			this.logicVariableData = new List<LogicVariableData>();
+			this.lastExportedPlatform = "Standalone";
+			this.locales = new Dictionary<Guid, LocaleInfo>();
+			this.currentLocaleGuid = Guid.NewGuid();
+			this.locales.Add(currentLocaleGuid, new LocaleInfo(defaultLocaleName, defaultCollectText, defaultLeaveText));
+			this.lastExportedLocaleGuid = currentLocaleGuid;
+			this.collectionLayoutGuid = collectionLayoutGuid;
+			this.communicationLayoutGuid = communicationLayoutGuid;
+			this.conversationLayoutGuid = conversationLayoutGuid;
+			this.inventoryGuid = inventoryGuid;
+			this.hudGuid = hudGuid;
+			this.loadingScreenGuid = loadingScreenGuid;
+			this.embeddedResources = new SortedDictionary<Guid, EmbeddedResource>();
+			this.configSettings = new ConfigSettings();
+			this.defaultSceneSettings = new DefaultSceneSettings();
+		}
+
+		private LearningJourneyFile(SerializationInfo info, StreamingContext context)
+		{
+			string loadedFileID = info.GetString("fileID");
+			if (loadedFileID != fileID)
+			{
+				throw new ApplicationException("invalid fileID when loading journey file");
+			}
+
+			loadedVersion = info.GetUInt32("version");
+			journeyGuid = (Guid)info.GetValue("journeyGuid", typeof(Guid));
+			lastEditedScene = (Guid)info.GetValue("lastEditedScene", typeof(Guid));
+			sceneFileInfo = (List<SceneInfo>)info.GetValue("sceneFileInfo", typeof(List<SceneInfo>));
+			counterData = (List<CounterData>)info.GetValue("counterData", typeof(List<CounterData>));
+			logicVariableData = (List<LogicVariableData>)info.GetValue("logicVariableData", typeof(List<LogicVariableData>));
+			lastExportDirectory = info.GetString("lastExportDirectory");
+			locales = (Dictionary<Guid, LocaleInfo>)info.GetValue("locales", typeof(Dictionary<Guid, LocaleInfo>));
+			currentLocaleGuid = (Guid)info.GetValue("currentLocaleGuid", typeof(Guid));
+			lastExportedLocaleGuid = (Guid)info.GetValue("lastExportedLocaleGuid", typeof(Guid));
+			lastExportedPlatform = info.GetString("lastExportedPlatform");
+			collectionLayoutGuid = (Guid)info.GetValue("collectionLayoutGuid", typeof(Guid));
+			conversationLayoutGuid = (Guid)info.GetValue("conversationLayoutGuid", typeof(Guid));
+			communicationLayoutGuid = (Guid)info.GetValue("communicationLayoutGuid", typeof(Guid));
+			hudGuid = (Guid)info.GetValue("hudGuid", typeof(Guid));
+			loadingScreenGuid = (Guid)info.GetValue("loadingScreenGuid", typeof(Guid));
+			inventoryGuid = (Guid)info.GetValue("inventoryGuid", typeof(Guid));
+			embeddedResources = (SortedDictionary<Guid, EmbeddedResource>)info.GetValue("embeddedResources", typeof(SortedDictionary<Guid, EmbeddedResource>));
+			configSettings = (ConfigSettings)info.GetValue("configSettings", typeof(ConfigSettings));
+			defaultSceneSettings = (DefaultSceneSettings)info.GetValue("defaultSceneSettings", typeof(DefaultSceneSettings));
 		}
 
 		#endregion

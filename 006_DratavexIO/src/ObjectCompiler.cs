@@ -224,7 +224,7 @@ namespace Dratavex.IO
 			{
 				// Each texture name is resolved to a .dds file in the model's folder. For example,
 				// model "C:\m\chair.obj" with TextureMap "wood" gives "C:\m\wood.dds".
-				string filePathName = string.Format("{0}\\{1}.dds", Path.GetDirectoryName(modelPathName), textureFileName);
+				string filePathName = Path.Combine(Path.GetDirectoryName(modelPathName), textureFileName + ".dds");
 				texturePathNames.Add(filePathName);
 			}
 		}
@@ -236,7 +236,7 @@ namespace Dratavex.IO
 		/// </summary>
 		private static void GetTextureFileNamesFromScriptNode(ScriptNode scriptNode, List<string> textureFileNames)
 		{
-			if (scriptNode.Tokens.Count == 2 && scriptNode.Tokens[0].Type == Token.TokenType.STRING && scriptNode.Tokens[0].Value == "TextureMap" && scriptNode.Tokens[1].Type == Token.TokenType.QUOTED_STRING)
+			if (scriptNode.Tokens.Count == 2 && scriptNode.Tokens[0].Type == Token.TokenType.KEYWORD && scriptNode.Tokens[0].Value == "TextureMap" && scriptNode.Tokens[1].Type == Token.TokenType.STRING)
 			{
 				string textureName = scriptNode.Tokens[1].Value;
 

@@ -28,6 +28,20 @@ namespace Dratavex.IO
 			info.AddValue( "sceneName", this.sceneName );
 			info.AddValue( "sceneGuid", this.sceneGuid );
 		}
+
+		public SceneInfo( string relativePathName, string sceneName, Guid sceneGuid )
+		{
+			this.relativePathName = relativePathName;
+			this.sceneName = sceneName;
+			this.sceneGuid = sceneGuid;
+		}
+
+		private SceneInfo(SerializationInfo info, StreamingContext context)
+		{
+			this.relativePathName = info.GetString("relativePathName");
+			this.sceneName = info.GetString("sceneName");
+			this.sceneGuid = (Guid)info.GetValue("sceneGuid", typeof(Guid));
+		}
 		#endregion
 		
 		#region Accessors
