@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using Dratavex.Geometry;
+using Dratavex.IO;
 using Dratavex.Resource;
 using Xunit;
 
@@ -8,6 +10,44 @@ namespace Dratavex.Tests
 {
     public class GeometryResourceAssetTests
     {
+        [Fact]
+        public void ModelBuiltFromTwoTrianglesReadsBackWithModelFile()
+        {
+            string dir = TestPaths.NewTempDirectory(), texture = Path.Combine(dir, "tex", "wall.dds");
+            Directory.CreateDirectory(Path.GetDirectoryName(texture));
+            File.WriteAllBytes(texture, new byte[] { 1, 2, 3 });
+            string model = Path.Combine(dir, "out", "quad.model");
+            Directory.CreateDirectory(Path.GetDirectoryName(model));
+
+            ModelBuilder builder = new ModelBuilder(VertexFormat.Coloured);
+            RenderCommandBuilder commands = builder.CreateRenderCommandBuilder("QuadMaterial", texture, Transparentcy.Opaque);
+            ColouredVertex a = new ColouredVertex(-1, 1, 0, 0, 0, 255, 0, 0, 255), b = new ColouredVertex(1, 1, 0, 1, 0, 0, 255, 0, 255);
+            ColouredVertex c = new ColouredVertex(1, -1, 0, 1, 1, 0, 0, 255, 255), d = new ColouredVertex(-1, -1, 0, 0, 1, 9, 9, 9, 9);
+            commands.AddTriangle(a, b, c);
+            commands.AddTriangle(a, c, d);
+            Assert.Throws<FormatException>(() => commands.AddTriangle(a, b, new NormalVertex()));
+            builder.Build(model);
+
+            ModelFile file = ModelFile.Load(model);
+            Assert.Equal(6u, file.Header.VertexCount);
+            Assert.Equal(6u, file.Header.IndexCount);
+            Assert.Equal(1u, file.Header.ColourCount);
+            Assert.Equal(128u, file.Header.VerticesOffset);
+            Assert.Equal(128u + 6 * 24, file.Header.IndicesOffset);
+            Assert.Equal(128u + 6 * 24 + 6 * 2, file.Header.RenderCommandsOffset);
+            RenderCommandData command = Assert.Single(file.RenderCommands);
+            Assert.Equal("QuadMaterial".PadRight(32, '\0'), command.MaterialName);
+            Assert.Equal(6u, command.NumVertices);
+            Assert.Equal(2u, command.NumTriangles);
+
+            byte[] bytes = File.ReadAllBytes(model);
+            Assert.Equal(1f, BitConverter.ToSingle(bytes, 128 + 24 * 4)); // the second triangle's second vertex is c
+            Assert.Equal(new byte[] { 9, 9, 9, 9 }, bytes.Skip(128 + 24 * 5 + 20).Take(4));
+            Assert.Equal(5, BitConverter.ToUInt16(bytes, 128 + 6 * 24 + 10));
+            Assert.Contains("Material \"QuadMaterial\"", File.ReadAllText(Path.Combine(dir, "out", "quad.mtrl")));
+            Assert.True(File.Exists(Path.Combine(dir, "out", "wall.dds")));
+        }
+
         [Fact]
         public void ResourcePackageWritesTwoFilesAndReadsThemBack()
         {
