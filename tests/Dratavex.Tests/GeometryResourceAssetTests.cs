@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Dratavex.Asset;
+using Dratavex.Error;
 using Dratavex.Geometry;
 using Dratavex.IO;
 using Dratavex.Resource;
@@ -102,6 +105,34 @@ namespace Dratavex.Tests
             string extracted = Path.Combine(dir, "x.txt");
             pair.ExtractResource(gs, extracted, true);
             Assert.Equal("system", File.ReadAllText(extracted));
+        }
+    
+        [Fact]
+        public void AssetPackageBuiltFromObjectReadsBack()
+        {
+            string root = TestPaths.NewTempDirectory() + Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(Path.Combine(root, "Objects"));
+            foreach (string name in new[] { "crate.model", "crate.mtrl", "crate.dds", "thumb.dds", "notes.txt" })
+                File.WriteAllText(Path.Combine(root, name), name);
+            string objectPath = Path.Combine(root, "Objects", "Crate.compiledobject");
+            IReport report = ReportFactory.CreateReportForm();
+            CompiledObjectFile objectFile = new CompiledObjectFile("Crate", Path.Combine(root, "crate.model"), new List<string> { Path.Combine(root, "crate.dds") },
+                "", "A crate", new byte[] { 7, 8 }, Path.Combine(root, "thumb.dds"), "", new Dictionary<string, string>());
+            Assert.True(objectFile.Save(report, objectPath));
+            string packagePath = Path.Combine(root, "crate.assetpackage");
+
+            AssetPackageBuilder.Build(report, root, new[] { objectPath, objectPath, Path.Combine(root, "notes.txt") }, packagePath);
+            Assert.True(report.HasErrors()); // the duplicate and the unknown extension are reported, the object still goes in
+
+            AssetPackageFile package = AssetPackageFile.LoadHeaders(packagePath);
+            KeyValuePair<Guid, AssetHeader> entry = Assert.Single(package.AssetHeaders);
+            Assert.Equal(objectFile.AssetGuid, entry.Key);
+            Assert.Equal(("Crate", "A crate", AssetHeader.AssetType.Object), (entry.Value.Name, entry.Value.Description, entry.Value.Type));
+            Assert.Equal(Path.Combine("Objects", "Crate.compiledobject"), entry.Value.OriginalRelativePathName);
+            Assert.Equal(new byte[] { 7, 8 }, entry.Value.Thumbnail);
+            Assert.Throws<ApplicationException>(() => package.GetAssetData(entry.Key));
+            package.Load();
+            Assert.Equal(File.ReadAllBytes(objectPath), package.GetAssetData(entry.Key));
         }
     }
 }
