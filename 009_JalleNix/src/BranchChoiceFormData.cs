@@ -13,6 +13,13 @@ namespace JalleNix
         private Guid textGuid = Guid.Empty;
         private string text = null;
 
+        public BranchChoiceFormData(string identifier, Guid textGuid, string text)
+        {
+            this.identifier = identifier;
+            this.textGuid = textGuid;
+            this.text = text;
+        }
+
         public string Identifier
         {
             get

@@ -23,6 +23,16 @@ namespace JalleNix
         private string interactionName;
         private BranchInteractionData interactionData;
 
+        public BranchInteractionForm(LearningJourneyFile journeyFile, SceneFile sceneFile, InteractionManager interactionManager, string interactionName)
+        {
+            InitializeComponent();
+
+            this.journeyFile = journeyFile;
+            this.sceneFile = sceneFile;
+            this.interactionManager = interactionManager;
+            this.interactionName = interactionName;
+        }
+
         public string InteractionName
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -626,8 +636,8 @@ namespace JalleNix
         #endregion
 
         private Dratavex.Theme.Button buttonCancel;
-        private ColumnHeader columnHeaderText;
-        private ColumnHeader columnHeaderID;
+        private System.Windows.Forms.ColumnHeader columnHeaderText;
+        private System.Windows.Forms.ColumnHeader columnHeaderID;
         private Dratavex.Theme.TextBox textBoxDetailIdentifier;
         private Dratavex.Theme.GroupBox groupBoxChoiceDetails;
         private Dratavex.Theme.TextBox textBoxDetailText;
@@ -639,7 +649,7 @@ namespace JalleNix
         private Dratavex.Theme.Button buttonOptionDelete;
         private Dratavex.Theme.Button buttonOptionAdd;
         private Dratavex.Theme.GroupBox groupBoxChoices;
-        private ListView listViewChoices;
+        private System.Windows.Forms.ListView listViewChoices;
         private Dratavex.Theme.Label labelChoiceWarning;
         private Dratavex.Theme.PictureBox pictureBoxDuplicateID;
 

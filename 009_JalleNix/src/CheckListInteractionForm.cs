@@ -27,9 +27,6 @@ namespace JalleNix
 
             headings = new List<TextBox>();
 
-            // InitializeForm runs before InitializeComponent. The themed controls do not exist yet
-            // at that point.
-            InitializeForm(this);
             InitializeComponent();
             this.journeyFile = journeyFile;
         }

@@ -15,6 +15,13 @@ namespace JalleNix
         /// </summary>
         bool shouldBeChecked;
 
+        public CheckListOptionFormData(Guid textGuid, string text, bool shouldBeChecked)
+        {
+            this.textGuid = textGuid;
+            this.text = text;
+            this.shouldBeChecked = shouldBeChecked;
+        }
+
         public Guid TextGuid { get { return this.textGuid; } }
 
         public string Text

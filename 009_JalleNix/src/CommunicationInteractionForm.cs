@@ -12,6 +12,11 @@ namespace JalleNix
 	{
 		internal partial class InternalCommunicationPageData
 		{
+			public InternalCommunicationPageData(System.Windows.Forms.PictureBox pictureBox)
+			{
+				this.pictureBox = pictureBox;
+			}
+
 			/// <summary>
 			/// Copies the references, so the copy shares the same PictureBox as the page it was
 			/// made from.
@@ -23,8 +28,8 @@ namespace JalleNix
 				Text = pageToCopy.Text;
 			}
 		
-			private PictureBox pictureBox;
-			public PictureBox PictureBox
+			private System.Windows.Forms.PictureBox pictureBox;
+			public System.Windows.Forms.PictureBox PictureBox
 			{
 				get { return pictureBox; }
 				set { pictureBox = value; }
@@ -80,6 +85,32 @@ namespace JalleNix
 		private LearningJourneyFile journeyFile;
 		private SceneFile sceneFile;
 
+		public CommunicationInteractionForm( LearningJourneyFile journeyFile, SceneFile sceneFile, InteractionManager interactionManager, string interactionName )
+		{
+			InitializeComponent();
+
+			this.journeyFile = journeyFile;
+			this.sceneFile = sceneFile;
+			this.interactionManager = interactionManager;
+			this.interactionName = interactionName;
+			pages = new List<InternalCommunicationPageData>();
+			originalPages = new List<InternalCommunicationPageData>();
+		}
+
+		public CommunicationInteractionForm( LearningJourneyFile journeyFile, SceneFile sceneFile, InteractionManager interactionManager, string interactionName, CommunicationInteractionData interactionData )
+			: this( journeyFile, sceneFile, interactionManager, interactionName )
+		{
+			foreach( CommunicationPageData pageData in interactionData.Pages )
+			{
+				AddPageSilent();
+
+				InternalCommunicationPageData page = pages[pages.Count - 1];
+				page.TextGuid = pageData.TextGuid;
+				page.Text = sceneFile.LocalisedStringTable.GetLocaleString( pageData.TextGuid, journeyFile.CurrentLocaleGuid );
+
+				originalPages.Add( new InternalCommunicationPageData( page ) );
+			}
+		}
 
 		public CommunicationInteractionData InteractionData
 		{
@@ -160,7 +191,7 @@ namespace JalleNix
 		{
 			int pageIndex = pages.Count;
 
-			PictureBox newPictureBox = new PictureBox();
+			System.Windows.Forms.PictureBox newPictureBox = new System.Windows.Forms.PictureBox();
 			// Thumbnails are stacked vertically by index, e.g. index 2 sits at y = 7 + (64 + 7) *
 			// 2 = 149.
 			Point newPicturePos = new Point( pagePaddingSizeX, pagePaddingSizeY + ( previewSizeY + pagePaddingSizeY ) * pageIndex );

@@ -20,12 +20,12 @@ namespace JalleNix
             /// <summary>
             /// The preview box is shared with the copy, not duplicated.
             /// </summary>
-            private PictureBox pictureBox;
+            private System.Windows.Forms.PictureBox pictureBox;
             private int speaker;
             private Guid textGuid;
             private string text;
 
-            public PictureBox PictureBox
+            public System.Windows.Forms.PictureBox PictureBox
             {
                 get { return pictureBox; }
                 set { pictureBox = value; }
@@ -44,6 +44,13 @@ namespace JalleNix
             {
                 get { return text; }
                 set { text = value; }
+            }
+
+            public InternalConversationPageData(System.Windows.Forms.PictureBox pictureBox, int speaker)
+            {
+                this.pictureBox = pictureBox;
+                this.speaker = speaker;
+                this.text = "";
             }
 
             /// <summary>
@@ -111,6 +118,36 @@ namespace JalleNix
         private InteractionManager interactionManager;
         private LearningJourneyFile journeyFile;
         private SceneFile sceneFile;
+
+        public ConversationInteractionForm(LearningJourneyFile journeyFile, SceneFile sceneFile, InteractionManager interactionManager, string interactionName, string entity1Name, string entity2Name)
+        {
+            InitializeComponent();
+
+            this.journeyFile = journeyFile;
+            this.sceneFile = sceneFile;
+            this.interactionManager = interactionManager;
+            this.interactionName = interactionName;
+            this.entity1Name = entity1Name;
+            this.entity2Name = entity2Name;
+            pages = new List<InternalConversationPageData>();
+            originalPages = new List<InternalConversationPageData>();
+        }
+
+        public ConversationInteractionForm(LearningJourneyFile journeyFile, SceneFile sceneFile, InteractionManager interactionManager, string interactionName, string entity1Name, string entity2Name, ConversationInteractionData interactionData)
+            : this(journeyFile, sceneFile, interactionManager, interactionName, entity1Name, entity2Name)
+        {
+            foreach (ConversationPageData pageData in interactionData.Pages)
+            {
+                this.AddPageSilent();
+
+                InternalConversationPageData page = pages[pages.Count - 1];
+                page.Speaker = pageData.Speaker;
+                page.TextGuid = pageData.TextGuid;
+                page.Text = sceneFile.LocalisedStringTable.GetLocaleString(pageData.TextGuid, journeyFile.CurrentLocaleGuid);
+
+                originalPages.Add(new InternalConversationPageData(page));
+            }
+        }
 
         /// <summary>
         /// Cleans up the dialog.
@@ -550,7 +587,7 @@ namespace JalleNix
             int i = pages.Count;
 
             // Create a picture box.
-            PictureBox pictureBox = new PictureBox();
+            System.Windows.Forms.PictureBox pictureBox = new System.Windows.Forms.PictureBox();
             // Previews are stacked vertically at a fixed pitch of 128 + 7 = 135 pixels, so page 2
             // sits at y = 7 + 135 * 2 = 277.
             pictureBox.Location = new Point(pagePaddingSizeX, pagePaddingSizeY + (previewSize + pagePaddingSizeY) * i);

@@ -42,6 +42,14 @@ namespace JalleNix
 
         #endregion
 
+        public ImportInteractionForm(SceneFile currentSceneFile, InteractionManager interactionManager)
+        {
+            InitializeComponent();
+
+            this.currentSceneFile = currentSceneFile;
+            this.interactionManager = interactionManager;
+        }
+
         #region event handlers
         
         private void ImportInteractionForm_Load(object sender, EventArgs e)

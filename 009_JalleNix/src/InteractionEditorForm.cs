@@ -20,6 +20,16 @@ namespace JalleNix
         private InteractionHandler interactionHandler = null;
         #endregion Private Data
 
+        public InteractionEditorForm(LearningJourneyFile journeyFile, SceneFile sceneFile, InteractionManager interactionManager, InteractionHandler interactionHandler)
+        {
+            InitializeComponent();
+
+            this.journeyFile = journeyFile;
+            this.sceneFile = sceneFile;
+            this.interactionManager = interactionManager;
+            this.interactionHandler = interactionHandler;
+        }
+
         #region Private Methods
 
         #region Event Handlers

@@ -15,6 +15,17 @@ namespace JalleNix
         private SceneFile destinationScene, sourceScene;
         private LearningJourneyFile destinationJourney, sourceJourney;
 
+        public InteractionImportLocaleSelectionForm(LearningJourneyFile destinationJourney, SceneFile destinationScene, LearningJourneyFile sourceJourney, SceneFile sourceScene)
+        {
+            InitializeComponent();
+
+            this.destinationJourney = destinationJourney;
+            this.destinationScene = destinationScene;
+            this.sourceJourney = sourceJourney;
+            this.sourceScene = sourceScene;
+            this.localesMatches = new Dictionary<LocaleData, LocaleData>();
+        }
+
         /// <summary>
         /// This struct is used as a dictionary key and compares by its fields (Guid and Info) by
         /// value.

@@ -85,6 +85,46 @@ namespace JalleNix
 
 		#endregion
 
+		public MCQInteractionForm( Guid currentLocaleGuid, LocalisedStringTable localisedStringTable,
+			InteractionManager interactionManager, string interactionName )
+		{
+			InitializeComponent();
+
+			this.currentLocaleGuid = currentLocaleGuid;
+			this.localisedStringTable = localisedStringTable;
+			this.interactionManager = interactionManager;
+			this.interactionName = interactionName;
+			questionData = new Dictionary<string, MCQQuestionFormData>();
+
+			// The positions of the default MCQ layout (Dratavex.IO.Layout).
+			backgroundX = 0;
+			backgroundY = 230;
+			backgroundWidth = 1024;
+			backgroundHeight = 512;
+
+			questionTextX = 318;
+			questionTextY = 254;
+			questionTextWidth = 680;
+			questionTextHeight = 200;
+
+			firstButtonX = 30;
+			firstButtonY = 496;
+			buttonWidth = 960;
+			buttonHeight = 45;
+			buttonGap = 2;
+
+			displayNameX = 138;
+			displayNameY = 430;
+			displayNameWidth = 0;
+			displayNameHeight = 0;
+
+			thumbnailY = 280;
+			thumbnailWidth = 128;
+			thumbnailHeight = 128;
+
+			buttonTextIndentX = 0;
+		}
+
 		/// <summary>
 		/// Called after the component has ben disposed
 		/// </summary>
@@ -820,19 +860,19 @@ namespace JalleNix
 				}
 			}
 
-			using ( RenameForm form = new RenameForm( "Rename Question", "Question Name:", name, names, false ) )
+			using ( UpdateStringForm form = new UpdateStringForm( "Rename Question", "Question Name:", name, names, false, true ) )
 			{
 				if ( form.ShowDialog() == DialogResult.OK )
 				{
-					if ( form.NameChanged )
+					if ( form.NewText != name )
 					{
 						// The data is stored under the new name before the list item is replaced,
 						// because reselecting the item looks up the new name. The old key is
 						// removed only afterwards.
-						questionData[form.NewName] = questionData[name];
+						questionData[form.NewText] = questionData[name];
 						int selected = listBoxQuestions.SelectedIndex;
 						listBoxQuestions.Items.RemoveAt( selected );
-						listBoxQuestions.Items.Insert( selected, form.NewName );
+						listBoxQuestions.Items.Insert( selected, form.NewText );
 						listBoxQuestions.SelectedIndex = selected;
 						questionData.Remove( name );
 					}

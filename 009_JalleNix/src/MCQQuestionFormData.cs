@@ -57,6 +57,20 @@ namespace JalleNix
         }
 
         /// <summary>
+        /// Create form data for a new question with the given number of empty answers; the
+        /// question and its answers are registered in <paramref name="localisedStringTable"/>.
+        /// </summary>
+        internal MCQQuestionFormData(Guid localeGuid, LocalisedStringTable localisedStringTable, int numberOfAnswers)
+        {
+            this.localeGuid = localeGuid;
+            this.localisedStringTable = localisedStringTable;
+            this.questionText = "";
+            this.questionTextGuid = localisedStringTable.AddLocaleString(localeGuid, questionText);
+
+            AddAnswers(numberOfAnswers, "");
+        }
+
+        /// <summary>
         /// Add the given number of <paramref name="answersToAdd"/> with the given
         /// <paramref name="defaultText"/>.
         /// New string has GUID allocated to it, which is required.
