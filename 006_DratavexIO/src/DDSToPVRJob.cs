@@ -4,7 +4,6 @@ using System.Drawing.Imaging;
 using System.Drawing.Drawing2D;
 using System.Runtime.Serialization.Formatters.Binary;
 using Dratavex.Utils;
-using Dratavex.Common;
 namespace Dratavex.IO {
     public class DDSToPVRJob : IBatchJob {
 
@@ -13,6 +12,15 @@ namespace Dratavex.IO {
         private string targetPathName_;
         private uint quality_;
         private int numMipMaps_;
+
+        public DDSToPVRJob(string sourcePathName, string targetPathName, uint quality, int numMipMaps)
+        {
+            this.SourcePathName = sourcePathName;
+            this.TargetPathName = targetPathName;
+            this.Quality = quality;
+            this.NumMipMaps = numMipMaps;
+            status_ = BatchProcessor.JobStatus.NotExecuted;
+        }
 
         public string SourcePathName {
             get { return sourcePathName_; }

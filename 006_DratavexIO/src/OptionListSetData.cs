@@ -27,6 +27,27 @@ namespace Dratavex.IO
 		}
 
 		/// <summary>
+		/// An option with numCheckBoxes unchecked boxes, of which correctCheckBox is the right one.
+		/// </summary>
+		public OptionListSetData(System.Guid optionTextGuid, int correctCheckBox, int numCheckBoxes)
+		{
+			this.optionTextGuid = optionTextGuid;
+			this.correctCheckBox = correctCheckBox;
+			this.checkBoxes = new List<CheckBoxData>();
+			for (int i = 0; i < numCheckBoxes; i++)
+			{
+				this.checkBoxes.Add(new CheckBoxData(false));
+			}
+		}
+
+		private OptionListSetData(SerializationInfo info, StreamingContext context)
+		{
+			optionTextGuid = (System.Guid)info.GetValue("optionTextGuid", typeof(System.Guid));
+			correctCheckBox = info.GetInt32("correctCheckBox");
+			checkBoxes = (List<CheckBoxData>)info.GetValue("checkBoxes", typeof(List<CheckBoxData>));
+		}
+
+		/// <summary>
 		/// Accessor to get/set the option text of the OptionListSet
 		/// </summary>
 		/// <returns></returns>

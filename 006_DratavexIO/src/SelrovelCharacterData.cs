@@ -137,6 +137,30 @@ namespace Dratavex.IO
             info.AddValue("version", currentVersion);
         }
 
+        public SelrovelCharacterData(string characterFilePath, Guid displayNameStringGuid, bool isCollidable, bool isVisible, string radarDisplay, float interactionDistance)
+        {
+            this.characterFilePath = characterFilePath;
+            this.displayNameStringGuid = displayNameStringGuid;
+            this.isCollidable = isCollidable;
+            this.isVisible = isVisible;
+            this.radarDisplay = radarDisplay;
+            this.interactionDistance = interactionDistance;
+        }
+
+        private SelrovelCharacterData(SerializationInfo info, StreamingContext context)
+        {
+            characterFilePath = info.GetString("characterFilePath");
+            displayNameStringGuid = (Guid)info.GetValue("displayNameStringGuid", typeof(Guid));
+            translation = (Position)info.GetValue("translation", typeof(Position));
+            rotationAngles = (Vector3)info.GetValue("rotationAngles", typeof(Vector3));
+            scale = (Vector3)info.GetValue("scale", typeof(Vector3));
+            interaction = info.GetString("interaction");
+            isCollidable = info.GetBoolean("isCollidable");
+            isVisible = info.GetBoolean("isVisible");
+            radarDisplay = info.GetString("radarDisplay");
+            interactionDistance = info.GetSingle("interactionDistance");
+        }
+
         /// <summary>
         /// Moves displayName into the scene's localised string table under the journey's current
         /// locale and keeps only the returned Guid.
