@@ -34,7 +34,7 @@ namespace JalleNix
             CreateForwardDeclCScriptFile(learningJourneyName, learningJourneyFile, sceneFile, dependancyCollection);
             if (FeatureSetManager.TheFeatureSetManager.IsCustomCScriptAvailable)
             {
-                CreateCustomCScriptFile(learningJourneyName, learningJourneyFile, sceneFile, dependancyCollection);
+                CreateHandCodedCScriptFile(learningJourneyName, learningJourneyFile, sceneFile, dependancyCollection);
             }
 
             PrePublishLogicNodes(logicDatabase);
@@ -99,7 +99,7 @@ namespace JalleNix
             initialiseGame.AddLine("");
 
             variableCollection.GetInitialisationScript(initialiseGame, usedVariableNamesytesy);
-            BuildInitialisationData(initialiseGame, sceneFile, logicDatabase, variableCollection);
+            BuildScriptInitData(initialiseGame, sceneFile, logicDatabase, variableCollection);
 
             initialiseGame.AddLine("CreateCameraOverrides()");
             initialiseGame.AddLine("InitialiseRadarPips()");
@@ -165,7 +165,7 @@ namespace JalleNix
 
             // Texture converter calls go into the loop body, so they also have to come before the
             // closing Wait().
-            TextureConverterPublisher.WriteTextureConverterFunctions(platform, mainLoopWhile, logicDatabase, variableCollection, fontHandler);
+            BuildScriptLoopData(platform, mainLoopWhile, logicDatabase, variableCollection, fontHandler);
 
             mainLoopWhile.AddLine("Wait()");
 
@@ -689,10 +689,10 @@ namespace JalleNix
 
             BuildLogicStartData(platform, cLogicSceneFile, logicDatabase, variableCollection);
             BuildFunctionDefinitionData(cLogicSceneFile, functionCollection);
-            BuildLocalisedStringData(localeGuid, sceneFile.LocalisedStringTable, cLogicSceneFile, sceneFile, stringBank, logicDatabase, variableCollection, functionCollection, fontHandler);
+            BuildMCQFunctionData(localeGuid, sceneFile.LocalisedStringTable, cLogicSceneFile, sceneFile, stringBank, logicDatabase, variableCollection, functionCollection, fontHandler);
             BuildOptionListFunctionData(cLogicSceneFile, sceneFile, stringBank, logicDatabase, variableCollection, functionCollection);
             BuildManipulateEntityFunctionData(cLogicSceneFile, sceneFile, stringBank, logicDatabase, functionCollection);
-            BuildManipulateComponentFunctionData(platform, cLogicSceneFile, functionCollection, variableCollection, logicDatabase);
+            BuildFunctionData(platform, cLogicSceneFile, functionCollection, variableCollection, logicDatabase);
             BuildInitialiseRadarPipsMethod(cLogicSceneFile, sceneFile, variableCollection);
 
             BuildOnCollectFunctionData(cLogicSceneFile, sceneFile, variableCollection);

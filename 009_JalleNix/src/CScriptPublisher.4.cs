@@ -75,7 +75,7 @@ namespace JalleNix
 					ManipulateEntityNode transitionNode = transitionNodeEnumerator.Current;
 					// Each move handler receives a sequential ID starting at 0, in enumeration
 					// order, so the handlers get distinct numbers.
-					PublishManipulateEntityNode( transitionNode, disambiguationID );
+					transitionNode.PublishID = disambiguationID;
 
 					disambiguationID++;
 				}
@@ -536,7 +536,7 @@ namespace JalleNix
 				// The shared MCQ script is appended only when at least one MCQ interaction was
 				// published. A missing file throws from ReadAllText.
 				string commonMCQContents		= System.IO.File.ReadAllText( commonMCQFilePath ) + "\r\n\r\n";
-				WriteCScriptText( builder, commonMCQContents );
+				builder.AddLine( commonMCQContents );
 			}
 		}
 	}

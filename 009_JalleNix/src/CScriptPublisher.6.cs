@@ -207,7 +207,7 @@ namespace JalleNix
                 CScriptFunction buildFunction = builder.AddFunction(
                     buildItem.FunctionName + "()",
                     buildItem.FunctionComment);
-                buildFunction.AddLine(BuildActionScriptData(platform, buildItem.StartNode, BuildFunctionCallString(buildItem), variableCollection, logicDatabase));
+                buildFunction.AddLine(BuildActionScriptData(platform, buildItem.StartNode, buildItem.ActionName, variableCollection, logicDatabase));
             }
         }
 

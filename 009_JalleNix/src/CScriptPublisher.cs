@@ -28,7 +28,7 @@ namespace JalleNix
 			PopulateSoundData(sortedDictionary, logicDatabase, dependancyCollection);
 			PopulateAnimationData(sortedDictionary2, logicDatabase, dependancyCollection);
 			PopulateParticleAnimationData(sceneFile, logicDatabase, dependancyCollection);
-			PopulateSceneData(sceneFile, logicDatabase, dependancyCollection);
+			PopulateVideoData(sceneFile, logicDatabase, dependancyCollection);
 			PopulateFlashData(sortedDictionary3, logicDatabase, dependancyCollection);
 			foreach (LogicVariableData item in journeyFile.LogicVariables)
 			{

@@ -27,7 +27,8 @@ namespace JalleNix
             iPhone,
             Internet_Shockwave,
             Internet_JavaApplet,
-            Internet_JavaWebStart
+            Internet_JavaWebStart,
+            Playstation2
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
