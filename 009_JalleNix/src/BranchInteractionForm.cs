@@ -23,6 +23,16 @@ namespace JalleNix
         private string interactionName;
         private BranchInteractionData interactionData;
 
+        public BranchInteractionForm(LearningJourneyFile journeyFile, SceneFile sceneFile, InteractionManager interactionManager, string interactionName)
+        {
+            InitializeComponent();
+
+            this.journeyFile = journeyFile;
+            this.sceneFile = sceneFile;
+            this.interactionManager = interactionManager;
+            this.interactionName = interactionName;
+        }
+
         public string InteractionName
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
