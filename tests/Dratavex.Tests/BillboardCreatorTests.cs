@@ -183,7 +183,7 @@ namespace Dratavex.Tests
             }
         }
 
-        [Fact(Skip = "needs a Dratavex.Materials.Material constructor that creates its MaterialVar fields (003): TextureMap is null")]
+        [Fact]
         public void CompileWritesBillboardThatOpensBack()
         {
             string dir = TestPaths.NewTempDirectory(), oldDir = Environment.CurrentDirectory;

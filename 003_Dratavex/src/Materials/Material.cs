@@ -138,6 +138,18 @@ namespace Dratavex.Materials
         }
         #endregion
 
+        /// <summary>
+        /// Creates every variable unset, each named after its field.
+        /// </summary>
+        public Material()
+        {
+            foreach (FieldInfo fieldInfo in typeof(Material).GetFields(BindingFlags.Public | BindingFlags.Instance))
+            {
+                if (fieldInfo.FieldType.IsGenericType && fieldInfo.FieldType.GetGenericTypeDefinition() == typeof(MaterialVar<>))
+                    fieldInfo.SetValue(this, Activator.CreateInstance(fieldInfo.FieldType, fieldInfo.Name));
+            }
+        }
+
         #region Interfaces
         public int CompareTo(object obj)
         {
