@@ -21,8 +21,8 @@ namespace Dratavex.Engine
         unsafe public string DescriptionStringID { get { return new string(Module1.GetStringChars((dratavex.String*)((byte*)resource_ + 0x94))); } }
         unsafe public string Description2StringID { get { return new string(Module1.GetStringChars((dratavex.String*)((byte*)resource_ + 0xC0))); } }
         unsafe public string Thumbnail { get { return new string(Module1.GetStringChars((dratavex.String*)((byte*)resource_ + 0xE0))); } }
-        unsafe public string Model { get { return new string(Module1.GetStringChars((dratavex.String*)((byte*)resource_ + 0x100))); } }
-        unsafe public string Geometry { get { return new string(Module1.GetStringChars((dratavex.String*)((byte*)resource_ + 0x120))); } }
+        unsafe public string Model { get { return new string(Module1.GetStringChars((dratavex.String*)((byte*)resource_ + 0x100))); } set { SetString(0x100, value); } }
+        unsafe public string Geometry { get { return new string(Module1.GetStringChars((dratavex.String*)((byte*)resource_ + 0x120))); } set { SetString(0x120, value); } }
         unsafe public string InventorySceneGraph2D { get { return new string(Module1.GetStringChars((dratavex.String*)((byte*)resource_ + 0x160))); } }
         /// <summary>
         /// The HUD offset 0x140 lies below the inventory offset 0x160; the property order does not
@@ -32,7 +32,7 @@ namespace Dratavex.Engine
         /// <summary>
         /// Animation names sit 0x20 apart, 32 bytes each, from 0x180 up to 0x280.
         /// </summary>
-        unsafe public string IdleAnimation { get { return new string(Module1.GetStringChars((dratavex.String*)((byte*)resource_ + 0x180))); } }
+        unsafe public string IdleAnimation { get { return new string(Module1.GetStringChars((dratavex.String*)((byte*)resource_ + 0x180))); } set { SetString(0x180, value); } }
         unsafe public string WalkAnimation { get { return new string(Module1.GetStringChars((dratavex.String*)((byte*)resource_ + 0x1A0))); } }
         unsafe public string TurnLeftAnimation { get { return new string(Module1.GetStringChars((dratavex.String*)((byte*)resource_ + 0x1C0))); } }
         unsafe public string TurnRightAnimation { get { return new string(Module1.GetStringChars((dratavex.String*)((byte*)resource_ + 0x1E0))); } }
@@ -77,6 +77,18 @@ namespace Dratavex.Engine
         // conversion
         //
         unsafe public dratavex.EntityDefinition* GetRawEntityDefinition() { return (dratavex.EntityDefinition*)resource_; }
+
+        /// <summary>
+        /// Copies value into the native String at the byte offset; the native string keeps its own
+        /// copy, so the ANSI buffer is freed straight after.
+        /// </summary>
+        unsafe private void SetString(int offset, string value)
+        {
+            Module1.RawCharString rawString;
+            Module1.SetRawCharString(&rawString, value);
+            Module1.SetStringValue((dratavex.String*)((byte*)resource_ + offset), Module1.GetRawCharPointer(&rawString));
+            Module1.FreeRawCharString(&rawString);
+        }
 
     }
 }

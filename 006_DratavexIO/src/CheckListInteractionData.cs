@@ -154,6 +154,24 @@ namespace Dratavex.IO
 		}
 
 		/// <summary>
+		/// Accessor for whether the check list may be taken again; not saved with the interaction
+		/// </summary>
+		public bool AllowRepeats
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return allowRepeats;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				allowRepeats = value;
+			}
+		}
+		private bool allowRepeats;
+
+		/// <summary>
 		/// Deprecated accessor for the heading
 		/// </summary>
 		/// <returns></returns>

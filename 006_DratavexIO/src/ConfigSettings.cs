@@ -65,6 +65,11 @@ namespace Dratavex.IO
 
 		private string	webStartURL;
 
+		/// <summary>
+		/// Changed to make the player rebuild its list of scenes.
+		/// </summary>
+		private uint	sceneListSerialNumber;
+
 		#endregion
 
 		#region Constructors & Destructors ----------------------------------------------------------
@@ -99,6 +104,7 @@ namespace Dratavex.IO
 			info.AddValue( "lodAttenuation", lodAttenuation );
 			info.AddValue( "accelerometer", accelerometer );
 			info.AddValue( "webStartURL", webStartURL );
+			info.AddValue( "sceneListSerialNumber", sceneListSerialNumber );
 		}
 
 		public ConfigSettings()
@@ -135,6 +141,7 @@ namespace Dratavex.IO
 			lodAttenuation = info.GetInt32("lodAttenuation");
 			accelerometer = info.GetBoolean("accelerometer");
 			webStartURL = info.GetString("webStartURL");
+			sceneListSerialNumber = info.GetUInt32("sceneListSerialNumber");
 		}
 
 		#endregion
@@ -391,6 +398,18 @@ namespace Dratavex.IO
 			{
 				webStartURL = value;
 			}
+		}
+
+		#endregion
+
+		#region Public Methods ----------------------------------------------------------------------
+
+		/// <summary>
+		/// Sets the scene list serial number saved with the settings.
+		/// </summary>
+		public void SceneListSerialNumber( uint serialNumber )
+		{
+			sceneListSerialNumber = serialNumber;
 		}
 
 		#endregion

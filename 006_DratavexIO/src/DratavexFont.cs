@@ -84,6 +84,21 @@ namespace Dratavex.IO
 		}
 
 		///
+		/// Constructor.  Wraps the given Font, with the same defaults as the Type constructor.
+		///
+		/// <param name="font">The Font to use</param>
+		///
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public DratavexFont(Font font)
+		{
+			usedStrings = new List<Guid>();
+
+			this.font = font;
+			this.antiAlias = true;
+			this.publishLocation = "Arial/Arial_14";
+		}
+
+		///
 		/// Writes the version number, font and anti-alias setting to the serialization stream.
 		///
 		/// <param name="info">A SerializationInfo class receiving the serialized data</param>

@@ -201,6 +201,16 @@ namespace Dratavex.IO
 			set { wrongAllowed = value; }
 		}
 		/// <summary>
+		/// Gets or sets a value indicating whether the option list may be taken again. It is not
+		/// saved with the interaction.
+		/// </summary>
+		public bool AllowRepeats
+		{
+			get { return allowRepeats; }
+			set { allowRepeats = value; }
+		}
+		private bool allowRepeats;
+		/// <summary>
 		/// Gets or sets the data defining the layout of the option list.
 		/// </summary>
 		public LayoutFileData LayoutData

@@ -13,7 +13,7 @@ namespace TalraTec {
 			return false;
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static bool Empty<Type>(IEnumerable<Type> enumerable) {
+		public static bool Empty<Type>(this IEnumerable<Type> enumerable) {
 			// The enumerator is never disposed, and at most one element is read. A sequence with a
 			// side effect on first read still runs it, and a one-shot sequence loses that element.
 			return !enumerable.GetEnumerator().MoveNext();
@@ -38,7 +38,7 @@ namespace TalraTec {
 				yield return converter(t);
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static int IndexOf<Type>(IEnumerable<Type> enumerable, Type element) {
+		public static int IndexOf<Type>(this IEnumerable<Type> enumerable, Type element) {
 			int index = 0;
 			foreach (Type t in enumerable) {
 				if (EqualityComparer<Type>.Default.Equals(t, element))

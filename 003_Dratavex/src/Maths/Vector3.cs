@@ -76,6 +76,40 @@ namespace Dratavex.Maths
             return new Vector3(lhs.x * scale, lhs.y * scale, lhs.z * scale);
         }
 
+        /// <summary>
+        /// Rotates this vector in place about the X axis by an angle in radians (Y towards Z), as
+        /// Matrix4.BuildZXYRotation's X rotation does.
+        /// </summary>
+        public void RotateX(float angle)
+        {
+            float s = (float)Math.Sin(angle), c = (float)Math.Cos(angle);
+            float newY = (y * c) - (z * s);
+            z = (y * s) + (z * c);
+            y = newY;
+        }
+
+        /// <summary>
+        /// Rotates this vector in place about the Y axis by an angle in radians (Z towards X).
+        /// </summary>
+        public void RotateY(float angle)
+        {
+            float s = (float)Math.Sin(angle), c = (float)Math.Cos(angle);
+            float newX = (x * c) + (z * s);
+            z = (z * c) - (x * s);
+            x = newX;
+        }
+
+        /// <summary>
+        /// Rotates this vector in place about the Z axis by an angle in radians (X towards Y).
+        /// </summary>
+        public void RotateZ(float angle)
+        {
+            float s = (float)Math.Sin(angle), c = (float)Math.Cos(angle);
+            float newX = (x * c) - (y * s);
+            y = (x * s) + (y * c);
+            x = newX;
+        }
+
         public object Clone()
         {
             return new Vector3(x, y, z);

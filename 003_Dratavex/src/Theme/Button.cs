@@ -40,5 +40,13 @@ namespace Dratavex.Theme
                 base.FlatStyle = ThemeManager.FlatStyle;
             }
         }
+        /// <summary>
+        /// Set by the forms' designer code; the button draws the same whatever it holds.
+        /// </summary>
+        public bool YesNoImageSet
+        {
+            get;
+            set;
+        }
     }
 }

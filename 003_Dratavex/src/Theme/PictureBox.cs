@@ -9,5 +9,13 @@ namespace Dratavex.Theme
         public PictureBox() // this is the constructor
         {
         }
+        /// <summary>
+        /// Set by the forms' designer code; the box always draws through GDI+, whatever it holds.
+        /// </summary>
+        public bool UseOpenGL
+        {
+            get;
+            set;
+        }
     }
 }
