@@ -71,6 +71,14 @@ namespace Dratavex.Maths
             return new Position(position.vector - direction.Vector);
         }
 
+        /// <summary>
+        /// The Direction that moves rhs onto lhs.
+        /// </summary>
+        public static Direction operator -(Position lhs, Position rhs)
+        {
+            return new Direction(lhs.vector - rhs.vector);
+        }
+
         public object Clone()
         {
             return new Position(this);
