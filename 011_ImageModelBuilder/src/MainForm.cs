@@ -66,6 +66,17 @@ namespace ImageModelBuilder
 
         private string ddsFilePath;
 
+        public MainForm()
+        {
+            InitializeComponent();
+
+            tempDirectory = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()) + Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(tempDirectory);
+
+            errorReport = ReportFactory.CreateReportForm();
+            errorReport.AutoShowOnNewMessage(true);
+        }
+
         private void MainForm_Load(object sender, EventArgs e)
         {
             string rootLocation = "";
@@ -196,14 +207,14 @@ namespace ImageModelBuilder
             // here must match the entry path built there.
             string objectName = imageModelData.Name.Replace(" ", "");
             // tempDirectory is concatenated directly, so it must end with a path separator.
-            string directoryPath = tempDirectory + "Models\\Objects\\" + objectName + "\\";
+            string directoryPath = Path.Combine(tempDirectory, "Models", "Objects", objectName);
             string materialName = objectName + "Material";
 
             if (!Directory.Exists(directoryPath))
                 Directory.CreateDirectory(directoryPath);
 
-            ModelBuilder meshBuilder = new ModelBuilder(VertexFormat.PositionColouredTextureVertex);
-            RenderCommandBuilder renderCommandBuilder = meshBuilder.CreateRenderCommandBuilder(materialName, ddsFilePath, Transparentcy.None);
+            ModelBuilder meshBuilder = new ModelBuilder(VertexFormat.Coloured);
+            RenderCommandBuilder renderCommandBuilder = meshBuilder.CreateRenderCommandBuilder(materialName, ddsFilePath, Transparentcy.Opaque);
 
             float length = 50;
             float width = length;
@@ -235,7 +246,7 @@ namespace ImageModelBuilder
             renderCommandBuilder.AddTriangle(bottomLeft, topLeft, topRight);
             renderCommandBuilder.AddTriangle(bottomLeft, topRight, bottomRight);
 
-            meshBuilder.Build(directoryPath + objectName + ".model");
+            meshBuilder.Build(Path.Combine(directoryPath, objectName + ".model"));
         }
 
         private void CreateObjectFile()
@@ -244,24 +255,24 @@ namespace ImageModelBuilder
 
             // This is the model path relative to the Models folder. It is prefixed with
             // tempDirectory + "Models\\" below, so it resolves to the file written by CreateModel.
-            string entryFilePath =  "Objects\\" + objectName + "\\" + objectName + ".model";
+            string entryFilePath =  Path.Combine("Objects", objectName, objectName + ".model");
             byte[] iconData = GetPreviewImageData();
 
-            Directory.CreateDirectory(tempDirectory + "Textures\\Thumbnails\\Objects\\");
-            string thumbnailLocation = tempDirectory + "Textures\\Thumbnails\\Objects\\" + objectName + ".dds";
+            Directory.CreateDirectory(Path.Combine(tempDirectory, "Textures", "Thumbnails", "Objects"));
+            string thumbnailLocation = Path.Combine(tempDirectory, "Textures", "Thumbnails", "Objects", objectName + ".dds");
             // The thumbnail is the raw DDS bytes of the loaded image, written under the object's
             // name.
             CreateFromImageData(thumbnailLocation);
 
             // The object file goes to the Objects folder of the install root, which
             // IsPathAThinkingWolrdsRoot requires to exist.
-            string objectSaveFullPath = Path.Combine(Settings.Default.LastCreateLocation, String.Format("Objects\\{0}.compiledobject", objectName));
+            string objectSaveFullPath = Path.Combine(Settings.Default.LastCreateLocation, "Objects", String.Format("{0}.compiledobject", objectName));
             List<string> renderCommandFilePaths = new List<string>();
             renderCommandFilePaths.Add(ddsFilePath);
 
             CompiledObjectFile compiledObjectFile = new CompiledObjectFile(
                 imageModelData.Name,
-                tempDirectory + "Models\\" + entryFilePath,
+                Path.Combine(tempDirectory, "Models", entryFilePath),
                 renderCommandFilePaths,
                 "",
                 "",
@@ -330,7 +341,7 @@ namespace ImageModelBuilder
                 {
                     // The location is stored with a trailing separator, and this is the value
                     // shown in the success message.
-                    Settings.Default.LastCreateLocation = path + "\\";
+                    Settings.Default.LastCreateLocation = path + Path.DirectorySeparatorChar;
                 }
                 else
                 {
@@ -514,8 +525,8 @@ namespace ImageModelBuilder
             bool result = true;
 
             string objectsDirectory = Path.Combine(filePath, "Objects");
-            string textureDirectory = Path.Combine(filePath, "Textures\\Thumbnails\\Objects");
-            string modelDirectory = Path.Combine(filePath, "Models\\Objects");
+            string textureDirectory = Path.Combine(filePath, "Textures", "Thumbnails", "Objects");
+            string modelDirectory = Path.Combine(filePath, "Models", "Objects");
 
             result &= Directory.Exists(textureDirectory);
             result &= Directory.Exists(modelDirectory);
