@@ -42,6 +42,17 @@ namespace JalleNix
         private Point mouseDownPoint;
         private bool mouseDown = false;
 
+        /// <summary>
+        /// The editor works on a copy, so the caller's properties stay as they were when the
+        /// dialog is cancelled.
+        /// </summary>
+        public AdvancedImagePropertyEditor(AdvancedImageProperties imageProperties)
+        {
+            InitializeComponent();
+
+            this.imageProperties = imageProperties.Clone();
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && (components != null))
@@ -1254,7 +1265,7 @@ namespace JalleNix
             // The padded bitmap is passed to the converter as an in-memory BMP stream.
             newBitmap.Save(ms, System.Drawing.Imaging.ImageFormat.Bmp);
 
-            Dratavex.Textures.ImageConverter.ConvertImage(ms, Dratavex.Textures.ImageConverter.ImageFormat.DDS, destinationFile, Dratavex.Textures.ImageConverter.ImageFormat.Bitmap);
+            Dratavex.Textures.ImageConverter.ConvertImage(ms, Dratavex.Textures.ImageConverter.ImageFormat.DDS, destinationFile, Dratavex.Textures.ImageConverter.ImageFormat.BMP);
 
             ms.Close();
 
@@ -1300,6 +1311,18 @@ namespace JalleNix
 
         private partial class CropGizmo
         {
+            public CropGizmo(Rectangle bounds, float x, float y, float width, float height)
+            {
+                this.bounds = bounds;
+                this.x = x;
+                this.y = y;
+                this.width = width;
+                this.height = height;
+
+                // Drawn over a solid black outline, so the box shows on light and dark images.
+                dashPen = new Pen(Color.White);
+                dashPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
+            }
 
             #region Fields
 
@@ -1521,6 +1544,17 @@ namespace JalleNix
 
         private partial class WidthsHeightsGizmo
         {
+            public WidthsHeightsGizmo(Rectangle bounds, float leftWidth, float rightWidth, float topHeight, float bottomHeight)
+            {
+                this.bounds = bounds;
+                this.leftWidth = leftWidth;
+                this.rightWidth = rightWidth;
+                this.topHeight = topHeight;
+                this.bottomHeight = bottomHeight;
+
+                dashPen = new Pen(Color.White);
+                dashPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
+            }
             #region Fields
 
             private Pen dashPen;

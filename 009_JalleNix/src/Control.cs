@@ -40,6 +40,13 @@ namespace JalleNix
         bool snappedX;
         bool snappedY;
 
+        protected LayoutControl(Guid uid, string name, bool mandatory)
+        {
+            this.uid = uid;
+            this.name = name;
+            this.mandatory = mandatory;
+        }
+
         public abstract void Dispose();
         public abstract void Draw(Graphics graphics);
         public abstract bool Pick(Point pos);
@@ -282,6 +289,11 @@ namespace JalleNix
 
         bool stretchToFit;
         bool hideDuringInteraction;
+
+        public LayoutHudImage(Guid uid, string name, bool mandatory)
+            : base(uid, name, mandatory)
+        {
+        }
 
         #region dispose
 

@@ -11,6 +11,13 @@ namespace JalleNix
 		#region Form Initialization
 
         LayoutControl initialValue;
+
+		internal LabelSlotRefForm(LayoutControl initialValue)
+		{
+			InitializeComponent();
+			this.initialValue = initialValue;
+		}
+
 		internal LayoutControl SelectedSlotRef
 		{
 			get { return (LayoutControl)listBoxSlots.SelectedItem; }

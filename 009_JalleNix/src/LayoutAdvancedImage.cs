@@ -30,6 +30,17 @@ namespace JalleNix
         private float[] heights;
         #endregion
 
+        public LayoutAdvancedImage(Guid uid, string name, bool mandatory)
+            : base(uid, name, mandatory)
+        {
+            // The array setters copy into these arrays, so they are made here at their fixed
+            // lengths.
+            textureCoords = new float[2];
+            highlightTextureCoords = new float[2];
+            widths = new float[3];
+            heights = new float[3];
+        }
+
         #region Public Functions
         public override void Dispose()
         {

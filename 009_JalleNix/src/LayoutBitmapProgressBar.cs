@@ -20,6 +20,11 @@ namespace JalleNix
         private Image EmptyImage;
         private string emptyImagePathName;
 
+        public LayoutBitmapProgressBar(Guid uid, string name, bool mandatory)
+            : base(uid, name, mandatory)
+        {
+        }
+
         /// <summary>
         /// Releases both loaded pictures; either may be null when its path was never set or was
         /// cleared with an empty string.

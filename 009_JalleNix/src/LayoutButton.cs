@@ -17,6 +17,17 @@ namespace JalleNix
         string highlightedImagePathName;
         bool stretchToFit;
 
+        public LayoutButton(Guid uid, string name, bool mandatory)
+            : base(uid, name, mandatory)
+        {
+            // A new button shows the common dialog-box button art, which every publish ships,
+            // until an image is chosen for it.
+            imagePathName = Application.StartupPath + "\\Textures\\Common\\DialogBoxes\\ButtonBackground2.dds";
+            highlightedImagePathName = Application.StartupPath + "\\Textures\\Common\\DialogBoxes\\ButtonHighlightBackground2.dds";
+            if (File.Exists(imagePathName))
+                image = Dratavex.Textures.ImageConverter.ConvertDDSToBitmap(imagePathName);
+        }
+
         /// <summary>
         /// Left empty: the button does not dispose the loaded image here.
         /// </summary>

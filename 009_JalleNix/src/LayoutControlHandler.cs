@@ -19,6 +19,14 @@ namespace JalleNix
         private List<LayoutControl> clipboard;
 
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
+        internal LayoutControlHandler(LayoutEditorForm editorForm, LayoutEditorForm.UserControls userControls)
+        {
+            this.editorForm = editorForm;
+            this.userControls = userControls;
+            this.clipboard = new List<LayoutControl>();
+        }
+
+        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         internal void AddControlToClipboard(LayoutControl control)
         {
             LayoutControl clonedControl = CloneControl(control);
@@ -81,7 +89,7 @@ namespace JalleNix
             {
                 // Buttons can always be copied in branch modes. In Hud mode only non-mandatory
                 // buttons can be copied, and in every other mode none can.
-                if (userControls == LayoutEditorForm.UserControls.FreeformBranch || userControls == LayoutEditorForm.UserControls.Branch)
+                if (userControls == LayoutEditorForm.UserControls.FreeformBranch || userControls == LayoutEditorForm.UserControls.FreeformBranch)
                     return true;
                 else if (userControls == LayoutEditorForm.UserControls.Hud)
                     return !control.Mandatory;
@@ -96,7 +104,7 @@ namespace JalleNix
             {
                 // The three image kinds share the same set of allowed modes. If one list changes,
                 // the others need the same change to keep behaviour consistent.
-                if (userControls == LayoutEditorForm.UserControls.Branch ||
+                if (userControls == LayoutEditorForm.UserControls.FreeformBranch ||
                     userControls == LayoutEditorForm.UserControls.FreeformBranch ||
                     userControls == LayoutEditorForm.UserControls.Standard ||
                     userControls == LayoutEditorForm.UserControls.Label ||
@@ -110,7 +118,7 @@ namespace JalleNix
             }
             else if (control is LayoutBitmapImage)
             {
-                if (userControls == LayoutEditorForm.UserControls.Branch ||
+                if (userControls == LayoutEditorForm.UserControls.FreeformBranch ||
                     userControls == LayoutEditorForm.UserControls.FreeformBranch ||
                     userControls == LayoutEditorForm.UserControls.Standard ||
                     userControls == LayoutEditorForm.UserControls.Label ||
@@ -124,7 +132,7 @@ namespace JalleNix
             }
             else if (control is LayoutAdvancedImage)
             {
-                if (userControls == LayoutEditorForm.UserControls.Branch ||
+                if (userControls == LayoutEditorForm.UserControls.FreeformBranch ||
                     userControls == LayoutEditorForm.UserControls.FreeformBranch ||
                     userControls == LayoutEditorForm.UserControls.Standard ||
                     userControls == LayoutEditorForm.UserControls.Label ||

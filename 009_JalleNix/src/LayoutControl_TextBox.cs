@@ -40,6 +40,15 @@ namespace JalleNix
 		//And finally the text format for rendering
 		private StringFormat stringFormat;
 
+		public LayoutHudTextBox(Guid uid, string name, bool mandatory, string displayText)
+			: base(uid, name, mandatory)
+		{
+			this.displayText = displayText;
+			stringFormat = new StringFormat();
+			Font = new DratavexFont(DratavexFont.Type.Arial14);
+			Color = Color.White;
+		}
+
 		public override void Draw(Graphics graphics)
 		{
 			graphics.DrawRectangle(Pens.Black, X, Y, Width, Height);
@@ -240,7 +249,7 @@ namespace JalleNix
 				case Justification.Type.Right:
 					stringFormat.Alignment = StringAlignment.Far;
 					break;
-				case Justification.Type.Center:
+				case Justification.Type.Centre:
 					stringFormat.Alignment = StringAlignment.Center;
 					break;
 				}

@@ -46,7 +46,7 @@ namespace JalleNix
             radioButtonSelect.Tag = ToolboxControlType.Select;
 
             //open resource or configure ui depending on mode
-            if (formMode == FormMode.NewLayout)
+            if (formMode == FormMode.FileBasedLayout)
             {
                 // NewLayout mode reads the resource from disk and may rewrite its stored name.
                 // DataBasedLayout uses data already in memory, with no name matching and no save.
@@ -122,7 +122,7 @@ namespace JalleNix
                 AddToolboxButton("Button", ToolboxControlType.Button);
                 AddToolboxButton("Progress Bar", ToolboxControlType.HudProgressBar);
             }
-            else if (userControls == UserControls.Default)
+            else if (userControls == UserControls.Custom)
             {
                 AddToolboxButton("Image", ToolboxControlType.Image);
                 AddToolboxButton("Text Box", ToolboxControlType.LocalisedTextBox);
@@ -153,7 +153,7 @@ namespace JalleNix
             background.Y = 0;
             background.Height = 768;
             background.Width = 1024;
-            background.SetImage(string.Format("{0}\\Textures\\Common\\DefaultLoadingScreen\\background.jpg", Application.StartupPath));
+            background.ImagePathName = string.Format("{0}\\Textures\\Common\\DefaultLoadingScreen\\background.jpg", Application.StartupPath);
             // The defaults are appended to the editor's current list without clearing it first.
             // Any controls already present are saved into the file along with them.
             controls.Add((LayoutControl)background);
@@ -165,8 +165,8 @@ namespace JalleNix
             prog.Y = 665;
             prog.Height = 26;
             prog.Width = 600;
-            prog.EmptyBar.SetImage(string.Format("{0}\\Textures\\Common\\DefaultLoadingScreen\\progbar_filled.jpg", Environment.CurrentDirectory));
-            prog.FilledBar.SetImage(string.Format("{0}\\Textures\\Common\\DefaultLoadingScreen\\progbar_empty.jpg", Application.StartupPath));
+            prog.EmptyImagePathName = string.Format("{0}\\Textures\\Common\\DefaultLoadingScreen\\progbar_filled.jpg", Environment.CurrentDirectory);
+            prog.FilledImagePathName = string.Format("{0}\\Textures\\Common\\DefaultLoadingScreen\\progbar_empty.jpg", Application.StartupPath);
             controls.Add((LayoutControl)prog);
 
             LayoutTextBox loadingText = new LayoutTextBox(new Guid("517d1b17-86ac-4beb-9492-b64b94e0e600"), "Loading Text", true, "Loading");
@@ -236,7 +236,7 @@ namespace JalleNix
             try
             {
                 //create temporary package pair
-                ResourcePackagePair pair = new ResourcePackagePair();
+                ResourcePackagePair pair = MainForm.HUDPackagePair;
 
                 //check for existence of hud resource
                 Guid id = pair.LookupUserResourceGuid(hudName + ".hud");

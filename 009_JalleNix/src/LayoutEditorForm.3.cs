@@ -144,7 +144,7 @@ namespace JalleNix
             {
                 // One locked control blocks delete for the whole selection, and one control that
                 // cannot be cloned blocks clone and copy for all of them.
-                isLocked |= layoutControl.IsLocked;
+                isLocked |= layoutControl.Mandatory;
                 isCloneEnabled &= this.controlHandler.CanBeCloned(layoutControl);
             }
 

@@ -172,7 +172,7 @@ namespace JalleNix
                 this.Cursor = Cursors.Default;
             }
 
-            if (mouseMode == MouseMode.Normal)
+            if (mouseMode == MouseMode.SelectingControl)
             {
                 // A left-button drag becomes a drag-selection only once the pointer leaves the
                 // press point. A plain click with no movement stays in Normal mode.

@@ -123,7 +123,7 @@ namespace JalleNix
                                     string imageName4 = GetUniqueControlName("Image1");
                                     // Unlike the other new controls, HUD bitmap images and HUD
                                     // progress bars take CurrentHudGuid instead of a fresh Guid.
-                                    LayoutHudBitmapImage hudImage4 = new LayoutHudBitmapImage(MainForm.CurrentLibraryFile.CurrentHudGuid, imageName4, false);
+                                    LayoutHudBitmapImage hudImage4 = new LayoutHudBitmapImage(MainForm.CurrentJourneyFile.HUDGuid, imageName4, false);
                                     CreateHudBitmapImageCommand createHudImageCommand4 = new CreateHudBitmapImageCommand(this, controls, overSizes, hudImage4, rect);
                                     DoCommand(createHudImageCommand4);
                                     break;
@@ -138,7 +138,7 @@ namespace JalleNix
                                     LayoutHudLocalisedTextBox hudLocalisedTextBox = new LayoutHudLocalisedTextBox(Guid.NewGuid(), hudLocalisedTextBoxName, Guid.Empty);
                                     // The cast throws if the current scene file is not a
                                     // LocalisedStringTable.
-                                    LocalisedStringTable hudLocalisedStringTable = (LocalisedStringTable)MainForm.CurrentSceneFile;
+                                    LocalisedStringTable hudLocalisedStringTable = MainForm.CurrentSceneFile.LocalisedStringTable;
                                     Guid hudCurrentLocaleGuid = MainForm.CurrentJourneyFile.CurrentLocaleGuid;
                                     CreateHudLocalisedTextBoxCommand createHudLocalisedTextBoxCommand = new CreateHudLocalisedTextBoxCommand(hudLocalisedStringTable, hudCurrentLocaleGuid, this, controls, overSizes, hudLocalisedTextBox, rect);
                                     DoCommand(createHudLocalisedTextBoxCommand);
@@ -170,7 +170,7 @@ namespace JalleNix
                                 case ToolboxControlType.LocalisedTextBox:
                                     string localisedTextBoxName = GetUniqueControlName("TextBox1");
                                     LayoutLocalisedTextBox localisedTextBox = new LayoutLocalisedTextBox(Guid.NewGuid(), localisedTextBoxName, Guid.Empty);
-                                    LocalisedStringTable localisedStringTable = (LocalisedStringTable)MainForm.CurrentSceneFile;
+                                    LocalisedStringTable localisedStringTable = MainForm.CurrentSceneFile.LocalisedStringTable;
                                     Guid currentLocaleGuid = MainForm.CurrentJourneyFile.CurrentLocaleGuid;
                                     CreateLocalisedTextBoxCommand createLocalisedTextBoxCommand = new CreateLocalisedTextBoxCommand(localisedStringTable, currentLocaleGuid, this, controls, overSizes, localisedTextBox, rect);
                                     DoCommand(createLocalisedTextBoxCommand);
@@ -231,7 +231,7 @@ namespace JalleNix
                                     break;
                                 case ToolboxControlType.HudProgressBar:
                                     string hudProgressBarName = GetUniqueControlName("ProgressBar1");
-                                    LayoutHudProgressBar hudProgressBar = new LayoutHudProgressBar(MainForm.CurrentLibraryFile.CurrentHudGuid, hudProgressBarName, false);
+                                    LayoutHudProgressBar hudProgressBar = new LayoutHudProgressBar(MainForm.CurrentJourneyFile.HUDGuid, hudProgressBarName, false);
                                     CreateHudProgressBarCommand createHudProgressBarCommand = new CreateHudProgressBarCommand(this, controls, overSizes, hudProgressBar, rect);
                                     DoCommand(createHudProgressBarCommand);
                                     break;
@@ -379,6 +379,18 @@ namespace JalleNix
             mouseOffset.X = location.X - layoutControl.X;
             mouseOffset.Y = location.Y - layoutControl.Y;
             layoutControl.MouseOffset = mouseOffset;
+        }
+
+        /// <summary>
+        /// Returns the first value when it is smaller than the second, otherwise the second.
+        /// </summary>
+        int FirstSmallerThanSecond(int first, int second)
+        {
+            if (first < second)
+            {
+                return first;
+            }
+            return second;
         }
         #endregion UI Event Handlers
 

@@ -97,7 +97,7 @@ namespace JalleNix
 
             // Only the Selection tool switches the mouse to selecting; every other tool type means
             // the next click creates a control.
-            if(currentControlType == ToolboxControlType.Selection)
+            if(currentControlType == ToolboxControlType.Select)
                 mouseMode = MouseMode.SelectingControl;
             else
                 mouseMode = MouseMode.CreatingControl;

@@ -56,6 +56,42 @@ namespace JalleNix
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
+        private void MakeSelectedControlsSize(SizeControl sizingFunc)
+        {
+            // Sizing works like aligning: the primary selection keeps its size, every other
+            // selected control gets the size sizingFunc gives it, and the whole change is one
+            // undoable command.
+            this.refreshEnabled = false;
+
+            List<Rectangle> newBounds = new List<Rectangle>();
+
+            List<LayoutControl> sizedControls = new List<LayoutControl>();
+
+            foreach (LayoutControl selectedControl in this.selectedControls)
+            {
+                if (selectedControl == this.SelectedControl)
+                    continue;
+
+                Size controlSize = new Size();
+
+                sizingFunc(selectedControl, ref controlSize);
+
+                sizedControls.Add(selectedControl);
+
+                // Each control keeps its location; only its size changes.
+                newBounds.Add(new Rectangle(selectedControl.Location, controlSize));
+            }
+
+            BaseCommand resizeControlCommand = new MultiControlResizeCommand(sizedControls, newBounds);
+
+            this.DoCommand(resizeControlCommand);
+
+            this.refreshEnabled = true;
+
+            this.pictureBoxEditor.Invalidate();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
         private void AlignLeftWithSelectedControl(LayoutControl controlToMove, ref Size controlMovement)
         {
             controlMovement.Width = this.SelectedControl.X - controlToMove.X;

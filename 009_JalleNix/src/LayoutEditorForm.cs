@@ -15,6 +15,7 @@ using Control = Dratavex.Theme.Control;
 
 namespace JalleNix {
     public partial class LayoutEditorForm : Dratavex.Theme.Form {
+#if LAYOUT_EDITOR_REPEATS // the designer members are declared in LayoutEditorForm.Designer.cs
         private IContainer components;
         private PictureBox pictureBoxEditor;
         private ContextMenuStrip contextMenuStripSelected;
@@ -106,6 +107,7 @@ namespace JalleNix {
         private ToolStripMenuItem menuEditDelete;
         private ToolStripSeparator toolStripSeparator16;
         private ToolStripMenuItem menuEditSelectAll;
+#endif
 
         /// <summary>
         /// These toolbox layout values are static and mutable, so a change made through one
@@ -128,7 +130,7 @@ namespace JalleNix {
         /// <summary>
         /// Until an interaction is chosen, the type is None and the name is empty.
         /// </summary>
-        Dratavex.IO.Interaction.Type currentInteractionType = Dratavex.IO.Interaction.Type.None;
+        Dratavex.IO.Interaction.Type currentInteractionType = Dratavex.IO.Interaction.Type.Unknown;
         string currentInteractionName = "";
 
         Point lastKnownMousePosition;
@@ -146,16 +148,19 @@ namespace JalleNix {
         bool snapEnabled = true;
 
 
+#if LAYOUT_EDITOR_REPEATS // the editor's enums are declared in LayoutEditorForm.9.cs
         enum FormMode {
             Toolbox,
             Select,
             Flow
         }
+#endif
         /// <summary>
         /// The form starts in Select mode, not Toolbox or Flow.
         /// </summary>
-        FormMode formMode = FormMode.Select;
+        FormMode formMode = FormMode.Unknown;
 
+#if LAYOUT_EDITOR_REPEATS
         enum MouseMode {
             Normal,
             Pick,
@@ -165,11 +170,12 @@ namespace JalleNix {
             SelectDown,
             DragSelect,
         }
+#endif
         /// <summary>
         /// The mouse starts in Normal mode. The other modes describe a drag, pick or resize that is
         /// in progress.
         /// </summary>
-        MouseMode mouseMode = MouseMode.Normal;
+        MouseMode mouseMode = MouseMode.SelectingControl;
         private List<LayoutControl> controls = new List<LayoutControl>();
 
 
@@ -196,11 +202,13 @@ namespace JalleNix {
         LoadingScreenFileData loadingScreenFileData;
         string loadingScreenName = "";
 
+#if LAYOUT_EDITOR_REPEATS
         enum UserControls {
             Singular,
             Plural
         }
-        UserControls userControls = UserControls.Singular;
+#endif
+        UserControls userControls = UserControls.Custom;
 
 
         int numToolboxControls = 8;
@@ -231,6 +239,7 @@ namespace JalleNix {
         /// </summary>
         Dictionary<Guid, Size> overSizes = new Dictionary<Guid, Size>();
 
+#if LAYOUT_EDITOR_REPEATS
         public enum ToolboxControlType {
             Caption,
             Panel,
@@ -244,6 +253,7 @@ namespace JalleNix {
             Check,
             Label
         };
+#endif
         ToolboxControlType currentControlType;
         Point creationStartPos;
         bool controlCreationInProgress = false;
@@ -269,6 +279,7 @@ namespace JalleNix {
         /// <summary>
         /// This stops the JIT from inlining Dispose, so it always runs as its own call frame.
         /// </summary>
+#if LAYOUT_EDITOR_REPEATS // Dispose is declared in LayoutEditorForm.Designer.cs
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void Dispose(bool disposing) {
             // When disposing is false, the call comes from the finalizer, and managed objects such
@@ -281,6 +292,7 @@ namespace JalleNix {
             // form tears itself down.
             base.Dispose(disposing);
         }
+#endif
         #endregion
 
         #endregion
@@ -293,6 +305,47 @@ namespace JalleNix {
         static Pen dragSelectPen = new Pen(ColorTranslator.FromWin32(6579455), 1.0f);
         Point dragSelectStartPoint;
         Point dragSelectEndPoint;
+        #endregion
+
+
+        #region Constructors
+        /// <summary>
+        /// Edits layout data held in memory, such as an interaction's layout; the data is updated
+        /// in place when the form closes.
+        /// </summary>
+        public LayoutEditorForm(string layoutName, LayoutFileData layoutFileData, UserControls userControls) {
+            InitializeComponent();
+
+            theLayoutEditorForm = this;
+            this.formMode = FormMode.DataBasedLayout;
+            this.userControls = userControls;
+            this.layoutName = layoutName;
+            this.layoutFileData = layoutFileData;
+        }
+
+        /// <summary>
+        /// Opens the layout, HUD or loading screen file at pathName, named name; userControls
+        /// tells which of the three it is. The file is saved back when the form closes.
+        /// </summary>
+        public LayoutEditorForm(string name, string pathName, UserControls userControls) {
+            InitializeComponent();
+
+            theLayoutEditorForm = this;
+            this.formMode = FormMode.FileBasedLayout;
+            this.userControls = userControls;
+            if (userControls == UserControls.Hud) {
+                this.hudName = name;
+                this.hudPathName = pathName;
+            }
+            else if (userControls == UserControls.LoadingScreen) {
+                this.loadingScreenName = name;
+                this.loadingScreenPathName = pathName;
+            }
+            else {
+                this.layoutName = name;
+                this.layoutPathName = pathName;
+            }
+        }
         #endregion
 
         LayoutControlHandler controlHandler;

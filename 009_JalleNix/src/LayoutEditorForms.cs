@@ -180,6 +180,16 @@ namespace JalleNix
 			}
 		}
 
+		/// <summary>
+		/// Releases the brush this form made for the creation rubber band; the drag-select pen is
+		/// shared by every editor and is kept.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void ResetGraphicsObjects()
+		{
+			controlCreationRegionBrush.Dispose();
+		}
+
 		#endregion Miscellaneous Functions
 
 		#region Event Handlers
@@ -198,7 +208,7 @@ namespace JalleNix
 
 			if (e.Button == MouseButtons.Left)
 			{
-				if (mouseMode == MouseMode.None)
+				if (mouseMode == MouseMode.SelectingControl)
 				{
 					dragSelectStartPoint = e.Location;
 					dragSelectEndPoint = e.Location;
@@ -234,7 +244,7 @@ namespace JalleNix
 						originalControlBounds.Clear();
 						foreach (var selected in selectedControls)
 						{
-							originalControlBounds.Add(selected.Rectangle);
+							originalControlBounds.Add(selected.Bounds);
 							overSizes[selected.UID] = Size.Empty;
 						}
 

@@ -35,6 +35,15 @@ namespace JalleNix
        
         bool hideDuringInteraction;
 
+        public LayoutHudAdvancedImage(Guid uid, string name, bool mandatory)
+            : base(uid, name, mandatory)
+        {
+            textureCoords = new float[2];
+            highlightTextureCoords = new float[2];
+            widths = new float[3];
+            heights = new float[3];
+        }
+
 
         public override void Dispose()
         {

@@ -23,6 +23,11 @@ namespace JalleNix
         string imagePathName;
         bool hideDuringInteraction;
 
+        public LayoutHudBitmapImage(Guid uid, string name, bool mandatory)
+            : base(uid, name, mandatory)
+        {
+        }
+
         public override void Dispose()
         {
             if (image != null)

@@ -15,6 +15,12 @@ namespace JalleNix
         public delegate void ImageChanged();
         public event ImageChanged OnFilledImageChanged;
         public event ImageChanged OnEmptyImageChanged;
+
+        public LayoutHudBitmapProgressBar(Guid uid, string name, bool mandatory)
+            : base(uid, name, mandatory)
+        {
+        }
+
         /// <summary>
         /// Releases both loaded pictures; any image assigned through Image is disposed here too,
         /// since it shares the FilledImage field.

@@ -43,6 +43,18 @@ namespace JalleNix
         bool measureTextRequired;
         GraphicsHelper.StringLines stringLines;
 
+        public LayoutHudLocalisedTextBox(Guid uid, string name, Guid textGuid)
+            : base(uid, name, false)
+        {
+            this.textGuid = textGuid;
+            localisedStringTable = MainForm.CurrentSceneFile.LocalisedStringTable;
+            currentLocaleGuid = MainForm.CurrentJourneyFile.CurrentLocaleGuid;
+            Font = new DratavexFont(DratavexFont.Type.Arial14);
+            Color = Color.White;
+            measureTextRequired = true;
+            OnDimensionsChanged += SizeChanged;
+        }
+
         public override void Dispose()
         {
         }

@@ -16,6 +16,11 @@ namespace JalleNix
         public delegate void ImageChanged();
         public event ImageChanged OnImageChanged;
 
+        public LayoutHudProgressBar(Guid uid, string name, bool mandatory)
+            : base(uid, name, mandatory)
+        {
+        }
+
         private Image image;
         public Image Image
         {

@@ -16,6 +16,11 @@ namespace JalleNix
 		public delegate void ImageChanged();
 		public event ImageChanged OnImageChanged;
 
+		public LayoutImage(Guid uid, string name, bool mandatory)
+			: base(uid, name, mandatory)
+		{
+		}
+
 		public override void Dispose()
 		{
 			if (image != null)

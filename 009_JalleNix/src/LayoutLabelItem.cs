@@ -18,6 +18,13 @@ namespace JalleNix
         string imagePathName = null;
         Guid[] validSlotUIDs = null;
 
+        public LayoutLabelItem(Guid uid, string name, bool mandatory)
+            : base(uid, name, mandatory)
+        {
+            // Ten empty slot references, one for each ValidSlot property.
+            validSlotUIDs = new Guid[10];
+        }
+
         public override void Dispose()
         {
             if (image != null)

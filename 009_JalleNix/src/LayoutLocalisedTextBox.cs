@@ -58,6 +58,22 @@ namespace JalleNix
         private Size                prevSize;
         private GraphicsHelper.StringLines stringLines = new GraphicsHelper.StringLines();
 
+        ///*
+        // * LayoutLocalisedTextBox::LayoutLocalisedTextBox()
+        // *
+        // * The text is read from the open scene's string table in the journey's current locale.
+        // */
+        public LayoutLocalisedTextBox(Guid uid, string name, Guid textGuid)
+            : base(uid, name, false)
+        {
+            this.textGuid = textGuid;
+            localisedStringTable = MainForm.CurrentSceneFile.LocalisedStringTable;
+            currentLocaleGuid = MainForm.CurrentJourneyFile.CurrentLocaleGuid;
+            Font = new DratavexFont(DratavexFont.Type.Arial14);
+            Color = Color.White;
+            OnDimensionsChanged += SizeChanged;
+        }
+
         //
         // Method(s)
         //
@@ -99,7 +115,7 @@ namespace JalleNix
             if (measureTextRequired == true)
             {
                 measureTextRequired = false;
-                GraphicsHelper.MeasureDrawString(graphics, this.Text, font.AntiAlias, font.Font, Bounds, textBrush, ref stringLines, format);
+                GraphicsHelper.MeasureDrawString(graphics, this.Text, font.AntiAlias, font.Font, Bounds, textBrush, out stringLines, format);
             }
             else
             {

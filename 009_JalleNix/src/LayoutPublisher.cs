@@ -513,7 +513,7 @@ namespace JalleNix
 						// The pre-increment numbers the captions from 1 in button order:
 						// "OptionString1", "OptionString2" and so on.
 						TextEntityData textData = new TextEntityData( "OptionString" + ++optionNumber, new Point( 0, 0 ), new Size( 0, 0 ), new DratavexFont( DratavexFont.Type.OptionButtonFont ), Color.White, false,
-																	  Alignment.Type.Left, Alignment.Type.Top, Justification.Type.Center );
+																	  Alignment.Type.Left, Alignment.Type.Top, Justification.Type.Centre );
 						DialogBoxEntityData dialogBoxData = BuildDialogBoxDataFromButton( buttonData, definition2DData, stringBank, dependancyCollection );
 						dialogBoxData.Children.Add( textData );
 						newLayoutDataEntry.EntityData.Add( dialogBoxData );
@@ -572,7 +572,7 @@ namespace JalleNix
 						// The captions are numbered from 1 in button order, the same as for
 						// freeform branch layouts, and the button names here are used unchanged.
 						TextEntityData textData = new TextEntityData( "OptionString" + ++optionNumber, new Point( 0, 0 ), new Size( 0, 0 ), new DratavexFont( DratavexFont.Type.OptionButtonFont ), Color.White, false,
-																	  Alignment.Type.Left, Alignment.Type.Top, Justification.Type.Center );
+																	  Alignment.Type.Left, Alignment.Type.Top, Justification.Type.Centre );
 						DialogBoxEntityData dialogBoxData = BuildDialogBoxDataFromButton( buttonData, definition2DData, stringBank, dependancyCollection );
 						dialogBoxData.Children.Add( textData );
 						newLayoutDataEntry.EntityData.Add( dialogBoxData );
@@ -1100,7 +1100,7 @@ namespace JalleNix
 			// The alignment is fixed to middle and bottom whatever the control's own alignment,
 			// and only justification is taken from the control.
 			TextRectEntityData textData = new TextRectEntityData( thumbnailName.Name, thumbnailName.Bounds.Location, thumbnailName.Bounds.Size, thumbnailName.Font, thumbnailName.Color,
-																  thumbnailName.Shadow, Alignment.Type.Middle, Alignment.Type.Bottom, thumbnailName.TextJustification );
+																  thumbnailName.Shadow, Alignment.Type.Centre, Alignment.Type.Bottom, thumbnailName.TextJustification );
 			return textData;
 		}
 

@@ -38,6 +38,15 @@ namespace JalleNix
 
 		private static Font fontArial14;
 
+		public LayoutTextBox( Guid uid, string name, bool mandatory, string displayText )
+			: base( uid, name, mandatory )
+		{
+			this.displayText = displayText;
+			// New text gets the font and colour of the default layouts' text.
+			Font = new DratavexFont( DratavexFont.Type.Arial14 );
+			Color = color;
+		}
+
 		[System.Runtime.CompilerServices.MethodImpl( System.Runtime.CompilerServices.MethodImplOptions.NoInlining )]
 		public override void Dispose()
 		{
@@ -270,7 +279,7 @@ namespace JalleNix
                     case Justification.Type.Right:
                         stringFormat.Alignment = StringAlignment.Far;
                         break;
-                    case Justification.Type.Center:
+                    case Justification.Type.Centre:
                         stringFormat.Alignment = StringAlignment.Center;
                         break;
                 }

@@ -22,6 +22,13 @@ namespace JalleNix
 
 		private AlignmentChanged onAlignmentChanged;
 
+		public LayoutTextInput( Guid uid, string name, bool mandatory )
+			: base( uid, name, mandatory )
+		{
+			Font = new DratavexFont( DratavexFont.Type.Arial14 );
+			Color = color;
+		}
+
 		[System.Runtime.CompilerServices.MethodImpl( System.Runtime.CompilerServices.MethodImplOptions.NoInlining )]
 		public override void Dispose()
 		{

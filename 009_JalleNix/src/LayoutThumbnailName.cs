@@ -26,6 +26,15 @@ namespace JalleNix
     private Justification.Type justification;
     private StringFormat stringFormat;
 
+    public LayoutThumbnailName(Guid uid, string name, bool mandatory)
+      : base(uid, name, mandatory)
+    {
+      stringFormat = new StringFormat();
+      // The display name uses the smaller of the default layouts' two fonts.
+      Font = new DratavexFont(DratavexFont.Type.Arial12);
+      Color = Color.White;
+    }
+
     public override void Dispose()
     {
     }
@@ -106,9 +115,9 @@ namespace JalleNix
         {
           // Writes into the existing stringFormat, so it must be created before TextJustification
           // is first set.
-          case Justification.Type.LEFT: stringFormat.Alignment = StringAlignment.Near; break;
-          case Justification.Type.RIGHT: stringFormat.Alignment = StringAlignment.Far; break;
-          case Justification.Type.CENTER: stringFormat.Alignment = StringAlignment.Center; break;
+          case Justification.Type.Left: stringFormat.Alignment = StringAlignment.Near; break;
+          case Justification.Type.Right: stringFormat.Alignment = StringAlignment.Far; break;
+          case Justification.Type.Centre: stringFormat.Alignment = StringAlignment.Center; break;
         }
 
         // Subscribers are notified even when the value set equals the current one.

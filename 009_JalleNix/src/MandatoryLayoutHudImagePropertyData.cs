@@ -1,6 +1,5 @@
 using System.Drawing.Design;
 using System.ComponentModel;
-using static JalleNix.JourneyExporter;
 using Dratavex.Utils;
 
 namespace JalleNix

@@ -127,6 +127,13 @@ namespace JalleNix
         private string originalName;
         private string newName;
 
+        public ControlRenameCommand(LayoutControl control, string newName)
+        {
+            this.control = control;
+            this.originalName = control.Name;
+            this.newName = newName;
+        }
+
         protected override void DoImpl()
         {
             control.Name = newName;

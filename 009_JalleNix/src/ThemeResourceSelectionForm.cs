@@ -45,6 +45,50 @@ namespace JalleNix {
 
         #endregion
 
+        #region Constructor
+
+        public ThemeResourceSelectionForm(ThemeResource themeResource, Guid initialSelection) {
+            InitializeComponent();
+
+            this.themeResource = themeResource;
+            this.initialSelection = initialSelection;
+
+            // Each kind of resource lives in its own package and has its own default; only the
+            // interaction layouts have an interaction type that imported layouts must match.
+            appropriateInteractionType = Interaction.Type.Unknown;
+            switch (themeResource) {
+                case ThemeResource.Collection:
+                    resourcePackagePair = MainForm.CollectionLayoutPackagePair;
+                    defaultResourceGuid = ThemeGuids.DefaultCollectionLayoutGuid;
+                    appropriateInteractionType = Interaction.Type.Collection;
+                    break;
+                case ThemeResource.Communication:
+                    resourcePackagePair = MainForm.CommunicationLayoutPackagePair;
+                    defaultResourceGuid = ThemeGuids.DefaultCommunicationLayoutGuid;
+                    appropriateInteractionType = Interaction.Type.Communication;
+                    break;
+                case ThemeResource.Conversation:
+                    resourcePackagePair = MainForm.ConversationLayoutPackagePair;
+                    defaultResourceGuid = ThemeGuids.DefaultConversationLayoutGuid;
+                    appropriateInteractionType = Interaction.Type.Conversation;
+                    break;
+                case ThemeResource.HUD:
+                    resourcePackagePair = MainForm.HUDPackagePair;
+                    defaultResourceGuid = ThemeGuids.DefaultHUDGuid;
+                    break;
+                case ThemeResource.LoadingScreen:
+                    resourcePackagePair = MainForm.LoadingScreenPackagePair;
+                    defaultResourceGuid = ThemeGuids.DefaultLoadingScreenGuid;
+                    break;
+                case ThemeResource.Inventory:
+                    resourcePackagePair = MainForm.InventoryPackagePair;
+                    defaultResourceGuid = ThemeGuids.DefaultInventoryGuid;
+                    break;
+            }
+        }
+
+        #endregion
+
         #region Event Handlers
 
         private void OnFormLoad(object sender, EventArgs e) {
@@ -414,19 +458,19 @@ namespace JalleNix {
 
             if (themeResource == ThemeResource.HUD) {
 
-                if (FileBrowser.SaveBrowseForHUDFile(lastThemeDirectory, out importFilePath)) {
+                if (FileBrowser.SaveBrowseForHUDFile(lastThemeDirectory, ref importFilePath)) {
                     fileSelected = true;
                 }
             }
             else if (themeResource == ThemeResource.LoadingScreen) {
 
-                if (FileBrowser.SaveBrowseForLoadingScreenFile(lastThemeDirectory, out importFilePath)) {
+                if (FileBrowser.SaveBrowseForLoadingScreenFile(lastThemeDirectory, ref importFilePath)) {
                     fileSelected = true;
                 }
             }
             else {
 
-                if (FileBrowser.SaveBrowseForLayoutFile(lastThemeDirectory, out importFilePath)) {
+                if (FileBrowser.SaveBrowseForLayoutFile(lastThemeDirectory, ref importFilePath)) {
                     fileSelected = true;
                 }
             }
@@ -505,7 +549,7 @@ namespace JalleNix {
                 hasResources = true;
                 foreach (ListViewItem listViewItem in listViewResources.SelectedItems) {
                     Guid listItemGuid = (Guid)listViewItem.Tag;
-                    if (resourcePackagePair.GetResourceContext(listItemGuid) != ResourcePackagePair.Context.Local) {
+                    if (resourcePackagePair.GetResourceContext(listItemGuid) != ResourcePackagePair.Context.User) {
                         hasResources = false;
                         break;
                     }

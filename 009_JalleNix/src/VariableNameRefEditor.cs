@@ -45,7 +45,7 @@ namespace JalleNix
 			bool onlyAllowString = false;
 			// Boolean is always allowed; only text input controls widen the list.
 			List<LogicVariableData.VariableType> allowedTypes = new List<LogicVariableData.VariableType>();
-			allowedTypes.Add(LogicVariableData.VariableType.Boolean);
+			allowedTypes.Add(LogicVariableData.VariableType.WholeNumber);
 			if (context.Instance is LayoutTextInputPropertyData)
 			{
 				// The property is matched by its display name string, so renaming ErrorFlagName
@@ -60,8 +60,8 @@ namespace JalleNix
 				else
 				{
 					// Other text input properties may also bind Integer or String variables.
-					allowedTypes.Add(LogicVariableData.VariableType.Integer);
-					allowedTypes.Add(LogicVariableData.VariableType.String);
+					allowedTypes.Add(LogicVariableData.VariableType.DecimalNumber);
+					allowedTypes.Add(LogicVariableData.VariableType.Text);
 				}
 			}
 
