@@ -44,6 +44,23 @@ namespace Dratavex.IO
             info.AddValue("uid", uid);
             info.AddValue("versionNumber", currentVersionNumber);
         }
+
+        public LayoutLabelItemFileData(Guid uid, string name, bool mandatory, System.Drawing.Rectangle bounds, string imagePathName, Guid[] validSlotUIDs)
+            : base(uid, name, mandatory, bounds)
+        {
+            this.imagePathName = imagePathName;
+            this.validSlotUIDs = validSlotUIDs;
+        }
+
+        private LayoutLabelItemFileData(SerializationInfo info, StreamingContext context)
+        {
+            name = info.GetString("name");
+            mandatory = info.GetBoolean("mandatory");
+            bounds = (Rectangle)info.GetValue("bounds", typeof(Rectangle));
+            imagePathName = info.GetString("imagePathName");
+            validSlotUIDs = (Guid[])info.GetValue("validSlotUIDs", typeof(Guid[]));
+            uid = (Guid)info.GetValue("uid", typeof(Guid));
+        }
         
         #endregion
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Dratavex.Error;
-using Logic;
 namespace Dratavex.IO
 {
 	/// <summary>
@@ -79,6 +78,22 @@ namespace Dratavex.IO
 			info.AddValue("wrongAllowed", wrongAllowed);
 			info.AddValue("layoutData", layoutData);
 			info.AddValue("controlIDs", controlIDs);
+		}
+
+		public OptionListInteractionData()
+		{
+		}
+
+		private OptionListInteractionData(SerializationInfo info, StreamingContext context)
+		{
+			titleTextGuid = (Guid)info.GetValue("titleTextGuid", typeof(Guid));
+			descriptionTextGuid = (Guid)info.GetValue("descriptionTextGuid", typeof(Guid));
+			columnHeadingTextGuids = (List<Guid>)info.GetValue("columnHeadingTextGuids", typeof(List<Guid>));
+			sets = (List<OptionListSetData>)info.GetValue("sets", typeof(List<OptionListSetData>));
+			allowUncheck = info.GetBoolean("allowUncheck");
+			wrongAllowed = info.GetInt32("wrongAllowed");
+			layoutData = (LayoutFileData)info.GetValue("layoutData", typeof(LayoutFileData));
+			controlIDs = (Dictionary<string, Guid>)info.GetValue("controlIDs", typeof(Dictionary<string, Guid>));
 		}
 		/// <summary>
 		/// Called when the interaction is being removed from a scene.
@@ -185,6 +200,16 @@ namespace Dratavex.IO
 			get { return wrongAllowed; }
 			set { wrongAllowed = value; }
 		}
+		/// <summary>
+		/// Gets or sets a value indicating whether the option list may be taken again. It is not
+		/// saved with the interaction.
+		/// </summary>
+		public bool AllowRepeats
+		{
+			get { return allowRepeats; }
+			set { allowRepeats = value; }
+		}
+		private bool allowRepeats;
 		/// <summary>
 		/// Gets or sets the data defining the layout of the option list.
 		/// </summary>

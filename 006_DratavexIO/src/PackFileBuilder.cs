@@ -9,6 +9,16 @@ namespace Dratavex.IO
 {
     public class PackFileBuilder
     {
+        /// <summary>
+        /// Only files under rootDirectory can be added; they are stored by their path relative to it.
+        /// </summary>
+        public PackFileBuilder(string rootDirectory)
+        {
+            this.rootDirectory = rootDirectory.Replace('\\', '/').TrimEnd('/') + "/";
+            this.filePathNames = new List<string>();
+            this.fileAliases = new Dictionary<string, string>();
+        }
+
         public int FileCount
         {
             get { return filePathNames.Count; }
@@ -71,7 +81,7 @@ namespace Dratavex.IO
                 {
                     path = StringHelper.RemoveICaseSubStringFromStart(file, rootDirectory);
                 }
-                nameSize = Alignment.AlignValueToNextBoundary(
+                nameSize = BoundaryAlignment.AlignValueToNextBoundary(
                     (uint)(path.Length + 1), 4);
                 FileInfo fileInfo = new FileInfo(file);
                 entrySize = (uint)fileInfo.Length;

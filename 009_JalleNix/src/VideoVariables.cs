@@ -1,7 +1,7 @@
 namespace JalleNix
 {
     /// <summary>
-    /// Holds the identifier variable generated for one video.
+    /// The script variables of a registered video: only its identifier, fixed at construction.
     /// </summary>
     class VideoVariables
     {
