@@ -20,6 +20,16 @@ namespace JalleNix
 		/// <summary>
 		/// Provides a constructor that builds the node and its properties.
 		/// </summary>
+		public AccumulatorNode(LogicDatabase logicDatabase, Point pos, string name)
+			: base(logicDatabase, pos, name, 1)
+		{
+			Actions.Add("Increment");
+			Actions.Add("Decrement");
+			Events.Add("OnCountReached");
+			thresholdProperty = new IntProperty("Threshold", 1, 0, 0);
+			RegisterProperty(thresholdProperty);
+		}
+
 		public AccumulatorNode(LogicDatabase logicDatabase,LogicNodeSaveData savedData)
 			:base(logicDatabase,savedData)
 		{

@@ -24,6 +24,30 @@ namespace JalleNix
 		private FloatOrVariableProperty targetVolumeProperty;
 		private FloatOrVariableProperty durationProperty;
 
+		public AdjustVolumeNode(LogicDatabase logicDatabase, Point pos, string name)
+			: base(logicDatabase, pos, name, 2)
+		{
+			Actions.Add("Adjust");
+			Events.Add("OnComplete");
+			soundClipProperty = new VariableProperty("Sound Clip", VariableProperty.AllowedTypes.SoundClip);
+			RegisterProperty(soundClipProperty);
+			targetVolumeProperty = new FloatOrVariableProperty("Target Volume");
+			targetVolumeProperty.Min = 0.0f;
+			targetVolumeProperty.Max = 100.0f;
+			RegisterProperty(targetVolumeProperty);
+			durationProperty = new FloatOrVariableProperty("Duration");
+			durationProperty.Min = 0.0f;
+			RegisterProperty(durationProperty);
+		}
+
+		public AdjustVolumeNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+			: base(logicDatabase, savedData)
+		{
+			soundClipProperty = (VariableProperty)GetProperty("Sound Clip");
+			targetVolumeProperty = (FloatOrVariableProperty)GetProperty("Target Volume");
+			durationProperty = (FloatOrVariableProperty)GetProperty("Duration");
+		}
+
 		/// <summary>
 		/// These variables are set in GetVariableData. The script generators read their names, so
 		/// GetVariableData must run before either generator.

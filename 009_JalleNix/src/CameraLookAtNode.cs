@@ -19,6 +19,24 @@ namespace JalleNix
         private EntityProperty cameraProperty;
         private EntityProperty entityProperty;
 
+        public CameraLookAtNode(LogicDatabase logicDatabase, Point pos, string name)
+            : base(logicDatabase, pos, name, 1)
+        {
+            Actions.Add("Select");
+            Events.Add("OnComplete");
+            cameraProperty = new EntityProperty("Camera", new List<EntityProperty.AllowedType> { EntityProperty.AllowedType.Camera });
+            RegisterProperty(cameraProperty);
+            entityProperty = new EntityProperty("Entity", new List<EntityProperty.AllowedType> { EntityProperty.AllowedType.NPC, EntityProperty.AllowedType.SelrovelCharacter, EntityProperty.AllowedType.Object, EntityProperty.AllowedType.Marker, EntityProperty.AllowedType.PlayerEntity });
+            RegisterProperty(entityProperty);
+        }
+
+        public CameraLookAtNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+            : base(logicDatabase, savedData)
+        {
+            cameraProperty = (EntityProperty)GetProperty("Camera");
+            entityProperty = (EntityProperty)GetProperty("Entity");
+        }
+
 
         //--------------------------------------------------------------
 

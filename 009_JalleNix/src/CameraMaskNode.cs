@@ -20,6 +20,21 @@ namespace JalleNix
         private TextureProperty textureProperty;
         private string spriteName;
 
+        public CameraMaskNode(LogicDatabase logicDatabase, Point pos, string name)
+            : base(logicDatabase, pos, name, 1)
+        {
+            Actions.Add("Set");
+            Events.Add("Complete");
+            textureProperty = new TextureProperty("Texture");
+            RegisterProperty(textureProperty);
+        }
+
+        public CameraMaskNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+            : base(logicDatabase, savedData)
+        {
+            textureProperty = (TextureProperty)GetProperty("Texture");
+        }
+
         #region LogicNode Methods
 
         public override ScriptItemCollection GetActionScriptItems(JourneyExporter.Platform platform, string actionName, VariableCollection variableCollection, LogicDatabase flattenedDatabase)

@@ -18,6 +18,15 @@ namespace JalleNix
     {
         EntityProperty cameraProperty;
 
+        public CameraSelectNode(LogicDatabase logicDatabase, Point pos, string name)
+            : base(logicDatabase, pos, name, 1)
+        {
+            Actions.Add("Select");
+            Events.Add("OnComplete");
+            cameraProperty = new EntityProperty("Camera", new List<EntityProperty.AllowedType> { EntityProperty.AllowedType.Camera, EntityProperty.AllowedType.PlayerCamera });
+            RegisterProperty(cameraProperty);
+        }
+
         public CameraSelectNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData) : base(logicDatabase, savedData)
         {
             // Get the properties

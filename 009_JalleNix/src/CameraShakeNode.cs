@@ -22,6 +22,33 @@ namespace JalleNix
         private FloatProperty dampingProperty;
         private FloatProperty maxDurationProperty;
 
+        public CameraShakeNode(LogicDatabase logicDatabase, Point pos, string name)
+            : base(logicDatabase, pos, name, 1)
+        {
+            Actions.Add("Start");
+            Events.Add("OnStart");
+            cameraProperty = new EntityProperty("Camera", new List<EntityProperty.AllowedType> { EntityProperty.AllowedType.Camera, EntityProperty.AllowedType.PlayerCamera });
+            RegisterProperty(cameraProperty);
+            displacementProperty = new FloatProperty("Displacement", 1.0f, 0.0f, 100.0f);
+            RegisterProperty(displacementProperty);
+            speedProperty = new FloatProperty("Speed", 1.0f, 0.0f, 100.0f);
+            RegisterProperty(speedProperty);
+            dampingProperty = new FloatProperty("Damping", 0.5f, 0.0f, 1.0f);
+            RegisterProperty(dampingProperty);
+            maxDurationProperty = new FloatProperty("Max Duration", 1.0f, 0.0f, 60.0f);
+            RegisterProperty(maxDurationProperty);
+        }
+
+        public CameraShakeNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+            : base(logicDatabase, savedData)
+        {
+            cameraProperty = (EntityProperty)GetProperty("Camera");
+            displacementProperty = (FloatProperty)GetProperty("Displacement");
+            speedProperty = (FloatProperty)GetProperty("Speed");
+            dampingProperty = (FloatProperty)GetProperty("Damping");
+            maxDurationProperty = (FloatProperty)GetProperty("Max Duration");
+        }
+
         /// <summary>
         /// Shared across every CameraShakeNode instance and never reset in this class, so only the
         /// first node asked for loop items during the process emits the update call.

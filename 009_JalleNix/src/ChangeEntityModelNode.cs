@@ -81,9 +81,26 @@ namespace JalleNix
 			if (modelProperty.TypeModel == ModelProperty.ModelType.Object) return;
 		}
 
+		public ChangeEntityModelNode(LogicDatabase logicDatabase, Point pos, string name)
+			: base(logicDatabase, pos, name, 1)
+		{
+			Actions.Add("ChangeEntityModel");
+			Events.Add("OnComplete");
+			entityProperty = new EntityProperty("Entity", new List<EntityProperty.AllowedType> { EntityProperty.AllowedType.Object, EntityProperty.AllowedType.NPC, EntityProperty.AllowedType.SelrovelCharacter, EntityProperty.AllowedType.PlayerEntity });
+			RegisterProperty(entityProperty);
+			entityProperty.OnEntityNameChanged += OnEntityNameChanged;
+		}
+
 		public ChangeEntityModelNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
 			: base(logicDatabase, savedData)
 		{
+			entityProperty = (EntityProperty)GetProperty("Entity");
+			entityProperty.OnEntityNameChanged += OnEntityNameChanged;
+			if (PropertyExists("Model"))
+			{
+				modelProperty = (ModelProperty)GetProperty("Model");
+				modelProperty.OnModelChanged += OnModelChanged;
+			}
 		}
 		
 		public override ScriptItemCollection GetActionScriptItems(Platform platform, string actionName, VariableCollection variableCollection, LogicDatabase flattenedDatabase)

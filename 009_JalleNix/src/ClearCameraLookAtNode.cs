@@ -15,6 +15,15 @@ namespace JalleNix
     {
         EntityProperty cameraProperty;
 
+        public ClearCameraLookAtNode(LogicDatabase logicDatabase, Point pos, string name)
+            : base(logicDatabase, pos, name, 1)
+        {
+            Actions.Add("Select");
+            Events.Add("OnComplete");
+            cameraProperty = new EntityProperty("Camera", new List<EntityProperty.AllowedType> { EntityProperty.AllowedType.Camera });
+            RegisterProperty(cameraProperty);
+        }
+
         /// <summary>
         /// The camera setting is looked up by the name "Camera" among the properties restored from
         /// the saved data.

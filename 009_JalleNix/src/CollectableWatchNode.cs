@@ -15,6 +15,16 @@ namespace JalleNix
 	{
 		#region Constructors
 
+		public CollectableWatchNode( LogicDatabase logicDatabase, Point pos, string name )
+			: base( logicDatabase, pos, name, 1 )
+		{
+			Actions.Add( "Start" );
+			Actions.Add( "Stop" );
+			Events.Add( "OnCollection" );
+			entityProperty = new EntityProperty( "Collectable", new List<EntityProperty.AllowedType> { EntityProperty.AllowedType.CollectableObject } );
+			RegisterProperty( entityProperty );
+		}
+
 		public CollectableWatchNode( LogicDatabase logicDatabase, LogicNodeSaveData savedData )
 			: base( logicDatabase, savedData )
 		{

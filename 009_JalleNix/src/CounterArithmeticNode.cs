@@ -53,6 +53,18 @@ namespace JalleNix
         /// </summary>
         private VariableProperty resultVarProperty;
 
+        public CounterArithmeticNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+            : base(logicDatabase, savedData)
+        {
+            operand1Property = GetProperty("Operand 1") as IntCounterHybridProperty;
+            operand1VarProperty = GetProperty("Operand 1") as IntOrVariableProperty;
+            operationProperty = (SelectionProperty)GetProperty("Operation");
+            operand2Property = GetProperty("Operand 2") as IntCounterHybridProperty;
+            operand2VarProperty = GetProperty("Operand 2") as IntOrVariableProperty;
+            resultProperty = GetProperty("Result") as CounterProperty;
+            resultVarProperty = GetProperty("Result") as VariableProperty;
+        }
+
 		#endregion
 
         ///<Summary>

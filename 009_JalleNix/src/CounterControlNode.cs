@@ -20,6 +20,15 @@ namespace JalleNix
         private IntProperty valueProperty;
         private VariableProperty variableProperty;
 
+        public CounterControlNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+            : base(logicDatabase, savedData)
+        {
+            counterProperty = GetProperty("Counter") as CounterProperty;
+            variableProperty = GetProperty("Counter") as VariableProperty;
+            actionProperty = (SelectionProperty)GetProperty("Action");
+            valueProperty = (IntProperty)GetProperty("Value");
+        }
+
         /// <summary>
         /// Get the script items to execute when the node's action is called.
         /// </summary>

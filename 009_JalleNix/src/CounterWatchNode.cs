@@ -19,6 +19,14 @@ namespace JalleNix
         private CounterProperty counterProperty;
         private IntProperty valueProperty;
         private VariableProperty variableProperty;
+
+        public CounterWatchNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+            : base(logicDatabase, savedData)
+        {
+            counterProperty = GetProperty("Counter") as CounterProperty;
+            variableProperty = GetProperty("Counter") as VariableProperty;
+            valueProperty = (IntProperty)GetProperty("Value");
+        }
         private Variable isEnabledVar;
 		private static string openBraceLine = "{";
 		private static string endBraceLine = "}";

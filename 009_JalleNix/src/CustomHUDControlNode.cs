@@ -25,6 +25,41 @@ namespace JalleNix
 
 		private TextOrVariableProperty textOrVariableProperty;
 
+		public CustomHUDControlNode(LogicDatabase logicDatabase, Point pos, string name)
+			: base(logicDatabase, pos, name, 1)
+		{
+			hudProperty = new HudProperty("HUD");
+			RegisterProperty(hudProperty);
+			actionProperty = new SelectionProperty("Action", new string[] { "Show HUD", "Hide HUD", "Show Control", "Hide Control", "Test Button", "Change Text", "Set Transparency", "Set Position", "Set Scale" }, 0);
+			RegisterProperty(actionProperty);
+			hudProperty.OnHudNameChanged += OnHudNameChanged;
+			actionProperty.OnSelectionNameChanged += OnSelectionNameChanged;
+			OnSelectionNameChanged(actionProperty.SelectionName);
+		}
+
+		public CustomHUDControlNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+			: base(logicDatabase, savedData)
+		{
+			hudProperty = (HudProperty)GetProperty("HUD");
+			actionProperty = (SelectionProperty)GetProperty("Action");
+			if (PropertyExists("Control"))
+				controlProperty = (ControlProperty)GetProperty("Control");
+			if (PropertyExists("FloatVariable"))
+				floatOrVariableProperty = (FloatOrVariableProperty)GetProperty("FloatVariable");
+			if (PropertyExists("X"))
+				xProperty = (FloatOrVariableProperty)GetProperty("X");
+			if (PropertyExists("Y"))
+				yProperty = (FloatOrVariableProperty)GetProperty("Y");
+			if (PropertyExists("Scale X"))
+				scaleXProperty = (FloatOrVariableProperty)GetProperty("Scale X");
+			if (PropertyExists("Scale Y"))
+				scaleYProperty = (FloatOrVariableProperty)GetProperty("Scale Y");
+			if (PropertyExists("TextVariable"))
+				textOrVariableProperty = (TextOrVariableProperty)GetProperty("TextVariable");
+			hudProperty.OnHudNameChanged += OnHudNameChanged;
+			actionProperty.OnSelectionNameChanged += OnSelectionNameChanged;
+		}
+
 		/// <summary>
 		/// Handles when the HUD name is changed
 		/// </summary>

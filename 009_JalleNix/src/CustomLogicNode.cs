@@ -26,6 +26,26 @@ namespace JalleNix
         // Programmer Properties
         TextProperty commentProperty;
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public CustomLogicNode( LogicDatabase logicDatabase, Point pos, string name )
+            : base( logicDatabase, pos, name, 1 )
+        {
+            Actions.Add( "Start" );
+            Events.Add( "OnComplete" );
+            functionNameProperty = new TextProperty( "Function Name", "CustomFunction", true, "Custom logic" );
+            RegisterProperty( functionNameProperty );
+            commentProperty = new TextProperty( "Comment", "[Enter comment here]", false, "Custom logic" );
+            RegisterProperty( commentProperty );
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public CustomLogicNode( LogicDatabase logicDatabase, LogicNodeSaveData savedData )
+            : base( logicDatabase, savedData )
+        {
+            functionNameProperty = (TextProperty)GetProperty( "Function Name" );
+            commentProperty = (TextProperty)GetProperty( "Comment" );
+        }
+
         #endregion
 
         #region Logic Node overrides

@@ -24,6 +24,15 @@ namespace JalleNix
         /// Accessors for node properties
         /// </summary>
         private TextProperty textProperty;
+        public DebugTextNode(LogicDatabase logicDatabase, Point pos, string name)
+            : base(logicDatabase, pos, name, 1)
+        {
+            Actions.Add("Output");
+            Events.Add("OnComplete");
+            textProperty = new TextProperty("Text", "", false, "Debug text");
+            RegisterProperty(textProperty);
+        }
+
         /// <summary>
         /// Save state constructor
         /// </summary>

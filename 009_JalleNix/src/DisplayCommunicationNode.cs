@@ -119,5 +119,19 @@ namespace JalleNix
 		private string publishedInteractionName;
 
 		private Variable interactionIDVar;
+
+		public DisplayCommunicationNode( LogicDatabase logicDatabase, Point pos, string name )
+			: base( logicDatabase, pos, name, 1 )
+		{
+			Actions.Add( "Display" );
+			interactionProperty = new InteractionProperty( logicDatabase.InteractionManager, "Communication", new List<Interaction.Type> { Interaction.Type.Communication } );
+			RegisterProperty( interactionProperty );
+		}
+
+		public DisplayCommunicationNode( LogicDatabase logicDatabase, LogicNodeSaveData savedData )
+			: base( logicDatabase, savedData )
+		{
+			interactionProperty = ( InteractionProperty )GetProperty( "Communication" );
+		}
 	}
 }

@@ -26,6 +26,35 @@ namespace JalleNix
 
         private static int nextID = 1;
 
+        public DistanceWatchNode( LogicDatabase logicDatabase, Point pos, string name )
+            : base( logicDatabase, pos, name, 1 )
+        {
+            watchID = GetNextID();
+            Actions.Add( "Start" );
+            Actions.Add( "Stop" );
+            Events.Add( "OnWithinRange" );
+            List<EntityProperty.AllowedType> allowedTypes = new List<EntityProperty.AllowedType> { EntityProperty.AllowedType.NPC, EntityProperty.AllowedType.SelrovelCharacter, EntityProperty.AllowedType.Object, EntityProperty.AllowedType.Marker, EntityProperty.AllowedType.PlayerEntity };
+            entity1Property = new EntityProperty( "Entity 1", allowedTypes );
+            RegisterProperty( entity1Property );
+            entity2Property = new EntityProperty( "Entity 2", allowedTypes );
+            RegisterProperty( entity2Property );
+            distanceProperty = new FloatOrVariableProperty( "Distance" );
+            distanceProperty.Min = 0.0f;
+            RegisterProperty( distanceProperty );
+            conditionProperty = new SelectionProperty( "Condition", new string[] { "Entities are closer than", "Entities are farther than" }, 0 );
+            RegisterProperty( conditionProperty );
+        }
+
+        public DistanceWatchNode( LogicDatabase logicDatabase, LogicNodeSaveData savedData )
+            : base( logicDatabase, savedData )
+        {
+            watchID = GetNextID();
+            entity1Property = ( EntityProperty )GetProperty( "Entity 1" );
+            entity2Property = ( EntityProperty )GetProperty( "Entity 2" );
+            distanceProperty = ( FloatOrVariableProperty )GetProperty( "Distance" );
+            conditionProperty = ( SelectionProperty )GetProperty( "Condition" );
+        }
+
 		#endregion
 
 

@@ -21,6 +21,33 @@ namespace JalleNix
 		private SelectionProperty clickThroughHUDProperty;
 		private Variable isEnabledVar;
 
+		public EntityClickWatchNode(LogicDatabase logicDatabase, Point pos, string name)
+			: base(logicDatabase, pos, name, 1)
+		{
+			this.Actions.Add("Start");
+			this.Actions.Add("Stop");
+			this.Events.Add("OnClick");
+			this.entityProperty = new EntityProperty("Entity", new List<EntityProperty.AllowedType> { EntityProperty.AllowedType.NPC, EntityProperty.AllowedType.SelrovelCharacter, EntityProperty.AllowedType.Object, EntityProperty.AllowedType.Billboard });
+			this.RegisterProperty(this.entityProperty);
+			AddAccuracyProperty();
+			AddClickThroughHUDProperty();
+		}
+
+		public EntityClickWatchNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+			: base(logicDatabase, savedData)
+		{
+			this.entityProperty = (EntityProperty)GetProperty("Entity");
+			// Nodes saved before these options existed get them with their defaults.
+			if (PropertyExists("Accuracy"))
+				this.accuracyProperty = (SelectionProperty)GetProperty("Accuracy");
+			else
+				AddAccuracyProperty();
+			if (PropertyExists("Click Through HUD"))
+				this.clickThroughHUDProperty = (SelectionProperty)GetProperty("Click Through HUD");
+			else
+				AddClickThroughHUDProperty();
+		}
+
 		private void AddAccuracyProperty()
 		{
 			List<string> options = new List<string>();

@@ -23,6 +23,24 @@ namespace JalleNix
         private Variable isEnabledVar;
         private Variable framesSinceEnableVar;
 
+        public EntityControlNode(LogicDatabase logicDatabase, Point pos, string name)
+            : base(logicDatabase, pos, name, 1)
+        {
+            Actions.Add("PerformAction");
+            Events.Add("OnComplete");
+            activityProperty = new SelectionProperty("Activity", new string[] { "Add to scene", "Remove from scene", "Make visible", "Make invisible" }, 0);
+            RegisterProperty(activityProperty);
+            entityProperty = new EntityProperty("Entity", new List<EntityProperty.AllowedType> { EntityProperty.AllowedType.NPC, EntityProperty.AllowedType.SelrovelCharacter, EntityProperty.AllowedType.Object, EntityProperty.AllowedType.Billboard });
+            RegisterProperty(entityProperty);
+        }
+
+        public EntityControlNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+            : base(logicDatabase, savedData)
+        {
+            activityProperty = (SelectionProperty)GetProperty("Activity");
+            entityProperty = (EntityProperty)GetProperty("Entity");
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void GetVariableData(Platform platform, VariableCollection variableCollection, LogicDatabase flattenedDatabase)
         {

@@ -34,6 +34,24 @@ namespace JalleNix
 		/// </summary>
 		private Variable isActiveVar;
 
+		public FadeDownNode(LogicDatabase logicDatabase, Point pos, string name)
+			: base(logicDatabase, pos, name, 1)
+		{
+			Actions.Add("StartFade");
+			Events.Add("OnFadeComplete");
+			colourProperty = new ColourProperty { Name = "Colour", Colour = Color.Black, CustomDraw = true };
+			RegisterProperty(colourProperty);
+			durationProperty = new FloatProperty("Duration", 1.0f, 0.0f, 60.0f);
+			RegisterProperty(durationProperty);
+		}
+
+		public FadeDownNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+			: base(logicDatabase, savedData)
+		{
+			colourProperty = (ColourProperty)GetProperty("Colour");
+			durationProperty = (FloatProperty)GetProperty("Duration");
+		}
+
 		#endregion
 		
 		#region Variable and Scripting

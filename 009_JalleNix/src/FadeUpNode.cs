@@ -19,6 +19,24 @@ namespace JalleNix
         private FloatProperty durationProperty;
         private Variable isActiveVar;
 
+        public FadeUpNode(LogicDatabase logicDatabase, Point pos, string name)
+            : base(logicDatabase, pos, name, 1)
+        {
+            Actions.Add("StartFade");
+            Events.Add("OnFadeComplete");
+            colourProperty = new ColourProperty { Name = "Colour", Colour = Color.Black, CustomDraw = true };
+            RegisterProperty(colourProperty);
+            durationProperty = new FloatProperty("Duration", 1.0f, 0.0f, 60.0f);
+            RegisterProperty(durationProperty);
+        }
+
+        public FadeUpNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+            : base(logicDatabase, savedData)
+        {
+            colourProperty = (ColourProperty)GetProperty("Colour");
+            durationProperty = (FloatProperty)GetProperty("Duration");
+        }
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override void GetVariableData(JourneyExporter.Platform platform, VariableCollection variableCollection, LogicDatabase flattenedDatabase)
         {

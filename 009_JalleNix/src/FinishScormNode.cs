@@ -13,6 +13,13 @@ namespace JalleNix
     /// </summary>
     class FinishScormNode : LogicNode
     {
+        public FinishScormNode( LogicDatabase logicDatabase, Point pos, string name )
+            : base( logicDatabase, pos, name, 1 )
+        {
+            Actions.Add( "Start" );
+            Events.Add( "OnComplete" );
+        }
+
         public FinishScormNode( LogicDatabase logicDatabase,
                                  LogicNodeSaveData savedData )
             : base( logicDatabase,

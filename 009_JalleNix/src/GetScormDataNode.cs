@@ -12,6 +12,24 @@ namespace JalleNix
 		private TextProperty scormDataPathProperty;
 		private VariableProperty variableProperty;
 
+		public GetScormDataNode(LogicDatabase logicDatabase, Point pos, string name)
+			: base(logicDatabase, pos, name, 1)
+		{
+			Actions.Add("Start");
+			Events.Add("OnComplete");
+			scormDataPathProperty = new TextProperty("Data Path", "[Enter data path here]", false, "SCORM data path");
+			RegisterProperty(scormDataPathProperty);
+			variableProperty = new VariableProperty("Variable", VariableProperty.AllowedTypes.AnyVariable);
+			RegisterProperty(variableProperty);
+		}
+
+		public GetScormDataNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+			: base(logicDatabase, savedData)
+		{
+			scormDataPathProperty = (TextProperty)GetProperty("Data Path");
+			variableProperty = (VariableProperty)GetProperty("Variable");
+		}
+
 		public override LogicNodeSaveData BuildSaveData(IEnumerable<TalraTec.Wire> logicWires)
 		{
 			return new LogicNodeSaveData(Name, GetNodeTypeName(), GetType(), Events, Actions, Properties, versionNumber,

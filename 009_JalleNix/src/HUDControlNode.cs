@@ -19,6 +19,15 @@ namespace JalleNix
         #endregion
 
         #region Constructor
+        public HUDControlNode(LogicDatabase logicDatabase, Point pos, string name)
+            : base(logicDatabase, pos, name, 1)
+        {
+            Actions.Add("Alter HUD");
+            Events.Add("OnComplete");
+            actionProperty = new SelectionProperty("Action", new string[] { "Show Radar", "Hide Radar", "Show Camera Mask", "Hide Camera Mask", "Show Game Timer", "Hide Game Timer", "Start Game Timer (up)", "Start Game Timer (down)", "Stop Game Timer", "Show Game Score", "Hide Game Score", "Show Player Lives", "Hide Player Lives", "Show Inventory Button", "Hide Inventory Button" }, 0);
+            RegisterProperty(actionProperty);
+        }
+
         /// <summary>
         /// Creates a new HUDControlNode given a HUDControlNodeSaveData retrieved
         /// from loading a save file from disk.

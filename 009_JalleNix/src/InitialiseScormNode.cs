@@ -22,6 +22,15 @@ namespace JalleNix
         /// Constructor.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
+        public InitialiseScormNode(LogicDatabase logicDatabase, Point pos, string name)
+            : base(logicDatabase, pos, name, 1)
+        {
+            Actions.Add("Start");
+            Events.Add("OnComplete");
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+
         public InitialiseScormNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
             : base(logicDatabase, savedData)
         {

@@ -18,6 +18,32 @@ namespace JalleNix
 
 		private Variable interactionIDVar;
 
+		public InteractionControlNode(LogicDatabase logicDatabase, Point pos, string name)
+			: base(logicDatabase, pos, name, 1)
+		{
+			this.Actions.Add("Set");
+			this.Actions.Add("Start");
+			this.entityProperty = new EntityProperty("Entity", new List<EntityProperty.AllowedType> { EntityProperty.AllowedType.NPC, EntityProperty.AllowedType.SelrovelCharacter, EntityProperty.AllowedType.Object });
+			this.RegisterProperty(this.entityProperty);
+			this.interactionProperty = new InteractionProperty(logicDatabase.InteractionManager, "Interaction", GetAllowedInteractionTypes());
+			this.interactionProperty.OnInteractionNameChanged += new InteractionProperty.InteractionNameChanged(this.OnInteractionNameChanged);
+			this.RegisterProperty(this.interactionProperty);
+		}
+
+		public InteractionControlNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+			: base(logicDatabase, savedData)
+		{
+			this.entityProperty = (EntityProperty)this.GetProperty("Entity");
+			this.interactionProperty = (InteractionProperty)this.GetProperty("Interaction");
+			this.interactionProperty.InteractionManager = logicDatabase.InteractionManager;
+			this.interactionProperty.OnInteractionNameChanged += new InteractionProperty.InteractionNameChanged(this.OnInteractionNameChanged);
+			if (this.PropertyExists(additionalReportingPropName))
+			{
+				this.additionalReportingProperty = (SelectionProperty)this.GetProperty(additionalReportingPropName);
+				this.additionalReportingProperty.OnSelectionNameChanged += new SelectionProperty.SelectionNameChanged(this.OnAdditionalReportingPropertyChanged);
+			}
+		}
+
 		public string PublishedInteractionName
 		{
 			get { return publishedInteractionName; }

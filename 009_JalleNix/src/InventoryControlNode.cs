@@ -20,6 +20,24 @@ namespace JalleNix
         private SelectionProperty activityProperty;
         private EntityProperty entityProperty;
 
+        public InventoryControlNode(LogicDatabase logicDatabase, Point pos, string name)
+            : base(logicDatabase, pos, name, 1)
+        {
+            Actions.Add("PerformAction");
+            Events.Add("OnComplete");
+            activityProperty = new SelectionProperty("Activity", new string[] { "Add", "Remove" }, 0);
+            RegisterProperty(activityProperty);
+            entityProperty = new EntityProperty("Entity", new List<EntityProperty.AllowedType> { EntityProperty.AllowedType.CollectableObject });
+            RegisterProperty(entityProperty);
+        }
+
+        public InventoryControlNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+            : base(logicDatabase, savedData)
+        {
+            activityProperty = (SelectionProperty)GetProperty("Activity");
+            entityProperty = (EntityProperty)GetProperty("Entity");
+        }
+
         //--------------------------------------------------------------
 
         [MethodImpl(MethodImplOptions.NoInlining)]

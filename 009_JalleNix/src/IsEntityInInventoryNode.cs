@@ -19,6 +19,16 @@ namespace JalleNix
         private static string endBraceLine = "}";
         private EntityProperty entityProperty;
 
+        public IsEntityInInventoryNode(LogicDatabase logicDatabase, Point pos, string name)
+            : base(logicDatabase, pos, name, 1)
+        {
+            this.Actions.Add("Start");
+            this.Events.Add("Object present");
+            this.Events.Add("Object absent");
+            this.entityProperty = new EntityProperty("Entity", new List<EntityProperty.AllowedType> { EntityProperty.AllowedType.CollectableObject });
+            this.RegisterProperty(this.entityProperty);
+        }
+
         public IsEntityInInventoryNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
             : base(logicDatabase, savedData)
         {

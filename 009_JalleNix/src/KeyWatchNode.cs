@@ -21,6 +21,25 @@ namespace JalleNix
 		private Variable isEnabledVar;
 		private Variable isKeyReleasedVar;
 
+		public KeyWatchNode(LogicDatabase logicDatabase, Drawing.Point pos, string name)
+			: base(logicDatabase, pos, name, 1)
+		{
+			Actions.Add("Watch");
+			Events.Add("OncePressed");
+			Events.Add("OnceHeld");
+			keyProperty = new KeyProperty("Key", CScriptKeyboard.KeyboardKey.None);
+			RegisterProperty(keyProperty);
+			watchType = new SelectionProperty("Watch Type", new string[] { "Once", "Repeat" }, 0);
+			RegisterProperty(watchType);
+		}
+
+		public KeyWatchNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+			: base(logicDatabase, savedData)
+		{
+			keyProperty = (KeyProperty)GetProperty("Key");
+			watchType = (SelectionProperty)GetProperty("Watch Type");
+		}
+
 		/////////////////////////////////////////////////////////////////////
 		/////// Overrides
 		/////////////////////////////////////////////////////////////////////

@@ -38,6 +38,19 @@ namespace JalleNix
 
         #region Constructor
         /// <summary>
+        /// Creates a new, empty LogicGroupNode with a local database of its own.
+        /// </summary>
+        public LogicGroupNode(LogicDatabase logicDatabase, Point pos, string name)
+            : base(logicDatabase, pos, name, 1)
+        {
+            Actions.Add("StartGroup");
+            Events.Add("OnComplete");
+            logicGroupProperty = new LogicGroupProperty("Logic Group",
+                new LogicDatabase(logicDatabase.InteractionManager, logicDatabase.NodeColourManager, logicDatabase.LogicContext), name);
+            RegisterProperty(logicGroupProperty);
+        }
+
+        /// <summary>
         /// Creates a new LogicGroupNode given a LogicGroupNodeSaveData retrieved
         /// from loading a save file from disk.
         /// </summary>

@@ -17,6 +17,25 @@ namespace JalleNix
         private LogicDatabase logicDatabase;
         private string groupName;
 
+        public LogicGroupProperty(string name, LogicDatabase logicDatabase, string groupName)
+            : base(name, "Logic Group")
+        {
+            this.logicDatabase = logicDatabase;
+            this.groupName = groupName;
+        }
+
+        /// <summary>
+        /// Reads back what GetObjectData writes.
+        /// </summary>
+        protected LogicGroupProperty(SerializationInfo info, StreamingContext context)
+        {
+            customDraw = info.GetBoolean("customDraw");
+            propertyName = info.GetString("typeName");
+            name = info.GetString("name");
+            logicDatabase = (LogicDatabase)info.GetValue("logicDatabase", typeof(LogicDatabase));
+            groupName = info.GetString("groupName");
+        }
+
         /// <summary>
         /// The keys written here are the names a deserializing constructor has to read back, so
         /// renaming any of them breaks files already saved.

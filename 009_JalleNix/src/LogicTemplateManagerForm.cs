@@ -142,6 +142,13 @@ namespace JalleNix
             InitializeComponent();
         }
 
+        public LogicTemplateManagerForm(LogicDatabase logicDatabase, LogicEditorForm logicEditorForm)
+            : this()
+        {
+            this.logicDatabase = logicDatabase;
+            this.logicEditorForm = logicEditorForm;
+        }
+
         void LogicNodeManagerForm_Load(object sender, EventArgs e)
         {
             LoadTemplates();
@@ -152,8 +159,8 @@ namespace JalleNix
         void ValidateButtons()
         {
             // New needs at least one selected node or comment in the editor.
-            buttonNew.Enabled = (logicEditorForm.SelectedNodes.Empty() == false ||
-                                logicEditorForm.SelectedComments.Empty() == false);
+            buttonNew.Enabled = (IEnumerableHelper.Empty(logicEditorForm.SelectedNodes) == false ||
+                                IEnumerableHelper.Empty(logicEditorForm.SelectedComments) == false);
 
             // Delete and paste both act on the selected template, so both need a selection.
             buttonDelete.Enabled = buttonPasteToCanvas.Enabled = listBoxTemplates.SelectedIndex >= 0;

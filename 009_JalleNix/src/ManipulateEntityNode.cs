@@ -56,6 +56,28 @@ namespace JalleNix
 
 		private Variable scaleVelocityVar;
 
+		public ManipulateEntityNode( LogicDatabase logicDatabase, Point pos, string name )
+			: base( logicDatabase, pos, name, 1 )
+		{
+			Actions.Add( "Manipulate" );
+			Events.Add( "OnComplete" );
+			entityProperty = new EntityProperty( "Entity", new List<EntityProperty.AllowedType> { EntityProperty.AllowedType.NPC, EntityProperty.AllowedType.SelrovelCharacter, EntityProperty.AllowedType.Object, EntityProperty.AllowedType.PlayerEntity } );
+			RegisterProperty( entityProperty );
+			markerProperty = new EntityProperty( "Marker", new List<EntityProperty.AllowedType> { EntityProperty.AllowedType.Marker } );
+			RegisterProperty( markerProperty );
+			durationProperty = new FloatOrVariableProperty( "Duration" );
+			durationProperty.Min = 0.0f;
+			RegisterProperty( durationProperty );
+		}
+
+		public ManipulateEntityNode( LogicDatabase logicDatabase, LogicNodeSaveData savedData )
+			: base( logicDatabase, savedData )
+		{
+			entityProperty = ( EntityProperty )GetProperty( "Entity" );
+			markerProperty = ( EntityProperty )GetProperty( "Marker" );
+			durationProperty = ( FloatOrVariableProperty )GetProperty( "Duration" );
+		}
+
 		#endregion
 
 		#region Variable and Scripting

@@ -100,6 +100,13 @@ namespace JalleNix
             base.Dispose(disposing);
         }
 
+        public NewNodeForm(LogicDatabase logicDatabase, LogicEditorForm logicEditor)
+        {
+            InitializeComponent();
+            this.logicDatabase = logicDatabase;
+            this.logicEditor = logicEditor;
+        }
+
         #region Windows Form Designer generated code
 
         /// <summary>

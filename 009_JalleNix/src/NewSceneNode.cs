@@ -17,6 +17,14 @@ namespace JalleNix
   {
     private SceneProperty    sceneProperty;
     
+    public NewSceneNode(LogicDatabase logicDatabase, Point pos, string name)
+      : base(logicDatabase, pos, name, 1)
+    {
+      Actions.Add("Enable");
+      sceneProperty = new SceneProperty("Scene");
+      RegisterProperty(sceneProperty);
+    }
+
     public NewSceneNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
       : base(logicDatabase, savedData)
     {

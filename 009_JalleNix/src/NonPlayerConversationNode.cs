@@ -27,6 +27,30 @@ namespace JalleNix
         string publishedInteractionName;
         Variable interactionIDVar;
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public NonPlayerConversationNode( LogicDatabase logicDatabase, Point pos, string name )
+            : base( logicDatabase, pos, name, 1 )
+        {
+            Actions.Add( "Enable" );
+            List<EntityProperty.AllowedType> allowedTypes = new List<EntityProperty.AllowedType> { EntityProperty.AllowedType.NPC, EntityProperty.AllowedType.SelrovelCharacter };
+            entity1Property = new EntityProperty( "Entity 1", allowedTypes );
+            RegisterProperty( entity1Property );
+            entity2Property = new EntityProperty( "Entity 2", allowedTypes );
+            RegisterProperty( entity2Property );
+            interactionProperty = new InteractionProperty( logicDatabase.InteractionManager, "Conversation", GetAllowedInteractionTypes() );
+            RegisterProperty( interactionProperty );
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public NonPlayerConversationNode( LogicDatabase logicDatabase, LogicNodeSaveData savedData )
+            : base( logicDatabase, savedData )
+        {
+            entity1Property = ( EntityProperty )GetProperty( "Entity 1" );
+            entity2Property = ( EntityProperty )GetProperty( "Entity 2" );
+            interactionProperty = ( InteractionProperty )GetProperty( "Conversation" );
+            interactionProperty.InteractionManager = logicDatabase.InteractionManager;
+        }
+
         #region		IInteractionReferee Members
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -20,6 +20,15 @@ namespace JalleNix
 		//
 		// Methods
 		//
+		public OpenWebsiteNode( LogicDatabase logicDatabase, Point pos, string name )
+			:base( logicDatabase, pos, name, 1 )
+		{
+			this.Actions.Add( "Open" );
+			this.Events.Add( "OnOpen" );
+			urlProperty = new TextProperty( "URL", "http://", false, "Website address" );
+			this.RegisterProperty( urlProperty );
+		}
+
 		public OpenWebsiteNode( LogicDatabase logicDatabase, LogicNodeSaveData savedData )
 			:base( logicDatabase, savedData )
 		{

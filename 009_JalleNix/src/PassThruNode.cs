@@ -13,6 +13,13 @@ namespace JalleNix
     [SuppressMessage("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
     public class PassThruNode : LogicNode
     {
+        public PassThruNode(LogicDatabase logicDatabase, Point pos, string name)
+            : base(logicDatabase, pos, name, 1)
+        {
+            Actions.Add("Pass");
+            Events.Add("OnThru");
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public PassThruNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData) : base(logicDatabase, savedData) { }
 

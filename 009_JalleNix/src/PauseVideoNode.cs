@@ -13,6 +13,15 @@ namespace JalleNix
     {
         private EntityProperty entityProperty;
 
+        public PauseVideoNode(LogicDatabase logicDatabase, Point pos, string name)
+            : base(logicDatabase, pos, name, 1)
+        {
+            Actions.Add("Pause");
+            Events.Add("Complete");
+            entityProperty = new EntityProperty("Entity", new List<EntityProperty.AllowedType> { EntityProperty.AllowedType.VideoObject });
+            RegisterProperty(entityProperty);
+        }
+
         /// <summary>
         /// Constructor
         /// </summary>

@@ -29,6 +29,40 @@ namespace JalleNix
         private string oldResourceName;
         private string oldEntityName;
 
+        public PlayAnimationNode(LogicDatabase logicDatabase, Point pos, string name)
+            : base(logicDatabase, pos, name, 2)
+        {
+            flagID = GetNextFlagID();
+            oldResourceName = "";
+            oldEntityName = "";
+            Actions.Add("Play");
+            Events.Add("OnAnimationComplete");
+            animationResourceProperty = new AnimationResourceProperty("Animation Resource");
+            animationResourceProperty.OnAnimationResourceChanged += new AnimationResourceProperty.AnimationResourceChanged(OnAnimationResourceChanged);
+            RegisterProperty(animationResourceProperty);
+            entityProperty = new EntityProperty("Entity", new List<EntityProperty.AllowedType> { EntityProperty.AllowedType.NPC });
+            entityProperty.OnEntityNameChanged += new EntityProperty.EntityNameChanged(OnEntityNameChanged);
+            RegisterProperty(entityProperty);
+            animationSpeedProperty = new FloatProperty("Speed", 1.0f, -1000.0f, 1000.0f);
+            RegisterProperty(animationSpeedProperty);
+            loopProperty = new SelectionProperty("Loop", new string[] { "Off", "On" }, 0);
+            RegisterProperty(loopProperty);
+        }
+
+        public PlayAnimationNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+            : base(logicDatabase, savedData)
+        {
+            flagID = GetNextFlagID();
+            animationResourceProperty = (AnimationResourceProperty)GetProperty("Animation Resource");
+            animationResourceProperty.OnAnimationResourceChanged += new AnimationResourceProperty.AnimationResourceChanged(OnAnimationResourceChanged);
+            entityProperty = (EntityProperty)GetProperty("Entity");
+            entityProperty.OnEntityNameChanged += new EntityProperty.EntityNameChanged(OnEntityNameChanged);
+            animationSpeedProperty = (FloatProperty)GetProperty("Speed");
+            loopProperty = (SelectionProperty)GetProperty("Loop");
+            oldResourceName = animationResourceProperty.SelectedResourceGuid != Guid.Empty ? animationResourceProperty.ToString() : "";
+            oldEntityName = entityProperty.EntityName;
+        }
+
         /// <summary>
         /// Gets the next free flag ID.
         /// </summary>

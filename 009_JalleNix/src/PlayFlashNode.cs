@@ -28,6 +28,33 @@ namespace JalleNix
         IntOrVariableProperty widthProperty;
         IntOrVariableProperty heightProperty;
 
+        public PlayFlashNode(LogicDatabase logicDatabase, Point pos, string name)
+            : base(logicDatabase, pos, name, 1)
+        {
+            Actions.Add("Play");
+            Events.Add("OnFlashPlay");
+            flashResourceProperty = new FlashResourceProperty("Flash Resource");
+            RegisterProperty(flashResourceProperty);
+            xPositionProperty = new IntOrVariableProperty("X Position");
+            RegisterProperty(xPositionProperty);
+            yPositionProperty = new IntOrVariableProperty("Y Position");
+            RegisterProperty(yPositionProperty);
+            widthProperty = new IntOrVariableProperty("Width");
+            RegisterProperty(widthProperty);
+            heightProperty = new IntOrVariableProperty("Height");
+            RegisterProperty(heightProperty);
+        }
+
+        public PlayFlashNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+            : base(logicDatabase, savedData)
+        {
+            flashResourceProperty = (FlashResourceProperty)GetProperty("Flash Resource");
+            xPositionProperty = (IntOrVariableProperty)GetProperty("X Position");
+            yPositionProperty = (IntOrVariableProperty)GetProperty("Y Position");
+            widthProperty = (IntOrVariableProperty)GetProperty("Width");
+            heightProperty = (IntOrVariableProperty)GetProperty("Height");
+        }
+
         #endregion
 
         #region Overloaded Methods

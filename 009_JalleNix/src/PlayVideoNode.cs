@@ -15,6 +15,15 @@ namespace JalleNix
     {
         private EntityProperty entityProperty;
 
+        public PlayVideoNode(LogicDatabase logicDatabase, Point pos, string name)
+            : base(logicDatabase, pos, name, 1)
+        {
+            Actions.Add("Play");
+            Events.Add("Complete");
+            entityProperty = new EntityProperty("Entity", new List<EntityProperty.AllowedType> { EntityProperty.AllowedType.VideoObject });
+            RegisterProperty(entityProperty);
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public PlayVideoNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData) : base(logicDatabase, savedData) 
         {

@@ -19,6 +19,16 @@ namespace JalleNix
         private SelectionProperty controlProperty;
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public PlayerControlNode(LogicDatabase logicDatabase, Point pos, string name)
+            : base(logicDatabase, pos, name, 1)
+        {
+            this.Actions.Add("SetPlayerControl");
+            this.Events.Add("OnComplete");
+            this.controlProperty = new SelectionProperty("Control", new string[] { "Disabled", "Enabled" }, 0);
+            RegisterProperty(this.controlProperty);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public PlayerControlNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
             : base(logicDatabase, savedData)
         {

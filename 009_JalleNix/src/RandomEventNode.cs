@@ -37,6 +37,14 @@ namespace JalleNix
     //
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public RandomEventNode(LogicDatabase logicDatabase, System.Drawing.Point pos, string name)
+      : base(logicDatabase, pos, name, 1)
+    {
+      Actions.Add("Enable");
+      Events.Add("OnRandomEvent");
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public RandomEventNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
       : base(logicDatabase, savedData)
     {

@@ -11,6 +11,27 @@ namespace JalleNix
         NodeProperty lowerBoundProperty;
         NodeProperty upperBoundProperty;
 
+        public RandomValueNode(LogicDatabase logicDatabase, Point pos, string name)
+            : base(logicDatabase, pos, name, 1)
+        {
+            Actions.Add("Generate");
+            Events.Add("OnGenerated");
+            resultProperty = new VariableProperty("Result", VariableProperty.AllowedTypes.AnyNumericVariable);
+            resultProperty.OnVariableChanged += OnResultVariableChanged;
+            RegisterProperty(resultProperty);
+        }
+
+        public RandomValueNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+            : base(logicDatabase, savedData)
+        {
+            resultProperty = (VariableProperty)GetProperty("Result");
+            resultProperty.OnVariableChanged += OnResultVariableChanged;
+            if (PropertyExists("Lower bound"))
+                lowerBoundProperty = GetProperty("Lower bound");
+            if (PropertyExists("Upper bound"))
+                upperBoundProperty = GetProperty("Upper bound");
+        }
+
         /// <summary>
         /// Keeps the type of both bound inputs in line with the result variable's type, integer or
         /// float, so entered bounds and the generated value use the same number kind.

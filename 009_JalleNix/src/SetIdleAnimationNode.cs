@@ -23,6 +23,28 @@ namespace JalleNix
         private EntityProperty entityProperty;
         private string oldResourceName;
 
+        public SetIdleAnimationNode(LogicDatabase logicDatabase, Point pos, string name)
+            : base(logicDatabase, pos, name, 2)
+        {
+            oldResourceName = "";
+            Actions.Add("Set");
+            Events.Add("OnSet");
+            animationResourceProperty = new AnimationResourceProperty("Animation Resource");
+            animationResourceProperty.OnAnimationResourceChanged += new AnimationResourceProperty.AnimationResourceChanged(OnAnimationResourceChanged);
+            RegisterProperty(animationResourceProperty);
+            entityProperty = new EntityProperty("Entity", new List<EntityProperty.AllowedType> { EntityProperty.AllowedType.NPC });
+            RegisterProperty(entityProperty);
+        }
+
+        public SetIdleAnimationNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+            : base(logicDatabase, savedData)
+        {
+            animationResourceProperty = (AnimationResourceProperty)GetProperty("Animation Resource");
+            animationResourceProperty.OnAnimationResourceChanged += new AnimationResourceProperty.AnimationResourceChanged(OnAnimationResourceChanged);
+            entityProperty = (EntityProperty)GetProperty("Entity");
+            oldResourceName = animationResourceProperty.SelectedResourceGuid != Guid.Empty ? animationResourceProperty.ToString() : "";
+        }
+
         #region Callback methods
         /// <summary>
         /// Swaps the entity property only when the resource changes between the ".rtm" and ".anim"

@@ -25,6 +25,15 @@ namespace JalleNix
         string publishedInteractionName;
         Variable interactionIDVar;
 
+        public SetInteractionNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+            : base(logicDatabase, savedData)
+        {
+            entityProperty = (EntityProperty)GetProperty("Entity");
+            interactionProperty = (InteractionProperty)GetProperty("Interaction");
+            interactionProperty.InteractionManager = logicDatabase.InteractionManager;
+            interactionProperty.OnInteractionNameChanged += OnInteractionNameChanged;
+        }
+
         /// <summary>
         /// These are the interaction types this node lets the user pick; a type left out here
         /// cannot be chosen for the node.

@@ -18,6 +18,24 @@ namespace JalleNix
         private EntityProperty entityProperty;
         private SelectionProperty collectableProperty;
 
+        public SetObjectCollectableNode(LogicDatabase logicDatabase, Point pos, string name)
+            : base(logicDatabase, pos, name, 1)
+        {
+            Actions.Add("Enable");
+            Events.Add("OnComplete");
+            entityProperty = new EntityProperty("Entity", new List<EntityProperty.AllowedType> { EntityProperty.AllowedType.Object, EntityProperty.AllowedType.CollectableObject });
+            RegisterProperty(entityProperty);
+            collectableProperty = new SelectionProperty("Collectable", new string[] { "True", "False" }, 0);
+            RegisterProperty(collectableProperty);
+        }
+
+        public SetObjectCollectableNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+            : base(logicDatabase, savedData)
+        {
+            entityProperty = (EntityProperty)GetProperty("Entity");
+            collectableProperty = (SelectionProperty)GetProperty("Collectable");
+        }
+
         /// <summary>
         /// Get the script items to execute when the node's action is called.
         /// </summary>

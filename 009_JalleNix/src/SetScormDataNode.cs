@@ -16,6 +16,31 @@ namespace JalleNix
         private VariableProperty variableProperty;
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public SetScormDataNode(LogicDatabase logicDatabase, Point pos, string name)
+            : base(logicDatabase, pos, name, 1)
+        {
+            Actions.Add("Start");
+            Events.Add("OnComplete");
+            scormDataPathProperty = new TextProperty("Data Path", "[Enter data path here]", false, "SCORM data path");
+            RegisterProperty(scormDataPathProperty);
+            variableProperty = new VariableProperty("Variable", VariableProperty.AllowedTypes.AnyVariable);
+            RegisterProperty(variableProperty);
+            stringProperty = new TextProperty("Text", "[Enter text here]", false, "SCORM data value");
+            RegisterProperty(stringProperty);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public SetScormDataNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+            : base(logicDatabase, savedData)
+        {
+            if (PropertyExists("Value"))
+                valueCounterProperty = GetProperty("Value") as CounterProperty;
+            scormDataPathProperty = (TextProperty)GetProperty("Data Path");
+            variableProperty = (VariableProperty)GetProperty("Variable");
+            stringProperty = (TextProperty)GetProperty("Text");
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override LogicNodeSaveData BuildSaveData(IEnumerable<Wire> logicWires)
         {
             return new LogicNodeSaveData(

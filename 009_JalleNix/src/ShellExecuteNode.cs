@@ -15,6 +15,15 @@ namespace JalleNix
     {
         TextProperty commandLineProperty = null;
 
+        public ShellExecuteNode( LogicDatabase logicDatabase, Point pos, string name )
+            : base( logicDatabase, pos, name, 1 )
+        {
+            Actions.Add( "Execute" );
+            Events.Add( "OnExecute" );
+            commandLineProperty = new TextProperty( "Command Line", "", false, "Command line" );
+            RegisterProperty( commandLineProperty );
+        }
+
         public ShellExecuteNode( LogicDatabase logicDatabase,
                                  LogicNodeSaveData savedData )
             : base( logicDatabase,

@@ -14,6 +14,16 @@ namespace JalleNix
 		private EntityProperty entityProperty;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
+		public ShowEntityNode(LogicDatabase logicDatabase, Point pos, string name)
+			: base(logicDatabase, pos, name, 1)
+		{
+			Actions.Add("Show");
+			Events.Add("OnComplete");
+			entityProperty = new EntityProperty("Entity", new List<EntityProperty.AllowedType> { EntityProperty.AllowedType.NPC, EntityProperty.AllowedType.SelrovelCharacter, EntityProperty.AllowedType.Object, EntityProperty.AllowedType.Billboard });
+			RegisterProperty(entityProperty);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public ShowEntityNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
 			: base(logicDatabase, savedData)
 		{

@@ -28,6 +28,34 @@ namespace JalleNix
 		private FloatProperty frequencyMultiplierProperty;
 		private SelectionProperty loopProperty;
 
+		public SoundNode( LogicDatabase logicDatabase, Point pos, string name )
+			: base( logicDatabase, pos, name, 2 )
+		{
+			this.Actions.Add( "Play" );
+			this.Events.Add( "OnSoundPlay" );
+			this.Events.Add( "OnSoundFinish" );
+			this.soundResourceProperty = new SoundResourceProperty( "Sound Resource" );
+			this.RegisterProperty( this.soundResourceProperty );
+			this.volumeProperty = new FloatProperty( "Volume", 100.0f, 0.0f, 100.0f );
+			this.RegisterProperty( this.volumeProperty );
+			this.frequencyMultiplierProperty = new FloatProperty( "Frequency Multiplier", 1.0f, 0.0f, 10.0f );
+			this.RegisterProperty( this.frequencyMultiplierProperty );
+			this.loopProperty = new SelectionProperty( "Loop", new string[] { "Off", "On" }, 0 );
+			this.RegisterProperty( this.loopProperty );
+			this.soundClipProperty = new VariableProperty( "Sound Clip", VariableProperty.AllowedTypes.SoundClip );
+			this.RegisterProperty( this.soundClipProperty );
+		}
+
+		public SoundNode( LogicDatabase logicDatabase, LogicNodeSaveData savedData )
+			: base( logicDatabase, savedData )
+		{
+			this.soundResourceProperty = ( SoundResourceProperty )GetProperty( "Sound Resource" );
+			this.volumeProperty = ( FloatProperty )GetProperty( "Volume" );
+			this.frequencyMultiplierProperty = ( FloatProperty )GetProperty( "Frequency Multiplier" );
+			this.loopProperty = ( SelectionProperty )GetProperty( "Loop" );
+			this.soundClipProperty = ( VariableProperty )GetProperty( "Sound Clip" );
+		}
+
 		private Variable isPlayingVar;
 		private Variable playTimeVar;
 

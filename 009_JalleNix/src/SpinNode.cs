@@ -23,6 +23,28 @@ namespace JalleNix
         private EntityProperty entityProperty;
         private SelectionProperty directionProperty;
 
+        public SpinNode(LogicDatabase logicDatabase, Point pos, string name)
+            : base(logicDatabase, pos, name, 1)
+        {
+            Actions.Add("Set");
+            Actions.Add("Adjust");
+            Events.Add("OnComplete");
+            entityProperty = new EntityProperty("Entity", new List<EntityProperty.AllowedType> { EntityProperty.AllowedType.Object, EntityProperty.AllowedType.NPC, EntityProperty.AllowedType.SelrovelCharacter });
+            RegisterProperty(entityProperty);
+            rpmProperty = new FloatProperty("RPM", 10.0f, 0.0f, 1000.0f);
+            RegisterProperty(rpmProperty);
+            directionProperty = new SelectionProperty("Direction", new string[] { "Clockwise", "Anti-Clockwise" }, 0);
+            RegisterProperty(directionProperty);
+        }
+
+        public SpinNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+            : base(logicDatabase, savedData)
+        {
+            entityProperty = (EntityProperty)GetProperty("Entity");
+            rpmProperty = (FloatProperty)GetProperty("RPM");
+            directionProperty = (SelectionProperty)GetProperty("Direction");
+        }
+
         public override void GetVariableData(JourneyExporter.Platform platform, VariableCollection variableCollection, LogicDatabase flattenedDatabase)
         {
             // The node's scratch float for the running angular velocity, registered before any

@@ -45,6 +45,24 @@ namespace JalleNix
 
         private Variable isAtEndVar;
 
+        public SplineNode(LogicDatabase logicDatabase, Point pos, string name)
+            : base(logicDatabase, pos, name, 1)
+        {
+            Actions.Add("Enable");
+            Events.Add("OnEndReached");
+            entityProperty = new EntityProperty("Entity", new List<EntityProperty.AllowedType> { EntityProperty.AllowedType.NPC, EntityProperty.AllowedType.SelrovelCharacter, EntityProperty.AllowedType.Object, EntityProperty.AllowedType.PlayerCamera, EntityProperty.AllowedType.Camera });
+            RegisterProperty(entityProperty);
+            splineProperty = new EntityProperty("Spline", new List<EntityProperty.AllowedType> { EntityProperty.AllowedType.Spline });
+            RegisterProperty(splineProperty);
+        }
+
+        public SplineNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+            : base(logicDatabase, savedData)
+        {
+            entityProperty = (EntityProperty)GetProperty("Entity");
+            splineProperty = (EntityProperty)GetProperty("Spline");
+        }
+
         /// <summary>
         /// Create late internal variable bindings.
         /// </summary>

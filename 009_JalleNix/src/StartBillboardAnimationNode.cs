@@ -19,6 +19,26 @@ namespace JalleNix
 		private SelectionProperty animationProperty;
 		private EntityProperty entityProperty;
 
+		public StartBillboardAnimationNode( LogicDatabase logicDatabase, Point pos, string name )
+			: base( logicDatabase, pos, name, 1 )
+		{
+			Actions.Add( "Start" );
+			Events.Add( "OnStartAnimation" );
+			entityProperty = new EntityProperty( "Entity", new List<EntityProperty.AllowedType> { EntityProperty.AllowedType.Billboard } );
+			entityProperty.OnEntityNameChanged += OnEntityNameChanged;
+			RegisterProperty( entityProperty );
+			animationProperty = new SelectionProperty( "Animation", new string[] { "{None}" }, 0 );
+			RegisterProperty( animationProperty );
+		}
+
+		public StartBillboardAnimationNode( LogicDatabase logicDatabase, LogicNodeSaveData savedData )
+			: base( logicDatabase, savedData )
+		{
+			entityProperty = ( EntityProperty )GetProperty( "Entity" );
+			entityProperty.OnEntityNameChanged += OnEntityNameChanged;
+			animationProperty = ( SelectionProperty )GetProperty( "Animation" );
+		}
+
 		#endregion
 
 		#region Member functions

@@ -302,6 +302,15 @@ namespace JalleNix
 
         private Variable interactionIDVar;
 
+        public StartInteractionNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+            : base(logicDatabase, savedData)
+        {
+            entityProperty = (EntityProperty)GetProperty("Entity");
+            interactionProperty = (InteractionProperty)GetProperty("Interaction");
+            interactionProperty.InteractionManager = logicDatabase.InteractionManager;
+            interactionProperty.OnInteractionNameChanged += OnInteractionNameChanged;
+        }
+
         #endregion
         #region Variable Collection Members
 

@@ -24,6 +24,28 @@ namespace JalleNix
 
         private Variable vertexAnimationIDVariable;
         private Variable modelIDVariable;
+
+        [MethodImpl( MethodImplOptions.NoInlining )]
+        public StartVertexAnimationNode( LogicDatabase logicDatabase, Point pos, string name )
+            : base( logicDatabase, pos, name, 1 )
+        {
+            Actions.Add( "Start" );
+            Events.Add( "OnStartAnimation" );
+            entityProperty = new EntityProperty( "Entity", new List<EntityProperty.AllowedType> { EntityProperty.AllowedType.VertexAnimationObject } );
+            entityProperty.OnEntityNameChanged += OnEntityNameChanged;
+            RegisterProperty( entityProperty );
+            vertexAnimationProperty = new SelectionProperty( "Animation", new string[] { "{None}" }, 0 );
+            RegisterProperty( vertexAnimationProperty );
+        }
+
+        [MethodImpl( MethodImplOptions.NoInlining )]
+        public StartVertexAnimationNode( LogicDatabase logicDatabase, LogicNodeSaveData savedData )
+            : base( logicDatabase, savedData )
+        {
+            entityProperty = ( EntityProperty )GetProperty( "Entity" );
+            entityProperty.OnEntityNameChanged += OnEntityNameChanged;
+            vertexAnimationProperty = ( SelectionProperty )GetProperty( "Animation" );
+        }
         #endregion
 
         [MethodImpl( MethodImplOptions.NoInlining )]

@@ -20,6 +20,23 @@ namespace JalleNix
 
 		private Variable modelIDVariable;
 
+		public StopBillboardAnimationNode( LogicDatabase logicDatabase, Point pos, string name )
+			: base( logicDatabase, pos, name, 1 )
+		{
+			Actions.Add( "Start" );
+			Events.Add( "OnStopAnimation" );
+			entityProperty = new EntityProperty( "Entity", new List<EntityProperty.AllowedType> { EntityProperty.AllowedType.Billboard } );
+			entityProperty.OnEntityNameChanged += OnEntityNameChanged;
+			RegisterProperty( entityProperty );
+		}
+
+		public StopBillboardAnimationNode( LogicDatabase logicDatabase, LogicNodeSaveData savedData )
+			: base( logicDatabase, savedData )
+		{
+			entityProperty = ( EntityProperty )GetProperty( "Entity" );
+			entityProperty.OnEntityNameChanged += OnEntityNameChanged;
+		}
+
 		#region Overrides
 
 		private void OnEntityNameChanged( string newEntityName )

@@ -15,6 +15,13 @@ namespace JalleNix
     /// </summary>
     public class StopFlashNode : LogicNode
     {
+        public StopFlashNode(LogicDatabase logicDatabase, Point pos, string name)
+            : base(logicDatabase, pos, name, 1)
+        {
+            Actions.Add("Stop");
+            Events.Add("OnFlashStop");
+        }
+
         public StopFlashNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
             : base(logicDatabase, savedData)
         {

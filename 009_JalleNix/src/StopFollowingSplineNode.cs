@@ -16,6 +16,15 @@ namespace JalleNix
     {
         EntityProperty entityProperty;
 
+        public StopFollowingSplineNode( LogicDatabase logicDatabase, Point pos, string name )
+            : base( logicDatabase, pos, name, 1 )
+        {
+            Actions.Add( "Enable" );
+            Events.Add( "OnComplete" );
+            entityProperty = new EntityProperty( "Entity", new List<EntityProperty.AllowedType> { EntityProperty.AllowedType.NPC, EntityProperty.AllowedType.SelrovelCharacter, EntityProperty.AllowedType.Object, EntityProperty.AllowedType.PlayerCamera, EntityProperty.AllowedType.Camera } );
+            RegisterProperty( entityProperty );
+        }
+
         public StopFollowingSplineNode( LogicDatabase logicDatabase, LogicNodeSaveData savedData )
             : base( logicDatabase,
                     savedData )

@@ -20,6 +20,15 @@ namespace JalleNix
 		//
 		// Methods
 		//
+		public StopSoundNode( LogicDatabase logicDatabase, Point pos, string name )
+			: base( logicDatabase, pos, name, 2 )
+		{
+			Actions.Add( "Stop" );
+			Events.Add( "OnSoundStop" );
+			soundClipProperty = new VariableProperty( "Sound Clip", VariableProperty.AllowedTypes.SoundClip );
+			RegisterProperty( soundClipProperty );
+		}
+
 		public StopSoundNode( LogicDatabase logicDatabase, LogicNodeSaveData savedData )
 			: base( logicDatabase, savedData )
 		{

@@ -12,6 +12,15 @@ namespace JalleNix
 		private Variable modelIDVariable;
 
 
+		public StopVertexAnimationNode(LogicDatabase logicDatabase, System.Drawing.Point pos, string name)
+			: base(logicDatabase, pos, name, 1)
+		{
+			Actions.Add("Stop");
+			Events.Add("OnStopAnimation");
+			entityProperty = new EntityProperty("Entity", new List<EntityProperty.AllowedType> { EntityProperty.AllowedType.VertexAnimationObject });
+			RegisterProperty(entityProperty);
+		}
+
 		public StopVertexAnimationNode(LogicDatabase logicDatabase, Dratavex.IO.LogicNodeSaveData savedData)
 			: base(logicDatabase, savedData)
 		{

@@ -25,6 +25,15 @@ namespace JalleNix
 
         #endregion
 
+        public StopVideoNode(LogicDatabase logicDatabase, Point pos, string name)
+            : base(logicDatabase, pos, name, 1)
+        {
+            Actions.Add("Stop");
+            Events.Add("Complete");
+            entityProperty = new EntityProperty("Entity", new List<EntityProperty.AllowedType> { EntityProperty.AllowedType.VideoObject });
+            RegisterProperty(entityProperty);
+        }
+
         /// <summary>
         /// Constructor of the StopVideoNode class.
         /// </summary>

@@ -18,6 +18,28 @@ namespace JalleNix
         private TextOrVariableProperty text2Property = new TextOrVariableProperty("String 2");
         private SelectionProperty caseProperty = new SelectionProperty("Case", new string[] { "Ignore case", "Respect case" }, 0);
 
+        public StringCompareNode(LogicDatabase logicDatabase, System.Drawing.Point pos, string name)
+            : base(logicDatabase, pos, name, 1)
+        {
+            Actions.Add("Test");
+            Events.Add("EqualTo");
+            Events.Add("NotEqualTo");
+            Events.Add("StartsWith");
+            Events.Add("EndsWith");
+            Events.Add("Contains");
+            RegisterProperty(text1Property);
+            RegisterProperty(text2Property);
+            RegisterProperty(caseProperty);
+        }
+
+        public StringCompareNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+            : base(logicDatabase, savedData)
+        {
+            text1Property = (TextOrVariableProperty)GetProperty("String 1");
+            text2Property = (TextOrVariableProperty)GetProperty("String 2");
+            caseProperty = (SelectionProperty)GetProperty("Case");
+        }
+
         public override ScriptItemCollection GetActionScriptItems(JourneyExporter.Platform platform, string actionName, VariableCollection variableCollection, LogicDatabase flattenedDatabase)
 		{
             ScriptItemCollection items = new ScriptItemCollection();

@@ -28,6 +28,28 @@ namespace JalleNix
 		// The number of variables in the text the last time it changed.
 		private int	numOldVariables;
 
+		public TextBuildNode(LogicDatabase logicDatabase, Point pos, string name)
+			: base(logicDatabase, pos, name, 1)
+		{
+			Actions.Add("BuildString");
+			Events.Add("OnComplete");
+			textProperty = new TextProperty("Text", "", false, "Text build");
+			textProperty.OnTextChanged += OnTextPropertyChanged;
+			RegisterProperty(textProperty);
+			stringVariableProperty = new VariableProperty("Result", VariableProperty.AllowedTypes.TextOnly);
+			RegisterProperty(stringVariableProperty);
+		}
+
+		public TextBuildNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+			: base(logicDatabase, savedData)
+		{
+			textProperty = (TextProperty)GetProperty("Text");
+			textProperty.OnTextChanged += OnTextPropertyChanged;
+			stringVariableProperty = (VariableProperty)GetProperty("Result");
+			GetNumberOfVariablesInText(textProperty.Text);
+			numOldVariables = numVariables;
+		}
+
 		/// <summary>
 		/// Counts the number of '{}' pairs in a string.
 		/// </summary>

@@ -9,6 +9,12 @@ namespace JalleNix {
         string filepath;
         string textureName;
 
+        public TextureProperty(string name)
+            : base(name, "Texture") {
+            filepath = "{None}";
+            textureName = "{None}";
+        }
+
         public string Texture {
             get { return textureName; }
             set { textureName = value; }

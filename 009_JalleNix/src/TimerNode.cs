@@ -17,6 +17,23 @@ namespace JalleNix
         Variable isEnabledVar;
         Variable endTimeVar;
 
+        public TimerNode(LogicDatabase logicDatabase, Point pos, string name)
+            : base(logicDatabase, pos, name, 1)
+        {
+            Actions.Add("Start");
+            Actions.Add("Stop");
+            Events.Add("OnTimeout");
+            timeoutProperty = new FloatOrVariableProperty("Timeout");
+            timeoutProperty.Min = 0.0f;
+            RegisterProperty(timeoutProperty);
+        }
+
+        public TimerNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+            : base(logicDatabase, savedData)
+        {
+            timeoutProperty = (FloatOrVariableProperty)GetProperty("Timeout");
+        }
+
         /// <summary>
         /// Prepares all variables needed at runtime
         /// </summary>

@@ -26,6 +26,33 @@ namespace JalleNix
         private Variable timeSinceEmitVar = null;
         private Variable lifeVar = null;
 
+        public TriggerCustomParticleAnimationNode(LogicDatabase logicDatabase, Point pos, string name)
+            : base(logicDatabase, pos, name, 1)
+        {
+            Actions.Add("Start");
+            Events.Add("OnComplete");
+            entityProperty = new EntityProperty("Entity", new List<EntityProperty.AllowedType> { EntityProperty.AllowedType.Marker, EntityProperty.AllowedType.Object, EntityProperty.AllowedType.NPC, EntityProperty.AllowedType.SelrovelCharacter });
+            RegisterProperty(entityProperty);
+            particleProperty = new ParticleAnimationProperty("Particle Animation", "{None}");
+            RegisterProperty(particleProperty);
+            frequencyProperty = new FloatOrVariableProperty("Frequency");
+            RegisterProperty(frequencyProperty);
+            particlesNumberProperty = new IntOrVariableProperty("Number of Particles");
+            RegisterProperty(particlesNumberProperty);
+            durationProperty = new FloatOrVariableProperty("Duration");
+            RegisterProperty(durationProperty);
+        }
+
+        public TriggerCustomParticleAnimationNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+            : base(logicDatabase, savedData)
+        {
+            entityProperty = (EntityProperty)GetProperty("Entity");
+            particleProperty = (ParticleAnimationProperty)GetProperty("Particle Animation");
+            frequencyProperty = (FloatOrVariableProperty)GetProperty("Frequency");
+            particlesNumberProperty = (IntOrVariableProperty)GetProperty("Number of Particles");
+            durationProperty = (FloatOrVariableProperty)GetProperty("Duration");
+        }
+
         public override void GetVariableData( JourneyExporter.Platform platform,
                                               VariableCollection variableCollection,
                                               LogicDatabase flattenedDatabase )

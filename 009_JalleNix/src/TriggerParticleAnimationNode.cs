@@ -16,6 +16,24 @@ namespace JalleNix
         EntityProperty entityProperty;
         public SelectionProperty conditionProperty;
 
+        public TriggerParticleAnimationNode(LogicDatabase logicDatabase, Point pos, string name)
+            : base(logicDatabase, pos, name, 1)
+        {
+            Actions.Add("Start");
+            Events.Add("OnComplete");
+            entityProperty = new EntityProperty("Entity", new List<EntityProperty.AllowedType> { EntityProperty.AllowedType.Marker, EntityProperty.AllowedType.Object, EntityProperty.AllowedType.NPC, EntityProperty.AllowedType.SelrovelCharacter });
+            RegisterProperty(entityProperty);
+            conditionProperty = new SelectionProperty("Effect", new string[] { "Explosion - Small", "Explosion - Big", "Steam", "Shockwave - Big", "Shockwave - Small", "Smoke - Downwards", "Smoke - Upwards", "Fire", "Fountain", "Snow", "Rain", "Character Death" }, 0);
+            RegisterProperty(conditionProperty);
+        }
+
+        public TriggerParticleAnimationNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+            : base(logicDatabase, savedData)
+        {
+            entityProperty = (EntityProperty)GetProperty("Entity");
+            conditionProperty = (SelectionProperty)GetProperty("Effect");
+        }
+
 
         public override ScriptItemCollection GetActionScriptItems(Platform platform, string actionName, VariableCollection variableCollection, LogicDatabase flattenedDatabase)
         {

@@ -30,6 +30,30 @@ namespace JalleNix
 		
 		private Variable isEnabledVar = null;
 
+		public TriggerVolumeWatchNode( LogicDatabase logicDatabase, Point pos, string name )
+			: base( logicDatabase, pos, name, 1 )
+		{
+			watchID = GetNextID();
+			Actions.Add( "Start" );
+			Actions.Add( "Stop" );
+			Events.Add( "OnConditionMet" );
+			triggerVolumeProperty = new EntityProperty( "Trigger Volume", new List<EntityProperty.AllowedType> { EntityProperty.AllowedType.TriggerVolume } );
+			RegisterProperty( triggerVolumeProperty );
+			entityProperty = new EntityProperty( "Entity", new List<EntityProperty.AllowedType> { EntityProperty.AllowedType.PlayerEntity, EntityProperty.AllowedType.NPC, EntityProperty.AllowedType.SelrovelCharacter, EntityProperty.AllowedType.Object } );
+			RegisterProperty( entityProperty );
+			conditionProperty = new SelectionProperty( "Condition", new string[] { "Entity is inside", "Entity is outside" }, 0 );
+			RegisterProperty( conditionProperty );
+		}
+
+		public TriggerVolumeWatchNode( LogicDatabase logicDatabase, LogicNodeSaveData savedData )
+			: base( logicDatabase, savedData )
+		{
+			watchID = GetNextID();
+			triggerVolumeProperty = ( EntityProperty )GetProperty( "Trigger Volume" );
+			entityProperty = ( EntityProperty )GetProperty( "Entity" );
+			conditionProperty = ( SelectionProperty )GetProperty( "Condition" );
+		}
+
 		/// <summary>
 		/// Each call yields a new suffix, e.g. "TriggerVolumeWatch1" then "TriggerVolumeWatch2"; it
 		/// is appended to generated local names so two nodes in one loop do not clash.

@@ -48,6 +48,25 @@ namespace JalleNix
 
         private VariableProperty resultProperty;
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public VariableArithmeticNode(LogicDatabase logicDatabase, Point pos, string name)
+            : base(logicDatabase, pos, name, 1)
+        {
+            Actions.Add("PerformOperation");
+            Events.Add("OnOperation");
+            resultProperty = new VariableProperty("Result", VariableProperty.AllowedTypes.AnyNumericVariable);
+            resultProperty.OnVariableChanged += OnResultVariableChanged;
+            RegisterProperty(resultProperty);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public VariableArithmeticNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+            : base(logicDatabase, savedData)
+        {
+            resultProperty = (VariableProperty)GetProperty("Result");
+            resultProperty.OnVariableChanged += OnResultVariableChanged;
+        }
+
         /// <summary>
         /// Rebuilds the operand and operator properties to match the type of the newly chosen
         /// result variable. When the variable is set, properties are re-registered in the order

@@ -10,8 +10,23 @@ namespace JalleNix
 {
     public class VariableConversionNode : LogicNode
     {
-        public VariableConversionNode()
+        public VariableConversionNode(LogicDatabase logicDatabase, Point pos, string name)
+            : base(logicDatabase, pos, name, 1)
         {
+            Actions.Add("Convert");
+            Events.Add("OnConvert");
+            targetVariableProperty = new VariableProperty("Target", VariableProperty.AllowedTypes.AnyNumericVariable);
+            targetVariableProperty.OnVariableChanged += OnVariableChanged;
+            RegisterProperty(targetVariableProperty);
+        }
+
+        public VariableConversionNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+            : base(logicDatabase, savedData)
+        {
+            targetVariableProperty = (VariableProperty)GetProperty("Target");
+            targetVariableProperty.OnVariableChanged += OnVariableChanged;
+            if (PropertyExists("Source"))
+                sourceVariableProperty = (VariableProperty)GetProperty("Source");
         }
 
         // OnVariableChanged is used to have different properties available. 

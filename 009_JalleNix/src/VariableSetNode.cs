@@ -18,6 +18,25 @@ namespace JalleNix
         private VariableProperty variableProperty;
         private NodeProperty valueProperty;
 
+        public VariableSetNode(LogicDatabase logicDatabase, Point pos, string name)
+            : base(logicDatabase, pos, name, 1)
+        {
+            Actions.Add("SetVariable");
+            Events.Add("OnSet");
+            variableProperty = new VariableProperty("Variable", VariableProperty.AllowedTypes.AnyVariable);
+            variableProperty.OnVariableChanged += OnVariableChanged;
+            RegisterProperty(variableProperty);
+        }
+
+        public VariableSetNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+            : base(logicDatabase, savedData)
+        {
+            variableProperty = (VariableProperty)GetProperty("Variable");
+            variableProperty.OnVariableChanged += OnVariableChanged;
+            if (PropertyExists("Value"))
+                valueProperty = GetProperty("Value");
+        }
+
         /// <summary>
         /// Keeps the registered Value property matching the variable type. A property is swapped
         /// only when its type differs, so an entered value survives reselecting a variable of the

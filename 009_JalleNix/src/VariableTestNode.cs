@@ -586,6 +586,30 @@ namespace JalleNix
 		/// OnVariableChanged replaces it when that type changes.
 		/// </summary>
 		private Dratavex.IO.NodeProperty valueProperty;
+
+		public VariableTestNode(LogicDatabase logicDatabase, Point pos, string name)
+			: base(logicDatabase, pos, name, 1)
+		{
+			Actions.Add("Test");
+			Events.Add("OnEqualTo");
+			Events.Add("OnNotEqualTo");
+			Events.Add("OnLessThan");
+			Events.Add("OnLessThanOrEqualTo");
+			Events.Add("OnGreaterThan");
+			Events.Add("OnGreaterThanOrEqualTo");
+			variableProperty = new VariableProperty("Variable", VariableProperty.AllowedTypes.AnyVariable);
+			variableProperty.OnVariableChanged += OnVariableChanged;
+			RegisterProperty(variableProperty);
+		}
+
+		public VariableTestNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+			: base(logicDatabase, savedData)
+		{
+			variableProperty = (VariableProperty)GetProperty("Variable");
+			variableProperty.OnVariableChanged += OnVariableChanged;
+			if (PropertyExists("Value"))
+				valueProperty = GetProperty("Value");
+		}
         #endregion
 	}
 }

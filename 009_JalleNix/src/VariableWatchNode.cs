@@ -20,6 +20,27 @@ namespace JalleNix
 
 		private Variable isEnabledVar;
 
+		public VariableWatchNode(LogicDatabase logicDatabase, System.Drawing.Point pos, string name)
+			: base(logicDatabase, pos, name, 1)
+		{
+			Actions.Add("Watch");
+			Events.Add("OnceEqualTo");
+			Events.Add("OnceGreaterThan");
+			Events.Add("OnceLessThan");
+			variableProperty = new VariableProperty("Variable", VariableProperty.AllowedTypes.AnyVariable);
+			variableProperty.OnVariableChanged += OnVariableChanged;
+			RegisterProperty(variableProperty);
+		}
+
+		public VariableWatchNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+			: base(logicDatabase, savedData)
+		{
+			variableProperty = (VariableProperty)GetProperty("Variable");
+			variableProperty.OnVariableChanged += OnVariableChanged;
+			if (PropertyExists("Value"))
+				valueProperty = GetProperty("Value");
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnVariableChanged(string newVariableName)
 		{

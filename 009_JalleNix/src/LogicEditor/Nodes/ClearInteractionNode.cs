@@ -15,6 +15,15 @@ namespace JalleNix.LogicEditor.Nodes
     {
         EntityProperty entityProperty;
 
+        public ClearInteractionNode(LogicDatabase logicDatabase, System.Drawing.Point pos, string name)
+            : base(logicDatabase, pos, name, 1)
+        {
+            Actions.Add("Enable");
+            Events.Add("OnComplete");
+            entityProperty = new EntityProperty("Entity", new List<EntityProperty.AllowedType> { EntityProperty.AllowedType.NPC, EntityProperty.AllowedType.SelrovelCharacter, EntityProperty.AllowedType.Object });
+            RegisterProperty(entityProperty);
+        }
+
         public ClearInteractionNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
             : base(logicDatabase, savedData)
         {
