@@ -372,7 +372,7 @@ namespace JalleNix
                 if (MainForm.AnimationPackagePair.
                                                     GetResourceContext(resourceGuid) !=
 
-                    ResourcePackagePair.Context.Content)
+                    ResourcePackagePair.Context.User)
                 {
                     weCanRemoveSomething = false;
                 }
@@ -498,9 +498,9 @@ namespace JalleNix
                     Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             }
 
-            string newFileName;
+            string newFileName = null;
 
-            if (FileBrowser.OpenBrowseForAnimationFile(browseFolder, out newFileName))
+            if (FileBrowser.OpenBrowseForAnimationFile(browseFolder, ref newFileName))
             {
                 browseFolder = System.IO.Path.GetDirectoryName(newFileName);
 

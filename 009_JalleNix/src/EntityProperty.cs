@@ -254,7 +254,7 @@ namespace JalleNix
 				// through unchanged.
 				if (MainForm.CurrentSceneFile.CameraData.ContainsKey(entityName))
 				{
-					if(MainForm.CurrentSceneFile.CameraData[entityName].Type == Dratavex.IO.CameraData.CameraType.Controllable)
+					if(MainForm.CurrentSceneFile.CameraData[entityName].Type == Dratavex.IO.CameraData.CameraType.User)
 						return string.Format("{0}CameraEntity", entityName);
 				}
 

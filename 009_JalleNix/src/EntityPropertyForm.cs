@@ -47,7 +47,7 @@ namespace JalleNix
             {
                 foreach (KeyValuePair<string, CameraData> cameraDataPair in sceneFile.CameraData)
                 {
-                    if (cameraDataPair.Value.Type == CameraData.CameraType.ObjectCamera)
+                    if (cameraDataPair.Value.Type == CameraData.CameraType.User)
                     {
                         cameras.Add(cameraDataPair.Key);
                     }

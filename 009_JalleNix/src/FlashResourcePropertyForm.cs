@@ -320,7 +320,7 @@ namespace JalleNix
             {
                 Guid resourceGuid = (Guid)item.Tag;
                 if (MainForm.FlashPackagePair.GetResourceContext(resourceGuid) ==
-                    ResourcePackagePair.Context.ForcedData)
+                    ResourcePackagePair.Context.System)
                     enableRemove = false;
             }
             buttonRemove.Enabled = enableRemove;
