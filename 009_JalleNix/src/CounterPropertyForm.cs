@@ -31,6 +31,17 @@ namespace JalleNix
         private List<string> mandatoryCounterNames;
 
         /// <summary>
+        /// Creates the form in select mode: the user picks the counter for a property.
+        /// </summary>
+        public CounterPropertyForm()
+        {
+            InitializeComponent();
+            formMode = FormMode.Select;
+            actionsPerformed = new List<CounterFormDialogAction>();
+            mandatoryCounterNames = new List<string>();
+        }
+
+        /// <summary>
         /// Gets the selected counter.
         /// </summary>
         /// <value>The selected counter.</value>

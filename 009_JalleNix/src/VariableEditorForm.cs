@@ -50,6 +50,14 @@ namespace JalleNix
         /// </summary>
         private bool variablesWereDeleted;
 
+        public VariableEditorForm(LearningJourneyFile journeyFile, SceneFile sceneFile)
+        {
+            InitializeComponent();
+            this.journeyFile = journeyFile;
+            this.sceneFile = sceneFile;
+            mandatoryVariableNames = new List<string>();
+        }
+
         /// <summary>
         /// Called to release resources
         /// as the form is closing
