@@ -219,7 +219,7 @@ namespace JalleNix
                     }
                     else
                     {
-                        Variable cameraEntityVariable = variableCollection.GetCameraIDVariable(cameraOverrideName);
+                        Variable cameraEntityVariable = variableCollection.GetEntityIDVariable(cameraOverrideName + "CameraEntity");
                         cameraEntity = cameraEntityVariable.Name;
                     }
 

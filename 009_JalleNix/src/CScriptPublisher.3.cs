@@ -175,13 +175,13 @@ namespace JalleNix
 				string variableTypeString;
 				switch( logicVariable.Type )
 				{
-					case LogicVariableData.VariableType.Boolean:
+					case LogicVariableData.VariableType.Text:
 						variableTypeString = "string";
 						break;
-					case LogicVariableData.VariableType.Float:
+					case LogicVariableData.VariableType.DecimalNumber:
 						variableTypeString = "float";
 						break;
-					case LogicVariableData.VariableType.Integer:
+					case LogicVariableData.VariableType.WholeNumber:
 					default:
 						variableTypeString = "integer";
 						break;
@@ -195,9 +195,9 @@ namespace JalleNix
 			fileBuilder.AddLine( "" );
 
 			// begin Main()
-			mainFunction = (CScriptFunction) fileBuilder.BeginBlock( "Main()" );
+			mainFunction = (CScriptFunction) fileBuilder.AddFunction( "Main()" );
 			mainFunction.AddLine( "Print( \"<<< Starting Main() >>> \" )" );
-			mainFunction.AddLine( string.Format( "Print( \"Created with {0} {1}\" )", Common.ApplicationName, Common.Version ) );
+			mainFunction.AddLine( string.Format( "Print( \"Created with {0} {1}\" )", Dratavex.Theme.ThemeManager.ProductName, Application.ProductVersion ) );
 			mainFunction.AddLine( "SetEscapeKeyQuit( 0 )" );
 
 			// We need to clear out the logic variables before we run the game
@@ -321,7 +321,7 @@ namespace JalleNix
 							// Sanitize object video
 							if( sceneFile.ObjectData.ContainsKey( entityProperty.EntityName ) )
 							{
-								ObjectData objectDatum = sceneFile.ObjectData[ entityProperty.GetEntityInstanceName() ];
+								ObjectData objectDatum = sceneFile.ObjectData[ entityProperty.EntityName ];
 								if( objectDatum.VideoResourceGuid != Guid.Empty )
 								{
 									ResourcePackageEntry resourcePackageEntry = (ResourcePackageEntry) MainForm.VideoPackagePair.GetResourceEntry( objectDatum.VideoResourceGuid );
@@ -347,7 +347,7 @@ namespace JalleNix
 									videoIndexName = "video" + VideoNameCounter;
 									videonames.Add( videoname );
 									VideoData data = new VideoData();
-									data.InitializeVideoData( videoname );
+									data.VideoFilePath = videoname;
 									data.VideoName = Path.GetFileName( videoname );
 									sceneVideos.Add( videoIndexName, data );
 									VideoNameCounter++;
@@ -357,7 +357,7 @@ namespace JalleNix
 								}
 
 								// inject the video name into the property
-								entityProperty.CScriptVideoName = videoIndexName;
+								entityProperty.VideoID = videoIndexName;
 							}
 						}
 					}
@@ -410,7 +410,7 @@ namespace JalleNix
 					{
 						ParticleAnimationProperty particleAnimProperty = (ParticleAnimationProperty)nodeProperty;
 
-						string particleAnimResourcePathName = particleAnimProperty.GetParticleAnimationResourcePathName();
+						string particleAnimResourcePathName = particleAnimProperty.Filepath;
 						string particleAnimTypeName = particleAnimProperty.ParticleAnimation;
 						KeyValuePair< string, string > particleAnimation = new KeyValuePair< string, string >( particleAnimResourcePathName, particleAnimTypeName );
 
@@ -430,14 +430,14 @@ namespace JalleNix
 							particleAnimationList.Add( particleAnimation );
 
 							// Create new particle animation data object and add it to the Scene File
-							ParticleAnimationData particleData = new ParticleAnimationData( particleAnimProperty.ParticleAnimation, particleAnimProperty.GetParticleAnimationResourcePathName() );
+							ParticleAnimationData particleData = new ParticleAnimationData( particleAnimProperty.ParticleAnimation, particleAnimProperty.Filepath );
 							// The dictionary key is the same name written into the property, tying
 							// script references to scene data.
 							sceneFile.ParticleAnimationData.Add( cscriptParticleAnimName, particleData );
 						}
 
 						// inject the particle animation name into the property
-						particleAnimProperty.CScriptParticleAnimationName = cscriptParticleAnimName;
+						particleAnimProperty.PublishName = cscriptParticleAnimName;
 					}
 				}
 			}

@@ -240,9 +240,9 @@ namespace JalleNix
 							// outgoing wires. Each handler is called once the interaction has
 							// finished.
 							string funcName = string.Format( "{0} on complete handler {1}", publishedName, callLogicCount );
-							FunctionBuildItem funcBuildItem = functionCollection.AddFunction( funcName, logicWire.Parent as LogicNode, logicWire.ActionName );
+							FunctionBuildItem funcBuildItem = functionCollection.AddFunction( funcName, logicWire.Target as LogicNode, logicWire.ActionName );
 
-							answerFunctions.Add( funcBuildItem.FunctionName() );
+							answerFunctions.Add( funcBuildItem.FunctionName );
 
 							callLogicCount++;
 						}
@@ -294,13 +294,13 @@ namespace JalleNix
 							foreach( string textString in questionMCQText )
 							{
 								// Cache this font incase we haven't used it by default
-								fontHandler.CacheTextInFont( font, textString );
+								fontHandler.AddUsedString( font, textString );
 							}
 
 							foreach( string textString in questionAnswersText )
 							{
 								// Cache this font incase we haven't used it by default
-								fontHandler.CacheTextInFont( font, textString );
+								fontHandler.AddUsedString( font, textString );
 							}
 						}
 

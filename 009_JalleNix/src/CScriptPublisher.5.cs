@@ -26,7 +26,7 @@ namespace JalleNix
 				if(node is StartInteractionNode)
 				{
 					interactionName = ((StartInteractionNode)node).InteractionName;
-					closureName = CScriptFileBuilder.EvaluateClosureName((StartInteractionNode)node);
+					closureName = ((StartInteractionNode)node).PublishedInteractionName;
 				}
 				else if(node is SetInteractionNode)
 				{
@@ -36,7 +36,7 @@ namespace JalleNix
 				else if (node is InteractionControlNode)
 				{
 					interactionName = ((InteractionControlNode)node).InteractionName;
-					closureName = CScriptFileBuilder.EvaluateClosureName((InteractionControlNode)node);
+					closureName = ((InteractionControlNode)node).PublishedInteractionName;
 				}
 
 				// Nodes of any other type leave the name empty and are skipped, as are interaction
@@ -64,7 +64,7 @@ namespace JalleNix
 						// Reset for every item, so a correct earlier item never leaks its index
 						// into a later incorrect one.
 						correctMask = -1;
-						if(item.IsCorrect)
+						if(item.Correct)
 							correctMask = setIndex;
 
 						setData = new OptionListSetData(item.TextGuid, correctMask, 1);
@@ -78,7 +78,7 @@ namespace JalleNix
 					}
 
 					optionListInteraction.ColumnHeadingTextGuids.Add(checkListInteraction.HeadingTextGuid);
-					optionListInteraction.NumberAllowedWrong = checkListInteraction.NumberAllowedWrong;
+					optionListInteraction.NumberAllowedWrong = checkListInteraction.IncorrectAnswersAllowed;
 					// Checklist items must be untickable, because a single checkbox per set would
 					// otherwise lock on first click.
 					optionListInteraction.AllowUncheck = true;
@@ -100,8 +100,8 @@ namespace JalleNix
 					foreach(LogicWire wire in node.OutgoingWires)
 					{
 						string functionName = string.Format("{0} on complete handler {1}", closureName, interactionIndex);
-						FunctionBuildItem sourceFunction = functionCollection.AddFunction(functionName, wire.Target, wire.TargetFunctionPrefix);
-						sourceFunctionList.Add(sourceFunction.HeaderLine);
+						FunctionBuildItem sourceFunction = functionCollection.AddFunction(functionName, (LogicNode)wire.Target, wire.ActionName);
+						sourceFunctionList.Add(sourceFunction.FunctionName);
 						interactionIndex++;
 					}
 
@@ -134,7 +134,7 @@ namespace JalleNix
 						}
 
 						initialiseFunction.AddLine(string.Format("g_currentOptionList_SetSelected[ {0} ] := {1}", setIndex, selectedCheckBox));
-						initialiseFunction.AddLine(string.Format("g_currentOptionList_SetCorrect[ {0} ] := {1}", setIndex, setData.SetNumber));
+						initialiseFunction.AddLine(string.Format("g_currentOptionList_SetCorrect[ {0} ] := {1}", setIndex, setData.CorrectCheckBox));
 
 						setIndex++;
 					}
@@ -335,7 +335,7 @@ namespace JalleNix
 						maxQuestions = Math.Max(mcqInteraction.Questions.Count, maxQuestions);
 						// The answer array is sized by the largest per-question answer count over
 						// all MCQ interactions.
-						maxAnswers = Math.Max(CScriptFileBuilder.NumAnswersPerQuestion(mcqInteraction), maxAnswers);
+						maxAnswers = Math.Max(mcqInteraction.MaxAnswers, maxAnswers);
 
 						// Each MCQ interaction gets its own string-ID array sized to its question
 						// count, named from its dictionary key.

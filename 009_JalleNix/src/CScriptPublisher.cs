@@ -32,7 +32,7 @@ namespace JalleNix
 			PopulateFlashData(sortedDictionary3, logicDatabase, dependancyCollection);
 			foreach (LogicVariableData item in journeyFile.LogicVariables)
 			{
-				variableCollection.RegisterStringOverride(item.Name, item.Value, item.Value + "LogicVariableValue");
+				variableCollection.RegisterLogicVariable(item.Name, item.Type, item.Name + "LogicVariableValue");
 			}
 			bool flag = false;
 			// Manual enumeration with a finally block so the enumerator is disposed even if a node
@@ -82,7 +82,7 @@ namespace JalleNix
 			if (flag)
 			{
 				variableCollection.AddEntity2DIDVariable("CameraMask", VariableCollection.InitMode.Create, "SpriteEntity2D");
-				variableCollection.RegisterStringOverride("CameraMaskSprite", VariableCollection.InitMode.Create);
+				variableCollection.AddSpriteIDVariable("CameraMaskSprite", VariableCollection.InitMode.Create);
 			}
 			List<string> list = new List<string>();
 			GetLookAtCameras(list, logicDatabase);
@@ -101,7 +101,7 @@ namespace JalleNix
 			}
 			foreach (KeyValuePair<string, CameraData> cameraDatum in sceneFile.CameraData)
 			{
-				if (cameraDatum.Value.Type == CameraData.CameraType.Isometric)
+				if (cameraDatum.Value.Type == CameraData.CameraType.User)
 				{
 					variableCollection.RegisterCamera(cameraDatum.Key);
 				}
@@ -112,7 +112,7 @@ namespace JalleNix
 			}
 			foreach (KeyValuePair<string, MarkerData> item5 in sceneFile.MarkerData)
 			{
-				variableCollection.RegisterMarker(item5.Key, item5.Value.Translation.Vector, item5.Value.Rotation, item5.Value.Scale);
+				variableCollection.RegisterMarker(item5.Key, item5.Value.Translation.Vector, item5.Value.RotationAngles, item5.Value.Scale);
 			}
 			foreach (KeyValuePair<string, TriggerVolumeData> triggerVolumeDatum in sceneFile.TriggerVolumeData)
 			{
@@ -145,11 +145,11 @@ namespace JalleNix
 			}
 			foreach (KeyValuePair<string, VideoData> videoDatum in sceneFile.VideoData)
 			{
-				variableCollection.RegisterVideo(videoDatum.Key, videoDatum.Value.Filepath);
+				variableCollection.RegisterVideo(videoDatum.Key, videoDatum.Value.VideoFilePath);
 			}
 			foreach (KeyValuePair<string, SplineData> item11 in sceneFile.SplineData)
 			{
-				variableCollection.AddSplineData(item11.Key);
+				variableCollection.RegisterSpline(item11.Key);
 			}
 		}
 	}

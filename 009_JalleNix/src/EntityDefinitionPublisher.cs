@@ -134,13 +134,13 @@ namespace JalleNix
 				modelFileName = compiledCharacterFile.ModelPathName;
 				geometryFileName = compiledCharacterFile.GeometryPathName;
 
-				idleAnimationFileName = compiledCharacterFile.GetAnimationPathName( CompiledCharacterFile.CharacterAnimation.StandIdle );
-				walkAnimationFileName = compiledCharacterFile.GetAnimationPathName(CompiledCharacterFile.CharacterAnimation.WalkNormal);
-				runAnimationFileName = compiledCharacterFile.GetAnimationPathName(CompiledCharacterFile.CharacterAnimation.RunNormal);
+				idleAnimationFileName = compiledCharacterFile.GetAnimationPathName( CompiledCharacterFile.CharacterAnimation.Idle );
+				walkAnimationFileName = compiledCharacterFile.GetAnimationPathName(CompiledCharacterFile.CharacterAnimation.Walk);
+				runAnimationFileName = compiledCharacterFile.GetAnimationPathName(CompiledCharacterFile.CharacterAnimation.Run);
 				// The backstep animation is taken from the normal walk animation.
-				backstepAnimationFileName = compiledCharacterFile.GetAnimationPathName(CompiledCharacterFile.CharacterAnimation.WalkNormal);
-				pickupAnimationFileName = compiledCharacterFile.GetAnimationPathName(CompiledCharacterFile.CharacterAnimation.ActTake0);
-				putdownAnimationFileName = compiledCharacterFile.GetAnimationPathName(CompiledCharacterFile.CharacterAnimation.ActPutdown0);
+				backstepAnimationFileName = compiledCharacterFile.GetAnimationPathName(CompiledCharacterFile.CharacterAnimation.Walk);
+				pickupAnimationFileName = compiledCharacterFile.GetAnimationPathName(CompiledCharacterFile.CharacterAnimation.Pickup);
+				putdownAnimationFileName = compiledCharacterFile.GetAnimationPathName(CompiledCharacterFile.CharacterAnimation.Putdown);
 
 				lowerAccelerationRate = compiledCharacterFile.AccelerationLower;
 				upperAccelerationRate = compiledCharacterFile.AccelerationUpper;
@@ -611,7 +611,7 @@ namespace JalleNix
 					ChangeEntityModelNode changeEntityModelNode = (ChangeEntityModelNode)logicNode;
 
 					// Only process object
-					if(changeEntityModelNode.ModelProperty.TypeModel != ModelProperty.ModelType.StaticModel)
+					if(changeEntityModelNode.ModelProperty.TypeModel != ModelProperty.ModelType.Object)
 					{
 						continue;
 					} 
@@ -794,7 +794,7 @@ namespace JalleNix
 				{
 					// The found preview is converted into the .dds path that the definition
 					// already refers to. Publishing then picks up that generated file.
-					Dratavex.Textures.ImageConverter.ConvertImage(tempFileName, Application.StartupPath + "\\" + interactionThumbnailFilePath, Dratavex.Textures.ImageConverter.ImageFormat.Dds);
+					Dratavex.Textures.ImageConverter.ConvertImage(tempFileName, Application.StartupPath + "\\" + interactionThumbnailFilePath, Dratavex.Textures.ImageConverter.ImageFormat.DDS);
 					return;
 				}
 			}
@@ -818,7 +818,7 @@ namespace JalleNix
 
 				if (!tempFileName.EndsWith(".dds"))
 				{
-					Dratavex.Textures.ImageConverter.ConvertImage(tempFileName, Application.StartupPath + "\\" + interactionThumbnailFilePath, Dratavex.Textures.ImageConverter.ImageFormat.Dds);
+					Dratavex.Textures.ImageConverter.ConvertImage(tempFileName, Application.StartupPath + "\\" + interactionThumbnailFilePath, Dratavex.Textures.ImageConverter.ImageFormat.DDS);
 					return;
 				}
 			}

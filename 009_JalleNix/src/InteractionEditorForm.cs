@@ -72,15 +72,15 @@ namespace JalleNix
         private void InitialiseButtonTooltips()
         {
             // Each button gets its own ToolTip instance.
-            ToolTip buttonTooltip = null;
+            Dratavex.Theme.ToolTip buttonTooltip = null;
 
-            buttonTooltip = new ToolTip();
+            buttonTooltip = new Dratavex.Theme.ToolTip();
             buttonTooltip.SetToolTip(buttonAdd, "Add Interaction");
 
-            buttonTooltip = new ToolTip();
+            buttonTooltip = new Dratavex.Theme.ToolTip();
             buttonTooltip.SetToolTip(buttonEdit, "Edit Interaction");
 
-            buttonTooltip = new ToolTip();
+            buttonTooltip = new Dratavex.Theme.ToolTip();
 
             buttonTooltip.SetToolTip(buttonDelete, "Delete Interaction");
         }

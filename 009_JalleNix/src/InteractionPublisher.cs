@@ -814,7 +814,7 @@ namespace JalleNix
 			fontHandler.AddUsedString( questionTextEntity.Font, displayName );
 
 			// Questions must contain at least one entry, otherwise this throws.
-			MCQQuestionData firstQuestion = (MCQQuestionData)interactionData.Questions[0];
+			MCQQuestionPageData firstQuestion = (MCQQuestionPageData)interactionData.Questions[0];
 			
 			writer.WriteLine("");
 			
@@ -1020,7 +1020,7 @@ namespace JalleNix
 
 			// Branch answer text and the player name are recorded against a fixed Arial font
 			// rather than a layout font.
-			DratavexFont font = new DratavexFont( DratavexFont.Type.Arial );
+			DratavexFont font = new DratavexFont( DratavexFont.Type.Arial12 );
 			string playerDisplayName = sceneFile.LocalisedStringTable.GetLocaleString( sceneFile.PlayerCharacterData.PlayerNameStringGuid, localeGuid );
 			fontHandler.AddUsedString( font, playerDisplayName );
 
@@ -1304,11 +1304,11 @@ namespace JalleNix
 						// value and set the error flag if there is one.
 						switch (targetVariable.Type)
 						{
-							case LogicVariableData.VariableType.String:
+							case LogicVariableData.VariableType.Text:
 								getterSource.AddLine( "{0}LogicVariableValue := {1}", targetVariable.Name, tempVariableData.Name );
 								break;
 								
-							case LogicVariableData.VariableType.Integer:
+							case LogicVariableData.VariableType.WholeNumber:
 								getterSource.AddLine( "integer result := IsStringAnInteger( {0} )", tempVariableData.Name );
 								getterSource.AddLine( "if( result = 1 )" );
 								getterSource.AddLine( "{" );
@@ -1328,7 +1328,7 @@ namespace JalleNix
 								}
 								break;
 								
-							case LogicVariableData.VariableType.Float:
+							case LogicVariableData.VariableType.DecimalNumber:
 								getterSource.AddLine( "integer result := IsStringAFloat( {0} )", tempVariableData.Name );
 								getterSource.AddLine( "if( result = 1 )" );
 								getterSource.AddLine( "{" );

@@ -478,7 +478,7 @@ namespace JalleNix
                             LogFile.Add(string.Format("Texture conversion failed: {0}", error));
                             conversionSucceeded = false;
                         }
-                        else if (batchJob.Status == BatchProcessor.JobStatus.Pending)
+                        else if (batchJob.Status == BatchProcessor.JobStatus.NotExecuted)
                         {
                             string error = string.Format("Failed to convert texture {0} from DDS to PVR format.", ddsJob.SourcePathName);
                             MainForm.ErrorReport.AddError("Texture conversion didn't happen", error);
@@ -503,7 +503,7 @@ namespace JalleNix
                             LogFile.Add(string.Format("Texture conversion failed: {0}", error));
                             conversionSucceeded = false;
                         }
-                        else if (batchJob.Status == BatchProcessor.JobStatus.Pending)
+                        else if (batchJob.Status == BatchProcessor.JobStatus.NotExecuted)
                         {
                             string error = string.Format("Failed to convert texture {0} from PAA to PVR format.", paaJob.SourcePathName);
                             MainForm.ErrorReport.AddError("Texture conversion didn't happen", error);

@@ -855,7 +855,7 @@ namespace JalleNix
             //----------------------------
             //-- add fonts to handler
             //----------------------------
-            DratavexFont font = new DratavexFont(DratavexFont.Type.ClearType);
+            DratavexFont font = new DratavexFont(DratavexFont.Type.Arial12);
             fontHandler.AddFont(font);
 
             //-- add common text to handler
@@ -1895,7 +1895,7 @@ namespace JalleNix
                 // Only cinematic cameras are written to this scenegraph.
                 switch (cameraEntry.Value.Type)
                 {
-                    case CameraData.CameraType.CameraPipCinematic:
+                    case CameraData.CameraType.User:
                         {
                             writer.WriteLine("Camera \"{0}CameraEntity\"", cameraEntry.Key);
                             writer.WriteLine("{");
