@@ -1,6 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Dratavex.Asset;
+using Dratavex.Error;
+using Dratavex.Geometry;
+using Dratavex.IO;
 using Dratavex.Resource;
 using Xunit;
 
@@ -8,6 +13,44 @@ namespace Dratavex.Tests
 {
     public class GeometryResourceAssetTests
     {
+        [Fact]
+        public void ModelBuiltFromTwoTrianglesReadsBackWithModelFile()
+        {
+            string dir = TestPaths.NewTempDirectory(), texture = Path.Combine(dir, "tex", "wall.dds");
+            Directory.CreateDirectory(Path.GetDirectoryName(texture));
+            File.WriteAllBytes(texture, new byte[] { 1, 2, 3 });
+            string model = Path.Combine(dir, "out", "quad.model");
+            Directory.CreateDirectory(Path.GetDirectoryName(model));
+
+            ModelBuilder builder = new ModelBuilder(VertexFormat.Coloured);
+            RenderCommandBuilder commands = builder.CreateRenderCommandBuilder("QuadMaterial", texture, Transparentcy.Opaque);
+            ColouredVertex a = new ColouredVertex(-1, 1, 0, 0, 0, 255, 0, 0, 255), b = new ColouredVertex(1, 1, 0, 1, 0, 0, 255, 0, 255);
+            ColouredVertex c = new ColouredVertex(1, -1, 0, 1, 1, 0, 0, 255, 255), d = new ColouredVertex(-1, -1, 0, 0, 1, 9, 9, 9, 9);
+            commands.AddTriangle(a, b, c);
+            commands.AddTriangle(a, c, d);
+            Assert.Throws<FormatException>(() => commands.AddTriangle(a, b, new NormalVertex()));
+            builder.Build(model);
+
+            ModelFile file = ModelFile.Load(model);
+            Assert.Equal(6u, file.Header.VertexCount);
+            Assert.Equal(6u, file.Header.IndexCount);
+            Assert.Equal(1u, file.Header.ColourCount);
+            Assert.Equal(128u, file.Header.VerticesOffset);
+            Assert.Equal(128u + 6 * 24, file.Header.IndicesOffset);
+            Assert.Equal(128u + 6 * 24 + 6 * 2, file.Header.RenderCommandsOffset);
+            RenderCommandData command = Assert.Single(file.RenderCommands);
+            Assert.Equal("QuadMaterial".PadRight(32, '\0'), command.MaterialName);
+            Assert.Equal(6u, command.NumVertices);
+            Assert.Equal(2u, command.NumTriangles);
+
+            byte[] bytes = File.ReadAllBytes(model);
+            Assert.Equal(1f, BitConverter.ToSingle(bytes, 128 + 24 * 4)); // the second triangle's second vertex is c
+            Assert.Equal(new byte[] { 9, 9, 9, 9 }, bytes.Skip(128 + 24 * 5 + 20).Take(4));
+            Assert.Equal(5, BitConverter.ToUInt16(bytes, 128 + 6 * 24 + 10));
+            Assert.Contains("Material \"QuadMaterial\"", File.ReadAllText(Path.Combine(dir, "out", "quad.mtrl")));
+            Assert.True(File.Exists(Path.Combine(dir, "out", "wall.dds")));
+        }
+
         [Fact]
         public void ResourcePackageWritesTwoFilesAndReadsThemBack()
         {
@@ -62,6 +105,34 @@ namespace Dratavex.Tests
             string extracted = Path.Combine(dir, "x.txt");
             pair.ExtractResource(gs, extracted, true);
             Assert.Equal("system", File.ReadAllText(extracted));
+        }
+    
+        [Fact]
+        public void AssetPackageBuiltFromObjectReadsBack()
+        {
+            string root = TestPaths.NewTempDirectory() + Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(Path.Combine(root, "Objects"));
+            foreach (string name in new[] { "crate.model", "crate.mtrl", "crate.dds", "thumb.dds", "notes.txt" })
+                File.WriteAllText(Path.Combine(root, name), name);
+            string objectPath = Path.Combine(root, "Objects", "Crate.compiledobject");
+            IReport report = ReportFactory.CreateReportForm();
+            CompiledObjectFile objectFile = new CompiledObjectFile("Crate", Path.Combine(root, "crate.model"), new List<string> { Path.Combine(root, "crate.dds") },
+                "", "A crate", new byte[] { 7, 8 }, Path.Combine(root, "thumb.dds"), "", new Dictionary<string, string>());
+            Assert.True(objectFile.Save(report, objectPath));
+            string packagePath = Path.Combine(root, "crate.assetpackage");
+
+            AssetPackageBuilder.Build(report, root, new[] { objectPath, objectPath, Path.Combine(root, "notes.txt") }, packagePath);
+            Assert.True(report.HasErrors()); // the duplicate and the unknown extension are reported, the object still goes in
+
+            AssetPackageFile package = AssetPackageFile.LoadHeaders(packagePath);
+            KeyValuePair<Guid, AssetHeader> entry = Assert.Single(package.AssetHeaders);
+            Assert.Equal(objectFile.AssetGuid, entry.Key);
+            Assert.Equal(("Crate", "A crate", AssetHeader.AssetType.Object), (entry.Value.Name, entry.Value.Description, entry.Value.Type));
+            Assert.Equal(Path.Combine("Objects", "Crate.compiledobject"), entry.Value.OriginalRelativePathName);
+            Assert.Equal(new byte[] { 7, 8 }, entry.Value.Thumbnail);
+            Assert.Throws<ApplicationException>(() => package.GetAssetData(entry.Key));
+            package.Load();
+            Assert.Equal(File.ReadAllBytes(objectPath), package.GetAssetData(entry.Key));
         }
     }
 }
