@@ -20,7 +20,7 @@ namespace JalleNix
 
             // PAA -> PVR
             if (conversionTask.SourceFormat == TextureConversionTask.SourceFormatType.PAA &&
-                conversionTask.TargetFormat == TextureConversionTask.TargetFormatType.PVR4)
+                conversionTask.TargetFormat == TextureConversionTask.TargetFormatType.PVR)
             {
                 // Paths are quoted so names with spaces reach the converter as single arguments;
                 // mip map count and quality follow unquoted.
@@ -53,7 +53,7 @@ namespace JalleNix
 
                 // DDS -> PVR
                 if (conversionTask.SourceFormat == TextureConversionTask.SourceFormatType.DDS &&
-                    conversionTask.TargetFormat == TextureConversionTask.TargetFormatType.PVR4)
+                    conversionTask.TargetFormat == TextureConversionTask.TargetFormatType.PVR)
                 {
                     string arguments = String.Format(
                     "\"{0}\" \"{1}\" {2} {3}",

@@ -489,10 +489,10 @@ namespace JalleNix
                 }
                 else
                 {
-                    hudGuid = MainForm.HUDPackagePair.LookupResourceGuid(hudName + ".hud");
+                    hudGuid = MainForm.HUDPackagePair.LookupUserResourceGuid(hudName + ".hud");
                 }
                 string hudFilename = string.Format("{0}{1}.hud", resourcePath, hudGuid);
-                MainForm.HUDPackagePair.ExportResource(hudGuid, hudFilename, true);
+                MainForm.HUDPackagePair.ExtractResource(hudGuid, hudFilename, true);
 
                 // HUD index is the 1-based position of the HUD in the package
                 int hudIndex = 0;

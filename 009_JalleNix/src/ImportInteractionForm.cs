@@ -475,8 +475,8 @@ namespace JalleNix
                 }
 
                 using (
-                    UpdateStringForm form = 
-                    new UpdateStringForm(
+                    RenameForm form = 
+                    new RenameForm(
                     "Rename Interaction",
                     "Interaction Name:",
                     interactionImport.InteractionName,

@@ -268,12 +268,12 @@ namespace JalleNix
             {
                 interactionNameList.Add(kvp.Key);
             }
-            UpdateStringForm updateForm = null;
+            RenameForm updateForm = null;
 
             int index = listViewInteractions.SelectedIndices[0];
             string currentInteractionName = listViewInteractions.Items[index].SubItems[0].Text;
 
-            updateForm = new UpdateStringForm("Rename Interaction", "Interaction Name:", currentInteractionName, interactionNameList, false, false);
+            updateForm = new RenameForm("Rename Interaction", "Interaction Name:", currentInteractionName, interactionNameList, false, false);
 
             try
             {
@@ -311,7 +311,7 @@ namespace JalleNix
             index = listViewInteractions.SelectedIndices[0];
             string currentInteractionName = listViewInteractions.Items[index].SubItems[0].Text;
 
-            UpdateStringForm updateForm = new UpdateStringForm("Clone Interaction", "Interaction Name:", currentInteractionName, interactionNameList, false, false);
+            RenameForm updateForm = new RenameForm("Clone Interaction", "Interaction Name:", currentInteractionName, interactionNameList, false, false);
 
             try
             {

@@ -297,7 +297,7 @@ namespace JalleNix
                 interactionNames.Add(interactionData.Key);
             }
 
-            using (UpdateStringForm updateStringForm = new UpdateStringForm(
+            using (RenameForm updateStringForm = new RenameForm(
                     "New Interaction",
                     "Interaction Name:",
                     initialInteractionName,

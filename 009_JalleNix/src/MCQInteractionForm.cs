@@ -860,11 +860,11 @@ namespace JalleNix
 				}
 			}
 
-			using ( UpdateStringForm form = new UpdateStringForm( "Rename Question", "Question Name:", name, names, false, true ) )
+			using ( RenameForm form = new RenameForm( "Rename Question", "Question Name:", name, names, false ) )
 			{
 				if ( form.ShowDialog() == DialogResult.OK )
 				{
-					if ( form.NewText != name )
+					if ( form.NameChanged )
 					{
 						// The data is stored under the new name before the list item is replaced,
 						// because reselecting the item looks up the new name. The old key is

@@ -4,6 +4,7 @@
 using System;
 using System.IO;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
@@ -74,7 +75,7 @@ namespace JalleNix
 			LogicDatabase logicDatabase = new LogicDatabase(
                 interactionManager,
                 MainForm.TheMainForm.NodeColourManager,
-                LogicData.Context.Scene
+                LogicData.Context.RootLogic
 			);
 
             // Only Normal and Export rebuild the scene's saved nodes, wires and comments into the
@@ -91,7 +92,7 @@ namespace JalleNix
                 );
 
                 logicCanvas.MoveNodes(
-                    logicDatabase.Canvas
+                    logicDatabase
                 );
             }
 
@@ -711,7 +712,7 @@ namespace JalleNix
     {
         // Each pass removes one level of nesting, so a group nested three deep needs three passes.
         // The database passed in is changed in place and returned, not copied.
-        while (false == logicDatabase.NodesOfType<LogicGroupNode>().Empty())
+        while (logicDatabase.NodesOfType<LogicGroupNode>().Any())
         {
             // expand group nodes one level of nesting deep 
             // until there are none left
