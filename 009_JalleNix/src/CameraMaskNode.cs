@@ -29,7 +29,7 @@ namespace JalleNix
             Variable entityIDVariable;
             Variable spriteIDVariable;
 
-            if (platform == JourneyExporter.Platform.Playstation2)
+            if (platform.ToString() == "Playstation2")
             {
                 scriptItems = new ScriptItemCollection();
             }

@@ -34,7 +34,7 @@ namespace JalleNix
             ScriptItemCollection scriptItems = null;
             string entityIDVariableName;
 
-            if (platform == JourneyExporter.Platform.Playstation2)
+            if (platform.ToString() == "Playstation2")
             {
                 scriptItems = new ScriptItemCollection();
             }

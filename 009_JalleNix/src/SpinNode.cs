@@ -40,7 +40,7 @@ namespace JalleNix
 
             if (actionName == "Adjust")
             {
-                if (platform == JourneyExporter.Platform.Playstation2)
+                if (platform.ToString() == "Playstation2")
                 {
                     scriptItems = new ScriptItemCollection();
                 }
@@ -87,7 +87,7 @@ namespace JalleNix
             {
                 if (actionName == "Set")
                 {
-                    if (platform == JourneyExporter.Platform.Playstation2)
+                    if (platform.ToString() == "Playstation2")
                     {
                         scriptItems = new ScriptItemCollection();
                     }

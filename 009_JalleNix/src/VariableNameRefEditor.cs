@@ -60,7 +60,7 @@ namespace JalleNix
 				else
 				{
 					// Other text input properties may also bind Integer or String variables.
-					allowedTypes.Add(LogicVariableData.VariableType.DecimalNumber);
+					allowedTypes.Add(LogicVariableData.VariableType.WholeNumber);
 					allowedTypes.Add(LogicVariableData.VariableType.Text);
 				}
 			}
