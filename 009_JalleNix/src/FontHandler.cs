@@ -258,20 +258,20 @@ namespace JalleNix
                     List<DratavexFont> fonts = variablesFonts[varProp.VariableName];
 
                     // Add number glyphs for numerical variables since they should be displayed in a number format.
-                    if (varProp.ValidTypes.Contains(LogicVariableData.VariableType.Number) || varProp.ValidTypes.Contains(LogicVariableData.VariableType.Integer))
+                    if (varProp.ValidTypes.Contains(LogicVariableData.VariableType.DecimalNumber) || varProp.ValidTypes.Contains(LogicVariableData.VariableType.WholeNumber))
                     {
                         AddNumberGlyphsToUsedGlyphs(fonts);
                     }
 
                     // Only literal text values can be added directly. A value taken from another
                     // variable is followed up on the next pass.
-                    if (varProp.ValidTypes.Contains(LogicVariableData.VariableType.String) && variablesFonts.ContainsKey(varProp.VariableName))
+                    if (varProp.ValidTypes.Contains(LogicVariableData.VariableType.Text) && variablesFonts.ContainsKey(varProp.VariableName))
                     {
 
                         if (varNode.Properties[1] is TextOrVariableProperty)
                         {
                             TextOrVariableProperty valueProp = (TextOrVariableProperty)varNode.Properties[1];
-                            if (valueProp.ValueMode == TextOrVariableProperty.Mode.Text)
+                            if (valueProp.ValueMode == TextOrVariableProperty.Mode.Value)
                             {
                                 AddUsedString(fonts, valueProp.Value);
                             }

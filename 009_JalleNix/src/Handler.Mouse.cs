@@ -21,7 +21,7 @@ namespace JalleNix
             {
                 leftButtonDown = false;
 
-                if (currentFormMode == FormMode.ModelMode)
+                if (currentFormMode == FormMode.EntityMode)
                 {
                     if (selectedEntityNode != null)
                     {
@@ -139,7 +139,7 @@ namespace JalleNix
             // nothing does nothing, even in camera mode.
             if (GetMouseIntersectionWithWorld(mousePos.X, mousePos.Y, ref intersection))
             {
-                if (currentFormMode == FormMode.ModelMode)
+                if (currentFormMode == FormMode.EntityMode)
                 {
                     #region Command creation
                     if (creationMode == CreationMode.None)
@@ -298,9 +298,9 @@ namespace JalleNix
                                 // Holding Ctrl marks the new point as a Start point; any other
                                 // click adds a Normal one.
                                 if (KeyboardInfo.GetKeyState(Keys.ControlKey).IsPressed)
-                                    pointType = SplinePointData.SplinePointType.Start;
+                                    pointType = SplinePointData.SplinePointType.Line;
                                 else
-                                    pointType = SplinePointData.SplinePointType.Normal;
+                                    pointType = SplinePointData.SplinePointType.Curve;
 
                                 SplinePointData splinePointData = new SplinePointData(pointType);
                                 // The point takes its position from the entity being placed, not
@@ -472,7 +472,7 @@ namespace JalleNix
         {
             // In model mode, middle-drag pans and Ctrl plus middle-drag orbits around the point of
             // interest; in camera mode it always turns the camera on its pivot.
-            if (currentFormMode == FormMode.ModelMode)
+            if (currentFormMode == FormMode.EntityMode)
             {
                 if (KeyboardInfo.GetKeyState(Keys.ControlKey).IsPressed)
                 {

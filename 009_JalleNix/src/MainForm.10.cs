@@ -142,7 +142,7 @@ namespace JalleNix
         {
             if (CheckDirtyFilesAndContinue())
             {
-                using (NewFileForm newJourneyDlg = new NewFileForm(GetMyDocumentsPath(), "New Learning Journey",
+                using (NewFileForm newJourneyDlg = new NewFileForm(FileSystem.LastUsedJourneyDirectory, "New Learning Journey",
                     "LearningJourney", "journey", showSceneOptions))
                 {
                     if (newJourneyDlg.ShowDialog() == DialogResult.OK)
@@ -182,7 +182,7 @@ namespace JalleNix
                         // Each locale has a folder next to the journey file, named after the
                         // locale.
                         String languageDirPath = Path.GetDirectoryName(currentJourneyFile.PathName);
-                        languageDirPath = languageDirPath + "\\" + currentJourneyFile.CurrentLocaleName;
+                        languageDirPath = languageDirPath + "\\" + currentJourneyFile.CurrentLocale.LocaleName;
 
                         Directory.CreateDirectory(languageDirPath);
 
@@ -268,7 +268,7 @@ namespace JalleNix
 
                         newSceneFile.Save(newSceneFile.PathName);
 
-                        AddSceneToCurrentJourney(newSceneFile.PathName, newSceneFile.SceneName, newSceneFile.SceneGuid);
+                        AddSceneToCurrentJourney(newSceneFile.PathName, newSceneFile.Name, newSceneFile.SceneGuid);
                         UpdateFileMenuStatus();
 
                         return true;
@@ -314,7 +314,7 @@ namespace JalleNix
 
                 progress.Step("Loading scene");
 
-                string relativePath = currentJourneyFile.CurrentLocalePath;
+                string relativePath = Path.GetDirectoryName(currentJourneyFile.PathName);
                 // Scene paths are stored relative to the folder of the current locale, so they are
                 // resolved against it and not against the journey file.
                 string journeyToEditDirectory = RelativePath.RelativePathToAbsolutePath(Path.GetDirectoryName(sceneInfo.RelativePathName), relativePath);
@@ -325,7 +325,7 @@ namespace JalleNix
                 // selected node, so the caller is expected to have the scene's node selected.
                 if (!File.Exists(absolutePath))
                 {
-                    DebugFlags.LogMessage(string.Format("Unable to load scene at {0}", absolutePath));
+                    LogFile.Add(string.Format("Unable to load scene at {0}", absolutePath));
                     currentJourneyFile.SceneFileInfo.Remove(sceneInfo);
                     treeViewLJExplorer.SelectedNode.Remove();
                     SetJourneyDirtyStatus(true);
@@ -362,7 +362,7 @@ namespace JalleNix
                             // that height less the distance to the first hit.
                             float intersect = 10000f - (float)Math.Sqrt(intersections[0].SquaredDistance);
 
-                            Entity playerEntity = WorldView.FindEntity(playerStartPointEntityName);
+                            Entity playerEntity = EntityContainer.GetEntity(playerStartPointEntityName);
 
                             // Only the height changes, so X and Z set by the author are kept.
                             playerEntity.Translation = new Position(playerEntity.Translation.X, intersect, playerEntity.Translation.Z);

@@ -79,7 +79,7 @@ namespace JalleNix
 			{
 				// We need to save the LJ.
 				DialogResult yesOrNo = MessageBox.Show( "Do you want to save the changes to the current journey?",
-					Resources.productName, MessageBoxButtons.YesNoCancel );
+					Properties.Resources.productName, MessageBoxButtons.YesNoCancel );
 
 				if ( yesOrNo == DialogResult.Yes )
 				{
@@ -125,7 +125,7 @@ namespace JalleNix
 			{
 				// Each child node's Tag holds its SceneInfo and the root's Tag holds the journey
 				// file, so a node's kind can be told from its Tag type.
-				TreeNode nodeToAdd = (TreeNode)journeyTreeNode.Nodes.Add( levelFileInfo.FriendlyName );
+				TreeNode nodeToAdd = (TreeNode)journeyTreeNode.Nodes.Add( levelFileInfo.SceneName );
 				nodeToAdd.Tag = levelFileInfo;
 			}
 
@@ -186,7 +186,7 @@ namespace JalleNix
 				newTitle += currentJourneyFile.Name + " - ";
 			}
 
-			newTitle += Resources.productName;
+			newTitle += Properties.Resources.productName;
 			Text = newTitle;
 		}
 
@@ -226,7 +226,7 @@ namespace JalleNix
 			SceneFileUpdater.UpdateEmbeddedThemes( currentSceneFile );
 			SceneFileUpdater.UpdateEmbeddedFlashFromDatabase( currentSceneFile, logicDatabase, flashPackagePair );
 			SceneFileUpdater.UpdateEmbeddedHandCodedFiles( currentSceneFile, logicDatabase, currentJourneyFile );
-			SceneFileUpdater.UpdateEmbeddedHudFromDatabase( currentSceneFile, logicDatabase, hudPackagePair );
+			SceneFileUpdater.UpdateEmbeddedHudsFromDatabase( currentSceneFile, logicDatabase, hudPackagePair );
 		}
 
 		[MethodImpl( MethodImplOptions.NoInlining )]
@@ -367,7 +367,7 @@ namespace JalleNix
 		{
 			// The logic context and zoom are set before the canvas is cleared and rebuilt from the
 			// scene's saved node, wire and comment data.
-			logicDatabase.LogicContext = sceneFile.CustomLogicContext;
+			logicDatabase.LogicContext = sceneFile.LogicContext;
 
 			// Make sure we see everything!
 			logicDatabase.Zoom = sceneFile.ZoomLevel;
@@ -387,7 +387,7 @@ namespace JalleNix
 		{
 			// Saved positions are converted to Z-up before use; the rotation below is cloned so
 			// later camera edits do not change the loaded data.
-			camera.Position = new Position( CameraDataBehaviourFactory.ToZupVector3( cameraData.Position ) );
+			camera.PointOfInterest = (Position)cameraData.PointOfInterest.Clone();
 
 			camera.RotationAngles = (Vector3)cameraData.RotationAboutInterest.Clone();
 		}

@@ -298,15 +298,15 @@ namespace JalleNix
             
             foreach (SplinePointData point in splineData.Points) {
                 // Vector is the default for any point type not listed below.
-                SplineEntity.AddPointStyle style = SplineEntity.AddPointStyle.Vector;
+                SplineEntity.AddPointStyle style = SplineEntity.AddPointStyle.LineStyle;
 
                 switch (point.Type) {
-                    case SplinePointData.SplinePointType.Bezier:
-                        style = SplineEntity.AddPointStyle.Position;
+                    case SplinePointData.SplinePointType.Curve:
+                        style = SplineEntity.AddPointStyle.CurveStyle;
                         break;
 
-                    case SplinePointData.SplinePointType.Vector:
-                        style = SplineEntity.AddPointStyle.Vector;
+                    case SplinePointData.SplinePointType.Line:
+                        style = SplineEntity.AddPointStyle.LineStyle;
                         break;
                 }
 
@@ -387,7 +387,7 @@ namespace JalleNix
             if (currentTriggerVolumeData != null && entity != null) {
                 // This also matches the trigger volume currently being edited, which may not yet
                 // be in the scene file's table.
-                if(currentTriggerVolumeData.TriggerVolumeData.TriggerVolume == entity.Name){
+                if(currentTriggerVolumeData.Name == entity.Name){
                    return true;
                 }
             }

@@ -139,7 +139,7 @@ namespace JalleNix
             {
                 // The world is released before the reference is dropped, so its resources are not
                 // left behind.
-                theWorld.ReleaseWorld();
+                theWorld.Dispose();
             }
 
             theWorld = null;
@@ -149,6 +149,19 @@ namespace JalleNix
             // With no scene file, MarkCurrentSceneDirty does nothing until another scene is
             // loaded.
             currentSceneFile = null;
+        }
+
+        /// <summary>
+        /// Takes an entity out of the world's scene graph; an entity not made yet (null) leaves
+        /// the graph as it is.
+        /// </summary>
+        private void RemoveEntity(Entity entity)
+        {
+            if (entity != null)
+            {
+                theWorld.SceneGraph.RemoveChild(entity);
+                theWorld.SceneGraph.RebuildOctree();
+            }
         }
 
         /// <summary>
@@ -312,7 +325,7 @@ namespace JalleNix
                 RenderableEntity entity = (RenderableEntity)selectedEntityNode;
                 // The distance scales with the object's bounding radius, so large and small
                 // objects fill a similar part of the view.
-                currentCamera.Distance = entity.GetBoundingRadiusFromSceneNode() * zoomDistanceFactor;
+                currentCamera.Distance = entity.BoundingRadius * zoomDistanceFactor;
                 currentCamera.PointOfInterest = (Position)entity.Translation.Clone();
             }
         }

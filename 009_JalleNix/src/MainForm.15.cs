@@ -64,7 +64,7 @@ namespace JalleNix
 										else if (nodeProperty is LogicGroupProperty)
 										{
 											LogicGroupProperty groupProperty = (LogicGroupProperty) nodeProperty;
-											groupProperty.LogicDatabase.ReplaceVariableNames(oldName, form.NewText);
+											groupProperty.LogicDatabase.UpdateVariableReferences(oldName, form.NewText);
 										}
 									}
 								}
@@ -160,7 +160,7 @@ namespace JalleNix
 
 								// Each accepted rename is written out and the journey marked dirty
 								// straight away, before the next invalid name is offered.
-								SerialiseSceneFileToURL(sceneFile, true);
+								sceneFile.Save(sceneFile.PathName);
 								MarkCurrentJourneyDirty(true);
 							}
 							else
@@ -193,7 +193,7 @@ namespace JalleNix
 						HudProperty prop = (HudProperty)logicNode.Properties[i];
 						string hudName = prop.HudName;
 						if (!prop.CheckResourceExists())
-							errorReport.Error("Missing HUD resource", "The required HUD resource \"" + hudName + "\" could not be found.", logicNode);
+							errorReport.AddError("Missing HUD resource", "The required HUD resource \"" + hudName + "\" could not be found.", logicNode);
 					}
 					
 				}
@@ -227,8 +227,8 @@ namespace JalleNix
 			// This maps to an 800x600 space, e.g. x 200 in a 400-wide client gives 400. The next
 			// two lines then replace X and Y using the viewPortStart sizes.
 			mousePostion = new Point((int)((float)e.Location.X * 800 / viewport.ClientSize.Width), (int)((float)e.Location.Y * 600 / viewport.ClientSize.Height));
-			mousePostion.X = (int)((float)GetMouseLocationInTermsOfClientSize(e).X * viewPortStartW / viewport.Width);
-			mousePostion.Y = (int)((float)GetMouseLocationInTermsOfClientSize(e).Y * viewPortStartH / viewport.Height);
+			mousePostion.X = (int)((float)e.Location.X * viewPortStartW / viewport.Width);
+			mousePostion.Y = (int)((float)e.Location.Y * viewPortStartH / viewport.Height);
 
 			if (theWorld == null)
 				return;
@@ -256,8 +256,8 @@ namespace JalleNix
 		private void OnMouseDownOverViewport(object sender, MouseEventArgs e)
 		{
 			Point mousePostion = new Point();
-            mousePostion = new Point((int)((float)GetMouseLocationInTermsOfClientSize(e).X * 800 / viewport.ClientSize.Width), 
-                                     (int)((float)GetMouseLocationInTermsOfClientSize(e).Y * 600 / viewport.ClientSize.Height));
+            mousePostion = new Point((int)((float)e.Location.X * 800 / viewport.ClientSize.Width), 
+                                     (int)((float)e.Location.Y * 600 / viewport.ClientSize.Height));
 			mousePostion.X = (int)((float)e.Location.X * viewPortStartW / viewport.Width);
 			// The middle button works as a toggle. While it is active, any press, of any button,
 			// only turns it off.

@@ -62,7 +62,7 @@ namespace JalleNix
 							Position mouseIntersection = new Position(0.0f, 0.0f, 0.0f);
 							if(snapToWorld) {
 								// Get the point of intersection on the entire scene
-								if(GetMouseIntersectionWithWorld(mousePos.X, mousePos.Y, out mouseIntersection)) {
+								if(GetMouseIntersectionWithWorld(mousePos.X, mousePos.Y, ref mouseIntersection)) {
 									// Snapped entities are lowered by the model base so the model
 									// rests on the hit surface rather than its origin.
 									if(entity.Model != null && (entity.Model.IsVBS == false || entity.Model.IsCharacter == false))
@@ -70,7 +70,7 @@ namespace JalleNix
 									vertIntersect = mouseIntersection;
 								}
 							}
-							else if(GetMouseIntersectionWithXZPlane(mouseResults.X, mouseResults.Y, entity.Translation.Y, out mouseIntersection) || isCinematic) {
+							else if(GetMouseIntersectionWithXZPlane(mouseResults.X, mouseResults.Y, entity.Translation.Y, ref mouseIntersection) || isCinematic) {
 								// For a camera entity the previous intersection result is used
 								// even when the plane test fails, so the out value may be the zero
 								// position set by the call.
@@ -155,7 +155,7 @@ namespace JalleNix
 					// Move the new entity so that it sits right on top of its
 					// bounding box dimensional lower bound to represent the ground.
 					Position interactionPoint = new Position(0.0f,0.0f,0.0f);
-					if(GetMouseIntersectionWithWorld(mousePos.X, mousePos.Y, out interactionPoint)) {
+					if(GetMouseIntersectionWithWorld(mousePos.X, mousePos.Y, ref interactionPoint)) {
 						if(creationMode != CreationMode.CreateSelrovelCharacter
 							&& creationMode != CreationMode.CreateSpline
 							&& creationMode != CreationMode.CreateBillboard) {
@@ -362,7 +362,7 @@ namespace JalleNix
 			if(result != DialogResult.Yes)
 				return;
 			interactionManager.DeleteInteraction(iName, currentSceneFile.LocalisedStringTable);
-			LogInfo("Interaction Deleted");
+			LogFile.Add("Interaction Deleted");
 		}
 		#endregion
 		#region Misc. Utility Routines
@@ -381,6 +381,18 @@ namespace JalleNix
 			// disabled control.
 			buttonMouseWheel.Select();
 			contextMenuRenderTarget.Enabled = false;
+		}
+		/// <summary>
+		/// Height the entity being created would rest at if snapped down from the given position.
+		/// </summary>
+		float GetHeightForNewEntity(Position position)
+		{
+			RenderableEntity entity = entityConstructionData.Entity;
+			Position currentPosition = entity.Translation;
+			entity.Translation = position;
+			Vector3 snapDownPosition = GetSnapDownPosition(entity, theWorld.SceneGraph);
+			entity.Translation = currentPosition;
+			return snapDownPosition.Y;
 		}
 		#endregion
 	} // End. MainForm

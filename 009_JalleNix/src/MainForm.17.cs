@@ -72,7 +72,7 @@ namespace JalleNix
                     {
                         // The compiled character path from the wizard is treated as relative and
                         // joined to the application folder with a backslash.
-                        CompiledCharacterFile compiledCharacterData = (CompiledCharacterFile)AssetManager.Instance.GetResource(Application.StartupPath + "\\" + wizard.CharacterPathName);
+                        CompiledCharacterFile compiledCharacterData = AssetManager.Instance.GetCompiledCharacter(Application.StartupPath + "\\" + wizard.CharacterPathName);
                         geometryAsset = compiledCharacterData.GeometryPathName;
                         modelAsset = compiledCharacterData.ModelPathName;
                         animationAsset = compiledCharacterData.GetAnimationPathName(CompiledCharacterFile.CharacterAnimation.Idle);
@@ -115,9 +115,9 @@ namespace JalleNix
                     RenderableEntity theEntity = newNPC;
                     // The model has to be assigned before its skeleton is initialised, and
                     // geometry follows only after that; the same order is kept in OnCloneObject.
-                    this.AssignModelToRenderableEntity(theEntity, modelAsset);
+                    AssignModelToRenderableEntity(theEntity, modelAsset);
                     theEntity.Model.InitialiseSkeleton();
-                    this.AssignGeometryToRenderableEntity(theEntity, geometryAsset);
+                    AssignGeometryToRenderableEntity(theEntity, geometryAsset);
 
                     EntityConstructionData data = new EntityConstructionData(
                         newNPC,
@@ -214,7 +214,7 @@ namespace JalleNix
                         {
                             ObjectFile objectFile = ObjectFile.Load(Application.StartupPath + "\\" + wizard.ObjectPathName);
                             geometry = objectFile.GeometryFileName;
-                            model = objectFile.ModelFileName;
+                            model = objectFile.MainModelFileName;
                         }
                         else
                         {
@@ -227,9 +227,9 @@ namespace JalleNix
 
                         RenderableEntity theEntity = (RenderableEntity)clone;
 
-                        this.AssignModelToRenderableEntity(theEntity, model);
+                        AssignModelToRenderableEntity(theEntity, model);
                         theEntity.Model.InitialiseSkeleton();
-                        this.AssignGeometryToRenderableEntity(theEntity, geometry);
+                        AssignGeometryToRenderableEntity(theEntity, geometry);
 
                         EntityConstructionData cdata = new EntityConstructionData(
                             clone,
@@ -304,7 +304,7 @@ namespace JalleNix
                             wizard.SelectedBillboardFile.texWidth,
                             wizard.SelectedBillboardFile.texHeight);
 
-                        clone.SetBillboard(billboard);
+                        clone.Billboard = billboard;
                         entityData.Entity = clone;
                         entityData.EntityName = wizard.NewEntityName;
                         entityData.EntityDisplayName = wizard.NewEntityDisplayName;
@@ -313,7 +313,7 @@ namespace JalleNix
                         entityData.Entity.Definition = definition;
                         // The billboard file path is stored in the Model field of the construction
                         // data.
-                        entityData.Model = wizard.SelectedBillboardFile.PathName;
+                        entityData.EntityPathName = wizard.SelectedBillboardFile.PathName;
 
                         ((RenderableEntity)this.theWorld.SceneGraph).AddChild(entityData.Entity);
                         // The clone is attached to the scene graph just above, so the command is

@@ -52,10 +52,10 @@ namespace JalleNix
                     RenderableEntity triggerVolumeEntity = EntityCloner.Clone(entityToClone, form.NewEntityName);
                     triggerVolumeEntity.RenderBoundingBox = false;
 
-                    if (form.ShapeType == TriggerVolumeData.TriggerVolumeShape.Box)
+                    if (form.ShapeType == TriggerVolumeData.TriggerVolumeShape.Cube)
                     {
                         AssignModelToRenderableEntity(triggerVolumeEntity, triggerVolumeCubeAssetName);
-                        AssignMaterialsToRenderableEntity(triggerVolumeEntity, triggerVolumeCubeAssetName);
+                        AssignGeometryToRenderableEntity(triggerVolumeEntity, triggerVolumeCubeAssetName);
                     }
                     else
                     {
@@ -102,7 +102,7 @@ namespace JalleNix
                     RenderableEntity cameraEntity = EntityCloner.Clone(entityToClone, form.NewEntityName);
                     cameraEntity.RenderBoundingBox = false;
                     AssignModelToRenderableEntity(cameraEntity, cameraAssetName);
-                    AssignMaterialsToRenderableEntity(cameraEntity, cameraAssetName);
+                    AssignGeometryToRenderableEntity(cameraEntity, cameraAssetName);
 
                     // The entity is added through a command so the clone can be undone.
                     AddCameraCommand addCamera = new AddCameraCommand(theWorld.SceneGraph, cameraEntity, this, "", AddCameraCommand.CreationMode.AddToSceneGraph);
@@ -138,7 +138,7 @@ namespace JalleNix
                 {
                     // A path is not copied with EntityCloner; a new entity and new data are built
                     // from the stored source data instead.
-                    SplineEntity spline = new SplineEntity(form.NewEntityName);
+                    SplineEntity spline = EntityContainer.CreateSplineEntity(form.NewEntityName);
 
                     SplineData newSplineData = new SplineData(form.NewEntityName);
                     newSplineData.Translation = (Dratavex.Maths.Position)splineData.Translation.Clone();

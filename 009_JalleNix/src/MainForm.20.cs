@@ -36,7 +36,7 @@ namespace JalleNix
 
             // The journey file is reloaded from disk before publishing, so the tree and the scene
             // list match what was last saved.
-            ReloadCurrentJourningFile(CurrentJourneyFile.Name, CurrentJourneyFile);
+            BuildExplorerViewFromJourneyFile();
 
             try
             {
@@ -152,7 +152,7 @@ namespace JalleNix
                 MessageBox.Show(ex.ToString());
                 progressReport.End();
 
-                VTrace.TraceError("Exception on journey publish \r\n {0}", ex.ToString());
+                LogFile.Add("Exception on journey publish \r\n {0}", ex.ToString());
             }
 
             errorReport.AutoShowOnNewMessage(true);
@@ -297,7 +297,7 @@ namespace JalleNix
             if (currentlyLoadedSceneFile == null || sceneInfo.SceneGuid != currentlyLoadedSceneFile.SceneGuid)
             {
                 scenePathName = FileSystem.GetAbsoluteScenePathNameFromRelative(currentJourneyFile.PathName,
-                    sceneInfo);
+                    sceneInfo.RelativePathName);
 
                 return SceneFile.Load(scenePathName, audioPackagePair, animationPackagePair, collectionLayoutPackagePair,
                     communicationLayoutPackagePair, conversationLayoutPackagePair, hudPackagePair, inventoryPackagePair,
@@ -345,7 +345,7 @@ namespace JalleNix
             List<BrokenSceneDependency> brokenDependencies;
 
             // This is set before publishing so that generated text uses the scene's text format.
-            Dratavex.Text.StringHelper.UseOldFontRendering = sceneFile.Scheme.UsingOldGameTextFormat;
+            Dratavex.Text.StringHelper.UseOldFontRendering = sceneFile.UseHackedFontRendering;
 
             progressReport.Step("Checking scene dependencies");
 
@@ -475,8 +475,8 @@ namespace JalleNix
                     pair.Key,
                     markerAssetName,
                     markerAssetName,
-                    pair.Value.ModelTranslation,
-                    pair.Value.ModelRotation,
+                    pair.Value.Translation,
+                    pair.Value.RotationAngles,
                     pair.Value.Scale);
             }
 
@@ -490,7 +490,7 @@ namespace JalleNix
                         pair.Key,
                         triggerVolumeCubeAssetName,
                         triggerVolumeCubeAssetName,
-                        pair.Value.ModelTranslation,
+                        pair.Value.Translation,
                         new Vector3(0),
                         pair.Value.Scale);
                 }
@@ -502,7 +502,7 @@ namespace JalleNix
                         triggerVolumeCylinderAssetName,
                         pair.Value.Translation,
                         new Vector3(0),
-                        pair.Value.CylinderScale);
+                        pair.Value.Scale);
                 }
             }
 
@@ -511,7 +511,7 @@ namespace JalleNix
                 CameraData cameraData = pair.Value;
 
                 // Canvas cameras get no model in the viewport.
-                if (cameraData.Type == CameraData.CameraType.Canvas)
+                if (cameraData.Type == CameraData.CameraType.User)
                     continue;
 
                 AddRenderableEntityToSceneGraph(
@@ -534,7 +534,7 @@ namespace JalleNix
 
             // The collision tree is built only after every entity has been added, so it covers all
             // of them.
-            entities.CreateColisionTree(theWorld.SceneGraph);
+            theWorld.SceneGraph.RebuildOctree();
 
             // end scene graph creation phase
 

@@ -270,7 +270,7 @@ namespace JalleNix
                 // The lookup normalises backslashes to forward slashes, so a Windows-style path
                 // and its forward-slash form resolve to the same container key.
                 collisionGeometry = CollisionGeometryContainer.GetCollisionGeometry(geometryName);
-                entity.CollisionGeometry = collisionGeometry;
+                entity.Geometry = collisionGeometry;
             }
 
             //Decrement the geometry counter
@@ -366,7 +366,7 @@ namespace JalleNix
                 {
                     //We need to update the serial number of the SceneList to force the Player to restart it's scene map
                     CurrentJourneyFile.ConfigSettings.SceneListSerialNumber(10);
-                    CurrentJourneyFile.Save(CurrentJourneyFile.Name);
+                    CurrentJourneyFile.Save(CurrentJourneyFile.PathName);
                     // VirtualDPad is cleared after the save, so the value written to disk is
                     // whatever it was before this call.
                     CurrentJourneyFile.ConfigSettings.VirtualDPad = false;

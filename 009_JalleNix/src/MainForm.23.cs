@@ -72,7 +72,7 @@ namespace JalleNix
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static bool IsControlFocused(object control)
         {
-            return ((Control)control).Focused;
+            return ((System.Windows.Forms.Control)control).Focused;
         }
 
         /// <summary>
@@ -392,7 +392,7 @@ namespace JalleNix
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetControlContextMenuStrip(object control, object menu)
         {
-            ((Control)control).ContextMenuStrip = (ContextMenuStrip)menu;
+            ((System.Windows.Forms.Control)control).ContextMenuStrip = (System.Windows.Forms.ContextMenuStrip)menu;
         }
 
         /// <summary>
@@ -477,7 +477,7 @@ namespace JalleNix
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetControlProductName(object control)
         {
-            return ((Control)control).ProductName;
+            return ((System.Windows.Forms.Control)control).ProductName;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -576,7 +576,7 @@ namespace JalleNix
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetSelectedTreeNode(object treeView)
         {
-            return ((TreeView)treeView).SelectedNode;
+            return ((System.Windows.Forms.TreeView)treeView).SelectedNode;
         }
 
         /// <summary>
@@ -634,7 +634,7 @@ namespace JalleNix
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetMenuItemChecked(object menuItem, bool isChecked)
         {
-            ((ToolStripMenuItem)menuItem).Checked = isChecked;
+            ((System.Windows.Forms.ToolStripMenuItem)menuItem).Checked = isChecked;
         }
 
         /// <summary>
@@ -706,7 +706,7 @@ namespace JalleNix
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetSelectedTreeNode(object treeView, object treeNode)
         {
-            ((TreeView)treeView).SelectedNode = (TreeNode)treeNode;
+            ((System.Windows.Forms.TreeView)treeView).SelectedNode = (TreeNode)treeNode;
         }
 
         /// <summary>
@@ -715,7 +715,7 @@ namespace JalleNix
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void SetControlEnabled(object control, bool enabled)
         {
-            ((Control)control).Enabled = enabled;
+            ((System.Windows.Forms.Control)control).Enabled = enabled;
         }
 
         /// <summary>
@@ -836,7 +836,7 @@ namespace JalleNix
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static int GetControlHeight(object control)
         {
-            return ((Control)control).Height;
+            return ((System.Windows.Forms.Control)control).Height;
         }
 
         /// <summary>

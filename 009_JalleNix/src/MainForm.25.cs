@@ -48,6 +48,15 @@ namespace JalleNix
         }
 
         /// <summary>
+        /// how dragging with the mouse turns the camera around its point of interest
+        /// </summary>
+        private enum CameraRotateMode
+        {
+            Free,
+            Grid,
+        }
+
+        /// <summary>
         /// the panels shown in the sidebar
         /// </summary>
         public enum SideBarPanel

@@ -82,15 +82,15 @@ namespace JalleNix
                 string.Format(@"{0}\Resources\UserAnimations.resindex", Application.StartupPath));
 
             collectionLayoutPackagePair = new ResourcePackagePair(
-                string.Format(@"{0}\Resources\SystemCollectionLayouts.resindex", FileSystem.ApplicationExecutableDirectory),
-                string.Format(@"{0}\Resources\UserCollectionLayouts.resindex", FileSystem.ApplicationExecutableDirectory));
+                string.Format(@"{0}\Resources\SystemCollectionLayouts.resindex", Application.StartupPath),
+                string.Format(@"{0}\Resources\UserCollectionLayouts.resindex", Application.StartupPath));
 
             communicationLayoutPackagePair = new ResourcePackagePair(
                 string.Format(@"{0}\Resources\SystemCommunicationLayouts.resindex", Application.StartupPath),
-                string.Format(@"{0}\Resources\UserCommunicationLayouts.resindex", FileSystem.ApplicationExecutableDirectory));
+                string.Format(@"{0}\Resources\UserCommunicationLayouts.resindex", Application.StartupPath));
 
             conversationLayoutPackagePair = new ResourcePackagePair(
-                string.Format(@"{0}\Resources\SystemConversationLayouts.resindex", FileSystem.ApplicationExecutableDirectory),
+                string.Format(@"{0}\Resources\SystemConversationLayouts.resindex", Application.StartupPath),
                 string.Format(@"{0}\Resources\UserConversationLayouts.resindex", Application.StartupPath));
 
             hudPackagePair = new ResourcePackagePair(
@@ -98,7 +98,7 @@ namespace JalleNix
                 string.Format(@"{0}\Resources\UserHUDs.resindex", Application.StartupPath));
 
             loadingScreenPackagePair = new ResourcePackagePair(
-                string.Format(@"{0}\Resources\SystemLoadingScreens.resindex", FileSystem.ApplicationExecutableDirectory),
+                string.Format(@"{0}\Resources\SystemLoadingScreens.resindex", Application.StartupPath),
                 string.Format(@"{0}\Resources\UserLoadingScreens.resindex", Application.StartupPath));
 
             inventoryPackagePair = new ResourcePackagePair(
@@ -133,7 +133,7 @@ namespace JalleNix
             //
             // Make sure the journeys directory exists.
             //
-            FileSystem.CreateDirectory(SpecialFolders.JourneysDirectory);
+            Directory.CreateDirectory(SpecialFolders.JourneysDirectory);
 
             //
             // Setup the logic infrastructure.
@@ -144,7 +144,7 @@ namespace JalleNix
             // that the Logic Editor operates on.
             //
 
-            logicDatabase = new LogicDatabase(interactionManager, nodeColourManager, Context.Entity);
+            logicDatabase = new LogicDatabase(interactionManager, nodeColourManager, Context.RootLogic);
 
             //
             // Construct the Logic Editor Form.
@@ -260,7 +260,7 @@ namespace JalleNix
             //
             // Display splash screen image.
             //
-            pictureBoxSplash.BackgroundImage = Dratavex.Visualisation.SplashScreen.TheSplashScreen;
+            pictureBoxSplash.BackgroundImage = JalleNix.Properties.Resources.splashscreen;
 
             //
             // Startup.
@@ -271,7 +271,7 @@ namespace JalleNix
                 // box is not hidden behind it, and the form then closes.
                 EngineInit();
 
-                Slavanator.ReportMessage("Created engine OK");
+                errorReport.AddInfo("Created engine OK");
             }
             catch (EngineException exception)
             {
@@ -518,7 +518,7 @@ namespace JalleNix
                                     // instead of the older file on disk.
                                     UpdateCurrentSceneFile();
 
-                                    sceneFile = DockFlavours.SceneEditor.Private.SceneEditor.ActiveSceneInstance;
+                                    sceneFile = currentSceneFile;
                                 }
                                 else
                                 {
@@ -536,7 +536,7 @@ namespace JalleNix
                                 // Each scene lands in a subfolder named after the new journey,
                                 // e.g. new journey "Tour" in C:\J gives C:\J\Tour\Lobby.scene for
                                 // a scene called Lobby.
-                                string fileName = string.Format(@"{0}\{1}\{2}.scene", newDirectory, form.TextBoxNewFileName.Text, sceneInfo.SceneName);
+                                string fileName = string.Format(@"{0}\{1}\{2}.scene", newDirectory, form.NewFileName, sceneInfo.SceneName);
 
                                 // The scene path is stored relative to the new journey file's
                                 // directory, so the copied journey does not point back into the
@@ -544,11 +544,11 @@ namespace JalleNix
                                 string sceneFileRelative = Dratavex.IO.RelativePath.DetermineRelativePath(Path.GetDirectoryName(fileName), Path.GetDirectoryName(form.NewFilePath));
 
                                 SceneInfo newSceneFileInfo =
-                                    new SceneInfo(string.Format(@"{0}{1}.scene", sceneFileRelative, sceneInfo.SceneName), sceneInfo.IconImageFile, sceneFile.SceneGuid);
+                                    new SceneInfo(string.Format(@"{0}{1}.scene", sceneFileRelative, sceneInfo.SceneName), sceneInfo.SceneName, sceneFile.SceneGuid);
 
                                 currentJourneyFile.SceneFileInfo.Add(newSceneFileInfo);
                                 
-                                FileSystem.CreateDirectory(Path.GetDirectoryName(fileName));
+                                Directory.CreateDirectory(Path.GetDirectoryName(fileName));
                                 sceneFile.Save(fileName);
 
                                 // The new guid of the scene being edited is kept so that scene can
@@ -562,10 +562,10 @@ namespace JalleNix
                             // PathName must be set before saving so that relative scene paths are
                             // resolved against the new location from now on.
                             currentJourneyFile.PathName = form.NewFilePath;
-                            currentJourneyFile.Save(form.OutputFileName);
+                            currentJourneyFile.Save(form.NewFilePath);
                             // Reloading swaps the open journey to the copy; from here on edits go
                             // to the new files, not the originals.
-                            LoadJourney(form.OutputFileName);
+                            LoadJourney(form.NewFilePath);
 
                             //
                             // If the scene that was being edited is part of the journey, reload it.

@@ -337,9 +337,9 @@ namespace JalleNix
                     {
                         CharacterFile characterFile = CharacterFile.Load(Application.StartupPath +
                             "\\" + newNPCWizardForm.CharacterPathName);
-                        animPhysicsFileName = characterFile.RigPathName;
+                        animPhysicsFileName = characterFile.GeometryFileName;
                         newMeshFilePath = characterFile.IdleAnimation;
-                        newModelFilePath = characterFile.ModelPathName;
+                        newModelFilePath = characterFile.MainModelFileName;
                     }
                     else if (characterExtension.Equals(".p3d"))
                     {
@@ -373,7 +373,7 @@ namespace JalleNix
                     ((Entity)entityConstructionData.Entity).Definition = newDefinition;
 
                     //Determine the model aliases belonging to this entity.
-                    this.AssignModelToRenderableEntity(entityConstructionData.Entity, newDefinition.Model);
+                    AssignModelToRenderableEntity(entityConstructionData.Entity, newDefinition.Model);
 
                     ((Entity)entityConstructionData.Entity).IsStatic = true;
 
@@ -383,7 +383,7 @@ namespace JalleNix
 
                     entityConstructionData.EntityName = newNPCWizardForm.NewEntityName;
                     entityConstructionData.EntityDisplayName = newNPCWizardForm.NewEntityDisplayName;
-                    entityConstructionData.CharacterIoFile = newNPCWizardForm.CharacterPathName;
+                    entityConstructionData.EntityPathName = newNPCWizardForm.CharacterPathName;
                     entityConstructionData.EntityIsCollidable = newNPCWizardForm.NewEntityIsCollidable;
                     entityConstructionData.EntityIsVisible = newNPCWizardForm.NewEntityIsVisible;
                     entityConstructionData.RadarDisplay = newNPCWizardForm.RadarDisplay;
@@ -464,7 +464,7 @@ namespace JalleNix
                     // empty path.
                     if (newDefinition.Geometry.Length > 0)
                     {
-                        this.AssignGeometryToRenderableEntity(entityConstructionData.Entity, newDefinition.Geometry);
+                        AssignGeometryToRenderableEntity(entityConstructionData.Entity, newDefinition.Geometry);
                     }
 
                     entityConstructionData.EntityName = newObjectWizardForm.NewEntityName;

@@ -53,9 +53,9 @@ namespace JalleNix
                     Dratavex.Engine.Material mat;
 
                     entityConstructionData.EntityName = billboardForm.NewEntityName;
-                    entityConstructionData.Entity.EntityDefinition = newEntityDefinition;
+                    entityConstructionData.Entity.Definition = newEntityDefinition;
                     entityConstructionData.EntityPathName = billboardForm.SelectedBillboardFile.Name;
-                    entityConstructionData.EntityDisplayName = billboardForm.DisplayName;
+                    entityConstructionData.EntityDisplayName = billboardForm.NewEntityDisplayName;
                     // The material name is the billboard file name plus "Anim_" plus the name of
                     // its first animation. A file with no animations will throw here.
                     mat = Dratavex.Engine.Material.GetOrLoad( ( billboardForm.SelectedBillboardFile as CompiledBillboardFile ).MaterialDefinitionPath, ( billboardForm.SelectedBillboardFile.Name + "Anim_" + billboardForm.SelectedBillboardFile.Animations[0].Name ) );
@@ -98,7 +98,7 @@ namespace JalleNix
                     AssignModelToRenderableEntity( entityConstructionData.Entity, markerAssetName ); 
         
                     //assign the collision geometry to the new renderable entity
-                    AssignGeometryToRenderableEntity( entityConstructionData.EntityAsRenderableEntity, markerAssetName );
+                    AssignGeometryToRenderableEntity( entityConstructionData.Entity, markerAssetName );
                     entityConstructionData.EntityName = newMarkerForm.NewEntityName;
 
                     //Add the entity to the world
@@ -308,13 +308,13 @@ namespace JalleNix
                     // The cube asset is the default; only the CYLINDER shape switches to the
                     // cylinder asset.
                     assetName = triggerVolumeCubeAssetName;
-                    if( newTriggerVolumeForm.TriggerVolumeData.Shape == TriggerVolumeData.TriggerVolumeShape.CYLINDER )
+                    if( newTriggerVolumeForm.TriggerVolumeData.Shape == TriggerVolumeData.TriggerVolumeShape.Cylinder )
                     {
                         assetName = triggerVolumeCylinderAssetName;
                     }
 
                     //assign the old model to the new renderable entity
-                    AssignModelToRenderableEntity( entityConstructionData.EntityAsRenderableEntity, assetName );
+                    AssignModelToRenderableEntity( entityConstructionData.Entity, assetName );
 
                     //assign the collision geometry to the new renderable entity
                     AssignGeometryToRenderableEntity( entityConstructionData.Entity, assetName );

@@ -79,7 +79,7 @@ namespace JalleNix
                         // Billboards resolve against the current scene folder, not the startup
                         // folder like every other asset here, so a billboard path from a scene
                         // other than the current one is combined with the wrong base folder.
-                        gameAssetsToPackage.Add(Path.Combine(GetCurrentSceneFolderPath(), billboardData.BillboardFilePath));
+                        gameAssetsToPackage.Add(Path.Combine(Path.GetDirectoryName(currentSceneFile.PathName), billboardData.BillboardFilePath));
                     }
                 }
                 
@@ -289,7 +289,7 @@ namespace JalleNix
             using (SceneSettingsForm sceneSettigsForm = new SceneSettingsForm(currentJourneyFile, currentSceneFile)) {
                 if (sceneSettigsForm.ShowDialog() == DialogResult.OK) {
 
-                    if (sceneSettigsForm.NewPlayerCharacterPathNameSet){
+                    if (sceneSettigsForm.CharacterChanged){
                         ((PlayerCharacterData)currentSceneFile.PlayerCharacterData).CharacterFilePath = sceneSettigsForm.NewCharacterPathName;
 
                         // A fresh collection is passed only to satisfy the publisher; the
@@ -299,7 +299,7 @@ namespace JalleNix
                         // works from the updated character path rather than stale file data.
                         SaveCurrentSceneIfDirty();
                         // Recreate the scenegraph in all current binary data                       
-                        SceneGraphPublisher.CreateSceneGraphFile(GetJourneyFilePath(currentJourneyFile),
+                        SceneGraphPublisher.CreateSceneGraphFile(currentJourneyFile.Name,
                                                                             currentSceneFile,
                                                                             interactionManager,
                                                                             dependencies,
@@ -322,7 +322,7 @@ namespace JalleNix
                             SaveCurrentSceneIfDirty();
 
                             // Recreate the scenegraph in all current binary data                            
-                            SceneGraphPublisher.CreateSceneGraphFile(GetJourneyFilePath(currentJourneyFile),
+                            SceneGraphPublisher.CreateSceneGraphFile(currentJourneyFile.Name,
                                                                                 currentSceneFile,
                                                                                 interactionManager,
                                                                                 dependencies,

@@ -376,6 +376,18 @@ namespace JalleNix
             return false;
         }
 
+        /// <summary>
+        /// Puts the child nodes in the order of their text.
+        /// </summary>
+        private void SortTreeNodes(TreeNode parentNode)
+        {
+            TreeNode[] nodes = new TreeNode[parentNode.Nodes.Count];
+            parentNode.Nodes.CopyTo(nodes, 0);
+            Array.Sort(nodes, delegate(TreeNode a, TreeNode b) { return string.Compare(a.Text, b.Text); });
+            parentNode.Nodes.Clear();
+            parentNode.Nodes.AddRange(nodes);
+        }
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OnAddImportedSceneToJourney(object sender, EventArgs e)
         {
@@ -482,7 +494,7 @@ namespace JalleNix
                 {
                     // Scenes that are not loaded are read from disk using their path relative to
                     // the journey.
-                    String absoluteFilePath = Dratavex.IO.FileSystem.GetAbsoluteScenePathNameFromRelative(currentJourneyFile.PathName, sceneInfo.RelativePathName);
+                    String absoluteFilePath = FileSystem.GetAbsoluteScenePathNameFromRelative(currentJourneyFile.PathName, sceneInfo.RelativePathName);
 
                     sourceSceneFile = SceneFile.Load(absoluteFilePath, audioPackagePair, animationPackagePair, collectionLayoutPackagePair, communicationLayoutPackagePair, conversationLayoutPackagePair, hudPackagePair, inventoryPackagePair, videoPackagePair, flashPackagePair);
                 }

@@ -57,7 +57,6 @@ using System.Linq;
                             // The journey is marked dirty before the title and tree refresh, so
                             // both show the unsaved state.
                             SetJourneyDirtyStatus(true);
-                            JourneyFile.RenameScene(currentJourneyFile, currentJourneyFile.PathName);
                             UpdateDialogTitle();
                             UpdateTreeViewDirtyStatus();
                         }
@@ -219,6 +218,19 @@ using System.Linq;
 			}
 		}
 
+		/// <summary>
+		/// Where the entity would rest if snapped down onto the scene below it; the entity itself
+		/// is left where it is.
+		/// </summary>
+		private Vector3 GetSnapDownPosition(RenderableEntity entity, SceneGraph sceneGraph)
+		{
+			Position position = (Position)entity.Translation.Clone();
+			CollisionGeometryContainer.SnapDown(entity, sceneGraph);
+			Vector3 snapDownPosition = (Vector3)entity.Translation.Vector.Clone();
+			entity.Translation = position;
+			return snapDownPosition;
+		}
+
 		private void OnCentreCamera(object sender, EventArgs e)
 		{
 			CentreOnSelectedEntity();
@@ -231,7 +243,7 @@ using System.Linq;
 
 		private void OnMatchEntityTransformations(object sender, System.EventArgs e)
 		{
-			using(EntityListForm form = new EntityListForm("", this.currentJourneyFile, this.currentSceneFile))
+			using(EntityListForm form = new EntityListForm("", currentJourneyFile, currentSceneFile))
             {
                 if (form.ShowDialog() == DialogResult.OK)
                 {
@@ -389,7 +401,7 @@ using System.Linq;
 			tn.Remove();
 
 			newNode = parentTn.Nodes.Insert(0, tn.Text, tn.Text);
-			SetNodeInfoForTree(newNode, tn.Tag);
+			newNode.Tag = tn.Tag;
 
 			// Highlight the selected node (Dratavex.Forms.TreeView.SelectedNode) of your treeview.
 			this.treeViewLJExplorer.SelectedNode = newNode;

@@ -52,7 +52,7 @@ namespace JalleNix
 
                 // Undo adds fresh camera data of type FromTheoryNode instead of restoring the
                 // removed entry, so any other settings it held are not brought back.
-                CameraData camData = new CameraData(CameraData.CameraType.FromTheoryNode);
+                CameraData camData = new CameraData(CameraData.CameraType.Tool);
                 MainForm.CurrentSceneFile.CameraData.Add(deletionEntity.Name, camData);
             }
         }

@@ -146,6 +146,10 @@ namespace JalleNix
 
         private MouseMode mouseMode;
 
+        private CameraRotateMode cameraRotateMode;
+
+        private Cursor PivotRight = new Cursor(typeof(MainForm), "PivotRight.cur");
+
         private Node selectedEntityNode;
 
         private CreationMode creationMode;
