@@ -125,8 +125,8 @@ namespace JalleNix
                         wizard.CharacterPathName,
                         wizard.NewEntityIsCollidable,
                         wizard.NewEntityIsVisible,
-                        wizard.NewEntityConstantLookAtEntityName,
-                        wizard.IsMobile);
+                        wizard.RadarDisplay,
+                        wizard.NewEntityInteractionDistance);
 
                     // The wizard's choice decides which command type is used, whichever map held
                     // the source record.
@@ -237,12 +237,12 @@ namespace JalleNix
                             wizard.ObjectPathName,
                             wizard.NewEntityDescription,
                             wizard.NewEntityInventoryDescription,
-                            wizard.NewEntityScript1,
+                            wizard.NewEntityIsCollectable,
                             wizard.NewEntityIsCollidable,
                             wizard.NewEntityIsVisible,
-                            wizard.NewEntityScript2,
+                            wizard.RadarDisplay,
                             wizard.VideoResourceGuid,
-                            wizard.RequiresInteractionToStart);
+                            wizard.NewEntityInteractionDistance);
 
                         AddObjectCommand command = new AddObjectCommand(
                             this.theWorld.SceneGraph,

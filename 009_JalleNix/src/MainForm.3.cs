@@ -43,6 +43,7 @@ namespace JalleNix
             commandManager = new CommandManager();
             interactionManager = new InteractionManager();
             nodeColourManager = new NodeColourManager();
+            entityConstructionData = new EntityConstructionData();
             initialJourneyPath = journeyPath;
 
             InitForm();
