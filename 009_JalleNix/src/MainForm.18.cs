@@ -52,7 +52,7 @@ namespace JalleNix
                     RenderableEntity triggerVolumeEntity = EntityCloner.Clone(entityToClone, form.NewEntityName);
                     triggerVolumeEntity.RenderBoundingBox = false;
 
-                    if (form.ShapeType == TriggerVolumeData.TriggerVolumeShape.Cube)
+                    if (form.TriggerVolumeData.Shape == TriggerVolumeData.TriggerVolumeShape.Cube)
                     {
                         AssignModelToRenderableEntity(triggerVolumeEntity, triggerVolumeCubeAssetName);
                         AssignGeometryToRenderableEntity(triggerVolumeEntity, triggerVolumeCubeAssetName);

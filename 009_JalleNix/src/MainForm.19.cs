@@ -323,6 +323,133 @@ namespace JalleNix
 			}
 		}
 
+		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
+        private void OnEditNPC(Dratavex.Engine.NPC entityToEdit)
+        {
+			// A character is kept in one of two tables of the scene file, by entity name.
+			if (currentSceneFile.NPCData.ContainsKey( entityToEdit.Name ))
+			{
+				Dratavex.IO.NPCData npcData = currentSceneFile.NPCData[ entityToEdit.Name ];
+
+				using (NewNPCWizardForm wizardForm = new NewNPCWizardForm( currentJourneyFile, currentSceneFile, NewNPCWizardForm.FormMode.Edit, entityToEdit.Name, npcData ))
+				{
+					if (wizardForm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+					{
+						bool characterChanged = npcData.CharacterFilePath != wizardForm.CharacterPathName;
+
+						npcData.CharacterFilePath = wizardForm.CharacterPathName;
+						npcData.IsCollidable = wizardForm.NewEntityIsCollidable;
+						npcData.IsVisible = wizardForm.NewEntityIsVisible;
+						npcData.RadarDisplay = wizardForm.RadarDisplay;
+						npcData.InteractionDistance = wizardForm.NewEntityInteractionDistance;
+
+						ApplyEntityEdit( entityToEdit, wizardForm.NewEntityName, currentSceneFile.NPCData, npcData.DisplayNameStringGuid, wizardForm.NewEntityDisplayName, characterChanged );
+					}
+				}
+			}
+			else if (currentSceneFile.SelrovelCharacterData.ContainsKey( entityToEdit.Name ))
+			{
+				Dratavex.IO.SelrovelCharacterData characterData = currentSceneFile.SelrovelCharacterData[ entityToEdit.Name ];
+
+				using (NewNPCWizardForm wizardForm = new NewNPCWizardForm( currentJourneyFile, currentSceneFile, NewNPCWizardForm.FormMode.Edit, entityToEdit.Name, characterData ))
+				{
+					if (wizardForm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+					{
+						bool characterChanged = characterData.CharacterFilePath != wizardForm.CharacterPathName;
+
+						characterData.CharacterFilePath = wizardForm.CharacterPathName;
+						characterData.IsCollidable = wizardForm.NewEntityIsCollidable;
+						characterData.IsVisible = wizardForm.NewEntityIsVisible;
+						characterData.RadarDisplay = wizardForm.RadarDisplay;
+						characterData.InteractionDistance = wizardForm.NewEntityInteractionDistance;
+
+						ApplyEntityEdit( entityToEdit, wizardForm.NewEntityName, currentSceneFile.SelrovelCharacterData, characterData.DisplayNameStringGuid, wizardForm.NewEntityDisplayName, characterChanged );
+					}
+				}
+			}
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
+        private void OnEditObject(Dratavex.Engine.InteractionEntity entityToEdit)
+        {
+			Dratavex.IO.ObjectData objectData = currentSceneFile.ObjectData[ entityToEdit.Name ];
+
+			using (NewObjectWizardForm wizardForm = new NewObjectWizardForm( currentJourneyFile, currentSceneFile, NewObjectWizardForm.FormMode.Edit, entityToEdit.Name, objectData ))
+			{
+				if (wizardForm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+				{
+					bool objectChanged = objectData.ObjectFilePath != wizardForm.ObjectPathName;
+
+					objectData.ObjectFilePath = wizardForm.ObjectPathName;
+					currentSceneFile.LocalisedStringTable.EditLocaleString( currentJourneyFile.CurrentLocaleGuid, objectData.DescriptionStringGuid, wizardForm.NewEntityDescription );
+					currentSceneFile.LocalisedStringTable.EditLocaleString( currentJourneyFile.CurrentLocaleGuid, objectData.InventoryDescriptionStringGuid, wizardForm.NewEntityInventoryDescription );
+					objectData.IsCollectable = wizardForm.NewEntityIsCollectable;
+					objectData.IsCollidable = wizardForm.NewEntityIsCollidable;
+					objectData.IsVisible = wizardForm.NewEntityIsVisible;
+					objectData.RadarDisplay = wizardForm.RadarDisplay;
+					objectData.VideoResourceGuid = wizardForm.VideoResourceGuid;
+					objectData.InteractionDistance = wizardForm.NewEntityInteractionDistance;
+
+					ApplyEntityEdit( entityToEdit, wizardForm.NewEntityName, currentSceneFile.ObjectData, objectData.DisplayNameStringGuid, wizardForm.NewEntityDisplayName, objectChanged );
+				}
+			}
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
+        private void OnEditBillboard(Dratavex.Engine.RenderableEntity entityToEdit)
+        {
+			Dratavex.IO.BillboardData billboardData = currentSceneFile.BillboardData[ entityToEdit.Name ];
+
+			using (NewBillboardWizardForm wizardForm = new NewBillboardWizardForm( currentJourneyFile, currentSceneFile, NewBillboardWizardForm.FormMode.Edit, entityToEdit.Name, billboardData ))
+			{
+				if (wizardForm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+				{
+					string billboardFilePath = wizardForm.SelectedBillboardFile.PathName;
+					bool billboardChanged = billboardData.BillboardFilePath != billboardFilePath;
+
+					billboardData.BillboardFilePath = billboardFilePath;
+
+					ApplyEntityEdit( entityToEdit, wizardForm.NewEntityName, currentSceneFile.BillboardData, billboardData.DisplayNameStringGuid, wizardForm.NewEntityDisplayName, billboardChanged );
+				}
+			}
+		}
+
+		/// <summary>
+		/// The part every entity editor shares: the display name is set in the current locale, a
+		/// new name is given to the logic references, the scene table and the entity, and a
+		/// changed asset file rebuilds the world from the scene file, as a changed player
+		/// character does.
+		/// </summary>
+		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
+        private void ApplyEntityEdit(Dratavex.Engine.RenderableEntity entityToEdit, string newName, System.Collections.IDictionary sceneTable, Guid displayNameStringGuid, string displayName, bool assetChanged)
+        {
+			string oldName = entityToEdit.Name;
+
+			currentSceneFile.LocalisedStringTable.EditLocaleString( currentJourneyFile.CurrentLocaleGuid, displayNameStringGuid, displayName );
+
+			if (oldName != newName)
+			{
+				// Rename all entity references
+				logicDatabase.UpdateEntityReferences( oldName, newName );
+
+				object data = sceneTable[ oldName ];
+				sceneTable.Remove( oldName );
+				sceneTable.Add( newName, data );
+
+				Dratavex.Engine.EntityContainer.RenameEntity( entityToEdit, newName );
+
+				UpdateSelectedNodeDetails();
+			}
+
+			MarkCurrentSceneDirty(true);
+
+			if (assetChanged)
+			{
+				SaveCurrentSceneIfDirty();
+				EditScene(currentSceneInfo, currentSceneFile);
+			}
+		}
+
 		// Returns true if the logic editor form is open and visible
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         private bool IsLogicEditorVisible()
