@@ -127,7 +127,7 @@ namespace JalleNix
                     string.Format(
                      "Unable to open journey file at {0}.  Is this file missing or corrupt?",
                      filename);
-                MessageBox.Show(msg, "Error opening journey file", MessageBoxButtons.OK);
+                MessageBox.Show(exception.ExceptionMessages(), "Error opening journey file", MessageBoxButtons.OK);
             }
 
             return learningJourneyFile;
