@@ -9,6 +9,13 @@ namespace JalleNix
         private string texturePathName;
         private string highlightTexturePathName;
 
+        public ButtonEntityData(string name, Point translation, Size size, string texturePathName, string highlightTexturePathName)
+            : base(name, translation, size)
+        {
+            this.texturePathName = texturePathName;
+            this.highlightTexturePathName = highlightTexturePathName;
+        }
+
         /// <summary>
         /// Writes a named block with braces, where the fields and all children are indented one
         /// level deeper.

@@ -30,7 +30,7 @@ namespace JalleNix
             {
                 mainForm.MarkCurrentSceneDirty(true);
 
-                sceneGraph.Root.RemoveChild(deletionEntity);
+                sceneGraph.RemoveChild(deletionEntity);
                 sceneGraph.RebuildOctree();
 
                 // The settings are read before removal so that undo can add them back under the
@@ -43,7 +43,7 @@ namespace JalleNix
             {
                 mainForm.MarkCurrentSceneDirty(true);
 
-                sceneGraph.Root.AddChild(deletionEntity);
+                sceneGraph.AddChild(deletionEntity);
                 sceneGraph.RebuildOctree();
 
                 // Add throws if an entry with this name already exists, so undo must run only

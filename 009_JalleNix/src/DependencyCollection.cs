@@ -17,6 +17,22 @@ namespace JalleNix
         private Stack<string> fileAliasPefix;
         private bool parseP3Ds;
 
+        /// <summary>
+        /// Starts with the files every published journey needs. With parseP3Ds set, the textures
+        /// a .p3d model refers to are collected as well.
+        /// </summary>
+        public DependencyCollection(bool parseP3Ds)
+        {
+            dependantFiles = new List<string>();
+            dependantModelTextureFiles = new List<string>();
+            missingDependantFiles = new List<string>();
+            fileAliases = new Dictionary<string, string>();
+            fileAliasPefix = new Stack<string>();
+            this.parseP3Ds = parseP3Ds;
+
+            AddFixedDependencies();
+        }
+
         private void AddFixedDependencies()
         {
             AddFixedFontDependencies();

@@ -18,6 +18,36 @@ namespace JalleNix
         private float[] heights;
 
 
+        public DialogBoxDefinitionData(String name, String texturePath, String highlightTexturePath)
+            : this(name, texturePath, highlightTexturePath, 1.0f, 1.0f)
+        {
+        }
+
+        /// <summary>
+        /// A single-piece box: the middle part is the whole texture, drawn at the given scale.
+        /// </summary>
+        public DialogBoxDefinitionData(String name, String texturePath, String highlightTexturePath, float widthScale, float heightScale)
+            : this(name, texturePath, highlightTexturePath, new float[] { 0.0f, widthScale, 0.0f }, new float[] { 0.0f, heightScale, 0.0f })
+        {
+        }
+
+        public DialogBoxDefinitionData(String name, String texturePath, String highlightTexturePath, float[] widths, float[] heights)
+            : this(name, texturePath, highlightTexturePath, null, null, widths, heights)
+        {
+        }
+
+        public DialogBoxDefinitionData(String name, String texturePath, String highlightTexturePath, float[] textureCoords, float[] highlightTextureCoords, float[] widths, float[] heights)
+            : base(name)
+        {
+            this.texturePath = texturePath;
+            this.highlightTexturePath = highlightTexturePath;
+            this.textureCoords = textureCoords;
+            this.highlightTextureCoords = highlightTextureCoords;
+            this.widths = widths;
+            this.heights = heights;
+        }
+
+
         public override void WriteData(HierarchicalTextWriter writer)
         {
             // A leading "\textures\" is stripped, ignoring case, so texture names are written

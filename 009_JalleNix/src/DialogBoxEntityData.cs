@@ -5,6 +5,12 @@ namespace JalleNix
 {
     public class DialogBoxEntityData : LayoutEntityData
     {
+        public DialogBoxEntityData(string name, System.Drawing.Point translation, System.Drawing.Size size, string definitionName)
+            : base(name, translation, size)
+        {
+            this.definitionName = definitionName;
+        }
+
         public string DefinitionName
         {
             get { return definitionName; }

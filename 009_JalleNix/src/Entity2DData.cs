@@ -61,6 +61,21 @@ namespace JalleNix
         }
         #endregion
 
+        #region Constructor
+
+        protected Entity2DData(string name, Point translation, Size size, bool render, float transparency, Alignment xAlignment, Alignment yAlignment)
+        {
+            this.name = name;
+            this.translation = translation;
+            this.size = size;
+            this.render = render;
+            this.transparency = transparency;
+            this.xAlignment = xAlignment;
+            this.yAlignment = yAlignment;
+            this.children = new List<Entity2DData>();
+        }
+        #endregion
+
         #region Properties
         public string Name { get { return name; } set { name = value; } }
         public Point Translation { get { return translation; } set { translation = value; } }

@@ -18,6 +18,14 @@ namespace JalleNix
         SceneFile currentSceneFile;
 		string entityName;
 
+		public EntityDisplayOptionsForm(LearningJourneyFile journeyFile, SceneFile currentSceneFile, string entityName)
+		{
+			InitializeComponent();
+			this.journeyFile = journeyFile;
+			this.currentSceneFile = currentSceneFile;
+			this.entityName = entityName;
+		}
+
 		#region Designer generated code
 		#endregion
 

@@ -159,6 +159,18 @@ namespace JalleNix
 
         }
 
+        /// <summary>
+        /// Creates a new EntityListForm; the display options button is shown only when asked for.
+        /// </summary>
+        public EntityListForm(string currentSelection, LearningJourneyFile journeyFile, SceneFile currentSceneFile, bool showDisplayOptions)
+        {
+            InitializeComponent();
+            this.currentSelection = currentSelection;
+            this.journeyFile = journeyFile;
+            this.currentSceneFile = currentSceneFile;
+            this.buttonDisplayOptions.Visible = showDisplayOptions;
+        }
+
         private void EntityListForm_Load(object sender, EventArgs e)
         {
             this.UpdateEntityList();
@@ -545,7 +557,7 @@ namespace JalleNix
 
                     // Only static cameras are listed. Other camera types are never selectable
                     // here, even when one of them is currentSelection.
-                    if (data.Type != CameraData.CameraType.StaticCamera)
+                    if (data.Type != CameraData.CameraType.Tool)
                     {
                         // Only viewing static cameras
                         continue;

@@ -9,6 +9,14 @@ namespace JalleNix
 {
     internal static class FileSystem
     {
+        /// <summary>
+        /// The folder the program runs from.
+        /// </summary>
+        static internal string ApplicationExecutableDirectory
+        {
+            get { return Application.StartupPath; }
+        }
+
         static internal string LastUsedJourneyDirectory
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -60,7 +68,7 @@ namespace JalleNix
             string relativeScenePathName = "";
             // The result is relative to the journey path. If the helper cannot produce a path, the
             // value it writes to the out parameter is what gets returned.
-            RelativePath.GetPathRelativeToRoot(absolueScenePathName, journeyPathName, out relativeScenePathName);
+            RelativePath.GetPathRelativeToRoot(absolueScenePathName, journeyPathName, ref relativeScenePathName);
 
             return relativeScenePathName;
         }

@@ -197,7 +197,6 @@ namespace JalleNix
 
         public FlashPackager()
         {
-            PrepareForm(this);
             //
             // Required for Windows Form Designer support
             //

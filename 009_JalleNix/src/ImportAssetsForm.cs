@@ -369,7 +369,7 @@ namespace JalleNix
 				path = ((Properties.Settings.Default.LastAssetDirectory.Length > 0) ? Properties.Settings.Default.LastAssetDirectory : Application.StartupPath);
 			}
 			IEnumerable<string> files = null;
-			if (FileBrowser.OpenBrowseForAssetFiles(path, ref files))
+			if (FileBrowser.OpenBrowseForAssetFiles(path, out files))
 			{
 				foreach (string text in files)
 				{

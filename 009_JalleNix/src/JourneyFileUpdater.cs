@@ -7,6 +7,7 @@ using System.Runtime.CompilerServices;
 
 using Dratavex.IO;
 using Dratavex.Resource;
+using Dratavex.Progress;
 
 namespace JalleNix
 {
@@ -765,7 +766,7 @@ namespace JalleNix
         {
             // The node list is walked for every SoundProperty, whatever the node type, so every
             // referenced path gets a map entry before the node update runs.
-            List<LogicNodeSaveData> nodeList = LogicNodeHelper.GetNodeSaveDataRecursive(sceneFile);
+            IEnumerable<LogicNodeSaveData> nodeList = LogicNodeHelper.GetNodeSaveDataRecursive(sceneFile);
             foreach (LogicNodeSaveData saveData in nodeList)
             {
                 foreach (SoundProperty soundProperty in
@@ -833,7 +834,7 @@ namespace JalleNix
             // Iterate over all audio-based logic nodes and replace their sound file
             // string properties with new sound and resource properties that reference
             // audio resources in the appropriate audio package.
-            List<LogicNodeSaveData> nodeList = LogicNodeHelper.GetNodeSaveDataRecursive(sceneFile);
+            IEnumerable<LogicNodeSaveData> nodeList = LogicNodeHelper.GetNodeSaveDataRecursive(sceneFile);
             foreach (LogicNodeSaveData saveData in nodeList)
             {
                 // Each node type relies on its SoundProperty being at index 0; any other layout
@@ -900,7 +901,7 @@ namespace JalleNix
         {
             // Iterate over all the animation-based logic nodes in this scene
             // in order to build a list of animation filepath to GUID remappings.
-            List<LogicNodeSaveData> nodeList = LogicNodeHelper.GetNodeSaveDataRecursive(sceneFile);
+            IEnumerable<LogicNodeSaveData> nodeList = LogicNodeHelper.GetNodeSaveDataRecursive(sceneFile);
             foreach (LogicNodeSaveData saveData in nodeList)
             {
                 foreach (AnimationProperty animationProperty in
@@ -943,7 +944,7 @@ namespace JalleNix
             // Iterate over all animation-based logic nodes and replace the string
             // property containing the animation filepath with a new animation property
             // that references the associated guid in the appropriate resource package.
-            List<LogicNodeSaveData> nodeList = LogicNodeHelper.GetNodeSaveDataRecursive(sceneFile);
+            IEnumerable<LogicNodeSaveData> nodeList = LogicNodeHelper.GetNodeSaveDataRecursive(sceneFile);
             foreach (LogicNodeSaveData saveData in nodeList)
             {
                 if (saveData.NodeType == typeof(PlayAnimationNode) ||

@@ -23,7 +23,7 @@ namespace JalleNix
 
 			// Set after Locales is replaced so the current locale refers to an entry in the new
 			// dictionary.
-			journeyFile.SetCurrentLocale(currentLocaleGuid);
+			journeyFile.CurrentLocaleGuid = currentLocaleGuid;
 			
 			// Theme
 			journeyFile.SetCollectionLayoutGuid(
@@ -46,7 +46,7 @@ namespace JalleNix
 				MainForm.InventoryPackagePair);
 
 			// Config Settings
-			journeyFile.ConfigSettings.FullScreen = checkBoxFullScreen.Checked;
+			journeyFile.ConfigSettings.Fullscreen = checkBoxFullScreen.Checked;
 			journeyFile.ConfigSettings.VSyncLock
 				= checkBoxVSyncLock.Checked;
 
@@ -67,7 +67,7 @@ namespace JalleNix
 			journeyFile.ConfigSettings.CScriptDebug
 				= checkBoxCScriptDebug.Checked;
 
-			journeyFile.ConfigSettings.VDPad = checkBoxVDPad.Checked;
+			journeyFile.ConfigSettings.VirtualDPad = checkBoxVDPad.Checked;
 
 			// Each combo box text must be a key of scriptKeys, or the indexer throws
 			// KeyNotFoundException and the dialog stays open.

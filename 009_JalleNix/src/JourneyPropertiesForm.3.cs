@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Dratavex.Theme;
 using Dratavex.IO;
 using Dratavex.Utils;
+using CSVRow = Dratavex.Utils.CSVParser.CSVRow;
 using System.Drawing;
 
 namespace JalleNix

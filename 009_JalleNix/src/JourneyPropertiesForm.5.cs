@@ -167,7 +167,7 @@ namespace JalleNix
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetUpdateStringMaxLength(object form, int value)
         {
-            ((UpdateStringForm)form).MaxLength = value;
+            ((RenameForm)form).MaxLength = value;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -94,7 +94,7 @@ namespace JalleNix
             // matching the branch below.
             comboBoxCamera.Items.Add("1st Person Player Camera");
             comboBoxCamera.Items.Add("3rd Person Player Camera");
-            DefaultSceneSettings.Camera camera = journeyFile.SceneSettings.DefaultCamera;
+            DefaultSceneSettings.Camera camera = journeyFile.DefaultSceneSettings.DefaultCamera;
             if (camera == DefaultSceneSettings.Camera.FirstPerson)
             {
                 comboBoxCamera.SelectedIndex = 0;
@@ -129,7 +129,7 @@ namespace JalleNix
             SetupResourceTextBox(textBoxLoadingScreen, MainForm.LoadingScreenPackagePair, ref selectedLoadingScreenGuid, ThemeGuids.DefaultLoadingScreenGuid);
             // The inventory layout is looked up in RunPackagePair, not in a package of its own
             // like the other screens.
-            SetupResourceTextBox(textBoxInventory, MainForm.RunPackagePair, ref selectedInventoryGuid, ThemeGuids.DefaultInventoryGuid);
+            SetupResourceTextBox(textBoxInventory, MainForm.InventoryPackagePair, ref selectedInventoryGuid, ThemeGuids.DefaultInventoryGuid);
         }
 
         private void SetupResourceTextBox(TextBox textBox, ResourcePackagePair resourcePackagePair, ref Guid currentResourceGuid, Guid defaultResourceGuid)
@@ -168,7 +168,7 @@ namespace JalleNix
 
             // The list of existing names includes the selected locale's own name; the two true
             // flags control how UpdateStringForm uses that list.
-            using (UpdateStringForm updateStringForm = new UpdateStringForm("Rename Locale", "Locale Name:", selectedLocaleInfo.LocaleName, localeNames, true, true))
+            using (RenameForm updateStringForm = new RenameForm("Rename Locale", "Locale Name:", selectedLocaleInfo.LocaleName, localeNames, true, true))
             {
                 // Locale names are limited to 32 characters on rename.
                 updateStringForm.MaxLength = 32;

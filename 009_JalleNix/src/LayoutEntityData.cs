@@ -13,6 +13,14 @@ namespace JalleNix
         private System.Drawing.Size size;
         private List<LayoutEntityData> children;
 
+        protected LayoutEntityData(string name, System.Drawing.Point translation, System.Drawing.Size size)
+        {
+            this.name = name;
+            this.translation = translation;
+            this.size = size;
+            this.children = new List<LayoutEntityData>();
+        }
+
         public abstract void WriteData(Dratavex.Utils.HierarchicalTextWriter writer);
 
         public string Name

@@ -28,6 +28,14 @@ namespace JalleNix
         /// </summary>
         private Dictionary<Guid, Guid> localePairing;
 
+        public LocaleSwitchForm(LearningJourneyFile importJourneyFile, SceneFile importSceneFile, LearningJourneyFile currentJourney)
+        {
+            InitializeComponent();
+            this.importJourneyFile = importJourneyFile;
+            this.importSceneFile = importSceneFile;
+            this.currentJourney = currentJourney;
+        }
+
         public Dictionary<Guid, Guid> LocalePairing
         {
             get { return (localePairing); }

@@ -36,6 +36,18 @@ namespace JalleNix
             Edit
         }
 
+        public NewBillboardWizardForm(LearningJourneyFile journeyFile, SceneFile sceneFile)
+        {
+            this.journeyFile = journeyFile;
+            this.sceneFile = sceneFile;
+
+            currentPageValid = true;
+            defaultEntityName = "NewBillboard";
+
+            InitializeComponent();
+            this.formMode = FormMode.Create;
+        }
+
         public NewBillboardWizardForm(LearningJourneyFile journeyFile, SceneFile sceneFile, FormMode formMode, string sourceName, BillboardData sourceData)
         {
             this.journeyFile = journeyFile;

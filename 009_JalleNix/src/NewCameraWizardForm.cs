@@ -225,6 +225,27 @@ namespace JalleNix
         #endregion
 
         /// <summary>
+        /// Initializes a new instance of the <see cref="NewCameraWizardForm" /> class in create
+        /// mode, suggesting the first free name from "Camera1" up.
+        /// </summary>
+        public NewCameraWizardForm()
+        {
+            this.InitializeComponent();
+            this.formMode = FormMode.Create;
+
+            int counter = 1;
+            this.entityName = this.initialEntityName + counter.ToString();
+
+            while (EntityContainer.DoesEntityExist(this.entityName))
+            {
+                counter++;
+                this.entityName = this.initialEntityName + counter.ToString();
+            }
+
+            this.textBoxName.Text = this.entityName;
+        }
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="NewCameraWizardForm" /> class.
         /// </summary>
         /// <param name="formMode">The mode the form should be in (clone, create or edit).</param>

@@ -58,6 +58,16 @@ namespace JalleNix
             InitializeComponent();
         }
 
+        public NewFileForm(string initialLocation, string title, string defaultFileName, string extension, bool showSceneOptions)
+            : this()
+        {
+            this.initialLocation = initialLocation;
+            this.Text = title;
+            this.defaultFileName = defaultFileName;
+            this.extension = extension;
+            this.showSceneOptions = showSceneOptions;
+        }
+
         private void NewFileForm_Load(object sender, EventArgs e)
         {
             this.panelHeader.BackgroundImage = Resources.DialogBanner;

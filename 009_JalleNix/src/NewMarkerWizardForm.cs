@@ -18,6 +18,54 @@ namespace JalleNix
         private string initialEntityName;
         string entityName;
 
+        public NewMarkerWizardForm()
+        {
+            InitializeComponent();
+
+            formMode = FormMode.Create;
+
+            initialEntityName = "Marker";
+            int i = 1;
+            entityName = initialEntityName + i.ToString();
+
+            // The first free name from "Marker1" up is suggested.
+            while (EntityContainer.DoesEntityExist(entityName))
+            {
+                i++;
+                entityName = initialEntityName + i.ToString();
+            }
+
+            this.textBoxName.Text = entityName;
+        }
+
+        public NewMarkerWizardForm(FormMode formMode, string sourceName, MarkerData sourceData)
+        {
+            InitializeComponent();
+
+            this.formMode = formMode;
+            initialEntityName = sourceName;
+            entityName = sourceName;
+
+            if (formMode == FormMode.Clone)
+            {
+                // Trailing digits are stripped, so cloning "Marker12" suggests "Marker1" and up.
+                string basePart = entityName;
+                while (basePart.Length > 0 && char.IsDigit(basePart[basePart.Length - 1]))
+                    basePart = basePart.Remove(basePart.Length - 1, 1);
+
+                int i = 1;
+                entityName = basePart + i.ToString();
+
+                while (EntityContainer.DoesEntityExist(entityName))
+                {
+                    i++;
+                    entityName = basePart + i.ToString();
+                }
+            }
+
+            this.textBoxName.Text = entityName;
+        }
+
         private void NewMarkerWizardForm_Load(object sender, EventArgs e)
         {
             labelHeading.Text = "Marker Name";

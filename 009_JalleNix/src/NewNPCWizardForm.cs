@@ -34,6 +34,33 @@ namespace JalleNix
             Edit
         }
 
+        public NewNPCWizardForm(LearningJourneyFile journeyFile, SceneFile sceneFile)
+        {
+            this.journeyFile = journeyFile;
+            this.sceneFile = sceneFile;
+            this.formMode = FormMode.Create;
+            this.selectedVbsAsset = true;
+
+            this.currentPageValid = true;
+            this.defaultEntityName = "NewCharacter";
+
+            this.InitializeComponent();
+
+            this.pages = new List<PageData>();
+
+            this.InitialiseRadarDisplayComboBox();
+            this.comboBoxRadarDisplay.SelectedItem = "None";
+        }
+
+        /// <summary>
+        /// An NPC's settings are taken into the wizard the same way as a character's.
+        /// </summary>
+        public NewNPCWizardForm(LearningJourneyFile journeyFile, SceneFile sceneFile, FormMode formMode, string sourceName, NPCData sourceData)
+            : this(journeyFile, sceneFile, formMode, sourceName, new SelrovelCharacterData(sourceData.CharacterFilePath, sourceData.DisplayNameStringGuid,
+                sourceData.IsCollidable, sourceData.IsVisible, sourceData.RadarDisplay, sourceData.InteractionDistance))
+        {
+        }
+
         public NewNPCWizardForm(LearningJourneyFile journeyFile, SceneFile sceneFile, FormMode formMode, string sourceName, SelrovelCharacterData sourceData)
         {
             this.journeyFile = journeyFile;
@@ -654,6 +681,12 @@ namespace JalleNix
         {
             private CompiledCharacterFile compiledFile;
             private string pathName;
+
+            internal CompiledCharacterFileItem(CompiledCharacterFile compiledFile, string pathName)
+            {
+                this.compiledFile = compiledFile;
+                this.pathName = pathName;
+            }
 
             public override string ToString()
             {

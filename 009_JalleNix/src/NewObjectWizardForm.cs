@@ -83,6 +83,12 @@ namespace JalleNix
             private CompiledObjectFile              compiledFile;
             private string                          pathName;
 
+            internal CompiledObjectFileItem(CompiledObjectFile compiledFile, string pathName)
+            {
+                this.compiledFile = compiledFile;
+                this.pathName = pathName;
+            }
+
             public override string ToString()
             {
                 return compiledFile.Name;
@@ -106,6 +112,59 @@ namespace JalleNix
         }
 
         #endregion
+
+		public NewObjectWizardForm(LearningJourneyFile journeyFile, SceneFile sceneFile)
+		{
+			this.journeyFile = journeyFile;
+			this.sceneFile = sceneFile;
+			this.formMode = FormMode.Create;
+			this.currentPageValid = true;
+			this.defaultEntityName = "NewObject";
+
+			InitializeComponent();
+
+			this.pages = new List<PageData>();
+
+			InitialiseRadarDisplayComboBox();
+			comboBoxRadarDisplay.SelectedItem = "None";
+		}
+
+		public NewObjectWizardForm(LearningJourneyFile journeyFile, SceneFile sceneFile, FormMode formMode, string sourceName, ObjectData sourceData)
+		{
+			this.journeyFile = journeyFile;
+			this.sceneFile = sceneFile;
+			this.formMode = formMode;
+			this.currentPageValid = true;
+
+			InitializeComponent();
+
+			switch (formMode)
+			{
+				case FormMode.Clone:
+					this.Text = "Clone Object Wizard";
+					break;
+				case FormMode.Edit:
+					this.Text = "Edit Object Wizard";
+					break;
+			}
+
+			this.defaultEntityName = sourceName;
+			this.initialEntityName = sourceName;
+			this.pages = new List<PageData>();
+
+			textBoxDisplayName.Text = sceneFile.LocalisedStringTable.GetLocaleString(sourceData.DisplayNameStringGuid, journeyFile.CurrentLocaleGuid);
+			textBoxObjectDescription.Text = sceneFile.LocalisedStringTable.GetLocaleString(sourceData.DescriptionStringGuid, journeyFile.CurrentLocaleGuid);
+			textBoxObjectInventoryDescription.Text = sceneFile.LocalisedStringTable.GetLocaleString(sourceData.InventoryDescriptionStringGuid, journeyFile.CurrentLocaleGuid);
+			this.previousObjectFilePath = sourceData.ObjectFilePath;
+			checkBoxCollectable.Checked = sourceData.IsCollectable;
+			checkBoxCollidable.Checked = sourceData.IsCollidable;
+			checkBoxVisible.Checked = sourceData.IsVisible;
+			this.selectedVideoResourceGuid = sourceData.VideoResourceGuid;
+
+			InitialiseRadarDisplayComboBox();
+			comboBoxRadarDisplay.SelectedItem = sourceData.RadarDisplay;
+			numericTextBoxInteractionDistance.NumericValue = Distance.InchesToMetres(sourceData.InteractionDistance);
+		}
 
 		/// <summary>
 		/// The item text is the value handed on through RadarDisplay, so renaming an entry changes
@@ -233,7 +292,7 @@ namespace JalleNix
                         absolutePath = item.File.FilePath;
                     }
 
-                    RelativePath.GetPathRelativeToRoot(absolutePath, Application.StartupPath, out sourceObjectPathName);
+                    RelativePath.GetPathRelativeToRoot(absolutePath, Application.StartupPath, ref sourceObjectPathName);
 
                     return sourceObjectPathName;
                 }
@@ -420,7 +479,7 @@ namespace JalleNix
             message = "";
 
             //check if the entity name is valid or not
-            if (!StringValidator.IsValidEntityName(textBoxName.Text, out message))
+            if (!StringValidator.IsValidEntityName(textBoxName.Text, ref message))
             {
                 labelPage1Warning.Text = message;
                 currentPageValid = false;
@@ -743,7 +802,7 @@ namespace JalleNix
             thumbnailDirPath = Application.StartupPath;
             if (Dratavex.IO.FileBrowser.OpenBrowseForThumbnailFile(
                 thumbnailDirPath,
-                out thumbnailDirPath))
+                ref thumbnailDirPath))
             {
 
                 string extension = Path.GetExtension(thumbnailDirPath);
@@ -790,7 +849,7 @@ namespace JalleNix
 
             if (Dratavex.IO.FileBrowser.OpenBrowseForDirectory(
                 initialDirectory,
-                out directoryName))
+                ref directoryName))
             {
                 string fileName;
                 // Only .p3d files at the top level of the chosen folder are listed. Subfolders are

@@ -59,6 +59,12 @@ namespace JalleNix
             private CompiledEnvironmentFile compiledFile;
             private string pathName;
 
+            internal CompiledEnvironmentFileItem(CompiledEnvironmentFile compiledFile, string pathName)
+            {
+                this.compiledFile = compiledFile;
+                this.pathName = pathName;
+            }
+
             public override string ToString()
             {
                 return compiledFile.Name;
@@ -101,6 +107,12 @@ namespace JalleNix
             private CompiledCharacterFile compiledFile;
             private string pathName;
 
+            internal CompiledCharacterFileItem(CompiledCharacterFile compiledFile, string pathName)
+            {
+                this.compiledFile = compiledFile;
+                this.pathName = pathName;
+            }
+
             public override string ToString()
             {
                 return compiledFile.Name;
@@ -115,6 +127,12 @@ namespace JalleNix
             {
                 get { return pathName; }
             }
+        }
+
+        public NewSceneWizardForm(string initialLocation)
+        {
+            InitializeComponent();
+            this.initialLocation = initialLocation;
         }
 
         public string NewFilePath

@@ -30,6 +30,55 @@ namespace JalleNix
 
         bool createSplinePointOnExit;
 
+        public NewSplineWizardForm()
+        {
+            InitializeComponent();
+
+            formMode = FormMode.Create;
+
+            initialEntityName = "Path";
+            int i = 1;
+            entityName = initialEntityName + i.ToString();
+
+            // The first free name from "Path1" up is suggested.
+            while (EntityContainer.DoesEntityExist(entityName))
+            {
+                i++;
+                entityName = initialEntityName + i.ToString();
+            }
+
+            this.textBoxName.Text = entityName;
+        }
+
+        public NewSplineWizardForm(FormMode formMode, string sourceName, SplineData sourceData)
+        {
+            InitializeComponent();
+
+            this.formMode = formMode;
+            initialEntityName = sourceName;
+            entityName = sourceName;
+
+            if (formMode == FormMode.Clone)
+            {
+                // Trailing digits are stripped, so cloning "Path12" suggests "Path1" and up.
+                string basePart = entityName;
+                while (basePart.Length > 0 && char.IsDigit(basePart[basePart.Length - 1]))
+                    basePart = basePart.Remove(basePart.Length - 1, 1);
+
+                int i = 1;
+                entityName = basePart + i.ToString();
+
+                while (EntityContainer.DoesEntityExist(entityName))
+                {
+                    i++;
+                    entityName = basePart + i.ToString();
+                }
+            }
+
+            this.textBoxName.Text = entityName;
+            this.splineData = sourceData;
+        }
+
         #region Windows Form Designer generated code
         /// <summary>
         /// Required designer variable.

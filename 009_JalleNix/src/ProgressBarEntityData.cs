@@ -17,6 +17,15 @@ namespace JalleNix
     private int         minimum = 0;
     private int         maximum = 100;
 
+    public ProgressBarEntityData(string name, Point translation, Size size, string texturePathName, Orientation orientation, int minimum, int maximum)
+      : base(name, translation, size)
+    {
+      this.texturePathName = texturePathName;
+      this.orientation = orientation;
+      this.minimum = minimum;
+      this.maximum = maximum;
+    }
+
     /// <summary>
     /// Writes the progress bar entity description
     /// </summary>

@@ -212,6 +212,30 @@ namespace JalleNix
             private uint classBodyOffset;
             private RapClassBody classBody;
 
+            /// <summary>
+            /// An embedded class entry holds its name and the offset of its body, which is loaded
+            /// later. The root class has its body right here, and loads the nested bodies from it.
+            /// </summary>
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            public RapClass(BinaryReader reader, bool embeddedClass)
+            {
+                EntryType = RapEntryType.ClassType;
+                this.embeddedClass = embeddedClass;
+
+                if (embeddedClass)
+                {
+                    ClassName = RapParser.ReadZeroTerminatedString(reader);
+                    ClassBodyOffset = reader.ReadUInt32();
+                }
+                else
+                {
+                    ClassBodyOffset = (uint)reader.BaseStream.Position;
+                    ClassBody = new RapClassBody(reader, false);
+                    ClassName = ClassBody.Classname;
+                    LoadClassBodyNestedClasses(reader);
+                }
+            }
+
             public string ClassName
             {
                 [MethodImpl(MethodImplOptions.NoInlining)]
@@ -440,6 +464,15 @@ namespace JalleNix
             private RapValue val;
 
             [MethodImpl(MethodImplOptions.NoInlining)]
+            public RapValueEq(BinaryReader reader)
+            {
+                EntryType = RapEntryType.ValueEq;
+                SubType = reader.ReadByte();
+                AName = RapParser.ReadZeroTerminatedString(reader);
+                ReadValue(reader);
+            }
+
+            [MethodImpl(MethodImplOptions.NoInlining)]
             private void ReadValue(BinaryReader reader)
             {
                 byte subType = SubType;
@@ -499,6 +532,39 @@ namespace JalleNix
             private int nElements;
             private RapValue[] data;
 
+            /// <summary>
+            /// Each element is a subtype byte and a value, read as for RapValueEq.
+            /// </summary>
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            public RapArray(BinaryReader reader)
+            {
+                EntryType = RapEntryType.Array;
+                ArrayName = RapParser.ReadZeroTerminatedString(reader);
+                ElementsNo = RapParser.ReadCodedInteger(reader);
+                Data = new RapValue[ElementsNo];
+
+                for (int i = 0; i < ElementsNo; i++)
+                {
+                    switch (reader.ReadByte())
+                    {
+                        case 0:
+                            Data[i] = new RapValueString(RapParser.ReadZeroTerminatedString(reader));
+                            break;
+
+                        case 1:
+                            Data[i] = new RapValueFloat(reader.ReadSingle());
+                            break;
+
+                        case 2:
+                            Data[i] = new RapValueInt(reader.ReadInt32());
+                            break;
+
+                        default:
+                            break;
+                    }
+                }
+            }
+
             public string ArrayName
             {
                 [MethodImpl(MethodImplOptions.NoInlining)]
@@ -531,6 +597,13 @@ namespace JalleNix
         {
             private string className;
 
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            public RapExternClass(BinaryReader reader)
+            {
+                EntryType = RapEntryType.ExternClass;
+                ClassName = RapParser.ReadZeroTerminatedString(reader);
+            }
+
             public string ClassName
             {
                 [MethodImpl(MethodImplOptions.NoInlining)]
@@ -544,6 +617,13 @@ namespace JalleNix
         public partial class RapDeleteClass : RapEntry
         {
             private string className;
+
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            public RapDeleteClass(BinaryReader reader)
+            {
+                EntryType = RapEntryType.DeleteClass;
+                ClassName = RapParser.ReadZeroTerminatedString(reader);
+            }
 
             public string ClassName
             {

@@ -54,7 +54,7 @@ namespace JalleNix
                     PopulateCameraData(userCamera, cameraData);
                 }
             }
-            else if (cameraData.Type == CameraData.CameraType.BuiltIn)
+            else if (cameraData.Type == CameraData.CameraType.Tool)
             {
                 Entity camera = EntityContainer.GetEntity(cameraName);
 
@@ -170,7 +170,7 @@ namespace JalleNix
                 // reversing these steps would make the delta zero and leave the points where they
                 // were. Spline points are stored in the same space as the spline translation, so
                 // moving the spline by (2,0,0) moves every point by (2,0,0).
-                Direction translationDelta = spline.Translation - splineData.Translation;
+                Direction translationDelta = new Direction(spline.Translation.Vector - splineData.Translation.Vector);
 
                 foreach (SplinePointData point in splineData.Points)
                 {

@@ -9,6 +9,12 @@ namespace JalleNix
 		private string name;
 		private List<Entity2DData> children;
 
+		public SceneGraph2DData(string name)
+		{
+			this.name = name;
+			this.children = new List<Entity2DData>();
+		}
+
 		public void WriteData(HierarchicalTextWriter writer)
 		{
 			writer.WriteLine("SceneGraph2D \"{0}\"", name);

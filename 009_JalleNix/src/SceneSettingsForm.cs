@@ -135,7 +135,7 @@ namespace JalleNix
         /// given default before the name is looked up. The caller's field then holds the default,
         /// so pressing OK stores the default rather than the missing Guid.
         /// </summary>
-        private void SetupResourceTextBox(TextBox textBox, ResourcePackagePair resourcePackagePair, ref Guid currentResourceGuid, Guid defaultResoruceGuid)
+        private void SetupResourceTextBox(System.Windows.Forms.TextBox textBox, ResourcePackagePair resourcePackagePair, ref Guid currentResourceGuid, Guid defaultResoruceGuid)
         {
             if (currentResourceGuid != Guid.Empty)
             {
@@ -253,7 +253,7 @@ namespace JalleNix
         /// non-empty Guid is expected to exist in the package, since callers only pass a Guid that
         /// a picker just returned.
         /// </summary>
-        private void RefreshResourceTextBox(TextBox textBox, ResourcePackagePair resourcePackagePair, Guid resourceGuid)
+        private void RefreshResourceTextBox(System.Windows.Forms.TextBox textBox, ResourcePackagePair resourcePackagePair, Guid resourceGuid)
         {
             if(resourceGuid != System.Guid.Empty)
             {
@@ -774,6 +774,12 @@ namespace JalleNix
         {
             Dratavex.IO.CompiledCharacterFile compiledFile;
             string pathName;
+
+            internal CompiledCharacterFileItem(string pathName, Dratavex.IO.CompiledCharacterFile compiledFile)
+            {
+                this.pathName = pathName;
+                this.compiledFile = compiledFile;
+            }
 
             public override string ToString()
             {

@@ -165,7 +165,7 @@ namespace JalleNix
 					// Only nodes with no action type are tested. A node is listed once per
 					// outgoing wire that leads back to it through control nodes, so it can appear
 					// more than once.
-					if (LogicNode.GetNodeActionType(node.GetType()) == LogicNodeActionType.None)
+					if (LogicNode.GetNodeActionType(node.GetType()) == LogicNode.ActionType.Control)
 					{
 						foreach (LogicWire wire in node.OutgoingWires)
 						{

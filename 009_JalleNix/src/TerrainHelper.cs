@@ -102,7 +102,7 @@ namespace JalleNix
                     continue;
                 }
                 //copy the same files as in te source to the dest
-                string nameing = file.RemoveICaseSubStringFromStart(folderPath);
+                string nameing = StringHelper.RemoveICaseSubStringFromStart(file, folderPath);
                 string dest = newFolder + nameing;
                 string directory = Path.GetDirectoryName(dest);
                 if (!Directory.Exists(directory))
@@ -131,6 +131,16 @@ namespace JalleNix
         {
             public class WRPHeader
             {
+                [MethodImpl(MethodImplOptions.NoInlining)]
+                public WRPHeader(uint textureGridX, uint textureGridY, uint terrainGridX, uint terrainGridY, float cellSize)
+                {
+                    this.TextureGridX = textureGridX;
+                    this.TextureGridY = textureGridY;
+                    this.TerrainGridX = terrainGridX;
+                    this.TerrainGridY = terrainGridY;
+                    this.CellSize = cellSize;
+                }
+
                 public uint TextureGridX { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] private set; }
                 public uint TextureGridY { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] private set; }
                 public uint TerrainGridX { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] private set; }

@@ -18,6 +18,15 @@ namespace JalleNix
 		private bool shadow;
 		private string text;
 
+		public TextEntity2DData(string name, Point translation, Size size, bool render, float transparency,
+			Alignment xAlignment, Alignment yAlignment, string text, DratavexFont font, Color color, bool shadow)
+			: base(name, translation, size, render, transparency, xAlignment, yAlignment)
+		{
+			this.text = text;
+			this.font = font;
+			this.color = color;
+			this.shadow = shadow;
+		}
 
 		/// <summary>
 		/// Writes out necessary data.

@@ -19,6 +19,17 @@ namespace JalleNix
         private Alignment.Type yAlignment;
         private Justification.Type justification;
 
+        public TextEntityData(string name, Point translation, Size size, DratavexFont font, Color color, bool shadow,
+            Alignment.Type xAlignment, Alignment.Type yAlignment, Justification.Type justification)
+            : base(name, translation, size)
+        {
+            this.font = font;
+            this.color = color;
+            this.shadow = shadow;
+            this.xAlignment = xAlignment;
+            this.yAlignment = yAlignment;
+            this.justification = justification;
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void WriteData(HierarchicalTextWriter writer)
@@ -78,11 +89,11 @@ namespace JalleNix
             {
                 return "Arial/Arial_14";
             }
-            else if (fontType == DratavexFont.Type.CourierNew8)
+            else if (fontType == DratavexFont.Type.Courier8)
             {
                 return "Courier New_8";
             }
-            else if (fontType == DratavexFont.Type.CourierNew10)
+            else if (fontType == DratavexFont.Type.Courier10)
             {
                 return "Courier New_10";
             }

@@ -22,6 +22,18 @@ namespace JalleNix
         private int maxLength;
         private float cursorFlashFrequency;
 
+        public TextInputEntityData(string name, Point translation, Size size, DratavexFont font, Color color, bool shadow,
+            Alignment.Type xAlignment, Alignment.Type yAlignment, int maxLength, float cursorFlashFrequency)
+            : base(name, translation, size)
+        {
+            this.font = font;
+            this.color = color;
+            this.shadow = shadow;
+            this.xAlignment = xAlignment;
+            this.yAlignment = yAlignment;
+            this.maxLength = maxLength;
+            this.cursorFlashFrequency = cursorFlashFrequency;
+        }
 
         public override void WriteData(HierarchicalTextWriter writer)
         {
@@ -31,7 +43,7 @@ namespace JalleNix
             // The written position is the anchor point for the chosen alignment. For example,
             // Translation (100, 40) and width 50 give x = 125 for Center and 150 for Right. Odd
             // sizes lose the half pixel to integer division.
-            if (xAlignment == Alignment.Type.Center)
+            if (xAlignment == Alignment.Type.Centre)
             {
                 x += Size.Width / 2;
             }
@@ -40,7 +52,7 @@ namespace JalleNix
                 x += Size.Width;
             }
 
-            if (yAlignment == Alignment.Type.Middle)
+            if (yAlignment == Alignment.Type.Centre)
             {
                 y += Size.Height / 2;
             }
@@ -91,13 +103,13 @@ namespace JalleNix
         {
             switch (fontType)
             {
-                case DratavexFont.Type.ArialMedium:
+                case DratavexFont.Type.Arial12:
                     return @"Arial/Arial_12";
-                case DratavexFont.Type.ArialLarge:
+                case DratavexFont.Type.Arial14:
                     return @"Arial/Arial_14";
-                case DratavexFont.Type.CourierMedium:
+                case DratavexFont.Type.Courier10:
                     return @"Courier New_10";
-                case DratavexFont.Type.CourierHuge:
+                case DratavexFont.Type.Courier8:
                     return @"Courier New_8";
             }
             throw new ApplicationException("Unknown font type");

@@ -17,6 +17,18 @@ namespace JalleNix
         private Alignment.Type yAlignment;
         private Justification.Type justification;
 
+        public TextRectEntityData(string name, Point translation, Size size, DratavexFont font, Color color, bool shadow,
+            Alignment.Type xAlignment, Alignment.Type yAlignment, Justification.Type justification)
+            : base(name, translation, size)
+        {
+            this.font = font;
+            this.color = color;
+            this.shadow = shadow;
+            this.xAlignment = xAlignment;
+            this.yAlignment = yAlignment;
+            this.justification = justification;
+        }
+
         /// <summary>
         /// Writes one brace-delimited block, with children nested inside it at one deeper level,
         /// followed by a blank line.

@@ -4,6 +4,7 @@ using Dratavex.Utils;
 using Dratavex.Maths;
 using Dratavex.Asset;
 using UnitDirection = Dratavex.Maths.UnitDirection;
+using Trigonometry = Dratavex.Conversion.Angle;
 
 
 namespace JalleNix

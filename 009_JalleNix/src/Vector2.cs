@@ -8,6 +8,12 @@ namespace JalleNix
 	/// </summary>
 	public partial class Vector2
 	{
+		public Vector2(float x, float y)
+		{
+			this.x = x;
+			this.y = y;
+		}
+
 		private float x;
 		public float X
 		{

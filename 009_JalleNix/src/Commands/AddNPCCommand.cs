@@ -37,6 +37,17 @@ namespace JalleNix.Commands
 
         #endregion
 
+        public AddNPCCommand(SceneGraph sceneGraph, MainForm mainForm, Dratavex.IO.LearningJourneyFile journeyFile,
+            Dratavex.IO.SceneFile sceneFile, EntityConstructionData constructionData, CreationMode creationMode)
+        {
+            this.sceneGraph = sceneGraph;
+            this.constructionData = (EntityConstructionData)constructionData.Clone();
+            this.mainForm = mainForm;
+            this.journeyFile = journeyFile;
+            this.sceneFile = sceneFile;
+            this.creationMode = creationMode;
+        }
+
         #region BaseCommand Members
 
         protected override void DoImpl()

@@ -14,6 +14,17 @@ namespace JalleNix.Commands
             AddToSceneGraph,
         }
 
+        public AddObjectCommand(SceneGraph sceneGraph, MainForm mainForm, LearningJourneyFile journeyFile,
+            SceneFile sceneFile, EntityConstructionData constructionData, CreationMode creationMode)
+        {
+            this.sceneGraph = sceneGraph;
+            this.constructionData = (EntityConstructionData)constructionData.Clone();
+            this.mainForm = mainForm;
+            this.journeyFile = journeyFile;
+            this.sceneFile = sceneFile;
+            this.creationMode = creationMode;
+        }
+
         protected override void DoImpl()
         {
             Guid displayNameGuid;

@@ -22,6 +22,17 @@ namespace JalleNix.Commands
         private bool redo = false;
         private LocalisedString displayNameString = null;
 
+        public AddSelrovelCharacterCommand(SceneGraph sceneGraph, MainForm mainForm, LearningJourneyFile journeyFile,
+            SceneFile sceneFile, EntityConstructionData constructionData, CreationMode creationMode)
+        {
+            this.sceneGraph = sceneGraph;
+            this.constructionData = (EntityConstructionData)constructionData.Clone();
+            this.mainForm = mainForm;
+            this.journeyFile = journeyFile;
+            this.sceneFile = sceneFile;
+            this.creationMode = creationMode;
+        }
+
         protected override void DoImpl()
         {
             mainForm.MarkCurrentSceneDirty(true);

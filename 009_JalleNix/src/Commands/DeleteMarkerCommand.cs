@@ -14,6 +14,13 @@ namespace JalleNix.Commands
         Node deletionEntity;
         MainForm mainForm;
 
+        public DeleteMarkerCommand(SceneGraph sceneGraph, Node deletionEntity, MainForm mainForm)
+        {
+            this.sceneGraph = sceneGraph;
+            this.deletionEntity = deletionEntity;
+            this.mainForm = mainForm;
+        }
+
         protected override void DoImpl()
         {
             mainForm.MarkCurrentSceneDirty( true );

@@ -16,6 +16,16 @@ namespace JalleNix.Commands
         NPCData deletedNPCData;
         LocalisedString displayNameString;
 
+        public DeleteNPCCommand(SceneGraph sceneGraph, SceneFile sceneFile, Node deletionEntity, MainForm mainForm)
+        {
+            this.sceneGraph = sceneGraph;
+            this.sceneFile = sceneFile;
+            this.deletionEntity = deletionEntity;
+            this.mainForm = mainForm;
+
+            deletedNPCData = MainForm.CurrentSceneFile.NPCData[deletionEntity.Name];
+        }
+
         protected override void DoImpl()
         {
             mainForm.MarkCurrentSceneDirty(true);

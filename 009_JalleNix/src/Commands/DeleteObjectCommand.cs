@@ -25,6 +25,16 @@ namespace JalleNix.Commands
         private LocalisedString descriptionString;
         private LocalisedString inventoryDescriptionString;
 
+        public DeleteObjectCommand(SceneGraph sceneGraph, SceneFile sceneFile, Node deletionEntity, MainForm mainForm)
+        {
+            this.sceneGraph = sceneGraph;
+            this.sceneFile = sceneFile;
+            this.deletionEntity = deletionEntity;
+            this.mainForm = mainForm;
+
+            deletedObjectData = MainForm.CurrentSceneFile.ObjectData[deletionEntity.Name];
+        }
+
         protected override void DoImpl()
         {
             mainForm.MarkCurrentSceneDirty(true);

@@ -16,6 +16,13 @@ namespace JalleNix.Commands
 
 		private Direction movement;
 
+		public MoveCommand(SceneGraph sceneGraph, Entity entity, MainForm mainForm, Direction movement)
+		{
+			this.sceneGraph = sceneGraph;
+			this.entity = entity;
+			this.mainForm = mainForm;
+			this.movement = movement;
+		}
 
 		protected override void DoImpl()
 		{

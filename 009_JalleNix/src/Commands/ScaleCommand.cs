@@ -16,6 +16,14 @@ namespace JalleNix.Commands
         MainForm mainForm;
         Vector3 changeInScale;
 
+        public ScaleCommand(SceneGraph sceneGraph, Entity entity, MainForm mainForm, Vector3 changeInScale)
+        {
+            this.sceneGraph = sceneGraph;
+            this.entity = entity;
+            this.mainForm = mainForm;
+            this.changeInScale = changeInScale;
+        }
+
         protected override void DoImpl()
         {
             entity.Scale = entity.Scale + changeInScale;
