@@ -42,7 +42,7 @@ namespace JalleNix
         {
             // Each journey keeps its scenes in a subfolder named after the journey, beside the
             // journey file. For example, C:\J\Intro.jrn with name "Intro" gives C:\J\Intro.
-            string defaultSceneDir = string.Format(@"{0}\{1}",
+            string defaultSceneDir = Path.Combine(
                     Path.GetDirectoryName(journeyPathName),
                     journeyFileName);
 

@@ -45,7 +45,7 @@ namespace JalleNix
         /// </summary>
         public string NewFilePath
         {
-            get { return this.textBoxLocation.Text + @"\" + this.textBoxName.Text + "." + this.extension; }
+            get { return Path.Combine(this.textBoxLocation.Text, this.textBoxName.Text + "." + this.extension); }
         }
 
         public string NewFileName
@@ -83,7 +83,7 @@ namespace JalleNix
             // location. Each assignment to Text also triggers validation.
             this.textBoxName.Text = this.defaultFileName + i.ToString();
             // This uses the location text directly, so it must be set before the loop runs.
-            while (File.Exists(this.textBoxLocation.Text + @"\" + this.textBoxName.Text + "." + this.extension))
+            while (File.Exists(Path.Combine(this.textBoxLocation.Text, this.textBoxName.Text + "." + this.extension)))
             {
                 i++;
                 this.textBoxName.Text = this.defaultFileName + i.ToString();
@@ -247,7 +247,7 @@ namespace JalleNix
 
             #endregion //Reset warning and validate lengths
 
-            string path = this.textBoxLocation.Text + @"\" + this.textBoxName.Text + @"." + this.extension;
+            string path = this.textBoxLocation.Text + Path.DirectorySeparatorChar + this.textBoxName.Text + @"." + this.extension;
 
             #region Validate filename alone
 

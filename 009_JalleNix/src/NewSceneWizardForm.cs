@@ -139,7 +139,7 @@ namespace JalleNix
         {
             // Built the same way as in validation. Example: "C:\Scenes" and "NewScene1" give
             // "C:\Scenes\NewScene1.scene".
-            get { return textBoxLocation.Text + "\\" + textBoxName.Text + "." + extension; } 
+            get { return Path.Combine(textBoxLocation.Text, textBoxName.Text + "." + extension); } 
         }
 
         public string NewFileName
@@ -234,7 +234,7 @@ namespace JalleNix
             UInt32 count = 1;
             string newName = defaultFileName + count.ToString();
             textBoxName.Text = newName;
-            string fileName = textBoxLocation.Text + "\\" + textBoxName.Text + "." + extension;
+            string fileName = Path.Combine(textBoxLocation.Text, textBoxName.Text + "." + extension);
 
             // The 2 covers the backslash and the dot that join location, name and extension. This
             // keeps the whole path at 259 characters or fewer. Example: location "C:\Scenes" (9)
@@ -249,7 +249,7 @@ namespace JalleNix
                 count++;
                 newName = defaultFileName + count.ToString();
                 textBoxName.Text = newName;
-                fileName = textBoxLocation.Text + "\\" + textBoxName.Text + "." + extension;
+                fileName = Path.Combine(textBoxLocation.Text, textBoxName.Text + "." + extension);
             }
         }
 
@@ -349,7 +349,7 @@ namespace JalleNix
 
             string[] components = new string[5];
             components[0] = textBoxLocation.Text;
-            components[1] = "\\";
+            components[1] = Path.DirectorySeparatorChar.ToString();
             components[2] = textBoxName.Text;
             components[3] = ".";
             components[4] = extension;

@@ -1,0 +1,63 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Dratavex.IO;
+using JalleNix;
+using Xunit;
+
+namespace Dratavex.Tests
+{
+    public class JourneyTests
+    {
+        static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+        }
+
+        static LearningJourneyFile NewJourney(string pathName)
+        {
+            return new LearningJourneyFile(pathName, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty);
+        }
+
+        // File > New: the dialog offers the first free journey name and refuses one already on disk.
+        [Fact]
+        public void NewJourneyDialogOffersAFreeNameAndRefusesAnExistingFile()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            File.WriteAllText(Path.Combine(dir, "LearningJourney1.journey"), "");
+
+            using (NewFileForm form = new NewFileForm(dir, "New Learning Journey", "LearningJourney", "journey", false))
+            {
+                form.Show();
+                Assert.Equal("LearningJourney2", form.NewFileName);
+                Assert.Equal(Path.Combine(dir, "LearningJourney2.journey"), form.NewFilePath);
+                Assert.True(Field<Button>(form, "buttonOK").Enabled);
+
+                Field<TextBox>(form, "textBoxName").Text = "LearningJourney1";
+                Assert.False(Field<Button>(form, "buttonOK").Enabled);
+                Assert.Equal("File exists at specified location", Field<Label>(form, "labelWarning").Text);
+
+                Field<TextBox>(form, "textBoxName").Text = "Learning Journey";
+                Assert.False(Field<Button>(form, "buttonOK").Enabled);
+            }
+        }
+
+        // Importing a scene: with one locale on each side the locales are paired without asking.
+        [Fact]
+        public void ImportedSceneLocaleIsPairedWhenEachJourneyHasOne()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            LearningJourneyFile current = NewJourney(Path.Combine(dir, "Current.journey"));
+            LearningJourneyFile imported = NewJourney(Path.Combine(dir, "Imported.journey"));
+
+            using (LocaleSwitchForm form = new LocaleSwitchForm(imported, null, current))
+            {
+                Assert.Equal(DialogResult.OK, form.ShowDialog());
+                Assert.Equal(current.CurrentLocaleGuid, form.LocalePairing[imported.CurrentLocaleGuid]);
+                Assert.Single(form.LocalePairing);
+            }
+        }
+    }
+}
