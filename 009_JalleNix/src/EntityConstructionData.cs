@@ -54,25 +54,24 @@ namespace JalleNix
         }
 
         /// <summary>
-        /// Construct a new entity construction data object that also carries the texts, the
-        /// collectable flag and the video of an object or billboard
+        /// Construct an empty entity construction data object, its fields as Reset leaves them
         /// </summary>
-        public EntityConstructionData(Dratavex.Engine.Entity entity, string displayName, string pathName, string description, string inventoryDescription,
-            bool isCollectable, bool isCollidable, bool isVisible, string radarDisplay, Guid videoResourceGuid, float interactionDistance)
+        public EntityConstructionData()
+        {
+            Reset();
+        }
+
+        /// <summary>
+        /// Construct a new entity construction data object for an object entity, which also has
+        /// descriptions, can be collectable and can play a video
+        /// </summary>
+        public EntityConstructionData(Dratavex.Engine.Entity entity, string displayName, string pathName, string description, string inventoryDescription, bool isCollectable, bool isCollidable, bool isVisible, string radarDisplay, Guid videoResourceGuid, float interactionDistance)
             : this(entity, displayName, pathName, isCollidable, isVisible, radarDisplay, interactionDistance)
         {
             entityDescription = description;
             entityInventoryDescription = inventoryDescription;
             entityIsCollectable = isCollectable;
             this.videoResourceGuid = videoResourceGuid;
-        }
-
-        /// <summary>
-        /// Construct an empty entity construction data object, with the fields as Reset leaves them
-        /// </summary>
-        public EntityConstructionData()
-        {
-            Reset();
         }
 
         /// <summary>
