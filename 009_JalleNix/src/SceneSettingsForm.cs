@@ -775,6 +775,12 @@ namespace JalleNix
             Dratavex.IO.CompiledCharacterFile compiledFile;
             string pathName;
 
+            internal CompiledCharacterFileItem(string pathName, Dratavex.IO.CompiledCharacterFile compiledFile)
+            {
+                this.pathName = pathName;
+                this.compiledFile = compiledFile;
+            }
+
             public override string ToString()
             {
                 return compiledFile.Name;
