@@ -29,6 +29,18 @@ namespace JalleNix
             this.selectedFlashGuid = Guid.Empty;
         }
 
+        /// <summary>
+        /// Reads back what GetObjectData writes.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        protected FlashResourceProperty(SerializationInfo info, StreamingContext context)
+        {
+            this.name = info.GetString("name");
+            this.propertyName = info.GetString("propertyName");
+            this.customDraw = info.GetBoolean("customDraw");
+            this.selectedFlashGuid = (Guid)info.GetValue("selectedFlashGuid", typeof(Guid));
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
         {

@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Dratavex.Utils;
+using Dratavex.Progress;
 using Dratavex.Theme;
 using Dratavex.IO;
 using Dratavex.Error;

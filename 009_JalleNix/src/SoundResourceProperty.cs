@@ -37,6 +37,17 @@ namespace JalleNix
         }
 
 		/// <summary>
+		/// Reads back what GetObjectData writes.
+		/// </summary>
+		protected SoundResourceProperty(SerializationInfo info, StreamingContext context)
+		{
+			name = info.GetString("name");
+			propertyName = info.GetString("propertyName");
+			selectedSoundGuid = (Guid)info.GetValue("selectedSoundGuid", typeof(Guid));
+			customDraw = info.GetBoolean("customDraw");
+		}
+
+		/// <summary>
 		/// Adds data so this node property is serializable
 		/// </summary>
 		/// <param name="info">Info</param>
