@@ -293,6 +293,8 @@ namespace JalleNix
         public LayoutHudImage(Guid uid, string name, bool mandatory)
             : base(uid, name, mandatory)
         {
+            // An empty path is the "no image" state that saving, loading and cloning keep.
+            imagePathName = "";
         }
 
         #region dispose

@@ -155,7 +155,7 @@ namespace JalleNix
 			this.pictureBoxEditor.ContextMenuStrip = this.contextMenuStripSelected;
 			this.pictureBoxEditor.Location = new System.Drawing.Point(3, 3);
 			this.pictureBoxEditor.Name = "pictureBoxEditor";
-			this.pictureBoxEditor.Size = new System.Drawing.Size(165, 80);
+			this.pictureBoxEditor.Size = new System.Drawing.Size(1024, 768);
 			this.pictureBoxEditor.TabIndex = 1;
 			this.pictureBoxEditor.TabStop = false;
 			this.pictureBoxEditor.MouseLeave += new System.EventHandler(this.pictureBoxEditor_MouseLeave);

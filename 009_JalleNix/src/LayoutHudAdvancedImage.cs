@@ -42,6 +42,10 @@ namespace JalleNix
             highlightTextureCoords = new float[2];
             widths = new float[3];
             heights = new float[3];
+
+            // Empty paths are the "no image" state that saving, loading and cloning keep.
+            imagePathName = "";
+            highlightImagePathName = "";
         }
 
 

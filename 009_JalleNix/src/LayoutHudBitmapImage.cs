@@ -26,6 +26,8 @@ namespace JalleNix
         public LayoutHudBitmapImage(Guid uid, string name, bool mandatory)
             : base(uid, name, mandatory)
         {
+            // An empty path is the "no image" state that saving, loading and cloning keep.
+            imagePathName = "";
         }
 
         public override void Dispose()
