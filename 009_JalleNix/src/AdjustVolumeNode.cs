@@ -24,6 +24,30 @@ namespace JalleNix
 		private FloatOrVariableProperty targetVolumeProperty;
 		private FloatOrVariableProperty durationProperty;
 
+		public AdjustVolumeNode(LogicDatabase logicDatabase, Point pos, string name)
+			: base(logicDatabase, pos, name, 2)
+		{
+			Actions.Add("Adjust");
+			Events.Add("OnComplete");
+			soundClipProperty = new VariableProperty("Sound Clip", VariableProperty.AllowedTypes.SoundClip);
+			RegisterProperty(soundClipProperty);
+			targetVolumeProperty = new FloatOrVariableProperty("Target Volume");
+			targetVolumeProperty.Min = 0.0f;
+			targetVolumeProperty.Max = 100.0f;
+			RegisterProperty(targetVolumeProperty);
+			durationProperty = new FloatOrVariableProperty("Duration");
+			durationProperty.Min = 0.0f;
+			RegisterProperty(durationProperty);
+		}
+
+		public AdjustVolumeNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+			: base(logicDatabase, savedData)
+		{
+			soundClipProperty = (VariableProperty)GetProperty("Sound Clip");
+			targetVolumeProperty = (FloatOrVariableProperty)GetProperty("Target Volume");
+			durationProperty = (FloatOrVariableProperty)GetProperty("Duration");
+		}
+
 		/// <summary>
 		/// These variables are set in GetVariableData. The script generators read their names, so
 		/// GetVariableData must run before either generator.
@@ -49,24 +73,24 @@ namespace JalleNix
 				// Each name is suffixed with the node ID, so several AdjustVolumeNode instances in
 				// one scene get their own state.
 				isRunningVariable = (Variable)variableCollection.AddIntVariable(
-					"adjustVolumeIsRunning" + ID, 0);
+					"adjustVolumeIsRunning1", 0);
 
 				startVolumeVariable = (Variable)variableCollection.AddFloatVariable(
-					"adjustVolumeStartVolume" + ID, 0.0f);
+					"adjustVolumeStartVolume1", 0.0f);
 
 				startTimeVariable = (Variable)variableCollection.AddFloatVariable(   
-					"adjustVolumeStartTime" + ID, 0.0f);
+					"adjustVolumeStartTime1", 0.0f);
 
 				volumeChangeVariable = (Variable)variableCollection.AddFloatVariable(
-					"adjustVolumeVolumeChange" + ID, 0.0f);
+					"adjustVolumeVolumeChange1", 0.0f);
 
 				// Holds the elapsed fraction of the duration. The loop script writes it on every
 				// frame.
 				scaleFactorVariable = variableCollection.AddFloatVariable(           
-					"adjustVolumeScaleFactor" + ID, 0.0f);
+					"adjustVolumeScaleFactor1", 0.0f);
 
 				thisUpdateVolumeVariable = (Variable)variableCollection.AddFloatVariable(  
-					"adjustVolumeThisUpdateVolume" + ID, 0.0f);
+					"adjustVolumeThisUpdateVolume1", 0.0f);
 			
 		}
 

@@ -19,6 +19,14 @@ namespace JalleNix
         private CounterProperty counterProperty;
         private IntProperty valueProperty;
         private VariableProperty variableProperty;
+
+        public CounterWatchNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+            : base(logicDatabase, savedData)
+        {
+            counterProperty = GetProperty("Counter") as CounterProperty;
+            variableProperty = GetProperty("Counter") as VariableProperty;
+            valueProperty = (IntProperty)GetProperty("Value");
+        }
         private Variable isEnabledVar;
 		private static string openBraceLine = "{";
 		private static string endBraceLine = "}";
@@ -309,12 +317,12 @@ namespace JalleNix
         public static Availability GetAvailability()
         {
             // Deprecated availability is returned for this node type.
-            return TalraTec.LogicNode.Availability.Deprecated;
+            return LogicNode.Availability.Deprecated;
         }
 
         public static ActionType GetNodeActionType()
         {
-            return TalraTec.LogicNode.ActionType.Control;
+            return LogicNode.ActionType.Control;
         }
 
         public static string GetNodeTypeName()
