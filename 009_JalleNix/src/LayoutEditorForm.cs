@@ -307,7 +307,6 @@ namespace JalleNix {
         Point dragSelectEndPoint;
         #endregion
 
-
         #region Constructors
         /// <summary>
         /// Edits layout data held in memory, such as an interaction's layout; the data is updated
