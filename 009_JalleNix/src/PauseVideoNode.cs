@@ -13,6 +13,15 @@ namespace JalleNix
     {
         private EntityProperty entityProperty;
 
+        public PauseVideoNode(LogicDatabase logicDatabase, Point pos, string name)
+            : base(logicDatabase, pos, name, 1)
+        {
+            Actions.Add("Pause");
+            Events.Add("Complete");
+            entityProperty = new EntityProperty("Entity", new List<EntityProperty.AllowedType> { EntityProperty.AllowedType.VideoObject });
+            RegisterProperty(entityProperty);
+        }
+
         /// <summary>
         /// Constructor
         /// </summary>
@@ -58,7 +67,7 @@ namespace JalleNix
         {
             // The centre is copied into a new Point, so the save data keeps the position the node
             // had when it was saved.
-            LogicNodeSaveData node = new LogicNodeSaveData(this.Name, GetNodeTypeName(), this.GetType(), this.Events, this.Actions, this.Properties, LogicNode.versionNumber, new Point(this.Centre.X, this.Centre.Y), this.backBrush.Color, base.BuildIndexedConnections(logicWires));
+            LogicNodeSaveData node = new LogicNodeSaveData(this.Name, GetNodeTypeName(), this.GetType(), this.Events, this.Actions, this.Properties, versionNumber, new Point(this.Centre.X, this.Centre.Y), this.backBrush.Color, base.BuildIndexedConnections(logicWires));
 
             return node;
         }

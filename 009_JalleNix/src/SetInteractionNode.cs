@@ -25,6 +25,15 @@ namespace JalleNix
         string publishedInteractionName;
         Variable interactionIDVar;
 
+        public SetInteractionNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+            : base(logicDatabase, savedData)
+        {
+            entityProperty = (EntityProperty)GetProperty("Entity");
+            interactionProperty = (InteractionProperty)GetProperty("Interaction");
+            interactionProperty.InteractionManager = logicDatabase.InteractionManager;
+            interactionProperty.OnInteractionNameChanged += OnInteractionNameChanged;
+        }
+
         /// <summary>
         /// These are the interaction types this node lets the user pick; a type left out here
         /// cannot be chosen for the node.
@@ -32,14 +41,14 @@ namespace JalleNix
         List<Dratavex.IO.Interaction.Type> GetAllowedInteractionTypes()
         {
             System.Collections.Generic.List<Dratavex.IO.Interaction.Type> list = new System.Collections.Generic.List<Dratavex.IO.Interaction.Type>();
-            list.Add(Dratavex.IO.Interaction.Type.Checklist);
+            list.Add(Dratavex.IO.Interaction.Type.CheckList);
             list.Add(Dratavex.IO.Interaction.Type.Conversation);
             list.Add(Dratavex.IO.Interaction.Type.MCQ);
             list.Add(Dratavex.IO.Interaction.Type.Label);
             list.Add(Dratavex.IO.Interaction.Type.Branch);
             list.Add(Dratavex.IO.Interaction.Type.FreeformBranch);
             list.Add(Dratavex.IO.Interaction.Type.Custom);
-            list.Add(Dratavex.IO.Interaction.Type.Optionlist);
+            list.Add(Dratavex.IO.Interaction.Type.OptionList);
             return list;
         }
 

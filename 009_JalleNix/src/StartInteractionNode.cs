@@ -284,7 +284,7 @@ namespace JalleNix
             allowedInteractionDataTypes.Add(Interaction.Type.MCQ);
             allowedInteractionDataTypes.Add(Interaction.Type.OptionList);
             allowedInteractionDataTypes.Add(Interaction.Type.Branch);
-            allowedInteractionDataTypes.Add(Interaction.Type.BranchFreeform);
+            allowedInteractionDataTypes.Add(Interaction.Type.FreeformBranch);
             allowedInteractionDataTypes.Add(Interaction.Type.Label);
             allowedInteractionDataTypes.Add(Interaction.Type.Conversation);
             allowedInteractionDataTypes.Add(Interaction.Type.CheckList);
@@ -301,6 +301,15 @@ namespace JalleNix
         private string publishedInteractionName;
 
         private Variable interactionIDVar;
+
+        public StartInteractionNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+            : base(logicDatabase, savedData)
+        {
+            entityProperty = (EntityProperty)GetProperty("Entity");
+            interactionProperty = (InteractionProperty)GetProperty("Interaction");
+            interactionProperty.InteractionManager = logicDatabase.InteractionManager;
+            interactionProperty.OnInteractionNameChanged += OnInteractionNameChanged;
+        }
 
         #endregion
         #region Variable Collection Members

@@ -20,6 +20,27 @@ namespace JalleNix
 
 		private Variable isEnabledVar;
 
+		public VariableWatchNode(LogicDatabase logicDatabase, System.Drawing.Point pos, string name)
+			: base(logicDatabase, pos, name, 1)
+		{
+			Actions.Add("Watch");
+			Events.Add("OnceEqualTo");
+			Events.Add("OnceGreaterThan");
+			Events.Add("OnceLessThan");
+			variableProperty = new VariableProperty("Variable", VariableProperty.AllowedTypes.AnyVariable);
+			variableProperty.OnVariableChanged += OnVariableChanged;
+			RegisterProperty(variableProperty);
+		}
+
+		public VariableWatchNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+			: base(logicDatabase, savedData)
+		{
+			variableProperty = (VariableProperty)GetProperty("Variable");
+			variableProperty.OnVariableChanged += OnVariableChanged;
+			if (PropertyExists("Value"))
+				valueProperty = GetProperty("Value");
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnVariableChanged(string newVariableName)
 		{
@@ -38,7 +59,7 @@ namespace JalleNix
 				LogicVariableData variableData = MainForm.TheMainForm.GetVariableData(newVariableName);
 				// Looks up variable data for any name other than "{None}". Variable types other
 				// than Scalar, Integer or String leave the property unchanged.
-				bool flag3 = variableData.Type == LogicVariableData.VariableType.Scalar;
+				bool flag3 = variableData.Type == LogicVariableData.VariableType.DecimalNumber;
 				if (flag3)
 				{
 					bool flag4 = this.PropertyExists("Value");
@@ -60,10 +81,10 @@ namespace JalleNix
 				}
 				else
 				{
-					bool flag6 = variableData.Type != LogicVariableData.VariableType.Integer;
+					bool flag6 = variableData.Type != LogicVariableData.VariableType.WholeNumber;
 					if (flag6)
 					{
-						bool flag7 = variableData.Type == LogicVariableData.VariableType.String;
+						bool flag7 = variableData.Type == LogicVariableData.VariableType.Text;
 						if (flag7)
 						{
 							bool flag8 = this.PropertyExists("Value");
