@@ -9,6 +9,7 @@ using Xunit;
 
 namespace Dratavex.Tests
 {
+    [Collection("WinForms")]
     public class JourneyTests
     {
         static T Field<T>(object owner, string name)

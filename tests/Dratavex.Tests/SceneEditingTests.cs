@@ -8,6 +8,7 @@ using Xunit;
 
 namespace Dratavex.Tests
 {
+    [Collection("WinForms")]
     public class SceneEditingTests
     {
         // The viewport of MainForm hosts the engine and the world of the edited scene.
