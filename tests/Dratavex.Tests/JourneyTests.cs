@@ -45,6 +45,36 @@ namespace Dratavex.Tests
             }
         }
 
+        // Tool options: OK stores the ticked options in the settings; Cancel leaves them.
+        [Fact]
+        public void ToolOptionsAreStoredOnOkOnly()
+        {
+            bool before = JalleNix.Properties.Settings.Default.EditSceneOnJourneyLoad;
+            try
+            {
+                using (ToolOptionsForm form = new ToolOptionsForm())
+                {
+                    form.Show();
+                    Field<CheckBox>(form, "checkBoxEditSceneOnJourneyLoad").Checked = !before;
+                    Field<Button>(form, "buttonCancel").PerformClick();
+                    Assert.Equal(before, JalleNix.Properties.Settings.Default.EditSceneOnJourneyLoad);
+                }
+                using (ToolOptionsForm form = new ToolOptionsForm())
+                {
+                    form.Show();
+                    Field<CheckBox>(form, "checkBoxEditSceneOnJourneyLoad").Checked = !before;
+                    Field<Button>(form, "buttonOK").PerformClick();
+                    Assert.Equal(DialogResult.OK, form.DialogResult);
+                    Assert.Equal(!before, JalleNix.Properties.Settings.Default.EditSceneOnJourneyLoad);
+                }
+            }
+            finally
+            {
+                JalleNix.Properties.Settings.Default.EditSceneOnJourneyLoad = before;
+                JalleNix.Properties.Settings.Default.Save();
+            }
+        }
+
         // Importing a scene: with one locale on each side the locales are paired without asking.
         [Fact]
         public void ImportedSceneLocaleIsPairedWhenEachJourneyHasOne()
