@@ -9,6 +9,7 @@ using Xunit;
 
 namespace Dratavex.Tests
 {
+    [Collection("WinForms")]
     public class JourneyTests
     {
         static T Field<T>(object owner, string name)
@@ -41,6 +42,36 @@ namespace Dratavex.Tests
 
                 Field<TextBox>(form, "textBoxName").Text = "Learning Journey";
                 Assert.False(Field<Button>(form, "buttonOK").Enabled);
+            }
+        }
+
+        // Tool options: OK stores the ticked options in the settings; Cancel leaves them.
+        [Fact]
+        public void ToolOptionsAreStoredOnOkOnly()
+        {
+            bool before = JalleNix.Properties.Settings.Default.EditSceneOnJourneyLoad;
+            try
+            {
+                using (ToolOptionsForm form = new ToolOptionsForm())
+                {
+                    form.Show();
+                    Field<CheckBox>(form, "checkBoxEditSceneOnJourneyLoad").Checked = !before;
+                    Field<Button>(form, "buttonCancel").PerformClick();
+                    Assert.Equal(before, JalleNix.Properties.Settings.Default.EditSceneOnJourneyLoad);
+                }
+                using (ToolOptionsForm form = new ToolOptionsForm())
+                {
+                    form.Show();
+                    Field<CheckBox>(form, "checkBoxEditSceneOnJourneyLoad").Checked = !before;
+                    Field<Button>(form, "buttonOK").PerformClick();
+                    Assert.Equal(DialogResult.OK, form.DialogResult);
+                    Assert.Equal(!before, JalleNix.Properties.Settings.Default.EditSceneOnJourneyLoad);
+                }
+            }
+            finally
+            {
+                JalleNix.Properties.Settings.Default.EditSceneOnJourneyLoad = before;
+                JalleNix.Properties.Settings.Default.Save();
             }
         }
 
