@@ -325,27 +325,27 @@ namespace JalleNix
             
             if(this.radioButtonJourneyScope.Checked)
             {
-                context = LogicVariableData.ContextType.JOURNEY;
+                context = LogicVariableData.ContextType.Journey;
             }
             else
             {
-                context = LogicVariableData.ContextType.SCENE;
+                context = LogicVariableData.ContextType.Scene;
             }
 
             LogicVariableData.VariableType type;
             
             if(this.radioButtonTextType.Checked)
             {
-                type = LogicVariableData.VariableType.TEXT;
+                type = LogicVariableData.VariableType.Text;
             }
             else if(this.radioButtonWholeNumberType.Checked)
             {
 
-                type = LogicVariableData.VariableType.WHOLE_NUMBER;
+                type = LogicVariableData.VariableType.WholeNumber;
             }
             else
             {
-                type = LogicVariableData.VariableType.DECIMAL_NUMBER;
+                type = LogicVariableData.VariableType.DecimalNumber;
             }
 
             LogicVariableData logicVariableData = new LogicVariableData(context, this.textBoxImport.Text,type);
