@@ -18,6 +18,32 @@ namespace JalleNix
 
 		private Variable interactionIDVar;
 
+		public InteractionControlNode(LogicDatabase logicDatabase, Point pos, string name)
+			: base(logicDatabase, pos, name, 1)
+		{
+			this.Actions.Add("Set");
+			this.Actions.Add("Start");
+			this.entityProperty = new EntityProperty("Entity", new List<EntityProperty.AllowedType> { EntityProperty.AllowedType.NPC, EntityProperty.AllowedType.SelrovelCharacter, EntityProperty.AllowedType.Object });
+			this.RegisterProperty(this.entityProperty);
+			this.interactionProperty = new InteractionProperty(logicDatabase.InteractionManager, "Interaction", GetAllowedInteractionTypes());
+			this.interactionProperty.OnInteractionNameChanged += new InteractionProperty.InteractionNameChanged(this.OnInteractionNameChanged);
+			this.RegisterProperty(this.interactionProperty);
+		}
+
+		public InteractionControlNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+			: base(logicDatabase, savedData)
+		{
+			this.entityProperty = (EntityProperty)this.GetProperty("Entity");
+			this.interactionProperty = (InteractionProperty)this.GetProperty("Interaction");
+			this.interactionProperty.InteractionManager = logicDatabase.InteractionManager;
+			this.interactionProperty.OnInteractionNameChanged += new InteractionProperty.InteractionNameChanged(this.OnInteractionNameChanged);
+			if (this.PropertyExists(additionalReportingPropName))
+			{
+				this.additionalReportingProperty = (SelectionProperty)this.GetProperty(additionalReportingPropName);
+				this.additionalReportingProperty.OnSelectionNameChanged += new SelectionProperty.SelectionNameChanged(this.OnAdditionalReportingPropertyChanged);
+			}
+		}
+
 		public string PublishedInteractionName
 		{
 			get { return publishedInteractionName; }
@@ -50,10 +76,10 @@ namespace JalleNix
 		{
 			return new List<Interaction.Type>()
 			{
-				Interaction.Type.MultipleChoice,
+				Interaction.Type.MCQ,
 				Interaction.Type.Conversation,
 				Interaction.Type.CheckList,
-				Interaction.Type.Freeform,
+				Interaction.Type.FreeformBranch,
 				Interaction.Type.Label,
 				Interaction.Type.Custom,
 				Interaction.Type.OptionList,
@@ -203,9 +229,9 @@ namespace JalleNix
 					variableProperties.Add(new VariableProperty("Correct", string.Format("{0}Correct", newInteractionName), VariableProperty.AllowedTypes.WholeNumbersOnly));
 					variableProperties.Add(new VariableProperty("Incorrect", string.Format("{0}Incorrect", newInteractionName), VariableProperty.AllowedTypes.WholeNumbersOnly));
 					variableProperties.Add(new VariableProperty("Time", string.Format("{0}Time", newInteractionName), VariableProperty.AllowedTypes.WholeNumbersOnly));
-					this.AddVariableToScene(string.Format("{0}Correct", newInteractionName), LogicVariableData.VariableType.Whole);
-					this.AddVariableToScene(string.Format("{0}Incorrect", newInteractionName), LogicVariableData.VariableType.Whole);
-					this.AddVariableToScene(string.Format("{0}Time", newInteractionName), LogicVariableData.VariableType.Whole);
+					this.AddVariableToScene(string.Format("{0}Correct", newInteractionName), LogicVariableData.VariableType.WholeNumber);
+					this.AddVariableToScene(string.Format("{0}Incorrect", newInteractionName), LogicVariableData.VariableType.WholeNumber);
+					this.AddVariableToScene(string.Format("{0}Time", newInteractionName), LogicVariableData.VariableType.WholeNumber);
 
 					if (bReportAdditional)
 					{
@@ -220,7 +246,7 @@ namespace JalleNix
 
 							variableProperties.Add(new VariableProperty(itemName, itemSlotName, VariableProperty.AllowedTypes.WholeNumbersOnly));
 
-							this.AddVariableToScene(string.Format(itemSlotName, newInteractionName), LogicVariableData.VariableType.Whole);
+							this.AddVariableToScene(string.Format(itemSlotName, newInteractionName), LogicVariableData.VariableType.WholeNumber);
 						}
 					}
 				}
@@ -277,9 +303,9 @@ namespace JalleNix
 					variableProperties.Add(new VariableProperty("Correct", string.Format("{0}Correct", newInteractionName), VariableProperty.AllowedTypes.WholeNumbersOnly));
 					variableProperties.Add(new VariableProperty("Incorrect", string.Format("{0}Incorrect", newInteractionName), VariableProperty.AllowedTypes.WholeNumbersOnly));
 					variableProperties.Add(new VariableProperty("Time", string.Format("{0}Time", newInteractionName), VariableProperty.AllowedTypes.WholeNumbersOnly));
-					this.AddVariableToScene(string.Format("{0}Correct", newInteractionName), LogicVariableData.VariableType.Whole);
-					this.AddVariableToScene(string.Format("{0}Incorrect", newInteractionName), LogicVariableData.VariableType.Whole);
-					this.AddVariableToScene(string.Format("{0}Time", newInteractionName), LogicVariableData.VariableType.Whole);
+					this.AddVariableToScene(string.Format("{0}Correct", newInteractionName), LogicVariableData.VariableType.WholeNumber);
+					this.AddVariableToScene(string.Format("{0}Incorrect", newInteractionName), LogicVariableData.VariableType.WholeNumber);
+					this.AddVariableToScene(string.Format("{0}Time", newInteractionName), LogicVariableData.VariableType.WholeNumber);
 
 					if (bReportAdditional)
 					{
@@ -328,9 +354,9 @@ namespace JalleNix
 					variableProperties.Add(new VariableProperty("Correct", string.Format("{0}Correct", newInteractionName), VariableProperty.AllowedTypes.WholeNumbersOnly));
 					variableProperties.Add(new VariableProperty("Incorrect", string.Format("{0}Incorrect", newInteractionName), VariableProperty.AllowedTypes.WholeNumbersOnly));
 					variableProperties.Add(new VariableProperty("Time", string.Format("{0}Time", newInteractionName), VariableProperty.AllowedTypes.WholeNumbersOnly));
-					this.AddVariableToScene(string.Format("{0}Correct", newInteractionName), LogicVariableData.VariableType.Whole);
-					this.AddVariableToScene(string.Format("{0}Incorrect", newInteractionName), LogicVariableData.VariableType.Whole);
-					this.AddVariableToScene(string.Format("{0}Time", newInteractionName), LogicVariableData.VariableType.Whole);
+					this.AddVariableToScene(string.Format("{0}Correct", newInteractionName), LogicVariableData.VariableType.WholeNumber);
+					this.AddVariableToScene(string.Format("{0}Incorrect", newInteractionName), LogicVariableData.VariableType.WholeNumber);
+					this.AddVariableToScene(string.Format("{0}Time", newInteractionName), LogicVariableData.VariableType.WholeNumber);
 
 					if (bReportAdditional)
 					{
@@ -344,7 +370,7 @@ namespace JalleNix
 
 							variableProperties.Add(new VariableProperty(answerName, fullAnswerName, VariableProperty.AllowedTypes.WholeNumbersOnly));
 
-							this.AddVariableToScene(string.Format(fullAnswerName, newInteractionName), LogicVariableData.VariableType.Whole);
+							this.AddVariableToScene(string.Format(fullAnswerName, newInteractionName), LogicVariableData.VariableType.WholeNumber);
 						}
 					}
 				}
@@ -371,9 +397,9 @@ namespace JalleNix
 					variableProperties.Add(new VariableProperty("Correct", string.Format("{0}Correct", newInteractionName), VariableProperty.AllowedTypes.WholeNumbersOnly));
 					variableProperties.Add(new VariableProperty("Incorrect", string.Format("{0}Incorrect", newInteractionName), VariableProperty.AllowedTypes.WholeNumbersOnly));
 					variableProperties.Add(new VariableProperty("Time", string.Format("{0}Time", newInteractionName), VariableProperty.AllowedTypes.WholeNumbersOnly));
-					this.AddVariableToScene(string.Format("{0}Correct", newInteractionName), LogicVariableData.VariableType.Whole);
-					this.AddVariableToScene(string.Format("{0}Incorrect", newInteractionName), LogicVariableData.VariableType.Whole);
-					this.AddVariableToScene(string.Format("{0}Time", newInteractionName), LogicVariableData.VariableType.Whole);
+					this.AddVariableToScene(string.Format("{0}Correct", newInteractionName), LogicVariableData.VariableType.WholeNumber);
+					this.AddVariableToScene(string.Format("{0}Incorrect", newInteractionName), LogicVariableData.VariableType.WholeNumber);
+					this.AddVariableToScene(string.Format("{0}Time", newInteractionName), LogicVariableData.VariableType.WholeNumber);
 
 					if (bReportAdditional)
 					{
@@ -386,7 +412,7 @@ namespace JalleNix
 
 							variableProperties.Add(new VariableProperty(itemName, itemSlotName, VariableProperty.AllowedTypes.WholeNumbersOnly));
 
-							this.AddVariableToScene(string.Format(itemSlotName, newInteractionName), LogicVariableData.VariableType.Whole);
+							this.AddVariableToScene(string.Format(itemSlotName, newInteractionName), LogicVariableData.VariableType.WholeNumber);
 						}
 					}
 				}
@@ -436,7 +462,7 @@ namespace JalleNix
 
 						variableProperties.Add(new VariableProperty(itemName, itemSlotName, VariableProperty.AllowedTypes.WholeNumbersOnly));
 
-						this.AddVariableToScene(string.Format(itemSlotName, this.InteractionName), LogicVariableData.VariableType.Whole);
+						this.AddVariableToScene(string.Format(itemSlotName, this.InteractionName), LogicVariableData.VariableType.WholeNumber);
 					}
 				}
 				else if (interaction is LabelInteractionData)
@@ -471,7 +497,7 @@ namespace JalleNix
 
 						variableProperties.Add(new VariableProperty(answerName, fullAnswerName, VariableProperty.AllowedTypes.WholeNumbersOnly));
 
-						this.AddVariableToScene(string.Format(fullAnswerName, this.InteractionName), LogicVariableData.VariableType.Whole);
+						this.AddVariableToScene(string.Format(fullAnswerName, this.InteractionName), LogicVariableData.VariableType.WholeNumber);
 					}
 				}
 				else if (interaction is OptionListInteractionData)
@@ -485,7 +511,7 @@ namespace JalleNix
 
 						variableProperties.Add(new VariableProperty(itemName, itemSlotName, VariableProperty.AllowedTypes.WholeNumbersOnly));
 
-						this.AddVariableToScene(string.Format(itemSlotName, this.InteractionName), LogicVariableData.VariableType.Whole);
+						this.AddVariableToScene(string.Format(itemSlotName, this.InteractionName), LogicVariableData.VariableType.WholeNumber);
 					}
 				}
 
@@ -579,7 +605,7 @@ namespace JalleNix
 
 			if (!bContainsVar)
 			{
-				MainForm.CurrentSceneFile.LogicVariables.Add(new LogicVariableData(LogicVariableData.ContextType.Scene, variableName, LogicVariableData.VariableType.Whole));
+				MainForm.CurrentSceneFile.LogicVariables.Add(new LogicVariableData(LogicVariableData.ContextType.Scene, variableName, LogicVariableData.VariableType.WholeNumber));
 			}
 		}
 

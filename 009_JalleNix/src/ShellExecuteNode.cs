@@ -15,6 +15,15 @@ namespace JalleNix
     {
         TextProperty commandLineProperty = null;
 
+        public ShellExecuteNode( LogicDatabase logicDatabase, Point pos, string name )
+            : base( logicDatabase, pos, name, 1 )
+        {
+            Actions.Add( "Execute" );
+            Events.Add( "OnExecute" );
+            commandLineProperty = new TextProperty( "Command Line", "", false, "Command line" );
+            RegisterProperty( commandLineProperty );
+        }
+
         public ShellExecuteNode( LogicDatabase logicDatabase,
                                  LogicNodeSaveData savedData )
             : base( logicDatabase,
@@ -36,7 +45,7 @@ namespace JalleNix
                 // warning describes.
                 switch( platform )
                 {
-                    case JourneyExporter.Platform.Windows:
+                    case JourneyExporter.Platform.Standalone:
                         // The property text is placed verbatim between the quotes of the
                         // ShellExecute argument. For example, notepad.exe becomes ShellExecute(
                         // "notepad.exe" ).
@@ -62,7 +71,7 @@ namespace JalleNix
                                           Events,
                                           Actions,
                                           Properties,
-                                          VersionNumber,
+                                          versionNumber,
                                           new Point( Centre.X, Centre.Y ),
                                           backBrush.Color,
                                           BuildIndexedConnections( logicWires ) );

@@ -48,6 +48,25 @@ namespace JalleNix
 
         private VariableProperty resultProperty;
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public VariableArithmeticNode(LogicDatabase logicDatabase, Point pos, string name)
+            : base(logicDatabase, pos, name, 1)
+        {
+            Actions.Add("PerformOperation");
+            Events.Add("OnOperation");
+            resultProperty = new VariableProperty("Result", VariableProperty.AllowedTypes.AnyNumericVariable);
+            resultProperty.OnVariableChanged += OnResultVariableChanged;
+            RegisterProperty(resultProperty);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public VariableArithmeticNode(LogicDatabase logicDatabase, LogicNodeSaveData savedData)
+            : base(logicDatabase, savedData)
+        {
+            resultProperty = (VariableProperty)GetProperty("Result");
+            resultProperty.OnVariableChanged += OnResultVariableChanged;
+        }
+
         /// <summary>
         /// Rebuilds the operand and operator properties to match the type of the newly chosen
         /// result variable. When the variable is set, properties are re-registered in the order
@@ -63,7 +82,7 @@ namespace JalleNix
 
                 // Whole-number results need integer operands, so any operand of another property
                 // type is replaced with a fresh IntOrVariableProperty.
-                if (variableData.Type == LogicVariableData.VariableType.Integer)
+                if (variableData.Type == LogicVariableData.VariableType.WholeNumber)
                 {
                     NodeProperty oldOperand1Header;
 
@@ -148,7 +167,7 @@ namespace JalleNix
                     RegisterProperty(oldOperand2Header);
                     RegisterProperty(resultProperty);
                 }
-                else if (variableData.Type == LogicVariableData.VariableType.FloatingPoint)
+                else if (variableData.Type == LogicVariableData.VariableType.DecimalNumber)
                 {
                     NodeProperty oldOperand1Header;
 
@@ -277,12 +296,12 @@ namespace JalleNix
 
             // The operand property types were set by OnResultVariableChanged to match the result
             // type. These casts rely on that match.
-            if (resultData.Type == LogicVariableData.VariableType.Integer)
+            if (resultData.Type == LogicVariableData.VariableType.WholeNumber)
             {
                 operand1 = (string)variableCollection.GetIntOrVariableValue((IntOrVariableProperty)GetProperty("Operand 1"));
                 operand2 = (string)variableCollection.GetIntOrVariableValue((IntOrVariableProperty)GetProperty("Operand 2"));
             }
-            else if (resultData.Type == LogicVariableData.VariableType.FloatingPoint)
+            else if (resultData.Type == LogicVariableData.VariableType.DecimalNumber)
             {
                 operand1 = variableCollection.GetFloatOrVariableValue((FloatOrVariableProperty)GetProperty("Operand 1"));
                 operand2 = variableCollection.GetFloatOrVariableValue((FloatOrVariableProperty)GetProperty("Operand 2"));
@@ -355,7 +374,7 @@ namespace JalleNix
             LogicVariableData resultVariableData = MainForm.TheMainForm.GetVariableData(
                 resultProperty.VariableName);
 
-            if (resultVariableData.Type == LogicVariableData.VariableType.Integer)
+            if (resultVariableData.Type == LogicVariableData.VariableType.WholeNumber)
             {
                 IntOrVariableProperty operand1Property = null;
 
@@ -387,7 +406,7 @@ namespace JalleNix
                         sceneName, operand2Property, this, report) && result;
                 }
             }
-            else if (resultVariableData.Type == LogicVariableData.VariableType.FloatingPoint)
+            else if (resultVariableData.Type == LogicVariableData.VariableType.DecimalNumber)
             {
                 FloatOrVariableProperty operand1Property = null;
 
