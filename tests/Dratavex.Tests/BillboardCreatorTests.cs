@@ -82,6 +82,8 @@ namespace Dratavex.Tests
         {
             using (var form = new BillboardCreator.MainForm())
             {
+                // Mono's PictureBox throws when a second asynchronous load starts before the first ends.
+                Ctl<PictureBox>(form, "pictureBoxPreview").WaitOnLoad = true;
                 form.Show();
                 Click(form, "newToolStripMenuItem");
 
