@@ -20,7 +20,7 @@ namespace JalleNix
 
             Dictionary<string, string> substitutions = new Dictionary<string, string>();
 
-            DratavexFont f = new DratavexFont(DratavexFont.Type.OptionButtonFont);
+            DratavexFont f = new DratavexFont(DratavexFont.Type.Arial14);
             fontHandler.AddFont(f);
             // The template receives forward slashes in place of backslashes.
             string optionButtonFontLocation = f.Location.Replace("\\", "/");
@@ -333,7 +333,7 @@ namespace JalleNix
 						newLayoutDataEntry.EntityData.Add( checkBoxDialogData );
 
 						// Register the interaction with any attached strings
-						TextEntityData newStringData = new TextEntityData( checkBoxData.Name + "String", new Point( 0, 0 ), checkBoxDialogData.Size, new DratavexFont( DratavexFont.Type.InteractionFont ), Color.White,
+						TextEntityData newStringData = new TextEntityData( checkBoxData.Name + "String", new Point( 0, 0 ), checkBoxDialogData.Size, new DratavexFont( DratavexFont.Type.Arial14 ), Color.White,
 																		   false, Alignment.Type.Left, Alignment.Type.Top, Justification.Type.Left );
 						checkBoxDialogData.Children.Add( newStringData );
 					}
@@ -512,7 +512,7 @@ namespace JalleNix
                         }
 						// The pre-increment numbers the captions from 1 in button order:
 						// "OptionString1", "OptionString2" and so on.
-						TextEntityData textData = new TextEntityData( "OptionString" + ++optionNumber, new Point( 0, 0 ), new Size( 0, 0 ), new DratavexFont( DratavexFont.Type.OptionButtonFont ), Color.White, false,
+						TextEntityData textData = new TextEntityData( "OptionString" + ++optionNumber, new Point( 0, 0 ), new Size( 0, 0 ), new DratavexFont( DratavexFont.Type.Arial14 ), Color.White, false,
 																	  Alignment.Type.Left, Alignment.Type.Top, Justification.Type.Centre );
 						DialogBoxEntityData dialogBoxData = BuildDialogBoxDataFromButton( buttonData, definition2DData, stringBank, dependancyCollection );
 						dialogBoxData.Children.Add( textData );
@@ -571,7 +571,7 @@ namespace JalleNix
 					{
 						// The captions are numbered from 1 in button order, the same as for
 						// freeform branch layouts, and the button names here are used unchanged.
-						TextEntityData textData = new TextEntityData( "OptionString" + ++optionNumber, new Point( 0, 0 ), new Size( 0, 0 ), new DratavexFont( DratavexFont.Type.OptionButtonFont ), Color.White, false,
+						TextEntityData textData = new TextEntityData( "OptionString" + ++optionNumber, new Point( 0, 0 ), new Size( 0, 0 ), new DratavexFont( DratavexFont.Type.Arial14 ), Color.White, false,
 																	  Alignment.Type.Left, Alignment.Type.Top, Justification.Type.Centre );
 						DialogBoxEntityData dialogBoxData = BuildDialogBoxDataFromButton( buttonData, definition2DData, stringBank, dependancyCollection );
 						dialogBoxData.Children.Add( textData );
