@@ -56,9 +56,12 @@ namespace Dratavex.Tests
         static object[] Ids(object animation) => Frames(animation).Select(f => Get(f, "FrameID")).ToArray();
 
         /// <summary>Acts on the next modal dialog once it is shown (from within its message loop).</summary>
+        static Timer pendingDialogTimer;
+
         static void OnDialog(Action<Form> act)
         {
-            var timer = new Timer { Interval = 50 };
+            pendingDialogTimer?.Dispose();
+            var timer = pendingDialogTimer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
                 Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
@@ -82,9 +85,11 @@ namespace Dratavex.Tests
         {
             using (var form = new BillboardCreator.MainForm())
             {
-                // Mono's PictureBox throws when a second asynchronous load starts before the first ends.
-                Ctl<PictureBox>(form, "pictureBoxPreview").WaitOnLoad = true;
+                // Mono's PictureBox refuses a second asynchronous load before the first one ends.
+                bool loaded = false;
+                Ctl<PictureBox>(form, "pictureBoxPreview").LoadCompleted += (s, e) => loaded = true;
                 form.Show();
+                for (int i = 0; i < 200 && !loaded; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(10); }
                 Click(form, "newToolStripMenuItem");
 
                 Assert.Equal("NewBillboard", Ctl<TextBox>(form, "textBoxName").Text);
