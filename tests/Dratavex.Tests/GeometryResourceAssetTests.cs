@@ -11,6 +11,7 @@ using Xunit;
 
 namespace Dratavex.Tests
 {
+    [Collection("WinForms")] // forms, report and progress windows: not in parallel with the other GUI tests
     public class GeometryResourceAssetTests
     {
         [Fact]

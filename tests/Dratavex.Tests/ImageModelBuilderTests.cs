@@ -10,6 +10,7 @@ using Xunit;
 
 namespace Dratavex.Tests
 {
+    [Collection("WinForms")] // forms, report and progress windows: not in parallel with the other GUI tests
     public class ImageModelBuilderTests
     {
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
