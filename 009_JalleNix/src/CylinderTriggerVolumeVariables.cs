@@ -9,5 +9,11 @@ namespace JalleNix
 	{
 		public Variable RadiusVar;
 		public Variable HeightVar;
+
+		public CylinderTriggerVolumeVariables(Variable PositionVar, Variable RadiusVar, Variable HeightVar) : base(PositionVar)
+		{
+			this.RadiusVar = RadiusVar;
+			this.HeightVar = HeightVar;
+		}
 	}
 }

@@ -26,6 +26,15 @@ namespace JalleNix
 
         #endregion
 
+        public LogicComment(LogicDatabase logicDatabase, Point position)
+        {
+            this.logicDatabase = logicDatabase;
+            for (int i = 0; i < 4; ++i)
+                resizePoints.Add(new ResizePoint { Radius = 4 });
+            SetBounds(new CanvasPoint(position.X, position.Y), 150, 60);
+            CommentText = "Comment";
+        }
+
         #region Overriden Methods
 
         /// <summary>

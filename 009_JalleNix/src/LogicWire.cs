@@ -33,6 +33,19 @@ namespace JalleNix
             Target
         };
 
+        public LogicWire(string eventName, string actionName)
+        {
+            this.eventName = eventName;
+            this.actionName = actionName;
+        }
+
+        public LogicWire(LogicDatabase logicDatabase, LogicWireSaveData data)
+            : this(data.EventName, data.ActionName)
+        {
+            startNodeIndex = data.StartNodeIndex;
+            targetNodeIndex = data.TargetNodeIndex;
+        }
+
         /// <summary>
         /// Indices come from the position of Source and Target in the given sequence, so the save
         /// data depends on that sequence keeping the same order when it is loaded.
