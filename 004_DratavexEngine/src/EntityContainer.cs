@@ -18,13 +18,7 @@ namespace Dratavex.Engine
             {
                 unsafe
                 {
-                    List<Entity> resources = new List<Entity>();
-                    int entityCount = ResourceContainer_GetCount(GetEntityContainer());
-                    for (int index = 0; index < entityCount; ++index)
-                    {
-                        resources.Add(GetManagedReferenceFromRawEntity((dratavex.Entity *)ResourceContainer_GetAt(GetEntityContainer(), index)));
-                    }
-                    return resources;
+                    return Resource.GetAll(GetEntityContainer(), raw => GetManagedReferenceFromRawEntity((dratavex.Entity *)raw.ToPointer()));
                 }
             }
         }

@@ -25,14 +25,7 @@ namespace Dratavex.Engine
             {
                 unsafe
                 {
-                    List<EntityDefinition> resources = new List<EntityDefinition>();
-                    void* container = Module1.GetEntityDefinitionContainer();
-                    int resourceCount = NativeMethods.ResourceContainer_GetCount(container);
-                    for (int index = 0; index < resourceCount; ++index)
-                    {
-                        resources.Add(new EntityDefinition((dratavex.EntityDefinition*)NativeMethods.ResourceContainer_GetAt(container, index)));
-                    }
-                    return resources;
+                    return Resource.GetAll(Module1.GetEntityDefinitionContainer(), raw => new EntityDefinition((dratavex.EntityDefinition*)raw.ToPointer()));
                 }
             }
         }

@@ -14,14 +14,7 @@ namespace Dratavex.Engine
             {
                 unsafe
                 {
-                    List<Interaction> resources = new List<Interaction>();
-                    void* container = Module1.GetInteractionContainer();
-                    int resourceCount = NativeMethods.ResourceContainer_GetCount(container);
-                    for (int index = 0; index < resourceCount; ++index)
-                    {
-                        resources.Add(new Interaction((dratavex.Interaction*)NativeMethods.ResourceContainer_GetAt(container, index)));
-                    }
-                    return resources;
+                    return Resource.GetAll(Module1.GetInteractionContainer(), raw => new Interaction((dratavex.Interaction*)raw.ToPointer()));
                 }
             }
         }

@@ -14,14 +14,7 @@ namespace Dratavex.Engine
             {
                 unsafe
                 {
-                    List<Layout> resources = new List<Layout>();
-                    void* container = Module1.GetLayoutContainer();
-                    int resourceCount = NativeMethods.ResourceContainer_GetCount(container);
-                    for (int index = 0; index < resourceCount; ++index)
-                    {
-                        resources.Add(new Layout((dratavex.Layout*)NativeMethods.ResourceContainer_GetAt(container, index)));
-                    }
-                    return resources;
+                    return Resource.GetAll(Module1.GetLayoutContainer(), raw => new Layout((dratavex.Layout*)raw.ToPointer()));
                 }
             }
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Dratavex.Utils;
 
 namespace Dratavex.Engine
@@ -32,6 +33,21 @@ namespace Dratavex.Engine
         unsafe public string FileName
         {
             get { return new string(Module1.GetResourceFileName(resource_)); }
+        }
+
+        /// <summary>
+        /// Wraps each item the native container holds, in the container's order; a new list is
+        /// built on every call.
+        /// </summary>
+        unsafe internal static List<T> GetAll<T>(void* container, Func<IntPtr, T> wrap)
+        {
+            List<T> resources = new List<T>();
+            int resourceCount = NativeMethods.ResourceContainer_GetCount(container);
+            for (int index = 0; index < resourceCount; ++index)
+            {
+                resources.Add(wrap((IntPtr)NativeMethods.ResourceContainer_GetAt(container, index)));
+            }
+            return resources;
         }
     }
 }

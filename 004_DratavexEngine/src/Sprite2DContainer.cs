@@ -14,14 +14,7 @@ namespace Dratavex.Engine
             {
                 unsafe
                 {
-                    List<Sprite2D> resources = new List<Sprite2D>();
-                    void* container = Module1.GetSprite2DContainer();
-                    int resourceCount = NativeMethods.ResourceContainer_GetCount(container);
-                    for (int index = 0; index < resourceCount; ++index)
-                    {
-                        resources.Add(new Sprite2D((dratavex.Sprite2D*)NativeMethods.ResourceContainer_GetAt(container, index)));
-                    }
-                    return resources;
+                    return Resource.GetAll(Module1.GetSprite2DContainer(), raw => new Sprite2D((dratavex.Sprite2D*)raw.ToPointer()));
                 }
             }
         }
