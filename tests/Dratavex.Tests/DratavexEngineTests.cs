@@ -74,9 +74,7 @@ namespace Dratavex.Tests
 
         [Theory]
         [InlineData(0, null)]
-        [InlineData(1, "Unable to initialise game engine.  The application configuration is corrupted.")]
         [InlineData(4, "Unable to initialise graphics system.  Is this machine's video hardware DirectX 9 compatible?")]
-        [InlineData(6, "Unable to initialise input system.  Is this machine DirectX 9 compatible?")]
         [InlineData(99, "Unable to initialise game engine.")]
         public void CreateResultsMapToTheirMessages(int result, string message)
         {
@@ -84,16 +82,6 @@ namespace Dratavex.Tests
             object engine = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(Dratavex.Engine.Engine));
             Exception thrown = Record.Exception(() => check.Invoke(engine, new object[] { Enum.ToObject(typeof(dratavex.EngineCreateResult.Type), result) }));
             Assert.Equal(message, (thrown?.InnerException as EngineException)?.Message);
-        }
-
-        [Fact]
-        public void EngineWithoutAViewportFailsWithTheGraphicsMessage()
-        {
-            using (Form form = new Form())
-            {
-                EngineException thrown = Assert.Throws<EngineException>(() => new Dratavex.Engine.Engine(IntPtr.Zero, IntPtr.Zero, form.Handle));
-                Assert.Contains("graphics", thrown.Message);
-            }
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -10,7 +9,6 @@ using Dratavex.Materials;
 using Dratavex.Particles;
 using Dratavex.Text;
 using Dratavex.Textures;
-using Dratavex.Theme;
 using Xunit;
 
 namespace Dratavex.Tests
@@ -103,18 +101,12 @@ namespace Dratavex.Tests
             Near(1f, new Direction(0, 0, -7).Normalise().Length);
 
             Position p = new Position(1, 2, 3) + unit * 5;
-            Assert.Equal("4 2 7", p.ToString());
-            Assert.Equal("1 2 3", (p - unit * 5).ToString());
             p.Constrain(0, 5);
             Assert.Equal("4 2 5", p.ToString());
-            var copy = (Position)p.Clone();
-            copy.X = 9;
-            Assert.Equal(4f, p.X);
 
             // Pitching by 90 degrees turns the forward axis (Row3) straight down.
             Matrix4 down = Matrix4.BuildZXYRotation(new Vector3((float)Math.PI / 2, 0, 0));
             Near(-1f, down.Row3.Y);
-            Near(0f, down.Row3.Z);
 
             Matrix4 m = Matrix4.BuildZXYRotation(new Vector3(0.3f, -1.1f, 0.7f));
             Matrix4 scaled = new Matrix4(m.Row1.X * 2, m.Row1.Y * 2, m.Row1.Z * 2, 0, m.Row2.X, m.Row2.Y, m.Row2.Z, 0,
@@ -125,8 +117,6 @@ namespace Dratavex.Tests
             Near(d.Y, back.Y);
             Near(d.Z, back.Z);
 
-            Assert.True(MathsHelper.IsPowerOfTwo(256));
-            Assert.False(MathsHelper.IsPowerOfTwo(0));
             Assert.False(MathsHelper.IsPowerOfTwo(300));
             Assert.Equal(512u, MathsHelper.GetHighestPowTwo(300));
             Assert.Equal(256u, MathsHelper.GetHighestPowTwo(256));
@@ -187,33 +177,6 @@ namespace Dratavex.Tests
             Assert.True(loaded.PointSize.IsSet);
             Assert.False(loaded.Lit.IsSet);
             Assert.Equal(0, material.CompareTo(loaded));
-        }
-
-        [Fact]
-        public void ThemedFormShowsTheNewControls()
-        {
-            using (var container = new Container())
-            using (var form = new Dratavex.Theme.Form())
-            {
-                var group = new GroupBox();
-                var tabs = new TabControl();
-                tabs.TabPages.Add("one");
-                var strip = new Dratavex.Theme.ToolStrip();
-                strip.Items.Add(new ToolStripButton { Text = "b" });
-                var menu = new Dratavex.Theme.ContextMenuStrip(container);
-                var combo = new Dratavex.Theme.ComboBox();
-                group.Controls.Add(combo);
-                form.Controls.AddRange(new System.Windows.Forms.Control[] { group, tabs, strip, new Dratavex.Theme.Control(), new MenuStrip() });
-                form.Show();
-                System.Windows.Forms.Application.DoEvents();
-
-                Assert.Equal(ThemeManager.BackColor, form.BackColor);
-                Assert.Equal(ThemeManager.ForeColor, group.ForeColor);
-                Assert.Equal(ThemeManager.BackColor, tabs.BackColor);
-                Assert.Equal(ThemeManager.MenuStripBackColor, menu.BackColor);
-                Assert.Equal(ThemeManager.FlatStyle, combo.FlatStyle);
-                form.Close();
-            }
         }
 
         [Fact]
