@@ -1,0 +1,187 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Dratavex.IO;
+using JalleNix;
+using Xunit;
+
+namespace Dratavex.Tests
+{
+    /// <summary>
+    /// The layout editor driven the way its user drives it: toolbox, mouse on the canvas, menus,
+    /// property grid, and the files it opens and saves.
+    /// </summary>
+    public class LayoutEditorTests
+    {
+        static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+#if LAYOUT_EDITOR_BUILDS // the editor needs MainForm in the build; drop this #if and its #endif then
+        static List<LayoutControl> Controls(LayoutEditorForm form)
+        {
+            return Field<List<LayoutControl>>(form, "controls");
+        }
+
+        static void Mouse(LayoutEditorForm form, string action, Point at)
+        {
+            PictureBox canvas = Field<PictureBox>(form, "pictureBoxEditor");
+            typeof(Control).GetMethod("OnMouse" + action, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(canvas, new object[] { new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0) });
+        }
+
+        static void Drag(LayoutEditorForm form, int x1, int y1, int x2, int y2)
+        {
+            Mouse(form, "Down", new Point(x1, y1));
+            Mouse(form, "Move", new Point(x2, y2));
+            Mouse(form, "Up", new Point(x2, y2));
+        }
+
+        static void Draw(LayoutEditorForm form, LayoutEditorForm.ToolboxControlType tool, int x1, int y1, int x2, int y2)
+        {
+            TabPage toolbox = Field<TabPage>(form, "tabPageToolbox");
+            toolbox.Controls.OfType<RadioButton>().First(button => tool.Equals(button.Tag)).Checked = true;
+            Drag(form, x1, y1, x2, y2);
+        }
+
+        static void Click(LayoutEditorForm form, string item)
+        {
+            Field<ToolStripItem>(form, item).PerformClick();
+        }
+
+        [Fact]
+        public void OpensALayoutFileOrInteractionDataAndSavesItBack()
+        {
+            string path = Path.Combine(TestPaths.NewTempDirectory(), "Page.layout");
+            Guid imageId = Guid.NewGuid();
+            Guid textId = Guid.NewGuid();
+            LayoutFile file = new LayoutFile();
+            file.Name = "Page";
+            file.Data.LayoutControls.Add(new LayoutImageFileData(imageId, "Image1", false, new Rectangle(10, 20, 30, 40), "", true));
+            file.Data.LayoutControls.Add(new LayoutTextBoxFileData(textId, "Text1", true, new Rectangle(100, 50, 80, 20), "Hello", false,
+                new DratavexFont(DratavexFont.Type.Arial12), Color.Red, Alignment.Type.Left, Alignment.Type.Top, Justification.Type.Right));
+            file.Save(path);
+
+            using (LayoutEditorForm form = new LayoutEditorForm("Page", path, LayoutEditorForm.UserControls.Standard))
+            {
+                form.Show();
+                form.DoCommand(new ControlMoveCommand(form.GetControl(imageId), new Size(5, 6)));
+                form.Close();
+            }
+
+            LayoutFileData saved = LayoutFile.Load(path).Data;
+            Assert.Equal(new Rectangle(15, 26, 30, 40), saved.LayoutControls[0].Bounds);
+            LayoutTextBoxFileData text = (LayoutTextBoxFileData)saved.LayoutControls[1];
+            Assert.Equal(new object[] { "Hello", Justification.Type.Right, Color.Red.ToArgb(), true },
+                new object[] { text.DisplayName, text.TextJustification, text.Color.ToArgb(), text.Mandatory });
+
+            // An interaction page is edited in memory: closing writes the controls back into it.
+            using (LayoutEditorForm form = new LayoutEditorForm("Page", saved, LayoutEditorForm.UserControls.Label))
+            {
+                form.Show();
+                form.DoCommand(new ControlSendToBackCommand(Controls(form), form.GetControl(textId)));
+                form.Close();
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+            }
+            Assert.Equal(new[] { textId, imageId }, saved.LayoutControls.Select(c => c.UID));
+        }
+
+        [Fact]
+        public void ToolboxControlsAreDrawnMovedResizedOrderedClonedAndDeletedWithUndo()
+        {
+            using (LayoutEditorForm form = new LayoutEditorForm("Page", new LayoutFileData(), LayoutEditorForm.UserControls.Standard))
+            {
+                form.Show();
+                List<LayoutControl> controls = Controls(form);
+                Draw(form, LayoutEditorForm.ToolboxControlType.Image, 120, 80, 20, 20);
+                Draw(form, LayoutEditorForm.ToolboxControlType.AdvancedImage, 300, 200, 400, 230);
+                LayoutControl image = controls[0];
+                Assert.Equal(new Rectangle(20, 20, 100, 60), image.Bounds);
+                Assert.Equal(new Rectangle(300, 200, 100, 30), controls[1].Bounds);
+
+                Drag(form, 50, 50, 90, 70);     // moves the image by (40, 20)
+                Drag(form, 160, 100, 180, 110); // its bottom-right grip grows it by (20, 10)
+                Assert.Equal(new Rectangle(60, 40, 120, 70), image.Bounds);
+
+                Click(form, "contextBringToFront");
+                Assert.Same(image, controls[1]);
+                Click(form, "menuEditClone");
+                Assert.Equal(3, controls.Count);
+                Assert.Equal("Image3", controls[2].Name);
+                Click(form, "menuEditDelete");
+                Assert.Equal(2, controls.Count);
+
+                Drag(form, 5, 5, 600, 400);     // drag-selects both
+                Click(form, "menuEditDelete");
+                Assert.Empty(controls);
+
+                for (int i = 0; i < 6; i++)
+                    Click(form, "toolStripUndo");
+                Assert.Equal(new Rectangle(20, 20, 100, 60), image.Bounds);
+                Assert.Same(image, controls[0]);
+                Click(form, "toolStripRedo");
+                Assert.Equal(new Rectangle(60, 40, 100, 60), image.Bounds);
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void PropertyGridEditsAreUndoableCommands()
+        {
+            using (LayoutEditorForm form = new LayoutEditorForm("Page", new LayoutFileData(), LayoutEditorForm.UserControls.Standard))
+            {
+                form.Show();
+                Draw(form, LayoutEditorForm.ToolboxControlType.Image, 20, 20, 120, 80);
+                LayoutControl image = Controls(form)[0];
+                object data = Field<PropertyGrid>(form, "propertyGridMain").SelectedObject;
+                PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(data);
+
+                properties["Name"].SetValue(data, "Logo");
+                properties["Size"].SetValue(data, new Size(5, 200));
+                properties["StretchToFit"].SetValue(data, true);
+                Assert.Equal("Logo", image.Name);
+                Assert.Equal(new Size(10, 200), image.Size); // never below the minimum size
+                Assert.True(((LayoutImage)image).StretchToFit);
+
+                Click(form, "toolStripUndo");
+                Click(form, "toolStripUndo");
+                Assert.Equal(new Size(100, 60), image.Size);
+                Assert.False(((LayoutImage)image).StretchToFit);
+                form.Close();
+            }
+        }
+
+#endif
+
+        [Fact]
+        public void NewThemeResourceNameMustBeFreeAndSpaceFreeUnlessAllowed()
+        {
+            List<string> existing = new List<string> { "NewHUD1" };
+            using (AddThemeResourceForm form = new AddThemeResourceForm(existing, "NewHUD1", 0))
+            {
+                form.Show();
+                TextBox name = Field<TextBox>(form, "textBoxName");
+                System.Windows.Forms.Button ok = Field<System.Windows.Forms.Button>(form, "buttonOK");
+                Assert.Equal("NewHUD2", form.NewResourceName);
+                Assert.True(ok.Enabled);
+                name.Text = "My HUD";
+                Assert.False(ok.Enabled);
+                name.Text = "NewHUD1";
+                Assert.False(ok.Enabled);
+                name.Text = "";
+                Assert.False(ok.Enabled);
+            }
+            using (AddThemeResourceForm form = new AddThemeResourceForm(existing, "New Layout1", AddThemeResourceForm.AddThemeResourceFormFlags.AllowSpaces))
+            {
+                form.Show();
+                Assert.True(Field<System.Windows.Forms.Button>(form, "buttonOK").Enabled);
+            }
+        }
+    }
+}
