@@ -51,5 +51,45 @@ namespace JalleNix
                 MainForm.CurrentSceneFile.TriggerVolumeData.Add(deletionEntity.Name, triggerVolumeData);
             }
         }
+
+        /// <summary>
+        /// Undoable removal of a spline node and its spline data.
+        /// </summary>
+        class DeleteSplineCommand : BaseCommand
+        {
+            SceneGraph sceneGraph;
+            Node deletionEntity;
+            MainForm mainForm;
+
+            SplineData splineData;
+
+            public DeleteSplineCommand(SceneGraph sceneGraph, Node deletionEntity, MainForm mainForm)
+            {
+                this.sceneGraph = sceneGraph;
+                this.deletionEntity = deletionEntity;
+                this.mainForm = mainForm;
+            }
+
+            protected override void DoImpl()
+            {
+                mainForm.MarkCurrentSceneDirty(true);
+
+                sceneGraph.RemoveChild(deletionEntity);
+                sceneGraph.RebuildOctree();
+
+                splineData = MainForm.CurrentSceneFile.SplineData[deletionEntity.Name];
+                MainForm.CurrentSceneFile.SplineData.Remove(deletionEntity.Name);
+            }
+
+            protected override void UndoImpl()
+            {
+                mainForm.MarkCurrentSceneDirty(true);
+
+                sceneGraph.AddChild(deletionEntity);
+                sceneGraph.RebuildOctree();
+
+                MainForm.CurrentSceneFile.SplineData.Add(deletionEntity.Name, splineData);
+            }
+        }
     }
 }

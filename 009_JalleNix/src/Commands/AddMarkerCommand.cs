@@ -73,4 +73,64 @@ namespace JalleNix.Commands
             mainForm.MarkCurrentSceneDirty(true);
         }
     }
+
+    /// <summary>
+    /// Undoable placing of a camera: the node and a camera data entry under its name.
+    /// </summary>
+    class AddCameraCommand : BaseCommand
+    {
+        SceneGraph sceneGraph;
+        Node newEntity;
+        MainForm mainForm;
+        string cameraPathName;
+        public enum CreationMode
+        {
+            None,
+            AddToSceneGraph,
+        }
+
+        CreationMode creationMode;
+
+        public AddCameraCommand(SceneGraph sceneGraph, Node newEntity, MainForm mainForm, string cameraPathName, CreationMode creationMode)
+        {
+            this.sceneGraph = sceneGraph;
+            this.newEntity = newEntity;
+            this.mainForm = mainForm;
+            this.cameraPathName = cameraPathName;
+            this.creationMode = creationMode;
+        }
+
+        protected override void DoImpl()
+        {
+            mainForm.MarkCurrentSceneDirty(true);
+
+            if (creationMode == CreationMode.AddToSceneGraph)
+            {
+                sceneGraph.AddChild(newEntity);
+            }
+
+            sceneGraph.RebuildOctree();
+
+            // A placed camera stores the pose of its entity, which is written when the scene is
+            // saved.
+            CameraData cameraData = new CameraData(CameraData.CameraType.Tool);
+            MainForm.CurrentSceneFile.CameraData.Add(newEntity.Name, cameraData);
+
+            creationMode = CreationMode.AddToSceneGraph;
+        }
+
+        protected override void UndoImpl()
+        {
+            sceneGraph.RemoveChild(newEntity);
+            if (MainForm.CurrentSceneFile != null)
+            {
+                mainForm.ResetSelectedNodeDetails();
+            }
+
+            sceneGraph.RebuildOctree();
+
+            MainForm.CurrentSceneFile.CameraData.Remove(newEntity.Name);
+            mainForm.MarkCurrentSceneDirty(true);
+        }
+    }
 }

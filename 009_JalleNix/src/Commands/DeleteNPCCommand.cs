@@ -62,4 +62,55 @@ namespace JalleNix.Commands
 
         }
     }
+
+    /// <summary>
+    /// Undoable removal of a Selrovel character node, its display name and its character data.
+    /// </summary>
+    class DeleteSelrovelCharacterCommand : BaseCommand
+    {
+        SceneFile sceneFile;
+        SceneGraph sceneGraph;
+        Node deletionEntity;
+        MainForm mainForm;
+
+        SelrovelCharacterData deletedCharacterData;
+        LocalisedString displayNameString;
+
+        public DeleteSelrovelCharacterCommand(SceneGraph sceneGraph, SceneFile sceneFile, Node deletionEntity, MainForm mainForm)
+        {
+            this.sceneGraph = sceneGraph;
+            this.sceneFile = sceneFile;
+            this.deletionEntity = deletionEntity;
+            this.mainForm = mainForm;
+
+            deletedCharacterData = MainForm.CurrentSceneFile.SelrovelCharacterData[deletionEntity.Name];
+        }
+
+        protected override void DoImpl()
+        {
+            mainForm.MarkCurrentSceneDirty(true);
+
+            displayNameString = sceneFile.LocalisedStringTable.GetLocalisedString(deletedCharacterData.DisplayNameStringGuid);
+            sceneFile.LocalisedStringTable.RemoveLocalisedString(deletedCharacterData.DisplayNameStringGuid);
+
+            sceneGraph.RemoveChild(deletionEntity);
+            sceneGraph.RebuildOctree();
+            MainForm.CurrentSceneFile.SelrovelCharacterData.Remove(deletionEntity.Name);
+        }
+
+        protected override void UndoImpl()
+        {
+            mainForm.MarkCurrentSceneDirty(true);
+
+            sceneGraph.AddChild(deletionEntity);
+            sceneGraph.RebuildOctree();
+
+            Guid newDisplayNameStringGuid = this.sceneFile.LocalisedStringTable.AddLocalisedString(displayNameString);
+
+            deletedCharacterData = new SelrovelCharacterData(deletedCharacterData.CharacterFilePath, newDisplayNameStringGuid,
+                deletedCharacterData.IsCollidable, deletedCharacterData.IsVisible, deletedCharacterData.RadarDisplay, deletedCharacterData.InteractionDistance);
+
+            MainForm.CurrentSceneFile.SelrovelCharacterData.Add(deletionEntity.Name, deletedCharacterData);
+        }
+    }
 }
