@@ -319,7 +319,7 @@ namespace JalleNix
                                 {
                                     currentSplineEntity = EntityContainer.CreateSplineEntity((string)entityConstructionData.EntityName);
 
-                                    currentSplineEntity.AssetName = splineAssetName;
+                                    AssignModelToRenderableEntity(currentSplineEntity, splineAssetName);
 
                                     AssignGeometryToRenderableEntity(currentSplineEntity, splineAssetName);
 
