@@ -10,6 +10,10 @@ namespace Dratavex.IO {
 	[Serializable]
 	public class LayoutLabelSlotFileData : LayoutControlFileData, ISerializable {
 		#region Constructor
+		public LayoutLabelSlotFileData(Guid uid, string name, bool mandatory, System.Drawing.Rectangle bounds, string imagePathName)
+			: base(uid, name, mandatory, bounds) {
+			this.imagePathName = imagePathName;
+		}
 		#endregion
 
 		#region ISerializable implementation

@@ -6,6 +6,12 @@ namespace JalleNix
 {
 	public class StringTable
 	{
+		public StringTable( string stringIDPrefix )
+		{
+			this.stringIDPrefix = stringIDPrefix;
+			map = new Dictionary<string, string>();
+		}
+
 		public Dictionary<string, string> StringMap { get { return map; } }
 
 		public void UpdateValue( string key, string value )

@@ -20,6 +20,11 @@ namespace JalleNix
             // The name is sanitised once here, so Name always returns the identifier form.
             this.name = CreateValidIdentifier(name);
         }
+        /// <summary>
+        /// The metadata the variable was declared with; entry 1 is "Callback" when a spline-end
+        /// variable calls back. Nothing in the tool sets it, so both entries stay empty.
+        /// </summary>
+        public string[] OriginalMetaData = new string[] { "", "" };
         public string Name
         {
             get
