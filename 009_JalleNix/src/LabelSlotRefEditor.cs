@@ -1,4 +1,3 @@
-#if LAYOUT_EDITOR_BUILDS // the layout editor needs MainForm in the build; drop this #if and the #endif at the end then
 using System;
 using System.Drawing.Design;
 using System.Windows.Forms;
@@ -34,4 +33,3 @@ namespace JalleNix
         }
     }
 }
-#endif

@@ -1,4 +1,3 @@
-#if LAYOUT_EDITOR_BUILDS // the layout editor needs MainForm in the build; drop this #if and the #endif at the end then
 using System.Drawing.Design;
 using System.ComponentModel;
 using Dratavex.Utils;
@@ -63,4 +62,3 @@ namespace JalleNix
         }
     }
 }
-#endif

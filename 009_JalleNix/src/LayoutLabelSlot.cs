@@ -1,4 +1,3 @@
-#if LAYOUT_EDITOR_BUILDS // the layout editor needs MainForm in the build; drop this #if and the #endif at the end then
 namespace JalleNix
 {
     using System;
@@ -111,4 +110,3 @@ namespace JalleNix
         }
     }
 }
-#endif

@@ -1,0 +1,239 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
+using Dratavex.IO;
+using JalleNix;
+using TalraTec;
+using Xunit;
+using Control = System.Windows.Forms.Control;
+
+namespace Dratavex.Tests
+{
+    public class LogicEditorTests
+    {
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+
+        // Records the summaries of the errors a validator reports.
+        class Errors : RealProxy
+        {
+            public readonly List<string> Summaries = new List<string>();
+            public Errors() : base(typeof(Dratavex.Error.IReport)) { }
+            public Dratavex.Error.IReport Report { get { return (Dratavex.Error.IReport)GetTransparentProxy(); } }
+            public override IMessage Invoke(IMessage msg)
+            {
+                IMethodCallMessage call = (IMethodCallMessage)msg;
+                if (call.MethodName == "AddError") Summaries.Add((string)call.Args[0]);
+                return new ReturnMessage(null, null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        // MainForm stands behind the licence check, so the logic is given the managers MainForm
+        // would hand it without building the whole window.
+        static LogicDatabase NewDatabase()
+        {
+            MainForm mainForm = (MainForm)FormatterServices.GetUninitializedObject(typeof(MainForm));
+            GC.SuppressFinalize(mainForm);
+            NodeColourManager colours = new NodeColourManager();
+            typeof(MainForm).GetField("nodeColourManager", Any).SetValue(mainForm, colours);
+            typeof(MainForm).GetField("interactionManager", Any).SetValue(mainForm, new InteractionManager());
+            typeof(MainForm).GetField("theMainForm", Any).SetValue(null, mainForm);
+            return new LogicDatabase(mainForm.InteractionManager, colours, LogicData.Context.RootLogic);
+        }
+
+        static T Add<T>(LogicDatabase database, int x, string name) where T : LogicNode
+        {
+            T node = (T)Activator.CreateInstance(typeof(T), database, new Point(x, 0), name);
+            database.AddNode(node);
+            return node;
+        }
+
+        static LogicWire Wire(LogicDatabase database, LogicNode source, string eventName, LogicNode target, string actionName)
+        {
+            LogicWire wire = new LogicWire(eventName, actionName);
+            database.AddWire(wire, source.GetAnyCreationMarker(), target.GetAnyCreationMarker());
+            return wire;
+        }
+
+        static T Find<T>(Control parent) where T : Control
+        {
+            foreach (Control control in parent.Controls)
+            {
+                if (control is T) return (T)control;
+                T inner = Find<T>(control);
+                if (inner != null) return inner;
+            }
+            return null;
+        }
+
+        // Job 1: the editor shows the scene's logic, paints it and finds a node by going into its group.
+        [Fact]
+        public void EditorShowsTheSceneGraphAndFindsANodeInsideAGroup()
+        {
+            LogicDatabase database = NewDatabase();
+            LogicStartNode start = Add<LogicStartNode>(database, 0, "Start");
+            LogicGroupNode group = Add<LogicGroupNode>(database, 300, "Group 1");
+            Wire(database, start, "OnStart", group, "StartGroup");
+            database.AddComment(new LogicComment(database, new Point(0, 200)));
+            TimerNode timer = Add<TimerNode>(group.DataManager, 0, "Timer 1");
+
+            using (LogicEditorForm editor = new LogicEditorForm(database))
+            {
+                editor.Show();
+                AuthoringToolLogicControl control = Find<AuthoringToolLogicControl>(editor);
+                Assert.Same(database, control.Canvas);
+                using (Bitmap bitmap = new Bitmap(control.Width, control.Height))
+                    control.DrawToBitmap(bitmap, new Rectangle(Point.Empty, control.Size));
+
+                Assert.True(editor.FindLogicNode(timer));
+                Assert.Same(group.DataManager, control.Canvas);
+                Assert.Equal(1, editor.CurrentLogicLevel);
+                Assert.Equal(new Node[] { timer }, editor.SelectedNodes);
+
+                editor.GotoRootLogic();
+                Assert.Same(database, control.Canvas);
+                Assert.False(editor.FindLogicNode(new PassThruNode(database, Point.Empty, "Elsewhere")));
+            }
+        }
+
+        // Job 2: every node the new-node window offers can be created; wires survive a scene
+        // save and load, and a removed wire stays removed.
+        [Fact]
+        public void NodesOfEveryFamilyAreCreatedAndWiresSurviveASceneRoundTrip()
+        {
+            LogicDatabase database = NewDatabase();
+            using (LogicEditorForm editor = new LogicEditorForm(database))
+            {
+                foreach (Type type in typeof(LogicNode).Assembly.GetTypes())
+                {
+                    if (!type.IsSubclassOf(typeof(LogicNode)) || LogicNode.GetAvailability(type) == LogicNode.Availability.Deprecated)
+                        continue;
+                    editor.CreateNewNode(type.GetConstructor(new[] { typeof(LogicDatabase), typeof(Point), typeof(string) }), new CanvasPoint(0, 0));
+                }
+            }
+            Assert.True(database.NodeCount > 50);
+
+            LogicStartNode start = Add<LogicStartNode>(database, 0, "Start");
+            TimerNode timer = Add<TimerNode>(database, 200, "Timer");
+            PassThruNode pass = Add<PassThruNode>(database, 400, "Pass");
+            Wire(database, start, "OnStart", timer, "Start");
+            LogicWire removed = Wire(database, timer, "OnTimeout", pass, "Pass");
+            database.RemoveWire(removed);
+            Wire(database, timer, "OnTimeout", pass, "Pass");
+            database.AddComment(new LogicComment(database, new Point(5, 6)));
+
+            string dir = TestPaths.NewTempDirectory();
+            SceneFile scene = new SceneFile(Guid.NewGuid(), Path.Combine(dir, "one.scene"), "room.environment", "hero.character");
+            SceneFileUpdater.UpdateSceneFileLogic(scene, database);
+            scene.Save(scene.PathName);
+            SceneFile back = SceneFile.Load(scene.PathName, null, null, null, null, null, null, null, null, null);
+
+            Canvas canvas = LogicDatabase.CreateCanvasFromSaveData(NewDatabase(), back.NodeData, back.WireData, back.CommentData);
+            Assert.Equal(database.NodeCount, canvas.NodeCount);
+            Assert.Equal(1, canvas.CommentCount);
+            List<string> wires = new List<string>();
+            foreach (LogicWire wire in canvas.Wires)
+                wires.Add(((LogicNode)wire.Source).Name + "." + wire.EventName + ">" + ((LogicNode)wire.Target).Name + "." + wire.ActionName);
+            Assert.Equal(new[] { "Start.OnStart>Timer.Start", "Timer.OnTimeout>Pass.Pass" }, wires);
+        }
+
+        // Job 2: the validator flags a node whose variable was never chosen.
+        [Fact]
+        public void ValidatorFlagsANodeWithoutItsVariable()
+        {
+            LogicDatabase database = NewDatabase();
+            VariableSetNode node = Add<VariableSetNode>(database, 0, "Set");
+            Errors errors = new Errors();
+            Assert.False(node.Validate(JourneyExporter.Platform.Standalone, "Scene1", errors.Report));
+            Assert.Equal(new[] { "Scene \"Scene1\" - variable property set to {None}" }, errors.Summaries);
+        }
+
+        // Job 3: a property edited through its form keeps the value only when OK is pressed.
+        [Fact]
+        public void FloatPropertyFormStoresTheValueOnOkOnly()
+        {
+            FloatProperty property = new FloatProperty("Duration", 1f, 0f, 10f);
+            foreach (bool ok in new[] { false, true })
+            {
+                using (FloatPropertyForm form = new FloatPropertyForm(property))
+                {
+                    form.Show();
+                    Find<Dratavex.Forms.DratavexNumericTextBox>(form).Text = "2.50";
+                    if (ok) ((Button)form.AcceptButton).PerformClick();
+                    Assert.Equal(ok ? 2.5f : 1f, property.Value);
+                }
+            }
+        }
+
+        // Job 4: a template saved from nodes loads back with its wire and comment.
+        [Fact]
+        public void LogicTemplateRoundTripKeepsNodesWiresAndComments()
+        {
+            LogicDatabase database = NewDatabase();
+            TimerNode timer = Add<TimerNode>(database, 0, "Timer");
+            PassThruNode pass = Add<PassThruNode>(database, 100, "Pass");
+            LogicWire wire = Wire(database, timer, "OnTimeout", pass, "Pass");
+
+            LogicTemplateFile file = new LogicTemplateFile();
+            file.Data.Name = "Delay";
+            foreach (LogicNode node in database.Nodes)
+                file.Data.Nodes.Add(node.BuildSaveData(database.Wires));
+            file.Data.Wires.Add(wire.BuildSaveData(database.Nodes));
+            file.Data.Comments.Add(new LogicComment(database, new Point(1, 2)).BuildSaveData());
+            string path = Path.Combine(TestPaths.NewTempDirectory(), "Delay.logic");
+            file.Save(path);
+
+            LogicTemplateFile back = LogicTemplateFile.Load(path);
+            Canvas canvas = LogicDatabase.CreateCanvasFromSaveData(database, back.Data.Nodes, back.Data.Wires, back.Data.Comments, false);
+            Assert.Equal("Delay", back.Data.Name);
+            Assert.Equal(2, canvas.NodeCount);
+            Assert.Equal(1, canvas.CommentCount);
+            LogicWire pasted = (LogicWire)canvas.WireAtIndex(0);
+            Assert.Equal("Timer", ((LogicNode)pasted.Source).Name);
+            Assert.Equal("OnTimeout", pasted.EventName);
+        }
+
+        // Job 5: a new variable needs a letter first, letters and digits only, and an unused name.
+        [Fact]
+        public void CreateVariableFormRefusesInvalidAndTakenNames()
+        {
+            List<LogicVariableData.VariableType> types = new List<LogicVariableData.VariableType> { LogicVariableData.VariableType.WholeNumber };
+            using (CreateVariableForm form = new CreateVariableForm(new List<string> { "score" }, types))
+            {
+                form.Show();
+                Dratavex.Theme.TextBox name = Find<Dratavex.Theme.TextBox>(form);
+                Button ok = (Button)form.AcceptButton;
+                foreach (string bad in new[] { "", "1st", "my var", "score" })
+                {
+                    name.Text = bad;
+                    Assert.False(ok.Enabled, bad);
+                }
+                name.Text = "lives2";
+                Assert.True(ok.Enabled);
+                Assert.Equal(LogicVariableData.ContextType.Scene, form.NewVariableContext);
+            }
+        }
+
+        // The export follows wires: the start event runs the pass-through, whose event runs the
+        // print.
+        [Fact]
+        public void ExportResolvesWiredEventsIntoTheTargetScript()
+        {
+            LogicDatabase database = NewDatabase();
+            LogicStartNode start = Add<LogicStartNode>(database, 0, "Start");
+            PassThruNode pass = Add<PassThruNode>(database, 100, "Pass");
+            DebugTextNode print = Add<DebugTextNode>(database, 200, "Print");
+            Wire(database, start, "OnStart", pass, "Pass");
+            Wire(database, pass, "OnThru", print, "Output");
+
+            ScriptItemCollection items = start.GetActionScriptItems(JourneyExporter.Platform.Standalone, "LogicStart", null, database);
+            items.Resolve(JourneyExporter.Platform.Standalone, null, database);
+            Assert.Equal("\tPrint( \"\" )\r\n\r\n", items.ToString());
+        }
+    }
+}
