@@ -21,10 +21,12 @@ namespace JalleNix
 		//
 		public NodeColourManager()
 		{
+			// The families share the colour wheel evenly, one hue each (in degrees, below 360).
 			familyColourData = new Dictionary<NodeFamily.Type, NodeFamilyColourData>();
-			foreach( NodeFamily.Type familyType in Enum.GetValues( typeof( NodeFamily.Type ) ) )
+			Array familyTypes = Enum.GetValues( typeof( NodeFamily.Type ) );
+			foreach( NodeFamily.Type familyType in familyTypes )
 			{
-				familyColourData[ familyType ] = new NodeFamilyColourData { Nodes = new List<string>() };
+				familyColourData[ familyType ] = new NodeFamilyColourData { Hue = 360.0 * familyColourData.Count / familyTypes.Length, Nodes = new List<string>() };
 			}
 
 			// Each family lists its node type names in order, so every node type gets its own shade.

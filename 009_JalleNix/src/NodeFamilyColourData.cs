@@ -3,8 +3,7 @@ using System.Collections.Generic;
 namespace JalleNix
 {
     /// <summary>
-    /// Holds a hue and the node list for one node family. The hue has no setter, so it stays at its
-    /// field value unless set inside the class.
+    /// Holds a hue and the node list for one node family.
     /// </summary>
     class NodeFamilyColourData
     {
@@ -12,6 +11,7 @@ namespace JalleNix
         public double Hue
         {
             get { return hue; }
+            set { hue = value; }
         }
 
         private List<string> nodes;
