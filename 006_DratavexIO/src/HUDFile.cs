@@ -8,7 +8,7 @@ namespace Dratavex.IO
 	public class HUDFile
 	{
 		string name;
-		HUDFileData data;
+		HUDFileData data = new HUDFileData();
 		static string FileID = "HUDFile";
 
 		public static HUDFile Load(string pathName)

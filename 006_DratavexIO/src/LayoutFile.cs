@@ -56,6 +56,6 @@ namespace Dratavex.IO
         private static string FileID = "LayoutFile";
 
         private string name;
-        private LayoutFileData data;
+        private LayoutFileData data = new LayoutFileData();
     }
 }

@@ -11,7 +11,7 @@ namespace Dratavex.IO
     public class LoadingScreenFile
     {
         private string name;
-        private LoadingScreenFileData data;
+        private LoadingScreenFileData data = new LoadingScreenFileData();
 
         private static string FileID = "LoadingScreenFile";
 

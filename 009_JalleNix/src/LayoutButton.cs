@@ -22,7 +22,7 @@ namespace JalleNix
         {
             // A new button shows the common dialog-box button art, which every publish ships,
             // until an image is chosen for it.
-            imagePathName = Application.StartupPath + "\\Textures\\Common\\DialogBoxes\\ButtonBackground2.dds";
+            imagePathName = Path.Combine(Application.StartupPath, "Textures", "Common", "DialogBoxes", "ButtonBackground2.dds");
             highlightedImagePathName = Application.StartupPath + "\\Textures\\Common\\DialogBoxes\\ButtonHighlightBackground2.dds";
             if (File.Exists(imagePathName))
                 image = Dratavex.Textures.ImageConverter.ConvertDDSToBitmap(imagePathName);

@@ -54,7 +54,7 @@ namespace Dratavex.Tests
             Field<ToolStripItem>(form, item).PerformClick();
         }
 
-        [Fact(Skip = "until 006's new LayoutFile() creates its Data, which saving a layout needs")]
+        [Fact]
         public void OpensALayoutFileOrInteractionDataAndSavesItBack()
         {
             string path = Path.Combine(TestPaths.NewTempDirectory(), "Page.layout");
