@@ -1,9 +1,14 @@
 using System;
+using System.IO;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.Windows.Forms;
 using Dratavex.Engine;
+using Dratavex.IO;
 using Dratavex.Maths;
+using Dratavex.Utils;
 using JalleNix;
+using JalleNix.Commands;
 using Xunit;
 
 namespace Dratavex.Tests
@@ -29,6 +34,63 @@ namespace Dratavex.Tests
         static T Field<T>(object owner, string name)
         {
             return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+        }
+
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
+
+        // MainForm stands behind the licence check: the commands get the main window with the
+        // journey and scene it would have open.
+        static MainForm NewMainForm(LearningJourneyFile journey, SceneFile scene)
+        {
+            MainForm mainForm = (MainForm)FormatterServices.GetUninitializedObject(typeof(MainForm));
+            GC.SuppressFinalize(mainForm);
+            typeof(MainForm).GetField("theMainForm", Any).SetValue(null, mainForm);
+            typeof(MainForm).GetField("currentJourneyFile", Any).SetValue(null, journey);
+            typeof(MainForm).GetField("currentSceneFile", Any).SetValue(null, scene);
+            typeof(MainForm).GetField("journeyTreeNode", Any).SetValue(mainForm, new TreeNode());
+            return mainForm;
+        }
+
+        // Place an object, move and rotate it with undo and redo, save the scene and read the
+        // transform back; delete it and undo brings it back with its texts.
+        [Fact]
+        public void PlacedObjectIsMovedUndoneRedoneSavedAndRestoredAfterDelete()
+        {
+            WithWorld(world =>
+            {
+                string dir = TestPaths.NewTempDirectory();
+                LearningJourneyFile journey = new LearningJourneyFile(Path.Combine(dir, "J.journey"), Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty);
+                SceneFile scene = new SceneFile(journey.CurrentLocaleGuid, Path.Combine(dir, "S.scene"), "Environments\\E.compiledenvironment", "Characters\\P.compiledcharacter");
+                MainForm mainForm = NewMainForm(journey, scene);
+                CommandManager commands = new CommandManager();
+
+                RenderableEntity crate = EntityContainer.CreateInteractionEntity("Crate1");
+                EntityConstructionData data = new EntityConstructionData(crate, "Crate", "Objects\\crate.compiledobject", "A crate", "Crate", false, true, true, "None", Guid.Empty, 100f);
+                commands.DoCommand(new AddObjectCommand(world.SceneGraph, mainForm, journey, scene, data, AddObjectCommand.CreationMode.AddToSceneGraph));
+                Assert.Equal("Crate1", world.SceneGraph.Children[0].Name);
+                Assert.True(scene.IsDirty);
+
+                commands.DoCommand(new MoveCommand(world.SceneGraph, crate, mainForm, new Direction(1f, 2f, 3f)));
+                commands.DoCommand(new TransformCommand(world.SceneGraph, crate, mainForm, new Direction(1f, 0f, 0f), new Vector3(0f, 90f, 0f), new Vector3(1f, 1f, 1f)));
+                commands.Undo();
+                Assert.Equal("1 2 3", crate.Translation.ToString());
+                Assert.Equal(0f, crate.Rotation.Y);
+                commands.Redo();
+
+                SceneFileUpdater.UpdateEntityPositions(scene);
+                scene.Save(scene.PathName);
+                ObjectData saved = SceneFile.Load(scene.PathName, null, null, null, null, null, null, null, null, null).ObjectData["Crate1"];
+                Assert.Equal("2 2 3", saved.Translation.ToString());
+                Assert.Equal(90f, saved.RotationAngles.Y);
+                Assert.Equal(2f, saved.Scale.X);
+
+                commands.DoCommand(new DeleteObjectCommand(world.SceneGraph, scene, crate, mainForm));
+                Assert.Empty(scene.ObjectData);
+                Assert.Empty(world.SceneGraph.Children);
+                commands.Undo();
+                Assert.Equal("Crate", scene.LocalisedStringTable.GetLocaleString(scene.ObjectData["Crate1"].DisplayNameStringGuid, journey.CurrentLocaleGuid));
+                Assert.Equal("Crate1", world.SceneGraph.Children[0].Name);
+            });
         }
 
         // Zooming in stops one unit short of the point looked at; only the pivot camera flies.
