@@ -45,6 +45,40 @@ namespace Dratavex.Tests
             }
         }
 
+        static object Call(object owner, string name, params object[] args)
+        {
+            return owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, args);
+        }
+
+        // Journey properties, CSV export then import: a text changed in the CSV comes back into the
+        // scene's string table under its locale.
+        [Fact]
+        public void SceneTextChangedInTheExportedCsvIsImportedBack()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            LearningJourneyFile journey = NewJourney(Path.Combine(dir, "J.journey"));
+            SceneFile scene = new SceneFile(journey.CurrentLocaleGuid, Path.Combine(dir, "S.scene"), "Environments\\E.compiledenvironment", "Characters\\P.compiledcharacter");
+            Guid playerName = scene.PlayerCharacterData.PlayerNameStringGuid;
+            scene.LocalisedStringTable.SetLocaleString(playerName, journey.CurrentLocaleGuid, "Player");
+            string csv = Path.Combine(dir, "texts.csv");
+
+            using (JourneyPropertiesForm form = new JourneyPropertiesForm(journey, null))
+            {
+                form.GetType().GetField("locales", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, journey.Locales);
+                List<Dratavex.Utils.CSVParser.CSVRow> rows = new List<Dratavex.Utils.CSVParser.CSVRow>();
+                Call(form, "AddJourneyRows", rows);
+                Call(form, "AddSceneRows", rows, scene);
+                Dratavex.Utils.CSVParser.ExportCSV(csv, rows);
+
+                File.WriteAllText(csv, File.ReadAllText(csv).Replace(",Player\r\n", ",Alex\r\n"));
+                rows = Dratavex.Utils.CSVParser.ImportCSV(csv);
+                Call(form, "ImportJourneyText", rows);
+                Call(form, "ImportSceneText", rows, scene);
+            }
+
+            Assert.Equal("Alex", scene.LocalisedStringTable.GetLocaleString(playerName, journey.CurrentLocaleGuid));
+        }
+
         // Tool options: OK stores the ticked options in the settings; Cancel leaves them.
         [Fact]
         public void ToolOptionsAreStoredOnOkOnly()
