@@ -79,6 +79,24 @@ namespace Dratavex.Tests
             Assert.Equal("Alex", scene.LocalisedStringTable.GetLocaleString(playerName, journey.CurrentLocaleGuid));
         }
 
+        // Checking a scene: each missing file is reported once, however many entries use it.
+        [Fact]
+        public void SceneCheckReportsEachMissingFileOnce()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            LearningJourneyFile journey = NewJourney(Path.Combine(dir, "J.journey"));
+            SceneFile scene = new SceneFile(journey.CurrentLocaleGuid, Path.Combine(dir, "S.scene"), "Environments\\Gone.compiledenvironment", "Characters\\Gone.compiledcharacter");
+            scene.NPCData.Add("Guard1", new NPCData("Characters\\Gone.compiledcharacter", Guid.NewGuid(), true, true, "None", 100f));
+            scene.NPCData.Add("Guard2", new NPCData("Characters\\Gone.compiledcharacter", Guid.NewGuid(), true, true, "None", 100f));
+
+            List<BrokenSceneDependency> broken;
+            Assert.False(SceneDependencyChecker.CheckDependencies(scene, out broken));
+
+            Assert.Equal(2, broken.Count);
+            Assert.Same(scene.PlayerCharacterData, broken[0].Data);
+            Assert.Same(scene.EnvironmentData, broken[1].Data);
+        }
+
         // Tool options: OK stores the ticked options in the settings; Cancel leaves them.
         [Fact]
         public void ToolOptionsAreStoredOnOkOnly()
