@@ -61,35 +61,47 @@ namespace Dratavex.Tests
                 string dir = TestPaths.NewTempDirectory();
                 LearningJourneyFile journey = new LearningJourneyFile(Path.Combine(dir, "J.journey"), Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty);
                 SceneFile scene = new SceneFile(journey.CurrentLocaleGuid, Path.Combine(dir, "S.scene"), "Environments\\E.compiledenvironment", "Characters\\P.compiledcharacter");
-                MainForm mainForm = NewMainForm(journey, scene);
-                CommandManager commands = new CommandManager();
+                try
+                {
+                    MainForm mainForm = NewMainForm(journey, scene);
+                    CommandManager commands = new CommandManager();
 
-                RenderableEntity crate = EntityContainer.CreateInteractionEntity("Crate1");
-                EntityConstructionData data = new EntityConstructionData(crate, "Crate", "Objects\\crate.compiledobject", "A crate", "Crate", false, true, true, "None", Guid.Empty, 100f);
-                commands.DoCommand(new AddObjectCommand(world.SceneGraph, mainForm, journey, scene, data, AddObjectCommand.CreationMode.AddToSceneGraph));
-                Assert.Equal("Crate1", world.SceneGraph.Children[0].Name);
-                Assert.True(scene.IsDirty);
+                    RenderableEntity crate = EntityContainer.CreateInteractionEntity("Crate1");
+                    EntityConstructionData data = new EntityConstructionData(crate, "Crate", "Objects\\crate.compiledobject", "A crate", "Crate", false, true, true, "None", Guid.Empty, 100f);
+                    commands.DoCommand(new AddObjectCommand(world.SceneGraph, mainForm, journey, scene, data, AddObjectCommand.CreationMode.AddToSceneGraph));
+                    Assert.Equal("Crate1", world.SceneGraph.Children[0].Name);
+                    Assert.True(scene.IsDirty);
 
-                commands.DoCommand(new MoveCommand(world.SceneGraph, crate, mainForm, new Direction(1f, 2f, 3f)));
-                commands.DoCommand(new TransformCommand(world.SceneGraph, crate, mainForm, new Direction(1f, 0f, 0f), new Vector3(0f, 90f, 0f), new Vector3(1f, 1f, 1f)));
-                commands.Undo();
-                Assert.Equal("1 2 3", crate.Translation.ToString());
-                Assert.Equal(0f, crate.Rotation.Y);
-                commands.Redo();
+                    commands.DoCommand(new MoveCommand(world.SceneGraph, crate, mainForm, new Direction(1f, 2f, 3f)));
+                    commands.DoCommand(new TransformCommand(world.SceneGraph, crate, mainForm, new Direction(1f, 0f, 0f), new Vector3(0f, 90f, 0f), new Vector3(1f, 1f, 1f)));
+                    commands.Undo();
+                    Assert.Equal("1 2 3", crate.Translation.ToString());
+                    Assert.Equal(0f, crate.Rotation.Y);
+                    commands.Redo();
 
-                SceneFileUpdater.UpdateEntityPositions(scene);
-                scene.Save(scene.PathName);
-                ObjectData saved = SceneFile.Load(scene.PathName, null, null, null, null, null, null, null, null, null).ObjectData["Crate1"];
-                Assert.Equal("2 2 3", saved.Translation.ToString());
-                Assert.Equal(90f, saved.RotationAngles.Y);
-                Assert.Equal(2f, saved.Scale.X);
+                    SceneFileUpdater.UpdateEntityPositions(scene);
+                    scene.Save(scene.PathName);
+                    ObjectData saved = SceneFile.Load(scene.PathName, null, null, null, null, null, null, null, null, null).ObjectData["Crate1"];
+                    Assert.Equal("2 2 3", saved.Translation.ToString());
+                    Assert.Equal(90f, saved.RotationAngles.Y);
+                    Assert.Equal(2f, saved.Scale.X);
 
-                commands.DoCommand(new DeleteObjectCommand(world.SceneGraph, scene, crate, mainForm));
-                Assert.Empty(scene.ObjectData);
-                Assert.Empty(world.SceneGraph.Children);
-                commands.Undo();
-                Assert.Equal("Crate", scene.LocalisedStringTable.GetLocaleString(scene.ObjectData["Crate1"].DisplayNameStringGuid, journey.CurrentLocaleGuid));
-                Assert.Equal("Crate1", world.SceneGraph.Children[0].Name);
+                    commands.DoCommand(new DeleteObjectCommand(world.SceneGraph, scene, crate, mainForm));
+                    Assert.Empty(scene.ObjectData);
+                    Assert.Empty(world.SceneGraph.Children);
+                    commands.Undo();
+                    Assert.Equal("Crate", scene.LocalisedStringTable.GetLocaleString(scene.ObjectData["Crate1"].DisplayNameStringGuid, journey.CurrentLocaleGuid));
+                    Assert.Equal("Crate1", world.SceneGraph.Children[0].Name);
+                }
+                finally
+                {
+                    // The open journey and scene are the main window's statics; later tests start
+                    // with none open.
+                    foreach (string name in new string[] { "theMainForm", "currentJourneyFile", "currentSceneFile" })
+                    {
+                        typeof(MainForm).GetField(name, Any).SetValue(null, null);
+                    }
+                }
             });
         }
 
