@@ -26,6 +26,7 @@ namespace JalleNix
         {
             InitializeComponent();
             this.property = property;
+            this.scriptKeys = new Dictionary<string, CScriptKeyboard.KeyboardKey>();
         }
 
         private System.ComponentModel.IContainer components;

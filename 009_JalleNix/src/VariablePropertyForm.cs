@@ -22,6 +22,7 @@ namespace JalleNix
         private bool resetAllowed;
 
         private bool wasReset = false;
+        private LogicVariableData selectedVariable;
 
         /// <summary>
         /// Clean up any resources being used.
@@ -165,10 +166,9 @@ namespace JalleNix
         {
             get
             {
-                // This throws when no node is selected. It also fails the cast when a type root is
-                // selected, whose Tag is a VariableType. Read it only after OK, which ValidateForm
-                // enables only for variable nodes.
-                return (LogicVariableData)treeViewVariables.SelectedNode.Tag;
+                // Taken from the tree when OK is pressed, as the tree may lose its selection once the
+                // dialog closes. OK is enabled by ValidateForm only for variable nodes.
+                return selectedVariable;
             }
         }
 
@@ -290,6 +290,7 @@ namespace JalleNix
         /// </summary>
         private void OnOK(object sender, EventArgs e)
         {
+            selectedVariable = (LogicVariableData)treeViewVariables.SelectedNode.Tag;
             this.DialogResult = DialogResult.OK;
         }
 

@@ -170,6 +170,74 @@ namespace Dratavex.Tests
             }
         }
 
+        // Job 2: each node family is drawn in its own hue.
+        [Fact]
+        public void NodeFamiliesGetDifferentColours()
+        {
+            NodeColourManager colours = new NodeColourManager();
+            List<Color> seen = new List<Color>();
+            foreach (NodeFamily.Type family in Enum.GetValues(typeof(NodeFamily.Type)))
+            {
+                Assert.DoesNotContain(colours.GetNodeFamilyColour(family), seen);
+                seen.Add(colours.GetNodeFamilyColour(family));
+            }
+        }
+
+        // Job 3: the key form lists the script keys and stores the one picked.
+        [Fact]
+        public void KeyPropertyFormStoresThePickedKey()
+        {
+            KeyProperty property = new KeyProperty("Key", Dratavex.IO.CScriptKeyboard.KeyboardKey.None);
+            using (KeyPropertyForm form = new KeyPropertyForm(property))
+            {
+                form.Show();
+                Dratavex.Theme.ComboBox keys = Find<Dratavex.Theme.ComboBox>(form);
+                keys.SelectedIndex = 0;
+                ((Button)form.AcceptButton).PerformClick();
+                Assert.Equal(keys.Text, property.ToString());
+            }
+        }
+
+        // Job 5: the variable picked in the variable form is stored once the dialog has closed.
+        [Fact]
+        public void VariablePropertyKeepsTheVariablePickedInItsForm()
+        {
+            LogicDatabase database = NewDatabase();
+            typeof(MainForm).GetField("logicDatabase", Any).SetValue(MainForm.TheMainForm, database);
+            string dir = TestPaths.NewTempDirectory();
+            LearningJourneyFile journey = new LearningJourneyFile(Path.Combine(dir, "j.journey"), Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty);
+            SceneFile scene = new SceneFile(Guid.Empty, Path.Combine(dir, "one.scene"), "room.environment", "hero.character");
+            scene.LogicVariables.Add(new LogicVariableData(LogicVariableData.ContextType.Scene, "lives", LogicVariableData.VariableType.WholeNumber));
+            typeof(MainForm).GetField("currentJourneyFile", Any).SetValue(null, journey);
+            typeof(MainForm).GetField("currentSceneFile", Any).SetValue(null, scene);
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms)
+                {
+                    TreeView tree = Find<TreeView>(form);
+                    if (!(form is VariablePropertyForm) || tree.Nodes.Count == 0) continue;
+                    timer.Stop();
+                    tree.SelectedNode = tree.Nodes[0].Nodes[0];
+                    ((Button)form.AcceptButton).PerformClick();
+                    return;
+                }
+            };
+            try
+            {
+                VariableProperty property = new VariableProperty("Variable", VariableProperty.AllowedTypes.WholeNumbersOnly);
+                timer.Start();
+                Assert.Equal(DialogResult.OK, property.Edit());
+                Assert.Equal("lives", property.VariableName);
+            }
+            finally
+            {
+                timer.Dispose();
+                typeof(MainForm).GetField("currentJourneyFile", Any).SetValue(null, null);
+                typeof(MainForm).GetField("currentSceneFile", Any).SetValue(null, null);
+            }
+        }
+
         // Job 4: a template saved from nodes loads back with its wire and comment.
         [Fact]
         public void LogicTemplateRoundTripKeepsNodesWiresAndComments()
