@@ -13,6 +13,7 @@ namespace JalleNix
   class AuthoringToolLogicControl : TalraTec.Control
   {
     private Image binImage;
+    private Wire draggedWire;
 
     /// <summary>
     /// Will prompt the user for the event and the action that join the source and target nodes with a wire
@@ -163,6 +164,33 @@ namespace JalleNix
         // The image is scaled to the same square as the grey disc so it sits exactly over it.
         g.DrawImage(this.BinImage, this.BinPoint.X - this.BinRadius, this.BinPoint.Y - this.BinRadius, diameter, diameter);
       }
+    }
+
+    /// <summary>
+    /// Remember the wire whose end is picked up, so that it can be dropped on the bin
+    /// </summary>
+    protected override void OnMouseDown(MouseEventArgs e)
+    {
+      CanvasPoint mouse = new CanvasPoint(this, e.Location);
+      ContactMarker marker = this.Canvas == null ? null : this.Canvas.GetContactMarkerUnderPoint(mouse);
+      draggedWire = (e.Button == MouseButtons.Left && marker != null && this.Canvas.GetNodeUnderPoint(mouse) == null) ? marker.Wire : null;
+      base.OnMouseDown(e);
+    }
+
+    /// <summary>
+    /// A wire end let go over the bin removes the wire
+    /// </summary>
+    protected override void OnMouseUp(MouseEventArgs e)
+    {
+      base.OnMouseUp(e);
+      float x = e.X - this.BinPoint.X, y = e.Y - this.BinPoint.Y;
+      if (draggedWire != null && this.BinActive && x * x + y * y <= this.BinRadius * this.BinRadius)
+      {
+        this.Canvas.RemoveWire(draggedWire);
+        MainForm.TheMainForm.MarkCurrentSceneDirty(true);
+        this.Invalidate();
+      }
+      draggedWire = null;
     }
 
     /// <summary>

@@ -142,6 +142,37 @@ namespace Dratavex.Tests
             Assert.Equal(new[] { "Start.OnStart>Timer.Start", "Timer.OnTimeout>Pass.Pass" }, wires);
         }
 
+        // Job 2: a wire end picked up and let go over the bin removes the wire.
+        [Fact]
+        public void WireDroppedOnTheBinIsRemoved()
+        {
+            LogicDatabase database = NewDatabase();
+            TimerNode timer = Add<TimerNode>(database, 0, "Timer");
+            PassThruNode pass = Add<PassThruNode>(database, 0, "Pass");
+            pass.Centre = new CanvasPoint(0, 150);
+            LogicWire wire = Wire(database, timer, "OnTimeout", pass, "Pass");
+            using (LogicEditorForm editor = new LogicEditorForm(database))
+            {
+                editor.Show();
+                AuthoringToolLogicControl control = Find<AuthoringToolLogicControl>(editor);
+                control.BinActive = true;
+                // A point on the wire's end but off the node, where a press picks the end up.
+                CanvasPoint c = wire.TargetContactMarker.ContactPoint, end = c;
+                for (int dx = -12; dx <= 12; dx++)
+                    for (int dy = -20; dy <= 20; dy++)
+                    {
+                        CanvasPoint p = new CanvasPoint(c.X + dx, c.Y + dy);
+                        if (database.GetContactMarkerUnderPoint(p) != null && database.GetNodeUnderPoint(p) == null) end = p;
+                    }
+                foreach (string name in new[] { "OnMouseDown", "OnMouseUp" })
+                {
+                    Point at = name == "OnMouseDown" ? end.ToClient(control) : control.BinPoint;
+                    typeof(AuthoringToolLogicControl).GetMethod(name, Any).Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0) });
+                }
+                Assert.Equal(0, database.WireCount);
+            }
+        }
+
         // Job 2: the validator flags a node whose variable was never chosen.
         [Fact]
         public void ValidatorFlagsANodeWithoutItsVariable()
