@@ -262,6 +262,8 @@ namespace JalleNix
 
             // Gives the list keyboard focus so arrow keys work on the preselected row right away.
             this.listViewResources.Select();
+
+            this.ValidateForm();
         }
 
         // -----------------------------------------------------------------

@@ -60,12 +60,12 @@ namespace Dratavex.Tests
             return wire;
         }
 
-        static T Find<T>(Control parent) where T : Control
+        static T Find<T>(Control parent, string text = null) where T : Control
         {
             foreach (Control control in parent.Controls)
             {
-                if (control is T) return (T)control;
-                T inner = Find<T>(control);
+                if (control is T && (text == null || control.Text == text)) return (T)control;
+                T inner = Find<T>(control, text);
                 if (inner != null) return inner;
             }
             return null;
@@ -226,6 +226,27 @@ namespace Dratavex.Tests
                 keys.SelectedIndex = 0;
                 ((Button)form.AcceptButton).PerformClick();
                 Assert.Equal(keys.Text, property.ToString());
+            }
+        }
+
+        // Job 3: with no animation picked, the animation form cannot be confirmed.
+        [Fact]
+        public void AnimationFormCannotBeConfirmedWithoutAnAnimation()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            FieldInfo packages = typeof(MainForm).GetField("animationPackagePair", Any);
+            packages.SetValue(null, new Dratavex.Resource.ResourcePackagePair(Path.Combine(dir, "System.resindex"), Path.Combine(dir, "User.resindex")));
+            try
+            {
+                using (AnimationResourcePropertyForm form = new AnimationResourcePropertyForm(new AnimationResourceProperty("Animation")))
+                {
+                    form.Show();
+                    Assert.False(Find<Dratavex.Theme.Button>(form, "OK").Enabled);
+                }
+            }
+            finally
+            {
+                packages.SetValue(null, null);
             }
         }
 
