@@ -60,12 +60,12 @@ namespace Dratavex.Tests
             return wire;
         }
 
-        static T Find<T>(Control parent) where T : Control
+        static T Find<T>(Control parent, string text = null) where T : Control
         {
             foreach (Control control in parent.Controls)
             {
-                if (control is T) return (T)control;
-                T inner = Find<T>(control);
+                if (control is T && (text == null || control.Text == text)) return (T)control;
+                T inner = Find<T>(control, text);
                 if (inner != null) return inner;
             }
             return null;
@@ -142,6 +142,37 @@ namespace Dratavex.Tests
             Assert.Equal(new[] { "Start.OnStart>Timer.Start", "Timer.OnTimeout>Pass.Pass" }, wires);
         }
 
+        // Job 2: a wire end picked up and let go over the bin removes the wire.
+        [Fact]
+        public void WireDroppedOnTheBinIsRemoved()
+        {
+            LogicDatabase database = NewDatabase();
+            TimerNode timer = Add<TimerNode>(database, 0, "Timer");
+            PassThruNode pass = Add<PassThruNode>(database, 0, "Pass");
+            pass.Centre = new CanvasPoint(0, 150);
+            LogicWire wire = Wire(database, timer, "OnTimeout", pass, "Pass");
+            using (LogicEditorForm editor = new LogicEditorForm(database))
+            {
+                editor.Show();
+                AuthoringToolLogicControl control = Find<AuthoringToolLogicControl>(editor);
+                control.BinActive = true;
+                // A point on the wire's end but off the node, where a press picks the end up.
+                CanvasPoint c = wire.TargetContactMarker.ContactPoint, end = c;
+                for (int dx = -12; dx <= 12; dx++)
+                    for (int dy = -20; dy <= 20; dy++)
+                    {
+                        CanvasPoint p = new CanvasPoint(c.X + dx, c.Y + dy);
+                        if (database.GetContactMarkerUnderPoint(p) != null && database.GetNodeUnderPoint(p) == null) end = p;
+                    }
+                foreach (string name in new[] { "OnMouseDown", "OnMouseUp" })
+                {
+                    Point at = name == "OnMouseDown" ? end.ToClient(control) : control.BinPoint;
+                    typeof(AuthoringToolLogicControl).GetMethod(name, Any).Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0) });
+                }
+                Assert.Equal(0, database.WireCount);
+            }
+        }
+
         // Job 2: the validator flags a node whose variable was never chosen.
         [Fact]
         public void ValidatorFlagsANodeWithoutItsVariable()
@@ -167,6 +198,95 @@ namespace Dratavex.Tests
                     if (ok) ((Button)form.AcceptButton).PerformClick();
                     Assert.Equal(ok ? 2.5f : 1f, property.Value);
                 }
+            }
+        }
+
+        // Job 2: each node family is drawn in its own hue.
+        [Fact]
+        public void NodeFamiliesGetDifferentColours()
+        {
+            NodeColourManager colours = new NodeColourManager();
+            List<Color> seen = new List<Color>();
+            foreach (NodeFamily.Type family in Enum.GetValues(typeof(NodeFamily.Type)))
+            {
+                Assert.DoesNotContain(colours.GetNodeFamilyColour(family), seen);
+                seen.Add(colours.GetNodeFamilyColour(family));
+            }
+        }
+
+        // Job 3: the key form lists the script keys and stores the one picked.
+        [Fact]
+        public void KeyPropertyFormStoresThePickedKey()
+        {
+            KeyProperty property = new KeyProperty("Key", Dratavex.IO.CScriptKeyboard.KeyboardKey.None);
+            using (KeyPropertyForm form = new KeyPropertyForm(property))
+            {
+                form.Show();
+                Dratavex.Theme.ComboBox keys = Find<Dratavex.Theme.ComboBox>(form);
+                keys.SelectedIndex = 0;
+                ((Button)form.AcceptButton).PerformClick();
+                Assert.Equal(keys.Text, property.ToString());
+            }
+        }
+
+        // Job 3: with no animation picked, the animation form cannot be confirmed.
+        [Fact]
+        public void AnimationFormCannotBeConfirmedWithoutAnAnimation()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            FieldInfo packages = typeof(MainForm).GetField("animationPackagePair", Any);
+            packages.SetValue(null, new Dratavex.Resource.ResourcePackagePair(Path.Combine(dir, "System.resindex"), Path.Combine(dir, "User.resindex")));
+            try
+            {
+                using (AnimationResourcePropertyForm form = new AnimationResourcePropertyForm(new AnimationResourceProperty("Animation")))
+                {
+                    form.Show();
+                    Assert.False(Find<Dratavex.Theme.Button>(form, "OK").Enabled);
+                }
+            }
+            finally
+            {
+                packages.SetValue(null, null);
+            }
+        }
+
+        // Job 5: the variable picked in the variable form is stored once the dialog has closed.
+        [Fact]
+        public void VariablePropertyKeepsTheVariablePickedInItsForm()
+        {
+            LogicDatabase database = NewDatabase();
+            typeof(MainForm).GetField("logicDatabase", Any).SetValue(MainForm.TheMainForm, database);
+            string dir = TestPaths.NewTempDirectory();
+            LearningJourneyFile journey = new LearningJourneyFile(Path.Combine(dir, "j.journey"), Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty);
+            SceneFile scene = new SceneFile(Guid.Empty, Path.Combine(dir, "one.scene"), "room.environment", "hero.character");
+            scene.LogicVariables.Add(new LogicVariableData(LogicVariableData.ContextType.Scene, "lives", LogicVariableData.VariableType.WholeNumber));
+            typeof(MainForm).GetField("currentJourneyFile", Any).SetValue(null, journey);
+            typeof(MainForm).GetField("currentSceneFile", Any).SetValue(null, scene);
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms)
+                {
+                    TreeView tree = Find<TreeView>(form);
+                    if (!(form is VariablePropertyForm) || tree.Nodes.Count == 0) continue;
+                    timer.Stop();
+                    tree.SelectedNode = tree.Nodes[0].Nodes[0];
+                    ((Button)form.AcceptButton).PerformClick();
+                    return;
+                }
+            };
+            try
+            {
+                VariableProperty property = new VariableProperty("Variable", VariableProperty.AllowedTypes.WholeNumbersOnly);
+                timer.Start();
+                Assert.Equal(DialogResult.OK, property.Edit());
+                Assert.Equal("lives", property.VariableName);
+            }
+            finally
+            {
+                timer.Dispose();
+                typeof(MainForm).GetField("currentJourneyFile", Any).SetValue(null, null);
+                typeof(MainForm).GetField("currentSceneFile", Any).SetValue(null, null);
             }
         }
 
