@@ -228,6 +228,7 @@ namespace Dratavex.IO
 			}
 
 			loadedVersion = info.GetUInt32("version");
+			ProductName = info.GetString("productName");
 			journeyGuid = (Guid)info.GetValue("journeyGuid", typeof(Guid));
 			lastEditedScene = (Guid)info.GetValue("lastEditedScene", typeof(Guid));
 			sceneFileInfo = (List<SceneInfo>)info.GetValue("sceneFileInfo", typeof(List<SceneInfo>));

@@ -5,8 +5,7 @@ using System.Collections;
 namespace Dratavex.IO
 {
     /// <summary>
-    /// Path helpers that split only on backslashes, so forward-slash paths are treated as one
-    /// segment.
+    /// Path helpers that split on either separator and join with the platform's own.
     /// </summary>
     public class RelativePath
     {
@@ -30,13 +29,13 @@ namespace Dratavex.IO
             string s = relativeTo;
             if (ignoreCase)
             {
-                // Lowering both inputs makes the result lower case too, not just the comparison.
-                absolutePath = absolutePath.ToLower();
+                // Only relativeTo is lowered; the comparison below ignores case, so the result
+                // keeps the case of absolutePath.
                 s = relativeTo.ToLower();
             }
 
-            string[] absoluteDirectories = absolutePath.Split('\\');
-            string[] relativeDirectories = s.Split('\\');
+            string[] absoluteDirectories = absolutePath.Split('\\', '/');
+            string[] relativeDirectories = s.Split('\\', '/');
 
             // Segments are compared only up to the shorter path's length.
             int length = absoluteDirectories.Length < relativeDirectories.Length ? absoluteDirectories.Length : relativeDirectories.Length;
@@ -45,7 +44,7 @@ namespace Dratavex.IO
             {
                 // Comparison is ordinal per segment, so "C:" and "c:" differ unless ignoreCase is
                 // set.
-                if (absoluteDirectories[index] == relativeDirectories[index])
+                if (string.Equals(absoluteDirectories[index], relativeDirectories[index], ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal))
                 {
                     lastCommonRoot = index;
                 }
@@ -70,18 +69,18 @@ namespace Dratavex.IO
 
             for (int index = lastCommonRoot + 1; index < relativeDirectories.Length; index++)
             {
-                // Empty segments, such as one after a trailing backslash, add no "..\" step.
+                // Empty segments, such as one after a trailing separator, add no "..\" step.
                 if (relativeDirectories[index].Length > 0)
                 {
-                    builder.Add("..\\");
+                    builder.Add(".." + System.IO.Path.DirectorySeparatorChar);
                 }
             }
 
-            // Every remaining segment gets a trailing backslash, so a file path comes back ending
-            // in "\".
+            // Every remaining segment gets a trailing separator, so a file path comes back ending
+            // in one.
             for (int index = lastCommonRoot + 1; index < absoluteDirectories.Length; index++)
             {
-                builder.Add(absoluteDirectories[index] + "\\");
+                builder.Add(absoluteDirectories[index] + System.IO.Path.DirectorySeparatorChar);
             }
 
             // Example: "C:\a\b\f.txt" relative to "C:\a\c" gives "..\b\f.txt\".
@@ -100,10 +99,10 @@ namespace Dratavex.IO
         public static string RelativePathToAbsolutePath(string relativePath, string sourcePath)
         {
             List<string> relativePaths = new List<string>();
-            relativePaths.AddRange(relativePath.Split('\\'));
+            relativePaths.AddRange(relativePath.Split('\\', '/'));
 
             List<string> sourcePaths = new List<string>();
-            sourcePaths.AddRange(sourcePath.Split('\\'));
+            sourcePaths.AddRange(sourcePath.Split('\\', '/'));
             // Starts from every segment of sourcePath, including an empty last one if it ends with
             // a backslash.
             List<string> path = new List<string>(sourcePaths);
@@ -127,9 +126,9 @@ namespace Dratavex.IO
 
             String absPath = "";
             foreach (string items in path)
-                absPath += items + "\\";
+                absPath += items + System.IO.Path.DirectorySeparatorChar;
 
-            // The result always ends with a backslash, even for a file name.
+            // The result always ends with a separator, even for a file name.
             return absPath;
         }
 

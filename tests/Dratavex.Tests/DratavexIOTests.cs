@@ -236,5 +236,15 @@ namespace Dratavex.Tests
             Assert.True(sceneBack.MarkerData.ContainsKey("m") && sceneBack.CameraData.ContainsKey("c"));
             Assert.IsType<CommunicationInteractionData>(sceneBack.InteractionData["talk"]);
         }
+
+        [Fact]
+        public void SceneFolderRelativeToTheJourneyResolvesBackKeepingItsCase()
+        {
+            string journeyDir = Path.Combine(Path.GetTempPath(), "Journeys", "Intro");
+            string relative = RelativePath.DetermineRelativePath(Path.Combine(journeyDir, "Scenes", "Hall"), journeyDir.ToUpper(), true);
+            Assert.Equal(Path.Combine("Scenes", "Hall") + Path.DirectorySeparatorChar, relative);
+            Assert.Equal(Path.Combine(journeyDir, "Scenes", "Hall") + Path.DirectorySeparatorChar, RelativePath.RelativePathToAbsolutePath(relative, journeyDir));
+            Assert.Throws<ArgumentException>(() => RelativePath.DetermineRelativePath("a/b", "c/d"));
+        }
     }
 }
