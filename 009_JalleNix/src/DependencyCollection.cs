@@ -44,8 +44,8 @@ namespace JalleNix
 
         private void AddFixedFontDependencies()
         {
-            string tCustomFontsDir = System.Windows.Forms.Application.StartupPath + @"\Fonts\CustomFonts\";
-            string[] tPackedFonts = System.IO.Directory.GetFiles(System.Windows.Forms.Application.StartupPath + @"\Fonts\", "*.font", System.IO.SearchOption.AllDirectories);
+            string tCustomFontsDir = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Fonts", "CustomFonts") + System.IO.Path.DirectorySeparatorChar;
+            string[] tPackedFonts = System.IO.Directory.GetFiles(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Fonts"), "*.font", System.IO.SearchOption.AllDirectories);
 
             for (int i = 0; i < tPackedFonts.Length; i++)
             {
@@ -54,7 +54,7 @@ namespace JalleNix
                     AddDependantFile(sPackedFont);
             }
 
-            string[] tCustomFonts = System.IO.Directory.GetFiles(System.Windows.Forms.Application.StartupPath + @"\Fonts\", "*.dds", System.IO.SearchOption.AllDirectories);
+            string[] tCustomFonts = System.IO.Directory.GetFiles(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Fonts"), "*.dds", System.IO.SearchOption.AllDirectories);
             for (int i = 0; i < tCustomFonts.Length; i++)
             {
                 string sCustomFont = tCustomFonts[i];
@@ -65,7 +65,7 @@ namespace JalleNix
 
         private void AddFixedCScriptDependencies()
         {
-            string[] tCScripts = System.IO.Directory.GetFiles(System.Windows.Forms.Application.StartupPath + @"\CScripts\Common\", "*.cscript", System.IO.SearchOption.AllDirectories);
+            string[] tCScripts = System.IO.Directory.GetFiles(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "CScripts", "Common"), "*.cscript", System.IO.SearchOption.AllDirectories);
 
             for (int i = 0; i < tCScripts.Length; i++)
             {
@@ -76,7 +76,7 @@ namespace JalleNix
 
 		private void AddFixedSceneGraphDependencies()
         {
-            string[] tSceneGraphTextFiles = System.IO.Directory.GetFiles(System.Windows.Forms.Application.StartupPath + @"\SceneGraphs\Common\", "*.txt", System.IO.SearchOption.AllDirectories);
+            string[] tSceneGraphTextFiles = System.IO.Directory.GetFiles(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "SceneGraphs", "Common"), "*.txt", System.IO.SearchOption.AllDirectories);
 
             for (int i = 0; i < tSceneGraphTextFiles.Length; i++)
             {
@@ -87,7 +87,7 @@ namespace JalleNix
 
         private void AddFixedParticlesDependencies()
         {
-            string[] tParticleFiles = System.IO.Directory.GetFiles(System.Windows.Forms.Application.StartupPath + @"\Particles\Common\", "*.txt", System.IO.SearchOption.AllDirectories);
+            string[] tParticleFiles = System.IO.Directory.GetFiles(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Particles", "Common"), "*.txt", System.IO.SearchOption.AllDirectories);
 
             for (int i = 0; i < tParticleFiles.Length; i++)
             {

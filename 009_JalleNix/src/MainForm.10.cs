@@ -182,7 +182,7 @@ namespace JalleNix
                         // Each locale has a folder next to the journey file, named after the
                         // locale.
                         String languageDirPath = Path.GetDirectoryName(currentJourneyFile.PathName);
-                        languageDirPath = languageDirPath + "\\" + currentJourneyFile.CurrentLocale.LocaleName;
+                        languageDirPath = Path.Combine(languageDirPath, currentJourneyFile.CurrentLocale.LocaleName);
 
                         Directory.CreateDirectory(languageDirPath);
 

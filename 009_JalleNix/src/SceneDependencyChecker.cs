@@ -244,7 +244,7 @@ namespace JalleNix
 			// Only the player path may be absolute. The environment, NPC, object, billboard and
 			// logic node paths are always prefixed with StartupPath.
 			if (!Path.IsPathRooted(tempPath))
-				tempPath = String.Format("{0}\\{1}", Application.StartupPath, tempPath);
+				tempPath = Path.Combine(Application.StartupPath, tempPath);
 
 			if (!CheckCharacter(tempPath))
 			{
@@ -280,7 +280,7 @@ namespace JalleNix
 			}
 
 			//Check environment
-			tempPath = String.Format("{0}\\{1}", Application.StartupPath, sceneFile.EnvironmentData.EnvironmentFilePath);
+			tempPath = Path.Combine(Application.StartupPath, sceneFile.EnvironmentData.EnvironmentFilePath);
 			if (!CheckEnvironment(tempPath))
 			{
 				if (sceneFile.EnvironmentData.IsCompiled && sceneFile.EnvironmentData.AssetGuid != Guid.Empty)
@@ -310,7 +310,7 @@ namespace JalleNix
 			//Check NPCs
 			foreach (KeyValuePair<string, NPCData> kvp in sceneFile.NPCData)
 			{
-				tempPath = String.Format("{0}\\{1}", Application.StartupPath, kvp.Value.CharacterFilePath);
+				tempPath = Path.Combine(Application.StartupPath, kvp.Value.CharacterFilePath);
 				if (!CheckCharacter(tempPath))
 				{
 					string npcPath = null;
@@ -342,7 +342,7 @@ namespace JalleNix
 			//Check objects
 			foreach (KeyValuePair<string, ObjectData> kvp in sceneFile.ObjectData)
 			{
-				tempPath = String.Format("{0}\\{1}", Application.StartupPath, kvp.Value.ObjectFilePath);
+				tempPath = Path.Combine(Application.StartupPath, kvp.Value.ObjectFilePath);
 
 				if (!CheckObject(tempPath))
 				{
@@ -375,7 +375,7 @@ namespace JalleNix
 			// compiled lookup needs only a non-empty GUID, not an IsCompiled flag.
 			foreach (KeyValuePair<string, BillboardData> kvp in sceneFile.BillboardData)
 			{
-				tempPath = String.Format("{0}\\{1}", Application.StartupPath, kvp.Value.BillboardFilePath);
+				tempPath = Path.Combine(Application.StartupPath, kvp.Value.BillboardFilePath);
 
 				if (File.Exists(tempPath))
 					continue;
@@ -416,7 +416,7 @@ namespace JalleNix
 						// The cast assumes any property named "Model" is a ModelProperty. Any
 						// other type throws InvalidCastException.
 						ModelProperty model = (ModelProperty)prop;
-						tempPath = String.Format("{0}\\{1}", Application.StartupPath, model.AssetFilePath);
+						tempPath = Path.Combine(Application.StartupPath, model.AssetFilePath);
 
 						// Character models are checked with CheckCharacter and object models with
 						// CheckObject. Any other model type is skipped.

@@ -26,9 +26,9 @@ namespace JalleNix
 			string worldTemplateFileName;
 			string destWorldFileName;
 
-			worldTemplateFileName = Application.StartupPath + "\\AuthoringToolData\\Worlds\\E9129F437EA040568BAE1CE6BFC6344F.txt";
+			worldTemplateFileName = Path.Combine(Application.StartupPath, "AuthoringToolData", "Worlds", "E9129F437EA040568BAE1CE6BFC6344F.txt");
 
-			destWorldFileName = Application.StartupPath + "\\Worlds\\" + learningJourneyName + "\\E9129F437EA040568BAE1CE6BFC6344F.txt";
+			destWorldFileName = Path.Combine(Application.StartupPath, "Worlds", learningJourneyName, "E9129F437EA040568BAE1CE6BFC6344F.txt");
 			GameMediaFileTemplator.CreateFileFromTemplate(worldTemplateFileName, destWorldFileName, learningJourneyName, sceneFile.Name);
 			dependancyCollection.AddDependantFile(destWorldFileName);
 		}
@@ -39,7 +39,7 @@ namespace JalleNix
 		/// </summary>
 		public static void CreateWorldFile(string learningJourneyName, SceneFile sceneFile, DependencyCollection dependancyCollection, LogicDatabase logicDatabase)
 		{
-			string destWorldFileName = Application.StartupPath + "\\Worlds\\" + learningJourneyName + "\\" + sceneFile.Name + ".txt";
+			string destWorldFileName = Path.Combine(Application.StartupPath, "Worlds", learningJourneyName, sceneFile.Name + ".txt");
 
 			HierarchicalStringBuilder hsb = new HierarchicalStringBuilder();
 		
