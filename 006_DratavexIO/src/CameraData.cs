@@ -59,6 +59,11 @@ namespace Dratavex.IO
         public CameraData(CameraType type)
         {
             this.type = type;
+            // A new camera starts at the origin, unturned, until it is placed.
+            this.pointOfInterest = new Position(0f, 0f, 0f);
+            this.rotationAboutInterest = new Vector3(0f, 0f, 0f);
+            this.translation = new Position(0f, 0f, 0f);
+            this.absoluteRotation = new Vector3(0f, 0f, 0f);
         }
 
         private CameraData(SerializationInfo info, StreamingContext context)

@@ -143,6 +143,11 @@ namespace Dratavex.IO
 			this.playerCharacterData.CharacterFilePath = characterPathName;
 			this.localisedStringTable = new LocalisedStringTable();
 			this.playerCharacterData.PlayerNameStringGuid = this.localisedStringTable.AddLocaleString(localeGuid, this.playerCharacterData.PlayerName);
+			// The editor's own view is kept as the camera "User", which editing the scene reads.
+			this.cameraData.Add("User", new Dratavex.IO.CameraData(Dratavex.IO.CameraData.CameraType.User));
+			this.currentCamera = "User";
+			// The logic canvas opens at its first zoom step.
+			this.zoomLevel = 1;
 		}
 
 		private SceneFile(SerializationInfo info, StreamingContext context)

@@ -127,6 +127,20 @@ namespace Dratavex.Tests
             }
         }
 
+        // A new scene saved and loaded back has what editing it reads: the "User" camera, placed,
+        // and a logic zoom the canvas accepts.
+        [Fact]
+        public void NewSceneLoadsBackWithTheUserCameraAndAValidZoom()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            new SceneFile(Guid.Empty, Path.Combine(dir, "S.scene"), "Environments/E.compiledenvironment", "Characters/P.compiledcharacter").Save(Path.Combine(dir, "S.scene"));
+            SceneFile scene = SceneFile.Load(Path.Combine(dir, "S.scene"), null, null, null, null, null, null, null, null, null);
+
+            Assert.Equal("User", scene.CurrentCamera);
+            Assert.Equal(0f, scene.CameraData["User"].PointOfInterest.X);
+            Assert.InRange(scene.ZoomLevel, TalraTec.Canvas.MinimumZoom, TalraTec.Canvas.MaximumZoom);
+        }
+
         // Importing a scene: with one locale on each side the locales are paired without asking.
         [Fact]
         public void ImportedSceneLocaleIsPairedWhenEachJourneyHasOne()
