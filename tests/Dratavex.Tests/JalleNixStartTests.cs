@@ -111,6 +111,8 @@ namespace Dratavex.Tests
                 }
                 Assert.Equal(new[] { "File", "Edit", "Create", "Tools", "View", "Licence", "Help" }, menus);
                 Assert.Null(JalleNix.MainForm.CurrentJourneyFile);
+                // The program's engine lives until the process ends; here it is released for the tests after this one.
+                ((IDisposable)typeof(JalleNix.MainForm).GetField("theEngine", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(mainForm)).Dispose();
             }
         }
     }
