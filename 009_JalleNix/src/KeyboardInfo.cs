@@ -28,7 +28,18 @@ namespace JalleNix
     {
       // GetKeyState packs the key state into a 16-bit value: the sign bit is set while the key is
       // down, and bit 0 is set while a toggle key such as Caps Lock is on.
-      short keyState = GetKeyState((int)key);
+      short keyState;
+      try
+      {
+        keyState = GetKeyState((int)key);
+      }
+      catch (System.EntryPointNotFoundException)
+      {
+        // No user32 off Windows: a modifier key's down state comes from the form library, and no
+        // key reads as toggled.
+        Keys modifier = key == Keys.ShiftKey ? Keys.Shift : key == Keys.ControlKey ? Keys.Control : key == Keys.Menu ? Keys.Alt : Keys.None;
+        keyState = (short)(modifier != Keys.None && (Control.ModifierKeys & modifier) == modifier ? -128 : 0);
+      }
       int lowBit = Low(keyState);
       bool isToggled = (lowBit == 1);
       int highBit = High(keyState);

@@ -95,6 +95,7 @@ namespace Dratavex.Tests
             Dratavex.Utils.LogFile.CreateLog(Path.Combine(TestPaths.NewTempDirectory(), "ToolLog.txt"));
             // The install has an ExampleJourneys folder beside the program (here the test runner).
             Directory.CreateDirectory(Path.Combine(Application.StartupPath, "ExampleJourneys"));
+            Directory.CreateDirectory(Path.Combine(Application.StartupPath, "Resources"));
             using (JalleNix.MainForm mainForm = new JalleNix.MainForm())
             {
                 mainForm.Show();
