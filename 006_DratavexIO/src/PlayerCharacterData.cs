@@ -180,7 +180,7 @@ namespace Dratavex.IO
 		private float playerStartY;
 		private float playerStartZ;
 		private float playerAngle;
-		private string playerName;
+		private string playerName = "";
 		private Guid playerNameStringGuid;
 		private bool isCompiled;
 		private Guid assetGuid;

@@ -72,14 +72,14 @@ namespace JalleNix
                     {
                         // The compiled character path from the wizard is treated as relative and
                         // joined to the application folder with a backslash.
-                        CompiledCharacterFile compiledCharacterData = AssetManager.Instance.GetCompiledCharacter(Application.StartupPath + "\\" + wizard.CharacterPathName);
+                        CompiledCharacterFile compiledCharacterData = AssetManager.Instance.GetCompiledCharacter(Path.Combine(Application.StartupPath, wizard.CharacterPathName));
                         geometryAsset = compiledCharacterData.GeometryPathName;
                         modelAsset = compiledCharacterData.ModelPathName;
                         animationAsset = compiledCharacterData.GetAnimationPathName(CompiledCharacterFile.CharacterAnimation.Idle);
                     }
                     else if (extension == ".character")
                     {
-                        CharacterFile characterFile = CharacterFile.Load(Application.StartupPath + "\\" + (string)wizard.CharacterPathName);
+                        CharacterFile characterFile = CharacterFile.Load(Path.Combine(Application.StartupPath, (string)wizard.CharacterPathName));
                         geometryAsset = characterFile.GeometryFileName;
                         modelAsset = characterFile.MainModelFileName;
                         animationAsset = characterFile.IdleAnimation;
@@ -96,7 +96,7 @@ namespace JalleNix
                         if (Path.IsPathRooted(wizard.CharacterPathName))
                             modelAsset = wizard.CharacterPathName;
                         else
-                            modelAsset = Application.StartupPath + "\\" + wizard.CharacterPathName;
+                            modelAsset = Path.Combine(Application.StartupPath, wizard.CharacterPathName);
 
                         animationAsset = "AidlPercMstpSnonWnonDnon01.rtm";
                     }
@@ -206,13 +206,13 @@ namespace JalleNix
                         // file, while a .p3d file serves as both.
                         if (ext == ".compiledobject")
                         {
-                            CompiledObjectFile compiledObjectFile = AssetManager.Instance.GetCompiledObject(Application.StartupPath + "\\" + wizard.ObjectPathName);
+                            CompiledObjectFile compiledObjectFile = AssetManager.Instance.GetCompiledObject(Path.Combine(Application.StartupPath, wizard.ObjectPathName));
                             geometry = compiledObjectFile.GeometryPathName;
                             model = compiledObjectFile.ModelPathName;
                         }
                         else if (ext == ".object")
                         {
-                            ObjectFile objectFile = ObjectFile.Load(Application.StartupPath + "\\" + wizard.ObjectPathName);
+                            ObjectFile objectFile = ObjectFile.Load(Path.Combine(Application.StartupPath, wizard.ObjectPathName));
                             geometry = objectFile.GeometryFileName;
                             model = objectFile.MainModelFileName;
                         }

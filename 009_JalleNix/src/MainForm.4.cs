@@ -328,7 +328,7 @@ namespace JalleNix
                     if (characterExtension == ".compiledcharacter")
                     {
                         CompiledCharacterFile compiledCharacter = AssetManager.Instance.GetCompiledCharacter(
-                            Application.StartupPath + "\\" + newNPCWizardForm.CharacterPathName);
+                            Path.Combine(Application.StartupPath, newNPCWizardForm.CharacterPathName));
                         animPhysicsFileName = compiledCharacter.GeometryPathName;
                         newMeshFilePath = compiledCharacter.GetAnimationPathName(CompiledCharacterFile.CharacterAnimation.Idle);
                         newModelFilePath = compiledCharacter.ModelPathName;
@@ -423,7 +423,7 @@ namespace JalleNix
                     // Unlike the NPC path, the model path is made absolute before its extension is
                     // checked. For .p3d, the relative wizard path is then used for both the model
                     // and the geometry.
-                    newModelFilePath = Application.StartupPath + "\\" + newObjectWizardForm.ObjectPathName;
+                    newModelFilePath = Path.Combine(Application.StartupPath, newObjectWizardForm.ObjectPathName);
 
                     if (Path.GetExtension(newModelFilePath) == ".compiledobject")
                     {

@@ -718,7 +718,7 @@ namespace JalleNix
 
             // One relative path per line; these ship with the tool and are never embedded. A
             // missing file makes ReadAllLines throw before the scene is changed.
-            var systemTextureFileList = File.ReadAllLines(string.Format("{0}\\AuthoringToolData\\SystemTexturePathNames.txt", Application.StartupPath));
+            var systemTextureFileList = File.ReadAllLines(Path.Combine(Application.StartupPath, "AuthoringToolData", "SystemTexturePathNames.txt"));
 
             var systemTexturePathNames = new List<string>(systemTextureFileList);
 
