@@ -236,19 +236,19 @@ namespace Dratavex.IO
 			string animationPathName)
 		{
 			// Make sure that every target path ends with a directory separator.
-			if (modelPathName[modelPathName.Length - 1] != '\\')
+			if (modelPathName[modelPathName.Length - 1] != Path.DirectorySeparatorChar)
 			{
-				modelPathName = modelPathName + '\\';
+				modelPathName = modelPathName + Path.DirectorySeparatorChar;
 			}
 
-			if (texturePathName[texturePathName.Length - 1] != '\\')
+			if (texturePathName[texturePathName.Length - 1] != Path.DirectorySeparatorChar)
 			{
-				texturePathName = texturePathName + '\\';
+				texturePathName = texturePathName + Path.DirectorySeparatorChar;
 			}
 
-			if (animationPathName[animationPathName.Length - 1] != '\\')
+			if (animationPathName[animationPathName.Length - 1] != Path.DirectorySeparatorChar)
 			{
-				animationPathName = animationPathName + '\\';
+				animationPathName = animationPathName + Path.DirectorySeparatorChar;
 			}
 
 			// Generate a list of file's that need to be extracted.
@@ -258,8 +258,7 @@ namespace Dratavex.IO
 			foreach (KeyValuePair<Guid, CompressedFileHeader> keyValuePair in modelCompressedFileHeaderMap)
 			{
 				// Generate the full path name of the desired file:
-				string targetPathName = String.Format(
-					"{0}{1}\\{2}",
+				string targetPathName = Path.Combine(
 					modelPathName,
 					characterGuid.ToString(),
 					keyValuePair.Value.FileName);
@@ -276,8 +275,7 @@ namespace Dratavex.IO
 			foreach (KeyValuePair<Guid, CompressedFileHeader> keyValuePair in textureCompressedFileHeaderMap)
 			{
 				// Generate the full path name of the desired file:
-				string targetPathName = String.Format(
-					"{0}{1}\\{2}",
+				string targetPathName = Path.Combine(
 					texturePathName,
 					characterGuid.ToString(),
 					keyValuePair.Value.FileName);
@@ -294,8 +292,7 @@ namespace Dratavex.IO
 			foreach (KeyValuePair<Guid, CompressedFileHeader> keyValuePair in animationCompressedFileHeaderMap)
 			{
 				// Generate the full path name of the desired file:
-				string targetPathName = String.Format(
-					"{0}{1}\\{2}",
+				string targetPathName = Path.Combine(
 					animationPathName,
 					characterGuid.ToString(),
 					keyValuePair.Value.FileName);
@@ -375,8 +372,7 @@ namespace Dratavex.IO
 					if (textureCompressedFileHeaderMap.ContainsKey(extractGuid))
 					{
 						compressedFileHeader = textureCompressedFileHeaderMap[extractGuid];
-						activePathName = String.Format(
-							"{0}{1}\\{2}",
+						activePathName = Path.Combine(
 							texturePathName,
 							characterGuid.ToString(),
 							compressedFileHeader.FileName);
@@ -384,8 +380,7 @@ namespace Dratavex.IO
 					else if (animationCompressedFileHeaderMap.ContainsKey(extractGuid))
 					{
 						compressedFileHeader = animationCompressedFileHeaderMap[extractGuid];
-						activePathName = String.Format(
-							"{0}{1}\\{2}",
+						activePathName = Path.Combine(
 							animationPathName,
 							characterGuid.ToString(),
 							compressedFileHeader.FileName);
@@ -393,8 +388,7 @@ namespace Dratavex.IO
 					else if (modelCompressedFileHeaderMap.ContainsKey(extractGuid))
 					{
 						compressedFileHeader = modelCompressedFileHeaderMap[extractGuid];
-						activePathName = String.Format(
-							"{0}{1}\\{2}",
+						activePathName = Path.Combine(
 							modelPathName,
 							characterGuid.ToString(),
 							compressedFileHeader.FileName);

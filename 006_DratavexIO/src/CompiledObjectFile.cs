@@ -186,20 +186,20 @@ namespace Dratavex.IO
 		{
 			List<Guid> outofDateTextures = null;
 
-			if (modelPathName[modelPathName.Length - 1] != '\\')
+			if (modelPathName[modelPathName.Length - 1] != Path.DirectorySeparatorChar)
 			{
-				modelPathName += '\\';
+				modelPathName += Path.DirectorySeparatorChar;
 			}
 
-			if (texturePathName[texturePathName.Length - 1] != '\\')
+			if (texturePathName[texturePathName.Length - 1] != Path.DirectorySeparatorChar)
 			{
-				texturePathName += '\\';
+				texturePathName += Path.DirectorySeparatorChar;
 			}
 
 			// Check the models from the model header map
 			foreach (KeyValuePair<Guid, CompressedFileHeader> pair in this.modelCompressedFileHeaderMap)
 			{
-				string fullPath = string.Format("{0}{1}\\{2}", modelPathName, this.objectGuid.ToString(), pair.Value.FileName);
+				string fullPath = Path.Combine(modelPathName, this.objectGuid.ToString(), pair.Value.FileName);
 				if (!this.IsFileUpToDate(fullPath, pair.Value))
 				{
 					if (outofDateTextures == null)
@@ -213,7 +213,7 @@ namespace Dratavex.IO
 			// Check the textures from the texture header map
 			foreach (KeyValuePair<Guid, CompressedFileHeader> pair in this.textureCompressedFileHeaderMap)
 			{
-				string fileName = string.Format("{0}{1}\\{2}", texturePathName, this.objectGuid.ToString(), pair.Value.FileName);
+				string fileName = Path.Combine(texturePathName, this.objectGuid.ToString(), pair.Value.FileName);
 				if (!this.IsFileUpToDate(fileName, pair.Value))
 				{
 					if (outofDateTextures == null)
@@ -226,7 +226,7 @@ namespace Dratavex.IO
 
 			foreach (KeyValuePair<Guid, CompressedFileHeader> pair in this.vertexAnimationCompressedFileHeaderMap)
 			{
-				string fileName = string.Format("{0}{1}\\{2}", modelPathName, this.objectGuid.ToString(), pair.Value.FileName);
+				string fileName = Path.Combine(modelPathName, this.objectGuid.ToString(), pair.Value.FileName);
 				if (!this.IsFileUpToDate(fileName, pair.Value))
 				{
 					if (outofDateTextures == null)
@@ -284,18 +284,18 @@ namespace Dratavex.IO
 				if (this.textureCompressedFileHeaderMap.ContainsKey(fileGuid))
 				{
 					fileHeader = this.textureCompressedFileHeaderMap[fileGuid];
-					pathName = string.Format("{0}{1}\\{2}", texturePathName, this.objectGuid.ToString(), fileHeader.FileName);
+					pathName = Path.Combine(texturePathName, this.objectGuid.ToString(), fileHeader.FileName);
 				}
 				else if (this.modelCompressedFileHeaderMap.ContainsKey(fileGuid))
 				{
 					fileHeader = this.modelCompressedFileHeaderMap[fileGuid];
-					pathName = string.Format("{0}{1}\\{2}", modelPathName, this.objectGuid.ToString(), fileHeader.FileName);
+					pathName = Path.Combine(modelPathName, this.objectGuid.ToString(), fileHeader.FileName);
 
 				}
 				else if (this.vertexAnimationCompressedFileHeaderMap.ContainsKey(fileGuid))
 				{
 					fileHeader = this.vertexAnimationCompressedFileHeaderMap[fileGuid];
-					pathName = string.Format("{0}{1}\\{2}", modelPathName, this.objectGuid.ToString(), fileHeader.FileName);
+					pathName = Path.Combine(modelPathName, this.objectGuid.ToString(), fileHeader.FileName);
 				}
 				else
 				{

@@ -188,7 +188,7 @@ namespace JalleNix
 		{
 			// The path is built by string concatenation, so StartupPath is assumed not to end with
 			// a separator.
-			string folder = Application.StartupPath + "\\Videos\\";
+			string folder = Path.Combine(Application.StartupPath, "Videos");
 
 			//this silently fails if the directory already exists
 			Directory.CreateDirectory(folder);
@@ -206,7 +206,7 @@ namespace JalleNix
 			bool success = true;
 
 			//make sure the environments folder exists, create it if it doesn't
-			string folder = Application.StartupPath + "\\Environments\\";
+			string folder = Path.Combine(Application.StartupPath, "Environments");
 			// Creating the folder first means GetFiles returns an empty array on a fresh install
 			// instead of throwing.
 			Directory.CreateDirectory(folder);
@@ -286,7 +286,7 @@ namespace JalleNix
 		private void LoadCompiledEnvironments(IReport report)
 		{
 			//Make sure the compiled environment folder exists, create it if it doesn't.
-			string compiledFolder = Application.StartupPath + "\\Environments\\";
+			string compiledFolder = Path.Combine(Application.StartupPath, "Environments");
 			// The compiled files share the Environments folder with the source files. Only the
 			// files they extract go under Models\Environments.
 			Directory.CreateDirectory(compiledFolder);
@@ -298,7 +298,7 @@ namespace JalleNix
 
 			//Get a list of the files to load
 			string root = Application.StartupPath;
-			string folder = root + "\\Models\\Environments\\";
+			string folder = Path.Combine(root, "Models", "Environments");
 			string[] files = Directory.GetFiles(compiledFolder, "*.compiledenvironment", SearchOption.TopDirectoryOnly);
 			//Loop through the files...
 			foreach (string file in files)
@@ -454,7 +454,7 @@ namespace JalleNix
 			bool success = true;
 
 			//make sure the character folder exists, create it if it doesn't
-			string folder = Application.StartupPath + "\\Characters\\";
+			string folder = Path.Combine(Application.StartupPath, "Characters");
 			Directory.CreateDirectory(folder);
 
 			//get a list of the files to load
@@ -529,8 +529,8 @@ namespace JalleNix
 		private void LoadCompiledCharacters(IReport report)
 		{
 			//make sure the compiled character folder exists, create it if it doesn't
-			string compiledFolder = Application.StartupPath
-								  + "\\Characters\\";
+			string compiledFolder = Path.Combine(Application.StartupPath,
+								  "Characters");
 			Directory.CreateDirectory(compiledFolder);
 
 			compiledCharacterFiles.Clear();
@@ -538,10 +538,10 @@ namespace JalleNix
 
 			//get a list of the files to load
 			string root = Application.StartupPath;
-			string folder = root + "\\Models\\Characters\\";
-			string thumbnails24Folder = root
-									  + "\\Textures\\Thumbnails\\Characters\\";
-			string animationFolder = Application.StartupPath + "\\Animations\\";
+			string folder = Path.Combine(root, "Models", "Characters");
+			string thumbnails24Folder = Path.Combine(root,
+									  "Textures", "Thumbnails", "Characters");
+			string animationFolder = Path.Combine(Application.StartupPath, "Animations");
 			string[] files = Directory.GetFiles(compiledFolder, "*.compiledcharacter", SearchOption.TopDirectoryOnly);
 
 			//loop through the files...
@@ -691,7 +691,7 @@ namespace JalleNix
 			bool success = true;
 
 			//make sure the object folder exists, create it if it doesn't
-			string folder = Application.StartupPath + "\\Objects\\";
+			string folder = Path.Combine(Application.StartupPath, "Objects");
 			Directory.CreateDirectory(folder);
 
 			//get a list of the files to load
@@ -785,7 +785,7 @@ namespace JalleNix
 		private void LoadCompiledObjects(IReport report)
 		{
 			//make sure the compiled object folder exists, create it if it doesn't
-			string compiledFolder = Application.StartupPath + "\\Objects\\";
+			string compiledFolder = Path.Combine(Application.StartupPath, "Objects");
 			Directory.CreateDirectory(compiledFolder);
 
 			compiledObjectFiles.Clear();
@@ -793,8 +793,8 @@ namespace JalleNix
 
 			//get a list of the files to load
 			string root = Application.StartupPath;
-			string folder = root + "\\Models\\Objects\\";
-			string thumnbnailsFolder = root + "\\Textures\\Thumbnails\\Objects\\";
+			string folder = Path.Combine(root, "Models", "Objects");
+			string thumnbnailsFolder = Path.Combine(root, "Textures", "Thumbnails", "Objects");
 			string[] files = Directory.GetFiles(compiledFolder, "*.compiledobject", SearchOption.TopDirectoryOnly);
 
 			//loop through the files...
@@ -987,15 +987,15 @@ namespace JalleNix
 			// as errors.
 			bool errors = false;
 			//Make sure the compiled billboard folder exists, create it if it doesn't.
-			string compiledFolder = Application.StartupPath + "\\Billboards\\";
+			string compiledFolder = Path.Combine(Application.StartupPath, "Billboards");
 			Directory.CreateDirectory(compiledFolder);
 
 			compiledBillboardFiles.Clear();
 			compiledBillboardIndices.Clear();
 
 			//Get a list of the files to load
-			string textureFolder = Application.StartupPath + "\\Textures\\Billboards\\";
-			string folder = Application.StartupPath + "\\Models\\Billboards\\";
+			string textureFolder = Path.Combine(Application.StartupPath, "Textures", "Billboards");
+			string folder = Path.Combine(Application.StartupPath, "Models", "Billboards");
 			string[] files = Directory.GetFiles(compiledFolder, "*.compiledbillboard", SearchOption.TopDirectoryOnly);
 			string file;
 			//Loop through the files...

@@ -594,22 +594,22 @@ namespace JalleNix
 										{
 											if (type == AssetHeader.AssetType.Billboard)
 											{
-												text = Application.StartupPath + string.Format("\\Billboards\\{0} {1}.compiledbillboard", assetPackageData2.Header.Name, current3);
+												text = Path.Combine(Application.StartupPath, "Billboards", string.Format("{0} {1}.compiledbillboard", assetPackageData2.Header.Name, current3));
 											}
 										}
 										else
 										{
-											text = Application.StartupPath + string.Format("\\Objects\\{0} {1}.compiledobject", assetPackageData2.Header.Name, current3);
+											text = Path.Combine(Application.StartupPath, "Objects", string.Format("{0} {1}.compiledobject", assetPackageData2.Header.Name, current3));
 										}
 									}
 									else
 									{
-										text = Application.StartupPath + string.Format("\\Environments\\{0} {1}.compiledenvironment", assetPackageData2.Header.Name, current3);
+										text = Path.Combine(Application.StartupPath, "Environments", string.Format("{0} {1}.compiledenvironment", assetPackageData2.Header.Name, current3));
 									}
 								}
 								else
 								{
-									text = Application.StartupPath + string.Format("\\Characters\\{0} {1}.compiledcharacter", assetPackageData2.Header.Name, current3);
+									text = Path.Combine(Application.StartupPath, "Characters", string.Format("{0} {1}.compiledcharacter", assetPackageData2.Header.Name, current3));
 								}
 								if (File.Exists(text))
 								{
@@ -789,37 +789,37 @@ namespace JalleNix
 			else if (asset is CharacterData)
 			{
 				CharacterData characterData = (CharacterData)asset;
-				text = string.Format("{0}\\Characters\\{1} {2}{3}", new object[]
+				text = Path.Combine(Application.StartupPath, "Characters", string.Format("{1} {2}{3}", new object[]
 				{
 					Application.StartupPath,
 					characterData.Header.Name,
 					assetGuid,
 					Path.GetExtension(characterData.FilePath)
-				});
+				}));
 				text2 = characterData.FilePath;
 			}
 			else if (asset is ObjectData)
 			{
 				ObjectData objectData = (ObjectData)asset;
-				text = string.Format("{0}\\Objects\\{1} {2}{3}", new object[]
+				text = Path.Combine(Application.StartupPath, "Objects", string.Format("{1} {2}{3}", new object[]
 				{
 					Application.StartupPath,
 					objectData.Header.Name,
 					assetGuid,
 					Path.GetExtension(objectData.FilePath)
-				});
+				}));
 				text2 = objectData.FilePath;
 			}
 			else if (asset is EnvironmentData)
 			{
 				EnvironmentData environmentData = (EnvironmentData)asset;
-				text = string.Format("{0}\\Environments\\{1} {2}{3}", new object[]
+				text = Path.Combine(Application.StartupPath, "Environments", string.Format("{1} {2}{3}", new object[]
 				{
 					Application.StartupPath,
 					environmentData.Header.Name,
 					assetGuid,
 					Path.GetExtension(environmentData.FilePath)
-				});
+				}));
 				text2 = environmentData.FilePath;
 			}
 			if (text2 == "")

@@ -22,8 +22,8 @@ namespace JalleNix
                 // The path is built as StartupPath\Cscripts\<journey name>\<scene
                 // name>HandCoded.cscript. With a startup path of C:\App, journey J1 and scene S1,
                 // that gives C:\App\Cscripts\J1\S1HandCoded.cscript.
-                string cscriptFile = string.Format("{0}\\Cscripts\\{1}\\{2}HandCoded.cscript",
-                    Application.StartupPath, currentJourneyFile.Name, currentSceneFile.Name);
+                string cscriptFile = Path.Combine(Application.StartupPath, "Cscripts",
+                    currentJourneyFile.Name, currentSceneFile.Name + "HandCoded.cscript");
 
                 // A form shown with ShowDialog is not disposed when it closes, so the using block
                 // releases it.
