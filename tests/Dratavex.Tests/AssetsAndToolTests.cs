@@ -1,0 +1,211 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
+using Dratavex.Asset;
+using Dratavex.IO;
+using JalleNix;
+using Xunit;
+
+namespace Dratavex.Tests
+{
+    [Collection("WinForms")]
+    public class AssetsAndToolTests
+    {
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+
+        static T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, Any).GetValue(owner);
+
+        static void Call(object owner, string name) => owner.GetType().GetMethod(name, Any).Invoke(owner, new object[] { owner, EventArgs.Empty });
+
+        static IEnumerable<Control> All(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in All(child))
+                    yield return grandChild;
+            }
+        }
+
+        // Runs show() while a timer answers each window it opens: file dialogs get fileName, other
+        // dialogs are handed to answer (or closed); returns the titles and message box texts seen.
+        static List<string> Answering(Action show, string fileName = null, Action<Form> answer = null)
+        {
+            List<string> seen = new List<string>();
+            using (Timer timer = new Timer { Interval = 200 })
+            {
+                timer.Tick += delegate
+                {
+                    foreach (Form open in new ArrayList(Application.OpenForms))
+                    {
+                        if (!open.Modal)
+                            continue;
+                        FieldInfo text = open.GetType().GetField("msgbox_text", Any);
+                        seen.Add(text != null ? (string)text.GetValue(open) : open.Text);
+                        if (open.GetType().FullName.EndsWith("DialogForm") && fileName != null)
+                        {
+                            foreach (Control c in All(open))
+                                if (c is ComboBox box && box.DropDownStyle == ComboBoxStyle.DropDown)
+                                    box.Text = fileName;
+                            foreach (Control c in All(open))
+                                if (c is Button b && (b.Text == "Open" || b.Text == "Save"))
+                                    b.PerformClick();
+                        }
+                        else if (answer != null && text == null)
+                            answer(open);
+                        else
+                            open.Close();
+                    }
+                };
+                timer.Start();
+                show();
+            }
+            return seen;
+        }
+
+        // MainForm stands behind the licence check: the handlers get the main window with the
+        // journey and scene it would hold.
+        static MainForm NewMainForm(string dir, string journeyName = "J")
+        {
+            MainForm mainForm = (MainForm)FormatterServices.GetUninitializedObject(typeof(MainForm));
+            typeof(MainForm).GetField("theMainForm", Any).SetValue(null, mainForm);
+            typeof(MainForm).GetField("journeyTreeNode", Any).SetValue(mainForm, new TreeNode());
+            LearningJourneyFile journey = new LearningJourneyFile(Path.Combine(dir, journeyName + ".journey"), Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty);
+            typeof(MainForm).GetField("currentJourneyFile", Any).SetValue(null, journey);
+            typeof(MainForm).GetField("currentSceneFile", Any).SetValue(null, new SceneFile(journey.CurrentLocaleGuid, Path.Combine(dir, "S.scene"), "Environments\\E.compiledenvironment", "Characters\\P.compiledcharacter"));
+            return mainForm;
+        }
+
+        static void CloseMainForm()
+        {
+            typeof(MainForm).GetField("currentJourneyFile", Any).SetValue(null, null);
+            typeof(MainForm).GetField("currentSceneFile", Any).SetValue(null, null);
+        }
+
+        // A compiled object as ImageModelBuilder's Create writes it.
+        static string NewCompiledObject()
+        {
+            string root = TestPaths.NewTempDirectory();
+            foreach (string folder in new[] { "Objects", "Textures/Thumbnails/Objects", "Models/Objects" })
+                Directory.CreateDirectory(Path.Combine(root, folder));
+            Type settings = typeof(ImageModelBuilder.MainForm).Assembly.GetType("ImageModelBuilder.Properties.Settings");
+            settings.GetProperty("LastCreateLocation").SetValue(settings.GetProperty("Default").GetValue(null), root);
+            string png = Path.Combine(root, "image.png");
+            using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(64, 64))
+                bitmap.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+            using (var form = new ImageModelBuilder.MainForm())
+            {
+                form.Show();
+                var progress = Dratavex.Progress.ProgressTask.Start("Loading", 5);
+                form.GetType().GetMethod("SetImageData", Any).Invoke(form, new object[] { png, progress });
+                progress.End();
+                form.GetType().GetMethod("RefreshMain", Any).Invoke(form, null);
+                Field<TextBox>(form, "textBoxName").Text = "Quad " + Guid.NewGuid().ToString("N").Substring(0, 6);
+                Call(form, "buttonCreateModel_Click");
+            }
+            return Directory.GetFiles(Path.Combine(root, "Objects"), "*.compiledobject")[0];
+        }
+
+        // Export assets: the package saved where the dialog says reads back with the asset.
+        [Fact]
+        public void ExportedAssetPackageReadsBackWithTheAsset()
+        {
+            string source = NewCompiledObject();
+            string package = Path.Combine(Path.GetDirectoryName(source), "out.assets");
+            string destination = "";
+            Answering(() => Assert.True(FileBrowser.SaveBrowseForAssetPackageFile(Path.GetDirectoryName(source), ref destination)), package);
+            Assert.Equal(package, destination);
+            string root = Path.GetDirectoryName(Path.GetDirectoryName(source));
+            AssetPackageBuilder.Build(Dratavex.Error.ReportFactory.CreateReportForm(), root + "\\", new[] { source }, destination);
+
+            AssetPackageFile read = AssetPackageFile.LoadHeaders(package);
+            Guid guid = CompiledObjectFile.LoadHeader(source).AssetGuid;
+            Assert.Equal(Path.Combine("Objects", Path.GetFileName(source)), read.AssetHeaders[guid].OriginalRelativePathName);
+            read.Load();
+            Assert.Equal(File.ReadAllBytes(source), read.GetAssetData(guid));
+        }
+
+        // Run Player saves the journey and, with no player installed, says so.
+        [Fact]
+        public void RunPlayerSavesTheJourneyAndReportsAMissingPlayer()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            MainForm mainForm = NewMainForm(dir);
+            try
+            {
+                Assert.Contains("Error Starting Player", Answering(() => Call(mainForm, "toolStripButtonRunPlayer_Click")));
+                Assert.True(File.Exists(Path.Combine(dir, "J.journey")));
+            }
+            finally { CloseMainForm(); }
+        }
+
+        // Tool options: OK stores the ticked option in the settings.
+        [Fact]
+        public void ToolOptionsOkStoresTheSetting()
+        {
+            var settings = JalleNix.Properties.Settings.Default;
+            bool before = settings.EditSceneOnJourneyLoad;
+            try
+            {
+                using (ToolOptionsForm form = new ToolOptionsForm())
+                {
+                    form.Show();
+                    Field<CheckBox>(form, "checkBoxEditSceneOnJourneyLoad").Checked = !before;
+                    Field<Button>(form, "buttonOK").PerformClick();
+                }
+                Assert.Equal(!before, settings.EditSceneOnJourneyLoad);
+            }
+            finally { settings.EditSceneOnJourneyLoad = before; settings.Save(); }
+        }
+
+        // Purchase: the refusing licence server leads to manual authorisation, which refuses a key
+        // that is not valid for this machine; Licence Information and About open.
+        [Fact]
+        public void PurchaseFallsBackToManualAuthorisationWhichRefusesAForeignKey()
+        {
+            MainForm mainForm = NewMainForm(TestPaths.NewTempDirectory());
+            try
+            {
+                bool refused = false;
+                List<string> seen = Answering(() => Call(mainForm, "OnPurchaseClick"), null, dialog =>
+                {
+                    Field<TextBox>(dialog, "tbLicenseKey").Text = "AAAAA-BBBBB-CCCCC-DDDDD-EEEEE";
+                    Field<Button>(dialog, "proceed").PerformClick();
+                    refused = Field<Label>(dialog, "labelNotValid").Visible;
+                    dialog.Close();
+                });
+                Assert.Equal("Manual Authorisation - New Features", seen[0]);
+                Assert.True(refused);
+                Assert.Equal("Licence Information", Answering(() => Call(mainForm, "OnLicenseInformation"))[0]);
+                Assert.StartsWith("About ", Answering(() => Call(mainForm, "aboutJalleNixToolStripMenuItem_Click"))[0]);
+            }
+            finally { CloseMainForm(); }
+        }
+
+        // Hand-coded CScript: OK saves the text where the publisher's hand-coded step keeps it.
+        [Fact]
+        public void CScriptEditorSavesTheHandCodedScriptThePublisherKeeps()
+        {
+            string journeyName = "J" + Guid.NewGuid().ToString("N");
+            MainForm mainForm = NewMainForm(TestPaths.NewTempDirectory(), journeyName);
+            string folder = Path.Combine(Application.StartupPath, "Cscripts", journeyName);
+            Directory.CreateDirectory(folder);
+            try
+            {
+                Answering(() => Call(mainForm, "OnCScriptEditor"), null, dialog =>
+                {
+                    Field<TextBox>(dialog, "textBoxScript").Text = "function HandCodedUpdate()\r\n{\r\n\tPrint( \"mine\" )\r\n}\r\n";
+                    Field<Button>(dialog, "buttonOK").PerformClick();
+                });
+                string file = Path.Combine(folder, "SHandCoded.cscript");
+                CScriptPublisher.CreateHandCodedCScriptFile(file);
+                Assert.Contains("Print( \"mine\" )", File.ReadAllText(file));
+            }
+            finally { Directory.Delete(folder, true); CloseMainForm(); }
+        }
+    }
+}
