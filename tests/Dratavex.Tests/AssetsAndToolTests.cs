@@ -134,6 +134,8 @@ namespace Dratavex.Tests
         public void RunPlayerSavesTheJourneyAndReportsAMissingPlayer()
         {
             string dir = TestPaths.NewTempDirectory();
+            // The program opens its log before the main window writes to it.
+            Dratavex.Utils.LogFile.CreateLog(Path.Combine(dir, "ToolLog.txt"));
             MainForm mainForm = NewMainForm(dir);
             try
             {
