@@ -335,8 +335,8 @@ namespace JalleNix
                     }
                     else if (characterExtension == ".character")
                     {
-                        CharacterFile characterFile = CharacterFile.Load(Application.StartupPath +
-                            "\\" + newNPCWizardForm.CharacterPathName);
+                        CharacterFile characterFile = CharacterFile.Load(Path.Combine(Application.StartupPath,
+                            newNPCWizardForm.CharacterPathName));
                         animPhysicsFileName = characterFile.GeometryFileName;
                         newMeshFilePath = characterFile.IdleAnimation;
                         newModelFilePath = characterFile.MainModelFileName;

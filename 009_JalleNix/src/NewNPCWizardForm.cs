@@ -239,7 +239,7 @@ namespace JalleNix
                 // The stored character path is relative, so it is prefixed with the startup folder
                 // and compared without regard to case. For example, "Models\a.chr" matches
                 // "<startup>\models\A.CHR".
-                if (string.Compare(characterFilePath, Application.StartupPath + "\\" + this.previousCharacterFilePath, true) == 0)
+                if (string.Compare(characterFilePath, Path.Combine(Application.StartupPath, this.previousCharacterFilePath), true) == 0)
                 {
                     this.listBoxCharacters.SelectedItem = itm;
                     // The VBS tab is added first and the TW tab second, so index 1 is the TW tab
@@ -253,7 +253,7 @@ namespace JalleNix
 
                 CharacterFileItem itm = new CharacterFileItem(charFile);
                 this.listBoxCharacters.Items.Add(itm);
-                if (string.Compare(charFile.FilePath, Application.StartupPath + "\\" + this.previousCharacterFilePath, true) == 0)
+                if (string.Compare(charFile.FilePath, Path.Combine(Application.StartupPath, this.previousCharacterFilePath), true) == 0)
                 {
                     this.listBoxCharacters.SelectedItem = itm;
                     this.tabControlCharacters.SelectedIndex = 1;
@@ -455,7 +455,7 @@ namespace JalleNix
             if (this.listBoxCharacters.SelectedItem is CompiledCharacterFileItem)
             {
                 CompiledCharacterFileItem charFile = (CompiledCharacterFileItem)this.listBoxCharacters.SelectedItem;
-                charFile.File.Extract(Application.StartupPath + "\\Models\\Characters\\", Application.StartupPath + "\\Textures\\Thumbnails\\Characters\\", Application.StartupPath + "\\Animations\\");
+                charFile.File.Extract(Path.Combine(Application.StartupPath, "Models", "Characters"), Path.Combine(Application.StartupPath, "Textures", "Thumbnails", "Characters"), Path.Combine(Application.StartupPath, "Animations"));
             }
 
 
@@ -546,9 +546,9 @@ namespace JalleNix
 
                 // PNG and JPG files are searched in every subfolder, and the first path that
                 // contains both the name and "preview" is used.
-                pNGs.AddRange(Directory.GetFiles(Application.StartupPath + "\\VBS2\\people\\", "*.png", SearchOption.AllDirectories));
+                pNGs.AddRange(Directory.GetFiles(Path.Combine(Application.StartupPath, "VBS2", "people"), "*.png", SearchOption.AllDirectories));
 
-                pNGs.AddRange(Directory.GetFiles(Application.StartupPath + "\\VBS2\\people\\", "*.jpg", SearchOption.AllDirectories));
+                pNGs.AddRange(Directory.GetFiles(Path.Combine(Application.StartupPath, "VBS2", "people"), "*.jpg", SearchOption.AllDirectories));
 
                 foreach (string pNG in pNGs) 
                 {                   
@@ -566,7 +566,7 @@ namespace JalleNix
                 // New thumbnail button.
                 if (!found)
                 {
-                    this.pictureBoxThumbnail.Image = Image.FromFile(Application.StartupPath + "\\Textures\\VBS2\\Thumbs for TW\\DefaultThumbnail.png");
+                    this.pictureBoxThumbnail.Image = Image.FromFile(Path.Combine(Application.StartupPath, "Textures", "VBS2", "Thumbs for TW", "DefaultThumbnail.png"));
                     this.buttonNewThumbnail.Visible = this.buttonNewThumbnail.Enabled = true;
                 }
             }
@@ -640,7 +640,7 @@ namespace JalleNix
                 this.pictureBoxThumbnail.Image = Image.FromFile(path);
                 // The copy is named "preview_<model name><extension>" under VBS2\people, so the
                 // preview search in UpdateVBSCharacterPreview finds it next time.
-                string destination = Application.StartupPath + "\\VBS2\\people\\userThumbs\\preview_" + this.listBoxVbsCharacters.SelectedItem.ToString() + extension;
+                string destination = Path.Combine(Application.StartupPath, "VBS2", "people", "userThumbs", "preview_" + this.listBoxVbsCharacters.SelectedItem.ToString() + extension);
 
                 try
                 {

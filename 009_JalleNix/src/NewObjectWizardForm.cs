@@ -682,8 +682,8 @@ namespace JalleNix
                 // Everything under VBS2 is searched, including subfolders and both png and jpg.
                 // The first path containing both the asset name and "preview" wins, so one name
                 // that is a substring of another can pick up the other's image.
-                allThumbnails.AddRange(Directory.GetFiles(Application.StartupPath + "\\VBS2\\", "*.png", SearchOption.AllDirectories));
-                allThumbnails.AddRange(Directory.GetFiles(Application.StartupPath + "\\VBS2\\", "*.jpg", SearchOption.AllDirectories));
+                allThumbnails.AddRange(Directory.GetFiles(Path.Combine(Application.StartupPath, "VBS2"), "*.png", SearchOption.AllDirectories));
+                allThumbnails.AddRange(Directory.GetFiles(Path.Combine(Application.StartupPath, "VBS2"), "*.jpg", SearchOption.AllDirectories));
 
                 foreach(string thumbnail in allThumbnails)
                 {
@@ -703,7 +703,7 @@ namespace JalleNix
                 {
                     // Used whenever no preview matches, so the picture box always shows something
                     // for a selected VBS asset.
-                    pictureBoxThumbnail.Image = Image.FromFile(Application.StartupPath + "\\Textures\\VBS2\\Thumbs for TW\\DefaultThumbnail.png");
+                    pictureBoxThumbnail.Image = Image.FromFile(Path.Combine(Application.StartupPath, "Textures", "VBS2", "Thumbs for TW", "DefaultThumbnail.png"));
                 }
 
             }
@@ -811,8 +811,8 @@ namespace JalleNix
                 // UpdateVBSObjectPreview finds it next time. Passing true to File.Copy overwrites
                 // any earlier custom thumbnail.
                 string newThumbPath =
-                    Application.StartupPath + "\\VBS2\\objectThumbs\\preview_" +
-                     listBoxVbsObjects.SelectedItem.ToString() + extension;
+                    Path.Combine(Application.StartupPath, "VBS2", "objectThumbs", "preview_" +
+                     listBoxVbsObjects.SelectedItem.ToString() + extension);
 
                 pictureBoxThumbnail.Image = Image.FromFile(thumbnailDirPath);
 

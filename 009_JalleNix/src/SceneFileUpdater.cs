@@ -746,7 +746,7 @@ namespace JalleNix
 
             // Layouts are extracted to disk only so that LayoutFile.Load can read them. The
             // trailing backslash matters because the GUID is appended directly to this path.
-            tempOutputDirectory = string.Format("{0}\\Theme data\\", Application.StartupPath);
+            tempOutputDirectory = Path.Combine(Application.StartupPath, "Theme data") + Path.DirectorySeparatorChar;
 
             Directory.CreateDirectory(tempOutputDirectory);
 
@@ -793,7 +793,7 @@ namespace JalleNix
             // that AddUserDefinedResource records for custom HUDs below.
             layoutGuid = ThemeGuidController.GetSafeHUDGuid(journeyFile, sceneFile);
 
-            var tempFilePath = string.Format(@"{0}\Resources\", Application.StartupPath);
+            var tempFilePath = Path.Combine(Application.StartupPath, "Resources") + Path.DirectorySeparatorChar;
 
             fullPathName = string.Format(@"{0}{1}.hud", tempFilePath, layoutGuid);
 
@@ -846,7 +846,7 @@ namespace JalleNix
 
             foreach (var hudName in hudNames)
             {
-                tempFilePath = Application.StartupPath + "\\Resources\\";
+                tempFilePath = Path.Combine(Application.StartupPath, "Resources") + Path.DirectorySeparatorChar;
                 layoutGuid = MainForm.HUDPackagePair.LookupUserResourceGuid(hudName + ".hud");
                 fullPathName = string.Format("{0}{1}.hud", tempFilePath, layoutGuid);
 
@@ -868,7 +868,7 @@ namespace JalleNix
                 // Paths are kept relative and lowercase; the absolute form is used only to check
                 // that the file exists. Names in the system list are never embedded, and neither
                 // are files that are missing from disk.
-                var tempTexturePathName = string.Format(@"{0}\{1}", Application.StartupPath, texturePathName);
+                var tempTexturePathName = Path.Combine(Application.StartupPath, texturePathName);
 
                 // The system list is compared case-sensitively against lowercased paths, so its
                 // lines must also be lowercase to match.
@@ -1160,7 +1160,7 @@ namespace JalleNix
 
                 // Only particle files found under the application's Particles folder are kept, so
                 // a reference to a missing file is dropped silently.
-                string filename = string.Format(@"{0}\Particles\{1}", Application.StartupPath, (pathName).ToString());
+                string filename = Path.Combine(Application.StartupPath, "Particles", (pathName).ToString());
 
                 if (File.Exists(filename))
                 {
@@ -1181,7 +1181,7 @@ namespace JalleNix
                 }
                 else
                 {
-                    string filename = string.Format(@"{0}\Particles\{1}", Application.StartupPath, (pathName).ToString());
+                    string filename = Path.Combine(Application.StartupPath, "Particles", (pathName).ToString());
 
                     if (File.Exists(filename))
                     {
