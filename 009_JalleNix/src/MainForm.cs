@@ -166,7 +166,7 @@ namespace JalleNix
         /// </summary>
         private float previousRotation;
         private Vector3 previousPosition;
-        private Vector3 previousScale;
+        private Vector3 previousScale = new Vector3();
 
         private bool leftButtonDown;
         private bool middleButtonDown;

@@ -155,7 +155,7 @@ namespace JalleNix
                 // The stored billboard path is relative to the application folder, so it is
                 // prefixed with StartupPath before comparing it with the asset path. The
                 // comparison ignores case, to match Windows file naming.
-                if ((string.Compare(pathName, System.IO.Path.Combine(Application.StartupPath, previousBillboardFilePath), true)) == 0)
+                if ((string.Compare(pathName, Application.StartupPath + System.IO.Path.DirectorySeparatorChar + previousBillboardFilePath, true)) == 0)
                 {
                     // Setting SelectedItem here raises SelectedIndexChanged, which fills the
                     // preview and SelectedBillboardFile before the form is first shown.

@@ -239,7 +239,7 @@ namespace JalleNix
                 // The stored character path is relative, so it is prefixed with the startup folder
                 // and compared without regard to case. For example, "Models\a.chr" matches
                 // "<startup>\models\A.CHR".
-                if (string.Compare(characterFilePath, Path.Combine(Application.StartupPath, this.previousCharacterFilePath), true) == 0)
+                if (string.Compare(characterFilePath, Application.StartupPath + Path.DirectorySeparatorChar + this.previousCharacterFilePath, true) == 0)
                 {
                     this.listBoxCharacters.SelectedItem = itm;
                     // The VBS tab is added first and the TW tab second, so index 1 is the TW tab
@@ -253,7 +253,7 @@ namespace JalleNix
 
                 CharacterFileItem itm = new CharacterFileItem(charFile);
                 this.listBoxCharacters.Items.Add(itm);
-                if (string.Compare(charFile.FilePath, Path.Combine(Application.StartupPath, this.previousCharacterFilePath), true) == 0)
+                if (string.Compare(charFile.FilePath, Application.StartupPath + Path.DirectorySeparatorChar + this.previousCharacterFilePath, true) == 0)
                 {
                     this.listBoxCharacters.SelectedItem = itm;
                     this.tabControlCharacters.SelectedIndex = 1;

@@ -341,7 +341,7 @@ namespace JalleNix
                 // previousObjectFilePath is relative to the startup folder and the comparison
                 // ignores case. A match pre-selects the object so Clone and Edit open on the
                 // current model.
-                if (string.Compare(filePath, Path.Combine(Application.StartupPath, previousObjectFilePath), true) == 0)
+                if (string.Compare(filePath, Application.StartupPath + Path.DirectorySeparatorChar + previousObjectFilePath, true) == 0)
                 {
                     listBoxObjects.SelectedItem = item;
                     tabControlObjects.SelectedIndex = 1;
@@ -353,7 +353,7 @@ namespace JalleNix
                 ObjectFileItem item = new ObjectFileItem(file);
                 listBoxObjects.Items.Add(item);
 
-                if (string.Compare(file.FilePath, Path.Combine(Application.StartupPath, previousObjectFilePath), true) == 0)
+                if (string.Compare(file.FilePath, Application.StartupPath + Path.DirectorySeparatorChar + previousObjectFilePath, true) == 0)
                 {
                     listBoxObjects.SelectedItem = item;
                     tabControlObjects.SelectedIndex = 1;

@@ -802,8 +802,14 @@ internal unsafe partial class Module1
         *(dratavex.Interaction**)((byte*)entity + 1540) = interaction;
     }
 
+    // The entity keeps its own reference on the model it is given (callers release the one
+    // their lookup took).
     internal static void SetRenderableModel(dratavex.RenderableEntity* entity, dratavex.Model* model)
     {
+        if (model != null)
+        {
+            *(int*)model += 1;
+        }
         *(dratavex.Model**)((byte*)entity + 1444) = model;
     }
 

@@ -138,15 +138,18 @@ namespace Dratavex.Engine
         }
 
         /// <summary>
-        /// Frees the world, its scene graph and particle system; the entities in the scene stay in
-        /// the entity container, detached from it.
+        /// Frees the world, its scene graph and particle system; the entities of the scene go out
+        /// of the entity container with it, so the next world can create entities under the same
+        /// names (their blocks stay allocated, as wrappers may still point at them).
         /// </summary>
         internal static void World_Destroy(dratavex.World* world)
         {
             dratavex.Node* sceneGraph = (dratavex.Node*)World_GetSceneGraph(world);
             while (Module1.GetNodeChildCount(sceneGraph) > 0)
             {
-                Module1.NodeRemoveChild(sceneGraph, Module1.GetNodeChild(sceneGraph, 0));
+                dratavex.Node* child = Module1.GetNodeChild(sceneGraph, 0);
+                Module1.NodeRemoveChild(sceneGraph, child);
+                NativeHeap.Remove((dratavex.ResourceTable*)Module1.GetEntityContainer(), child);
             }
             FreeEntity((dratavex.Entity*)sceneGraph);
             NativeHeap.Free(World_GetParticleSystem(world));
