@@ -21,6 +21,7 @@ namespace JalleNix
         private LearningJourneyFile journeyFile;
         private SceneFile currentSceneFile;
         private string currentSelection;
+        private string selectedEntityName;
 
         protected override void Dispose(bool disposing)
         {
@@ -143,10 +144,10 @@ namespace JalleNix
         {
             get
             {
-                // Throws NullReferenceException when no node is selected, and returns null when a
-                // category root is selected, since roots carry no Tag. Callers rely on the Select
-                // and Display Options buttons being disabled in those states.
-                return (string)this.treeViewEntities.SelectedNode.Tag;
+                // The name of the node last selected (null for a category root, since roots carry
+                // no Tag). It is kept at selection because Mono's tree view forgets its selected
+                // node when the dialog closes, before callers read this.
+                return this.selectedEntityName;
             }
         }
 
@@ -292,6 +293,7 @@ namespace JalleNix
 
         private void treeViewEntities_AfterSelect(object sender, TreeViewEventArgs e)
         {
+            this.selectedEntityName = (string)e.Node.Tag;
             ValidateDialog();
         }
 

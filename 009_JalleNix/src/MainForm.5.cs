@@ -54,7 +54,7 @@ namespace JalleNix
 
                     entityConstructionData.EntityName = billboardForm.NewEntityName;
                     entityConstructionData.Entity.Definition = newEntityDefinition;
-                    entityConstructionData.EntityPathName = billboardForm.SelectedBillboardFile.Name;
+                    entityConstructionData.EntityPathName = billboardForm.SelectedBillboardFile.PathName;
                     entityConstructionData.EntityDisplayName = billboardForm.NewEntityDisplayName;
                     // The material name is the billboard file name plus "Anim_" plus the name of
                     // its first animation. A file with no animations will throw here.

@@ -384,6 +384,7 @@ namespace JalleNix
             }            
             else if (listBoxCharacters.SelectedItem is CompiledCharacterFileItem)
             {
+                characterChange = true;
                 CompiledCharacterFileItem fileItem = (CompiledCharacterFileItem)listBoxCharacters.SelectedItem;
                 pictureBoxThumbnail.Image = fileItem.File.ThumbnailImage;
                 textBoxDescription.Text = fileItem.File.Description;

@@ -14,6 +14,10 @@ namespace Dratavex.Engine
 
         private static dratavex.Engine* engine;
         private static IntPtr viewportWindow;
+        // The back buffer takes the viewport's size when the engine starts and keeps it; viewport
+        // points are given in its pixels however the window is resized later.
+        private static float backBufferWidth;
+        private static float backBufferHeight;
 
         /// <summary>
         /// Sets up the engine and its singletons. Graphics need the viewport window and input the
@@ -56,6 +60,9 @@ namespace Dratavex.Engine
             // The default render target is the active one (pointer at 52 of the container).
             *(dratavex.RenderTarget**)((byte*)Module1.renderTargetmanager + 52) = (dratavex.RenderTarget*)NativeHeap.Allocate(RenderTargetSize);
             viewportWindow = viewportHandle;
+            System.Windows.Forms.Control viewport = System.Windows.Forms.Control.FromHandle(viewportHandle);
+            backBufferWidth = viewport == null ? 640f : viewport.ClientSize.Width;
+            backBufferHeight = viewport == null ? 480f : viewport.ClientSize.Height;
             *rawEngine = engine;
             return dratavex.EngineCreateResult.Type.EngineCreateResult_Success;
         }
@@ -200,9 +207,8 @@ namespace Dratavex.Engine
             {
                 return IntersectRay(world, null, null);
             }
-            System.Windows.Forms.Control viewport = System.Windows.Forms.Control.FromHandle(viewportWindow);
-            float width = viewport == null ? 640f : viewport.ClientSize.Width;
-            float height = viewport == null ? 480f : viewport.ClientSize.Height;
+            float width = backBufferWidth;
+            float height = backBufferHeight;
             float* projection = (float*)Camera_GetProjectionMatrix(camera);
             float viewX = (2f * x / width - 1f) / projection[0];
             float viewY = (1f - 2f * y / height) / projection[5];
@@ -256,7 +262,7 @@ namespace Dratavex.Engine
 
         private static bool RayHitsEntity(dratavex.Entity* entity, float* origin, float* direction, float* distance)
         {
-            dratavex.Model* model = Module1.IsEnabled(entity) ? Module1.GetRenderableModel((dratavex.RenderableEntity*)entity) : null;
+            dratavex.Model* model = IsRenderable(entity) ? Module1.GetRenderableModel((dratavex.RenderableEntity*)entity) : null;
             float radius = Module1.GetBoundsRadius(model != null ? Module1.GetModelBounds(model) : Module1.GetEntityBounds(entity));
             float* centre = (float*)Module1.GetEntityWorldTransform(entity) + 12;
             float lengthSquared = direction[0] * direction[0] + direction[1] * direction[1] + direction[2] * direction[2];
@@ -316,7 +322,7 @@ namespace Dratavex.Engine
             {
                 dratavex.Entity* other = (dratavex.Entity*)Module1.GetNodeChild(scene, index);
                 float distance;
-                if (other != entity && Module1.IsNodeFlagged((dratavex.Node*)other) && Module1.IsEnabled(other)
+                if (other != entity && Module1.IsNodeFlagged((dratavex.Node*)other) && IsRenderable(other)
                     && Module1.GetRenderableCollisionGeometry((dratavex.RenderableEntity*)other) != null
                     && RayHitsEntity(other, origin, ray, &distance) && (!hit || distance < *nearest))
                 {
@@ -468,6 +474,12 @@ namespace Dratavex.Engine
 
         // The type tags of the kinds with a model (see EntityContainer.GetManagedReferenceFromRawEntity).
         private const int RenderableTypes = 1 | 2 | 64 | 128 | 2048 | 4096;
+
+        // Whether the entity is of a kind with a model and collision geometry (type tag at 20).
+        private static bool IsRenderable(dratavex.Entity* entity)
+        {
+            return (*(int*)((byte*)entity + 20) & RenderableTypes) != 0;
+        }
         private static int lastEntityId;
 
         internal static dratavex.RenderableEntity* EntityContainer_CreateRenderableEntity(dratavex.EntityContainer* container, string name)
