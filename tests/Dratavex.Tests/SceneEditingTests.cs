@@ -149,6 +149,139 @@ namespace Dratavex.Tests
             });
         }
 
+        // The main window with the scene open in the viewport as EditScene leaves it: the world,
+        // the scene's user camera and a ground to click on (the stand-in loads no meshes, so the
+        // ground's model gets the bounding radius its mesh would give).
+        static void WithOpenScene(Action<MainForm, World, SceneFile> body, params Func<Form, bool>[] dialogs)
+        {
+            JalleNix.Properties.Settings.Default.ShowGettingStartedWizard = false;
+            LogFile.CreateLog(Path.Combine(TestPaths.NewTempDirectory(), "ToolLog.txt"));
+            Directory.CreateDirectory(Path.Combine(Application.StartupPath, "Resources"));
+            string dir = TestPaths.NewTempDirectory();
+            LearningJourneyFile journey = new LearningJourneyFile(Path.Combine(dir, "J.journey"), Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty);
+            SceneFile scene = new SceneFile(journey.CurrentLocaleGuid, Path.Combine(dir, "S.scene"), "Environments\\E.compiledenvironment", "Characters\\P.compiledcharacter");
+            using (MainForm mainForm = new MainForm())
+            using (Timer closer = new Timer())
+            {
+                closer.Interval = 100;
+                closer.Tick += delegate
+                {
+                    foreach (Form open in new System.Collections.ArrayList(Application.OpenForms))
+                    {
+                        if (open.Modal && Array.Find(dialogs, answer => answer(open)) == null)
+                        {
+                            open.Close();
+                        }
+                    }
+                };
+                closer.Start();
+                mainForm.Show();
+                World world = new World("S");
+                try
+                {
+                    typeof(MainForm).GetField("currentJourneyFile", Any).SetValue(null, journey);
+                    typeof(MainForm).GetField("currentSceneFile", Any).SetValue(null, scene);
+                    typeof(MainForm).GetField("theWorld", Any).SetValue(mainForm, world);
+                    typeof(MainForm).GetField("journeyTreeNode", Any).SetValue(mainForm, new TreeNode());
+                    object camera = Field<object>(mainForm, "userCamera");
+                    Invoke(mainForm, "UpdateCameraFromLoadedData", camera, scene.CameraData["User"]);
+                    typeof(MainForm).GetField("currentCamera", Any).SetValue(mainForm, camera);
+                    RenderableEntity ground = EntityContainer.CreateRenderableEntity("Ground");
+                    ground.Model = ModelContainer.GetModel("Ground");
+                    ground.Geometry = CollisionGeometryContainer.GetCollisionGeometry("Ground");
+                    GiveModelRadius(ground, 100000f);
+                    ground.Translation = new Position(0f, -100000f, 0f);
+                    world.SceneGraph.AddChild(ground);
+                    mainForm.Render();
+                    body(mainForm, world, scene);
+                }
+                finally
+                {
+                    Invoke(mainForm, "ResetWorld");
+                    foreach (string name in new string[] { "theMainForm", "currentJourneyFile", "currentSceneFile" })
+                    {
+                        typeof(MainForm).GetField(name, Any).SetValue(null, null);
+                    }
+                    Field<IDisposable>(mainForm, "theEngine").Dispose();
+                }
+            }
+        }
+
+        static unsafe void GiveModelRadius(RenderableEntity entity, float radius)
+        {
+            byte* model = *(byte**)((byte*)entity.GetRawEntity() + 1444);
+            *(float*)(model + 240) = radius;
+        }
+
+        static object Invoke(object owner, string name, params object[] args)
+        {
+            return typeof(MainForm).GetMethod(name, Any).Invoke(owner, args);
+        }
+
+        // A left press, drag and release over the viewport at viewport pixel (x, y), rendered
+        // between the events as the program's loop does.
+        static void Drag(MainForm mainForm, int x, int y, int dx, int dy)
+        {
+            Control viewport = Field<Control>(mainForm, "viewport");
+            foreach (object[] step in new object[][] { new object[] { "Move", MouseButtons.None, 0, 0 }, new object[] { "Down", MouseButtons.Left, 0, 0 },
+                new object[] { "Move", MouseButtons.Left, dx / 2, dy / 2 }, new object[] { "Move", MouseButtons.Left, dx, dy }, new object[] { "Up", MouseButtons.Left, dx, dy } })
+            {
+                mainForm.Render();
+                Invoke(mainForm, "OnMouse" + step[0] + "OverViewport", viewport, new MouseEventArgs((MouseButtons)step[1], 1, x + (int)step[2], y + (int)step[3], 0));
+            }
+        }
+
+        static Func<Form, bool> Finish(string wizard)
+        {
+            return form =>
+            {
+                if (form.GetType().Name != wizard)
+                {
+                    return false;
+                }
+                Field<Button>(form, "buttonFinish").PerformClick();
+                return true;
+            };
+        }
+
+        // A marker made through its wizard is placed where the viewport is clicked; a click picks
+        // it, a drag in move mode moves it and one in scale mode scales it, each undone in turn;
+        // delete and undo bring it back.
+        [Fact]
+        public void MarkerPlacedByClickIsPickedMovedScaledAndDeletedWithUndo()
+        {
+            WithOpenScene((mainForm, world, scene) =>
+            {
+                Control viewport = Field<Control>(mainForm, "viewport");
+                int x = viewport.ClientSize.Width / 2, y = viewport.ClientSize.Height * 3 / 4;
+                Invoke(mainForm, "OnCreateMarker", null, EventArgs.Empty);
+                Drag(mainForm, x, y, 0, 0);
+                RenderableEntity marker = (RenderableEntity)world.SceneGraph.FindChildByName("Marker1");
+                Assert.True(scene.MarkerData.ContainsKey("Marker1"));
+                Position placed = (Position)marker.Translation.Clone();
+
+                GiveModelRadius(marker, 5f);
+                Invoke(mainForm, "OnMouseModeMove", null, EventArgs.Empty);
+                Drag(mainForm, x, y, -30, 0);
+                Assert.Equal("Marker1", Field<Node>(mainForm, "selectedEntityNode").Name);
+                Assert.NotEqual(placed.ToString(), marker.Translation.ToString());
+                Invoke(mainForm, "OnUndo", null, EventArgs.Empty);
+                Assert.Equal(placed.X, marker.Translation.X, 3);
+
+                Invoke(mainForm, "OnMouseModeScale", null, EventArgs.Empty);
+                Drag(mainForm, x, y, 0, -20);
+                Assert.True(marker.Scale.X > 1f);
+                Invoke(mainForm, "OnUndo", null, EventArgs.Empty);
+                Assert.Equal(1f, marker.Scale.X);
+
+                Invoke(mainForm, "OnDeleteSelected", null, EventArgs.Empty);
+                Assert.Null(world.SceneGraph.FindChildByName("Marker1"));
+                Invoke(mainForm, "OnUndo", null, EventArgs.Empty);
+                Assert.True(scene.MarkerData.ContainsKey("Marker1"));
+                Assert.NotNull(world.SceneGraph.FindChildByName("Marker1"));
+            }, Finish("NewMarkerWizardForm"));
+        }
+
         // Placing a marker: the wizard offers the next free name and refuses one in use.
         [Fact]
         public void MarkerWizardOffersTheNextFreeNameAndRefusesOneInUse()
