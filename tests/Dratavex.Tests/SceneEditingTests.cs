@@ -215,7 +215,7 @@ namespace Dratavex.Tests
 
         static object Invoke(object owner, string name, params object[] args)
         {
-            return typeof(MainForm).GetMethod(name, Any).Invoke(owner, args);
+            return typeof(MainForm).GetMethod(name, Any | BindingFlags.DeclaredOnly).Invoke(owner, args);
         }
 
         // A left press, drag and release over the viewport at viewport pixel (x, y), rendered
@@ -280,6 +280,82 @@ namespace Dratavex.Tests
                 Assert.True(scene.MarkerData.ContainsKey("Marker1"));
                 Assert.NotNull(world.SceneGraph.FindChildByName("Marker1"));
             }, Finish("NewMarkerWizardForm"));
+        }
+
+        // Markers placed at once, as the marker-at-camera command places them.
+        static RenderableEntity AddMarker(MainForm mainForm, World world, string name, Position at)
+        {
+            RenderableEntity marker = EntityContainer.CreateRenderableEntity(name);
+            marker.Translation = at;
+            Field<CommandManager>(mainForm, "commandManager").DoCommand(new AddMarkerCommand(world.SceneGraph, marker, mainForm, "AuthoringTool/Marker", AddMarkerCommand.CreationMode.AddToSceneGraph));
+            return marker;
+        }
+
+        // Match transformations: the entity picked in the entity list (which keeps the name after
+        // the dialog closes; Mono's tree forgets its selection) gives the selected one its
+        // transform, undone in one step.
+        [Fact]
+        public void MatchTransformationsCopiesTheEntityPickedInTheListAndUndoes()
+        {
+            Func<Form, bool> pickMarker2 = form =>
+            {
+                if (!(form is EntityListForm))
+                {
+                    return false;
+                }
+                TreeView tree = Field<TreeView>(form, "treeViewEntities");
+                tree.SelectedNode = tree.Nodes["Markers"].Nodes["Marker2"];
+                Field<Button>(form, "buttonSelect").PerformClick();
+                return true;
+            };
+            WithOpenScene((mainForm, world, scene) =>
+            {
+                RenderableEntity marker1 = AddMarker(mainForm, world, "Marker1", new Position(1f, 0f, 1f));
+                AddMarker(mainForm, world, "Marker2", new Position(5f, 2f, -3f)).Rotation = new Vector3(0f, 30f, 0f);
+                Invoke(mainForm, "SelectEntity", marker1);
+
+                Invoke(mainForm, "OnMatchEntityTransformations", null, EventArgs.Empty);
+                Assert.Equal("5 2 -3", marker1.Translation.ToString());
+                Assert.Equal(30f, marker1.Rotation.Y, 3);
+                Invoke(mainForm, "OnUndo", null, EventArgs.Empty);
+                Assert.Equal("1 0 1", marker1.Translation.ToString());
+            }, pickMarker2);
+        }
+
+        // Viewport camera: the wheel zooms, camera mode takes the movement keys, and a scene
+        // camera set to the current view takes the viewport camera's place (undoable); hiding the
+        // selected entity deselects it and show all brings it back.
+        [Fact]
+        public void CameraModeKeysWheelAndSettingASceneCameraToTheView()
+        {
+            WithOpenScene((mainForm, world, scene) =>
+            {
+                ToolCamera camera = Field<ToolCamera>(mainForm, "currentCamera");
+                float distance = camera.Distance;
+                Invoke(mainForm, "OnMouseWheel", null, new MouseEventArgs(MouseButtons.None, 0, 0, 0, 120));
+                Assert.Equal(distance - 120f, camera.Distance, 3);
+
+                Invoke(mainForm, "OnCameraModeChange", null, EventArgs.Empty);
+                Position before = (Position)camera.Translation.Clone();
+                Invoke(mainForm, "ProcessDialogKey", Keys.Q);
+                Assert.Equal(before.Y + 6f, camera.Translation.Y, 3);
+
+                RenderableEntity sceneCamera = EntityContainer.CreateRenderableEntity("Camera1");
+                Field<CommandManager>(mainForm, "commandManager").DoCommand(new AddCameraCommand(world.SceneGraph, sceneCamera, mainForm, "AuthoringTool/Camera", AddCameraCommand.CreationMode.AddToSceneGraph));
+                Assert.True(scene.CameraData.ContainsKey("Camera1"));
+                Invoke(mainForm, "SelectEntity", sceneCamera);
+                Invoke(mainForm, "OnSetCameraTransformToCurrentCameraTransform", null, EventArgs.Empty);
+                Assert.Equal(camera.Translation.ToString(), sceneCamera.Translation.ToString());
+                Invoke(mainForm, "OnUndo", null, EventArgs.Empty);
+                Assert.Equal("0 0 0", sceneCamera.Translation.ToString());
+                Invoke(mainForm, "OnCameraModeChange", null, EventArgs.Empty);
+
+                Invoke(mainForm, "OnShowHideEntity", null, EventArgs.Empty);
+                Assert.False(sceneCamera.Render);
+                Assert.Null(Field<Node>(mainForm, "selectedEntityNode"));
+                Invoke(mainForm, "OnShowAllEntities", null, EventArgs.Empty);
+                Assert.True(sceneCamera.Render);
+            });
         }
 
         // Placing a marker: the wizard offers the next free name and refuses one in use.
