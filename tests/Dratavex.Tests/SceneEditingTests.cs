@@ -358,6 +358,78 @@ namespace Dratavex.Tests
             });
         }
 
+        static Func<Form, bool> PickFirstAndFinish(string wizard, string list)
+        {
+            return form =>
+            {
+                if (form.GetType().Name != wizard)
+                {
+                    return false;
+                }
+                Field<ListBox>(form, list).SelectedIndex = 0;
+                Field<Button>(form, "buttonFinish").PerformClick();
+                return true;
+            };
+        }
+
+        // A character and an object compiled beside the program are picked in their wizards
+        // (opened for new entities, with no previous file) and placed by a click; the scene
+        // settings take a compiled character as the new player character.
+        [Fact]
+        public void CompiledCharacterAndObjectArePlacedAndTheCharacterBecomesThePlayer()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            string model = Path.Combine(dir, "m.model"), geometry = Path.Combine(dir, "g.geo");
+            File.WriteAllText(model, "m");
+            File.WriteAllText(geometry, "g");
+            File.WriteAllText(Path.Combine(dir, "m.mtrl"), "t");
+            byte[] thumbnail;
+            using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(4, 4))
+            using (MemoryStream stream = new MemoryStream())
+            {
+                bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                thumbnail = stream.ToArray();
+            }
+            string character = Path.Combine(Application.StartupPath, "Characters", "Guard.compiledcharacter");
+            string crate = Path.Combine(Application.StartupPath, "Objects", "Crate.compiledobject");
+            Directory.CreateDirectory(Path.GetDirectoryName(character));
+            Directory.CreateDirectory(Path.GetDirectoryName(crate));
+            new CompiledCharacterFile(Guid.NewGuid(), "Guard", model, new System.Collections.Generic.List<string>(), geometry, "", thumbnail, model,
+                new System.Collections.Generic.Dictionary<CompiledCharacterFile.CharacterAnimation, string>(), 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1).Save(null, character);
+            new CompiledObjectFile("Crate", model, new System.Collections.Generic.List<string>(), geometry, "", thumbnail, model, "", new System.Collections.Generic.Dictionary<string, string>()).Save(null, crate);
+            try
+            {
+                AssetManager.Instance.Refresh();
+                WithOpenScene((mainForm, world, scene) =>
+                {
+                    Control viewport = Field<Control>(mainForm, "viewport");
+                    int x = viewport.ClientSize.Width / 2, y = viewport.ClientSize.Height * 3 / 4;
+                    Invoke(mainForm, "OnCreateNPC", null, EventArgs.Empty);
+                    Drag(mainForm, x, y, 0, 0);
+                    Invoke(mainForm, "OnCreateObject", null, EventArgs.Empty);
+                    Drag(mainForm, x - 20, y, 0, 0);
+                    Assert.True(scene.NPCData.ContainsKey("NewCharacter1"));
+                    Assert.True(scene.ObjectData.ContainsKey("NewObject1"));
+                    Assert.NotNull(world.SceneGraph.FindChildByName("NewObject1"));
+
+                    using (SceneSettingsForm settings = new SceneSettingsForm(MainForm.CurrentJourneyFile, scene))
+                    {
+                        settings.Show();
+                        Field<ListBox>(settings, "listBoxCharacters").SelectedIndex = 0;
+                        Field<Button>(settings, "buttonOK").PerformClick();
+                        Assert.True(settings.CharacterChanged);
+                    }
+                    Assert.Equal(Path.Combine("Characters", "Guard.compiledcharacter"), scene.PlayerCharacterData.CharacterFilePath);
+                }, PickFirstAndFinish("NewNPCWizardForm", "listBoxCharacters"), PickFirstAndFinish("NewObjectWizardForm", "listBoxObjects"));
+            }
+            finally
+            {
+                File.Delete(character);
+                File.Delete(crate);
+                AssetManager.Instance.Refresh();
+            }
+        }
+
         // Placing a marker: the wizard offers the next free name and refuses one in use.
         [Fact]
         public void MarkerWizardOffersTheNextFreeNameAndRefusesOneInUse()
