@@ -430,6 +430,45 @@ namespace Dratavex.Tests
             }
         }
 
+        // A trigger volume made through its wizard is placed by a click; a path is drawn point by
+        // point and ends when a click lands by its last point and the author says so.
+        [Fact]
+        public void TriggerVolumeAndPathArePlacedByClicks()
+        {
+            Func<Form, bool> endPath = form =>
+            {
+                if (form.Text != "End Spline?")
+                {
+                    return false;
+                }
+                foreach (Control control in form.Controls)
+                {
+                    if (control is Button && control.Text == "Yes")
+                    {
+                        ((Button)control).PerformClick();
+                    }
+                }
+                return true;
+            };
+            WithOpenScene((mainForm, world, scene) =>
+            {
+                Control viewport = Field<Control>(mainForm, "viewport");
+                int x = viewport.ClientSize.Width / 2, y = viewport.ClientSize.Height * 3 / 4;
+                Invoke(mainForm, "OnCreateTriggerVolume", null, EventArgs.Empty);
+                Drag(mainForm, x, y, 0, 0);
+                Assert.True(scene.TriggerVolumeData.ContainsKey("TriggerVolume1"));
+                Assert.NotNull(world.SceneGraph.FindChildByName("TriggerVolume1"));
+
+                Invoke(mainForm, "OnCreateSpline", null, EventArgs.Empty);
+                Drag(mainForm, x - 150, y - 60, 0, 0);
+                Drag(mainForm, x + 150, y - 60, 0, 0);
+                Drag(mainForm, x + 150, y - 60, 0, 0);
+                Assert.Equal(2, scene.SplineData["Path1"].Points.Count);
+                Assert.NotNull(world.SceneGraph.FindChildByName("Path1"));
+                Assert.Equal("None", Field<object>(mainForm, "creationMode").ToString());
+            }, Finish("NewTriggerVolumeWizardForm"), Finish("NewSplineWizardForm"), endPath);
+        }
+
         // Placing a marker: the wizard offers the next free name and refuses one in use.
         [Fact]
         public void MarkerWizardOffersTheNextFreeNameAndRefusesOneInUse()
