@@ -13,7 +13,6 @@ namespace Dratavex.Engine
         private const int RenderTargetSize = 120;
 
         private static dratavex.Engine* engine;
-        private static IntPtr viewportWindow;
         // The back buffer takes the viewport's size when the engine starts and keeps it; viewport
         // points are given in its pixels however the window is resized later.
         private static float backBufferWidth;
@@ -59,7 +58,6 @@ namespace Dratavex.Engine
             Module1.render2dManager = (dratavex.Render2DManager*)NativeHeap.Allocate(ContainerSize);
             // The default render target is the active one (pointer at 52 of the container).
             *(dratavex.RenderTarget**)((byte*)Module1.renderTargetmanager + 52) = (dratavex.RenderTarget*)NativeHeap.Allocate(RenderTargetSize);
-            viewportWindow = viewportHandle;
             System.Windows.Forms.Control viewport = System.Windows.Forms.Control.FromHandle(viewportHandle);
             backBufferWidth = viewport == null ? 640f : viewport.ClientSize.Width;
             backBufferHeight = viewport == null ? 480f : viewport.ClientSize.Height;
