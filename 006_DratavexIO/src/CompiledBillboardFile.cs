@@ -85,12 +85,12 @@ namespace Dratavex.IO
 		public List<BillboardAnimation> Animations { get { return this.animations; } private set { this.animations = value; } }
 		public List<Material> Materials { get { return this.materials; } private set { this.materials = value; } }
 
-		public string PathName { get { return Path.Combine(@"Billboards\", Path.GetFileName(this.loadedFilePath)); } }
+		public string PathName { get { return Path.Combine("Billboards", Path.GetFileName(this.loadedFilePath)); } }
 		public string MaterialDefinitionPath
 		{
 			get
 			{
-				string path = Path.Combine(@"Models\Billboards\", this.AssetGuid.ToString());
+				string path = Path.Combine("Models", "Billboards", this.AssetGuid.ToString());
 				path = Path.Combine(path, Path.GetFileName(this.billboardMaterialScriptFileHeader.FileName));
 				return path;
 			}
