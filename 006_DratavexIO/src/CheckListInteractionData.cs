@@ -33,6 +33,8 @@ namespace Dratavex.IO
 
 		public CheckListInteractionData()
 		{
+			itemData = new List<CheckListItemData>();
+			controlIDs = new Dictionary<string, System.Guid>();
 		}
 
 		private CheckListInteractionData(SerializationInfo info, StreamingContext context)

@@ -13,7 +13,7 @@ namespace Dratavex.IO
     public class FreeformBranchInteractionData
         : InteractionData, ISerializable
     {
-        private LayoutFileData layoutData;
+        private LayoutFileData layoutData = new LayoutFileData();
         private Dictionary<String, Guid> controlIDs;
 
         public FreeformBranchInteractionData()

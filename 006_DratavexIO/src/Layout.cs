@@ -69,6 +69,8 @@ namespace Dratavex.IO
 
         public MCQInteractionData()
         {
+            questionPages = new List<MCQQuestionPageData>();
+            controlIDs = new Dictionary<string, Guid>();
         }
 
         private MCQInteractionData(SerializationInfo info, StreamingContext context)

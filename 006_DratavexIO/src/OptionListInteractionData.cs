@@ -82,6 +82,9 @@ namespace Dratavex.IO
 
 		public OptionListInteractionData()
 		{
+			columnHeadingTextGuids = new List<Guid>();
+			sets = new List<OptionListSetData>();
+			controlIDs = new Dictionary<string, Guid>();
 		}
 
 		private OptionListInteractionData(SerializationInfo info, StreamingContext context)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 
@@ -645,7 +646,7 @@ namespace JalleNix
         {
             Guid textureGuid = Guid.NewGuid();
             LayoutImage control = new LayoutImage(textureGuid, "Background", true);
-            control.ImagePathName = Application.StartupPath + "\\Textures\\Common\\CheckBox\\Background.dds";
+            control.ImagePathName = Path.Combine(Application.StartupPath, "Textures", "Common", "CheckBox", "Background.dds");
             control.Location = new Point(0, 0);
             control.Size = new Size(600, 600);
 
@@ -716,8 +717,8 @@ namespace JalleNix
             control.Location = new Point(0, 0);
             control.Size = new Size(32, 32);
 
-            control.ImagePathName = Application.StartupPath + "\\Textures\\Common\\CheckBox\\Outline.dds";
-            control.CheckedImagePathName = Application.StartupPath + "\\Textures\\Common\\CheckBox\\RadioSelect.dds";
+            control.ImagePathName = Path.Combine(Application.StartupPath, "Textures", "Common", "CheckBox", "Outline.dds");
+            control.CheckedImagePathName = Path.Combine(Application.StartupPath, "Textures", "Common", "CheckBox", "RadioSelect.dds");
 
             AddLayoutControl(layout, control);
 
@@ -731,8 +732,8 @@ namespace JalleNix
             control.Location = new Point(0, 0);
             control.Size = new Size(64, 64);
 
-            control.ImagePathName = Application.StartupPath + "\\Textures\\Common\\CheckBox\\Confirm.dds";
-            control.HighlightedImagePathName = Application.StartupPath + "\\Textures\\Common\\CheckBox\\ConfirmHighlight.dds";
+            control.ImagePathName = Path.Combine(Application.StartupPath, "Textures", "Common", "CheckBox", "Confirm.dds");
+            control.HighlightedImagePathName = Path.Combine(Application.StartupPath, "Textures", "Common", "CheckBox", "ConfirmHighlight.dds");
 
             AddLayoutControl(layout, control);
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 using Dratavex.IO;
 using Dratavex.Theme;
@@ -514,11 +515,11 @@ namespace JalleNix
             this.Text = this.Text + " : " + interactionName;
 
             // Load thumbnails.
-            speaker1Thumbnail = Dratavex.Textures.ImageConverter.ConvertDDSToBitmap(Application.StartupPath + "\\textures\\common\\thumbnails\\silhouette\\Thumb_BlankMale.dds");
+            speaker1Thumbnail = Dratavex.Textures.ImageConverter.ConvertDDSToBitmap(Path.Combine(Application.StartupPath, "Textures", "Common", "Thumbnails", "Silhouette", "Thumb_BlankMale.dds"));
             // Items are added in this order so that index 0 is the player and index 1 the second
             // speaker, matching each page's Speaker value.
             comboBoxSpeaker.Items.Add("Player / Entity 1");
-            speaker2Thumbnail = Dratavex.Textures.ImageConverter.ConvertDDSToBitmap(Application.StartupPath + "\\textures\\common\\thumbnails\\silhouette\\Thumb_BlankMale.dds");
+            speaker2Thumbnail = Dratavex.Textures.ImageConverter.ConvertDDSToBitmap(Path.Combine(Application.StartupPath, "Textures", "Common", "Thumbnails", "Silhouette", "Thumb_BlankMale.dds"));
             // Speaker 2 uses the same silhouette mirrored horizontally, so the two speakers face
             // each other.
             speaker2Thumbnail.RotateFlip(RotateFlipType.RotateNoneFlipX);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 using Dratavex.IO;
 using Dratavex.Forms;
@@ -983,7 +984,7 @@ namespace JalleNix
 		{
 			Guid uid = Guid.NewGuid();
 			LayoutImage layoutImage = new LayoutImage( uid, "Background", true );
-			layoutImage.ImagePathName = Application.StartupPath + "\\Textures\\Common\\DefaultMCQ.dds";
+			layoutImage.ImagePathName = Path.Combine( Application.StartupPath, "Textures", "Common", "DefaultMCQ.dds" );
 			layoutImage.Location = new Point( 0, 230 );
 			layoutImage.Size = new Size( 1024, 512 );
 			AddLayoutControl( layout, layoutImage );
@@ -1009,8 +1010,8 @@ namespace JalleNix
 			LayoutButton layoutButton = new LayoutButton( uid, "Button" + buttonNumber, true );
 			layoutButton.Location = new Point( 0, 0 );
 			layoutButton.Size = new Size( 960, 45 );
-			layoutButton.ImagePathName = Application.StartupPath + "\\Textures\\Common\\MCQButton.dds";
-			layoutButton.HighlightedImagePathName = Application.StartupPath + "\\Textures\\Common\\MCQButtonHighlight.dds";
+			layoutButton.ImagePathName = Path.Combine( Application.StartupPath, "Textures", "Common", "MCQButton.dds" );
+			layoutButton.HighlightedImagePathName = Path.Combine( Application.StartupPath, "Textures", "Common", "MCQButtonHighlight.dds" );
 			AddLayoutControl( layout, layoutButton );
 			controlIDs.Add( "Button" + buttonNumber, uid );
 		}
@@ -1077,7 +1078,7 @@ namespace JalleNix
 			}
 			else
 			{
-				layoutImage.ImagePathName = Application.StartupPath + imageFileData.ImagePathName;
+				layoutImage.ImagePathName = Path.Combine( Application.StartupPath, imageFileData.ImagePathName );
 			}
 			layoutImage.Bounds = imageFileData.Bounds;
 			return layoutImage;
@@ -1088,8 +1089,8 @@ namespace JalleNix
 			LayoutButton layoutButton = new LayoutButton( buttonFileData.UID,
 				buttonFileData.Name, buttonFileData.Mandatory );
 			layoutButton.Bounds = buttonFileData.Bounds;
-			layoutButton.ImagePathName = Application.StartupPath + buttonFileData.ImagePathName;
-			layoutButton.HighlightedImagePathName = Application.StartupPath + buttonFileData.HighlightImagePathName;
+			layoutButton.ImagePathName = Path.Combine( Application.StartupPath, buttonFileData.ImagePathName );
+			layoutButton.HighlightedImagePathName = Path.Combine( Application.StartupPath, buttonFileData.HighlightImagePathName );
 			return layoutButton;
 		}
 

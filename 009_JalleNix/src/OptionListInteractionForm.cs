@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 
 using Dratavex.IO;
@@ -197,7 +198,7 @@ namespace JalleNix
             var controlGUID = Guid.NewGuid();
             var backgroundImageControl = new LayoutImage(controlGUID, "Background", true);
 
-            backgroundImageControl.ImagePathName = Application.StartupPath + @"\Textures\Common\CheckBox\Background.dds";
+            backgroundImageControl.ImagePathName = Path.Combine(Application.StartupPath, "Textures", "Common", "CheckBox", "Background.dds");
             backgroundImageControl.Location = new Point(0, 0);
             backgroundImageControl.Size = new Size(600, 600);
 
@@ -292,8 +293,8 @@ namespace JalleNix
 
             checkBoxControl.Location = new Point(0, 0);
             checkBoxControl.Size = new Size(32, 32);
-            checkBoxControl.ImagePathName = Application.StartupPath + @"\Textures\Common\CheckBox\Outline.dds";
-            checkBoxControl.CheckedImagePathName = Application.StartupPath + @"\Textures\Common\CheckBox\RadioSelect.dds";
+            checkBoxControl.ImagePathName = Path.Combine(Application.StartupPath, "Textures", "Common", "CheckBox", "Outline.dds");
+            checkBoxControl.CheckedImagePathName = Path.Combine(Application.StartupPath, "Textures", "Common", "CheckBox", "RadioSelect.dds");
 
             AddLayoutControl(layout, checkBoxControl);
             controlIDs.Add("CheckBox" + number, controlGUID);
@@ -311,8 +312,8 @@ namespace JalleNix
 
             confirmButtonControl.Location = new Point(0, 0);
             confirmButtonControl.Size = new Size(64, 64);
-            confirmButtonControl.ImagePathName = Application.StartupPath + @"\Textures\Common\CheckBox\Confirm.dds";
-            confirmButtonControl.HighlightedImagePathName = Application.StartupPath + @"\Textures\Common\CheckBox\ConfirmHighlight.dds";
+            confirmButtonControl.ImagePathName = Path.Combine(Application.StartupPath, "Textures", "Common", "CheckBox", "Confirm.dds");
+            confirmButtonControl.HighlightedImagePathName = Path.Combine(Application.StartupPath, "Textures", "Common", "CheckBox", "ConfirmHighlight.dds");
 
             AddLayoutControl(layout, confirmButtonControl);
             controlIDs.Add("ConfirmButton", controlGUID);
@@ -1258,8 +1259,8 @@ namespace JalleNix
             button = new LayoutButton(buttonFileData.UID, buttonFileData.Name, buttonFileData.Mandatory);
             // Stored image paths are relative and get the startup path prefixed here. The default
             // builders store full paths instead.
-            button.ImagePathName = Application.StartupPath + buttonFileData.ImagePathName;
-            button.HighlightedImagePathName = Application.StartupPath + buttonFileData.HighlightImagePathName;
+            button.ImagePathName = Path.Combine(Application.StartupPath, buttonFileData.ImagePathName);
+            button.HighlightedImagePathName = Path.Combine(Application.StartupPath, buttonFileData.HighlightImagePathName);
             button.Bounds = buttonFileData.Bounds;
 
             return button;
@@ -1270,8 +1271,8 @@ namespace JalleNix
             LayoutCheckBox checkBox;
 
             checkBox = new LayoutCheckBox(checkBoxFileData.UID, checkBoxFileData.Name, checkBoxFileData.Mandatory);
-            checkBox.CheckedImagePathName = Application.StartupPath + checkBoxFileData.CheckedImagePathName;
-            checkBox.ImagePathName = Application.StartupPath + checkBoxFileData.ImagePathName;
+            checkBox.CheckedImagePathName = Path.Combine(Application.StartupPath, checkBoxFileData.CheckedImagePathName);
+            checkBox.ImagePathName = Path.Combine(Application.StartupPath, checkBoxFileData.ImagePathName);
             checkBox.Bounds = checkBoxFileData.Bounds;
 
             return checkBox;
@@ -1288,7 +1289,7 @@ namespace JalleNix
             }
             else
             {
-                imageControl.ImagePathName = Application.StartupPath + imageFileData.ImagePathName;
+                imageControl.ImagePathName = Path.Combine(Application.StartupPath, imageFileData.ImagePathName);
             }
 
             imageControl.Bounds = imageFileData.Bounds;
