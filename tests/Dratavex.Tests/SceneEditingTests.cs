@@ -157,6 +157,7 @@ namespace Dratavex.Tests
             JalleNix.Properties.Settings.Default.ShowGettingStartedWizard = false;
             LogFile.CreateLog(Path.Combine(TestPaths.NewTempDirectory(), "ToolLog.txt"));
             Directory.CreateDirectory(Path.Combine(Application.StartupPath, "Resources"));
+            Directory.CreateDirectory(Path.Combine(Application.StartupPath, "ExampleJourneys"));
             string dir = TestPaths.NewTempDirectory();
             LearningJourneyFile journey = new LearningJourneyFile(Path.Combine(dir, "J.journey"), Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty);
             SceneFile scene = new SceneFile(journey.CurrentLocaleGuid, Path.Combine(dir, "S.scene"), "Environments\\E.compiledenvironment", "Characters\\P.compiledcharacter");
