@@ -523,7 +523,7 @@ namespace JalleNix
                                 }
                                 else
                                 {
-                                    sceneFile = SceneFile.Load(oldDirectory + "\\" + sceneInfo.RelativePathName,
+                                    sceneFile = SceneFile.Load(Path.Combine(oldDirectory, sceneInfo.RelativePathName),
                                         audioPackagePair, animationPackagePair, collectionLayoutPackagePair,
                                         communicationLayoutPackagePair, conversationLayoutPackagePair, hudPackagePair, inventoryPackagePair, videoPackagePair, flashPackagePair);
                                 }
@@ -537,7 +537,7 @@ namespace JalleNix
                                 // Each scene lands in a subfolder named after the new journey,
                                 // e.g. new journey "Tour" in C:\J gives C:\J\Tour\Lobby.scene for
                                 // a scene called Lobby.
-                                string fileName = string.Format(@"{0}\{1}\{2}.scene", newDirectory, form.NewFileName, sceneInfo.SceneName);
+                                string fileName = Path.Combine(newDirectory, form.NewFileName, sceneInfo.SceneName + ".scene");
 
                                 // The scene path is stored relative to the new journey file's
                                 // directory, so the copied journey does not point back into the
@@ -599,7 +599,7 @@ namespace JalleNix
 
                                     // The stored relative path is joined with the journey's own
                                     // directory to build the path SceneFile.Load reads.
-                                    string sceneDir = Dratavex.IO.RelativePath.DetermineRelativePath(
+                                    string sceneDir = Dratavex.IO.RelativePath.RelativePathToAbsolutePath(
                                         Path.GetDirectoryName(newSceneInfo.RelativePathName),
                                         Path.GetDirectoryName(currentJourneyFile.PathName));
                                     string scenePathName = Path.Combine(sceneDir, Path.GetFileName(newSceneInfo.RelativePathName));

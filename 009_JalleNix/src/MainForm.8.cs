@@ -113,7 +113,7 @@ namespace JalleNix
                     {
                         // Scene files are resolved relative to the imported journey's directory,
                         // using the name the selection form reports for the chosen scene.
-                        String oldSceneFile = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(fileName), sceneSelectForm.SelectedScene.ToString());
+                        String oldSceneFile = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(fileName), sceneSelectForm.SelectedScene.RelativePathName);
 
                         selectedSceneFile = SceneFile.Load(oldSceneFile, audioPackagePair, animationPackagePair, collectionLayoutPackagePair, communicationLayoutPackagePair, conversationLayoutPackagePair, hudPackagePair, inventoryPackagePair, videoPackagePair, flashPackagePair);
 
@@ -224,12 +224,12 @@ namespace JalleNix
                             // The target path is <journey dir>\<journey name>\<scene file name>.
                             // For example, journey C:\J\Trip.lj named Trip with scene Intro.scn
                             // gives C:\J\Trip\Intro.scn.
-                            string newSceneFile = string.Format("{0}\\{1}\\{2}", System.IO.Path.GetDirectoryName(currentJourneyFile.PathName), currentJourneyFile.Name, System.IO.Path.GetFileName(selectedSceneFile.PathName));
+                            string newSceneFile = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(currentJourneyFile.PathName), currentJourneyFile.Name, System.IO.Path.GetFileName(selectedSceneFile.PathName));
 
                             // Removing the journey directory plus a backslash leaves the relative
                             // path, for example "Trip\Intro.scn", in the form SceneFileInfo
                             // stores.
-                            string relativeSceneFile = newSceneFile.Replace(System.IO.Path.GetDirectoryName(currentJourneyFile.PathName) + "\\", "");
+                            string relativeSceneFile = newSceneFile.Replace(System.IO.Path.GetDirectoryName(currentJourneyFile.PathName) + System.IO.Path.DirectorySeparatorChar, "");
 
                             bool sceneNameChanged = false;
 
@@ -270,7 +270,7 @@ namespace JalleNix
 
                                     // The relative path is recomputed so the library entry matches
                                     // the renamed file.
-                                    relativeSceneFile = newSceneFile.Replace(System.IO.Path.GetDirectoryName(currentJourneyFile.PathName) + "\\", "");
+                                    relativeSceneFile = newSceneFile.Replace(System.IO.Path.GetDirectoryName(currentJourneyFile.PathName) + System.IO.Path.DirectorySeparatorChar, "");
                                 }
                             }
                             else
@@ -335,7 +335,7 @@ namespace JalleNix
                             //Once we've updated the guid, save it back to disk
                             sceneFile.Save(newSceneFile);
 
-                            System.Windows.Forms.TreeNode inputGuidTreeNode = journeyTreeNode.Nodes.Add(sceneFile.ToString());
+                            System.Windows.Forms.TreeNode inputGuidTreeNode = journeyTreeNode.Nodes.Add(sceneFile.Name);
 
                             // The tree is sorted before the new node is selected, so the selection
                             // lands on the node in its final position.
@@ -502,14 +502,14 @@ namespace JalleNix
                 // Clones go next to the source. For Intro.scn the names tried are "Copy of
                 // Intro.scn", then "Copy (2) of Intro.scn", "Copy (3) of Intro.scn", and so on
                 // until one is free.
-                string newSceneFileName = string.Format("{0}\\Copy of {1}", System.IO.Path.GetDirectoryName(sourceSceneFile.PathName), System.IO.Path.GetFileName(sourceSceneFile.PathName));
+                string newSceneFileName = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(sourceSceneFile.PathName), string.Format("Copy of {0}", System.IO.Path.GetFileName(sourceSceneFile.PathName)));
 
                 // Numbering starts at 2 because the unnumbered "Copy of" name counts as the first
                 // copy.
                 uint count = 2;
                 while (System.IO.File.Exists(newSceneFileName))
                 {
-                    newSceneFileName = string.Format("{0}\\Copy ({1}) of {2}", System.IO.Path.GetDirectoryName(sourceSceneFile.PathName), count++, System.IO.Path.GetFileName(sourceSceneFile.PathName));
+                    newSceneFileName = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(sourceSceneFile.PathName), string.Format("Copy ({0}) of {1}", count++, System.IO.Path.GetFileName(sourceSceneFile.PathName)));
                 }
 
                 //Copy the source scene file to the new final scene file location
@@ -526,7 +526,7 @@ namespace JalleNix
 
                 // The clone gets a fresh GUID, saved before it is registered, so it stays distinct
                 // from its source.
-                AddSceneToCurrentJourney(newSceneFileName, newSceneFile.ToString(), newSceneFile.SceneGuid);
+                AddSceneToCurrentJourney(newSceneFileName, newSceneFile.Name, newSceneFile.SceneGuid);
             }
             catch (System.Exception exception)
             {

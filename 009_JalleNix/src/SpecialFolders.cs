@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 
 namespace JalleNix
 {
@@ -17,9 +18,9 @@ namespace JalleNix
             // trailing backslash, for example "C:\Users\x\Documents\Dratavex\Exported Journeys\".
             get
             {
-                // The Windows separator is hard-coded here rather than taken from Path.Combine.
-                return String.Format(@"{0}\{1}\{2}\", Environment.GetFolderPath(Environment.SpecialFolder.Personal),
-                    ToolDataFolderName, ExportedJourneysFolderName);
+                // The platform separator ends the path, so file names can be appended directly.
+                return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal),
+                    ToolDataFolderName, ExportedJourneysFolderName) + Path.DirectorySeparatorChar;
             }
         }
 
@@ -43,8 +44,8 @@ namespace JalleNix
             // a backslash so file names can be appended directly.
             get
             {
-                return string.Format(@"{0}\{1}\{2}\", Environment.GetFolderPath(Environment.SpecialFolder.Personal),
-                  ToolDataFolderName, HUDsFolderName);
+                return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal),
+                  ToolDataFolderName, HUDsFolderName) + Path.DirectorySeparatorChar;
             }
         }
 
@@ -68,8 +69,8 @@ namespace JalleNix
             // separator.
             get
             {
-                return string.Format(@"{0}\{1}\{2}\", Environment.GetFolderPath(Environment.SpecialFolder.Personal),
-                    ToolDataFolderName, JourneysFolderName);
+                return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal),
+                    ToolDataFolderName, JourneysFolderName) + Path.DirectorySeparatorChar;
             }
         }
 
@@ -93,8 +94,8 @@ namespace JalleNix
             // moves every one of them together.
             get
             {
-                return string.Format(@"{0}\{1}\{2}\", Environment.GetFolderPath(Environment.SpecialFolder.Personal),
-                    ToolDataFolderName, LayoutsFolderName);
+                return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal),
+                    ToolDataFolderName, LayoutsFolderName) + Path.DirectorySeparatorChar;
             }
         }
 
@@ -118,8 +119,8 @@ namespace JalleNix
             // separator would add extra path levels.
             get
             {
-                return string.Format(@"{0}\{1}\{2}\", Environment.GetFolderPath(Environment.SpecialFolder.Personal),
-                    ToolDataFolderName, LogicTemplatesFolderName);
+                return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal),
+                    ToolDataFolderName, LogicTemplatesFolderName) + Path.DirectorySeparatorChar;
             }
         }
 
@@ -144,7 +145,7 @@ namespace JalleNix
             // the other directories add.
             get
             {
-                return string.Format(@"{0}\", Environment.GetFolderPath(Environment.SpecialFolder.Personal));
+                return Environment.GetFolderPath(Environment.SpecialFolder.Personal) + Path.DirectorySeparatorChar;
             }
         }
 
