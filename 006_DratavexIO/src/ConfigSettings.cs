@@ -107,8 +107,19 @@ namespace Dratavex.IO
 			info.AddValue( "sceneListSerialNumber", sceneListSerialNumber );
 		}
 
+		/// <summary>
+		/// A new journey's settings: the 1024 by 768 display the properties dialog uses for full screen,
+		/// and movement keys the dialog can show (it has no entry for None).
+		/// </summary>
 		public ConfigSettings()
 		{
+			displayWidth = 1024;
+			displayHeight = 768;
+			playerForwardKey = CScriptKeyboard.KeyboardKey.W;
+			playerBackwardKey = CScriptKeyboard.KeyboardKey.S;
+			playerLeftKey = CScriptKeyboard.KeyboardKey.A;
+			playerRightKey = CScriptKeyboard.KeyboardKey.D;
+			playerRunKey = CScriptKeyboard.KeyboardKey.LeftShift;
 		}
 
 		private ConfigSettings(SerializationInfo info, StreamingContext context)

@@ -170,7 +170,7 @@ namespace JalleNix
 							MainForm.HUDPackagePair,
 							MainForm.InventoryPackagePair,
 							MainForm.VideoPackagePair,
-							MainForm.LoadingScreenPackagePair);
+							MainForm.FlashPackagePair);
 						AddSceneRows(exportRows, sceneFile);
 					}
 
@@ -265,7 +265,7 @@ namespace JalleNix
 							MainForm.HUDPackagePair,
 							MainForm.InventoryPackagePair,
 							MainForm.VideoPackagePair,
-							MainForm.LoadingScreenPackagePair);
+							MainForm.FlashPackagePair);
 
 						ImportSceneText(csvImportRows, sceneFile);
 
