@@ -261,7 +261,7 @@ namespace JalleNix
 						// the front, ignoring case. For example,
 						// C:\Tool\Assets\a.compiledcharacter becomes Assets\a.compiledcharacter.
 						// The repointed file itself is not re-checked.
-						sceneFile.PlayerCharacterData.CharacterFilePath = StringHelper.RemoveICaseSubStringFromStart(compiledPath, String.Format("{0}\\", Application.StartupPath));
+						sceneFile.PlayerCharacterData.CharacterFilePath = StringHelper.RemoveICaseSubStringFromStart(compiledPath, String.Format("{0}{1}", Application.StartupPath, Path.DirectorySeparatorChar));
 						// Marks the scene as changed so the new path can be saved. The caller
 						// decides whether to save.
 						sceneFile.IsDirty = true;
@@ -289,7 +289,7 @@ namespace JalleNix
 
 					if (!String.IsNullOrEmpty(compiledPath))
 					{
-						sceneFile.EnvironmentData.EnvironmentFilePath = StringHelper.RemoveICaseSubStringFromStart(compiledPath, String.Format("{0}\\", Application.StartupPath));
+						sceneFile.EnvironmentData.EnvironmentFilePath = StringHelper.RemoveICaseSubStringFromStart(compiledPath, String.Format("{0}{1}", Application.StartupPath, Path.DirectorySeparatorChar));
 						sceneFile.IsDirty = true;
 						environmentPass = true;
 					}
@@ -321,7 +321,7 @@ namespace JalleNix
 
 						if (!String.IsNullOrEmpty(npcPath))
 						{
-							kvp.Value.CharacterFilePath = StringHelper.RemoveICaseSubStringFromStart(npcPath, String.Format("{0}\\", Application.StartupPath));
+							kvp.Value.CharacterFilePath = StringHelper.RemoveICaseSubStringFromStart(npcPath, String.Format("{0}{1}", Application.StartupPath, Path.DirectorySeparatorChar));
 							sceneFile.IsDirty = true;
 							// A repointed NPC goes straight to the next entry and is not added to
 							// checkedPaths.
@@ -355,7 +355,7 @@ namespace JalleNix
 
 						if (!String.IsNullOrEmpty(compiledObjectPath))
 						{
-							kvp.Value.ObjectFilePath = StringHelper.RemoveICaseSubStringFromStart(compiledObjectPath, String.Format("{0}\\", Application.StartupPath));
+							kvp.Value.ObjectFilePath = StringHelper.RemoveICaseSubStringFromStart(compiledObjectPath, String.Format("{0}{1}", Application.StartupPath, Path.DirectorySeparatorChar));
 							sceneFile.IsDirty = true;
 							continue;
 						}
@@ -387,7 +387,7 @@ namespace JalleNix
 
 					if (!String.IsNullOrEmpty(compiledBillboardPath))
 					{
-						kvp.Value.BillboardFilePath = StringHelper.RemoveICaseSubStringFromStart(compiledBillboardPath, String.Format("{0}\\", Application.StartupPath));
+						kvp.Value.BillboardFilePath = StringHelper.RemoveICaseSubStringFromStart(compiledBillboardPath, String.Format("{0}{1}", Application.StartupPath, Path.DirectorySeparatorChar));
 						sceneFile.IsDirty = true;
 						continue;
 					}
@@ -431,7 +431,7 @@ namespace JalleNix
 
 									if (!String.IsNullOrEmpty(compiledPath))
 									{
-										string relativeCompiledFilePath = StringHelper.RemoveICaseSubStringFromStart(compiledPath, String.Format("{0}\\", Application.StartupPath));
+										string relativeCompiledFilePath = StringHelper.RemoveICaseSubStringFromStart(compiledPath, String.Format("{0}{1}", Application.StartupPath, Path.DirectorySeparatorChar));
 										// The asset name and GUID are kept, and only the file path
 										// is replaced with the relative compiled path.
 										model.UpdateAsset(model.AssetName, relativeCompiledFilePath, model.AssetGuid);
@@ -470,7 +470,7 @@ namespace JalleNix
 								compiledPath = AssetManager.Instance.GetCompiledAssetFilePath(model.AssetGuid);
 								if (!String.IsNullOrEmpty(compiledPath))
 								{
-									string relativeCompiledFilePath = StringHelper.RemoveICaseSubStringFromStart(compiledPath, String.Format("{0}\\", Application.StartupPath));
+									string relativeCompiledFilePath = StringHelper.RemoveICaseSubStringFromStart(compiledPath, String.Format("{0}{1}", Application.StartupPath, Path.DirectorySeparatorChar));
 									model.UpdateAsset(model.AssetName, relativeCompiledFilePath, model.AssetGuid);
 									sceneFile.IsDirty = true;
 									continue;

@@ -788,7 +788,7 @@ namespace JalleNix
             bool showAsBinary = false;
             // The trailing separator keeps the StartsWith test below from accepting a sibling
             // folder such as "CharactersOld".
-            charactersRoot = Application.StartupPath + "\\Characters\\";
+            charactersRoot = Path.Combine(Application.StartupPath, "Characters") + Path.DirectorySeparatorChar;
 
             if (FileBrowser.OpenBrowseForAnyCharacterFile(charactersRoot, showAsBinary, ref result))
             {
@@ -861,7 +861,7 @@ namespace JalleNix
             string objectsRoot = "";
 
             bool showAsBinary = false;
-            objectsRoot = string.Format( "{0}\\Objects\\", Application.StartupPath );
+            objectsRoot = Path.Combine( Application.StartupPath, "Objects" ) + Path.DirectorySeparatorChar;
 
             if( FileBrowser.OpenBrowseForAnyObjectFile( objectsRoot, showAsBinary, ref result ) )
             {
@@ -914,7 +914,7 @@ namespace JalleNix
             BrokenSceneDependency selectedDependency = (BrokenSceneDependency)selectedTreeNode.Tag;
 
             string result = selectedDependency.FilePath;           
-            string billboardsRoot = string.Format( "{0}\\Billboards\\", Application.StartupPath );
+            string billboardsRoot = Path.Combine( Application.StartupPath, "Billboards" ) + Path.DirectorySeparatorChar;
 
             if( FileBrowser.OpenBrowseForBillboardFile( billboardsRoot, ref result ) )
             {
@@ -971,7 +971,7 @@ namespace JalleNix
             selectedDependencyPath = selectedDependency.FilePath;
             selectedShowAsBinary = false;            
 
-            string environmentsRoot = string.Format( "{0}\\Environments\\", Application.StartupPath );
+            string environmentsRoot = Path.Combine( Application.StartupPath, "Environments" ) + Path.DirectorySeparatorChar;
 
             if (FileBrowser.OpenBrowseForAnyEnvironmentFile( environmentsRoot, selectedShowAsBinary,
                 ref selectedDependencyPath ))
@@ -1029,7 +1029,7 @@ namespace JalleNix
                     {
                         // Example: with StartupPath "C:\App" and AssetFilePath
                         // "Characters\a.character" this becomes "C:\App\Characters\a.character".
-                        originalFilePath = string.Format( "{0}\\{1}", Application.StartupPath, originalFilePath );
+                        originalFilePath = Path.Combine( Application.StartupPath, originalFilePath );
                     }
 
                     // Keys in resolvedCharacterDependencies are the FilePath values from the tree,
@@ -1092,7 +1092,7 @@ namespace JalleNix
                     string originalFilePath = modelProperty.AssetFilePath;
                     if (!Path.IsPathRooted( originalFilePath ))
                     {
-                        originalFilePath = string.Format( "{0}\\{1}", Application.StartupPath, originalFilePath );
+                        originalFilePath = Path.Combine( Application.StartupPath, originalFilePath );
                     }
 
                     if (!resolvedObjectDependencies.ContainsKey( originalFilePath ))
@@ -1258,7 +1258,7 @@ namespace JalleNix
             // in the browse dialogs.
             if (!Path.IsPathRooted( sceneFile.PlayerCharacterData.CharacterFilePath ))
             {
-                player = Application.StartupPath + "\\" + sceneFile.PlayerCharacterData.CharacterFilePath;
+                player = Path.Combine( Application.StartupPath, sceneFile.PlayerCharacterData.CharacterFilePath );
             }
             else
             {
@@ -1287,7 +1287,7 @@ namespace JalleNix
                 // folder gets StartupPath prefixed and then matches no key.
                 if (!kvp.Value.ObjectFilePath.Contains( Application.StartupPath ))
                 {
-                    objectFilePath = Application.StartupPath + "\\" + kvp.Value.ObjectFilePath;
+                    objectFilePath = Path.Combine( Application.StartupPath, kvp.Value.ObjectFilePath );
                 }
                 else
                 {
@@ -1316,7 +1316,7 @@ namespace JalleNix
                 // chosen in the browse dialog for the billboard to be updated.
                 if (!kvp.Value.BillboardFilePath.Contains( Application.StartupPath ))
                 {
-                    billboardFilePath = Application.StartupPath + "\\" + kvp.Value.BillboardFilePath;
+                    billboardFilePath = Path.Combine( Application.StartupPath, kvp.Value.BillboardFilePath );
                 }
                 else
                 {
