@@ -260,8 +260,8 @@ namespace JalleNix
 
                         // Every new scene starts with a start node and an end node with no wires
                         // between them, placed 600 units apart on one vertical line.
-                        LogicNode startNode = new LogicStartNode(null, new Point(0, -300), "Scene start");
-                        LogicNode endNode = new EndCurrentSceneNode(null, new Point(0, 300), "Scene end");
+                        LogicNode startNode = new LogicStartNode(logicDatabase, new Point(0, -300), "Scene start");
+                        LogicNode endNode = new EndCurrentSceneNode(logicDatabase, new Point(0, 300), "Scene end");
 
                         newSceneFile.NodeData.Add(startNode.BuildSaveData(emptyWires));
                         newSceneFile.NodeData.Add(endNode.BuildSaveData(emptyWires));
