@@ -732,7 +732,7 @@ namespace Dratavex.IO
 		{
 			foreach (KeyValuePair<string, EmbeddedFile> d in this.imageResources)
 			{
-				string relativePathName = string.Format(@"{0}\{1}", Application.StartupPath, d.Key);
+				string relativePathName = Path.Combine(Application.StartupPath, d.Key);
 				if (!IsInsideFolder(Application.StartupPath, relativePathName)) continue;
 				d.Value.Extract(relativePathName);
 			}
@@ -749,7 +749,7 @@ namespace Dratavex.IO
 		}
 		public void AddImageResource(string relativePathName)
 		{
-			string pathName = string.Format("{0}\\{1}", Application.StartupPath, relativePathName);
+			string pathName = Path.Combine(Application.StartupPath, relativePathName);
 			this.imageResources.Add(relativePathName, new EmbeddedFile(pathName));
 		}
 
@@ -757,7 +757,7 @@ namespace Dratavex.IO
 		{
 			if (!this.userDefinedResources.ContainsKey(relativePathName))
 			{
-				string pathName = string.Format("{0}\\{1}", Application.StartupPath, relativePathName);
+				string pathName = Path.Combine(Application.StartupPath, relativePathName);
 				this.userDefinedResources.Add(relativePathName, new EmbeddedFile(pathName));
 			}
 		}
@@ -765,7 +765,7 @@ namespace Dratavex.IO
 		{
 			foreach (KeyValuePair<string, EmbeddedFile> d in this.userDefinedResources)
 			{
-				string relativePathName = string.Format(@"{0}\{1}", Application.StartupPath, d.Key);
+				string relativePathName = Path.Combine(Application.StartupPath, d.Key);
 				if (!IsInsideFolder(Application.StartupPath, relativePathName)) continue;
 				d.Value.Extract(relativePathName);
 			}
@@ -784,14 +784,14 @@ namespace Dratavex.IO
 		}
 		public void AddHandCodedFile(string relativePathName)
 		{
-			string pathName = string.Format("{0}\\{1}", Application.StartupPath, relativePathName);
+			string pathName = Path.Combine(Application.StartupPath, relativePathName);
 			this.handCodedFiles.Add(relativePathName, new EmbeddedFile(pathName));
 		}
 		public void ExtractHandCodedFiles()
 		{
 			foreach (KeyValuePair<string, EmbeddedFile> d in this.handCodedFiles)
 			{
-				string relativePathName = string.Format(@"{0}\{1}", Application.StartupPath, d.Key);
+				string relativePathName = Path.Combine(Application.StartupPath, d.Key);
 				if (!IsInsideFolder(Application.StartupPath, relativePathName)) continue;
 				d.Value.Extract(relativePathName);
 			}
@@ -800,8 +800,8 @@ namespace Dratavex.IO
 		{
 			foreach (KeyValuePair<string, EmbeddedFile> d in this.particleResources)
 			{
-				string relativePathName = string.Format(@"{0}\Particles\{1}", Application.StartupPath, d.Key);
-				if (!IsInsideFolder(string.Format(@"{0}\Particles", Application.StartupPath), relativePathName)) continue;
+				string relativePathName = Path.Combine(Application.StartupPath, "Particles", d.Key);
+				if (!IsInsideFolder(Path.Combine(Application.StartupPath, "Particles"), relativePathName)) continue;
 				d.Value.Extract(relativePathName);
 			}
 		}
@@ -811,7 +811,7 @@ namespace Dratavex.IO
 		}
 		public void AddParticleResource(string relativePathName)
 		{
-			string pathName = string.Format("{0}\\Particles\\{1}", Application.StartupPath, relativePathName);
+			string pathName = Path.Combine(Application.StartupPath, "Particles", relativePathName);
 			this.particleResources.Add(relativePathName, new EmbeddedFile(pathName));
 		}
 		public void UpdateThemeResource(Guid guid, ResourcePackagePair packagePair)
