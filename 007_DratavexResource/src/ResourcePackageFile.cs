@@ -54,7 +54,7 @@ namespace Dratavex.Resource
 		{
 			// Layout is <index folder>\<package guid>\<resource guid>.resfile. For an index at
 			// C:\pkg\a.idx, every resource lives under C:\pkg\<guid_>\.
-			string		path = string.Format("{0}\\{1}\\{2}.resfile", Path.GetDirectoryName(pathName_), guid_.ToString(), resourceGuid);
+			string		path = Path.Combine(Path.GetDirectoryName(pathName_), guid_.ToString(), resourceGuid + ".resfile");
 
 			return path;
 		}
@@ -113,8 +113,8 @@ namespace Dratavex.Resource
 			string				folderName;
 			string				resourcePathName;
 
-			folderName = string.Format("{0}\\{1}", Path.GetDirectoryName(pathName_), guid_.ToString());
-			resourcePathName = string.Format("{0}\\{1}.resfile", folderName, guid.ToString());
+			folderName = Path.Combine(Path.GetDirectoryName(pathName_), guid_.ToString());
+			resourcePathName = Path.Combine(folderName, guid.ToString() + ".resfile");
 
 			Directory.CreateDirectory(Path.GetDirectoryName(resourcePathName));
 
@@ -224,8 +224,8 @@ namespace Dratavex.Resource
 			string		folderName;
 			string		resourcePathName;
 
-			folderName = string.Format("{0}\\{1}", Path.GetDirectoryName(pathName_), guid_.ToString());
-			resourcePathName = string.Format("{0}\\{1}.resfile", folderName, guid.ToString());
+			folderName = Path.Combine(Path.GetDirectoryName(pathName_), guid_.ToString());
+			resourcePathName = Path.Combine(folderName, guid.ToString() + ".resfile");
 
 			// Removing an unknown guid is a no-op, and File.Delete does not throw for a file that
 			// is absent.
@@ -258,8 +258,8 @@ namespace Dratavex.Resource
 
 			Directory.CreateDirectory(Path.GetDirectoryName(pathName));
 
-			string folderName = string.Format("{0}\\{1}", Path.GetDirectoryName(pathName_), guid_.ToString());
-			string resourcePathName = string.Format("{0}\\{1}.resfile", folderName, guid.ToString());
+			string folderName = Path.Combine(Path.GetDirectoryName(pathName_), guid_.ToString());
+			string resourcePathName = Path.Combine(folderName, guid.ToString() + ".resfile");
 
 			using (ZipInputStream input = new ZipInputStream(File.OpenRead(resourcePathName)))
 			{

@@ -24,7 +24,7 @@ namespace JalleNix
 			// The temporary journey is never written into the config file.
 			if (learningJourneyName == MainForm.TempLearningJourneyName)
 				return;
-			string text = Application.StartupPath + "\\config.cfg";
+			string text = System.IO.Path.Combine(Application.StartupPath, "config.cfg");
 			ConfigSettings configSettings = learningJourneyFile.ConfigSettings;
 			// Parses the existing config so that only the recognised keys are rewritten and every
 			// other line is kept.

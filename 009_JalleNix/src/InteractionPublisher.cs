@@ -98,7 +98,7 @@ namespace JalleNix
 		/// </summary>
 		public static void CreateHandWrittenInteractionFile( string learningJourneyName, SceneFile sceneFile, DependencyCollection dependancyCollection )
 		{
-			string handWrittenInteractionFilename = string.Format("{0}\\Interactions\\{1}\\{2}HandWrittenInteractions.txt", Application.StartupPath, learningJourneyName, sceneFile.Name);
+			string handWrittenInteractionFilename = Path.Combine(Application.StartupPath, "Interactions", learningJourneyName, sceneFile.Name + "HandWrittenInteractions.txt");
 
 			// An existing hand-written file is never overwritten. It is only registered as a
 			// dependency, so edits made to it survive republishing.
@@ -133,7 +133,7 @@ namespace JalleNix
 			VariableCollection variableCollection, FontHandler fontHandler )
 		{
 			// Open the file we need to write out to
-			string interactionSystemFilename = string.Format("{0}\\Interactions\\{1}\\{2}Interactions.txt", Application.StartupPath, learningJourneyName, sceneFile.Name);
+			string interactionSystemFilename = Path.Combine(Application.StartupPath, "Interactions", learningJourneyName, sceneFile.Name + "Interactions.txt");
 			// The directory is created first so CreateText does not fail on a new journey or
 			// scene.
 			Directory.CreateDirectory(Path.GetDirectoryName(interactionSystemFilename));

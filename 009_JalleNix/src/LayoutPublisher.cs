@@ -15,8 +15,8 @@ namespace JalleNix
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void CreateHardWiredLayoutFile(string learningJourneyName, SceneFile sceneFile, FontHandler fontHandler, DependencyCollection dependancyCollection)
         {
-            String perScenePathName = Application.StartupPath + "\\AuthoringToolData\\Layouts\\Layouts.txt";
-            String layoutPathName = Application.StartupPath + "\\Layouts\\" + learningJourneyName + "\\" + sceneFile.Name + "Layouts.txt";
+            String perScenePathName = Path.Combine(Application.StartupPath, "AuthoringToolData", "Layouts", "Layouts.txt");
+            String layoutPathName = Path.Combine(Application.StartupPath, "Layouts", learningJourneyName, sceneFile.Name + "Layouts.txt");
 
             Dictionary<string, string> substitutions = new Dictionary<string, string>();
 
@@ -35,7 +35,7 @@ namespace JalleNix
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void CreateHandWrittenLayoutFile(string learningJourneyName, SceneFile sceneFile, DependencyCollection dependancyCollection)
         {
-            String targetPathName = String.Format("{0}\\Layouts\\{1}\\{2}HandWrittenLayouts.txt", Application.StartupPath, learningJourneyName, sceneFile.Name);
+            String targetPathName = Path.Combine(Application.StartupPath, "Layouts", learningJourneyName, sceneFile.Name + "HandWrittenLayouts.txt");
             String finalFileContents = "";
 
             // An existing hand-written file is kept untouched so that manual edits survive
@@ -69,7 +69,7 @@ namespace JalleNix
 		{
 			// Theme layouts are extracted into this folder under the startup path, and it is
 			// created first so that the extraction has a target.
-			string untrackedThemeDir = String.Format( @"{0}\Theme data\", Application.StartupPath );
+			string untrackedThemeDir = Path.Combine( Application.StartupPath, "Theme data" );
 			Directory.CreateDirectory( untrackedThemeDir );
 
 			Dictionary<Guid, LayoutFile> themeLayoutFiles = new Dictionary<Guid,LayoutFile>();
@@ -77,7 +77,7 @@ namespace JalleNix
 			ExtractAndAddThemeLayout( MainForm.CommunicationLayoutPackagePair, untrackedThemeDir, ThemeGuidController.GetSafeCommunicationLayoutGuid( journeyFile, sceneFile ), themeLayoutFiles );
 			ExtractAndAddThemeLayout( MainForm.ConversationLayoutPackagePair, untrackedThemeDir, ThemeGuidController.GetSafeConversationLayoutGuid( journeyFile, sceneFile ), themeLayoutFiles );
 
-			string targetPathName = String.Format("{0}\\Layouts\\{1}\\{2}AuthoredLayouts.txt", Application.StartupPath, learningJourneyName, sceneFile.Name);
+			string targetPathName = Path.Combine(Application.StartupPath, "Layouts", learningJourneyName, sceneFile.Name + "AuthoredLayouts.txt");
 
 			// Add the interaction specific layouts
 			BuildInteractionSpecificLayoutData(learningJourneyName, logicDatabase, interactionManager, layoutData, definition2DData, stringBank, dependancyCollection);
@@ -145,7 +145,7 @@ namespace JalleNix
             {
                 // The guid uses its default hyphenated text form, which gives one file per
                 // resource, for example "<guid>.layout".
-                string layoutPathName = string.Format("{0}{1}.layout", themeDataDirectory, resourceGuid);
+                string layoutPathName = Path.Combine(themeDataDirectory, resourceGuid + ".layout");
                 // The final true argument is passed on every publish, so the extracted copy under
                 // Theme data is rewritten from the package each time.
                 packagePair.ExtractResource(resourceGuid, layoutPathName, true);

@@ -16,24 +16,22 @@ namespace JalleNix
     {
         public static void CreateLoadingScreen(LearningJourneyFile journeyFile)
         {
-            string exportedFilesDirName = string.Format("{0}\\AuthoringToolData\\FilesForExport\\",
-                Application.StartupPath);
-            string metaDataFileName = exportedFilesDirName + "metadata.txt";
+            string exportedFilesDirName = Path.Combine(Application.StartupPath, "AuthoringToolData", "FilesForExport");
+            string metaDataFileName = Path.Combine(exportedFilesDirName, "metadata.txt");
             // The writer is opened before the try so the finally block disposes it even when
             // extraction, loading or a copy throws; an exception leaves a partial metadata file
             // behind.
             StreamWriter sw = WinLatinFile.CreateText(metaDataFileName);
             try
             {
-                string backGroundImageFileName = exportedFilesDirName + "images\\background.jpg";
-                string progBarFilledImageFileName = exportedFilesDirName + "images\\progbar_filled.jpg";
-                string progBarEmptyImageFileName = exportedFilesDirName + "images\\progbar_empty.jpg";
-                string themeDataPath = string.Format("{0}\\Theme data\\", Application.StartupPath);
+                string backGroundImageFileName = Path.Combine(exportedFilesDirName, "images", "background.jpg");
+                string progBarFilledImageFileName = Path.Combine(exportedFilesDirName, "images", "progbar_filled.jpg");
+                string progBarEmptyImageFileName = Path.Combine(exportedFilesDirName, "images", "progbar_empty.jpg");
+                string themeDataPath = Path.Combine(Application.StartupPath, "Theme data");
                 // The package is queried with this guid, and the extracted file is named after it,
                 // so both always refer to the same theme.
                 Guid loadingScreenGuid = ThemeGuidController.GetSafeLoadingScreenGuid(journeyFile);
-                string loadingScreenFileName = string.Format("{0}{1}.ls",
-                    themeDataPath, loadingScreenGuid);
+                string loadingScreenFileName = Path.Combine(themeDataPath, loadingScreenGuid + ".ls");
                 ResourcePackagePair lsPackagePair = MainForm.LoadingScreenPackagePair;
                 lsPackagePair.ExtractResource(loadingScreenGuid,
                     loadingScreenFileName, true);

@@ -75,44 +75,44 @@ namespace JalleNix
             //
 
             audioPackagePair = new ResourcePackagePair(
-                string.Format(@"{0}\Resources\SystemAudio.resindex", Application.StartupPath),
-                string.Format(@"{0}\Resources\UserAudio.resindex", Application.StartupPath));
+                Path.Combine(Application.StartupPath, "Resources", "SystemAudio.resindex"),
+                Path.Combine(Application.StartupPath, "Resources", "UserAudio.resindex"));
 
             animationPackagePair = new ResourcePackagePair(
-                string.Format(@"{0}\Resources\SystemAnimations.resindex", Application.StartupPath),
-                string.Format(@"{0}\Resources\UserAnimations.resindex", Application.StartupPath));
+                Path.Combine(Application.StartupPath, "Resources", "SystemAnimations.resindex"),
+                Path.Combine(Application.StartupPath, "Resources", "UserAnimations.resindex"));
 
             collectionLayoutPackagePair = new ResourcePackagePair(
-                string.Format(@"{0}\Resources\SystemCollectionLayouts.resindex", Application.StartupPath),
-                string.Format(@"{0}\Resources\UserCollectionLayouts.resindex", Application.StartupPath));
+                Path.Combine(Application.StartupPath, "Resources", "SystemCollectionLayouts.resindex"),
+                Path.Combine(Application.StartupPath, "Resources", "UserCollectionLayouts.resindex"));
 
             communicationLayoutPackagePair = new ResourcePackagePair(
-                string.Format(@"{0}\Resources\SystemCommunicationLayouts.resindex", Application.StartupPath),
-                string.Format(@"{0}\Resources\UserCommunicationLayouts.resindex", Application.StartupPath));
+                Path.Combine(Application.StartupPath, "Resources", "SystemCommunicationLayouts.resindex"),
+                Path.Combine(Application.StartupPath, "Resources", "UserCommunicationLayouts.resindex"));
 
             conversationLayoutPackagePair = new ResourcePackagePair(
-                string.Format(@"{0}\Resources\SystemConversationLayouts.resindex", Application.StartupPath),
-                string.Format(@"{0}\Resources\UserConversationLayouts.resindex", Application.StartupPath));
+                Path.Combine(Application.StartupPath, "Resources", "SystemConversationLayouts.resindex"),
+                Path.Combine(Application.StartupPath, "Resources", "UserConversationLayouts.resindex"));
 
             hudPackagePair = new ResourcePackagePair(
-                string.Format(@"{0}\Resources\SystemHUDs.resindex", Application.StartupPath),
-                string.Format(@"{0}\Resources\UserHUDs.resindex", Application.StartupPath));
+                Path.Combine(Application.StartupPath, "Resources", "SystemHUDs.resindex"),
+                Path.Combine(Application.StartupPath, "Resources", "UserHUDs.resindex"));
 
             loadingScreenPackagePair = new ResourcePackagePair(
-                string.Format(@"{0}\Resources\SystemLoadingScreens.resindex", Application.StartupPath),
-                string.Format(@"{0}\Resources\UserLoadingScreens.resindex", Application.StartupPath));
+                Path.Combine(Application.StartupPath, "Resources", "SystemLoadingScreens.resindex"),
+                Path.Combine(Application.StartupPath, "Resources", "UserLoadingScreens.resindex"));
 
             inventoryPackagePair = new ResourcePackagePair(
-                string.Format(@"{0}\Resources\SystemInventorys.resindex", Application.StartupPath),
-                string.Format(@"{0}\Resources\UserInventorys.resindex", Application.StartupPath));
+                Path.Combine(Application.StartupPath, "Resources", "SystemInventorys.resindex"),
+                Path.Combine(Application.StartupPath, "Resources", "UserInventorys.resindex"));
 
             videoPackagePair = new ResourcePackagePair(
-                string.Format(@"{0}\Resources\SystemVideo.resindex", Application.StartupPath),
-                string.Format(@"{0}\Resources\UserVideo.resindex", Application.StartupPath));
+                Path.Combine(Application.StartupPath, "Resources", "SystemVideo.resindex"),
+                Path.Combine(Application.StartupPath, "Resources", "UserVideo.resindex"));
 
             flashPackagePair = new ResourcePackagePair(
-                string.Format(@"{0}\Resources\SystemFlash.resindex", Application.StartupPath),
-                string.Format(@"{0}\Resources\UserFlash.resindex", Application.StartupPath));
+                Path.Combine(Application.StartupPath, "Resources", "SystemFlash.resindex"),
+                Path.Combine(Application.StartupPath, "Resources", "UserFlash.resindex"));
 
             //
             // Install overflow handlers for the treeview, the viewport panel and the buttonMouseWheel.

@@ -22,7 +22,7 @@ namespace JalleNix
         public static void CreateParticleFile(string learningJourneyName, SceneFile sceneFile, DependencyCollection dependancyCollection)
         {
             // file name
-            string filename = Application.StartupPath + @"\Particles\" + learningJourneyName + @"\" + sceneFile.Name + "ParticleAnimations.txt";
+            string filename = Path.Combine(Application.StartupPath, "Particles", learningJourneyName, sceneFile.Name + "ParticleAnimations.txt");
 
             // Create Directory
             Directory.CreateDirectory(Path.GetDirectoryName(filename));
@@ -40,7 +40,7 @@ namespace JalleNix
             // however many scene keys use it.
             foreach (KeyValuePair<string, Dratavex.IO.ParticleAnimationData> pair in sceneFile.ParticleAnimationData)
             {
-                string path = Application.StartupPath + @"\Particles\" + pair.Value.ParticleAnimationFilePath;
+                string path = Path.Combine(Application.StartupPath, "Particles", pair.Value.ParticleAnimationFilePath);
 
                 if (!props.ContainsKey(path))
                     props.Add(path, new List<string>());

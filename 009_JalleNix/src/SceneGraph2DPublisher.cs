@@ -64,8 +64,8 @@ namespace JalleNix
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void CreateHardWired2DSceneGraphFile(string learningJourneyName, SceneFile sceneFile, StringTable spriteBank, DependencyCollection dependancyCollection)
         {
-            string handWritten2DScenegraphDeclarationsFile = Application.StartupPath + "\\AuthoringToolData\\SceneGraphs\\2DDefinitions.txt";
-            string outputFilename = Application.StartupPath + "\\SceneGraphs\\" + learningJourneyName + "\\" + sceneFile.Name + "2DDefinitions.txt";
+            string handWritten2DScenegraphDeclarationsFile = Path.Combine(Application.StartupPath, "AuthoringToolData", "SceneGraphs", "2DDefinitions.txt");
+            string outputFilename = Path.Combine(Application.StartupPath, "SceneGraphs", learningJourneyName, sceneFile.Name + "2DDefinitions.txt");
 
             // The template copy must come first, because the sprite entries below are appended to
             // the file it creates.
@@ -96,7 +96,7 @@ namespace JalleNix
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void CreateHandWritten2DScenegraphFile(string learningJourneyName, SceneFile sceneFile, DependencyCollection dependancyCollection)
         {
-            string targetPathName = String.Format("{0}\\SceneGraphs\\{1}\\{2}HandWrittenSceneGraph2D.txt", Application.StartupPath, learningJourneyName, sceneFile.Name);
+            string targetPathName = Path.Combine(Application.StartupPath, "SceneGraphs", learningJourneyName, sceneFile.Name + "HandWrittenSceneGraph2D.txt");
 
             // An existing file is never overwritten, so hand edits survive repeated publishing; it
             // is registered as a dependency either way.
@@ -127,7 +127,7 @@ namespace JalleNix
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void CreateHandWritten2DDefinitionsFile(string learningJourneyName, SceneFile sceneFile, DependencyCollection dependancyCollection)
         {
-            string targetPathName = String.Format("{0}\\SceneGraphs\\{1}\\{2}HandWritten2DDefinitions.txt", Application.StartupPath, learningJourneyName, sceneFile.Name);
+            string targetPathName = Path.Combine(Application.StartupPath, "SceneGraphs", learningJourneyName, sceneFile.Name + "HandWritten2DDefinitions.txt");
             string fileBuffer = "";
             // An existing file is kept as it is and only registered, so hand edits are preserved.
             if (File.Exists(targetPathName))
@@ -157,8 +157,8 @@ namespace JalleNix
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void CreateAuthored2DSceneGraphFile(string learningJourneyName, SceneFile sceneFile, Dictionary<string, Definition2DData> definition2DData, Dictionary<string, SceneGraph2DData> sceneGraph2DEntityData, DependencyCollection dependancyCollection)
         {
-            string outputDefinitionsFilename = Application.StartupPath + "\\SceneGraphs\\" + learningJourneyName + "\\" + sceneFile.Name + "Authored2DDefinitions.txt";
-            string outputSceneGraphFilename = Application.StartupPath + "\\SceneGraphs\\" + learningJourneyName + "\\" + sceneFile.Name + "AuthoredSceneGraph2D.txt";
+            string outputDefinitionsFilename = Path.Combine(Application.StartupPath, "SceneGraphs", learningJourneyName, sceneFile.Name + "Authored2DDefinitions.txt");
+            string outputSceneGraphFilename = Path.Combine(Application.StartupPath, "SceneGraphs", learningJourneyName, sceneFile.Name + "AuthoredSceneGraph2D.txt");
             // Definitions are recreated on each publish, while the scene graph data is appended to
             // whatever file already exists at that path.
             Write2DDefinitionsData(definition2DData, outputDefinitionsFilename);

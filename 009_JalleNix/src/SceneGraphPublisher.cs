@@ -25,7 +25,7 @@ namespace JalleNix
         public static void CreateHUDSceneGraphFile(LearningJourneyFile journeyFile, string learningJourneyName, SceneFile sceneFile, Guid localeGuid, Dictionary<string, List<LayoutData>> layoutData, Dictionary<string, Definition2DData> definition2DData, DependencyCollection dependancyCollection, VariableCollection variableCollection, StringTable stringBank, FontHandler fontHandler, LogicDatabase logicDatabase, Dratavex.Error.IReport report)
         {
             //Create the File
-            string destination = Application.StartupPath + "\\SceneGraphs\\" + MainForm.CurrentJourneyFile.Name + "\\" + sceneFile.Name;
+            string destination = Path.Combine(Application.StartupPath, "SceneGraphs", MainForm.CurrentJourneyFile.Name, sceneFile.Name);
             string destinationFile = destination + "AuthoredSceneGraph2D.txt";
 
             // The file is removed before it is written again, so a publish never appends to a
@@ -71,7 +71,7 @@ namespace JalleNix
 		    // copy, so the extraction has to happen before HUDFile.Load.
 		    foreach( string hName in huds )
 		    {
-                string targetPathName = Application.StartupPath + "\\Resources\\";
+                string targetPathName = Path.Combine(Application.StartupPath, "Resources");
 
                 Guid hudID;
 
@@ -84,13 +84,13 @@ namespace JalleNix
                     hudID = MainForm.HUDPackagePair.LookupUserResourceGuid( hName + ".hud" );
                 }
 
-                targetPathName = string.Format( "{0}{1}.hud", targetPathName, hudID );
+                targetPathName = Path.Combine( targetPathName, hudID + ".hud" );
 
                 MainForm.HUDPackagePair.ExtractResource( hudID,  targetPathName, true );
 
                 HUDFile hudFile = HUDFile.Load(targetPathName);
 
-                string targetScenegraphPathName = string.Format("{0}\\SceneGraphs\\{1}\\{2}HUD.txt", Application.StartupPath, learningJourneyName, sceneFile.Name);
+                string targetScenegraphPathName = Path.Combine(Application.StartupPath, "SceneGraphs", learningJourneyName, sceneFile.Name + "HUD.txt");
 
                 //block for authoring tool data migrate
                 if (!targetScenegraphPathName.Contains(@"AuthoringTemp"))
@@ -149,7 +149,7 @@ namespace JalleNix
             //Write out document info.
             foreach (string hName in huds)
             {
-                string targetPathName = Application.StartupPath + "\\Resources\\";
+                string targetPathName = Path.Combine(Application.StartupPath, "Resources");
 
                 Guid hudID;
 
@@ -162,13 +162,13 @@ namespace JalleNix
                     hudID = MainForm.HUDPackagePair.LookupUserResourceGuid(hName + ".hud");
                 }
 
-                targetPathName = string.Format("{0}{1}.hud", targetPathName, hudID);
+                targetPathName = Path.Combine(targetPathName, hudID + ".hud");
 
                 MainForm.HUDPackagePair.ExtractResource(hudID, targetPathName, true);
 
                 HUDFile hudFile = HUDFile.Load(targetPathName);
 
-                string targetScenegraphPathName = string.Format("{0}\\SceneGraphs\\{1}\\{2}HUD.txt", Application.StartupPath, learningJourneyName, sceneFile.Name);
+                string targetScenegraphPathName = Path.Combine(Application.StartupPath, "SceneGraphs", learningJourneyName, sceneFile.Name + "HUD.txt");
               
                 //create the necessary data
                 Dictionary<string, List<LayoutData>> layoutDataPartial = new Dictionary<string, List<LayoutData>>();
@@ -850,7 +850,7 @@ namespace JalleNix
 
             string learningJourneyName = journeyFile.Name;
 
-            string targetFilePathName = Application.StartupPath + @"\SceneGraphs\" + learningJourneyName + @"\" + sceneFile.Name + @"Inventory.txt";
+            string targetFilePathName = Path.Combine(Application.StartupPath, "SceneGraphs", learningJourneyName, sceneFile.Name + @"Inventory.txt");
 
             //----------------------------
             //-- add fonts to handler
@@ -879,9 +879,9 @@ namespace JalleNix
             // same resource.
             if (MainForm.InventoryPackagePair.ResourceExists(ThemeGuidController.GetSafeInventoryGuid(journeyFile, sceneFile)))
             {
-                string inventoryPath = string.Format(@"{0}\Theme data\", Application.StartupPath);
+                string inventoryPath = Path.Combine(Application.StartupPath, "Theme data");
 
-                string inventoryLayoutTargetPathName = string.Format(@"{0}{1}.inventory", inventoryPath, ThemeGuidController.GetSafeInventoryGuid(journeyFile, sceneFile));
+                string inventoryLayoutTargetPathName = Path.Combine(inventoryPath, ThemeGuidController.GetSafeInventoryGuid(journeyFile, sceneFile) + ".inventory");
                 MainForm.InventoryPackagePair.ExtractResource(ThemeGuidController.GetSafeInventoryGuid(journeyFile, sceneFile), inventoryLayoutTargetPathName, true);
 
                 LayoutFile layoutFile = LayoutFile.Load(inventoryLayoutTargetPathName);
@@ -1312,7 +1312,7 @@ namespace JalleNix
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void CreateSceneGraphFile(string learningJourneyName, SceneFile sceneFile, InteractionManager interactionManager, DependencyCollection dependancyCollection, ScenePublisher.PublishContext context, Dictionary<string, string> specialCaseDefinitionsUIDS)
         {
-            string entityFile = Application.StartupPath + "\\SceneGraphs\\" + learningJourneyName + "\\" + sceneFile.Name + "Entities.txt";
+            string entityFile = Path.Combine(Application.StartupPath, "SceneGraphs", learningJourneyName, sceneFile.Name + "Entities.txt");
 
             // Set up our writers.
             System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(entityFile));
@@ -1355,7 +1355,7 @@ namespace JalleNix
         {
             // The hand-written file is created only once, with a header comment, and later
             // publishes never overwrite it. It is registered as a dependency every time.
-            string handWrittenSceneGraphFile = string.Format("{0}\\SceneGraphs\\{1}\\{2}HandWrittenSceneGraph.txt", Application.StartupPath, learningJourneyName, sceneFile.Name);
+            string handWrittenSceneGraphFile = Path.Combine(Application.StartupPath, "SceneGraphs", learningJourneyName, sceneFile.Name + "HandWrittenSceneGraph.txt");
 
             if (!File.Exists(handWrittenSceneGraphFile))
             {
@@ -1467,12 +1467,12 @@ namespace JalleNix
             writer.NestedLevel -= 1;
             writer.WriteLine("}");
 
-            string modelFileName = Application.StartupPath + "\\models\\" + modelPathName;
+            string modelFileName = Path.Combine(Application.StartupPath, "Models", modelPathName);
             dependancyCollection.AddDependantModelFile(modelFileName);
 
             if (geometryPathName.Length > 0)
             {
-                string geometryFileName = Application.StartupPath + "\\models\\" + geometryPathName;
+                string geometryFileName = Path.Combine(Application.StartupPath, "Models", geometryPathName);
                 dependancyCollection.AddDependantFile(geometryFileName);
             }
         }
@@ -1636,7 +1636,7 @@ namespace JalleNix
             //Our materials are handled now by the global material list.
             foreach (string materialName in terrainRef.WRPFile.MaterialNames)
             {
-                string materialPath = string.Format("{0}\\{1}", Application.StartupPath, materialName);
+                string materialPath = Path.Combine(Application.StartupPath, materialName);
 
                 if (File.Exists(materialPath))
                 {

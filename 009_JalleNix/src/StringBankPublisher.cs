@@ -26,7 +26,7 @@ namespace JalleNix
             // The file lives under the startup folder, one folder per learning journey, and is
             // named after the scene, so two scenes with the same name in one journey write the
             // same file.
-            String filePath = Application.StartupPath + "\\Strings\\" + learningJourneyName + "\\" + sceneFile.Name + "StringBank.txt";
+            String filePath = Path.Combine(Application.StartupPath, "Strings", learningJourneyName, sceneFile.Name + "StringBank.txt");
             // CreateDirectory does nothing when the folder already exists, so this is safe to
             // repeat on every publish.
             Directory.CreateDirectory(Path.GetDirectoryName(filePath));
@@ -181,7 +181,7 @@ namespace JalleNix
             String filePath;
             String postData;
 
-            filePath = string.Format("{0}\\Strings\\{1}\\{2}HandWrittenStringBank.txt", Application.StartupPath, learningJourneyName, sceneFile.Name);
+            filePath = Path.Combine(Application.StartupPath, "Strings", learningJourneyName, sceneFile.Name + "HandWrittenStringBank.txt");
 
             // An existing hand-written file is never overwritten; it is only registered as a
             // dependency.
