@@ -481,7 +481,7 @@ namespace JalleNix
                 // Each HUD is exported from the package into Resources under its GUID so it can be
                 // loaded to list its controls. The default HUD is looked up among the system
                 // resources.
-                string resourcePath = Application.StartupPath + "\\Resources\\";
+                string resourcePath = System.IO.Path.Combine(Application.StartupPath, "Resources");
                 Guid hudGuid;
                 if (hudName == "DefaultHUD")
                 {
@@ -491,7 +491,7 @@ namespace JalleNix
                 {
                     hudGuid = MainForm.HUDPackagePair.LookupUserResourceGuid(hudName + ".hud");
                 }
-                string hudFilename = string.Format("{0}{1}.hud", resourcePath, hudGuid);
+                string hudFilename = System.IO.Path.Combine(resourcePath, hudGuid + ".hud");
                 MainForm.HUDPackagePair.ExtractResource(hudGuid, hudFilename, true);
 
                 // HUD index is the 1-based position of the HUD in the package
@@ -700,7 +700,7 @@ namespace JalleNix
             BuildStringUtilsFunctionData(cLogicSceneFile, logicDatabase);
             // The output folder is created and the file made writable before writing, so an
             // existing read-only script is overwritten.
-            string cscriptFilename = Application.StartupPath + "\\CScripts\\" + learningJourneyName + "\\" + sceneFile.Name + ".cscript";
+            string cscriptFilename = System.IO.Path.Combine(Application.StartupPath, "CScripts", learningJourneyName, sceneFile.Name + ".cscript");
             System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(cscriptFilename));
             FileName.MakeFileWritable(cscriptFilename);
 

@@ -14,7 +14,7 @@ namespace JalleNix
 		[System.Runtime.CompilerServices.MethodImplAttribute( System.Runtime.CompilerServices.MethodImplOptions.NoInlining )] 
 		public static void ValidateCScriptDirectory( string learningJourneyName )
 		{
-			string cscriptDirPath = Application.StartupPath + "\\CScripts\\" + learningJourneyName;
+			string cscriptDirPath = Path.Combine( Application.StartupPath, "CScripts", learningJourneyName );
 
 			if ( Directory.Exists( cscriptDirPath ) )
 			{
@@ -27,7 +27,7 @@ namespace JalleNix
 		[System.Runtime.CompilerServices.MethodImplAttribute( System.Runtime.CompilerServices.MethodImplOptions.NoInlining )] 
 		private static void CreateForwardDeclCScriptFile( string learningJourneyName, LearningJourneyFile learningJourneyFile, SceneFile sceneFile, DependencyCollection dependancyCollection )
 		{
-			string filePath = string.Format( "{0}\\Cscripts\\{1}\\{2}ForwardDecl.cscript", Application.StartupPath, learningJourneyName, sceneFile.Name );
+			string filePath = Path.Combine( Application.StartupPath, "Cscripts", learningJourneyName, sceneFile.Name + "ForwardDecl.cscript" );
 			string fileData = "";
 
 			// Only the temporary learning journey gets a game timer variable. Score and lives are
@@ -68,7 +68,7 @@ namespace JalleNix
 		{
 			// The parameterless overload reads this static field, so it must be set first. Each
 			// call overwrites the path from the previous one.
-			HandCodedFileName = string.Format( "{0}\\Cscripts\\{1}\\{2}HandCoded.cscript", Application.StartupPath, learningJourneyName, sceneFile.Name );
+			HandCodedFileName = Path.Combine( Application.StartupPath, "Cscripts", learningJourneyName, sceneFile.Name + "HandCoded.cscript" );
 			CreateHandCodedCScriptFile();
 		}
 
@@ -159,7 +159,7 @@ namespace JalleNix
 		private static void CreateMainCScriptFile( string learningJourneyName, LearningJourneyFile learningJourneyFile, SceneFile sceneFile, LogicDatabase logicDatabase, DependencyCollection dependancyCollection )
 		{
 			// create new Cscript file
-			string filePath = System.Windows.Forms.Application.StartupPath + "\\CScripts\\" + learningJourneyName + "\\E9129F437EA040568BAE1CE6BFC6344F.cscript";
+			string filePath = Path.Combine( System.Windows.Forms.Application.StartupPath, "CScripts", learningJourneyName, "E9129F437EA040568BAE1CE6BFC6344F.cscript" );
 			CScriptFileBuilder fileBuilder = new CScriptFileBuilder();
 			CScriptFunction mainFunction;
 
@@ -273,14 +273,14 @@ namespace JalleNix
 							ResourcePackageEntry resourcePackageEntry = MainForm.AudioPackagePair.GetResourceEntry( soundResourceGuid );
 							// Prefixing the Guid folder keeps two resources with the same file
 							// name from overwriting each other under Sounds.
-							string extractedAudioPathName = string.Format( "{0}\\{1}", soundResourceGuid.ToString(), resourcePackageEntry.Name );
+							string extractedAudioPathName = Path.Combine( soundResourceGuid.ToString(), resourcePackageEntry.Name );
 
 							// The entry is recorded before extraction. If ExtractResource throws,
 							// later lookups will still treat this Guid as done.
 							extractedAudioPathNames.Add( soundResourceGuid, extractedAudioPathName );
 
 							// extract asset here...
-							string resourceFilePathName = string.Format( "{0}\\Sounds\\{1}", Application.StartupPath, extractedAudioPathName );
+							string resourceFilePathName = Path.Combine( Application.StartupPath, "Sounds", extractedAudioPathName );
 							MainForm.AudioPackagePair.ExtractResource( soundResourceGuid, resourceFilePathName, false );
 
 							// add file dependancy to a list...
@@ -325,8 +325,8 @@ namespace JalleNix
 								if( objectDatum.VideoResourceGuid != Guid.Empty )
 								{
 									ResourcePackageEntry resourcePackageEntry = (ResourcePackageEntry) MainForm.VideoPackagePair.GetResourceEntry( objectDatum.VideoResourceGuid );
-									videoname = string.Format( "{0}\\{1}", objectDatum.VideoResourceGuid.ToString(), resourcePackageEntry.Name );
-									filepathname = string.Format( "{0}\\Videos\\{1}", Application.StartupPath, videoname );
+									videoname = Path.Combine( objectDatum.VideoResourceGuid.ToString(), resourcePackageEntry.Name );
+									filepathname = Path.Combine( Application.StartupPath, "Videos", videoname );
 									MainForm.VideoPackagePair.ExtractResource( objectDatum.VideoResourceGuid, filepathname, false );
 								}
 							}
@@ -383,7 +383,7 @@ namespace JalleNix
 						extractedAnimationPathNames.Add(animationResourceGuid, extractedAnimationPathName);
 						
 						// extract asset here...
-						string resourceFilePathName = string.Format( "{0}\\Animations\\{1}", Application.StartupPath, extractedAnimationPathName );
+						string resourceFilePathName = Path.Combine( Application.StartupPath, "Animations", extractedAnimationPathName );
 						MainForm.AnimationPackagePair.ExtractResource( animationResourceGuid, resourceFilePathName, false );
 
 						// add file dependancy to a list...

@@ -33,11 +33,11 @@ namespace JalleNix
 
 							// The flash files are extracted under a folder named after the GUID,
 							// which keeps entries with the same resource name apart.
-							string flashPathName = string.Format( "{0}\\{1}", flashGuid.ToString(), resEntry.Name );
+							string flashPathName = System.IO.Path.Combine( flashGuid.ToString(), resEntry.Name );
 							extractedFlashPathNames.Add( flashGuid, flashPathName );
 
 							// Extract this entry
-							string flashFileSourcePath = string.Format( "{0}\\Flash\\{1}", Application.StartupPath, flashPathName );
+							string flashFileSourcePath = System.IO.Path.Combine( Application.StartupPath, "Flash", flashPathName );
 							MainForm.FlashPackagePair.ExtractResource( flashGuid, flashFileSourcePath, false );
 
 							// Load and read package file
@@ -532,7 +532,7 @@ namespace JalleNix
 				answerFunction.AddLine( "" );
 
 				// Add in common generic setup for other types of MCQs
-				string commonMCQFilePath		= System.IO.Path.Combine( Application.StartupPath, "AuthoringToolData\\CScripts\\MCQCommon.cscript" );
+				string commonMCQFilePath		= System.IO.Path.Combine( Application.StartupPath, "AuthoringToolData", "CScripts", "MCQCommon.cscript" );
 				// The shared MCQ script is appended only when at least one MCQ interaction was
 				// published. A missing file throws from ReadAllText.
 				string commonMCQContents		= System.IO.File.ReadAllText( commonMCQFilePath ) + "\r\n\r\n";

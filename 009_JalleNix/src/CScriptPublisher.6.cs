@@ -333,7 +333,7 @@ namespace JalleNix
             }
 
             // read in file and add it to the collection of functions
-            string stringLibPath = System.Windows.Forms.Application.StartupPath + @"\AuthoringToolData\CScripts\StringFuncs.cscript";
+            string stringLibPath = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "AuthoringToolData", "CScripts", "StringFuncs.cscript");
             // Trailing blank lines keep the next generated function apart from the library text.
             String stringLibData = System.IO.File.ReadAllText(stringLibPath) + "\r\n\r\n";
             builder.AddLine(stringLibData);

@@ -62,7 +62,7 @@ namespace JalleNix
 					ChangeEntityModelNode changeEntityModelNode = (ChangeEntityModelNode)current;
 					// Model paths are relative to the tool's install folder; only the two compiled
 					// extensions below are loaded, any other extension is skipped.
-					string text = Application.StartupPath + "\\" + changeEntityModelNode.ModelProperty.AssetFilePath;
+					string text = Path.Combine(Application.StartupPath, changeEntityModelNode.ModelProperty.AssetFilePath);
 					if (Path.GetExtension(text) == ".compiledobject")
 					{
 						// Called for its side effect of loading the model into the asset manager;

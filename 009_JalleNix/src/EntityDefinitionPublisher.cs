@@ -20,7 +20,7 @@ namespace JalleNix
 			StringTable stringBank, StringTable spriteBank, DependencyCollection dependencyCollection, 
 			Dictionary<string, string> specialCaseDefinitionsUIDS)
 		{
-			string definitionsFilename = Application.StartupPath + "\\Definitions\\" + learningJourneyName + "\\" + sceneFile.Name + "Definitions.txt";
+			string definitionsFilename = Path.Combine(Application.StartupPath, "Definitions", learningJourneyName, sceneFile.Name + "Definitions.txt");
 			// CreateDirectory does nothing when the folder already exists.
 			System.IO.Directory.CreateDirectory( System.IO.Path.GetDirectoryName(definitionsFilename) );
 
@@ -45,7 +45,7 @@ namespace JalleNix
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		static public void CreateHandWrittenDefinitionsFile(string learningJourneyName, SceneFile sceneFile, DependencyCollection dependancyCollection)
 		{
-			string filename = string.Format("{0}\\Definitions\\{1}\\{2}HandWrittenDefinitions.txt", Application.StartupPath, learningJourneyName, sceneFile.Name);
+			string filename = Path.Combine(Application.StartupPath, "Definitions", learningJourneyName, sceneFile.Name + "HandWrittenDefinitions.txt");
 			// An existing hand-written file is never overwritten. It is only registered, so manual
 			// edits survive republishing.
 			if (File.Exists(filename))
@@ -87,7 +87,7 @@ namespace JalleNix
 			const string communicatorModelPath = "Models\\AuthoringTool\\StartPoint.model";
 			// The communicator model is registered by its absolute path under the application
 			// folder.
-			dependancyCollection.AddDependantModelFile(Application.StartupPath + "\\" + communicatorModelPath);
+			dependancyCollection.AddDependantModelFile(Path.Combine(Application.StartupPath, communicatorModelPath));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -309,7 +309,7 @@ namespace JalleNix
 			// when rooted, or else taken relative to the application folder.
 			if( Path.GetExtension(modelFileName) != ".p3d" )
 			{
-				string theModelFileName = Application.StartupPath + "\\Models\\" + modelFileName;
+				string theModelFileName = Path.Combine(Application.StartupPath, "Models", modelFileName);
 				dependancyCollection.AddDependantModelFile(theModelFileName);
 			}
 			else
@@ -321,7 +321,7 @@ namespace JalleNix
 				}
 				else
 				{
-					theModelFileName = Application.StartupPath + "\\" + modelFileName;
+					theModelFileName = Path.Combine(Application.StartupPath, modelFileName);
 				}
 
 				dependancyCollection.AddDependantModelFile(theModelFileName);
@@ -331,7 +331,7 @@ namespace JalleNix
 				// An empty geometry name adds no dependency, even for a collidable character.
 				if(geometryFileName != "")
 				{
-					string theGeometryFileName = Application.StartupPath + "\\Models\\" + geometryFileName;
+					string theGeometryFileName = Path.Combine(Application.StartupPath, "Models", geometryFileName);
 					dependancyCollection.AddDependantFile(theGeometryFileName);
 				}
 			}
@@ -444,7 +444,7 @@ namespace JalleNix
 				CharacterDefinitionData characterDefinitionData = new CharacterDefinitionData();
 				
 				characterDefinitionData.DefinitionName = npcPair.Key + ScenePublisher.EntityDefinitionSuffix;
-				characterDefinitionData.CharacterFilePathName = Application.StartupPath + "\\" + npcPair.Value.CharacterFilePath;
+				characterDefinitionData.CharacterFilePathName = Path.Combine(Application.StartupPath, npcPair.Value.CharacterFilePath);
 				characterDefinitionData.IsPlayer = false;
 
 				characterDefinitionData.IsCollidable = npcPair.Value.IsCollidable;
@@ -461,7 +461,7 @@ namespace JalleNix
 				CharacterDefinitionData characterDefinitionData = new CharacterDefinitionData();
 
 				characterDefinitionData.DefinitionName = idPair.Key + ScenePublisher.EntityDefinitionSuffix;
-				characterDefinitionData.CharacterFilePathName = Application.StartupPath + "\\" + idPair.Value.CharacterFilePath;
+				characterDefinitionData.CharacterFilePathName = Path.Combine(Application.StartupPath, idPair.Value.CharacterFilePath);
 				characterDefinitionData.IsPlayer = false;
 
 				characterDefinitionData.IsCollidable = idPair.Value.IsCollidable;
@@ -571,7 +571,7 @@ namespace JalleNix
 				
 				ObjectDefinitionData objectDefinitionData = new ObjectDefinitionData();
 				
-				string objectFullPathName = Application.StartupPath + "\\" + objectPair.Value.ObjectFilePath;
+				string objectFullPathName = Path.Combine(Application.StartupPath, objectPair.Value.ObjectFilePath);
 				string modelFilePath;
 				string geometryFilePath;
 				string interactionThumbnailFilePath;
@@ -590,7 +590,7 @@ namespace JalleNix
 					objectDefinitionData.DefinitionName = specialCaseDefinitionsUIDS[objectPair.Key] + ScenePublisher.EntityDefinitionSuffix;
 					string rootPath = Path.GetDirectoryName(objectDefinitionData.ModelFileName);
 					string fileName = Path.GetFileName(objectDefinitionData.ModelFileName);
-					objectDefinitionData.ModelFileName = rootPath + "\\" + specialCaseDefinitionsUIDS[objectPair.Key] + "\\" + fileName;
+					objectDefinitionData.ModelFileName = Path.Combine(rootPath, specialCaseDefinitionsUIDS[objectPair.Key], fileName);
 				}
 
 				objectDefinitionData.DisplayName = sceneFile.LocalisedStringTable.GetLocaleString(objectPair.Value.DisplayNameStringGuid, localeGuid);
@@ -617,7 +617,7 @@ namespace JalleNix
 					} 
 
 					ObjectDefinitionData objectDefinitionData = new ObjectDefinitionData();
-					string objectFullPathName = Application.StartupPath + "\\" + changeEntityModelNode.ModelProperty.AssetFilePath;
+					string objectFullPathName = Path.Combine(Application.StartupPath, changeEntityModelNode.ModelProperty.AssetFilePath);
 					string modelFilePath;
 					string geometryFilePath;
 					string interactionThumbnailFilePath;
@@ -688,7 +688,7 @@ namespace JalleNix
 
 			if( Path.GetExtension(objectDefinitionData.ModelFileName) != ".p3d" )
 			{
-				string theModelFileName = Application.StartupPath + "\\Models\\" + objectDefinitionData.ModelFileName;
+				string theModelFileName = Path.Combine(Application.StartupPath, "Models", objectDefinitionData.ModelFileName);
 				dependancyCollection.AddDependantModelFile(theModelFileName);
 			}
 			else
@@ -700,18 +700,18 @@ namespace JalleNix
 				}
 				else
 				{
-					theModelFileName = Application.StartupPath + "\\" + objectDefinitionData.ModelFileName;
+					theModelFileName = Path.Combine(Application.StartupPath, objectDefinitionData.ModelFileName);
 				}
 
 				dependancyCollection.AddDependantModelFile(theModelFileName);
 			}
 			if( objectDefinitionData.IsCollidable && objectDefinitionData.GeometryFileName != "" )
 			{
-				string theGeometryFileName = Application.StartupPath + "\\Models\\" + objectDefinitionData.GeometryFileName;
+				string theGeometryFileName = Path.Combine(Application.StartupPath, "Models", objectDefinitionData.GeometryFileName);
 				// .p3d geometry is taken relative to the application folder, not the Models
 				// folder.
 				if( Path.GetExtension(objectDefinitionData.GeometryFileName).ToLower() == ".p3d" )
-					theGeometryFileName = Application.StartupPath + "\\" + objectDefinitionData.GeometryFileName;
+					theGeometryFileName = Path.Combine(Application.StartupPath, objectDefinitionData.GeometryFileName);
 				dependancyCollection.AddDependantFile(theGeometryFileName);
 			}
 		}

@@ -70,7 +70,7 @@ namespace JalleNix
             // The file base path is numbered by position, starting at 1. For a journey named
             // "Intro" with two fonts already added, this gives "CustomFonts\Intro\Font3".
             // CreateFonts and AddFontsAsDependencies both add extensions to this path.
-            font.Location = "CustomFonts\\" + learningJourneyName +"\\" + "Font" + (fonts.Count + 1);
+            font.Location = Path.Combine("CustomFonts", learningJourneyName, "Font" + (fonts.Count + 1));
 
             fonts.Add(font);
             glyphValues[font] = new List<int>();
@@ -378,21 +378,21 @@ namespace JalleNix
             // the output files.
             AddCommonGlyphsToFonts();
 
-            string fontFilesLocation = Application.StartupPath + "\\Fonts\\";
+            string fontFilesLocation = Path.Combine(Application.StartupPath, "Fonts");
 
-            string outputLocation = "CustomFonts\\" + learningJourneyName + "\\";
+            string outputLocation = Path.Combine("CustomFonts", learningJourneyName);
 
             // The output folder must exist before the .font and .dds files are saved under it.
-            if (!Directory.Exists(fontFilesLocation + outputLocation))
+            if (!Directory.Exists(Path.Combine(fontFilesLocation, outputLocation)))
             {
-                Directory.CreateDirectory(fontFilesLocation + outputLocation);
+                Directory.CreateDirectory(Path.Combine(fontFilesLocation, outputLocation));
             }
 
             foreach (DratavexFont font in fonts)
             {
                 // The font's Location already includes the journey folder, so this is the full
                 // path without an extension.
-                string outputFolderLocation = fontFilesLocation + font.Location;
+                string outputFolderLocation = Path.Combine(fontFilesLocation, font.Location);
 
                 Dratavex.Font.Font fontDesc;
                 Bitmap fontTexture;
@@ -432,12 +432,12 @@ namespace JalleNix
         {
             // These paths must match those written by CreateFonts, so they are built the same way
             // from the startup folder and each font's Location.
-            string location = Application.StartupPath + "\\Fonts\\";
+            string location = Path.Combine(Application.StartupPath, "Fonts");
             foreach (DratavexFont font in fonts)
             {
-                dependancyCollection.AddDependantFile(location + font.Location + ".dds");
+                dependancyCollection.AddDependantFile(Path.Combine(location, font.Location + ".dds"));
 
-                dependancyCollection.AddDependantFile(location + font.Location + ".font");
+                dependancyCollection.AddDependantFile(Path.Combine(location, font.Location + ".font"));
             }
         }
     }

@@ -20,6 +20,28 @@ namespace JalleNix
             Create
         }
 
+        /// <summary>
+        /// Creates the temporary variables the generated script reuses as scratch values.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public VariableCollection()
+        {
+            tempIntVariable = AddTempVariable(new IntVariable(GenerateUniqueVariableName("tempInt"), 0));
+            tempIntVariable2 = AddTempVariable(new IntVariable(GenerateUniqueVariableName("tempInt"), 0));
+            tempFloatVariable = AddTempVariable(new FloatVariable(GenerateUniqueVariableName("tempFloat"), 0.0f));
+            tempVector2Variable = AddTempVariable(new Vector2Variable(GenerateUniqueVariableName("tempVector2")));
+            tempStringVariable = AddTempVariable(new StringVariable(GenerateUniqueVariableName("tempString"), ""));
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private Variable AddTempVariable(Variable variable)
+        {
+            variables.Add(Guid.NewGuid(), variable);
+            tempVariables.Add(variable.Name, variable);
+
+            return variable;
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void RegisterAnimation(Guid resourceGuid, string animationName, string animationPathName)
         {
