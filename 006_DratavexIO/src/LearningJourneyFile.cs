@@ -204,6 +204,7 @@ namespace Dratavex.IO
 			this.counterData = new List<CounterData>();
 			this.logicVariableData = new List<LogicVariableData>();
 			this.lastExportedPlatform = "Standalone";
+			this.lastExportDirectory = "";
 			this.locales = new Dictionary<Guid, LocaleInfo>();
 			this.currentLocaleGuid = Guid.NewGuid();
 			this.locales.Add(currentLocaleGuid, new LocaleInfo(defaultLocaleName, defaultCollectText, defaultLeaveText));

@@ -194,6 +194,12 @@ namespace JalleNix
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
+        public ExportJourneyForm()
+        {
+            InitializeComponent();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ExportJourneyForm_Load(object sender, EventArgs e)
         {
             LearningJourneyFile journey = MainForm.CurrentJourneyFile;
@@ -208,7 +214,7 @@ namespace JalleNix
             }
             else
             {
-                textBoxLocation.Text = SpecialFolders.ExportedJourneysDirectory + MainForm.CurrentJourneyFile.Name + "\\";
+                textBoxLocation.Text = SpecialFolders.ExportedJourneysDirectory + MainForm.CurrentJourneyFile.Name + Path.DirectorySeparatorChar;
             }
 
             // The sentinel must be item 0. The fallback selection below and the index arithmetic

@@ -48,7 +48,7 @@ namespace JalleNix
                 }
 				// Desktop and browser exports always bundle every DX shader. iOS adds the GL
 				// shaders instead.
-				string[] shaderFiles = Directory.GetFiles(System.Windows.Forms.Application.StartupPath + "\\Shaders\\DX\\");
+				string[] shaderFiles = Directory.GetFiles(Path.Combine(System.Windows.Forms.Application.StartupPath, "Shaders", "DX"));
                 foreach ( string shader in shaderFiles )
                     dependantFiles.Add(shader);
             }
@@ -103,12 +103,12 @@ namespace JalleNix
                 // A trailing separator is ensured so the file names appended below form valid
                 // paths.
                 if (directory[directory.Length - 1] != '\\' && directory[directory.Length - 1] != '/')
-                    directory += "\\";
+                    directory += Path.DirectorySeparatorChar;
 
 
                 List<string> videoPaths = new List<string>();
                 List<string> flashPaths = new List<string>();
-                string userDir = System.Windows.Forms.Application.StartupPath + "\\VBS2\\userDir\\";
+                string userDir = Path.Combine(System.Windows.Forms.Application.StartupPath, "VBS2", "userDir") + Path.DirectorySeparatorChar;
 
                 // Copy all non - video & flash files to the temp dir so PreLoadTextureToMemory can access them
                 PackFileBuilder packFileBuilder = new PackFileBuilder(System.Windows.Forms.Application.StartupPath.ToLower());
@@ -116,7 +116,7 @@ namespace JalleNix
                 {
                     // Both sides are lowercased before the startup folder prefix is removed, so
                     // the videos and flash prefix tests ignore case in the path.
-                    string filename = pathAndFilename.ToLower().Replace(System.Windows.Forms.Application.StartupPath.ToLower() + "\\", "");
+                    string filename = pathAndFilename.ToLower().Replace(System.Windows.Forms.Application.StartupPath.ToLower() + Path.DirectorySeparatorChar, "");
 
                     if (filename.StartsWith("videos", true, null))
                         videoPaths.Add(pathAndFilename);
@@ -144,14 +144,14 @@ namespace JalleNix
                     }
                 }
 
-                string configSourcePath = System.Windows.Forms.Application.StartupPath.ToLower() + "\\config.cfg";
+                string configSourcePath = Path.Combine(System.Windows.Forms.Application.StartupPath, "config.cfg");
                 packFileBuilder.AddFile(configSourcePath);
 
                 string packfilesPath = directory + "pakfiles";
                 Directory.CreateDirectory(packfilesPath);
 
                 if (packfilesPath[packfilesPath.Length - 1] != '\\' && packfilesPath[packfilesPath.Length - 1] != '/')
-                    packfilesPath += "\\";
+                    packfilesPath += Path.DirectorySeparatorChar;
 
                 TextureValidator.ValidateTextureFiles(packFileBuilder.FilePathNames);
                 packFileBuilder.Build(progressReport, packfilesPath + "export.pak", false);
@@ -168,10 +168,10 @@ namespace JalleNix
                 }
 
                 // Copy exe across
-                string sourcePlayerPathName = System.Windows.Forms.Application.StartupPath + "\\AuthoringToolData\\Binaries\\ThinkingWorldsPlayer.exe";
+                string sourcePlayerPathName = Path.Combine(System.Windows.Forms.Application.StartupPath, "AuthoringToolData", "Binaries", "ThinkingWorldsPlayer.exe");
                 // directory already ends with a separator. The extra backslash gives a doubled
                 // separator, which Windows path handling accepts.
-                string targetPlayerPathName = directory + "\\ThinkingWorldsPlayer.exe";
+                string targetPlayerPathName = Path.Combine(directory, "ThinkingWorldsPlayer.exe");
                 File.Copy(sourcePlayerPathName, targetPlayerPathName, true);
 
                 // Videos are copied seperately as they can be a big hit on memory
@@ -179,7 +179,7 @@ namespace JalleNix
                 Directory.CreateDirectory(directory + "videos");
                 foreach (string videoPath in videoPaths)
                 {
-                    string appStart = string.Format("{0}\\", System.Windows.Forms.Application.StartupPath).ToLower();
+                    string appStart = (System.Windows.Forms.Application.StartupPath + Path.DirectorySeparatorChar).ToLower();
                     string vidName = videoPath.ToLower();
                     string destination = directory + vidName.Replace(appStart, "");
                     string destinationDir = Path.GetDirectoryName(destination);
@@ -192,7 +192,7 @@ namespace JalleNix
                 Directory.CreateDirectory(directory + "flash");
                 foreach (string flashPath in flashPaths)
                 {
-                    string appStart = string.Format("{0}\\", System.Windows.Forms.Application.StartupPath).ToLower();
+                    string appStart = (System.Windows.Forms.Application.StartupPath + Path.DirectorySeparatorChar).ToLower();
                     string flashName = flashPath.ToLower();
                     string destination = directory + flashName.Replace(appStart, "");
                     string destinationDir = Path.GetDirectoryName(destination);
@@ -213,7 +213,7 @@ namespace JalleNix
         {
             // GL shaders are appended to the caller's list, so the list passed to Export grows as
             // a side effect.
-            string[] shaderFiles = Directory.GetFiles(System.Windows.Forms.Application.StartupPath + "\\Shaders\\GL\\");
+            string[] shaderFiles = Directory.GetFiles(Path.Combine(System.Windows.Forms.Application.StartupPath, "Shaders", "GL"));
             foreach (string shader in shaderFiles)
                 dependantFiles.Add(shader);
 
@@ -241,7 +241,7 @@ namespace JalleNix
                 }
 
                 if (directory[directory.Length - 1] != '\\' && directory[directory.Length - 1] != '/')
-                    directory += "\\";
+                    directory += Path.DirectorySeparatorChar;
 
                 // convert any DDS files to PVR files in a batch process
                 List<IBatchJob> batchJobs = new List<IBatchJob>();
@@ -267,7 +267,7 @@ namespace JalleNix
                 progressReport.UpdateStatus("Building pack file export list");
                 foreach (string pathAndFilename in dependantFiles)
                 {
-                    string filename = pathAndFilename.ToLower().Replace(System.Windows.Forms.Application.StartupPath.ToLower() + "\\", "");
+                    string filename = pathAndFilename.ToLower().Replace(System.Windows.Forms.Application.StartupPath.ToLower() + Path.DirectorySeparatorChar, "");
 
                     if (filename.StartsWith("videos", true, null))
                     {
@@ -379,7 +379,7 @@ namespace JalleNix
                         }
                         else
                         {
-                            string userDir = System.Windows.Forms.Application.StartupPath + "\\VBS2\\userDir\\";
+                            string userDir = Path.Combine(System.Windows.Forms.Application.StartupPath, "VBS2", "userDir") + Path.DirectorySeparatorChar;
                             if (!Directory.Exists(userDir))
                                 Directory.CreateDirectory(userDir);
                             string destPathName = userDir + Path.GetFileName(pathAndFilename);
@@ -534,7 +534,7 @@ namespace JalleNix
 					}
 					else
 					{
-                        string userDir = System.Windows.Forms.Application.StartupPath + "\\VBS2\\userDir\\";
+                        string userDir = Path.Combine(System.Windows.Forms.Application.StartupPath, "VBS2", "userDir") + Path.DirectorySeparatorChar;
                         
                         // If it's already within the application startup folder (i.e. model didn't have an underscore) just add
                         // Is ok to use the startupfolder to terminate the relative path, as all paths should start with the dynamic path
@@ -559,7 +559,7 @@ namespace JalleNix
                     textureCounter++;
                 }
 
-                string configSourcePath = System.Windows.Forms.Application.StartupPath.ToLower() + "\\config.cfg";
+                string configSourcePath = Path.Combine(System.Windows.Forms.Application.StartupPath, "config.cfg");
                 packFileBuilder.AddFile(configSourcePath);
 
                 progressReport.UpdateStatus("Building pak file.");
@@ -643,7 +643,7 @@ namespace JalleNix
                 }
 
                 if (directory[directory.Length - 1] != '\\' && directory[directory.Length - 1] != '/')
-                    directory += "\\";
+                    directory += Path.DirectorySeparatorChar;
 
                 List<string> videoPaths = new List<string>();
                 List<string> flashPaths = new List<string>();
@@ -652,7 +652,7 @@ namespace JalleNix
                 PackFileBuilder packFileBuilder = new PackFileBuilder(System.Windows.Forms.Application.StartupPath.ToLower());
                 foreach (string pathAndFilename in dependantFiles)
                 {
-                    string filename =pathAndFilename.ToLower().Replace(System.Windows.Forms.Application.StartupPath.ToLower() + "\\", "");
+                    string filename =pathAndFilename.ToLower().Replace(System.Windows.Forms.Application.StartupPath.ToLower() + Path.DirectorySeparatorChar, "");
 
                     if (filename.StartsWith("videos", true, null))
                         videoPaths.Add(pathAndFilename);
@@ -664,7 +664,7 @@ namespace JalleNix
                     }
                     else
                     {
-                        string userDir = System.Windows.Forms.Application.StartupPath + "\\VBS2\\userDir\\";
+                        string userDir = Path.Combine(System.Windows.Forms.Application.StartupPath, "VBS2", "userDir") + Path.DirectorySeparatorChar;
                         if (!Directory.Exists(userDir))
                             Directory.CreateDirectory(userDir);
                         string destPathName = userDir + Path.GetFileName(pathAndFilename);
@@ -676,14 +676,14 @@ namespace JalleNix
                     }
                 }
 
-                string configSourcePath = System.Windows.Forms.Application.StartupPath.ToLower() + "\\config.cfg";
+                string configSourcePath = Path.Combine(System.Windows.Forms.Application.StartupPath, "config.cfg");
                 packFileBuilder.AddFile(configSourcePath);
 
                 // Create packfiles folder
                 string packFilesPath = directory + "packfiles";
                 Directory.CreateDirectory(packFilesPath);
                 if (packFilesPath[packFilesPath.Length - 1] != '\\' && packFilesPath[packFilesPath.Length - 1] != '/')
-                    packFilesPath += "\\";
+                    packFilesPath += Path.DirectorySeparatorChar;
 
                 TextureValidator.ValidateTextureFiles(packFileBuilder.FilePathNames);
                 packFileBuilder.Build(progressForm, packFilesPath + "export.pak", false);
@@ -692,7 +692,7 @@ namespace JalleNix
                 Directory.CreateDirectory(packFilesPath + "videos");
                 foreach (string videoPath in videoPaths)
                 {
-                    string appStart = string.Format("{0}\\", System.Windows.Forms.Application.StartupPath).ToLower();
+                    string appStart = (System.Windows.Forms.Application.StartupPath + Path.DirectorySeparatorChar).ToLower();
                     string vidName = videoPath.ToLower();
                     string destination = packFilesPath + vidName.Replace(appStart, "");
                     string destinationDir = Path.GetDirectoryName(destination);
@@ -705,7 +705,7 @@ namespace JalleNix
                 Directory.CreateDirectory(packFilesPath + "flash");
                 foreach (string flashPath in flashPaths)
                 {
-                    string appStart = string.Format("{0}\\", System.Windows.Forms.Application.StartupPath).ToLower();
+                    string appStart = (System.Windows.Forms.Application.StartupPath + Path.DirectorySeparatorChar).ToLower();
                     string flashName = flashPath.ToLower();
                     string destination = packFilesPath + flashName.Replace(appStart, "");
                     string destinationDir = Path.GetDirectoryName(destination);
@@ -724,16 +724,16 @@ namespace JalleNix
                     Directory.Delete(packFilesPath + "flash", true);
 
                     // Copy across .dcr, .htm and meta-data for shockwave
-                    string internetFilesPath = System.Windows.Forms.Application.StartupPath + "\\AuthoringToolData\\FilesForExport\\";
+                    string internetFilesPath = Path.Combine(System.Windows.Forms.Application.StartupPath, "AuthoringToolData", "FilesForExport") + Path.DirectorySeparatorChar;
 
                     File.Copy(internetFilesPath + "generic.dcr", directory + "generic.dcr", true);
                     File.Copy(internetFilesPath + "packfilemap.pfm", packFilesPath + "packfilemap.pfm", true);
                     File.Copy(internetFilesPath + "metadata.txt", directory + "metadata.txt", true);
 
-                    Directory.CreateDirectory(directory + "\\images");
-                    File.Copy(internetFilesPath + "\\images\\background.jpg", directory + "\\images\\background.jpg", true);
-                    File.Copy(internetFilesPath + "\\images\\progbar_empty.jpg", directory + "\\images\\progbar_empty.jpg", true);
-                    File.Copy(internetFilesPath + "\\images\\progbar_filled.jpg", directory + "\\images\\progbar_filled.jpg", true);
+                    Directory.CreateDirectory(directory + "images");
+                    File.Copy(Path.Combine(internetFilesPath, "images", "background.jpg"), Path.Combine(directory, "images", "background.jpg"), true);
+                    File.Copy(Path.Combine(internetFilesPath, "images", "progbar_empty.jpg"), Path.Combine(directory, "images", "progbar_empty.jpg"), true);
+                    File.Copy(Path.Combine(internetFilesPath, "images", "progbar_filled.jpg"), Path.Combine(directory, "images", "progbar_filled.jpg"), true);
 
                     // Without a SCORM node, the static page is copied. With one, the page is
                     // generated from the logic database and the SCORM wrapper, schema and manifest
@@ -781,7 +781,7 @@ namespace JalleNix
                 }
 
                 if (directory[directory.Length - 1] != '\\' && directory[directory.Length - 1] != '/')
-                    directory += "\\";
+                    directory += Path.DirectorySeparatorChar;
 
                 List<string> videoPaths = new List<string>();
                 List<string> flashPaths = new List<string>();
@@ -807,12 +807,12 @@ namespace JalleNix
 
                 // This path differs from the other exports only in letter case, which the Windows
                 // file system ignores.
-                string configSourcePath = System.Windows.Forms.Application.StartupPath.ToLower() + "\\Config.cfg";
+                string configSourcePath = Path.Combine(System.Windows.Forms.Application.StartupPath, "config.cfg");
                 packFileBuilder.AddFile(configSourcePath);
 
                 foreach (string pathAndFilename in dependantFiles)
                 {
-                    string filename = pathAndFilename.ToLower().Replace(System.Windows.Forms.Application.StartupPath.ToLower() + "\\", "");
+                    string filename = pathAndFilename.ToLower().Replace(System.Windows.Forms.Application.StartupPath.ToLower() + Path.DirectorySeparatorChar, "");
 
                     if (filename.StartsWith("videos", true, null))
                         videoPaths.Add(pathAndFilename);
@@ -824,7 +824,7 @@ namespace JalleNix
                     }
                     else
                     {
-                        string userDir = System.Windows.Forms.Application.StartupPath + "\\VBS2\\userDir\\";
+                        string userDir = Path.Combine(System.Windows.Forms.Application.StartupPath, "VBS2", "userDir") + Path.DirectorySeparatorChar;
                         if (!Directory.Exists(userDir))
                             Directory.CreateDirectory(userDir);
                         string destPathName = userDir + Path.GetFileName(pathAndFilename);
@@ -837,7 +837,7 @@ namespace JalleNix
                 }
 
                 if (packFilesPath[packFilesPath.Length - 1] != '\\' && packFilesPath[packFilesPath.Length - 1] != '/')
-                    packFilesPath += "\\";
+                    packFilesPath += Path.DirectorySeparatorChar;
 
                 TextureValidator.ValidateTextureFiles(packFileBuilder.FilePathNames);
                 packFileBuilder.Build(progressReport, packFilesPath + "export.pak", false);
@@ -849,7 +849,7 @@ namespace JalleNix
 					Directory.CreateDirectory(packFilesPath + "videos");
 					foreach (string videoPath in videoPaths)
 					{
-						string appStart = string.Format("{0}\\", System.Windows.Forms.Application.StartupPath).ToLower();
+						string appStart = (System.Windows.Forms.Application.StartupPath + Path.DirectorySeparatorChar).ToLower();
 						string vidName = videoPath.ToLower();
 						string destination = packFilesPath + vidName.Replace(appStart, "");
 						string destinationDir = Path.GetDirectoryName(destination);
@@ -866,7 +866,7 @@ namespace JalleNix
 					Directory.CreateDirectory(packFilesPath + "flash");
 					foreach (string flashPath in flashPaths)
 					{
-						string appStart = string.Format("{0}\\", System.Windows.Forms.Application.StartupPath).ToLower();
+						string appStart = (System.Windows.Forms.Application.StartupPath + Path.DirectorySeparatorChar).ToLower();
 						string flashName = flashPath.ToLower();
 						string destination = packFilesPath + flashName.Replace(appStart, "");
 						string destinationDir = Path.GetDirectoryName(destination);
@@ -883,7 +883,7 @@ namespace JalleNix
                 if (CreateZipFile(progressReport, packFilesPath, packFilesPath + "generic.zip", 9))
                 {
                     // Copy across .jar and metadata for applet
-                    string internetFilesPath = System.Windows.Forms.Application.StartupPath + "\\AuthoringToolData\\FilesForExport\\Java\\";
+                    string internetFilesPath = Path.Combine(System.Windows.Forms.Application.StartupPath, "AuthoringToolData", "FilesForExport", "Java") + Path.DirectorySeparatorChar;
 
                     File.Copy(internetFilesPath + "packfilemap.pfm", packFilesPath + "packfilemap.pfm", true);
                     File.Copy(internetFilesPath + "metadata.txt", directory + "metadata.txt", true);
@@ -891,10 +891,10 @@ namespace JalleNix
                     File.Copy(internetFilesPath + "TW_DLL.dll.jar", directory + "TW_DLL.dll.jar", true);
                     
                     Directory.CreateDirectory(directory + "images");
-                    string[] imagesPath = Directory.GetFiles(internetFilesPath + "images\\");
+                    string[] imagesPath = Directory.GetFiles(Path.Combine(internetFilesPath, "images"));
                     foreach (string image in imagesPath)
                     {
-                        File.Copy(image, directory + "images\\" + Path.GetFileName(image), true);
+                        File.Copy(image, Path.Combine(directory, "images") + Path.DirectorySeparatorChar + Path.GetFileName(image), true);
                     }
 
                     
@@ -926,7 +926,7 @@ namespace JalleNix
 
 
                 // Delete the videos and flash files then the export pak file as these files don't need to be shipped
-                File.Delete(packFilesPath + "\\export.pak");
+                File.Delete(packFilesPath + "export.pak");
                 Directory.Delete(packFilesPath + "videos", true);
                 Directory.Delete(packFilesPath + "flash", true);
 	                
@@ -963,7 +963,7 @@ namespace JalleNix
                 }
 
                 if (directory[directory.Length - 1] != '\\' && directory[directory.Length - 1] != '/')
-                    directory += "\\";
+                    directory += Path.DirectorySeparatorChar;
 
                 List<string> videoPaths = new List<string>();
                 List<string> flashPaths = new List<string>();
@@ -986,12 +986,12 @@ namespace JalleNix
                     Directory.CreateDirectory(packFilesPath);
                 }
 
-                string configSourcePath = System.Windows.Forms.Application.StartupPath.ToLower() + "\\Config.cfg";
+                string configSourcePath = Path.Combine(System.Windows.Forms.Application.StartupPath, "config.cfg");
                 packFileBuilder.AddFile(configSourcePath);
 
                 foreach (string pathAndFilename in dependantFiles)
                 {
-                    string filename = pathAndFilename.ToLower().Replace(System.Windows.Forms.Application.StartupPath.ToLower() + "\\", "");
+                    string filename = pathAndFilename.ToLower().Replace(System.Windows.Forms.Application.StartupPath.ToLower() + Path.DirectorySeparatorChar, "");
 
                     if (filename.StartsWith("videos", true, null))
                         videoPaths.Add(pathAndFilename);
@@ -1003,7 +1003,7 @@ namespace JalleNix
                     }
                     else
                     {
-                        string userDir = System.Windows.Forms.Application.StartupPath + "\\VBS2\\userDir\\";
+                        string userDir = Path.Combine(System.Windows.Forms.Application.StartupPath, "VBS2", "userDir") + Path.DirectorySeparatorChar;
                         if (!Directory.Exists(userDir))
                             Directory.CreateDirectory(userDir);
                         string destPathName = userDir + Path.GetFileName(pathAndFilename);
@@ -1016,7 +1016,7 @@ namespace JalleNix
                 }
 
                 if (packFilesPath[packFilesPath.Length - 1] != '\\' && packFilesPath[packFilesPath.Length - 1] != '/')
-                    packFilesPath += "\\";
+                    packFilesPath += Path.DirectorySeparatorChar;
 
                 TextureValidator.ValidateTextureFiles(packFileBuilder.FilePathNames);
                 packFileBuilder.Build(progressReport, packFilesPath + "export.pak", false);
@@ -1026,7 +1026,7 @@ namespace JalleNix
                     Directory.CreateDirectory(packFilesPath + "videos");
                     foreach (string videoPath in videoPaths)
                     {
-                        string appStart = string.Format("{0}\\", System.Windows.Forms.Application.StartupPath).ToLower();
+                        string appStart = (System.Windows.Forms.Application.StartupPath + Path.DirectorySeparatorChar).ToLower();
                         string vidName = videoPath.ToLower();
                         string destination = packFilesPath + vidName.Replace(appStart, "");
                         string destinationDir = Path.GetDirectoryName(destination);
@@ -1043,7 +1043,7 @@ namespace JalleNix
                     Directory.CreateDirectory(packFilesPath + "flash");
                     foreach (string flashPath in flashPaths)
                     {
-                        string appStart = string.Format("{0}\\", System.Windows.Forms.Application.StartupPath).ToLower();
+                        string appStart = (System.Windows.Forms.Application.StartupPath + Path.DirectorySeparatorChar).ToLower();
                         string flashName = flashPath.ToLower();
                         string destination = packFilesPath + flashName.Replace(appStart, "");
                         string destinationDir = Path.GetDirectoryName(destination);
@@ -1057,35 +1057,35 @@ namespace JalleNix
                 }
                 
                 // Create the archive file
-                if (CreateZipFile(progressReport, packFilesPath, packFilesPath + "\\generic.zip", 9))
+                if (CreateZipFile(progressReport, packFilesPath, packFilesPath + "generic.zip", 9))
                 {
                     // Copy across .jar and metadata for webstart
-                    string internetFilesPath = System.Windows.Forms.Application.StartupPath + "\\AuthoringToolData\\FilesForExport\\Java\\";
+                    string internetFilesPath = Path.Combine(System.Windows.Forms.Application.StartupPath, "AuthoringToolData", "FilesForExport", "Java") + Path.DirectorySeparatorChar;
 
-                    File.Copy(internetFilesPath + "packfilemap.pfm", packFilesPath + "\\packfilemap.pfm", true);
+                    File.Copy(internetFilesPath + "packfilemap.pfm", packFilesPath + "packfilemap.pfm", true);
 
-                    File.Copy(internetFilesPath + "WebStart\\metadata.txt", directory + "metadata.txt", true);
-                    File.Copy(internetFilesPath + "WebStart\\TWJar.jar", directory + "TWJar.jar", true);
-                    File.Copy(internetFilesPath + "WebStart\\TW_DLL.dll.jar", directory + "TW_DLL.dll.jar", true);
+                    File.Copy(Path.Combine(internetFilesPath, "WebStart") + Path.DirectorySeparatorChar + "metadata.txt", directory + "metadata.txt", true);
+                    File.Copy(Path.Combine(internetFilesPath, "WebStart") + Path.DirectorySeparatorChar + "TWJar.jar", directory + "TWJar.jar", true);
+                    File.Copy(Path.Combine(internetFilesPath, "WebStart") + Path.DirectorySeparatorChar + "TW_DLL.dll.jar", directory + "TW_DLL.dll.jar", true);
 
-                    string sourcePathName = internetFilesPath + "WebStart\\WebStart.jnlp";
+                    string sourcePathName = Path.Combine(internetFilesPath, "WebStart") + Path.DirectorySeparatorChar + "WebStart.jnlp";
                     string targetPathName = directory + "WebStart.jnlp";
                     // The JNLP file is generated from the template, not copied, so it points at
                     // the configured Web Start URL.
                     GenerateWebStartJNLPFile(sourcePathName, targetPathName);
 
                     Directory.CreateDirectory(directory + "images");
-                    string[] imagesPath = Directory.GetFiles(internetFilesPath + "images\\");
+                    string[] imagesPath = Directory.GetFiles(Path.Combine(internetFilesPath, "images"));
                     for ( int imageIndex = 0; imageIndex < imagesPath.Length; ++imageIndex )
                     {
-                        File.Copy(imagesPath[imageIndex], directory + "images\\" + Path.GetFileName(imagesPath[imageIndex]), true);
+                        File.Copy(imagesPath[imageIndex], Path.Combine(directory, "images") + Path.DirectorySeparatorChar + Path.GetFileName(imagesPath[imageIndex]), true);
                     }
 
                     progressReport.Step("");
                 }
 
                 // Delete the videos and flash files then the export pak file as these files don't need to be shipped
-                File.Delete(packFilesPath + "\\export.pak");
+                File.Delete(packFilesPath + "export.pak");
                 Directory.Delete(packFilesPath + "videos", true);
                 Directory.Delete(packFilesPath + "flash", true);
 
@@ -1160,7 +1160,7 @@ namespace JalleNix
                 filenames.Add(sourcePath);
                 // For a single file, the source path is trimmed back to its parent folder, so the
                 // entry name is built from the file name.
-                int trimIndex = sourcePath.LastIndexOf('\\');
+                int trimIndex = sourcePath.LastIndexOf(Path.DirectorySeparatorChar);
                 sourcePath = sourcePath.Remove(trimIndex);
             }
 
