@@ -51,7 +51,7 @@ namespace Dratavex.IO {
             string strCl = string.Format("\"{0}\" \"{1}\" {2} {3} 1",
                 SourcePathName, TargetPathName, NumMipMaps, Quality);
 
-            ProcessStartInfo si = new ProcessStartInfo("DDSToPVR.exe", strCl);
+            ProcessStartInfo si = new ProcessStartInfo(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "DDSToPVR.exe"), strCl);
 
             si.WindowStyle = ProcessWindowStyle.Hidden;
             si.UseShellExecute = false;

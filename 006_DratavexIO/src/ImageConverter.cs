@@ -32,7 +32,7 @@ namespace Dratavex.IO
 #endif
             {
                 string argument = string.Format("\"{0}\" \"{1}\"", SourcePathName, rawiFilename);
-                ProcessStartInfo startInfo = new ProcessStartInfo("PNGToRAWi.exe", argument);
+                ProcessStartInfo startInfo = new ProcessStartInfo(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PNGToRAWi.exe"), argument);
                 startInfo.WindowStyle = ProcessWindowStyle.Hidden;
                 startInfo.UseShellExecute = false;
                 startInfo.CreateNoWindow = true;
@@ -52,7 +52,7 @@ namespace Dratavex.IO
                                                                 NumMipMaps,
                                                                 Quality);
 
-                ProcessStartInfo startInfo1 = new ProcessStartInfo("RAWiToPVR.exe", argument1);
+                ProcessStartInfo startInfo1 = new ProcessStartInfo(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RAWiToPVR.exe"), argument1);
                 
                 startInfo1.WindowStyle = ProcessWindowStyle.Hidden;
                 startInfo1.UseShellExecute = false;
@@ -104,7 +104,7 @@ namespace Dratavex.IO
             try
 #endif
             {
-                ProcessStartInfo startInfo = new ProcessStartInfo("PAAToPVR.exe", argument);
+                ProcessStartInfo startInfo = new ProcessStartInfo(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PAAToPVR.exe"), argument);
                 startInfo.WindowStyle = ProcessWindowStyle.Hidden;
                 startInfo.UseShellExecute = false;
                 startInfo.CreateNoWindow = true;

@@ -84,7 +84,7 @@ namespace Dratavex.IO
 
             // The bare file name is found through the normal process search, so the converter must
             // sit beside the app or on the PATH.
-            ProcessStartInfo startInfo = new ProcessStartInfo("OGGToWAV.exe", arguments);
+            ProcessStartInfo startInfo = new ProcessStartInfo(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "OGGToWAV.exe"), arguments);
             startInfo.WindowStyle = ProcessWindowStyle.Hidden;
 
             #endregion

@@ -23,7 +23,7 @@ namespace JalleNix
                 // Each entry is a path relative to the Sounds folder under the application's
                 // startup folder; any extension it carries is replaced, so the source is always
                 // .ogg and the output .wav beside it.
-                string pathName = String.Format(@"{0}\Sounds\{1}",Application.StartupPath,oggPathedName);
+                string pathName = Path.Combine(Application.StartupPath, "Sounds", oggPathedName);
                 string oggPathName = Path.ChangeExtension(pathName, ".ogg");
                 string wavPathName = Path.ChangeExtension(pathName, ".wav");
                 outputPathNames.Add(wavPathName);

@@ -31,7 +31,7 @@ namespace JalleNix
                     conversionTask.NumMipMaps,
                     conversionTask.Quality);
                 ProcessStartInfo startInfo =
-                    new ProcessStartInfo("PAAToPVR.exe", arguments);
+                    new ProcessStartInfo(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PAAToPVR.exe"), arguments);
                 startInfo.WindowStyle = ProcessWindowStyle.Hidden;
                 // Shell execute must be off for the hidden, windowless start to apply; the
                 // converter is found by file name alone.
@@ -62,7 +62,7 @@ namespace JalleNix
                     conversionTask.NumMipMaps,
                     conversionTask.Quality);
                     ProcessStartInfo startInfo =
-                        new ProcessStartInfo("DDSToPVR.exe", arguments);
+                        new ProcessStartInfo(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DDSToPVR.exe"), arguments);
                     startInfo.WindowStyle = ProcessWindowStyle.Hidden;
                     startInfo.UseShellExecute = false;
                     startInfo.CreateNoWindow = true;

@@ -123,7 +123,7 @@ namespace JalleNix
             if (gameAssetsToPackage.Count > 0) {
 
                 // Make sure we are using slash as a path separator
-                String gameResourceSource = Application.StartupPath + "\\" ;
+                String gameResourceSource = Application.StartupPath + Path.DirectorySeparatorChar ;
 
                 // Select the folder and ensure that we have an existing file location specified
                 //

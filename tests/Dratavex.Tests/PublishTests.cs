@@ -1,0 +1,216 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
+using Dratavex.IO;
+using Dratavex.Resource;
+using JalleNix;
+using Xunit;
+
+namespace Dratavex.Tests
+{
+    [Collection("WinForms")]
+    public class PublishTests
+    {
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
+
+        // Records the messages an IReport is given; any other interface's calls do nothing.
+        class Recorder : RealProxy
+        {
+            public readonly List<string> Messages = new List<string>();
+            public Recorder(Type type) : base(type) { }
+            public T As<T>() { return (T)GetTransparentProxy(); }
+            public override IMessage Invoke(IMessage msg)
+            {
+                IMethodCallMessage call = (IMethodCallMessage)msg;
+                if (call.MethodName.StartsWith("Add")) Messages.Add(call.MethodName + ": " + call.Args[0]);
+                object result = ((MethodInfo)call.MethodBase).ReturnType == typeof(bool) ? (object)(Messages.Count(m => m.StartsWith("AddError")) > 0) : null;
+                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        static readonly string[] PackageFields = { "audioPackagePair", "animationPackagePair", "collectionLayoutPackagePair", "communicationLayoutPackagePair",
+            "conversationLayoutPackagePair", "hudPackagePair", "loadingScreenPackagePair", "inventoryPackagePair", "videoPackagePair", "flashPackagePair" };
+        static readonly string[] PackageNames = { "Audio", "Animations", "CollectionLayouts", "CommunicationLayouts", "ConversationLayouts", "HUDs", "LoadingScreens", "Inventorys", "Video", "Flash" };
+
+        static void CopyTree(string from, string to)
+        {
+            foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+            {
+                string target = Path.Combine(to, file.Substring(from.Length + 1));
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                File.Copy(file, target, true);
+            }
+        }
+
+        static byte[] Png()
+        {
+            using (Bitmap bitmap = new Bitmap(8, 8))
+            using (MemoryStream stream = new MemoryStream())
+            {
+                bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                return stream.ToArray();
+            }
+        }
+
+        // The install beside the program: the data the build ships (theme packages, templates,
+        // config) and the environment, player and object the scene uses, then the main window's
+        // statics as it sets them; returns the report publishing writes to.
+        static Recorder Install(string dir, LearningJourneyFile journey)
+        {
+            string root = Application.StartupPath, shipped = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
+            foreach (string folder in new[] { "Resources", "AuthoringToolData", "Textures" }) CopyTree(Path.Combine(shipped, folder), Path.Combine(root, folder));
+            File.Copy(Path.Combine(shipped, "config.cfg"), Path.Combine(root, "config.cfg"), true);
+            foreach (string folder in new[] { "CScripts/Common", "SceneGraphs/Common", "Particles/Common", "Fonts", "Shaders/DX", "Shaders/GL", "Environments", "Characters", "Objects" })
+                Directory.CreateDirectory(Path.Combine(root, folder));
+            foreach (string name in new[] { "m.model", "m.mtrl", "g.geo" }) File.WriteAllText(Path.Combine(dir, name), name);
+            new CompiledEnvironmentFile(Guid.Empty, "PubE", new List<string> { Path.Combine(dir, "m.model") }, new List<string>(), Path.Combine(dir, "g.geo"), "", Png()).Save(null, Path.Combine(root, "Environments/PubE.compiledenvironment"));
+            new CompiledCharacterFile(Guid.NewGuid(), "PubP", Path.Combine(dir, "m.model"), new List<string>(), Path.Combine(dir, "g.geo"), "", Png(), Path.Combine(dir, "m.mtrl"),
+                new Dictionary<CompiledCharacterFile.CharacterAnimation, string>(), 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1).Save(null, Path.Combine(root, "Characters/PubP.compiledcharacter"));
+            new CompiledObjectFile("PubCrate", Path.Combine(dir, "m.model"), new List<string>(), Path.Combine(dir, "g.geo"), "", Png(), Path.Combine(dir, "m.mtrl"), "", new Dictionary<string, string>())
+                .Save(null, Path.Combine(root, "Objects/PubCrate.compiledobject"));
+
+            Recorder report = new Recorder(typeof(Dratavex.Error.IReport));
+            new AssetManager().LoadAndReportErrors(report.As<Dratavex.Error.IReport>());
+
+            MainForm mainForm = (MainForm)FormatterServices.GetUninitializedObject(typeof(MainForm));
+            GC.SuppressFinalize(mainForm);
+            typeof(MainForm).GetField("nodeColourManager", Any).SetValue(mainForm, new NodeColourManager());
+            typeof(MainForm).GetField("theMainForm", Any).SetValue(null, mainForm);
+            typeof(MainForm).GetField("currentJourneyFile", Any).SetValue(null, journey);
+            typeof(MainForm).GetField("errorReport", Any).SetValue(null, report.As<Dratavex.Error.IReport>());
+            for (int i = 0; i < PackageFields.Length; i++)
+            {
+                typeof(MainForm).GetField(PackageFields[i], Any).SetValue(null, new ResourcePackagePair(Path.Combine(root, "Resources", "System" + PackageNames[i] + ".resindex"),
+                    Path.Combine(dir, "User" + PackageNames[i] + ".resindex")));
+            }
+            return report;
+        }
+
+        static void Uninstall()
+        {
+            foreach (string name in PackageFields.Concat(new[] { "theMainForm", "currentJourneyFile", "errorReport" }))
+                typeof(MainForm).GetField(name, Any).SetValue(null, null);
+        }
+
+        // A scene with a crate, a communication and the logic "scene start -> display it".
+        static SceneFile NewScene(string dir, LearningJourneyFile journey, InteractionManager interactions)
+        {
+            Guid locale = journey.CurrentLocaleGuid;
+            SceneFile scene = new SceneFile(locale, Path.Combine(dir, "PubHall.scene"), "Environments/PubE.compiledenvironment", "Characters/PubP.compiledcharacter");
+            LocalisedStringTable strings = scene.LocalisedStringTable;
+            scene.ObjectData["Crate1"] = new ObjectData("Objects/PubCrate.compiledobject", strings.AddLocaleString(locale, "Crate"), strings.AddLocaleString(locale, "A crate"),
+                strings.AddLocaleString(locale, "A crate"), true, true, true, "None", Guid.Empty, 100f);
+            scene.ObjectData["Crate1"].Translation = new Dratavex.Maths.Position(1f, 0f, 2f);
+            scene.ObjectData["Crate1"].RotationAngles = new Dratavex.Maths.Vector3(0f, 90f, 0f);
+            scene.ObjectData["Crate1"].Scale = new Dratavex.Maths.Vector3(1f, 1f, 1f);
+            CommunicationInteractionData greeting = new CommunicationInteractionData();
+            greeting.Pages.Add(new CommunicationPageData(strings.AddLocaleString(locale, "Welcome to the hall")));
+            scene.InteractionData["Greeting"] = greeting;
+            interactions.InteractionData = new Dictionary<string, InteractionData>(scene.InteractionData);
+
+            LogicDatabase logic = new LogicDatabase(interactions, MainForm.TheMainForm.NodeColourManager, LogicData.Context.RootLogic);
+            LogicStartNode start = new LogicStartNode(logic, new Point(0, 0), "Scene start");
+            DisplayCommunicationNode display = new DisplayCommunicationNode(logic, new Point(0, 200), "Greet");
+            display.InteractionName = "Greeting";
+            logic.AddNode(start);
+            logic.AddNode(display);
+            logic.AddWire(new LogicWire("OnStart", "Display"), start.GetAnyCreationMarker(), display.GetAnyCreationMarker());
+            foreach (LogicWire wire in logic.Wires) scene.WireData.Add(wire.BuildSaveData(logic.Nodes));
+            foreach (LogicNode node in logic.Nodes) scene.NodeData.Add(node.BuildSaveData(logic.Wires));
+            return scene;
+        }
+
+        // Runs body while closing, and collecting, any message box it shows.
+        static List<string> ClosingMessageBoxes(Action body)
+        {
+            List<string> texts = new List<string>();
+            using (Timer timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += delegate
+                {
+                    foreach (Form open in new ArrayList(Application.OpenForms))
+                    {
+                        if (open.GetType().Name != "MessageBoxForm") continue;
+                        texts.Add((string)open.GetType().GetField("msgbox_text", Any).GetValue(open));
+                        open.Close();
+                    }
+                };
+                timer.Start();
+                body();
+            }
+            return texts;
+        }
+
+        static string Published(string folder, string file)
+        {
+            return File.ReadAllText(Path.Combine(Application.StartupPath, folder, "PubTrip", file));
+        }
+
+        // Job 1 (publish a scene), then job 2 (export it for iOS: its textures are converted to PVR
+        // by the DDSToPVR converter and packed), then cleaning up the published output.
+        [Fact]
+        public void PublishedSceneIsExportedForIOSAndCleanedUp()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            LearningJourneyFile journey = new LearningJourneyFile(Path.Combine(dir, "PubTrip.journey"), Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty);
+            string cwd = Environment.CurrentDirectory;
+            Dratavex.Utils.LogFile.CreateLog(Path.Combine(dir, "ToolLog.txt"));
+            try
+            {
+                Recorder report = Install(dir, journey);
+                InteractionManager interactions = new InteractionManager();
+                SceneFile scene = NewScene(dir, journey, interactions);
+                SceneInfo info = new SceneInfo("PubHall.scene", "PubHall", scene.SceneGuid);
+                DependencyCollection dependencies = new DependencyCollection(true);
+                FontHandler fonts = new FontHandler(journey.Name);
+                bool published = false;
+
+                List<string> boxes = ClosingMessageBoxes(() => published = ScenePublisher.PublishSceneFile(ScenePublisher.PublishContext.Export, JourneyExporter.Platform.iPhone,
+                    journey.CurrentLocaleGuid, info, scene, journey.Name, journey, interactions, dependencies, fonts, report.As<Dratavex.Error.IReport>(),
+                    new Recorder(typeof(Dratavex.Progress.IProgressReport)).As<Dratavex.Progress.IProgressReport>()));
+                fonts.CreateFonts();
+                fonts.AddFontsAsDependencies(dependencies);
+
+                Assert.Empty(boxes);
+                Assert.True(published);
+                Assert.Contains("CollectionPanel", Published("Layouts", "PubHallAuthoredLayouts.txt"));
+                Assert.Contains("InteractionEntity \"Crate1\"\n\t{\n\t\tTranslation 1 0 2", Published("SceneGraphs", "PubHallEntities.txt"));
+                // The logic's start runs the communication, which the interactions file lays out
+                // on the default theme's communication panel with its text from the string bank.
+                Assert.Contains("StartInteraction( CommunicationInteraction1_InteractionID", Published("CScripts", "PubHall.cscript"));
+                Assert.Contains("StaticPage \"Page0\" \"CommsPanel\"", Published("Interactions", "PubHallInteractions.txt"));
+                Assert.Contains("\"String5\" \"Welcome to the hall\"", Published("Strings", "PubHallStringBank.txt").Replace("\0", ""));
+
+                string export = Path.Combine(dir, "export") + "/";
+                JourneyExporter.Export(journey.Name, export, JourneyExporter.Platform.iPhone, dependencies.PathNames, dependencies.ModelTexturePathNames,
+                    dependencies.FileAliases, false, null);
+                List<string> packed = PackFile.Load(export + "PubTrip.pak").PackFileEntryHeaders.Select(e => e.RelativePathName.TrimEnd('\0')).ToList();
+                Assert.Contains("CScripts/PubTrip/PubHall.cscript", packed);
+                Assert.Contains("Textures/Common/DialogBoxes/ButtonBackground2.pvr", packed);
+                Assert.Contains("Fonts/CustomFonts/PubTrip/Font1.pvr", packed);
+                Assert.Contains("config.cfg", packed);
+                Assert.DoesNotContain(report.Messages, m => m.StartsWith("AddError"));
+
+                // Clean up works on the folders of the current directory, the program's own.
+                Environment.CurrentDirectory = Application.StartupPath;
+                typeof(MainForm).GetMethod("OnCleanUpPublish", Any).Invoke(MainForm.TheMainForm, new object[] { null, EventArgs.Empty });
+                Assert.False(Directory.Exists(Path.Combine(Application.StartupPath, "Layouts")));
+                Assert.False(Directory.Exists(Path.Combine(Application.StartupPath, "CScripts", "PubTrip")));
+                Assert.True(Directory.Exists(Path.Combine(Application.StartupPath, "CScripts", "Common")));
+            }
+            finally
+            {
+                Environment.CurrentDirectory = cwd;
+                Uninstall();
+            }
+        }
+    }
+}
