@@ -30,7 +30,7 @@ internal class GenericHTMLWithScormPublisher
 
 		//--------
 		
-		String preLogicFileName = Application.StartupPath + @"\AuthoringToolData\FilesForExport\PreLogic.txt";
+		String preLogicFileName = Path.Combine(Application.StartupPath, "AuthoringToolData", "FilesForExport", "PreLogic.txt");
 		String preLogicText = "";
 
 		using (StreamReader streamReader = File.OpenText(preLogicFileName))
@@ -44,7 +44,7 @@ internal class GenericHTMLWithScormPublisher
 		
 		//--------
 		
-		String assetLogicFileName = Application.StartupPath + @"\AuthoringToolData\FilesForExport\Logic.txt";
+		String assetLogicFileName = Path.Combine(Application.StartupPath, "AuthoringToolData", "FilesForExport", "Logic.txt");
 
 		HierarchicalTextWriter assetLogicFile = new HierarchicalTextWriter(WinLatinFile.CreateText(assetLogicFileName));
 
@@ -146,7 +146,7 @@ internal class GenericHTMLWithScormPublisher
 			assetLogicText = streamReader.ReadToEnd();
 		}
 
-		String postLogicFileName = Application.StartupPath + @"\AuthoringToolData\FilesForExport\PostLogic.txt";
+		String postLogicFileName = Path.Combine(Application.StartupPath, "AuthoringToolData", "FilesForExport", "PostLogic.txt");
 		String postLogicText = "";
 
 		using (StreamReader streamReader = File.OpenText(postLogicFileName))
@@ -181,7 +181,7 @@ internal class GenericHTMLWithScormPublisher
 
 		//--------
 
-		String preLogicFileName = Application.StartupPath + @"\AuthoringToolData\FilesForExport\Java\PreLogic.txt";
+		String preLogicFileName = Path.Combine(Application.StartupPath, "AuthoringToolData", "FilesForExport", "Java", "PreLogic.txt");
 		String preLogicText = "";
 
 		using (StreamReader streamReader = File.OpenText(preLogicFileName))
@@ -194,7 +194,7 @@ internal class GenericHTMLWithScormPublisher
 
 		//--------
 
-		String assetLogicFileName = Application.StartupPath + @"\AuthoringToolData\FilesForExport\Java\Logic.txt";
+		String assetLogicFileName = Path.Combine(Application.StartupPath, "AuthoringToolData", "FilesForExport", "Java", "Logic.txt");
 
 		// This overwrites the Java Logic.txt template location on every export.
 		HierarchicalTextWriter assetLogicFile = new HierarchicalTextWriter(WinLatinFile.CreateText(assetLogicFileName));
@@ -282,7 +282,7 @@ internal class GenericHTMLWithScormPublisher
 			assetLogicText = streamReader.ReadToEnd();
 		}
 
-		String postLogicFileName = Application.StartupPath + @"\AuthoringToolData\FilesForExport\Java\PostLogic.txt";
+		String postLogicFileName = Path.Combine(Application.StartupPath, "AuthoringToolData", "FilesForExport", "Java", "PostLogic.txt");
 		String postLogicText = "";
 
 		using (StreamReader streamReader = File.OpenText(postLogicFileName))

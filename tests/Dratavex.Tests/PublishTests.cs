@@ -199,6 +199,19 @@ namespace Dratavex.Tests
                 Assert.Contains("config.cfg", packed);
                 Assert.DoesNotContain(report.Messages, m => m.StartsWith("AddError"));
 
+                // The standalone export packs the DDS textures themselves and copies the installed
+                // game player (a host program, stood for here by a placeholder file) beside them.
+                string player = Path.Combine(Application.StartupPath, "AuthoringToolData", "Binaries", "ThinkingWorldsPlayer.exe");
+                Directory.CreateDirectory(Path.GetDirectoryName(player));
+                File.WriteAllText(player, "host");
+                string standalone = Path.Combine(dir, "standalone");
+                JourneyExporter.Export(journey.Name, standalone, JourneyExporter.Platform.Standalone, dependencies.PathNames, dependencies.ModelTexturePathNames,
+                    dependencies.FileAliases, false, null);
+                packed = PackFile.Load(Path.Combine(standalone, "pakfiles", "export.pak")).PackFileEntryHeaders.Select(e => e.RelativePathName.TrimEnd('\0')).ToList();
+                Assert.Contains("Textures/Common/DialogBoxes/ButtonBackground2.dds", packed);
+                Assert.Contains("Strings/PubTrip/PubHallStringBank.txt", packed);
+                Assert.Equal("host", File.ReadAllText(Path.Combine(standalone, "ThinkingWorldsPlayer.exe")));
+
                 // Clean up works on the folders of the current directory, the program's own.
                 Environment.CurrentDirectory = Application.StartupPath;
                 typeof(MainForm).GetMethod("OnCleanUpPublish", Any).Invoke(MainForm.TheMainForm, new object[] { null, EventArgs.Empty });
@@ -210,6 +223,50 @@ namespace Dratavex.Tests
             {
                 Environment.CurrentDirectory = cwd;
                 Uninstall();
+            }
+        }
+
+        // Job 3: a PNG texture goes to PVR through the converters beside the program (PNGToRAWi,
+        // then RAWiToPVR); the intermediate RAWi file is removed.
+        [Fact]
+        public void PngTextureIsConvertedToPvrThroughRawi()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            string png = Path.Combine(dir, "wall.png"), pvr = Path.Combine(dir, "wall.pvr");
+            using (Bitmap bitmap = new Bitmap(4, 2)) bitmap.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+            PNGToPVRJob job = new PNGToPVRJob(png, pvr, 10, 0);
+
+            new BatchProcessor().Process(new List<IBatchJob> { job });
+
+            Assert.Equal(BatchProcessor.JobStatus.Success, job.Status);
+            byte[] header = File.ReadAllBytes(pvr);
+            Assert.Equal(0x03525650u, BitConverter.ToUInt32(header, 0));
+            Assert.Equal(new[] { 2, 4 }, new[] { BitConverter.ToInt32(header, 24), BitConverter.ToInt32(header, 28) });
+            Assert.False(File.Exists(Path.ChangeExtension(png, ".rawi")));
+        }
+
+        // A sound that cannot be converted is reported, and its WAV still counts as a dependency
+        // (missing, so the publish warns about it).
+        [Fact]
+        public void FailedOggConversionIsReportedAndItsWavListedMissing()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            string name = Path.GetFileName(dir) + "/broken.ogg";
+            Directory.CreateDirectory(Path.Combine(Application.StartupPath, "Sounds", Path.GetFileName(dir)));
+            File.WriteAllText(Path.Combine(Application.StartupPath, "Sounds", name), "not a vorbis stream");
+            Recorder report = new Recorder(typeof(Dratavex.Error.IReport));
+            typeof(MainForm).GetField("errorReport", Any).SetValue(null, report.As<Dratavex.Error.IReport>());
+            try
+            {
+                DependencyCollection dependencies = new DependencyCollection(false);
+                typeof(MainForm).Assembly.GetType("JalleNix.AudioConverter").GetMethod("ConvertOGGToWAV", Any).Invoke(null, new object[] { new[] { name }, dependencies });
+
+                Assert.Equal(new[] { "AddError: Audio conversion failed" }, report.Messages);
+                Assert.Contains(Path.Combine(Application.StartupPath, "Sounds", Path.ChangeExtension(name, ".wav")), dependencies.MissingPathNames);
+            }
+            finally
+            {
+                typeof(MainForm).GetField("errorReport", Any).SetValue(null, null);
             }
         }
     }
