@@ -162,6 +162,7 @@ namespace Dratavex.Tests
             string dir = TestPaths.NewTempDirectory();
             LearningJourneyFile journey = new LearningJourneyFile(Path.Combine(dir, "PubTrip.journey"), Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty);
             string cwd = Environment.CurrentDirectory;
+            uint quality = JalleNix.Properties.Settings.Default.LastExportQualityLevel;
             Dratavex.Utils.LogFile.CreateLog(Path.Combine(dir, "ToolLog.txt"));
             try
             {
@@ -199,6 +200,15 @@ namespace Dratavex.Tests
                 Assert.Contains("config.cfg", packed);
                 Assert.DoesNotContain(report.Messages, m => m.StartsWith("AddError"));
 
+                // Another quality level (the export dialog's slider) converts the textures again.
+                string pvr = Path.Combine(Application.StartupPath, "Textures/Common/DialogBoxes/ButtonBackground2.pvr");
+                DateTime converted = File.GetLastWriteTime(pvr);
+                journey.ConfigSettings.LodAttenuation = (int)JalleNix.Properties.Settings.Default.LastExportQualityLevel + 1;
+                JourneyExporter.Export(journey.Name, export, JourneyExporter.Platform.iPhone, dependencies.PathNames, dependencies.ModelTexturePathNames,
+                    dependencies.FileAliases, false, null);
+                Assert.True(File.GetLastWriteTime(pvr) > converted);
+                Assert.Equal((uint)journey.ConfigSettings.LodAttenuation, JalleNix.Properties.Settings.Default.LastExportQualityLevel);
+
                 // The standalone export packs the DDS textures themselves and copies the installed
                 // game player (a host program, stood for here by a placeholder file) beside them.
                 string player = Path.Combine(Application.StartupPath, "AuthoringToolData", "Binaries", "ThinkingWorldsPlayer.exe");
@@ -222,6 +232,7 @@ namespace Dratavex.Tests
             finally
             {
                 Environment.CurrentDirectory = cwd;
+                JalleNix.Properties.Settings.Default.LastExportQualityLevel = quality;
                 Uninstall();
             }
         }
