@@ -86,7 +86,7 @@ namespace JalleNix
 
                         // HACK: If more than one locale is being exported, append the folder for this locale on the end of the IO directory
                         if (exportedLocaleGuids.Count > 1)
-                            realExportDirectory = exportJourneyForm.ExportDirectory + currentJourneyFile.Locales[exportedLocaleGuid] + Path.DirectorySeparatorChar;
+                            realExportDirectory = exportJourneyForm.ExportDirectory + currentJourneyFile.Locales[exportedLocaleGuid].LocaleName + Path.DirectorySeparatorChar;
 
                         JourneyExporter.Export(currentJourneyFile.Name, realExportDirectory, exportJourneyForm.ExportPlatform,
                             exportedDependencies.PathNames, exportedDependencies.ModelTexturePathNames, exportedDependencies.FileAliases,
