@@ -411,7 +411,7 @@ namespace JalleNix
 						if( buttonData.Name == "ConfirmButton" )
 						{
 							DialogBoxEntityData confirmDialogBox = new DialogBoxEntityData( buttonData.Name, buttonData.Bounds.Location, buttonData.Bounds.Size, stringBank.GetUniqueString( "ButtonImage" ) );
-							Dratavex.Textures.DDSurfaceDesc2 testImageHeader = Dratavex.Textures.DDSFile.LoadHeader( Application.StartupPath + "\\" + buttonData.ImagePathName );
+							Dratavex.Textures.DDSurfaceDesc2 testImageHeader = Dratavex.Textures.DDSFile.LoadHeader( Application.StartupPath + Path.DirectorySeparatorChar + buttonData.ImagePathName );
 							float imageHeight = (float)testImageHeader.Height;
 							float imageWidth = (float)testImageHeader.Width;
 							// The scale comes from the texture header, the same way as for

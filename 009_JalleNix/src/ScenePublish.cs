@@ -313,7 +313,7 @@ namespace JalleNix
                 {
                     // User resource paths are taken as relative to the application start folder,
                     // and only Normal and Export publishes include them.
-                    dependancyCollection.AddDependantFile(Application.StartupPath + @"\" + userDefinedResourcePath );
+                    dependancyCollection.AddDependantFile(Path.Combine(Application.StartupPath, userDefinedResourcePath) );
                 }
             }
 
@@ -410,7 +410,7 @@ namespace JalleNix
                         // The indexer lookup means the entity named by the node must be present in
                         // the scene's object data.
                         ObjectData data = sceneFile.ObjectData[currentEntityName];
-                        string objectFile = Application.StartupPath + @"\" + data.ObjectFilePath;
+                        string objectFile = Path.Combine(Application.StartupPath, data.ObjectFilePath);
 
                         string modelPathName = "";
                         string videoMaterialName = "";
@@ -438,7 +438,7 @@ namespace JalleNix
                         // The folder is the model path with the file name removed, for example
                         // "props/tv/" from "props/tv/tv.model".
                         string modelFolder = modelPathName.Replace(modelName, "");
-                        modelFolder = Application.StartupPath + @"\models\" + modelFolder;
+                        modelFolder = Path.Combine(Application.StartupPath, "Models", modelFolder);
                         // The clone folder name joins scene name, entity name and "VideoClones",
                         // for example "Lobby" + "Screen1" gives "LobbyScreen1VideoClones". The
                         // same name is the UID stored for the entity.
@@ -461,7 +461,7 @@ namespace JalleNix
                             // file is copied, and existing copies are overwritten.
                             if (extensionOnly != ".geom")
                             {
-                                File.Copy(file, specialCaseModelFolder + @"\" + fileNameOnly, true);
+                                File.Copy(file, Path.Combine(specialCaseModelFolder, fileNameOnly), true);
                             }
 
                             // Material files are still copied above; they are collected here so
@@ -479,7 +479,7 @@ namespace JalleNix
                         foreach (string mtrlFile in materialsList)
                         {
                             string justMaterialName = mtrlFile.Replace(modelFolder, "");
-                            string specialCaseMtrl = specialCaseModelFolder + @"\" + justMaterialName;
+                            string specialCaseMtrl = Path.Combine(specialCaseModelFolder, justMaterialName);
 
                             ScriptNode mtrlFileNode = ScriptParser.ParseScript(mtrlFile);
 
@@ -511,7 +511,7 @@ namespace JalleNix
                                     ScriptNode replacementTextureFileAssignment = new ScriptNode(childNode);
 
                                     ResourcePackageEntry resourceEntry = MainForm.VideoPackagePair.GetResourceEntry(data.VideoResourceGuid);
-                                    string relativePath = string.Format(@"{0}\{1}", data.VideoResourceGuid, resourceEntry.Name);
+                                    string relativePath = Path.Combine(data.VideoResourceGuid.ToString(), resourceEntry.Name);
 
                                     // Resource paths are written with forward slashes, for example
                                     // "{guid}/clip.ogv".

@@ -165,11 +165,11 @@ namespace JalleNix
 						animLines.Add(animDecl);
 					}
 
-					string srcPath = Application.StartupPath + "\\" + assetName + ".vertanim";
+					string srcPath = Path.Combine(Application.StartupPath, assetName + ".vertanim");
 						
 					// Asset names use forward slashes, so they are converted to backslashes for
 					// the Windows dependency path.
-					dependancyCollection.AddDependantFile(srcPath.Replace('/', '\\'));
+					dependancyCollection.AddDependantFile(srcPath.Replace('/', Path.DirectorySeparatorChar));
 				}
 			}
 
