@@ -215,7 +215,7 @@ namespace JalleNix
 				// This strips the application folder from the start of the path, ignoring case. A
 				// path outside that folder stays rooted, and that is handled when dependencies are
 				// added below.
-				modelFileName = Dratavex.Text.StringHelper.RemoveICaseSubStringFromStart(characterDefinitionData.CharacterFilePathName, Application.StartupPath + "\\");
+				modelFileName = Dratavex.Text.StringHelper.RemoveICaseSubStringFromStart(characterDefinitionData.CharacterFilePathName, Application.StartupPath + Path.DirectorySeparatorChar);
 				geometryFileName = "Characters\\PlayerCharacter.geom";
 
 				idleAnimationFileName = "AidlPercMstpSnonWnonDnon01.rtm";
@@ -741,9 +741,9 @@ namespace JalleNix
 			}
 			else if( extensionObject == ".p3d" )
 			{
-				modelFilePath = Dratavex.Text.StringHelper.RemoveICaseSubStringFromStart(objectPathName, Application.StartupPath + "\\");
+				modelFilePath = Dratavex.Text.StringHelper.RemoveICaseSubStringFromStart(objectPathName, Application.StartupPath + Path.DirectorySeparatorChar);
 				// For .p3d objects, the model itself is also used as the geometry file.
-				geometryFilePath = Dratavex.Text.StringHelper.RemoveICaseSubStringFromStart(objectPathName, Application.StartupPath + "\\");				
+				geometryFilePath = Dratavex.Text.StringHelper.RemoveICaseSubStringFromStart(objectPathName, Application.StartupPath + Path.DirectorySeparatorChar);				
 				// The thumbnail path is derived from the model path. For example,
 				// "Objects\Crate.p3d" gives "Objects\Crate.dds".
 				interactionThumbnailFilePath = modelFilePath.Replace(".p3d", ".dds");
@@ -760,12 +760,12 @@ namespace JalleNix
 
 			// Only the .p3d branch reaches this point, because every other branch returns early.
 			// An existing .dds beside the model is used as it is, with no conversion.
-			if( System.IO.File.Exists(Application.StartupPath + "\\" + interactionThumbnailFilePath) )
+			if( System.IO.File.Exists(Application.StartupPath + Path.DirectorySeparatorChar + interactionThumbnailFilePath) )
 			{
 				return;
 			}
 
-			string tempFileName = Application.StartupPath + "\\" + interactionThumbnailFilePath;
+			string tempFileName = Application.StartupPath + Path.DirectorySeparatorChar + interactionThumbnailFilePath;
 			string thumbName = Path.GetFileNameWithoutExtension(tempFileName);
 			// This prefixes the thumbnail's base name with "preview_". For example,
 			// "C:\App\Objects\Crate.dds" becomes "C:\App\Objects\preview_Crate.dds". The string
@@ -794,7 +794,7 @@ namespace JalleNix
 				{
 					// The found preview is converted into the .dds path that the definition
 					// already refers to. Publishing then picks up that generated file.
-					Dratavex.Textures.ImageConverter.ConvertImage(tempFileName, Application.StartupPath + "\\" + interactionThumbnailFilePath, Dratavex.Textures.ImageConverter.ImageFormat.DDS);
+					Dratavex.Textures.ImageConverter.ConvertImage(tempFileName, Application.StartupPath + Path.DirectorySeparatorChar + interactionThumbnailFilePath, Dratavex.Textures.ImageConverter.ImageFormat.DDS);
 					return;
 				}
 			}
@@ -802,7 +802,7 @@ namespace JalleNix
 			{
 				// The second lookup searches the shared objectThumbs folder, using the same
 				// "preview_" prefix and the same format order.
-				tempFileName = Application.StartupPath + "\\VBS2\\objectThumbs\\preview_" + thumbName + ".dds";
+				tempFileName = Path.Combine(Application.StartupPath, "VBS2", "objectThumbs", "preview_" + thumbName + ".dds");
 				if (File.Exists(tempFileName.Replace(".dds", ".jpg")))
 				{
 					tempFileName = tempFileName.Replace(".dds", ".jpg");
@@ -818,7 +818,7 @@ namespace JalleNix
 
 				if (!tempFileName.EndsWith(".dds"))
 				{
-					Dratavex.Textures.ImageConverter.ConvertImage(tempFileName, Application.StartupPath + "\\" + interactionThumbnailFilePath, Dratavex.Textures.ImageConverter.ImageFormat.DDS);
+					Dratavex.Textures.ImageConverter.ConvertImage(tempFileName, Application.StartupPath + Path.DirectorySeparatorChar + interactionThumbnailFilePath, Dratavex.Textures.ImageConverter.ImageFormat.DDS);
 					return;
 				}
 			}

@@ -1491,7 +1491,7 @@ namespace JalleNix
                 AddTerrainDependencies(terrainPathName, dependancyCollection);
             }
 
-            terrainPathName = Dratavex.Text.StringHelper.RemoveICaseSubStringFromStart(terrainPathName, Application.StartupPath + "\\");
+            terrainPathName = Dratavex.Text.StringHelper.RemoveICaseSubStringFromStart(terrainPathName, Application.StartupPath + Path.DirectorySeparatorChar);
 
             writer.WriteLine("Terrain \"{0}\"", entityName);
             writer.WriteLine("{");
@@ -1519,7 +1519,7 @@ namespace JalleNix
         {
             TerrainHelper.TerrainRef terrainRef = TerrainHelper.TerrainRef.Load(terrainPathName, true);
             string destinationResourceDirectory = Dratavex.Utils.VBS2Configuration.DeveloperSuiteDirectory + "\\";
-            string resourceDirectory = System.Windows.Forms.Application.StartupPath + "\\";
+            string resourceDirectory = System.Windows.Forms.Application.StartupPath + Path.DirectorySeparatorChar;
             string terrainFileDir = Path.GetDirectoryName(terrainPathName) + "\\";
 
             string wrpFile = terrainRef.WrpFilePath;
