@@ -36,6 +36,8 @@ namespace Dratavex.Tests
             }
         }
 
+        // The main window's report is made once, by its static constructor: the tests put it back.
+        static readonly object MainReport = typeof(MainForm).GetField("errorReport", Any).GetValue(null);
         static readonly string[] PackageFields = { "audioPackagePair", "animationPackagePair", "collectionLayoutPackagePair", "communicationLayoutPackagePair",
             "conversationLayoutPackagePair", "hudPackagePair", "loadingScreenPackagePair", "inventoryPackagePair", "videoPackagePair", "flashPackagePair" };
         static readonly string[] PackageNames = { "Audio", "Animations", "CollectionLayouts", "CommunicationLayouts", "ConversationLayouts", "HUDs", "LoadingScreens", "Inventorys", "Video", "Flash" };
@@ -96,8 +98,9 @@ namespace Dratavex.Tests
 
         static void Uninstall()
         {
-            foreach (string name in PackageFields.Concat(new[] { "theMainForm", "currentJourneyFile", "errorReport" }))
+            foreach (string name in PackageFields.Concat(new[] { "theMainForm", "currentJourneyFile" }))
                 typeof(MainForm).GetField(name, Any).SetValue(null, null);
+            typeof(MainForm).GetField("errorReport", Any).SetValue(null, MainReport);
         }
 
         // A scene with a crate, a communication and the logic "scene start -> display it".
@@ -277,7 +280,7 @@ namespace Dratavex.Tests
             }
             finally
             {
-                typeof(MainForm).GetField("errorReport", Any).SetValue(null, null);
+                typeof(MainForm).GetField("errorReport", Any).SetValue(null, MainReport);
             }
         }
     }
