@@ -8,6 +8,11 @@ namespace JalleNix
 		public delegate void ShowMessagesChanged( bool showMessages );
 		public event ShowMessagesChanged OnShowMessagesChanged;
 
+		public TutorialForm()
+		{
+			InitializeComponent();
+		}
+
 		public void SetMessageText( string messageText )
 		{
 			labelTutorial.Text = messageText;

@@ -188,6 +188,147 @@ namespace Dratavex.Tests
             finally { CloseMainForm(); }
         }
 
+        // Import assets: a compiled object added through the dialog is copied into the program's
+        // Objects folder and listed by the asset manager; the open scene is marked changed.
+        [Fact]
+        public void ImportedCompiledObjectIsListedByTheAssetManager()
+        {
+            string source = NewCompiledObject();
+            Guid guid = CompiledObjectFile.LoadHeader(source).AssetGuid;
+            MainForm mainForm = NewMainForm(TestPaths.NewTempDirectory());
+            FieldInfo instance = typeof(AssetManager).GetField("instance", Any);
+            object before = instance.GetValue(null);
+            string lastDirectory = JalleNix.Properties.Settings.Default.LastAssetDirectory;
+            AssetManager assets = new AssetManager();
+            string imported = "";
+            MainForm.CurrentSceneFile.IsDirty = false;
+            try
+            {
+                bool driven = false;
+                Answering(() => Call(mainForm, "OnImportAssets"), source, dialog =>
+                {
+                    if (!(dialog is ImportAssetsForm) || driven)
+                        return;
+                    driven = true;
+                    // Run after the timer's tick, so the timer can answer the file dialog.
+                    dialog.BeginInvoke((MethodInvoker)delegate
+                    {
+                        Call(dialog, "OnAddAssets");
+                        Call(dialog, "buttonSelectAll_Click");
+                        Call(dialog, "OnImport");
+                        Call(dialog, "OnDone");
+                    });
+                });
+                imported = assets.GetCompiledAssetFilePath(guid);
+                Assert.Equal(Path.Combine(Application.StartupPath, "Objects"), Path.GetDirectoryName(imported));
+                Assert.Equal(File.ReadAllBytes(source), File.ReadAllBytes(imported));
+                Assert.Equal(guid, assets.GetCompiledObject(imported).AssetGuid);
+                Assert.True(MainForm.CurrentSceneFile.IsDirty);
+            }
+            finally
+            {
+                if (imported != "")
+                {
+                    File.Delete(imported);
+                    Directory.Delete(Path.Combine(Application.StartupPath, "Models", "Objects", guid.ToString()), true);
+                    Directory.Delete(Path.Combine(Application.StartupPath, "Textures", "Thumbnails", "Objects", guid.ToString()), true);
+                }
+                instance.SetValue(null, before);
+                JalleNix.Properties.Settings.Default.LastAssetDirectory = lastDirectory;
+                CloseMainForm();
+            }
+        }
+
+        // Getting started (Help menu): the wizard stays on the journey page while no journey is
+        // made, and "don't show again" with Skip turns it off for the next start.
+        [Fact]
+        public void GettingStartedWizardWaitsForAJourneyAndCanBeTurnedOff()
+        {
+            MainForm mainForm = NewMainForm(TestPaths.NewTempDirectory());
+            var settings = JalleNix.Properties.Settings.Default;
+            bool before = settings.ShowGettingStartedWizard;
+            settings.ShowGettingStartedWizard = true;
+            MainForm.CurrentJourneyFile.IsDirty = MainForm.CurrentSceneFile.IsDirty = false;
+            try
+            {
+                List<int> pages = new List<int>();
+                List<string> seen = Answering(() => Call(mainForm, "getingStartedWizardToolStripMenuItem_Click"), null, dialog =>
+                {
+                    if (!(dialog is FirstTimeUseWizardForm))
+                        dialog.Close();
+                    else if (pages.Count == 0)
+                    {
+                        Call(dialog, "buttonContinue_Click");
+                        pages.Add(Field<int>(dialog, "currentPage"));
+                        dialog.BeginInvoke((MethodInvoker)delegate
+                        {
+                            // The journey page opens the new journey dialog, which is cancelled.
+                            Call(dialog, "buttonContinue_Click");
+                            pages.Add(Field<int>(dialog, "currentPage"));
+                            Field<CheckBox>(dialog, "checkBoxDontShowAgain").Checked = true;
+                            Field<Button>(dialog, "buttonFinish").PerformClick();
+                        });
+                    }
+                });
+                Assert.Equal(new[] { 2, 2 }, pages);
+                Assert.Contains("New Learning Journey", seen);
+                Assert.False(settings.ShowGettingStartedWizard);
+            }
+            finally { settings.ShowGettingStartedWizard = before; CloseMainForm(); }
+        }
+
+        // Tutorial: the hint is shown, closing only hides the window, and unticking the box
+        // tells the owner to stop showing hints.
+        [Fact]
+        public void TutorialHidesOnCloseAndReportsTheHintsSwitchedOff()
+        {
+            using (TutorialForm tutorial = new TutorialForm())
+            {
+                bool showMessages = true;
+                tutorial.OnShowMessagesChanged += value => showMessages = value;
+                tutorial.SetMessageText("Click an entity to select it.");
+                tutorial.Show();
+                Assert.Equal("Click an entity to select it.", Field<Label>(tutorial, "labelTutorial").Text);
+                Field<CheckBox>(tutorial, "checkBoxShowHints").Checked = false;
+                tutorial.Close();
+                Assert.False(tutorial.Visible);
+                Assert.False(tutorial.IsDisposed);
+                Assert.False(showMessages);
+            }
+        }
+
+        // User dependencies: a file outside the program's folder is refused and the scene is left
+        // unchanged.
+        [Fact]
+        public void UserDependencyOutsideTheProgramFolderIsRefused()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            MainForm mainForm = NewMainForm(dir);
+            string outside = Path.Combine(dir, "outside.txt");
+            File.WriteAllText(outside, "");
+            MainForm.CurrentSceneFile.IsDirty = false;
+            try
+            {
+                int listed = -1;
+                List<string> seen = Answering(() => Call(mainForm, "OnUserDependencies"), outside, dialog =>
+                {
+                    if (listed != -1)
+                        return;
+                    listed = 0;
+                    dialog.BeginInvoke((MethodInvoker)delegate
+                    {
+                        Call(dialog, "buttonAdd_Click");
+                        listed = Field<ListBox>(dialog, "listBoxDependencies").Items.Count;
+                        dialog.Close();
+                    });
+                });
+                Assert.Contains("Only files inside the program's folder can be added.", seen);
+                Assert.Equal(0, listed);
+                Assert.False(MainForm.CurrentSceneFile.IsDirty);
+            }
+            finally { CloseMainForm(); }
+        }
+
         // Hand-coded CScript: OK saves the text where the publisher's hand-coded step keeps it.
         [Fact]
         public void CScriptEditorSavesTheHandCodedScriptThePublisherKeeps()
