@@ -149,6 +149,326 @@ namespace Dratavex.Tests
             });
         }
 
+        // The main window with the scene open in the viewport as EditScene leaves it: the world,
+        // the scene's user camera and a ground to click on (the stand-in loads no meshes, so the
+        // ground's model gets the bounding radius its mesh would give).
+        static void WithOpenScene(Action<MainForm, World, SceneFile> body, params Func<Form, bool>[] dialogs)
+        {
+            JalleNix.Properties.Settings.Default.ShowGettingStartedWizard = false;
+            LogFile.CreateLog(Path.Combine(TestPaths.NewTempDirectory(), "ToolLog.txt"));
+            Directory.CreateDirectory(Path.Combine(Application.StartupPath, "Resources"));
+            string dir = TestPaths.NewTempDirectory();
+            LearningJourneyFile journey = new LearningJourneyFile(Path.Combine(dir, "J.journey"), Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty);
+            SceneFile scene = new SceneFile(journey.CurrentLocaleGuid, Path.Combine(dir, "S.scene"), "Environments\\E.compiledenvironment", "Characters\\P.compiledcharacter");
+            using (MainForm mainForm = new MainForm())
+            using (Timer closer = new Timer())
+            {
+                closer.Interval = 100;
+                closer.Tick += delegate
+                {
+                    foreach (Form open in new System.Collections.ArrayList(Application.OpenForms))
+                    {
+                        if (open.Modal && Array.Find(dialogs, answer => answer(open)) == null)
+                        {
+                            open.Close();
+                        }
+                    }
+                };
+                closer.Start();
+                mainForm.Show();
+                World world = new World("S");
+                try
+                {
+                    typeof(MainForm).GetField("currentJourneyFile", Any).SetValue(null, journey);
+                    typeof(MainForm).GetField("currentSceneFile", Any).SetValue(null, scene);
+                    typeof(MainForm).GetField("theWorld", Any).SetValue(mainForm, world);
+                    typeof(MainForm).GetField("journeyTreeNode", Any).SetValue(mainForm, new TreeNode());
+                    object camera = Field<object>(mainForm, "userCamera");
+                    Invoke(mainForm, "UpdateCameraFromLoadedData", camera, scene.CameraData["User"]);
+                    typeof(MainForm).GetField("currentCamera", Any).SetValue(mainForm, camera);
+                    RenderableEntity ground = EntityContainer.CreateRenderableEntity("Ground");
+                    ground.Model = ModelContainer.GetModel("Ground");
+                    ground.Geometry = CollisionGeometryContainer.GetCollisionGeometry("Ground");
+                    GiveModelRadius(ground, 100000f);
+                    ground.Translation = new Position(0f, -100000f, 0f);
+                    world.SceneGraph.AddChild(ground);
+                    mainForm.Render();
+                    body(mainForm, world, scene);
+                }
+                finally
+                {
+                    Invoke(mainForm, "ResetWorld");
+                    foreach (string name in new string[] { "theMainForm", "currentJourneyFile", "currentSceneFile" })
+                    {
+                        typeof(MainForm).GetField(name, Any).SetValue(null, null);
+                    }
+                    Field<IDisposable>(mainForm, "theEngine").Dispose();
+                }
+            }
+        }
+
+        static unsafe void GiveModelRadius(RenderableEntity entity, float radius)
+        {
+            byte* model = *(byte**)((byte*)entity.GetRawEntity() + 1444);
+            *(float*)(model + 240) = radius;
+        }
+
+        static object Invoke(object owner, string name, params object[] args)
+        {
+            return typeof(MainForm).GetMethod(name, Any | BindingFlags.DeclaredOnly).Invoke(owner, args);
+        }
+
+        // A left press, drag and release over the viewport at viewport pixel (x, y), rendered
+        // between the events as the program's loop does.
+        static void Drag(MainForm mainForm, int x, int y, int dx, int dy)
+        {
+            Control viewport = Field<Control>(mainForm, "viewport");
+            foreach (object[] step in new object[][] { new object[] { "Move", MouseButtons.None, 0, 0 }, new object[] { "Down", MouseButtons.Left, 0, 0 },
+                new object[] { "Move", MouseButtons.Left, dx / 2, dy / 2 }, new object[] { "Move", MouseButtons.Left, dx, dy }, new object[] { "Up", MouseButtons.Left, dx, dy } })
+            {
+                mainForm.Render();
+                Invoke(mainForm, "OnMouse" + step[0] + "OverViewport", viewport, new MouseEventArgs((MouseButtons)step[1], 1, x + (int)step[2], y + (int)step[3], 0));
+            }
+        }
+
+        static Func<Form, bool> Finish(string wizard)
+        {
+            return form =>
+            {
+                if (form.GetType().Name != wizard)
+                {
+                    return false;
+                }
+                Field<Button>(form, "buttonFinish").PerformClick();
+                return true;
+            };
+        }
+
+        // A marker made through its wizard is placed where the viewport is clicked; a click picks
+        // it, a drag in move mode moves it and one in scale mode scales it, each undone in turn;
+        // delete and undo bring it back.
+        [Fact]
+        public void MarkerPlacedByClickIsPickedMovedScaledAndDeletedWithUndo()
+        {
+            WithOpenScene((mainForm, world, scene) =>
+            {
+                Control viewport = Field<Control>(mainForm, "viewport");
+                int x = viewport.ClientSize.Width / 2, y = viewport.ClientSize.Height * 3 / 4;
+                Invoke(mainForm, "OnCreateMarker", null, EventArgs.Empty);
+                Drag(mainForm, x, y, 0, 0);
+                RenderableEntity marker = (RenderableEntity)world.SceneGraph.FindChildByName("Marker1");
+                Assert.True(scene.MarkerData.ContainsKey("Marker1"));
+                Position placed = (Position)marker.Translation.Clone();
+
+                GiveModelRadius(marker, 5f);
+                Invoke(mainForm, "OnMouseModeMove", null, EventArgs.Empty);
+                Drag(mainForm, x, y, -30, 0);
+                Assert.Equal("Marker1", Field<Node>(mainForm, "selectedEntityNode").Name);
+                Assert.NotEqual(placed.ToString(), marker.Translation.ToString());
+                Invoke(mainForm, "OnUndo", null, EventArgs.Empty);
+                Assert.Equal(placed.X, marker.Translation.X, 3);
+
+                Invoke(mainForm, "OnMouseModeScale", null, EventArgs.Empty);
+                Drag(mainForm, x, y, 0, -20);
+                Assert.True(marker.Scale.X > 1f);
+                Invoke(mainForm, "OnUndo", null, EventArgs.Empty);
+                Assert.Equal(1f, marker.Scale.X);
+
+                Invoke(mainForm, "OnDeleteSelected", null, EventArgs.Empty);
+                Assert.Null(world.SceneGraph.FindChildByName("Marker1"));
+                Invoke(mainForm, "OnUndo", null, EventArgs.Empty);
+                Assert.True(scene.MarkerData.ContainsKey("Marker1"));
+                Assert.NotNull(world.SceneGraph.FindChildByName("Marker1"));
+            }, Finish("NewMarkerWizardForm"));
+        }
+
+        // Markers placed at once, as the marker-at-camera command places them.
+        static RenderableEntity AddMarker(MainForm mainForm, World world, string name, Position at)
+        {
+            RenderableEntity marker = EntityContainer.CreateRenderableEntity(name);
+            marker.Translation = at;
+            Field<CommandManager>(mainForm, "commandManager").DoCommand(new AddMarkerCommand(world.SceneGraph, marker, mainForm, "AuthoringTool/Marker", AddMarkerCommand.CreationMode.AddToSceneGraph));
+            return marker;
+        }
+
+        // Match transformations: the entity picked in the entity list (which keeps the name after
+        // the dialog closes; Mono's tree forgets its selection) gives the selected one its
+        // transform, undone in one step.
+        [Fact]
+        public void MatchTransformationsCopiesTheEntityPickedInTheListAndUndoes()
+        {
+            Func<Form, bool> pickMarker2 = form =>
+            {
+                if (!(form is EntityListForm))
+                {
+                    return false;
+                }
+                TreeView tree = Field<TreeView>(form, "treeViewEntities");
+                tree.SelectedNode = tree.Nodes["Markers"].Nodes["Marker2"];
+                Field<Button>(form, "buttonSelect").PerformClick();
+                return true;
+            };
+            WithOpenScene((mainForm, world, scene) =>
+            {
+                RenderableEntity marker1 = AddMarker(mainForm, world, "Marker1", new Position(1f, 0f, 1f));
+                AddMarker(mainForm, world, "Marker2", new Position(5f, 2f, -3f)).Rotation = new Vector3(0f, 30f, 0f);
+                Invoke(mainForm, "SelectEntity", marker1);
+
+                Invoke(mainForm, "OnMatchEntityTransformations", null, EventArgs.Empty);
+                Assert.Equal("5 2 -3", marker1.Translation.ToString());
+                Assert.Equal(30f, marker1.Rotation.Y, 3);
+                Invoke(mainForm, "OnUndo", null, EventArgs.Empty);
+                Assert.Equal("1 0 1", marker1.Translation.ToString());
+            }, pickMarker2);
+        }
+
+        // Viewport camera: the wheel zooms, camera mode takes the movement keys, and a scene
+        // camera set to the current view takes the viewport camera's place (undoable); hiding the
+        // selected entity deselects it and show all brings it back.
+        [Fact]
+        public void CameraModeKeysWheelAndSettingASceneCameraToTheView()
+        {
+            WithOpenScene((mainForm, world, scene) =>
+            {
+                ToolCamera camera = Field<ToolCamera>(mainForm, "currentCamera");
+                float distance = camera.Distance;
+                Invoke(mainForm, "OnMouseWheel", null, new MouseEventArgs(MouseButtons.None, 0, 0, 0, 120));
+                Assert.Equal(distance - 120f, camera.Distance, 3);
+
+                Invoke(mainForm, "OnCameraModeChange", null, EventArgs.Empty);
+                Position before = (Position)camera.Translation.Clone();
+                Invoke(mainForm, "ProcessDialogKey", Keys.Q);
+                Assert.Equal(before.Y + 6f, camera.Translation.Y, 3);
+
+                RenderableEntity sceneCamera = EntityContainer.CreateRenderableEntity("Camera1");
+                Field<CommandManager>(mainForm, "commandManager").DoCommand(new AddCameraCommand(world.SceneGraph, sceneCamera, mainForm, "AuthoringTool/Camera", AddCameraCommand.CreationMode.AddToSceneGraph));
+                Assert.True(scene.CameraData.ContainsKey("Camera1"));
+                Invoke(mainForm, "SelectEntity", sceneCamera);
+                Invoke(mainForm, "OnSetCameraTransformToCurrentCameraTransform", null, EventArgs.Empty);
+                Assert.Equal(camera.Translation.ToString(), sceneCamera.Translation.ToString());
+                Invoke(mainForm, "OnUndo", null, EventArgs.Empty);
+                Assert.Equal("0 0 0", sceneCamera.Translation.ToString());
+                Invoke(mainForm, "OnCameraModeChange", null, EventArgs.Empty);
+
+                Invoke(mainForm, "OnShowHideEntity", null, EventArgs.Empty);
+                Assert.False(sceneCamera.Render);
+                Assert.Null(Field<Node>(mainForm, "selectedEntityNode"));
+                Invoke(mainForm, "OnShowAllEntities", null, EventArgs.Empty);
+                Assert.True(sceneCamera.Render);
+            });
+        }
+
+        static Func<Form, bool> PickFirstAndFinish(string wizard, string list)
+        {
+            return form =>
+            {
+                if (form.GetType().Name != wizard)
+                {
+                    return false;
+                }
+                Field<ListBox>(form, list).SelectedIndex = 0;
+                Field<Button>(form, "buttonFinish").PerformClick();
+                return true;
+            };
+        }
+
+        // A character and an object compiled beside the program are picked in their wizards
+        // (opened for new entities, with no previous file) and placed by a click; the scene
+        // settings take a compiled character as the new player character.
+        [Fact]
+        public void CompiledCharacterAndObjectArePlacedAndTheCharacterBecomesThePlayer()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            string model = Path.Combine(dir, "m.model"), geometry = Path.Combine(dir, "g.geo");
+            File.WriteAllText(model, "m");
+            File.WriteAllText(geometry, "g");
+            File.WriteAllText(Path.Combine(dir, "m.mtrl"), "t");
+            byte[] thumbnail;
+            using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(4, 4))
+            using (MemoryStream stream = new MemoryStream())
+            {
+                bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                thumbnail = stream.ToArray();
+            }
+            string character = Path.Combine(Application.StartupPath, "Characters", "Guard.compiledcharacter");
+            string crate = Path.Combine(Application.StartupPath, "Objects", "Crate.compiledobject");
+            Directory.CreateDirectory(Path.GetDirectoryName(character));
+            Directory.CreateDirectory(Path.GetDirectoryName(crate));
+            new CompiledCharacterFile(Guid.NewGuid(), "Guard", model, new System.Collections.Generic.List<string>(), geometry, "", thumbnail, model,
+                new System.Collections.Generic.Dictionary<CompiledCharacterFile.CharacterAnimation, string>(), 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1).Save(null, character);
+            new CompiledObjectFile("Crate", model, new System.Collections.Generic.List<string>(), geometry, "", thumbnail, model, "", new System.Collections.Generic.Dictionary<string, string>()).Save(null, crate);
+            try
+            {
+                AssetManager.Instance.Refresh();
+                WithOpenScene((mainForm, world, scene) =>
+                {
+                    Control viewport = Field<Control>(mainForm, "viewport");
+                    int x = viewport.ClientSize.Width / 2, y = viewport.ClientSize.Height * 3 / 4;
+                    Invoke(mainForm, "OnCreateNPC", null, EventArgs.Empty);
+                    Drag(mainForm, x, y, 0, 0);
+                    Invoke(mainForm, "OnCreateObject", null, EventArgs.Empty);
+                    Drag(mainForm, x - 20, y, 0, 0);
+                    Assert.True(scene.NPCData.ContainsKey("NewCharacter1"));
+                    Assert.True(scene.ObjectData.ContainsKey("NewObject1"));
+                    Assert.NotNull(world.SceneGraph.FindChildByName("NewObject1"));
+
+                    using (SceneSettingsForm settings = new SceneSettingsForm(MainForm.CurrentJourneyFile, scene))
+                    {
+                        settings.Show();
+                        Field<ListBox>(settings, "listBoxCharacters").SelectedIndex = 0;
+                        Field<Button>(settings, "buttonOK").PerformClick();
+                        Assert.True(settings.CharacterChanged);
+                    }
+                    Assert.Equal(Path.Combine("Characters", "Guard.compiledcharacter"), scene.PlayerCharacterData.CharacterFilePath);
+                }, PickFirstAndFinish("NewNPCWizardForm", "listBoxCharacters"), PickFirstAndFinish("NewObjectWizardForm", "listBoxObjects"));
+            }
+            finally
+            {
+                File.Delete(character);
+                File.Delete(crate);
+                AssetManager.Instance.Refresh();
+            }
+        }
+
+        // A trigger volume made through its wizard is placed by a click; a path is drawn point by
+        // point and ends when a click lands by its last point and the author says so.
+        [Fact]
+        public void TriggerVolumeAndPathArePlacedByClicks()
+        {
+            Func<Form, bool> endPath = form =>
+            {
+                if (form.Text != "End Spline?")
+                {
+                    return false;
+                }
+                foreach (Control control in form.Controls)
+                {
+                    if (control is Button && control.Text == "Yes")
+                    {
+                        ((Button)control).PerformClick();
+                    }
+                }
+                return true;
+            };
+            WithOpenScene((mainForm, world, scene) =>
+            {
+                Control viewport = Field<Control>(mainForm, "viewport");
+                int x = viewport.ClientSize.Width / 2, y = viewport.ClientSize.Height * 3 / 4;
+                Invoke(mainForm, "OnCreateTriggerVolume", null, EventArgs.Empty);
+                Drag(mainForm, x, y, 0, 0);
+                Assert.True(scene.TriggerVolumeData.ContainsKey("TriggerVolume1"));
+                Assert.NotNull(world.SceneGraph.FindChildByName("TriggerVolume1"));
+
+                Invoke(mainForm, "OnCreateSpline", null, EventArgs.Empty);
+                Drag(mainForm, x - 150, y - 60, 0, 0);
+                Drag(mainForm, x + 150, y - 60, 0, 0);
+                Drag(mainForm, x + 150, y - 60, 0, 0);
+                Assert.Equal(2, scene.SplineData["Path1"].Points.Count);
+                Assert.NotNull(world.SceneGraph.FindChildByName("Path1"));
+                Assert.Equal("None", Field<object>(mainForm, "creationMode").ToString());
+            }, Finish("NewTriggerVolumeWizardForm"), Finish("NewSplineWizardForm"), endPath);
+        }
+
         // Placing a marker: the wizard offers the next free name and refuses one in use.
         [Fact]
         public void MarkerWizardOffersTheNextFreeNameAndRefusesOneInUse()
