@@ -98,27 +98,27 @@ namespace JalleNix
 
         private void AddFixedTextureDependencies()
         {
-            AddDependantFile(System.Windows.Forms.Application.StartupPath + @"\Textures\Common\Particles\" + "Billboards.dds");
-            AddDependantFile(System.Windows.Forms.Application.StartupPath + @"\Textures\Common\" + "DefaultMCQ.dds");
-            AddDependantFile(System.Windows.Forms.Application.StartupPath + @"\Textures\Common\" + "UFISkinTPage.dds");
-            AddDependantFile(System.Windows.Forms.Application.StartupPath + @"\Textures\Common\DialogBoxes\" + "InventoryPanel.dds");
-            AddDependantFile(System.Windows.Forms.Application.StartupPath + @"\Textures\Common\DialogBoxes\" + "SimpleBlack.dds");
-            AddDependantFile(System.Windows.Forms.Application.StartupPath + @"\Textures\Common\DialogBoxes\" + "ButtonBackground2.dds");
+            AddDependantFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Textures", "Common", "Particles", "Billboards.dds"));
+            AddDependantFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Textures", "Common", "DefaultMCQ.dds"));
+            AddDependantFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Textures", "Common", "UFISkinTPage.dds"));
+            AddDependantFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Textures", "Common", "DialogBoxes", "InventoryPanel.dds"));
+            AddDependantFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Textures", "Common", "DialogBoxes", "SimpleBlack.dds"));
+            AddDependantFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Textures", "Common", "DialogBoxes", "ButtonBackground2.dds"));
 
-            AddDependantFile(System.Windows.Forms.Application.StartupPath + @"\Textures\Common\DialogBoxes\" + "ButtonHighlightBackground2.dds");
-            AddDependantFile(System.Windows.Forms.Application.StartupPath + @"\Textures\Common\DialogBoxes\" + "ButtonBackground.dds");
+            AddDependantFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Textures", "Common", "DialogBoxes", "ButtonHighlightBackground2.dds"));
+            AddDependantFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Textures", "Common", "DialogBoxes", "ButtonBackground.dds"));
 
-            AddDependantFile(System.Windows.Forms.Application.StartupPath + @"\Textures\Common\Radar4Player\" + "Radar4Player.dds");
+            AddDependantFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Textures", "Common", "Radar4Player", "Radar4Player.dds"));
 
-            AddDependantFile(System.Windows.Forms.Application.StartupPath + @"\Textures\Common\Radar4Player\" + "BlueCircle.dds");
-            AddDependantFile(System.Windows.Forms.Application.StartupPath + @"\Textures\Common\Radar4Player\" + "CyanCircle.dds");
-            AddDependantFile(System.Windows.Forms.Application.StartupPath + @"\Textures\Common\Radar4Player\" + "GreenCircle.dds");
-            AddDependantFile(System.Windows.Forms.Application.StartupPath + @"\Textures\Common\Radar4Player\" + "PurpleCircle.dds");
-            AddDependantFile(System.Windows.Forms.Application.StartupPath + @"\Textures\Common\Radar4Player\" + "RedCircle.dds");
-            AddDependantFile(System.Windows.Forms.Application.StartupPath + @"\Textures\Common\Radar4Player\" + "WhiteCircle.dds");
-            AddDependantFile(System.Windows.Forms.Application.StartupPath + @"\Textures\Common\Radar4Player\" + "YellowCircle.dds");
+            AddDependantFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Textures", "Common", "Radar4Player", "BlueCircle.dds"));
+            AddDependantFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Textures", "Common", "Radar4Player", "CyanCircle.dds"));
+            AddDependantFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Textures", "Common", "Radar4Player", "GreenCircle.dds"));
+            AddDependantFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Textures", "Common", "Radar4Player", "PurpleCircle.dds"));
+            AddDependantFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Textures", "Common", "Radar4Player", "RedCircle.dds"));
+            AddDependantFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Textures", "Common", "Radar4Player", "WhiteCircle.dds"));
+            AddDependantFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Textures", "Common", "Radar4Player", "YellowCircle.dds"));
 
-            AddDependantFile(System.Windows.Forms.Application.StartupPath + @"\Textures\Common\VirtualDPad\" + "VirtualDPad.dds");
+            AddDependantFile(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Textures", "Common", "VirtualDPad", "VirtualDPad.dds"));
         }
 
         /// <summary>
@@ -175,7 +175,7 @@ namespace JalleNix
             if (relativeAnimPathName.Contains(".rtm"))
                 sAbsolutePathName = string.Format(@"{0}\VBS2\Animations\{1}", System.Windows.Forms.Application.StartupPath, relativeAnimPathName);
             else
-                sAbsolutePathName = string.Format(@"{0}\Animations\{1}", System.Windows.Forms.Application.StartupPath, relativeAnimPathName);
+                sAbsolutePathName = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Animations", relativeAnimPathName);
 
             AddDependantFile(sAbsolutePathName);
         }
@@ -191,7 +191,7 @@ namespace JalleNix
             if (relativeTexturePathName.StartsWith(@"VBS2\"))
                 sAbsolutePathName = string.Format(@"{0}\{1}", System.Windows.Forms.Application.StartupPath, relativeTexturePathName);
             else
-                sAbsolutePathName = string.Format(@"{0}\Textures\{1}", System.Windows.Forms.Application.StartupPath, relativeTexturePathName);
+                sAbsolutePathName = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Textures", relativeTexturePathName);
 
             AddDependantFile(sAbsolutePathName);
         }
@@ -296,7 +296,7 @@ namespace JalleNix
                     if (System.IO.Path.GetExtension(texFileName) != ".dds")
                         texFileName += ".dds";
 
-                    string fileName = System.IO.Path.GetDirectoryName(modelPathName) + "\\" + texFileName;
+                    string fileName = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(modelPathName), texFileName);
                     AddDependantModelTextureFile(fileName);
                 }
             }
