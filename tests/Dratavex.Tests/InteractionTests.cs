@@ -1,7 +1,10 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.Windows.Forms;
 using Dratavex.IO;
 using JalleNix;
@@ -9,8 +12,10 @@ using Xunit;
 
 namespace Dratavex.Tests
 {
+    [Collection("WinForms")]
     public class InteractionTests
     {
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
         static T Field<T>(object owner, string name)
         {
             return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
@@ -24,6 +29,299 @@ namespace Dratavex.Tests
         static SceneFile NewScene(LearningJourneyFile journey, string dir, string name)
         {
             return new SceneFile(journey.CurrentLocaleGuid, Path.Combine(dir, name + ".scene"), "room.environment", "hero.character");
+        }
+
+        // MainForm stands behind the licence check: the handlers get the main window with the
+        // journey, scene, interactions and logic it would have open.
+        static MainForm NewMainForm(LearningJourneyFile journey, SceneFile scene, InteractionManager manager)
+        {
+            MainForm mainForm = (MainForm)FormatterServices.GetUninitializedObject(typeof(MainForm));
+            GC.SuppressFinalize(mainForm);
+            typeof(MainForm).GetField("theMainForm", Any).SetValue(null, mainForm);
+            typeof(MainForm).GetField("currentJourneyFile", Any).SetValue(null, journey);
+            typeof(MainForm).GetField("currentSceneFile", Any).SetValue(null, scene);
+            typeof(MainForm).GetField("journeyTreeNode", Any).SetValue(mainForm, new TreeNode());
+            typeof(MainForm).GetField("interactionManager", Any).SetValue(mainForm, manager);
+            typeof(MainForm).GetField("logicDatabase", Any).SetValue(mainForm, new LogicDatabase(manager, new NodeColourManager(), LogicData.Context.RootLogic));
+            return mainForm;
+        }
+
+        static void ResetMainForm()
+        {
+            foreach (string name in new string[] { "theMainForm", "currentJourneyFile", "currentSceneFile" })
+            {
+                typeof(MainForm).GetField(name, Any).SetValue(null, null);
+            }
+        }
+
+        // Runs an action that opens dialogs; each dialog is answered once by the given handler
+        // (which fills it and presses a button), as the user would.
+        static void Answer(Action<Form> answer, Action act)
+        {
+            List<Form> answered = new List<Form>();
+            using (Timer timer = new Timer())
+            {
+                timer.Interval = 100;
+                timer.Tick += delegate
+                {
+                    foreach (Form open in new ArrayList(Application.OpenForms))
+                    {
+                        if (open.Modal && open.Visible && !answered.Contains(open))
+                        {
+                            answered.Add(open);
+                            answer(open);
+                        }
+                    }
+                };
+                timer.Start();
+                act();
+            }
+        }
+
+        static void Ok(Form form)
+        {
+            Field<Button>(form, "buttonOK").PerformClick();
+        }
+
+        static LearningJourneyFile NewJourneyWithBranch(string dir, out SceneFile scene, out InteractionManager manager)
+        {
+            LearningJourneyFile journey = NewJourney(dir);
+            scene = NewScene(journey, dir, "Scene1");
+            BranchInteractionData branch = new BranchInteractionData();
+            branch.ItemData.Add(new BranchInteractionItemData("Left", scene.LocalisedStringTable.AddLocaleString(journey.CurrentLocaleGuid, "Go left")));
+            branch.ItemData.Add(new BranchInteractionItemData("Right", scene.LocalisedStringTable.AddLocaleString(journey.CurrentLocaleGuid, "Go right")));
+            manager = new InteractionManager();
+            manager.AddInteraction("Branch1", branch);
+            scene.InteractionData["Branch1"] = branch;
+            return journey;
+        }
+
+        // Create > Interaction: the picker offers a free name for the chosen type; the MCQ form
+        // keeps OK off while a question is empty; the two questions come back from the saved scene
+        // with their texts.
+        [Fact]
+        public void CreatedMcqWithTwoQuestionsIsSavedAndLoadedBackWithItsTexts()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            LearningJourneyFile journey = NewJourney(dir);
+            SceneFile scene = NewScene(journey, dir, "Scene1");
+            InteractionManager manager = new InteractionManager();
+            NewMainForm(journey, scene, manager);
+            try
+            {
+                string offered = null;
+                bool okWithEmptyQuestion = true;
+                string created = null;
+                Answer(form =>
+                {
+                    if (form is NewInteractionForm)
+                    {
+                        Field<ComboBox>(form, "comboBoxInteractions").SelectedItem = "MCQ";
+                        offered = Field<TextBox>(form, "textBoxName").Text;
+                        Ok(form);
+                    }
+                    else if (form is MCQInteractionForm)
+                    {
+                        okWithEmptyQuestion = Field<Button>(form, "buttonOK").Enabled;
+                        Field<TextBox>(form, "textBoxQuestionText").Text = "Sky colour?";
+                        Field<TextBox>(form, "textBoxCorrectAnswer").Text = "Blue";
+                        Field<TextBox>(form, "textBoxIncorrectAnswer1").Text = "Green";
+                        Field<Button>(form, "buttonAdd").PerformClick();
+                        Field<ComboBox>(form, "comboBoxNumberOfAnswers").SelectedItem = "3";
+                        Field<TextBox>(form, "textBoxQuestionText").Text = "Two plus two?";
+                        Field<TextBox>(form, "textBoxCorrectAnswer").Text = "Four";
+                        Field<TextBox>(form, "textBoxIncorrectAnswer1").Text = "Three";
+                        Field<TextBox>(form, "textBoxIncorrectAnswer2").Text = "Five";
+                        Ok(form);
+                    }
+                }, () => created = new InteractionHandler(manager).AddInteraction(journey, scene));
+
+                Assert.Equal("MCQ1", offered);
+                Assert.False(okWithEmptyQuestion);
+                Assert.Equal("MCQ1", created);
+                Assert.True(scene.IsDirty);
+
+                SceneFileUpdater.UpdateInteractions(scene, manager);
+                scene.Save(scene.PathName);
+                SceneFile loaded = SceneFile.Load(scene.PathName, null, null, null, null, null, null, null, null, null);
+                MCQInteractionData mcq = (MCQInteractionData)loaded.InteractionData["MCQ1"];
+                Func<Guid, string> text = guid => loaded.LocalisedStringTable.GetLocaleString(guid, journey.CurrentLocaleGuid);
+                Assert.Equal(new[] { "Question1", "Question2" }, mcq.Questions.Select(q => q.Name));
+                Assert.Equal(new[] { "Sky colour?", "Two plus two?" }, mcq.Questions.Select(q => text(q.QuestionTextGuid)));
+                Assert.Equal(new[] { "Four", "Three", "Five" }, mcq.Questions[1].AnswerTextGuids.Select(text));
+                Assert.Equal(3, mcq.MaxAnswers);
+            }
+            finally
+            {
+                ResetMainForm();
+            }
+        }
+
+        // Interaction editor: rename, clone under a free name (an existing one is refused) with
+        // texts of its own, and remove with its texts.
+        [Fact]
+        public void EditorRenamesClonesAndRemovesAnInteraction()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            SceneFile scene;
+            InteractionManager manager;
+            LearningJourneyFile journey = NewJourneyWithBranch(dir, out scene, out manager);
+            manager.AddInteraction("Other", new CommunicationInteractionData());
+            NewMainForm(journey, scene, manager);
+            try
+            {
+                using (InteractionEditorForm editor = new InteractionEditorForm(journey, scene, manager, new InteractionHandler(manager)))
+                {
+                    editor.Show();
+                    ListView list = Field<ListView>(editor, "listViewInteractions");
+                    Action<string, string> run = (name, method) =>
+                    {
+                        list.Items.Cast<ListViewItem>().First(i => i.Text == name).Selected = true;
+                        editor.GetType().GetMethod(method, Any).Invoke(editor, null);
+                    };
+                    bool existingNameAccepted = true;
+                    Answer(form =>
+                    {
+                        Field<TextBox>(form, "textBoxName").Text = "Other";
+                        existingNameAccepted = Field<Button>(form, "buttonOK").Enabled;
+                        Field<TextBox>(form, "textBoxName").Text = form.Text == "Clone Interaction" ? "ForkCopy" : "Fork";
+                        Ok(form);
+                    }, () => { run("Branch1", "RenameInteraction"); run("Fork", "CloneInteraction"); });
+
+                    Assert.False(existingNameAccepted);
+                    Assert.Equal(new[] { "Fork", "ForkCopy", "Other" }, list.Items.Cast<ListViewItem>().Select(i => i.Text));
+                    BranchInteractionData fork = (BranchInteractionData)manager.GetInteraction("Fork");
+                    BranchInteractionData copy = (BranchInteractionData)manager.GetInteraction("ForkCopy");
+                    Assert.NotEqual(fork.ItemData[0].TextGuid, copy.ItemData[0].TextGuid);
+                    Assert.Equal("Go left", scene.LocalisedStringTable.GetLocaleString(copy.ItemData[0].TextGuid, journey.CurrentLocaleGuid));
+
+                    Answer(form => form.DialogResult = DialogResult.Yes, () => run("ForkCopy", "RemoveInteraction"));
+
+                    Assert.False(manager.InteractionExists("ForkCopy"));
+                    Assert.Equal(new[] { "Fork", "Other" }, list.Items.Cast<ListViewItem>().Select(i => i.Text));
+                    Assert.Throws<ApplicationException>(() => scene.LocalisedStringTable.GetLocalisedString(copy.ItemData[0].TextGuid));
+                    editor.Close();
+                }
+            }
+            finally
+            {
+                ResetMainForm();
+            }
+        }
+
+        // Import: browse to another journey, pick its scene, import all; a name already in use is
+        // renamed on the way and the texts are copied into the current scene.
+        [Fact]
+        public void ImportBringsInteractionsAndTheirTextsFromAnotherScene()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            SceneFile source;
+            InteractionManager sourceManager;
+            string sourceDir = Path.Combine(dir, "Source");
+            Directory.CreateDirectory(sourceDir);
+            LearningJourneyFile sourceJourney = NewJourneyWithBranch(sourceDir, out source, out sourceManager);
+            source.Save(source.PathName);
+            sourceJourney.SceneFileInfo.Add(new SceneInfo("Scene1.scene", "Scene1", Guid.NewGuid()));
+            sourceJourney.Save(sourceJourney.PathName);
+
+            LearningJourneyFile journey = NewJourney(dir);
+            SceneFile scene = NewScene(journey, dir, "Scene1");
+            InteractionManager manager = new InteractionManager();
+            manager.AddInteraction("Branch1", new BranchInteractionData());
+            NewMainForm(journey, scene, manager);
+            string lastDirectory = JalleNix.Properties.Settings.Default.LastJourneyDirectory;
+            try
+            {
+                using (ImportInteractionForm form = new ImportInteractionForm(scene, manager))
+                {
+                    form.Show();
+                    string renameOffered = null;
+                    Answer(dialog =>
+                    {
+                        if (dialog is SceneSelectionForm)
+                        {
+                            Field<ListBox>(dialog, "listBoxScenes").SelectedIndex = 0;
+                            Ok(dialog);
+                        }
+                        else if (dialog is RenameForm)
+                        {
+                            renameOffered = Field<TextBox>(dialog, "textBoxName").Text;
+                            Field<TextBox>(dialog, "textBoxName").Text = "Crossroads";
+                            Ok(dialog);
+                        }
+                        else
+                        {
+                            // The open-journey file dialog.
+                            List<Control> controls = new List<Control>();
+                            Action<Control> all = null;
+                            all = c => { foreach (Control child in c.Controls) { controls.Add(child); all(child); } };
+                            all(dialog);
+                            controls.First(c => c.GetType() == typeof(ComboBox) && c.Text == "").Text = sourceJourney.PathName;
+                            ((Button)controls.First(c => c is Button && c.Text == "Open")).PerformClick();
+                        }
+                    }, () =>
+                    {
+                        Field<Button>(form, "buttonBrowseScenes").PerformClick();
+                        Field<Button>(form, "buttonImportAll").PerformClick();
+                    });
+                    Field<Button>(form, "buttonOk").PerformClick();
+
+                    Assert.Equal("Branch1", renameOffered);
+                    Assert.Equal(DialogResult.OK, form.DialogResult);
+                }
+
+                BranchInteractionData imported = (BranchInteractionData)manager.GetInteraction("Crossroads");
+                Assert.Equal(new[] { "Go left", "Go right" }, imported.ItemData.Select(i => scene.LocalisedStringTable.GetLocaleString(i.TextGuid, journey.CurrentLocaleGuid)));
+            }
+            finally
+            {
+                JalleNix.Properties.Settings.Default.LastJourneyDirectory = lastDirectory;
+                ResetMainForm();
+            }
+        }
+
+        // A logic node's interaction property: the picker offers the types the node takes, the
+        // node gets the branch's choices as events, follows a rename and drops a removed one.
+        [Fact]
+        public void InteractionPropertyPicksFollowsARenameAndDropsARemovedInteraction()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            SceneFile scene;
+            InteractionManager manager;
+            LearningJourneyFile journey = NewJourneyWithBranch(dir, out scene, out manager);
+            manager.AddInteraction("Welcome", new CommunicationInteractionData());
+            MainForm mainForm = NewMainForm(journey, scene, manager);
+            try
+            {
+                InteractionControlNode node = new InteractionControlNode(mainForm.LogicDatabase, new System.Drawing.Point(0, 0), "Interaction 1");
+                mainForm.LogicDatabase.AddNode(node);
+                InteractionProperty property = Field<InteractionProperty>(node, "interactionProperty");
+                string[] offered = null;
+                Answer(form =>
+                {
+                    ListBox list = Field<ListBox>(form, "listBoxInteractions");
+                    offered = list.Items.Cast<string>().ToArray();
+                    list.SelectedItem = "Branch1";
+                    Ok(form);
+                }, () => property.Edit());
+
+                Assert.Equal(new[] { "{None}", "Branch1" }, offered);
+                Assert.Equal(new[] { "OnLeft", "OnRight" }, node.Events.Cast<string>());
+
+                InteractionHandler handler = new InteractionHandler(manager);
+                handler.RenameInteraction("Fork", "Branch1", manager.GetInteraction("Branch1"));
+                Assert.Equal("Fork", node.InteractionName);
+                Assert.True(mainForm.LogicDatabase.IsInteractionUsed("Fork"));
+
+                handler.RemoveInteraction("Fork");
+                scene.InteractionData.Remove("Branch1");
+                property.RemoveDeadReferences();
+                Assert.Equal("{None}", node.InteractionName);
+            }
+            finally
+            {
+                ResetMainForm();
+            }
         }
 
         // Branch form: a duplicate choice identifier blocks OK; on OK the choices and their texts are stored.
