@@ -75,44 +75,44 @@ namespace JalleNix
             //
 
             audioPackagePair = new ResourcePackagePair(
-                string.Format(@"{0}\Resources\SystemAudio.resindex", Application.StartupPath),
-                string.Format(@"{0}\Resources\UserAudio.resindex", Application.StartupPath));
+                Path.Combine(Application.StartupPath, "Resources", "SystemAudio.resindex"),
+                Path.Combine(Application.StartupPath, "Resources", "UserAudio.resindex"));
 
             animationPackagePair = new ResourcePackagePair(
-                string.Format(@"{0}\Resources\SystemAnimations.resindex", Application.StartupPath),
-                string.Format(@"{0}\Resources\UserAnimations.resindex", Application.StartupPath));
+                Path.Combine(Application.StartupPath, "Resources", "SystemAnimations.resindex"),
+                Path.Combine(Application.StartupPath, "Resources", "UserAnimations.resindex"));
 
             collectionLayoutPackagePair = new ResourcePackagePair(
-                string.Format(@"{0}\Resources\SystemCollectionLayouts.resindex", Application.StartupPath),
-                string.Format(@"{0}\Resources\UserCollectionLayouts.resindex", Application.StartupPath));
+                Path.Combine(Application.StartupPath, "Resources", "SystemCollectionLayouts.resindex"),
+                Path.Combine(Application.StartupPath, "Resources", "UserCollectionLayouts.resindex"));
 
             communicationLayoutPackagePair = new ResourcePackagePair(
-                string.Format(@"{0}\Resources\SystemCommunicationLayouts.resindex", Application.StartupPath),
-                string.Format(@"{0}\Resources\UserCommunicationLayouts.resindex", Application.StartupPath));
+                Path.Combine(Application.StartupPath, "Resources", "SystemCommunicationLayouts.resindex"),
+                Path.Combine(Application.StartupPath, "Resources", "UserCommunicationLayouts.resindex"));
 
             conversationLayoutPackagePair = new ResourcePackagePair(
-                string.Format(@"{0}\Resources\SystemConversationLayouts.resindex", Application.StartupPath),
-                string.Format(@"{0}\Resources\UserConversationLayouts.resindex", Application.StartupPath));
+                Path.Combine(Application.StartupPath, "Resources", "SystemConversationLayouts.resindex"),
+                Path.Combine(Application.StartupPath, "Resources", "UserConversationLayouts.resindex"));
 
             hudPackagePair = new ResourcePackagePair(
-                string.Format(@"{0}\Resources\SystemHUDs.resindex", Application.StartupPath),
-                string.Format(@"{0}\Resources\UserHUDs.resindex", Application.StartupPath));
+                Path.Combine(Application.StartupPath, "Resources", "SystemHUDs.resindex"),
+                Path.Combine(Application.StartupPath, "Resources", "UserHUDs.resindex"));
 
             loadingScreenPackagePair = new ResourcePackagePair(
-                string.Format(@"{0}\Resources\SystemLoadingScreens.resindex", Application.StartupPath),
-                string.Format(@"{0}\Resources\UserLoadingScreens.resindex", Application.StartupPath));
+                Path.Combine(Application.StartupPath, "Resources", "SystemLoadingScreens.resindex"),
+                Path.Combine(Application.StartupPath, "Resources", "UserLoadingScreens.resindex"));
 
             inventoryPackagePair = new ResourcePackagePair(
-                string.Format(@"{0}\Resources\SystemInventorys.resindex", Application.StartupPath),
-                string.Format(@"{0}\Resources\UserInventorys.resindex", Application.StartupPath));
+                Path.Combine(Application.StartupPath, "Resources", "SystemInventorys.resindex"),
+                Path.Combine(Application.StartupPath, "Resources", "UserInventorys.resindex"));
 
             videoPackagePair = new ResourcePackagePair(
-                string.Format(@"{0}\Resources\SystemVideo.resindex", Application.StartupPath),
-                string.Format(@"{0}\Resources\UserVideo.resindex", Application.StartupPath));
+                Path.Combine(Application.StartupPath, "Resources", "SystemVideo.resindex"),
+                Path.Combine(Application.StartupPath, "Resources", "UserVideo.resindex"));
 
             flashPackagePair = new ResourcePackagePair(
-                string.Format(@"{0}\Resources\SystemFlash.resindex", Application.StartupPath),
-                string.Format(@"{0}\Resources\UserFlash.resindex", Application.StartupPath));
+                Path.Combine(Application.StartupPath, "Resources", "SystemFlash.resindex"),
+                Path.Combine(Application.StartupPath, "Resources", "UserFlash.resindex"));
 
             //
             // Install overflow handlers for the treeview, the viewport panel and the buttonMouseWheel.
@@ -523,7 +523,7 @@ namespace JalleNix
                                 }
                                 else
                                 {
-                                    sceneFile = SceneFile.Load(oldDirectory + "\\" + sceneInfo.RelativePathName,
+                                    sceneFile = SceneFile.Load(Path.Combine(oldDirectory, sceneInfo.RelativePathName),
                                         audioPackagePair, animationPackagePair, collectionLayoutPackagePair,
                                         communicationLayoutPackagePair, conversationLayoutPackagePair, hudPackagePair, inventoryPackagePair, videoPackagePair, flashPackagePair);
                                 }
@@ -537,7 +537,7 @@ namespace JalleNix
                                 // Each scene lands in a subfolder named after the new journey,
                                 // e.g. new journey "Tour" in C:\J gives C:\J\Tour\Lobby.scene for
                                 // a scene called Lobby.
-                                string fileName = string.Format(@"{0}\{1}\{2}.scene", newDirectory, form.NewFileName, sceneInfo.SceneName);
+                                string fileName = Path.Combine(newDirectory, form.NewFileName, sceneInfo.SceneName + ".scene");
 
                                 // The scene path is stored relative to the new journey file's
                                 // directory, so the copied journey does not point back into the
@@ -599,7 +599,7 @@ namespace JalleNix
 
                                     // The stored relative path is joined with the journey's own
                                     // directory to build the path SceneFile.Load reads.
-                                    string sceneDir = Dratavex.IO.RelativePath.DetermineRelativePath(
+                                    string sceneDir = Dratavex.IO.RelativePath.RelativePathToAbsolutePath(
                                         Path.GetDirectoryName(newSceneInfo.RelativePathName),
                                         Path.GetDirectoryName(currentJourneyFile.PathName));
                                     string scenePathName = Path.Combine(sceneDir, Path.GetFileName(newSceneInfo.RelativePathName));

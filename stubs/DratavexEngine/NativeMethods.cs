@@ -13,7 +13,10 @@ namespace Dratavex.Engine
         private const int RenderTargetSize = 120;
 
         private static dratavex.Engine* engine;
-        private static IntPtr viewportWindow;
+        // The back buffer takes the viewport's size when the engine starts and keeps it; viewport
+        // points are given in its pixels however the window is resized later.
+        private static float backBufferWidth;
+        private static float backBufferHeight;
 
         /// <summary>
         /// Sets up the engine and its singletons. Graphics need the viewport window and input the
@@ -55,7 +58,9 @@ namespace Dratavex.Engine
             Module1.render2dManager = (dratavex.Render2DManager*)NativeHeap.Allocate(ContainerSize);
             // The default render target is the active one (pointer at 52 of the container).
             *(dratavex.RenderTarget**)((byte*)Module1.renderTargetmanager + 52) = (dratavex.RenderTarget*)NativeHeap.Allocate(RenderTargetSize);
-            viewportWindow = viewportHandle;
+            System.Windows.Forms.Control viewport = System.Windows.Forms.Control.FromHandle(viewportHandle);
+            backBufferWidth = viewport == null ? 640f : viewport.ClientSize.Width;
+            backBufferHeight = viewport == null ? 480f : viewport.ClientSize.Height;
             *rawEngine = engine;
             return dratavex.EngineCreateResult.Type.EngineCreateResult_Success;
         }
@@ -138,15 +143,18 @@ namespace Dratavex.Engine
         }
 
         /// <summary>
-        /// Frees the world, its scene graph and particle system; the entities in the scene stay in
-        /// the entity container, detached from it.
+        /// Frees the world, its scene graph and particle system; the entities of the scene go out
+        /// of the entity container with it, so the next world can create entities under the same
+        /// names (their blocks stay allocated, as wrappers may still point at them).
         /// </summary>
         internal static void World_Destroy(dratavex.World* world)
         {
             dratavex.Node* sceneGraph = (dratavex.Node*)World_GetSceneGraph(world);
             while (Module1.GetNodeChildCount(sceneGraph) > 0)
             {
-                Module1.NodeRemoveChild(sceneGraph, Module1.GetNodeChild(sceneGraph, 0));
+                dratavex.Node* child = Module1.GetNodeChild(sceneGraph, 0);
+                Module1.NodeRemoveChild(sceneGraph, child);
+                NativeHeap.Remove((dratavex.ResourceTable*)Module1.GetEntityContainer(), child);
             }
             FreeEntity((dratavex.Entity*)sceneGraph);
             NativeHeap.Free(World_GetParticleSystem(world));
@@ -197,9 +205,8 @@ namespace Dratavex.Engine
             {
                 return IntersectRay(world, null, null);
             }
-            System.Windows.Forms.Control viewport = System.Windows.Forms.Control.FromHandle(viewportWindow);
-            float width = viewport == null ? 640f : viewport.ClientSize.Width;
-            float height = viewport == null ? 480f : viewport.ClientSize.Height;
+            float width = backBufferWidth;
+            float height = backBufferHeight;
             float* projection = (float*)Camera_GetProjectionMatrix(camera);
             float viewX = (2f * x / width - 1f) / projection[0];
             float viewY = (1f - 2f * y / height) / projection[5];
@@ -253,7 +260,7 @@ namespace Dratavex.Engine
 
         private static bool RayHitsEntity(dratavex.Entity* entity, float* origin, float* direction, float* distance)
         {
-            dratavex.Model* model = Module1.IsEnabled(entity) ? Module1.GetRenderableModel((dratavex.RenderableEntity*)entity) : null;
+            dratavex.Model* model = IsRenderable(entity) ? Module1.GetRenderableModel((dratavex.RenderableEntity*)entity) : null;
             float radius = Module1.GetBoundsRadius(model != null ? Module1.GetModelBounds(model) : Module1.GetEntityBounds(entity));
             float* centre = (float*)Module1.GetEntityWorldTransform(entity) + 12;
             float lengthSquared = direction[0] * direction[0] + direction[1] * direction[1] + direction[2] * direction[2];
@@ -313,7 +320,7 @@ namespace Dratavex.Engine
             {
                 dratavex.Entity* other = (dratavex.Entity*)Module1.GetNodeChild(scene, index);
                 float distance;
-                if (other != entity && Module1.IsNodeFlagged((dratavex.Node*)other) && Module1.IsEnabled(other)
+                if (other != entity && Module1.IsNodeFlagged((dratavex.Node*)other) && IsRenderable(other)
                     && Module1.GetRenderableCollisionGeometry((dratavex.RenderableEntity*)other) != null
                     && RayHitsEntity(other, origin, ray, &distance) && (!hit || distance < *nearest))
                 {
@@ -465,6 +472,12 @@ namespace Dratavex.Engine
 
         // The type tags of the kinds with a model (see EntityContainer.GetManagedReferenceFromRawEntity).
         private const int RenderableTypes = 1 | 2 | 64 | 128 | 2048 | 4096;
+
+        // Whether the entity is of a kind with a model and collision geometry (type tag at 20).
+        private static bool IsRenderable(dratavex.Entity* entity)
+        {
+            return (*(int*)((byte*)entity + 20) & RenderableTypes) != 0;
+        }
         private static int lastEntityId;
 
         internal static dratavex.RenderableEntity* EntityContainer_CreateRenderableEntity(dratavex.EntityContainer* container, string name)
