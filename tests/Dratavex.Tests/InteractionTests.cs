@@ -209,8 +209,8 @@ namespace Dratavex.Tests
             }
         }
 
-        // Import: browse to another journey, pick its scene, import all; a name already in use is
-        // renamed on the way and the texts are copied into the current scene.
+        // Import: browse to another journey, pick its scene and the locale to take, import all; a
+        // name already in use is renamed on the way and the texts are copied into the current scene.
         [Fact]
         public void ImportBringsInteractionsAndTheirTextsFromAnotherScene()
         {
@@ -220,6 +220,11 @@ namespace Dratavex.Tests
             string sourceDir = Path.Combine(dir, "Source");
             Directory.CreateDirectory(sourceDir);
             LearningJourneyFile sourceJourney = NewJourneyWithBranch(sourceDir, out source, out sourceManager);
+            Guid french = Guid.NewGuid();
+            sourceJourney.Locales.Add(french, new LocaleInfo("French", "Prendre", "Partir"));
+            BranchInteractionData sourceBranch = (BranchInteractionData)source.InteractionData["Branch1"];
+            source.LocalisedStringTable.SetLocaleString(sourceBranch.ItemData[0].TextGuid, french, "A gauche");
+            source.LocalisedStringTable.SetLocaleString(sourceBranch.ItemData[1].TextGuid, french, "A droite");
             source.Save(source.PathName);
             sourceJourney.SceneFileInfo.Add(new SceneInfo("Scene1.scene", "Scene1", Guid.NewGuid()));
             sourceJourney.Save(sourceJourney.PathName);
@@ -241,6 +246,13 @@ namespace Dratavex.Tests
                         if (dialog is SceneSelectionForm)
                         {
                             Field<ListBox>(dialog, "listBoxScenes").SelectedIndex = 0;
+                            Ok(dialog);
+                        }
+                        else if (dialog is InteractionImportLocaleSelectionForm)
+                        {
+                            // The source journey has two locales: its French texts are taken.
+                            ComboBox theirs = Field<ComboBox>(dialog, "comboBoxImportLocales");
+                            theirs.SelectedItem = theirs.Items.Cast<object>().First(l => l.ToString() == "French");
                             Ok(dialog);
                         }
                         else if (dialog is RenameForm)
@@ -271,7 +283,7 @@ namespace Dratavex.Tests
                 }
 
                 BranchInteractionData imported = (BranchInteractionData)manager.GetInteraction("Crossroads");
-                Assert.Equal(new[] { "Go left", "Go right" }, imported.ItemData.Select(i => scene.LocalisedStringTable.GetLocaleString(i.TextGuid, journey.CurrentLocaleGuid)));
+                Assert.Equal(new[] { "A gauche", "A droite" }, imported.ItemData.Select(i => scene.LocalisedStringTable.GetLocaleString(i.TextGuid, journey.CurrentLocaleGuid)));
             }
             finally
             {
