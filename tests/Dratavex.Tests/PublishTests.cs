@@ -237,6 +237,31 @@ namespace Dratavex.Tests
             }
         }
 
+        // Job 2 with SCORM: the internet page wraps a GetLMSValue() that reads each node's data
+        // item into "variable-value" pairs, between the page templates the program ships.
+        [Fact]
+        public void ScormPageReadsEachDataItemIntoNamedPairs()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            CopyTree(Path.Combine(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/'), "AuthoringToolData"), Path.Combine(Application.StartupPath, "AuthoringToolData"));
+            LogicDatabase logic = new LogicDatabase(new InteractionManager(), new NodeColourManager(), LogicData.Context.RootLogic);
+            foreach (string[] pair in new[] { new[] { "Score", "cmi.core.score.raw" }, new[] { "Place", "cmi.core.lesson_location" } })
+            {
+                GetScormDataNode node = new GetScormDataNode(logic, Point.Empty, "Get" + pair[0]);
+                node.Properties.OfType<VariableProperty>().Single().VariableName = pair[0];
+                node.Properties.OfType<TextProperty>().Single().Text = pair[1];
+                logic.AddNode(node);
+            }
+
+            GenericHTMLWithScormPublisher.CreateHTMFile(dir, logic);
+
+            string page = File.ReadAllText(Path.Combine(dir, "generic.htm"));
+            Assert.StartsWith(File.ReadAllText(Path.Combine(Application.StartupPath, "AuthoringToolData", "FilesForExport", "PreLogic.txt")), page);
+            Assert.EndsWith(File.ReadAllText(Path.Combine(Application.StartupPath, "AuthoringToolData", "FilesForExport", "PostLogic.txt")), page);
+            Assert.Contains("result = result + \"Score-\";\n\t\n\tvalue = doLMSGetValue(\"cmi.core.score.raw\");", page);
+            Assert.Contains("result = result + \",Place-\";", page);
+        }
+
         // Job 3: a PNG texture goes to PVR through the converters beside the program (PNGToRAWi,
         // then RAWiToPVR); the intermediate RAWi file is removed.
         [Fact]
