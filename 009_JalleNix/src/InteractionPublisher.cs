@@ -149,7 +149,7 @@ namespace JalleNix
 			string layoutName = Path.GetFileNameWithoutExtension(collectionLayoutName);
 			// The collect-object interaction is always written first, before any per-node
 			// interactions.
-			PublishCollectableObjectInteraction( writer, layoutName, journeyFile.CurrentLocale, sceneFile, localeGuid, stringTable, fontHandler, layoutData );
+			PublishCollectableObjectInteraction( writer, layoutName, journeyFile.Locales[localeGuid], sceneFile, localeGuid, stringTable, fontHandler, layoutData );
 
 			// publish all the interactions from their associated nodes
 			writer.WriteLine("//*** start of per node interactions ***");
