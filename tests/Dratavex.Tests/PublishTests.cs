@@ -222,6 +222,14 @@ namespace Dratavex.Tests
                 Assert.Contains("Strings/PubTrip/PubHallStringBank.txt", packed);
                 Assert.Equal("host", File.ReadAllText(Path.Combine(standalone, "ThinkingWorldsPlayer.exe")));
 
+                // Another locale is published with its own collect and leave texts.
+                Guid french = Guid.NewGuid();
+                journey.Locales.Add(french, new LocaleInfo("French", "Prendre", "Partir"));
+                Assert.Empty(ClosingMessageBoxes(() => ScenePublisher.PublishSceneFile(ScenePublisher.PublishContext.Export, JourneyExporter.Platform.Standalone,
+                    french, info, scene, journey.Name, journey, interactions, new DependencyCollection(false), new FontHandler(journey.Name), report.As<Dratavex.Error.IReport>(),
+                    new Recorder(typeof(Dratavex.Progress.IProgressReport)).As<Dratavex.Progress.IProgressReport>())));
+                Assert.Contains("\"Prendre\"", Published("Strings", "PubHallStringBank.txt").Replace("\0", ""));
+
                 // Clean up works on the folders of the current directory, the program's own.
                 Environment.CurrentDirectory = Application.StartupPath;
                 typeof(MainForm).GetMethod("OnCleanUpPublish", Any).Invoke(MainForm.TheMainForm, new object[] { null, EventArgs.Empty });
