@@ -154,15 +154,16 @@ namespace Dratavex.Tests
             return File.ReadAllText(Path.Combine(Application.StartupPath, folder, "PubTrip", file));
         }
 
-        // Job 1 (publish a scene), then job 2 (export it for iOS: its textures are converted to PVR
-        // by the DDSToPVR converter and packed), then cleaning up the published output.
+        // Job 1 (publish a scene, then for another locale), job 2 (export it for iOS, where its
+        // textures go through the DDSToPVR converter, and standalone), then cleaning up.
         [Fact]
-        public void PublishedSceneIsExportedForIOSAndCleanedUp()
+        public void PublishedSceneIsExportedPerPlatformAndCleanedUp()
         {
             string dir = TestPaths.NewTempDirectory();
             LearningJourneyFile journey = new LearningJourneyFile(Path.Combine(dir, "PubTrip.journey"), Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty);
             string cwd = Environment.CurrentDirectory;
             uint quality = JalleNix.Properties.Settings.Default.LastExportQualityLevel;
+            string player = Path.Combine(Application.StartupPath, "AuthoringToolData", "Binaries", "ThinkingWorldsPlayer.exe");
             Dratavex.Utils.LogFile.CreateLog(Path.Combine(dir, "ToolLog.txt"));
             try
             {
@@ -211,7 +212,6 @@ namespace Dratavex.Tests
 
                 // The standalone export packs the DDS textures themselves and copies the installed
                 // game player (a host program, stood for here by a placeholder file) beside them.
-                string player = Path.Combine(Application.StartupPath, "AuthoringToolData", "Binaries", "ThinkingWorldsPlayer.exe");
                 Directory.CreateDirectory(Path.GetDirectoryName(player));
                 File.WriteAllText(player, "host");
                 string standalone = Path.Combine(dir, "standalone");
@@ -241,6 +241,7 @@ namespace Dratavex.Tests
             {
                 Environment.CurrentDirectory = cwd;
                 JalleNix.Properties.Settings.Default.LastExportQualityLevel = quality;
+                File.Delete(player);
                 Uninstall();
             }
         }
