@@ -157,15 +157,16 @@ namespace Dratavex.Tests
             return File.ReadAllText(Path.Combine(Application.StartupPath, folder, "PubTrip", file));
         }
 
-        // Job 1 (publish a scene), then job 2 (export it for iOS: its textures are converted to PVR
-        // by the DDSToPVR converter and packed), then cleaning up the published output.
+        // Job 1 (publish a scene, then for another locale), job 2 (export it for iOS, where its
+        // textures go through the DDSToPVR converter, and standalone), then cleaning up.
         [Fact]
-        public void PublishedSceneIsExportedForIOSAndCleanedUp()
+        public void PublishedSceneIsExportedPerPlatformAndCleanedUp()
         {
             string dir = TestPaths.NewTempDirectory();
             LearningJourneyFile journey = new LearningJourneyFile(Path.Combine(dir, "PubTrip.journey"), Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty);
             string cwd = Environment.CurrentDirectory;
             uint quality = JalleNix.Properties.Settings.Default.LastExportQualityLevel;
+            string player = Path.Combine(Application.StartupPath, "AuthoringToolData", "Binaries", "ThinkingWorldsPlayer.exe");
             Dratavex.Utils.LogFile.CreateLog(Path.Combine(dir, "ToolLog.txt"));
             try
             {
@@ -214,7 +215,6 @@ namespace Dratavex.Tests
 
                 // The standalone export packs the DDS textures themselves and copies the installed
                 // game player (a host program, stood for here by a placeholder file) beside them.
-                string player = Path.Combine(Application.StartupPath, "AuthoringToolData", "Binaries", "ThinkingWorldsPlayer.exe");
                 Directory.CreateDirectory(Path.GetDirectoryName(player));
                 File.WriteAllText(player, "host");
                 string standalone = Path.Combine(dir, "standalone");
@@ -224,6 +224,14 @@ namespace Dratavex.Tests
                 Assert.Contains("Textures/Common/DialogBoxes/ButtonBackground2.dds", packed);
                 Assert.Contains("Strings/PubTrip/PubHallStringBank.txt", packed);
                 Assert.Equal("host", File.ReadAllText(Path.Combine(standalone, "ThinkingWorldsPlayer.exe")));
+
+                // Another locale is published with its own collect and leave texts.
+                Guid french = Guid.NewGuid();
+                journey.Locales.Add(french, new LocaleInfo("French", "Prendre", "Partir"));
+                Assert.Empty(ClosingMessageBoxes(() => ScenePublisher.PublishSceneFile(ScenePublisher.PublishContext.Export, JourneyExporter.Platform.Standalone,
+                    french, info, scene, journey.Name, journey, interactions, new DependencyCollection(false), new FontHandler(journey.Name), report.As<Dratavex.Error.IReport>(),
+                    new Recorder(typeof(Dratavex.Progress.IProgressReport)).As<Dratavex.Progress.IProgressReport>())));
+                Assert.Contains("\"Prendre\"", Published("Strings", "PubHallStringBank.txt").Replace("\0", ""));
 
                 // Clean up works on the folders of the current directory, the program's own.
                 Environment.CurrentDirectory = Application.StartupPath;
@@ -236,8 +244,34 @@ namespace Dratavex.Tests
             {
                 Environment.CurrentDirectory = cwd;
                 JalleNix.Properties.Settings.Default.LastExportQualityLevel = quality;
+                File.Delete(player);
                 Uninstall();
             }
+        }
+
+        // Job 2 with SCORM: the internet page wraps a GetLMSValue() that reads each node's data
+        // item into "variable-value" pairs, between the page templates the program ships.
+        [Fact]
+        public void ScormPageReadsEachDataItemIntoNamedPairs()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            CopyTree(Path.Combine(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/'), "AuthoringToolData"), Path.Combine(Application.StartupPath, "AuthoringToolData"));
+            LogicDatabase logic = new LogicDatabase(new InteractionManager(), new NodeColourManager(), LogicData.Context.RootLogic);
+            foreach (string[] pair in new[] { new[] { "Score", "cmi.core.score.raw" }, new[] { "Place", "cmi.core.lesson_location" } })
+            {
+                GetScormDataNode node = new GetScormDataNode(logic, Point.Empty, "Get" + pair[0]);
+                node.Properties.OfType<VariableProperty>().Single().VariableName = pair[0];
+                node.Properties.OfType<TextProperty>().Single().Text = pair[1];
+                logic.AddNode(node);
+            }
+
+            GenericHTMLWithScormPublisher.CreateHTMFile(dir, logic);
+
+            string page = File.ReadAllText(Path.Combine(dir, "generic.htm"));
+            Assert.StartsWith(File.ReadAllText(Path.Combine(Application.StartupPath, "AuthoringToolData", "FilesForExport", "PreLogic.txt")), page);
+            Assert.EndsWith(File.ReadAllText(Path.Combine(Application.StartupPath, "AuthoringToolData", "FilesForExport", "PostLogic.txt")), page);
+            Assert.Contains("result = result + \"Score-\";\n\t\n\tvalue = doLMSGetValue(\"cmi.core.score.raw\");", page);
+            Assert.Contains("result = result + \",Place-\";", page);
         }
 
         // Job 3: a PNG texture goes to PVR through the converters beside the program (PNGToRAWi,
