@@ -9,4 +9,10 @@ if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null; then
 fi
 dotnet build Games.sln -nologo
 export MONO_IOMAP=all
-xvfb-run -a mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe tests/Dratavex.Tests/bin/Debug/net48/Dratavex.Tests.dll -parallel none
+# One process a test class: Mono's X11 layer keeps state (the text caret) across forms, and a form
+# disposed in one class has crashed it while another class painted.
+failed=0
+for class in $(grep -ho "public class [A-Za-z]*Tests\b" tests/Dratavex.Tests/*.cs | awk '{print $3}'); do
+    xvfb-run -a mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe tests/Dratavex.Tests/bin/Debug/net48/Dratavex.Tests.dll -parallel none -class "Dratavex.Tests.$class" || failed=1
+done
+exit $failed

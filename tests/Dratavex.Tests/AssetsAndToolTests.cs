@@ -201,6 +201,8 @@ namespace Dratavex.Tests
             string lastDirectory = JalleNix.Properties.Settings.Default.LastAssetDirectory;
             AssetManager assets = new AssetManager();
             string imported = "";
+            // The main window's start loads the assets, which makes their folders.
+            Directory.CreateDirectory(Path.Combine(Application.StartupPath, "Objects"));
             MainForm.CurrentSceneFile.IsDirty = false;
             try
             {

@@ -35,6 +35,8 @@ namespace Dratavex.Tests
         // journey, scene, interactions and logic it would have open.
         static MainForm NewMainForm(LearningJourneyFile journey, SceneFile scene, InteractionManager manager)
         {
+            // The install beside the program holds the common art the build ships.
+            TestPaths.CopyTree(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Textures"), Path.Combine(Application.StartupPath, "Textures"));
             MainForm mainForm = (MainForm)FormatterServices.GetUninitializedObject(typeof(MainForm));
             GC.SuppressFinalize(mainForm);
             typeof(MainForm).GetField("theMainForm", Any).SetValue(null, mainForm);

@@ -42,16 +42,6 @@ namespace Dratavex.Tests
             "conversationLayoutPackagePair", "hudPackagePair", "loadingScreenPackagePair", "inventoryPackagePair", "videoPackagePair", "flashPackagePair" };
         static readonly string[] PackageNames = { "Audio", "Animations", "CollectionLayouts", "CommunicationLayouts", "ConversationLayouts", "HUDs", "LoadingScreens", "Inventorys", "Video", "Flash" };
 
-        static void CopyTree(string from, string to)
-        {
-            foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
-            {
-                string target = Path.Combine(to, file.Substring(from.Length + 1));
-                Directory.CreateDirectory(Path.GetDirectoryName(target));
-                File.Copy(file, target, true);
-            }
-        }
-
         static byte[] Png()
         {
             using (Bitmap bitmap = new Bitmap(8, 8))
@@ -68,7 +58,7 @@ namespace Dratavex.Tests
         static Recorder Install(string dir, LearningJourneyFile journey)
         {
             string root = Application.StartupPath, shipped = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
-            foreach (string folder in new[] { "Resources", "AuthoringToolData", "Textures" }) CopyTree(Path.Combine(shipped, folder), Path.Combine(root, folder));
+            foreach (string folder in new[] { "Resources", "AuthoringToolData", "Textures" }) TestPaths.CopyTree(Path.Combine(shipped, folder), Path.Combine(root, folder));
             File.Copy(Path.Combine(shipped, "config.cfg"), Path.Combine(root, "config.cfg"), true);
             foreach (string folder in new[] { "CScripts/Common", "SceneGraphs/Common", "Particles/Common", "Fonts", "Shaders/DX", "Shaders/GL", "Environments", "Characters", "Objects" })
                 Directory.CreateDirectory(Path.Combine(root, folder));
@@ -255,7 +245,7 @@ namespace Dratavex.Tests
         public void ScormPageReadsEachDataItemIntoNamedPairs()
         {
             string dir = TestPaths.NewTempDirectory();
-            CopyTree(Path.Combine(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/'), "AuthoringToolData"), Path.Combine(Application.StartupPath, "AuthoringToolData"));
+            TestPaths.CopyTree(Path.Combine(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/'), "AuthoringToolData"), Path.Combine(Application.StartupPath, "AuthoringToolData"));
             LogicDatabase logic = new LogicDatabase(new InteractionManager(), new NodeColourManager(), LogicData.Context.RootLogic);
             foreach (string[] pair in new[] { new[] { "Score", "cmi.core.score.raw" }, new[] { "Place", "cmi.core.lesson_location" } })
             {
