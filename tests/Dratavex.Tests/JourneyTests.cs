@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Dratavex.IO;
@@ -20,6 +22,333 @@ namespace Dratavex.Tests
         static LearningJourneyFile NewJourney(string pathName)
         {
             return new LearningJourneyFile(pathName, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty);
+        }
+
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
+
+        // A journey "Trip" in dir with its scenes saved under dir/Trip, as the program lays them out.
+        static string MakeJourney(string dir, params string[] scenes)
+        {
+            // The environment and player the scenes use, compiled into the program folder.
+            string assets = TestPaths.NewTempDirectory();
+            foreach (string part in new[] { "g.geo", "m.model", "m.mtrl" }) File.WriteAllText(Path.Combine(assets, part), part);
+            Directory.CreateDirectory(Path.Combine(Application.StartupPath, "Environments"));
+            Directory.CreateDirectory(Path.Combine(Application.StartupPath, "Characters"));
+            new CompiledEnvironmentFile(Guid.Empty, "E", new List<string> { Path.Combine(assets, "m.model") }, new List<string>(), Path.Combine(assets, "g.geo"), "", new byte[0])
+                .Save(null, Path.Combine(Application.StartupPath, "Environments", "JourneyTestsE.compiledenvironment"));
+            new CompiledCharacterFile(Guid.Empty, "P", Path.Combine(assets, "m.model"), new List<string>(), Path.Combine(assets, "g.geo"), "", new byte[0], Path.Combine(assets, "m.mtrl"),
+                new Dictionary<CompiledCharacterFile.CharacterAnimation, string>(), 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1)
+                .Save(null, Path.Combine(Application.StartupPath, "Characters", "JourneyTestsP.compiledcharacter"));
+            LearningJourneyFile journey = NewJourney(Path.Combine(dir, "Trip.journey"));
+            Directory.CreateDirectory(Path.Combine(dir, "Trip"));
+            foreach (string name in scenes)
+            {
+                SceneFile scene = new SceneFile(journey.CurrentLocaleGuid, Path.Combine(dir, "Trip", name + ".scene"), "Environments/JourneyTestsE.compiledenvironment", "Characters/JourneyTestsP.compiledcharacter");
+                scene.Save(scene.PathName);
+                journey.SceneFileInfo.Add(new SceneInfo(Path.Combine("Trip", name + ".scene"), name, scene.SceneGuid));
+            }
+            journey.Save(journey.PathName);
+            return journey.PathName;
+        }
+
+        // Runs body on a main window created behind the licence check, as the program does after
+        // login, then releases its engine and puts back the statics and settings it changed.
+        static void WithMainForm(Action<MainForm> body)
+        {
+            JalleNix.Properties.Settings.Default.ShowGettingStartedWizard = false;
+            Dratavex.Utils.LogFile.CreateLog(Path.Combine(TestPaths.NewTempDirectory(), "ToolLog.txt"));
+            Directory.CreateDirectory(Path.Combine(Application.StartupPath, "ExampleJourneys"));
+            try
+            {
+                using (MainForm mainForm = new MainForm())
+                {
+                    mainForm.Show();
+                    Application.DoEvents();
+                    try { body(mainForm); }
+                    finally { ((IDisposable)typeof(MainForm).GetField("theEngine", Any).GetValue(mainForm)).Dispose(); }
+                }
+            }
+            finally
+            {
+                typeof(MainForm).GetField("currentJourneyFile", Any).SetValue(null, null);
+                typeof(MainForm).GetField("currentSceneFile", Any).SetValue(null, null);
+                JalleNix.Properties.Settings.Default.Reload();
+            }
+        }
+
+        // Runs run while answering the dialogs it opens: message boxes get reply, every other
+        // dialog the next action (an action clicks through Later, so nested dialogs get answered
+        // too); a PickFile action answers Mono's file dialog until it closes.
+        static void Answering(DialogResult reply, Action run, params Action<Form>[] dialogs)
+        {
+            Queue<Action<Form>> queue = new Queue<Action<Form>>(dialogs);
+            Form seen = null;
+            Exception failure = null;
+            using (Timer timer = new Timer())
+            {
+                timer.Interval = 50;
+                timer.Tick += delegate
+                {
+                    Form top;
+                    // The progress window lives on its own thread and may open or close meanwhile.
+                    try { top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && f.GetType().Name != "ProgressForm"); }
+                    catch (InvalidOperationException) { return; }
+                    // A dialog is answered on the tick after it is first seen, once it has settled.
+                    if (top == null || top != seen) { seen = top; return; }
+                    seen = null;
+                    string path;
+                    if (top.GetType().Name == "MessageBoxForm") top.DialogResult = reply;
+                    else if (queue.Count > 0 && picks.TryGetValue(queue.Peek(), out path) && top.GetType().Name == "DialogForm") Pick(top, path);
+                    else
+                    {
+                        if (queue.Count > 0 && picks.ContainsKey(queue.Peek())) queue.Dequeue();
+                        try { if (queue.Count > 0) queue.Dequeue()(top); else top.DialogResult = DialogResult.Cancel; }
+                        catch (Exception e) { failure = failure ?? e; top.DialogResult = DialogResult.Cancel; }
+                    }
+                };
+                timer.Start();
+                run();
+            }
+            if (failure != null) throw failure;
+            Assert.Empty(queue.Where(action => !picks.ContainsKey(action)));
+        }
+
+        static void Later(Form form, string button)
+        {
+            object control = form.GetType().GetField(button, Any).GetValue(form);
+            form.BeginInvoke((Action)delegate { ((IButtonControl)control).PerformClick(); });
+        }
+
+        static Dictionary<Action<Form>, string> picks = new Dictionary<Action<Form>, string>();
+
+        static Action<Form> PickFile(string path)
+        {
+            // Captures path, so each pick is a delegate of its own.
+            Action<Form> pick = delegate { path.ToString(); };
+            picks.Add(pick, path);
+            return pick;
+        }
+
+        // Mono's file dialog: the path goes into its file name box, then Open/Save.
+        static void Pick(Form dialog, string path)
+        {
+            List<Control> controls = new List<Control>();
+            Action<Control> walk = null;
+            walk = delegate(Control c) { foreach (Control child in c.Controls) { controls.Add(child); walk(child); } };
+            walk(dialog);
+            controls.First(c => c.GetType() == typeof(ComboBox) && !c.Text.Contains("(*.")).Text = path;
+            Button open = (Button)controls.First(c => c is Button && (c.Text == "Open" || c.Text == "Save"));
+            dialog.BeginInvoke((Action)open.PerformClick);
+        }
+
+        static List<string> SceneNames(LearningJourneyFile journey)
+        {
+            return journey.SceneFileInfo.Select(info => info.SceneName).ToList();
+        }
+
+        // Start page: the recent journeys and the install's example journeys are listed, Open
+        // Selected opens the chosen one into the explorer, and the recent menu opens another.
+        [Fact]
+        public void StartPageOpensARecentOrExampleJourney()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            string trip = MakeJourney(dir, "Hall", "Yard");
+            string example = Path.Combine(Application.StartupPath, "ExampleJourneys", "JourneyTestsExample.journey");
+            NewJourney(example).Save(example);
+            try
+            {
+                JalleNix.Properties.Settings.Default.LastOpenedJourneysList = new System.Collections.Specialized.StringCollection { trip, Path.Combine(dir, "Gone.journey") };
+                WithMainForm(delegate(MainForm mainForm)
+                {
+                    ListView recent = Field<ListView>(mainForm, "listViewRecentJourneys");
+                    List<string> listed = recent.Items.Cast<ListViewItem>().Select(item => (string)item.Tag).ToList();
+                    Assert.Contains(trip, listed);
+                    Assert.Contains(example, listed);
+                    Assert.DoesNotContain(Path.Combine(dir, "Gone.journey"), listed);
+
+                    recent.Items.Cast<ListViewItem>().First(item => (string)item.Tag == trip).Selected = true;
+                    Call(mainForm, "btnOpenSelected_Click", null, EventArgs.Empty);
+                    Assert.Equal(trip, MainForm.CurrentJourneyFile.PathName);
+                    TreeView explorer = Field<TreeView>(mainForm, "treeViewLJExplorer");
+                    Assert.Equal(new[] { "Hall", "Yard" }, explorer.Nodes[0].Nodes.Cast<TreeNode>().Select(node => node.Text));
+
+                    recent.SelectedItems.Clear();
+                    recent.Items.Cast<ListViewItem>().First(item => (string)item.Tag == example).Selected = true;
+                    Call(mainForm, "LoadRecentJourneyItem");
+                    Assert.Equal(example, MainForm.CurrentJourneyFile.PathName);
+
+                    ToolStripItem menuItem = Field<ToolStripMenuItem>(mainForm, "contextMRU").DropDownItems.Cast<ToolStripItem>().First(item => (string)item.Tag == trip);
+                    mainForm.OnMRUItemClick(menuItem, EventArgs.Empty);
+                    Assert.Equal(trip, MainForm.CurrentJourneyFile.PathName);
+                });
+            }
+            finally
+            {
+                File.Delete(example);
+            }
+        }
+
+        // Managing scenes from the explorer: clone beside the source, rename (a name already taken
+        // is refused, another one moves the file), move to top and bottom, and remove.
+        [Fact]
+        public void ScenesAreClonedRenamedMovedAndRemoved()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            string trip = MakeJourney(dir, "Hall", "Yard", "Zoo");
+            WithMainForm(delegate(MainForm mainForm)
+            {
+                Call(mainForm, "LoadJourney", trip);
+                LearningJourneyFile journey = MainForm.CurrentJourneyFile;
+                TreeView explorer = Field<TreeView>(mainForm, "treeViewLJExplorer");
+                Func<string, TreeNode> node = name => explorer.Nodes[0].Nodes.Cast<TreeNode>().First(n => n.Text.TrimStart('*') == name);
+
+                explorer.SelectedNode = node("Hall");
+                Answering(DialogResult.OK, () => Call(mainForm, "OnCloneScene", null, EventArgs.Empty));
+                Assert.Equal(Path.Combine("Trip", "Copy of Hall.scene"), journey.SceneFileInfo[3].RelativePathName);
+                Assert.True(File.Exists(Path.Combine(dir, "Trip", "Copy of Hall.scene")));
+
+                explorer.SelectedNode = node("Yard");
+                Answering(DialogResult.Yes, () => Call(mainForm, "OnRenameScene", null, EventArgs.Empty),
+                    dialog => { dialog.Controls.OfType<TextBox>().First().Text = "Zoo"; Later(dialog, "buttonOK"); },
+                    dialog => { Assert.True(File.Exists(Path.Combine(dir, "Trip", "Yard.scene"))); dialog.Controls.OfType<TextBox>().First().Text = "Garden"; Later(dialog, "buttonOK"); });
+                Assert.Equal(new[] { "Hall", "Garden", "Zoo", "Copy of Hall" }, SceneNames(journey));
+                Assert.True(File.Exists(Path.Combine(dir, "Trip", "Garden.scene")));
+
+                explorer.SelectedNode = node("Copy of Hall");
+                Call(mainForm, "OnMoveSceneToTop", null, EventArgs.Empty);
+                Assert.Equal(new[] { "Copy of Hall", "Hall", "Garden", "Zoo" }, SceneNames(journey));
+                Call(mainForm, "OnMoveSceneToBottom", null, EventArgs.Empty);
+                Assert.Equal(new[] { "Hall", "Garden", "Zoo", "Copy of Hall" }, SceneNames(journey));
+
+                explorer.SelectedNode = node("Hall");
+                Answering(DialogResult.Yes, () => Call(mainForm, "OnRemoveScene", null, EventArgs.Empty));
+                Assert.Equal(new[] { "Garden", "Zoo", "Copy of Hall" }, SceneNames(journey));
+                Assert.True(journey.IsDirty);
+            });
+        }
+
+        // Importing a scene from another journey: it is copied into this journey's scene folder
+        // with a new Guid; importing it again under a taken name asks for another name.
+        [Fact]
+        public void SceneIsImportedFromAnotherJourney()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            string other = MakeJourney(TestPaths.NewTempDirectory(), "Attic");
+            string trip = MakeJourney(dir, "Hall");
+            Action<Form> pickAttic = dialog => { Field<ListBox>(dialog, "listBoxScenes").SelectedIndex = 0; Later(dialog, "buttonOK"); };
+            WithMainForm(delegate(MainForm mainForm)
+            {
+                Call(mainForm, "LoadJourney", trip);
+                Answering(DialogResult.Yes, () => Assert.True(mainForm.ImportScene()), PickFile(other), pickAttic);
+                Answering(DialogResult.Yes, () => Assert.True(mainForm.ImportScene()), PickFile(other), pickAttic,
+                    dialog => { dialog.Controls.OfType<TextBox>().First().Text = "Attic2"; Later(dialog, "buttonOK"); });
+
+                LearningJourneyFile journey = MainForm.CurrentJourneyFile;
+                Assert.Equal(new[] { "Hall", "Attic", "Attic2" }, SceneNames(journey));
+                Assert.Equal(Path.Combine("Trip", "Attic2.scene"), journey.SceneFileInfo[2].RelativePathName);
+                SceneFile imported = SceneFile.Load(Path.Combine(dir, "Trip", "Attic.scene"), null, null, null, null, null, null, null, null, null);
+                Assert.Equal(journey.SceneFileInfo[1].SceneGuid, imported.SceneGuid);
+                Assert.NotEqual(journey.SceneFileInfo[2].SceneGuid, imported.SceneGuid);
+            });
+        }
+
+        // Closing with unsaved changes asks first (Cancel stays); Save As copies the journey and
+        // its scenes under the new name and opens the copy.
+        [Fact]
+        public void DirtyPromptAndSaveAsCopyTheJourney()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            string trip = MakeJourney(dir, "Hall", "Yard");
+            WithMainForm(delegate(MainForm mainForm)
+            {
+                Call(mainForm, "LoadJourney", trip);
+                mainForm.MarkCurrentJourneyDirty(true);
+                Answering(DialogResult.Cancel, () => Assert.False((bool)Call(mainForm, "CheckDirtyFilesAndContinue")));
+
+                Answering(DialogResult.No, () => Call(mainForm, "OnSaveAs", null, EventArgs.Empty),
+                    dialog => { Field<TextBox>(dialog, "textBoxLocation").Text = dir; Field<TextBox>(dialog, "textBoxName").Text = "Tour"; Later(dialog, "buttonOK"); });
+
+                LearningJourneyFile copy = MainForm.CurrentJourneyFile;
+                Assert.Equal(Path.Combine(dir, "Tour.journey"), copy.PathName);
+                Assert.Equal(new[] { "Hall", "Yard" }, SceneNames(copy));
+                Assert.True(File.Exists(Path.Combine(dir, "Tour", "Yard.scene")));
+                Assert.Equal(new[] { "Hall", "Yard" }, SceneNames(LearningJourneyFile.Load(trip, null, null, null, null, null, null)));
+            });
+        }
+
+        // Journey properties on a new journey: every tab fills, a locale added in the dialog and
+        // the theme kept are written back on OK and the journey is marked changed.
+        [Fact]
+        public void JourneyPropertiesAddALocaleToANewJourney()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            string trip = MakeJourney(dir, "Hall");
+            WithMainForm(delegate(MainForm mainForm)
+            {
+                Call(mainForm, "LoadJourney", trip);
+                LearningJourneyFile journey = MainForm.CurrentJourneyFile;
+                string layout = Path.Combine(dir, "Theme.layout");
+                File.WriteAllText(layout, "layout");
+                journey.SetCollectionLayoutGuid(MainForm.CollectionLayoutPackagePair.AddResource(layout), MainForm.CollectionLayoutPackagePair);
+                journey.SetCommunicationLayoutGuid(MainForm.CommunicationLayoutPackagePair.AddResource(layout), MainForm.CommunicationLayoutPackagePair);
+                journey.SetConversationLayoutGuid(MainForm.ConversationLayoutPackagePair.AddResource(layout), MainForm.ConversationLayoutPackagePair);
+                journey.SetHUDGuid(MainForm.HUDPackagePair.AddResource(layout), MainForm.HUDPackagePair);
+                journey.SetLoadingScreenGuid(MainForm.LoadingScreenPackagePair.AddResource(layout), MainForm.LoadingScreenPackagePair);
+                journey.SetInventoryGuid(MainForm.InventoryPackagePair.AddResource(layout), MainForm.InventoryPackagePair);
+                Guid hud = journey.HUDGuid;
+                journey.IsDirty = false;
+
+                Answering(DialogResult.OK, () => Call(mainForm, "OnJourneyProperties", null, EventArgs.Empty),
+                    dialog => { Field<TabControl>(dialog, "tabControl").SelectedIndex = 1; Later(dialog, "buttonAdd"); },
+                    dialog => { Field<TextBox>(dialog, "textBoxName").Text = "French"; Later(dialog, "buttonOK"); },
+                    dialog => Later(dialog, "buttonOK"));
+
+                Assert.Equal(new[] { "Default", "French" }, journey.Locales.Values.Select(locale => locale.LocaleName));
+                Assert.Equal(hud, journey.HUDGuid);
+                Assert.Equal(CScriptKeyboard.KeyboardKey.W, journey.ConfigSettings.PlayerForwardKey);
+                Assert.True(journey.IsDirty);
+            });
+        }
+
+        // Opening a scene checks it first: a scene whose environment is missing is not opened and,
+        // when the repair is declined, the broken file is reported; a variable whose name starts
+        // with a digit is offered for renaming before the scene opens.
+        [Fact]
+        public void EditingABrokenSceneChecksItFirst()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            string trip = MakeJourney(dir, "Broken", "BadVar");
+            string broken = Path.Combine(dir, "Trip", "Broken.scene");
+            SceneFile scene = SceneFile.Load(broken, null, null, null, null, null, null, null, null, null);
+            scene.EnvironmentData.EnvironmentFilePath = "Environments/JourneyTestsGone.compiledenvironment";
+            scene.Save(broken);
+            SceneFile badVar = SceneFile.Load(Path.Combine(dir, "Trip", "BadVar.scene"), null, null, null, null, null, null, null, null, null);
+            badVar.LogicVariables.Add(new LogicVariableData(LogicVariableData.ContextType.Scene, "1count", LogicVariableData.VariableType.WholeNumber));
+            badVar.Save(badVar.PathName);
+            WithMainForm(delegate(MainForm mainForm)
+            {
+                Call(mainForm, "LoadJourney", trip);
+                TreeView explorer = Field<TreeView>(mainForm, "treeViewLJExplorer");
+                Dratavex.Error.IReport report = (Dratavex.Error.IReport)typeof(MainForm).GetField("errorReport", Any).GetValue(null);
+                try
+                {
+                    explorer.SelectedNode = explorer.Nodes[0].Nodes[0];
+                    Answering(DialogResult.No, () => Call(mainForm, "btnEditScene_Click", null, EventArgs.Empty));
+                    Assert.True(report.HasErrors());
+                    Assert.Null(MainForm.CurrentSceneFile);
+                    report.Clear();
+
+                    explorer.SelectedNode = explorer.Nodes[0].Nodes[1];
+                    List<string> offered = new List<string>();
+                    Answering(DialogResult.Yes, () => Call(mainForm, "btnEditScene_Click", null, EventArgs.Empty),
+                        dialog => { TextBox name = dialog.Controls.OfType<TextBox>().First(); offered.Add(name.Text); name.Text = "count"; Later(dialog, "buttonOK"); });
+                    Assert.Equal(new[] { "1count" }, offered);
+                }
+                finally
+                {
+                    report.Clear();
+                }
+            });
         }
 
         // File > New: the dialog offers the first free journey name and refuses one already on disk.
