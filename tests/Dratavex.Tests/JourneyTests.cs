@@ -189,7 +189,7 @@ namespace Dratavex.Tests
         }
 
         // Managing scenes from the explorer: clone beside the source, rename (a name already taken
-        // is refused, another one moves the file), move to top and bottom, and remove.
+        // is refused, another one moves the file), move up, down, to top and bottom, and remove.
         [Fact]
         public void ScenesAreClonedRenamedMovedAndRemoved()
         {
@@ -218,6 +218,11 @@ namespace Dratavex.Tests
                 Call(mainForm, "OnMoveSceneToTop", null, EventArgs.Empty);
                 Assert.Equal(new[] { "Copy of Hall", "Hall", "Garden", "Zoo" }, SceneNames(journey));
                 Call(mainForm, "OnMoveSceneToBottom", null, EventArgs.Empty);
+                Assert.Equal(new[] { "Hall", "Garden", "Zoo", "Copy of Hall" }, SceneNames(journey));
+                explorer.SelectedNode = node("Zoo");
+                Call(mainForm, "OnMoveSceneUp", null, EventArgs.Empty);
+                Assert.Equal(new[] { "Hall", "Zoo", "Garden", "Copy of Hall" }, SceneNames(journey));
+                Call(mainForm, "OnMoveSceneDown", null, EventArgs.Empty);
                 Assert.Equal(new[] { "Hall", "Garden", "Zoo", "Copy of Hall" }, SceneNames(journey));
 
                 explorer.SelectedNode = node("Hall");
