@@ -100,9 +100,7 @@ namespace Dratavex.Tests
             using (var form = new ImageModelBuilder.MainForm())
             {
                 form.Show();
-                var progress = Dratavex.Progress.ProgressTask.Start("Loading", 5);
-                form.GetType().GetMethod("SetImageData", Any).Invoke(form, new object[] { png, progress });
-                progress.End();
+                form.GetType().GetMethod("SetImageData", Any).Invoke(form, new object[] { png, new NoProgress() });
                 form.GetType().GetMethod("RefreshMain", Any).Invoke(form, null);
                 Field<TextBox>(form, "textBoxName").Text = "Quad " + Guid.NewGuid().ToString("N").Substring(0, 6);
                 Call(form, "buttonCreateModel_Click");

@@ -34,9 +34,7 @@ namespace Dratavex.Tests
             string png = Path.Combine(TestPaths.NewTempDirectory(), "image.png");
             using (Bitmap bitmap = new Bitmap(width, height))
                 bitmap.Save(png, System.Drawing.Imaging.ImageFormat.Png);
-            IProgressReport progress = ProgressTask.Start("Loading", 5);
-            Call(form, "SetImageData", png, progress);
-            progress.End();
+            Call(form, "SetImageData", png, new NoProgress());
             Call(form, "RefreshMain");
         }
 
