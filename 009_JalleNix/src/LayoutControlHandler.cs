@@ -26,6 +26,16 @@ namespace JalleNix
             this.clipboard = new List<LayoutControl>();
         }
 
+        /// <summary>
+        /// A stored image path is either below the program folder with a leading "\" or "/"
+        /// (the default layouts) or a full path (the layout controls store it so).
+        /// </summary>
+        private static string FromStartupPath(string pathName)
+        {
+            pathName += "";
+            return pathName.StartsWith(Application.StartupPath) ? pathName : System.IO.Path.Combine(Application.StartupPath, pathName.Replace('\\', '/').TrimStart('/'));
+        }
+
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         internal void AddControlToClipboard(LayoutControl control)
         {
@@ -576,8 +586,8 @@ namespace JalleNix
             control.Bounds = buttonFileData.Bounds;
             // No check for an empty stored path is made here. An empty value becomes the startup
             // folder path itself.
-            control.ImagePathName = Application.StartupPath + buttonFileData.ImagePathName;
-            control.HighlightedImagePathName = Application.StartupPath + buttonFileData.HighlightImagePathName;
+            control.ImagePathName = FromStartupPath(buttonFileData.ImagePathName);
+            control.HighlightedImagePathName = FromStartupPath(buttonFileData.HighlightImagePathName);
             control.StretchToFit = buttonFileData.StretchToFit;
 
             return control;
@@ -611,8 +621,8 @@ namespace JalleNix
             LayoutCheckBox control = new LayoutCheckBox(uid, controlName, mandatory);
 
             control.Bounds = checkBoxFileData.Bounds;
-            control.ImagePathName = Application.StartupPath + checkBoxFileData.ImagePathName;
-            control.CheckedImagePathName = Application.StartupPath + checkBoxFileData.CheckedImagePathName;
+            control.ImagePathName = FromStartupPath(checkBoxFileData.ImagePathName);
+            control.CheckedImagePathName = FromStartupPath(checkBoxFileData.CheckedImagePathName);
 
             return control;
         }
@@ -650,7 +660,7 @@ namespace JalleNix
             if (imageFileData.ImagePathName == "")
                 control.ImagePathName = "";
             else
-                control.ImagePathName = Application.StartupPath + imageFileData.ImagePathName;
+                control.ImagePathName = FromStartupPath(imageFileData.ImagePathName);
             // The file data names this value StretchImage, while the control names it
             // StretchToFit.
             control.StretchToFit = imageFileData.StretchImage;
@@ -689,7 +699,7 @@ namespace JalleNix
             if (imageFileData.ImagePathName == "")
                 control.ImagePathName = "";
             else
-                control.ImagePathName = Application.StartupPath + imageFileData.ImagePathName;
+                control.ImagePathName = FromStartupPath(imageFileData.ImagePathName);
             control.StretchToFit = imageFileData.StretchImage;
             // HUD variants also carry HideDuringInteraction over from the file data.
             control.HideDuringInteraction = imageFileData.HideDuringInteraction;
@@ -728,7 +738,7 @@ namespace JalleNix
             if (imageFileData.ImagePathName == "")
                 control.ImagePathName = "";
             else
-                control.ImagePathName = Application.StartupPath + imageFileData.ImagePathName;
+                control.ImagePathName = FromStartupPath(imageFileData.ImagePathName);
 
             return control;
         }
@@ -764,7 +774,7 @@ namespace JalleNix
             if (imageFileData.ImagePathName == "")
                 control.ImagePathName = "";
             else
-                control.ImagePathName = Application.StartupPath + imageFileData.ImagePathName;
+                control.ImagePathName = FromStartupPath(imageFileData.ImagePathName);
             control.HideDuringInteraction = imageFileData.HideDuringInteraction;
 
             return control;
@@ -801,11 +811,11 @@ namespace JalleNix
             if (imageFileData.ImagePathName == "")
                 control.ImagePathName = "";
             else
-                control.ImagePathName = Application.StartupPath + imageFileData.ImagePathName;
+                control.ImagePathName = FromStartupPath(imageFileData.ImagePathName);
             if (imageFileData.HighlightImagePathName == "")
                 control.HighlightImagePathName = "";
             else
-                control.HighlightImagePathName = Application.StartupPath + imageFileData.HighlightImagePathName;
+                control.HighlightImagePathName = FromStartupPath(imageFileData.HighlightImagePathName);
             // The size and texture-coordinate values are assigned by reference from the file data,
             // not copied element by element. A clone may therefore share these objects with its
             // source if they are reference types.
@@ -851,11 +861,11 @@ namespace JalleNix
             if (imageFileData.ImagePathName == "")
                 control.ImagePathName = "";
             else
-                control.ImagePathName = Application.StartupPath + imageFileData.ImagePathName;
+                control.ImagePathName = FromStartupPath(imageFileData.ImagePathName);
             if (imageFileData.HighlightImagePathName == "")
                 control.HighlightImagePathName = "";
             else
-                control.HighlightImagePathName = Application.StartupPath + imageFileData.HighlightImagePathName;
+                control.HighlightImagePathName = FromStartupPath(imageFileData.HighlightImagePathName);
             control.Widths = imageFileData.Widths;
             control.Heights = imageFileData.Heights;
             control.TextureCoords = imageFileData.TextureCoords;
@@ -1169,7 +1179,7 @@ namespace JalleNix
             if (labelItemFileData.ImagePathName == "")
                 control.ImagePathName = "";
             else
-                control.ImagePathName = Application.StartupPath + labelItemFileData.ImagePathName;
+                control.ImagePathName = FromStartupPath(labelItemFileData.ImagePathName);
             if (labelItemFileData.ValidSlotUIDs != null)
             {
                 // The new array's length comes from the control's own ValidSlotUIDs, not from the
@@ -1227,7 +1237,7 @@ namespace JalleNix
             if (labelSlotFileData.ImagePathName == "")
                 control.ImagePathName = "";
             else
-                control.ImagePathName = Application.StartupPath + labelSlotFileData.ImagePathName;
+                control.ImagePathName = FromStartupPath(labelSlotFileData.ImagePathName);
 
             control.Bounds = labelSlotFileData.Bounds;
 
@@ -1283,7 +1293,7 @@ namespace JalleNix
 
             // Progress bar image paths are always prefixed with StartupPath, with no special case
             // for an empty stored path.
-            control.ImagePathName = Application.StartupPath + fileData.ImagePathName;
+            control.ImagePathName = FromStartupPath(fileData.ImagePathName);
             control.Bounds = fileData.Bounds;
             control.Orientation = fileData.Orientation;
             // Minimum and Maximum are copied as stored. No ordering between them is enforced here.
@@ -1324,7 +1334,7 @@ namespace JalleNix
         {
             LayoutHudProgressBar control = new LayoutHudProgressBar(uid, controlName, mandatory);
 
-            control.ImagePathName = Application.StartupPath + fileData.ImagePathName;
+            control.ImagePathName = FromStartupPath(fileData.ImagePathName);
             control.Bounds = fileData.Bounds;
             control.Orientation = fileData.Orientation;
             control.Minimum = fileData.Minimum;
@@ -1367,8 +1377,8 @@ namespace JalleNix
 
             // The filled image comes from the file data's ImagePathName, and the empty image comes
             // from EmptyPathName.
-            control.FilledImagePathName = Application.StartupPath + fileData.ImagePathName;
-            control.EmptyImagePathName = Application.StartupPath + fileData.EmptyPathName;
+            control.FilledImagePathName = FromStartupPath(fileData.ImagePathName);
+            control.EmptyImagePathName = FromStartupPath(fileData.EmptyPathName);
             control.Bounds = fileData.Bounds;
 
             return control;
@@ -1403,8 +1413,8 @@ namespace JalleNix
         {
             LayoutHudBitmapProgressBar control = new LayoutHudBitmapProgressBar(uid, controlName, mandatory);
 
-            control.FilledImagePathName = Application.StartupPath + fileData.ImagePathName;
-            control.EmptyImagePathName = Application.StartupPath + fileData.EmptyPathName;
+            control.FilledImagePathName = FromStartupPath(fileData.ImagePathName);
+            control.EmptyImagePathName = FromStartupPath(fileData.EmptyPathName);
             control.Bounds = fileData.Bounds;
             control.HideDuringInteraction = fileData.HideDuringInteraction;
 

@@ -159,6 +159,39 @@ namespace Dratavex.Tests
             }
         }
 
+        // A Label starts from its default layout: the layout editor loads its art from below the
+        // program folder, and on closing the layout keeps the full paths of files that exist.
+        [Fact]
+        public void CreatedLabelLayoutLoadsItsDefaultArt()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            LearningJourneyFile journey = NewJourney(dir);
+            SceneFile scene = NewScene(journey, dir, "Scene1");
+            InteractionManager manager = new InteractionManager();
+            NewMainForm(journey, scene, manager);
+            try
+            {
+                Answer(form =>
+                {
+                    if (form is NewInteractionForm)
+                    {
+                        Field<ComboBox>(form, "comboBoxInteractions").SelectedItem = "Label";
+                        Ok(form);
+                    }
+                    else
+                        form.Close();
+                }, () => new InteractionHandler(manager).AddInteraction(journey, scene));
+
+                LayoutImageFileData background = (LayoutImageFileData)((LabelInteractionData)manager.GetInteraction("Label1")).LayoutData.LayoutControls[0];
+                Assert.Equal(Path.Combine(Application.StartupPath, "Textures", "Common", "Label", "WideBackground.dds"), background.ImagePathName);
+                Assert.True(File.Exists(background.ImagePathName));
+            }
+            finally
+            {
+                ResetMainForm();
+            }
+        }
+
         // Interaction editor: rename, clone under a free name (an existing one is refused) with
         // texts of its own, and remove with its texts.
         [Fact]
