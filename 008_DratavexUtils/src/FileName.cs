@@ -229,8 +229,8 @@ namespace Dratavex.Utils
                 // This is quite very slow, but I don't know if it will be slow enough to notice:
                 suffixName = count == 0 ? "" : count.ToString();
 
-                // Rebuilds the path with '\' whatever separator the input used.
-                string rfd = $"{suffixDirectory}\\{suffixNameWithoutExtension}{suffixName}{suffixExtension}";
+                // Rebuilds the path in the folder of the desired path.
+                string rfd = System.IO.Path.Combine(suffixDirectory, $"{suffixNameWithoutExtension}{suffixName}{suffixExtension}");
 
                 count++;
 

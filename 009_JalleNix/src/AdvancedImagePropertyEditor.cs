@@ -720,7 +720,7 @@ namespace JalleNix
                         }
 
                         // Get a new file name (to prevent collision / overwrite)
-                        string path2 = FileName.GetFreeFilePath(string.Format("{0}\\Textures\\{1}", Application.StartupPath, Path.GetFileName(path)));
+                        string path2 = FileName.GetFreeFilePath(Path.Combine(Application.StartupPath, "Textures", Path.GetFileName(path)));
 
                         // Copy the path file into the new destination path, using the new file name.
                         File.Copy(path, path2);
@@ -766,7 +766,7 @@ namespace JalleNix
                     }
 
                     // Get a new file name (to prevent collision / overwrite)
-                    string path2 = FileName.GetFreeFilePath(string.Format("{0}\\Textures\\{1}", Application.StartupPath, Path.GetFileName(path)));
+                    string path2 = FileName.GetFreeFilePath(Path.Combine(Application.StartupPath, "Textures", Path.GetFileName(path)));
 
                     // Copy the path file into the new destination path, using the new file name.
                     File.Copy(path, path2);

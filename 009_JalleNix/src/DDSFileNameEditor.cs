@@ -36,7 +36,7 @@ namespace JalleNix
                 // With no previous file, the dialog opens in the application's Textures folder.
                 if (openFileDialog.FileName.Length == 0)
                 {
-                    openFileDialog.InitialDirectory = Application.StartupPath + "\\Textures\\";
+                    openFileDialog.InitialDirectory = System.IO.Path.Combine(Application.StartupPath, "Textures");
                 }
 
                 if (openFileDialog.ShowDialog() == DialogResult.OK)

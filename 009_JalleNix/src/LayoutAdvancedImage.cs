@@ -215,7 +215,7 @@ namespace JalleNix
                     {
                         // The copy goes into the Textures folder under the program folder and
                         // keeps the source file's name.
-                        string newPath = FileName.GetFreeFilePath(string.Format("{0}\\Textures\\{1}", Application.StartupPath, Path.GetFileName(value)));
+                        string newPath = FileName.GetFreeFilePath(Path.Combine(Application.StartupPath, "Textures", Path.GetFileName(value)));
                         File.Copy(value, newPath);
                         value = newPath;
                     }

@@ -157,7 +157,7 @@ namespace JalleNix
 							// The copy goes into the Textures folder under the startup folder,
 							// with GetFreeFilePath choosing a name that does not clash with an
 							// existing file.
-							string destinationFile = FileName.GetFreeFilePath(string.Format("{0}\\Textures\\{1}", Application.StartupPath, System.IO.Path.GetFileName(value)));
+							string destinationFile = FileName.GetFreeFilePath(System.IO.Path.Combine(Application.StartupPath, "Textures", System.IO.Path.GetFileName(value)));
 							System.IO.File.Copy(value, destinationFile);
 							value = destinationFile;
 						}

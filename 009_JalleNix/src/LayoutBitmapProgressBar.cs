@@ -126,7 +126,7 @@ namespace JalleNix
                     {
                         // GetFreeFilePath picks an unused name so an existing texture with the
                         // same file name is not overwritten by File.Copy.
-                        string newPath = Dratavex.Utils.FileName.GetFreeFilePath(string.Format("{0}\\Textures\\{1}", Application.StartupPath, System.IO.Path.GetFileName(value)));
+                        string newPath = Dratavex.Utils.FileName.GetFreeFilePath(System.IO.Path.Combine(Application.StartupPath, "Textures", System.IO.Path.GetFileName(value)));
                         System.IO.File.Copy(value, newPath);
                         value = newPath;
                     }
@@ -195,7 +195,7 @@ namespace JalleNix
                     result = MessageBox.Show("Image path must be below root folder. Would you like to copy it there?", "Image path invalid", MessageBoxButtons.YesNo);
                     if (result == DialogResult.Yes)
                     {
-                        string newPath = Dratavex.Utils.FileName.GetFreeFilePath(string.Format("{0}\\Textures\\{1}", Application.StartupPath, System.IO.Path.GetFileName(value)));
+                        string newPath = Dratavex.Utils.FileName.GetFreeFilePath(System.IO.Path.Combine(Application.StartupPath, "Textures", System.IO.Path.GetFileName(value)));
                         System.IO.File.Copy(value, newPath);
                         value = newPath;
                     }

@@ -23,7 +23,7 @@ namespace JalleNix
             // A new button shows the common dialog-box button art, which every publish ships,
             // until an image is chosen for it.
             imagePathName = Path.Combine(Application.StartupPath, "Textures", "Common", "DialogBoxes", "ButtonBackground2.dds");
-            highlightedImagePathName = Application.StartupPath + "\\Textures\\Common\\DialogBoxes\\ButtonHighlightBackground2.dds";
+            highlightedImagePathName = Path.Combine(Application.StartupPath, "Textures", "Common", "DialogBoxes", "ButtonHighlightBackground2.dds");
             if (File.Exists(imagePathName))
                 image = Dratavex.Textures.ImageConverter.ConvertDDSToBitmap(imagePathName);
         }
@@ -106,7 +106,7 @@ namespace JalleNix
                     {
                         // A free name under Textures is chosen so an existing file of the same
                         // name is not overwritten.
-                        string newPathname = FileName.GetFreeFilePath(Application.StartupPath + "\\Textures\\" + Path.GetFileName(value));
+                        string newPathname = FileName.GetFreeFilePath(Path.Combine(Application.StartupPath, "Textures", Path.GetFileName(value)));
                         File.Copy(value, newPathname);
                         value = newPathname;
                     }

@@ -98,7 +98,7 @@ namespace JalleNix
                     if (dr == DialogResult.Yes)
                     {
                         // create the final path
-                        string newPath = Dratavex.Utils.FileName.GetFreeFilePath(Application.StartupPath + "\\Textures\\" + Path.GetFileName(value));
+                        string newPath = Dratavex.Utils.FileName.GetFreeFilePath(Path.Combine(Application.StartupPath, "Textures", Path.GetFileName(value)));
 
                         // copy the file
                         File.Copy(value, newPath);

@@ -153,7 +153,7 @@ namespace JalleNix
             background.Y = 0;
             background.Height = 768;
             background.Width = 1024;
-            background.ImagePathName = string.Format("{0}\\Textures\\Common\\DefaultLoadingScreen\\background.jpg", Application.StartupPath);
+            background.ImagePathName = System.IO.Path.Combine(Application.StartupPath, "Textures", "Common", "DefaultLoadingScreen", "background.jpg");
             // The defaults are appended to the editor's current list without clearing it first.
             // Any controls already present are saved into the file along with them.
             controls.Add((LayoutControl)background);
@@ -165,8 +165,8 @@ namespace JalleNix
             prog.Y = 665;
             prog.Height = 26;
             prog.Width = 600;
-            prog.EmptyImagePathName = string.Format("{0}\\Textures\\Common\\DefaultLoadingScreen\\progbar_filled.jpg", Environment.CurrentDirectory);
-            prog.FilledImagePathName = string.Format("{0}\\Textures\\Common\\DefaultLoadingScreen\\progbar_empty.jpg", Application.StartupPath);
+            prog.EmptyImagePathName = System.IO.Path.Combine(Environment.CurrentDirectory, "Textures", "Common", "DefaultLoadingScreen", "progbar_filled.jpg");
+            prog.FilledImagePathName = System.IO.Path.Combine(Application.StartupPath, "Textures", "Common", "DefaultLoadingScreen", "progbar_empty.jpg");
             controls.Add((LayoutControl)prog);
 
             LayoutTextBox loadingText = new LayoutTextBox(new Guid("517d1b17-86ac-4beb-9492-b64b94e0e600"), "Loading Text", true, "Loading");

@@ -99,7 +99,7 @@ namespace JalleNix
                     {
                         // GetFreeFilePath picks a name under Textures so an existing file of the
                         // same name is not overwritten by the copy.
-                        string newPath = FileName.GetFreeFilePath(System.Windows.Forms.Application.StartupPath + "\\Textures\\" + Path.GetFileName(value));
+                        string newPath = FileName.GetFreeFilePath(Path.Combine(System.Windows.Forms.Application.StartupPath, "Textures", Path.GetFileName(value)));
                         File.Copy(value, newPath);
                         value = newPath;
                     }

@@ -106,7 +106,7 @@ namespace JalleNix
                     {
                         // Copies go into the Textures folder under a free name, so an existing
                         // file there is never overwritten.
-                        string dest = FileName.GetFreeFilePath(Application.StartupPath + "\\Textures\\" + System.IO.Path.GetFileName(value));
+                        string dest = FileName.GetFreeFilePath(System.IO.Path.Combine(Application.StartupPath, "Textures", System.IO.Path.GetFileName(value)));
                         System.IO.File.Copy(value, dest);
                         value = dest;
                     }
@@ -158,7 +158,7 @@ namespace JalleNix
                     DialogResult result = MessageBox.Show("Image path must be below root folder. Would you like to copy it there?", "Image path invalid", MessageBoxButtons.YesNo);
                     if (result == DialogResult.Yes)
                     {
-                        string dest = FileName.GetFreeFilePath(Application.StartupPath + "\\Textures\\" + System.IO.Path.GetFileName(value));
+                        string dest = FileName.GetFreeFilePath(System.IO.Path.Combine(Application.StartupPath, "Textures", System.IO.Path.GetFileName(value)));
                         System.IO.File.Copy(value, dest);
                         value = dest;
                     }

@@ -62,7 +62,7 @@ namespace JalleNix
                         return;
                     }
 
-                    string copyToPath = FileName.GetFreeFilePath(string.Format("{0}\\Textures\\{1}", Application.StartupPath, Path.GetFileName(value)));
+                    string copyToPath = FileName.GetFreeFilePath(Path.Combine(Application.StartupPath, "Textures", Path.GetFileName(value)));
                     File.Copy(value, copyToPath);
                     value = copyToPath;
                 }

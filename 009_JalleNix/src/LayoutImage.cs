@@ -133,7 +133,7 @@ namespace JalleNix
 					string fileName = Path.GetFileName(value);
 					// A free path is requested so an existing texture with the same file name is
 					// not overwritten.
-					string freeFilePath = FileName.GetFreeFilePath(string.Format("{0}\\Textures\\{1}", System.Windows.Forms.Application.StartupPath, fileName));
+					string freeFilePath = FileName.GetFreeFilePath(Path.Combine(System.Windows.Forms.Application.StartupPath, "Textures", fileName));
 					File.Copy(value, freeFilePath);
 					value = freeFilePath;
 				}

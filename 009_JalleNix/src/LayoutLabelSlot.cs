@@ -89,7 +89,7 @@ namespace JalleNix
                     if (dr != DialogResult.Yes)
                         return;
 
-                    string newPath = Dratavex.Utils.FileName.GetFreeFilePath(Application.StartupPath + "\\Textures\\" + Path.GetFileName(value));
+                    string newPath = Dratavex.Utils.FileName.GetFreeFilePath(Path.Combine(Application.StartupPath, "Textures", Path.GetFileName(value)));
                     File.Copy(value, newPath);
                     value = newPath;
                 }

@@ -64,7 +64,7 @@ namespace JalleNix
 
                     // GetFreeFilePath is given the target name under Textures, so File.Copy writes
                     // to the path it returns rather than to a name picked here.
-                    string copyToPath = FileName.GetFreeFilePath(string.Format("{0}\\Textures\\{1}", Application.StartupPath, Path.GetFileName(value)));
+                    string copyToPath = FileName.GetFreeFilePath(Path.Combine(Application.StartupPath, "Textures", Path.GetFileName(value)));
                     File.Copy(value, copyToPath);
                     value = copyToPath;
                 }

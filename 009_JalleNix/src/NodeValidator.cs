@@ -421,7 +421,7 @@ namespace JalleNix
 				valid = true;
 				// For example a Filepath of "Sky\Day" looks for StartupPath\Textures\Sky\Day.dds,
 				// and the detail shows this full path rather than the property text.
-				string file = Application.StartupPath + "\\Textures\\" + property.Filepath + ".dds";
+				string file = Path.Combine(Application.StartupPath, "Textures", property.Filepath + ".dds");
 				if (!File.Exists(file))
 				{
 					summary = string.Format("Scene \"{0}\" - texture property is invalid", sceneName);

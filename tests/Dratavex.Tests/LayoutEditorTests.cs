@@ -156,6 +156,30 @@ namespace Dratavex.Tests
             }
         }
 
+        // An image picked outside the program folder is copied into its Textures folder once the
+        // user answers Yes, so the saved layout holds a path below that root.
+        [Fact]
+        public void ImageFromOutsideTheProgramFolderIsCopiedIntoTextures()
+        {
+            string outside = Path.Combine(TestPaths.NewTempDirectory(), "Outside.dds");
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Textures", "Common", "DefaultMCQ.dds"), outside);
+            using (LayoutEditorForm form = new LayoutEditorForm("Page", new LayoutFileData(), LayoutEditorForm.UserControls.Standard))
+            using (Timer yes = new Timer { Interval = 50 })
+            {
+                form.Show();
+                Draw(form, LayoutEditorForm.ToolboxControlType.Image, 20, 20, 120, 80);
+                LayoutImage image = (LayoutImage)Controls(form)[0];
+                yes.Tick += delegate { foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList()) box.DialogResult = DialogResult.Yes; };
+                yes.Start();
+                image.ImagePathName = outside;
+                yes.Stop();
+                Assert.Equal(Path.Combine(Application.StartupPath, "Textures"), Path.GetDirectoryName(image.ImagePathName));
+                Assert.True(File.Exists(image.ImagePathName));
+                File.Delete(image.ImagePathName);
+                form.Close();
+            }
+        }
+
         [Fact]
         public void NewThemeResourceNameMustBeFreeAndSpaceFreeUnlessAllowed()
         {
