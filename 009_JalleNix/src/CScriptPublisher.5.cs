@@ -241,7 +241,7 @@ namespace JalleNix
 			{
 				// The template path comes from the RootDirectory setting; a missing file makes
 				// ReadAllText throw and stops the build.
-				string optionListFunction = System.IO.File.ReadAllText(System.IO.Path.Combine(Properties.Settings.Default.RootDirectory, "AuthoringToolData", "CScripts", "OptionListGeneric.cscript")) + "\r\n\r\n";
+				string optionListFunction = System.IO.File.ReadAllText(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, Properties.Settings.Default.RootDirectory, "AuthoringToolData", "CScripts", "OptionListGeneric.cscript")) + "\r\n\r\n";
 				optionListFunction = optionListFunction.Replace("<MaxCheckBoxes>", maxCheckboxes + "");
 				optionListFunction = optionListFunction.Replace("<MaxSets>", maxSets + "");
 				builder.AddLine(optionListFunction);
@@ -272,7 +272,7 @@ namespace JalleNix
 			// node count replaces <NodeNumber> in the template.
 			if(manipulateEntityNodeList.Count > 0)
 			{
-				string manipulateEntityFuction = System.IO.File.ReadAllText(System.IO.Path.Combine(Properties.Settings.Default.RootDirectory, "AuthoringToolData", "CScripts", "ManipulateEntityGeneric.cscript")) + "\r\n\r\n";
+				string manipulateEntityFuction = System.IO.File.ReadAllText(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, Properties.Settings.Default.RootDirectory, "AuthoringToolData", "CScripts", "ManipulateEntityGeneric.cscript")) + "\r\n\r\n";
 				manipulateEntityFuction = manipulateEntityFuction.Replace("<NodeNumber>", manipulateEntityNodeList.Count + "");
 				builder.AddLine(manipulateEntityFuction);
 			}

@@ -239,6 +239,74 @@ namespace Dratavex.Tests
             }
         }
 
+        // Job 1 with the shipped script templates: a scene whose quiz (MCQ) leads to a text compare
+        // and a manipulate-entity node publishes a CScript holding the templates' functions.
+        [Fact]
+        public void SceneWithQuizCompareAndManipulateIncludesTheTemplates()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            LearningJourneyFile journey = new LearningJourneyFile(Path.Combine(dir, "PubTrip.journey"), Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty);
+            Dratavex.Utils.LogFile.CreateLog(Path.Combine(dir, "ToolLog.txt"));
+            try
+            {
+                Recorder report = Install(dir, journey);
+                InteractionManager interactions = new InteractionManager();
+                SceneFile scene = NewScene(dir, journey, interactions);
+                scene.MarkerData["Spot1"] = new MarkerData("Spot1") { Translation = new Dratavex.Maths.Position(4f, 0f, 2f), RotationAngles = new Dratavex.Maths.Vector3(0f, 45f, 0f), Scale = new Dratavex.Maths.Vector3(1f, 1f, 1f) };
+                typeof(MainForm).GetField("currentSceneFile", Any).SetValue(null, scene);
+                typeof(MainForm).GetField("interactionManager", Any).SetValue(MainForm.TheMainForm, interactions);
+                using (MCQInteractionForm form = new MCQInteractionForm(journey.CurrentLocaleGuid, scene.LocalisedStringTable, interactions, "Quiz"))
+                {
+                    typeof(MCQInteractionForm).GetMethod("MCQInteractionForm_Load", Any).Invoke(form, new object[] { null, EventArgs.Empty });
+                    foreach (string[] text in new[] { new[] { "textBoxQuestionText", "Sky colour?" }, new[] { "textBoxCorrectAnswer", "Blue" }, new[] { "textBoxIncorrectAnswer1", "Green" } })
+                        ((TextBox)typeof(MCQInteractionForm).GetField(text[0], Any).GetValue(form)).Text = text[1];
+                    typeof(MCQInteractionForm).GetMethod("buttonOK_Click", Any).Invoke(form, new object[] { null, EventArgs.Empty });
+                    // The form stores its layout images with the program folder in front; the publisher
+                    // reads them below it, as 006's LayoutBitmapImageFileData stores them (stripped here).
+                    foreach (LayoutControlFileData control in form.InteractionData.LayoutData.LayoutControls)
+                        foreach (FieldInfo path in control.GetType().GetFields(Any).Where(f => f.Name.EndsWith("PathName")))
+                            path.SetValue(control, ((string)path.GetValue(control)).Replace(Application.StartupPath, ""));
+                    scene.InteractionData["Quiz"] = form.InteractionData;
+                    interactions.AddInteraction("Quiz", form.InteractionData);
+                }
+
+                LogicDatabase logic = new LogicDatabase(interactions, MainForm.TheMainForm.NodeColourManager, LogicData.Context.RootLogic);
+                LogicStartNode start = new LogicStartNode(logic, new Point(0, 0), "Scene start");
+                InteractionControlNode quiz = new InteractionControlNode(logic, new Point(0, 100), "Ask") { EntityName = "Crate1", InteractionName = "Quiz" };
+                StringCompareNode compare = new StringCompareNode(logic, new Point(0, 200), "Same");
+                foreach (TextOrVariableProperty text in compare.Properties.OfType<TextOrVariableProperty>()) text.Value = "Blue";
+                ManipulateEntityNode move = new ManipulateEntityNode(logic, new Point(0, 300), "Move");
+                move.Properties.OfType<EntityProperty>().First().EntityName = "Crate1";
+                move.Properties.OfType<EntityProperty>().Last().EntityName = "Spot1";
+                foreach (LogicNode node in new LogicNode[] { start, quiz, compare, move }) logic.AddNode(node);
+                logic.AddWire(new LogicWire("OnStart", "Start"), start.GetAnyCreationMarker(), quiz.GetAnyCreationMarker());
+                logic.AddWire(new LogicWire("OnInteractionComplete", "Test"), quiz.GetAnyCreationMarker(), compare.GetAnyCreationMarker());
+                logic.AddWire(new LogicWire("StartsWith", "Manipulate"), compare.GetAnyCreationMarker(), move.GetAnyCreationMarker());
+                scene.NodeData.Clear();
+                scene.WireData.Clear();
+                foreach (LogicWire wire in logic.Wires) scene.WireData.Add(wire.BuildSaveData(logic.Nodes));
+                foreach (LogicNode node in logic.Nodes) scene.NodeData.Add(node.BuildSaveData(logic.Wires));
+
+                bool published = false;
+                List<string> boxes = ClosingMessageBoxes(() => published = ScenePublisher.PublishSceneFile(ScenePublisher.PublishContext.Export, JourneyExporter.Platform.Standalone,
+                    journey.CurrentLocaleGuid, new SceneInfo("PubHall.scene", "PubHall", scene.SceneGuid), scene, journey.Name, journey, interactions, new DependencyCollection(false),
+                    new FontHandler(journey.Name), report.As<Dratavex.Error.IReport>(), new Recorder(typeof(Dratavex.Progress.IProgressReport)).As<Dratavex.Progress.IProgressReport>()));
+
+                Assert.Empty(boxes);
+                Assert.True(published);
+                // Each template is read from beside the program, the manipulate one sized for its one node.
+                string script = Published("CScripts", "PubHall.cscript"), templates = Path.Combine(Application.StartupPath, "AuthoringToolData", "CScripts");
+                Assert.Contains(File.ReadAllText(Path.Combine(templates, "MCQCommon.cscript")), script);
+                Assert.Contains(File.ReadAllText(Path.Combine(templates, "StringFuncs.cscript")), script);
+                Assert.Contains(File.ReadAllText(Path.Combine(templates, "ManipulateEntityGeneric.cscript")).Replace("<NodeNumber>", "1"), script);
+            }
+            finally
+            {
+                typeof(MainForm).GetField("currentSceneFile", Any).SetValue(null, null);
+                Uninstall();
+            }
+        }
+
         // Job 2 with SCORM: the internet page wraps a GetLMSValue() that reads each node's data
         // item into "variable-value" pairs, between the page templates the program ships.
         [Fact]
