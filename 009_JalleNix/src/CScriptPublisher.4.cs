@@ -430,7 +430,7 @@ namespace JalleNix
 									{
 										timeVariableName = variableCollection.GetLogicVariable( variableProperty.VariableName ).Name;
 									}
-									else if( property.Name.StartsWith( "Answer" ) )
+									else if( property.Name.EndsWith( "Answer" ) )
 									{
 										mcqResponseVariableNames.Add( variableCollection.GetLogicVariable( variableProperty.VariableName ).Name );
 									}

@@ -247,6 +247,7 @@ namespace Dratavex.Tests
             string dir = TestPaths.NewTempDirectory();
             LearningJourneyFile journey = new LearningJourneyFile(Path.Combine(dir, "PubTrip.journey"), Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty);
             Dratavex.Utils.LogFile.CreateLog(Path.Combine(dir, "ToolLog.txt"));
+            JalleNix.Properties.Settings.Default.AdditionalInteractionReporting = true;
             try
             {
                 Recorder report = Install(dir, journey);
@@ -299,9 +300,12 @@ namespace Dratavex.Tests
                 Assert.Contains(File.ReadAllText(Path.Combine(templates, "MCQCommon.cscript")), script);
                 Assert.Contains(File.ReadAllText(Path.Combine(templates, "StringFuncs.cscript")), script);
                 Assert.Contains(File.ReadAllText(Path.Combine(templates, "ManipulateEntityGeneric.cscript")).Replace("<NodeNumber>", "1"), script);
+                // The node reports the answer given to each question.
+                Assert.Contains("QuizQ1AnswerLogicVariableValue := g_mcqResponses[ 0 ]", script);
             }
             finally
             {
+                JalleNix.Properties.Settings.Default.AdditionalInteractionReporting = false;
                 typeof(MainForm).GetField("currentSceneFile", Any).SetValue(null, null);
                 Uninstall();
             }
