@@ -50,8 +50,8 @@ namespace Dratavex.IO
 		public LayoutButtonFileData(Guid uid, string name, bool mandatory, Rectangle bounds, string imagePathName, string highlightImagePathName, bool stretchToFit)
 			: base(uid, name, mandatory, bounds)
 		{
-			this.imagePathName = imagePathName;
-			this.highlightImagePathName = highlightImagePathName;
+			this.imagePathName = imagePathName?.Replace(System.Windows.Forms.Application.StartupPath, "");
+			this.highlightImagePathName = highlightImagePathName?.Replace(System.Windows.Forms.Application.StartupPath, "");
 			this.stretchToFit = stretchToFit;
 		}
 

@@ -72,7 +72,7 @@ namespace Dratavex.IO
         public LayoutImageFileData(Guid uid, string name, bool mandatory, Rectangle bounds, string imagePathName, bool stretchImage)
             : base(uid, name, mandatory, bounds)
         {
-            this.imagePathName = imagePathName;
+            this.imagePathName = imagePathName?.Replace(System.Windows.Forms.Application.StartupPath, "");
             this.stretchImage = stretchImage;
         }
 
@@ -406,8 +406,8 @@ namespace Dratavex.IO
         public LayoutCheckBoxFileData(Guid uid, string name, bool mandatory, Rectangle bounds, string imagePathName, string checkedImagePathName)
             : base(uid, name, mandatory, bounds)
         {
-            this.imagePathName = imagePathName;
-            this.checkedImagePathName = checkedImagePathName;
+            this.imagePathName = imagePathName?.Replace(System.Windows.Forms.Application.StartupPath, "");
+            this.checkedImagePathName = checkedImagePathName?.Replace(System.Windows.Forms.Application.StartupPath, "");
         }
 
         private LayoutCheckBoxFileData(SerializationInfo info, StreamingContext context)

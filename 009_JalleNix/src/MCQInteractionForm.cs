@@ -1078,7 +1078,7 @@ namespace JalleNix
 			}
 			else
 			{
-				layoutImage.ImagePathName = Path.Combine( Application.StartupPath, imageFileData.ImagePathName );
+				layoutImage.ImagePathName = Application.StartupPath + imageFileData.ImagePathName;
 			}
 			layoutImage.Bounds = imageFileData.Bounds;
 			return layoutImage;
@@ -1089,8 +1089,8 @@ namespace JalleNix
 			LayoutButton layoutButton = new LayoutButton( buttonFileData.UID,
 				buttonFileData.Name, buttonFileData.Mandatory );
 			layoutButton.Bounds = buttonFileData.Bounds;
-			layoutButton.ImagePathName = Path.Combine( Application.StartupPath, buttonFileData.ImagePathName );
-			layoutButton.HighlightedImagePathName = Path.Combine( Application.StartupPath, buttonFileData.HighlightImagePathName );
+			layoutButton.ImagePathName = Application.StartupPath + buttonFileData.ImagePathName;
+			layoutButton.HighlightedImagePathName = Application.StartupPath + buttonFileData.HighlightImagePathName;
 			return layoutButton;
 		}
 

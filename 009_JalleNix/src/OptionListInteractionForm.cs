@@ -1259,8 +1259,8 @@ namespace JalleNix
             button = new LayoutButton(buttonFileData.UID, buttonFileData.Name, buttonFileData.Mandatory);
             // Stored image paths are relative and get the startup path prefixed here. The default
             // builders store full paths instead.
-            button.ImagePathName = Path.Combine(Application.StartupPath, buttonFileData.ImagePathName);
-            button.HighlightedImagePathName = Path.Combine(Application.StartupPath, buttonFileData.HighlightImagePathName);
+            button.ImagePathName = Application.StartupPath + buttonFileData.ImagePathName;
+            button.HighlightedImagePathName = Application.StartupPath + buttonFileData.HighlightImagePathName;
             button.Bounds = buttonFileData.Bounds;
 
             return button;
@@ -1271,8 +1271,8 @@ namespace JalleNix
             LayoutCheckBox checkBox;
 
             checkBox = new LayoutCheckBox(checkBoxFileData.UID, checkBoxFileData.Name, checkBoxFileData.Mandatory);
-            checkBox.CheckedImagePathName = Path.Combine(Application.StartupPath, checkBoxFileData.CheckedImagePathName);
-            checkBox.ImagePathName = Path.Combine(Application.StartupPath, checkBoxFileData.ImagePathName);
+            checkBox.CheckedImagePathName = Application.StartupPath + checkBoxFileData.CheckedImagePathName;
+            checkBox.ImagePathName = Application.StartupPath + checkBoxFileData.ImagePathName;
             checkBox.Bounds = checkBoxFileData.Bounds;
 
             return checkBox;
@@ -1289,7 +1289,7 @@ namespace JalleNix
             }
             else
             {
-                imageControl.ImagePathName = Path.Combine(Application.StartupPath, imageFileData.ImagePathName);
+                imageControl.ImagePathName = Application.StartupPath + imageFileData.ImagePathName;
             }
 
             imageControl.Bounds = imageFileData.Bounds;

@@ -183,8 +183,9 @@ namespace Dratavex.Tests
                 }, () => new InteractionHandler(manager).AddInteraction(journey, scene));
 
                 LayoutImageFileData background = (LayoutImageFileData)((LabelInteractionData)manager.GetInteraction("Label1")).LayoutData.LayoutControls[0];
-                Assert.Equal(Path.Combine(Application.StartupPath, "Textures", "Common", "Label", "WideBackground.dds"), background.ImagePathName);
-                Assert.True(File.Exists(background.ImagePathName));
+                // Stored below the program folder, as the publisher reads it.
+                Assert.Equal(Path.Combine("/Textures", "Common", "Label", "WideBackground.dds"), background.ImagePathName);
+                Assert.True(File.Exists(Application.StartupPath + background.ImagePathName));
             }
             finally
             {

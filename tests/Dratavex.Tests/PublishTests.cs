@@ -262,11 +262,6 @@ namespace Dratavex.Tests
                     foreach (string[] text in new[] { new[] { "textBoxQuestionText", "Sky colour?" }, new[] { "textBoxCorrectAnswer", "Blue" }, new[] { "textBoxIncorrectAnswer1", "Green" } })
                         ((TextBox)typeof(MCQInteractionForm).GetField(text[0], Any).GetValue(form)).Text = text[1];
                     typeof(MCQInteractionForm).GetMethod("buttonOK_Click", Any).Invoke(form, new object[] { null, EventArgs.Empty });
-                    // The form stores its layout images with the program folder in front; the publisher
-                    // reads them below it, as 006's LayoutBitmapImageFileData stores them (stripped here).
-                    foreach (LayoutControlFileData control in form.InteractionData.LayoutData.LayoutControls)
-                        foreach (FieldInfo path in control.GetType().GetFields(Any).Where(f => f.Name.EndsWith("PathName")))
-                            path.SetValue(control, ((string)path.GetValue(control)).Replace(Application.StartupPath, ""));
                     scene.InteractionData["Quiz"] = form.InteractionData;
                     interactions.AddInteraction("Quiz", form.InteractionData);
                 }
