@@ -89,8 +89,9 @@ namespace JalleNix
         private void ValidateDialog()
         {
             string text = this.textBoxName.Text;
-            // Keeping the current text is always allowed, even if the list holds it.
-            bool taken = text != originalText && existingNames != null && existingNames.Contains(text);
+            // A name the list holds is refused, the current one too: callers leave it out of the
+            // list where keeping it is allowed.
+            bool taken = existingNames != null && existingNames.Contains(text);
             bool empty = !allowEmptyStrings && text.Trim().Length == 0;
             this.buttonOK.Enabled = !taken && !empty;
         }

@@ -193,7 +193,7 @@ namespace Dratavex.Tests
             }
         }
 
-        // Interaction editor: rename, clone under a free name (an existing one is refused) with
+        // Interaction editor: rename, clone under a free name (an existing one, the source's too, is refused) with
         // texts of its own, and remove with its texts.
         [Fact]
         public void EditorRenamesClonesAndRemovesAnInteraction()
@@ -215,9 +215,11 @@ namespace Dratavex.Tests
                         list.Items.Cast<ListViewItem>().First(i => i.Text == name).Selected = true;
                         editor.GetType().GetMethod(method, Any).Invoke(editor, null);
                     };
-                    bool existingNameAccepted = true;
+                    bool existingNameAccepted = true, sourceNameAccepted = true;
                     Answer(form =>
                     {
+                        if (form.Text == "Clone Interaction")
+                            sourceNameAccepted = Field<Button>(form, "buttonOK").Enabled;
                         Field<TextBox>(form, "textBoxName").Text = "Other";
                         existingNameAccepted = Field<Button>(form, "buttonOK").Enabled;
                         Field<TextBox>(form, "textBoxName").Text = form.Text == "Clone Interaction" ? "ForkCopy" : "Fork";
@@ -225,6 +227,7 @@ namespace Dratavex.Tests
                     }, () => { run("Branch1", "RenameInteraction"); run("Fork", "CloneInteraction"); });
 
                     Assert.False(existingNameAccepted);
+                    Assert.False(sourceNameAccepted);
                     Assert.Equal(new[] { "Fork", "ForkCopy", "Other" }, list.Items.Cast<ListViewItem>().Select(i => i.Text));
                     BranchInteractionData fork = (BranchInteractionData)manager.GetInteraction("Fork");
                     BranchInteractionData copy = (BranchInteractionData)manager.GetInteraction("ForkCopy");
