@@ -129,6 +129,7 @@ namespace Dratavex.Engine
             Module1.SetSceneName(sceneGraph, Module1.GetStringChars((dratavex.String*)((byte*)world + 24)));
             *(dratavex.SceneGraph**)world = sceneGraph;
             *(dratavex.ParticleSystem**)((byte*)world + 8) = (dratavex.ParticleSystem*)NativeHeap.Allocate(ParticleSystemSize);
+            WorldFile.Load(sceneGraph, worldName);
             return world;
         }
 

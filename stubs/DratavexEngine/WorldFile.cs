@@ -1,0 +1,166 @@
+// Stand-in for the native engine's world loading: a world is built from the world file the
+// publisher writes (Worlds/<name>.txt under the program folder), which lists the scene graph and
+// definition files of the scene. The top-level entities of each scene graph (renderable,
+// interaction, NPC and billboard entities) are created in the world's scene graph with their
+// transforms, and with the model they or their definition name; meshes are not read.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace Dratavex.Engine
+{
+    internal static unsafe class WorldFile
+    {
+        // A block of a scene file: `Kind "Name"` followed by `{ Key value ... }`.
+        private class Block
+        {
+            internal string Kind;
+            internal string Name;
+            internal Dictionary<string, string> Values = new Dictionary<string, string>();
+        }
+
+        internal static void Load(dratavex.SceneGraph* sceneGraph, string worldName)
+        {
+            string root = System.Windows.Forms.Application.StartupPath;
+            string worldFile = Path.Combine(root, "Worlds", worldName + ".txt");
+            if (!File.Exists(worldFile))
+            {
+                return;
+            }
+            Dictionary<string, string> definitionModels = new Dictionary<string, string>();
+            List<Block> entities = new List<Block>();
+            foreach (string line in File.ReadAllLines(worldFile))
+            {
+                string[] parts = line.Trim().Split(new char[] { ' ', '\t' }, 2, StringSplitOptions.RemoveEmptyEntries);
+                if (parts.Length < 2)
+                {
+                    continue;
+                }
+                string file = parts[1].Trim().Trim('"');
+                if (parts[0] == "Definition")
+                {
+                    foreach (Block definition in ReadBlocks(Path.Combine(root, "Definitions", file + ".txt"), 0))
+                    {
+                        if (definition.Values.ContainsKey("Model"))
+                        {
+                            definitionModels[definition.Name] = definition.Values["Model"];
+                        }
+                    }
+                }
+                else if (parts[0] == "SceneGraph")
+                {
+                    entities.AddRange(ReadBlocks(Path.Combine(root, "SceneGraphs", file + ".txt"), 1));
+                }
+            }
+            dratavex.EntityContainer* container = Module1.GetEntityContainer();
+            foreach (Block block in entities)
+            {
+                dratavex.Entity* entity;
+                switch (block.Kind)
+                {
+                    case "RenderableEntity": entity = (dratavex.Entity*)NativeMethods.EntityContainer_CreateRenderableEntity(container, block.Name); break;
+                    case "InteractionEntity": entity = (dratavex.Entity*)NativeMethods.EntityContainer_CreateInteractionEntity(container, block.Name); break;
+                    case "NPC": entity = (dratavex.Entity*)NativeMethods.EntityContainer_CreateNPC(container, block.Name); break;
+                    case "BillboardEntity": entity = (dratavex.Entity*)NativeMethods.EntityContainer_CreateBillboardEntity(container, block.Name); break;
+                    default: continue;
+                }
+                if (entity == null)
+                {
+                    continue;
+                }
+                float[] vector;
+                if ((vector = Floats(block, "Translation")) != null)
+                {
+                    Module1.SetEntityPosition(entity, vector[0], vector[1], vector[2]);
+                }
+                if ((vector = Floats(block, "EulerRotation")) != null)
+                {
+                    Module1.SetEntityOrientation(entity, Module1.DegreesToRadians(vector[0]), Module1.DegreesToRadians(vector[1]), Module1.DegreesToRadians(vector[2]));
+                }
+                if ((vector = Floats(block, "Scale")) != null)
+                {
+                    Module1.SetEntityOffset(entity, vector[0], vector[1], vector[2]);
+                }
+                string model;
+                if (!block.Values.TryGetValue("Model", out model) && block.Values.ContainsKey("Definition"))
+                {
+                    definitionModels.TryGetValue(block.Values["Definition"], out model);
+                }
+                if (!string.IsNullOrEmpty(model))
+                {
+                    dratavex.Model* rawModel = NativeMethods.ModelContainer_GetModel((dratavex.NativeModelCache*)Module1.GetModelContainer(), model);
+                    Module1.SetRenderableModel((dratavex.RenderableEntity*)entity, rawModel);
+                    NativeMethods.ModelContainer_Release((dratavex.NativeModelCache*)Module1.GetModelContainer(), rawModel);
+                }
+                NativeMethods.SceneGraph_AddChild(sceneGraph, entity);
+            }
+        }
+
+        private static float[] Floats(Block block, string key)
+        {
+            string text;
+            if (!block.Values.TryGetValue(key, out text))
+            {
+                return null;
+            }
+            string[] parts = text.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length < 3)
+            {
+                return null;
+            }
+            float[] vector = new float[3];
+            for (int index = 0; index < 3; ++index)
+            {
+                vector[index] = float.Parse(parts[index], System.Globalization.CultureInfo.InvariantCulture);
+            }
+            return vector;
+        }
+
+        // The blocks whose header is at the given nesting depth, with the values written one level
+        // inside them.
+        private static List<Block> ReadBlocks(string path, int depth)
+        {
+            List<Block> blocks = new List<Block>();
+            if (!File.Exists(path))
+            {
+                return blocks;
+            }
+            int level = 0;
+            Block current = null;
+            string previous = null;
+            foreach (string rawLine in File.ReadAllLines(path))
+            {
+                string line = rawLine.Trim();
+                if (line.Length == 0 || line.StartsWith("//"))
+                {
+                    continue;
+                }
+                if (line == "{")
+                {
+                    if (level == depth && previous != null)
+                    {
+                        string[] header = previous.Split(new char[] { ' ', '\t' }, 2, StringSplitOptions.RemoveEmptyEntries);
+                        current = new Block { Kind = header[0], Name = header.Length > 1 ? header[1].Trim().Trim('"') : "" };
+                        blocks.Add(current);
+                    }
+                    ++level;
+                }
+                else if (line == "}")
+                {
+                    --level;
+                    if (level == depth)
+                    {
+                        current = null;
+                    }
+                }
+                else if (current != null && level == depth + 1)
+                {
+                    string[] pair = line.Split(new char[] { ' ', '\t' }, 2, StringSplitOptions.RemoveEmptyEntries);
+                    current.Values[pair[0]] = pair.Length > 1 ? pair[1].Trim().Trim('"') : "";
+                }
+                previous = line;
+            }
+            return blocks;
+        }
+    }
+}
