@@ -470,6 +470,87 @@ namespace Dratavex.Tests
             }, Finish("NewTriggerVolumeWizardForm"), Finish("NewSplineWizardForm"), endPath);
         }
 
+        // Editing a scene of a journey as the Edit button does (the scene published, its world
+        // built): a marker placed and moved is saved with the scene, and after the journey is
+        // opened again and the scene edited, the marker stands where it was left.
+        [Fact]
+        public void MarkerMovedInAnEditedSceneIsWhereItWasLeftAfterTheJourneyIsReopened()
+        {
+            string root = Application.StartupPath, shipped = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
+            foreach (string folder in new string[] { "Resources", "AuthoringToolData", "Textures" })
+            {
+                foreach (string file in Directory.GetFiles(Path.Combine(shipped, folder), "*", SearchOption.AllDirectories))
+                {
+                    Directory.CreateDirectory(Path.GetDirectoryName(root + file.Substring(shipped.Length)));
+                    File.Copy(file, root + file.Substring(shipped.Length), true);
+                }
+            }
+            string dir = TestPaths.NewTempDirectory(), model = Path.Combine(dir, "m.model"), geometry = Path.Combine(dir, "g.geo");
+            foreach (string file in new string[] { model, geometry, Path.Combine(dir, "m.mtrl") })
+            {
+                File.WriteAllText(file, "m");
+            }
+            Directory.CreateDirectory(Path.Combine(root, "Environments"));
+            Directory.CreateDirectory(Path.Combine(root, "Characters"));
+            byte[] thumbnail;
+            using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(4, 4))
+            using (MemoryStream stream = new MemoryStream())
+            {
+                bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                thumbnail = stream.ToArray();
+            }
+            new CompiledEnvironmentFile(Guid.Empty, "E", new System.Collections.Generic.List<string> { model }, new System.Collections.Generic.List<string>(), geometry, "", thumbnail).Save(null, Path.Combine(root, "Environments", "E.compiledenvironment"));
+            new CompiledCharacterFile(Guid.NewGuid(), "P", model, new System.Collections.Generic.List<string>(), geometry, "", thumbnail, model,
+                new System.Collections.Generic.Dictionary<CompiledCharacterFile.CharacterAnimation, string>(), 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1).Save(null, Path.Combine(root, "Characters", "P.compiledcharacter"));
+            JalleNix.Properties.Settings settings = JalleNix.Properties.Settings.Default;
+            LearningJourneyFile journey = new LearningJourneyFile(Path.Combine(dir, "J.journey"), settings.CollectionLayoutGuid, settings.CommunicationLayoutGuid,
+                settings.ConversationLayoutGuid, settings.InventoryGuid, settings.HUDGuid, settings.MapLayoutGuid);
+            SceneFile scene = new SceneFile(journey.CurrentLocaleGuid, Path.Combine(dir, "Hall.scene"), "Environments/E.compiledenvironment", "Characters/P.compiledcharacter");
+            scene.Save(scene.PathName);
+            journey.SceneFileInfo.Add(new SceneInfo("Hall.scene", scene.Name, scene.SceneGuid));
+            journey.Save(journey.PathName);
+            bool wizard = settings.ShowGettingStartedWizard;
+            settings.ShowGettingStartedWizard = false;
+            LogFile.CreateLog(Path.Combine(dir, "ToolLog.txt"));
+            using (MainForm mainForm = new MainForm())
+            {
+                mainForm.Show();
+                Action editFromReopenedJourney = () =>
+                {
+                    Invoke(mainForm, "LoadJourney", journey.PathName);
+                    TreeView explorer = Field<TreeView>(mainForm, "treeViewLJExplorer");
+                    explorer.SelectedNode = Field<TreeNode>(mainForm, "journeyTreeNode").Nodes[0];
+                    Invoke(mainForm, "btnEditScene_Click", null, EventArgs.Empty);
+                };
+                try
+                {
+                    editFromReopenedJourney();
+                    World world = Field<World>(mainForm, "theWorld");
+                    RenderableEntity marker = AddMarker(mainForm, world, "Marker1", new Position(1f, 0f, 1f));
+                    Invoke(mainForm, "SelectEntity", marker);
+                    Field<NumericUpDown>(mainForm, "numericPosX").Value = 12;
+                    Invoke(mainForm, "OnSceneSave", null, EventArgs.Empty);
+
+                    editFromReopenedJourney();
+                    Assert.NotSame(world, Field<World>(mainForm, "theWorld"));
+                    Assert.Equal("12 0 1", ((Entity)Field<World>(mainForm, "theWorld").SceneGraph.FindChildByName("Marker1")).Translation.ToString());
+                }
+                finally
+                {
+                    Invoke(mainForm, "ResetWorld");
+                    foreach (string name in new string[] { "theMainForm", "currentJourneyFile", "currentSceneFile" })
+                    {
+                        typeof(MainForm).GetField(name, Any).SetValue(null, null);
+                    }
+                    Field<IDisposable>(mainForm, "theEngine").Dispose();
+                    settings.ShowGettingStartedWizard = wizard;
+                    File.Delete(Path.Combine(root, "Environments", "E.compiledenvironment"));
+                    File.Delete(Path.Combine(root, "Characters", "P.compiledcharacter"));
+                    AssetManager.Instance.Refresh();
+                }
+            }
+        }
+
         // Placing a marker: the wizard offers the next free name and refuses one in use.
         [Fact]
         public void MarkerWizardOffersTheNextFreeNameAndRefusesOneInUse()
