@@ -240,41 +240,78 @@ namespace Dratavex.Tests
         }
 
         // Getting started (Help menu): the wizard stays on the journey page while no journey is
-        // made, and "don't show again" with Skip turns it off for the next start.
+        // made; then it makes the journey and its first scene, Finish leaves that scene open for
+        // editing, and "don't show again" turns it off for the next start.
         [Fact]
-        public void GettingStartedWizardWaitsForAJourneyAndCanBeTurnedOff()
+        public void GettingStartedWizardMakesAJourneyAndItsFirstSceneAndCanBeTurnedOff()
         {
-            MainForm mainForm = NewMainForm(TestPaths.NewTempDirectory());
+            string dir = SceneEditingTests.InstallEnvironmentAndPlayer();
             var settings = JalleNix.Properties.Settings.Default;
             bool before = settings.ShowGettingStartedWizard;
-            settings.ShowGettingStartedWizard = true;
-            MainForm.CurrentJourneyFile.IsDirty = MainForm.CurrentSceneFile.IsDirty = false;
-            try
+            settings.ShowGettingStartedWizard = false;
+            using (MainForm mainForm = new MainForm())
             {
-                List<int> pages = new List<int>();
-                List<string> seen = Answering(() => Call(mainForm, "getingStartedWizardToolStripMenuItem_Click"), null, dialog =>
+                mainForm.Show();
+                settings.ShowGettingStartedWizard = true;
+                try
                 {
-                    if (!(dialog is FirstTimeUseWizardForm))
-                        dialog.Close();
-                    else if (pages.Count == 0)
+                    List<int> pages = new List<int>();
+                    bool journeyRefused = false;
+                    List<string> seen = Answering(() => Call(mainForm, "getingStartedWizardToolStripMenuItem_Click"), null, dialog =>
                     {
-                        Call(dialog, "buttonContinue_Click");
-                        pages.Add(Field<int>(dialog, "currentPage"));
-                        dialog.BeginInvoke((MethodInvoker)delegate
+                        if (dialog is NewFileForm && !journeyRefused)
                         {
-                            // The journey page opens the new journey dialog, which is cancelled.
+                            journeyRefused = true;
+                            dialog.Close();
+                        }
+                        else if (dialog is NewFileForm)
+                        {
+                            Field<TextBox>(dialog, "textBoxLocation").Text = dir;
+                            Field<TextBox>(dialog, "textBoxName").Text = "Trip";
+                            // Mono draws the caret of a focused text box after its window is gone.
+                            Field<Button>(dialog, "buttonOK").Focus();
+                            Field<Button>(dialog, "buttonOK").PerformClick();
+                        }
+                        else if (dialog is NewSceneWizardForm)
+                        {
+                            Field<ListBox>(dialog, "listBoxEnvironments").SelectedIndex = 0;
+                            Field<ListBox>(dialog, "listBoxCharacters").SelectedIndex = 0;
+                            for (int page = 0; page < 2; page++)
+                                Field<Button>(dialog, "buttonNext").PerformClick();
+                            Field<Button>(dialog, "buttonFinish").Focus();
+                            Field<Button>(dialog, "buttonFinish").PerformClick();
+                        }
+                        else if (dialog is FirstTimeUseWizardForm && pages.Count == 0)
+                        {
                             Call(dialog, "buttonContinue_Click");
                             pages.Add(Field<int>(dialog, "currentPage"));
-                            Field<CheckBox>(dialog, "checkBoxDontShowAgain").Checked = true;
-                            Field<Button>(dialog, "buttonFinish").PerformClick();
-                        });
-                    }
-                });
-                Assert.Equal(new[] { 2, 2 }, pages);
-                Assert.Contains("New Learning Journey", seen);
-                Assert.False(settings.ShowGettingStartedWizard);
+                            dialog.BeginInvoke((MethodInvoker)delegate
+                            {
+                                for (int step = 0; step < 3; step++)
+                                {
+                                    Call(dialog, "buttonContinue_Click");
+                                    pages.Add(Field<int>(dialog, "currentPage"));
+                                }
+                                Field<CheckBox>(dialog, "checkBoxDontShowAgain").Checked = true;
+                                // The scene's progress window closes on its own thread first.
+                                System.Threading.Thread.Sleep(500);
+                                Field<Button>(dialog, "buttonFinish").PerformClick();
+                            });
+                        }
+                    });
+                    Assert.Equal(new[] { 2, 2, 3, 4 }, pages);
+                    Assert.Contains("New Learning Journey", seen);
+                    Assert.Equal(Path.Combine(dir, "Trip.journey"), MainForm.CurrentJourneyFile.PathName);
+                    Assert.Equal("NewScene1", MainForm.CurrentSceneFile.Name);
+                    Assert.True(File.Exists(Path.Combine(dir, "Trip", "NewScene1.scene")));
+                    Assert.False(settings.ShowGettingStartedWizard);
+                }
+                finally
+                {
+                    settings.ShowGettingStartedWizard = before;
+                    SceneEditingTests.CloseMainForm(mainForm);
+                }
             }
-            finally { settings.ShowGettingStartedWizard = before; CloseMainForm(); }
         }
 
         // Tutorial: the hint is shown, closing only hides the window, and unticking the box

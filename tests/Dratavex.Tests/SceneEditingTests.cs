@@ -470,11 +470,10 @@ namespace Dratavex.Tests
             }, Finish("NewTriggerVolumeWizardForm"), Finish("NewSplineWizardForm"), endPath);
         }
 
-        // Editing a scene of a journey as the Edit button does (the scene published, its world
-        // built): a marker placed and moved is saved with the scene, and after the journey is
-        // opened again and the scene edited, the marker stands where it was left.
-        [Fact]
-        public void MarkerMovedInAnEditedSceneIsWhereItWasLeftAfterTheJourneyIsReopened()
+        // The install beside the program that editing a scene needs: the data the build ships
+        // (theme packages, templates) and a compiled environment E and player P; returns a new
+        // folder for the journey.
+        internal static string InstallEnvironmentAndPlayer()
         {
             string root = Application.StartupPath, shipped = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
             foreach (string folder in new string[] { "Resources", "AuthoringToolData", "Textures" })
@@ -502,6 +501,32 @@ namespace Dratavex.Tests
             new CompiledEnvironmentFile(Guid.Empty, "E", new System.Collections.Generic.List<string> { model }, new System.Collections.Generic.List<string>(), geometry, "", thumbnail).Save(null, Path.Combine(root, "Environments", "E.compiledenvironment"));
             new CompiledCharacterFile(Guid.NewGuid(), "P", model, new System.Collections.Generic.List<string>(), geometry, "", thumbnail, model,
                 new System.Collections.Generic.Dictionary<CompiledCharacterFile.CharacterAnimation, string>(), 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1).Save(null, Path.Combine(root, "Characters", "P.compiledcharacter"));
+            LogFile.CreateLog(Path.Combine(dir, "ToolLog.txt"));
+            return dir;
+        }
+
+        // The main window made with `new MainForm()` is let go: its world, engine and the open
+        // journey and scene; the compiled environment and player are removed.
+        internal static void CloseMainForm(MainForm mainForm)
+        {
+            Invoke(mainForm, "ResetWorld");
+            foreach (string name in new string[] { "theMainForm", "currentJourneyFile", "currentSceneFile" })
+            {
+                typeof(MainForm).GetField(name, Any).SetValue(null, null);
+            }
+            Field<IDisposable>(mainForm, "theEngine").Dispose();
+            File.Delete(Path.Combine(Application.StartupPath, "Environments", "E.compiledenvironment"));
+            File.Delete(Path.Combine(Application.StartupPath, "Characters", "P.compiledcharacter"));
+            AssetManager.Instance.Refresh();
+        }
+
+        // Editing a scene of a journey as the Edit button does (the scene published, its world
+        // built): a marker placed and moved is saved with the scene, and after the journey is
+        // opened again and the scene edited, the marker stands where it was left.
+        [Fact]
+        public void MarkerMovedInAnEditedSceneIsWhereItWasLeftAfterTheJourneyIsReopened()
+        {
+            string dir = InstallEnvironmentAndPlayer();
             JalleNix.Properties.Settings settings = JalleNix.Properties.Settings.Default;
             LearningJourneyFile journey = new LearningJourneyFile(Path.Combine(dir, "J.journey"), settings.CollectionLayoutGuid, settings.CommunicationLayoutGuid,
                 settings.ConversationLayoutGuid, settings.InventoryGuid, settings.HUDGuid, settings.MapLayoutGuid);
@@ -511,7 +536,6 @@ namespace Dratavex.Tests
             journey.Save(journey.PathName);
             bool wizard = settings.ShowGettingStartedWizard;
             settings.ShowGettingStartedWizard = false;
-            LogFile.CreateLog(Path.Combine(dir, "ToolLog.txt"));
             using (MainForm mainForm = new MainForm())
             {
                 mainForm.Show();
@@ -537,16 +561,8 @@ namespace Dratavex.Tests
                 }
                 finally
                 {
-                    Invoke(mainForm, "ResetWorld");
-                    foreach (string name in new string[] { "theMainForm", "currentJourneyFile", "currentSceneFile" })
-                    {
-                        typeof(MainForm).GetField(name, Any).SetValue(null, null);
-                    }
-                    Field<IDisposable>(mainForm, "theEngine").Dispose();
                     settings.ShowGettingStartedWizard = wizard;
-                    File.Delete(Path.Combine(root, "Environments", "E.compiledenvironment"));
-                    File.Delete(Path.Combine(root, "Characters", "P.compiledcharacter"));
-                    AssetManager.Instance.Refresh();
+                    CloseMainForm(mainForm);
                 }
             }
         }
