@@ -858,7 +858,7 @@ namespace JalleNix
 
                 // Each custom HUD used by a CustomHUDControlNode is recorded as a user-defined
                 // resource under the same relative path it was extracted to.
-                sceneFile.AddUserDefinedResource("Resources\\" + layoutGuid + ".hud");
+                sceneFile.AddUserDefinedResource(Path.Combine("Resources", layoutGuid + ".hud"));
             }
 
             var newTexturePathName = new List<string>();

@@ -335,35 +335,54 @@ namespace Dratavex.Tests
         }
 
         // User dependencies: a file outside the program's folder is refused and the scene is left
-        // unchanged.
+        // unchanged; one inside it is added, saved with the scene and listed again when the scene
+        // is loaded back.
         [Fact]
-        public void UserDependencyOutsideTheProgramFolderIsRefused()
+        public void UserDependencyInsideTheProgramFolderIsKeptWithTheSceneAndOneOutsideIsRefused()
         {
             string dir = TestPaths.NewTempDirectory();
             MainForm mainForm = NewMainForm(dir);
             string outside = Path.Combine(dir, "outside.txt");
+            string name = Guid.NewGuid().ToString("N") + ".txt", inside = Path.Combine(Application.StartupPath, "UserFiles", name);
             File.WriteAllText(outside, "");
+            Directory.CreateDirectory(Path.GetDirectoryName(inside));
+            File.WriteAllText(inside, "notes");
             MainForm.CurrentSceneFile.IsDirty = false;
-            try
+            List<string> seen = new List<string>();
+            // Opens the dialog, adds the file through its Add button (none: only looks) and
+            // returns what it lists.
+            List<string> listedAfterAdding(string file)
             {
-                int listed = -1;
-                List<string> seen = Answering(() => Call(mainForm, "OnUserDependencies"), outside, dialog =>
+                List<string> listed = null;
+                seen.AddRange(Answering(() => Call(mainForm, "OnUserDependencies"), file, dialog =>
                 {
-                    if (listed != -1)
+                    if (listed != null)
                         return;
-                    listed = 0;
+                    listed = new List<string>();
                     dialog.BeginInvoke((MethodInvoker)delegate
                     {
-                        Call(dialog, "buttonAdd_Click");
-                        listed = Field<ListBox>(dialog, "listBoxDependencies").Items.Count;
+                        if (file != null)
+                            Call(dialog, "buttonAdd_Click");
+                        foreach (object item in Field<ListBox>(dialog, "listBoxDependencies").Items)
+                            listed.Add((string)item);
                         dialog.Close();
                     });
-                });
-                Assert.Contains("Only files inside the program's folder can be added.", seen);
-                Assert.Equal(0, listed);
-                Assert.False(MainForm.CurrentSceneFile.IsDirty);
+                }));
+                return listed;
             }
-            finally { CloseMainForm(); }
+            try
+            {
+                Assert.Empty(listedAfterAdding(outside));
+                Assert.Contains("Only files inside the program's folder can be added.", seen);
+                Assert.False(MainForm.CurrentSceneFile.IsDirty);
+
+                Assert.Equal(new[] { Path.Combine("UserFiles", name) }, listedAfterAdding(inside));
+                Assert.True(MainForm.CurrentSceneFile.IsDirty);
+                MainForm.CurrentSceneFile.Save(MainForm.CurrentSceneFile.PathName);
+                typeof(MainForm).GetField("currentSceneFile", Any).SetValue(null, SceneFile.Load(MainForm.CurrentSceneFile.PathName, null, null, null, null, null, null, null, null, null));
+                Assert.Equal(new[] { Path.Combine("UserFiles", name) }, listedAfterAdding(null));
+            }
+            finally { File.Delete(inside); CloseMainForm(); }
         }
 
         // Hand-coded CScript: OK saves the text where the publisher's hand-coded step keeps it.
