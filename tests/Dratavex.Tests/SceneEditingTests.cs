@@ -520,42 +520,57 @@ namespace Dratavex.Tests
             AssetManager.Instance.Refresh();
         }
 
-        // Editing a scene of a journey as the Edit button does (the scene published, its world
-        // built): a marker placed and moved is saved with the scene, and after the journey is
-        // opened again and the scene edited, the marker stands where it was left.
+        // A scene made in a journey with the New Scene button (its wizard picks the environment
+        // and player) is opened for editing; a marker placed and moved there is saved, and after
+        // the journey is opened again and the scene edited with the Edit button (the scene
+        // published, its world built), the marker stands where it was left.
         [Fact]
-        public void MarkerMovedInAnEditedSceneIsWhereItWasLeftAfterTheJourneyIsReopened()
+        public void MarkerMovedInANewSceneIsWhereItWasLeftAfterTheJourneyIsReopened()
         {
             string dir = InstallEnvironmentAndPlayer();
             JalleNix.Properties.Settings settings = JalleNix.Properties.Settings.Default;
             LearningJourneyFile journey = new LearningJourneyFile(Path.Combine(dir, "J.journey"), settings.CollectionLayoutGuid, settings.CommunicationLayoutGuid,
                 settings.ConversationLayoutGuid, settings.InventoryGuid, settings.HUDGuid, settings.MapLayoutGuid);
-            SceneFile scene = new SceneFile(journey.CurrentLocaleGuid, Path.Combine(dir, "Hall.scene"), "Environments/E.compiledenvironment", "Characters/P.compiledcharacter");
-            scene.Save(scene.PathName);
-            journey.SceneFileInfo.Add(new SceneInfo("Hall.scene", scene.Name, scene.SceneGuid));
             journey.Save(journey.PathName);
             bool wizard = settings.ShowGettingStartedWizard;
             settings.ShowGettingStartedWizard = false;
             using (MainForm mainForm = new MainForm())
+            using (Timer newScene = new Timer { Interval = 100 })
             {
-                mainForm.Show();
-                Action editFromReopenedJourney = () =>
+                newScene.Tick += delegate
                 {
-                    Invoke(mainForm, "LoadJourney", journey.PathName);
-                    TreeView explorer = Field<TreeView>(mainForm, "treeViewLJExplorer");
-                    explorer.SelectedNode = Field<TreeNode>(mainForm, "journeyTreeNode").Nodes[0];
-                    Invoke(mainForm, "btnEditScene_Click", null, EventArgs.Empty);
+                    foreach (Form open in new System.Collections.ArrayList(Application.OpenForms))
+                    {
+                        if (open is NewSceneWizardForm)
+                        {
+                            Field<ListBox>(open, "listBoxEnvironments").SelectedIndex = 0;
+                            Field<ListBox>(open, "listBoxCharacters").SelectedIndex = 0;
+                            Field<Button>(open, "buttonNext").PerformClick();
+                            Field<Button>(open, "buttonNext").PerformClick();
+                            // Mono draws the caret of a focused text box after its window is gone.
+                            Field<Button>(open, "buttonFinish").Focus();
+                            Field<Button>(open, "buttonFinish").PerformClick();
+                        }
+                    }
                 };
+                mainForm.Show();
                 try
                 {
-                    editFromReopenedJourney();
+                    Invoke(mainForm, "LoadJourney", journey.PathName);
+                    newScene.Start();
+                    Invoke(mainForm, "buttonNewScene_Click", null, EventArgs.Empty);
+                    newScene.Stop();
+                    Assert.Equal(Path.Combine(dir, "J", "NewScene1.scene"), MainForm.CurrentSceneFile.PathName);
                     World world = Field<World>(mainForm, "theWorld");
                     RenderableEntity marker = AddMarker(mainForm, world, "Marker1", new Position(1f, 0f, 1f));
                     Invoke(mainForm, "SelectEntity", marker);
                     Field<NumericUpDown>(mainForm, "numericPosX").Value = 12;
                     Invoke(mainForm, "OnSceneSave", null, EventArgs.Empty);
+                    Invoke(mainForm, "OnSaveAll", null, EventArgs.Empty);
 
-                    editFromReopenedJourney();
+                    Invoke(mainForm, "LoadJourney", journey.PathName);
+                    Field<TreeView>(mainForm, "treeViewLJExplorer").SelectedNode = Field<TreeNode>(mainForm, "journeyTreeNode").Nodes[0];
+                    Invoke(mainForm, "btnEditScene_Click", null, EventArgs.Empty);
                     Assert.NotSame(world, Field<World>(mainForm, "theWorld"));
                     Assert.Equal("12 0 1", ((Entity)Field<World>(mainForm, "theWorld").SceneGraph.FindChildByName("Marker1")).Translation.ToString());
                 }
