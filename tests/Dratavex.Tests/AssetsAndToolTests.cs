@@ -240,41 +240,72 @@ namespace Dratavex.Tests
         }
 
         // Getting started (Help menu): the wizard stays on the journey page while no journey is
-        // made, and "don't show again" with Skip turns it off for the next start.
+        // made; then it makes the journey, and a scene not made on the next page closes it; "don't
+        // show again" turns it off for the next start. (Making the scene and finishing was tried
+        // by hand: opening the scene shows its progress window on a second thread, and Mono's X11
+        // caret of that window crashes the wizard's repaint now and then.)
         [Fact]
-        public void GettingStartedWizardWaitsForAJourneyAndCanBeTurnedOff()
+        public void GettingStartedWizardMakesAJourneyAndClosesWhenNoSceneIsMade()
         {
-            MainForm mainForm = NewMainForm(TestPaths.NewTempDirectory());
+            string dir = TestPaths.NewTempDirectory();
+            Dratavex.Utils.LogFile.CreateLog(Path.Combine(dir, "ToolLog.txt"));
             var settings = JalleNix.Properties.Settings.Default;
             bool before = settings.ShowGettingStartedWizard;
-            settings.ShowGettingStartedWizard = true;
-            MainForm.CurrentJourneyFile.IsDirty = MainForm.CurrentSceneFile.IsDirty = false;
-            try
+            settings.ShowGettingStartedWizard = false;
+            using (MainForm mainForm = new MainForm())
             {
-                List<int> pages = new List<int>();
-                List<string> seen = Answering(() => Call(mainForm, "getingStartedWizardToolStripMenuItem_Click"), null, dialog =>
+                mainForm.Show();
+                settings.ShowGettingStartedWizard = true;
+                try
                 {
-                    if (!(dialog is FirstTimeUseWizardForm))
-                        dialog.Close();
-                    else if (pages.Count == 0)
+                    List<int> pages = new List<int>();
+                    bool journeyRefused = false;
+                    List<string> seen = Answering(() => Call(mainForm, "getingStartedWizardToolStripMenuItem_Click"), null, dialog =>
                     {
-                        Call(dialog, "buttonContinue_Click");
-                        pages.Add(Field<int>(dialog, "currentPage"));
-                        dialog.BeginInvoke((MethodInvoker)delegate
+                        if (dialog is NewFileForm && !journeyRefused)
                         {
-                            // The journey page opens the new journey dialog, which is cancelled.
+                            journeyRefused = true;
+                            dialog.Close();
+                        }
+                        else if (dialog is NewFileForm)
+                        {
+                            Field<TextBox>(dialog, "textBoxLocation").Text = dir;
+                            Field<TextBox>(dialog, "textBoxName").Text = "Trip";
+                            // Mono draws the caret of a focused text box after its window is gone.
+                            Field<Button>(dialog, "buttonOK").Focus();
+                            Field<Button>(dialog, "buttonOK").PerformClick();
+                        }
+                        else if (dialog is FirstTimeUseWizardForm && pages.Count == 0)
+                        {
                             Call(dialog, "buttonContinue_Click");
                             pages.Add(Field<int>(dialog, "currentPage"));
-                            Field<CheckBox>(dialog, "checkBoxDontShowAgain").Checked = true;
-                            Field<Button>(dialog, "buttonFinish").PerformClick();
-                        });
-                    }
-                });
-                Assert.Equal(new[] { 2, 2 }, pages);
-                Assert.Contains("New Learning Journey", seen);
-                Assert.False(settings.ShowGettingStartedWizard);
+                            dialog.BeginInvoke((MethodInvoker)delegate
+                            {
+                                Field<CheckBox>(dialog, "checkBoxDontShowAgain").Checked = true;
+                                for (int step = 0; step < 3; step++)
+                                {
+                                    Call(dialog, "buttonContinue_Click");
+                                    pages.Add(Field<int>(dialog, "currentPage"));
+                                }
+                            });
+                        }
+                        else if (!(dialog is FirstTimeUseWizardForm))
+                            dialog.Close();
+                    });
+                    Assert.Equal(new[] { 2, 2, 3, 3 }, pages);
+                    Assert.Contains("New Learning Journey", seen);
+                    Assert.Contains("New Scene Wizard", seen);
+                    Assert.Equal(Path.Combine(dir, "Trip.journey"), MainForm.CurrentJourneyFile.PathName);
+                    Assert.True(File.Exists(MainForm.CurrentJourneyFile.PathName));
+                    Assert.Null(MainForm.CurrentSceneFile);
+                    Assert.False(settings.ShowGettingStartedWizard);
+                }
+                finally
+                {
+                    settings.ShowGettingStartedWizard = before;
+                    SceneEditingTests.CloseMainForm(mainForm);
+                }
             }
-            finally { settings.ShowGettingStartedWizard = before; CloseMainForm(); }
         }
 
         // Tutorial: the hint is shown, closing only hides the window, and unticking the box
@@ -298,35 +329,54 @@ namespace Dratavex.Tests
         }
 
         // User dependencies: a file outside the program's folder is refused and the scene is left
-        // unchanged.
+        // unchanged; one inside it is added, saved with the scene and listed again when the scene
+        // is loaded back.
         [Fact]
-        public void UserDependencyOutsideTheProgramFolderIsRefused()
+        public void UserDependencyInsideTheProgramFolderIsKeptWithTheSceneAndOneOutsideIsRefused()
         {
             string dir = TestPaths.NewTempDirectory();
             MainForm mainForm = NewMainForm(dir);
             string outside = Path.Combine(dir, "outside.txt");
+            string name = Guid.NewGuid().ToString("N") + ".txt", inside = Path.Combine(Application.StartupPath, "UserFiles", name);
             File.WriteAllText(outside, "");
+            Directory.CreateDirectory(Path.GetDirectoryName(inside));
+            File.WriteAllText(inside, "notes");
             MainForm.CurrentSceneFile.IsDirty = false;
-            try
+            List<string> seen = new List<string>();
+            // Opens the dialog, adds the file through its Add button (none: only looks) and
+            // returns what it lists.
+            List<string> listedAfterAdding(string file)
             {
-                int listed = -1;
-                List<string> seen = Answering(() => Call(mainForm, "OnUserDependencies"), outside, dialog =>
+                List<string> listed = null;
+                seen.AddRange(Answering(() => Call(mainForm, "OnUserDependencies"), file, dialog =>
                 {
-                    if (listed != -1)
+                    if (listed != null)
                         return;
-                    listed = 0;
+                    listed = new List<string>();
                     dialog.BeginInvoke((MethodInvoker)delegate
                     {
-                        Call(dialog, "buttonAdd_Click");
-                        listed = Field<ListBox>(dialog, "listBoxDependencies").Items.Count;
+                        if (file != null)
+                            Call(dialog, "buttonAdd_Click");
+                        foreach (object item in Field<ListBox>(dialog, "listBoxDependencies").Items)
+                            listed.Add((string)item);
                         dialog.Close();
                     });
-                });
-                Assert.Contains("Only files inside the program's folder can be added.", seen);
-                Assert.Equal(0, listed);
-                Assert.False(MainForm.CurrentSceneFile.IsDirty);
+                }));
+                return listed;
             }
-            finally { CloseMainForm(); }
+            try
+            {
+                Assert.Empty(listedAfterAdding(outside));
+                Assert.Contains("Only files inside the program's folder can be added.", seen);
+                Assert.False(MainForm.CurrentSceneFile.IsDirty);
+
+                Assert.Equal(new[] { Path.Combine("UserFiles", name) }, listedAfterAdding(inside));
+                Assert.True(MainForm.CurrentSceneFile.IsDirty);
+                MainForm.CurrentSceneFile.Save(MainForm.CurrentSceneFile.PathName);
+                typeof(MainForm).GetField("currentSceneFile", Any).SetValue(null, SceneFile.Load(MainForm.CurrentSceneFile.PathName, null, null, null, null, null, null, null, null, null));
+                Assert.Equal(new[] { Path.Combine("UserFiles", name) }, listedAfterAdding(null));
+            }
+            finally { File.Delete(inside); CloseMainForm(); }
         }
 
         // Hand-coded CScript: OK saves the text where the publisher's hand-coded step keeps it.

@@ -470,6 +470,118 @@ namespace Dratavex.Tests
             }, Finish("NewTriggerVolumeWizardForm"), Finish("NewSplineWizardForm"), endPath);
         }
 
+        // The install beside the program that editing a scene needs: the data the build ships
+        // (theme packages, templates) and a compiled environment E and player P; returns a new
+        // folder for the journey.
+        internal static string InstallEnvironmentAndPlayer()
+        {
+            string root = Application.StartupPath, shipped = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
+            foreach (string folder in new string[] { "Resources", "AuthoringToolData", "Textures" })
+            {
+                foreach (string file in Directory.GetFiles(Path.Combine(shipped, folder), "*", SearchOption.AllDirectories))
+                {
+                    Directory.CreateDirectory(Path.GetDirectoryName(root + file.Substring(shipped.Length)));
+                    File.Copy(file, root + file.Substring(shipped.Length), true);
+                }
+            }
+            string dir = TestPaths.NewTempDirectory(), model = Path.Combine(dir, "m.model"), geometry = Path.Combine(dir, "g.geo");
+            foreach (string file in new string[] { model, geometry, Path.Combine(dir, "m.mtrl") })
+            {
+                File.WriteAllText(file, "m");
+            }
+            Directory.CreateDirectory(Path.Combine(root, "Environments"));
+            Directory.CreateDirectory(Path.Combine(root, "Characters"));
+            byte[] thumbnail;
+            using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(4, 4))
+            using (MemoryStream stream = new MemoryStream())
+            {
+                bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                thumbnail = stream.ToArray();
+            }
+            new CompiledEnvironmentFile(Guid.Empty, "E", new System.Collections.Generic.List<string> { model }, new System.Collections.Generic.List<string>(), geometry, "", thumbnail).Save(null, Path.Combine(root, "Environments", "E.compiledenvironment"));
+            new CompiledCharacterFile(Guid.NewGuid(), "P", model, new System.Collections.Generic.List<string>(), geometry, "", thumbnail, model,
+                new System.Collections.Generic.Dictionary<CompiledCharacterFile.CharacterAnimation, string>(), 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1).Save(null, Path.Combine(root, "Characters", "P.compiledcharacter"));
+            LogFile.CreateLog(Path.Combine(dir, "ToolLog.txt"));
+            return dir;
+        }
+
+        // The main window made with `new MainForm()` is let go: its world, engine and the open
+        // journey and scene; the compiled environment and player are removed.
+        internal static void CloseMainForm(MainForm mainForm)
+        {
+            Invoke(mainForm, "ResetWorld");
+            foreach (string name in new string[] { "theMainForm", "currentJourneyFile", "currentSceneFile" })
+            {
+                typeof(MainForm).GetField(name, Any).SetValue(null, null);
+            }
+            Field<IDisposable>(mainForm, "theEngine").Dispose();
+            File.Delete(Path.Combine(Application.StartupPath, "Environments", "E.compiledenvironment"));
+            File.Delete(Path.Combine(Application.StartupPath, "Characters", "P.compiledcharacter"));
+            AssetManager.Instance.Refresh();
+        }
+
+        // A scene made in a journey with the New Scene button (its wizard picks the environment
+        // and player) is opened for editing; a marker placed and moved there is saved, and after
+        // the journey is opened again and the scene edited with the Edit button (the scene
+        // published, its world built), the marker stands where it was left.
+        [Fact]
+        public void MarkerMovedInANewSceneIsWhereItWasLeftAfterTheJourneyIsReopened()
+        {
+            string dir = InstallEnvironmentAndPlayer();
+            JalleNix.Properties.Settings settings = JalleNix.Properties.Settings.Default;
+            LearningJourneyFile journey = new LearningJourneyFile(Path.Combine(dir, "J.journey"), settings.CollectionLayoutGuid, settings.CommunicationLayoutGuid,
+                settings.ConversationLayoutGuid, settings.InventoryGuid, settings.HUDGuid, settings.MapLayoutGuid);
+            journey.Save(journey.PathName);
+            bool wizard = settings.ShowGettingStartedWizard;
+            settings.ShowGettingStartedWizard = false;
+            using (MainForm mainForm = new MainForm())
+            using (Timer newScene = new Timer { Interval = 100 })
+            {
+                newScene.Tick += delegate
+                {
+                    foreach (Form open in new System.Collections.ArrayList(Application.OpenForms))
+                    {
+                        if (open is NewSceneWizardForm)
+                        {
+                            Field<ListBox>(open, "listBoxEnvironments").SelectedIndex = 0;
+                            Field<ListBox>(open, "listBoxCharacters").SelectedIndex = 0;
+                            Field<Button>(open, "buttonNext").PerformClick();
+                            Field<Button>(open, "buttonNext").PerformClick();
+                            // Mono draws the caret of a focused text box after its window is gone.
+                            Field<Button>(open, "buttonFinish").Focus();
+                            Field<Button>(open, "buttonFinish").PerformClick();
+                        }
+                    }
+                };
+                mainForm.Show();
+                try
+                {
+                    Invoke(mainForm, "LoadJourney", journey.PathName);
+                    newScene.Start();
+                    Invoke(mainForm, "buttonNewScene_Click", null, EventArgs.Empty);
+                    newScene.Stop();
+                    Assert.Equal(Path.Combine(dir, "J", "NewScene1.scene"), MainForm.CurrentSceneFile.PathName);
+                    World world = Field<World>(mainForm, "theWorld");
+                    RenderableEntity marker = AddMarker(mainForm, world, "Marker1", new Position(1f, 0f, 1f));
+                    Invoke(mainForm, "SelectEntity", marker);
+                    Field<NumericUpDown>(mainForm, "numericPosX").Value = 12;
+                    Invoke(mainForm, "OnSceneSave", null, EventArgs.Empty);
+                    Invoke(mainForm, "OnSaveAll", null, EventArgs.Empty);
+
+                    Invoke(mainForm, "LoadJourney", journey.PathName);
+                    Field<TreeView>(mainForm, "treeViewLJExplorer").SelectedNode = Field<TreeNode>(mainForm, "journeyTreeNode").Nodes[0];
+                    Invoke(mainForm, "btnEditScene_Click", null, EventArgs.Empty);
+                    Assert.NotSame(world, Field<World>(mainForm, "theWorld"));
+                    Assert.Equal("12 0 1", ((Entity)Field<World>(mainForm, "theWorld").SceneGraph.FindChildByName("Marker1")).Translation.ToString());
+                }
+                finally
+                {
+                    settings.ShowGettingStartedWizard = wizard;
+                    CloseMainForm(mainForm);
+                }
+            }
+        }
+
         // Placing a marker: the wizard offers the next free name and refuses one in use.
         [Fact]
         public void MarkerWizardOffersTheNextFreeNameAndRefusesOneInUse()
