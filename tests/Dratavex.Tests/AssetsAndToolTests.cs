@@ -248,6 +248,9 @@ namespace Dratavex.Tests
         public void GettingStartedWizardMakesAJourneyAndClosesWhenNoSceneIsMade()
         {
             string dir = TestPaths.NewTempDirectory();
+            // The install beside the program: its resource packages and example journeys folder.
+            TestPaths.CopyTree(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources"), Path.Combine(Application.StartupPath, "Resources"));
+            Directory.CreateDirectory(Path.Combine(Application.StartupPath, "ExampleJourneys"));
             Dratavex.Utils.LogFile.CreateLog(Path.Combine(dir, "ToolLog.txt"));
             var settings = JalleNix.Properties.Settings.Default;
             bool before = settings.ShowGettingStartedWizard;

@@ -478,12 +478,9 @@ namespace Dratavex.Tests
             string root = Application.StartupPath, shipped = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
             foreach (string folder in new string[] { "Resources", "AuthoringToolData", "Textures" })
             {
-                foreach (string file in Directory.GetFiles(Path.Combine(shipped, folder), "*", SearchOption.AllDirectories))
-                {
-                    Directory.CreateDirectory(Path.GetDirectoryName(root + file.Substring(shipped.Length)));
-                    File.Copy(file, root + file.Substring(shipped.Length), true);
-                }
+                TestPaths.CopyTree(Path.Combine(shipped, folder), Path.Combine(root, folder));
             }
+            Directory.CreateDirectory(Path.Combine(root, "ExampleJourneys"));
             string dir = TestPaths.NewTempDirectory(), model = Path.Combine(dir, "m.model"), geometry = Path.Combine(dir, "g.geo");
             foreach (string file in new string[] { model, geometry, Path.Combine(dir, "m.mtrl") })
             {
