@@ -68,6 +68,7 @@ namespace Dratavex.IO
             this.isVisible = isVisible;
             this.radarDisplay = radarDisplay;
             this.interactionDistance = interactionDistance;
+            this.interaction = "";
         }
 
         private NPCData(SerializationInfo info, StreamingContext context)

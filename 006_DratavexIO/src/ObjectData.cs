@@ -87,6 +87,7 @@ namespace Dratavex.IO
 			this.objectFilePath = pathName;
 			this.isCompiled = true;
 			this.assetGuid = compiledObjectFile.ObjectGuid;
+			this.interaction = "";
 		}
 
 		public ObjectData(string objectFilePath, Guid displayNameStringGuid, Guid descriptionStringGuid, Guid inventoryDescriptionStringGuid, bool isCollectable, bool isCollidable, bool isVisible, string radarDisplay, Guid videoResourceGuid, float interactionDistance)
@@ -101,6 +102,7 @@ namespace Dratavex.IO
 			this.radarDisplay = radarDisplay;
 			this.videoResourceGuid = videoResourceGuid;
 			this.interactionDistance = interactionDistance;
+			this.interaction = "";
 		}
 
 		private ObjectData(SerializationInfo info, StreamingContext context)

@@ -145,6 +145,7 @@ namespace Dratavex.IO
             this.isVisible = isVisible;
             this.radarDisplay = radarDisplay;
             this.interactionDistance = interactionDistance;
+            this.interaction = "";
         }
 
         private SelrovelCharacterData(SerializationInfo info, StreamingContext context)

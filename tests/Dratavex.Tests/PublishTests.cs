@@ -107,6 +107,8 @@ namespace Dratavex.Tests
             CommunicationInteractionData greeting = new CommunicationInteractionData();
             greeting.Pages.Add(new CommunicationPageData(strings.AddLocaleString(locale, "Welcome to the hall")));
             scene.InteractionData["Greeting"] = greeting;
+            // A guard placed without an interaction.
+            scene.NPCData["Guard1"] = new NPCData("Characters/PubP.compiledcharacter", strings.AddLocaleString(locale, "Guard"), true, true, "None", 100f);
             interactions.InteractionData = new Dictionary<string, InteractionData>(scene.InteractionData);
 
             LogicDatabase logic = new LogicDatabase(interactions, MainForm.TheMainForm.NodeColourManager, LogicData.Context.RootLogic);
@@ -182,7 +184,7 @@ namespace Dratavex.Tests
                 // on the default theme's communication panel with its text from the string bank.
                 Assert.Contains("StartInteraction( CommunicationInteraction1_InteractionID", Published("CScripts", "PubHall.cscript"));
                 Assert.Contains("StaticPage \"Page0\" \"CommsPanel\"", Published("Interactions", "PubHallInteractions.txt"));
-                Assert.Contains("\"String5\" \"Welcome to the hall\"", Published("Strings", "PubHallStringBank.txt").Replace("\0", ""));
+                Assert.Matches("\"String[0-9]+\" \"Welcome to the hall\"", Published("Strings", "PubHallStringBank.txt").Replace("\0", ""));
 
                 string export = Path.Combine(dir, "export") + "/";
                 JourneyExporter.Export(journey.Name, export, JourneyExporter.Platform.iPhone, dependencies.PathNames, dependencies.ModelTexturePathNames,
