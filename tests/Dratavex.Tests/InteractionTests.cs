@@ -160,7 +160,7 @@ namespace Dratavex.Tests
         }
 
         // A Label starts from its default layout: the layout editor loads its art from below the
-        // program folder, and on closing the layout keeps the full paths of files that exist.
+        // program folder, and on closing the layout keeps those paths below it.
         [Fact]
         public void CreatedLabelLayoutLoadsItsDefaultArt()
         {
@@ -183,7 +183,6 @@ namespace Dratavex.Tests
                 }, () => new InteractionHandler(manager).AddInteraction(journey, scene));
 
                 LayoutImageFileData background = (LayoutImageFileData)((LabelInteractionData)manager.GetInteraction("Label1")).LayoutData.LayoutControls[0];
-                // Stored below the program folder, as the publisher reads it.
                 Assert.Equal(Path.Combine("/Textures", "Common", "Label", "WideBackground.dds"), background.ImagePathName);
                 Assert.True(File.Exists(Application.StartupPath + background.ImagePathName));
             }
