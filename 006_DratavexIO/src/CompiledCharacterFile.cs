@@ -627,8 +627,8 @@ namespace Dratavex.IO
 				CompressedFileHeader modelHeader = modelCompressedFileHeaderMap[modelGuid];
 
 				// Add the library and character path name to the beginning of the model name.
-				string modelPathName = String.Format(
-					@"Characters\{0}\{1}",
+				string modelPathName = Path.Combine(
+					"Characters",
 					characterGuid.ToString(),
 					modelHeader.FileName);
 
@@ -649,8 +649,8 @@ namespace Dratavex.IO
 				CompressedFileHeader geometryHeader = modelCompressedFileHeaderMap[geometryGuid];
 
 				// Add the library and character path name to the beginning of the geometry name.
-				string geometryPathName = String.Format(
-					@"Characters\{0}\{1}",
+				string geometryPathName = Path.Combine(
+					"Characters",
 					characterGuid.ToString(),
 					geometryHeader.FileName);
 
@@ -922,8 +922,8 @@ namespace Dratavex.IO
 				CompressedFileHeader thumbnailHeader = textureCompressedFileHeaderMap[interactionThumbnailGuid];
 
 				// Add the library and character path name to the beginning of the thumbnail name.
-				string thumbPathName = String.Format(
-					@"Thumbnails\Characters\{0}\{1}",
+				string thumbPathName = Path.Combine(
+					"Thumbnails", "Characters",
 					characterGuid.ToString(),
 					thumbnailHeader.FileName);
 

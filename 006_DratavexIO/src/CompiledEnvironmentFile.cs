@@ -285,7 +285,7 @@ namespace Dratavex.IO
 			get
 			{
 				CompressedFileHeader mainModelHeader = compressedFileHeaderMap[modelGuids[0]];
-				string pathName = string.Format( "Environments\\{0}\\{1}", environmentGuid.ToString(), mainModelHeader.FileName );
+				string pathName = Path.Combine( "Environments", environmentGuid.ToString(), mainModelHeader.FileName );
 				return pathName;
 			}
 		}
@@ -295,7 +295,7 @@ namespace Dratavex.IO
 			get
 			{
 				CompressedFileHeader geometryHeader = compressedFileHeaderMap[geometryGuid];
-				string pathName = string.Format( "Environments\\{0}\\{1}", environmentGuid.ToString(), geometryHeader.FileName );
+				string pathName = Path.Combine( "Environments", environmentGuid.ToString(), geometryHeader.FileName );
 				return pathName;
 			}
 		}
@@ -308,7 +308,7 @@ namespace Dratavex.IO
 
 				for ( int i = 1; i < modelGuids.Count; i++ ) {
 					CompressedFileHeader modelHeader = compressedFileHeaderMap[modelGuids[i]];
-					string pathName = string.Format( "Environments\\{0}\\{1}", environmentGuid.ToString(), modelHeader.FileName );
+					string pathName = Path.Combine( "Environments", environmentGuid.ToString(), modelHeader.FileName );
 					retVal.Add( pathName );
 				}
 

@@ -431,7 +431,7 @@ namespace Dratavex.IO
 			get
 			{
 				CompressedFileHeader modelHeader = this.modelCompressedFileHeaderMap[this.modelGuid];
-				string pathName = String.Format("Objects\\{0}\\{1}", this.objectGuid, modelHeader.FileName);
+				string pathName = Path.Combine("Objects", this.objectGuid.ToString(), modelHeader.FileName);
 
 				return pathName;
 			}
@@ -455,7 +455,7 @@ namespace Dratavex.IO
 				if (this.geometryGuid != Guid.Empty)
 				{
 					CompressedFileHeader geometryHeader = this.modelCompressedFileHeaderMap[this.geometryGuid];
-					pathName = String.Format("Objects\\{0}\\{1}", this.objectGuid, geometryHeader.FileName);
+					pathName = Path.Combine("Objects", this.objectGuid.ToString(), geometryHeader.FileName);
 				}
 				else
 				{
@@ -488,7 +488,7 @@ namespace Dratavex.IO
 			get
 			{
 				CompressedFileHeader interactionHeader = this.textureCompressedFileHeaderMap[this.interactionThumbnailGuid];
-				string pathName = String.Format("Thumbnails\\Objects\\{0}\\{1}", this.objectGuid, interactionHeader.FileName);
+				string pathName = Path.Combine("Thumbnails", "Objects", this.objectGuid.ToString(), interactionHeader.FileName);
 				return pathName;
 			}
 		}

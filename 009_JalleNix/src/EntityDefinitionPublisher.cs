@@ -84,7 +84,7 @@ namespace JalleNix
 			writer.WriteLine("}");
 			writer.WriteLine("");
 
-			const string communicatorModelPath = "Models\\AuthoringTool\\StartPoint.model";
+			const string communicatorModelPath = "Models/AuthoringTool/StartPoint.model";
 			// The communicator model is registered by its absolute path under the application
 			// folder.
 			dependancyCollection.AddDependantModelFile(Path.Combine(Application.StartupPath, communicatorModelPath));
