@@ -58,7 +58,7 @@ namespace Dratavex.Tests
         static Recorder Install(string dir, LearningJourneyFile journey)
         {
             string root = Application.StartupPath, shipped = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
-            foreach (string folder in new[] { "Resources", "AuthoringToolData", "Textures" }) TestPaths.CopyTree(Path.Combine(shipped, folder), Path.Combine(root, folder));
+            foreach (string folder in new[] { "Resources", "AuthoringToolData", "Textures", "Models" }) TestPaths.CopyTree(Path.Combine(shipped, folder), Path.Combine(root, folder));
             File.Copy(Path.Combine(shipped, "config.cfg"), Path.Combine(root, "config.cfg"), true);
             foreach (string folder in new[] { "CScripts/Common", "SceneGraphs/Common", "Particles/Common", "Fonts", "Shaders/DX", "Shaders/GL", "Environments", "Characters", "Objects" })
                 Directory.CreateDirectory(Path.Combine(root, folder));
@@ -178,6 +178,7 @@ namespace Dratavex.Tests
 
                 Assert.Empty(boxes);
                 Assert.True(published);
+                Assert.Empty(dependencies.MissingPathNames);
                 Assert.Contains("CollectionPanel", Published("Layouts", "PubHallAuthoredLayouts.txt"));
                 Assert.Contains("InteractionEntity \"Crate1\"\n\t{\n\t\tTranslation 1 0 2", Published("SceneGraphs", "PubHallEntities.txt"));
                 // The logic's start runs the communication, which the interactions file lays out
