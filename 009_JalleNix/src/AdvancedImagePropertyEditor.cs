@@ -1163,7 +1163,7 @@ namespace JalleNix
             string destinationFile;
             string imageDirectory;
 
-            imageDirectory = Application.StartupPath + @"\Textures\ConvertedTextures\";
+            imageDirectory = Path.Combine(Application.StartupPath, "Textures", "ConvertedTextures") + Path.DirectorySeparatorChar;
 
             if (!Directory.Exists(imageDirectory))
             {

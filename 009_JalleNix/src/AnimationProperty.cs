@@ -54,8 +54,8 @@ namespace JalleNix
 
             // The animation may exist as either an .anim or an .rtm file under the startup
             // folder's Animations directory.
-            path = System.Windows.Forms.Application.StartupPath + "\\Animations\\" + filepath + ".anim";
-            path2 = System.Windows.Forms.Application.StartupPath + "\\Animations\\" + filepath + ".rtm";
+            path = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Animations", filepath + ".anim");
+            path2 = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Animations", filepath + ".rtm");
 
             // References are cleared only when neither file exists; if one of them is present, the
             // selection is kept.

@@ -44,7 +44,7 @@ namespace JalleNix
             }
 
             #region Load .anim files
-            string path = System.Windows.Forms.Application.StartupPath + "\\Animations\\";
+            string path = Path.Combine(System.Windows.Forms.Application.StartupPath, "Animations") + Path.DirectorySeparatorChar;
             // Creating the folder first keeps GetFiles from throwing when it does not exist yet.
             Directory.CreateDirectory(path);
             string[] filenames = System.IO.Directory.GetFiles(path, "*.anim", SearchOption.AllDirectories);

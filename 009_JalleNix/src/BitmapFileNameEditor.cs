@@ -38,7 +38,7 @@ namespace JalleNix
         // With no current path, start browsing in the Textures folder beside the executable.
         if (ofd.FileName.Length == 0)
         {
-          ofd.InitialDirectory = Application.StartupPath + "\\Textures\\";
+          ofd.InitialDirectory = System.IO.Path.Combine(Application.StartupPath, "Textures") + System.IO.Path.DirectorySeparatorChar;
         }
         if (ofd.ShowDialog() == DialogResult.OK)
         {

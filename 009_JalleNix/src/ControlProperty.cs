@@ -165,7 +165,7 @@ namespace JalleNix
             {
                 guid = MainForm.HUDPackagePair.LookupUserResourceGuid(hudName + ".hud");
             }
-            string hudResourceDirectory = Application.StartupPath + "\\Resources\\";
+            string hudResourceDirectory = System.IO.Path.Combine(Application.StartupPath, "Resources") + System.IO.Path.DirectorySeparatorChar;
             // The file is named after the resource guid, e.g. a Resources folder entry
             // "<guid>.hud" under the application's startup path.
             string hudFileName = string.Format("{0}{1}.hud", hudResourceDirectory, guid.ToString());

@@ -103,7 +103,7 @@ namespace JalleNix
 		{
 			this.BringToFront();
 
-			string resourcesFolder = Application.StartupPath + "\\Resources\\";
+			string resourcesFolder = System.IO.Path.Combine(Application.StartupPath, "Resources") + System.IO.Path.DirectorySeparatorChar;
 			Guid hudGuid;
 
 			// "DefaultHUD" is looked up among the system resources, a null name falls back to the

@@ -62,7 +62,7 @@ namespace JalleNix
                             {
                                 // The converted file keeps the source's base name, so sources with
                                 // the same name overwrite each other's output.
-                                newFile = Application.StartupPath + "\\Textures\\ConvertedTextures\\" + System.IO.Path.GetFileNameWithoutExtension(openFileDialog.FileName) + ".dds";
+                                newFile = System.IO.Path.Combine(Application.StartupPath, "Textures", "ConvertedTextures", System.IO.Path.GetFileNameWithoutExtension(openFileDialog.FileName) + ".dds");
                                 Dratavex.Textures.ImageConverter.ConvertImage(openFileDialog.FileName, newFile, Dratavex.Textures.ImageConverter.ImageFormat.DDS);
                             }
                         }

@@ -186,7 +186,7 @@ namespace JalleNix
                     {
                         // GetFreeFilePath picks a name under Textures so the copy does not
                         // overwrite an existing file.
-                        string newPath = FileName.GetFreeFilePath(Application.StartupPath + @"\Textures\" + Path.GetFileName(value));
+                        string newPath = FileName.GetFreeFilePath(Path.Combine(Application.StartupPath, "Textures", Path.GetFileName(value)));
                         File.Copy(value, newPath);
                         value = newPath;
                     }

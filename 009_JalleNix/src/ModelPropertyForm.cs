@@ -200,7 +200,7 @@ namespace JalleNix
         // GetFiles throws if the Characters folder under the startup path does not exist; nothing
         // here catches that.
         string[] files = System.IO.Directory.GetFiles(
-          System.Windows.Forms.Application.StartupPath + "\\Characters\\",
+          System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Characters") + System.IO.Path.DirectorySeparatorChar,
           "*.compiledcharacter",
           System.IO.SearchOption.AllDirectories);
         foreach (string file in files)
@@ -246,7 +246,7 @@ namespace JalleNix
       {
         // list compiled objects
         string[] files = System.IO.Directory.GetFiles(
-          System.Windows.Forms.Application.StartupPath + "\\Objects\\",
+          System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Objects") + System.IO.Path.DirectorySeparatorChar,
           "*.compiledobject",
           System.IO.SearchOption.AllDirectories);
         foreach (string file in files)
@@ -413,7 +413,7 @@ namespace JalleNix
 
         // attempt to relativize
         assetFilePath = assetFilePath.Replace(
-          System.Windows.Forms.Application.StartupPath + @"\", "");
+          System.Windows.Forms.Application.StartupPath + System.IO.Path.DirectorySeparatorChar, "");
 
         return assetFilePath;
       }

@@ -367,7 +367,7 @@ namespace JalleNix
 				valid = true;
 				// The path is built as StartupPath\Sounds\<name>.ogg, so a Filepath of
 				// "Music\Intro" looks for "Music\Intro.ogg" under the Sounds folder.
-				string file = Application.StartupPath + "\\Sounds\\" + property.Filepath + ".ogg";
+				string file = Path.Combine(Application.StartupPath, "Sounds", property.Filepath + ".ogg");
 				if (!File.Exists(file))
 				{
 					summary = string.Format("Scene \"{0}\" - sound property is invalid", sceneName);
@@ -564,11 +564,11 @@ namespace JalleNix
 			valid = true;
 			// The ".anim" file is tried first and the ".rtm" file only when it is missing; the
 			// error is added only when neither exists, and its detail names the ".anim" path.
-			string file = Application.StartupPath + "\\Animations\\" + property.Filepath + ".anim";
+			string file = Path.Combine(Application.StartupPath, "Animations", property.Filepath + ".anim");
 			if (!File.Exists(file))
 			{
 				// we want to check for rtm files if we can't find the anim
-				string rtmFile = Application.StartupPath + "\\Animations\\" + property.Filepath + ".rtm";
+				string rtmFile = Path.Combine(Application.StartupPath, "Animations", property.Filepath + ".rtm");
 				if (!File.Exists(rtmFile))
 				{
 					summary = string.Format("Scene \"{0}\" - animation property is invalid", sceneName);
@@ -640,7 +640,7 @@ namespace JalleNix
 
 			// Filepath here already includes its extension, unlike sounds, textures and
 			// animations.
-			string file = Application.StartupPath + "\\Particles\\" + property.Filepath;
+			string file = Path.Combine(Application.StartupPath, "Particles", property.Filepath);
 			if (!File.Exists(file))
 			{
 				string summary = string.Format("Scene \"{0}\" - Particle Animation could not be found", sceneName);
@@ -653,7 +653,7 @@ namespace JalleNix
 			{
 				// check contents for particle animation
 				valid = false;
-				string contents = Application.StartupPath + "\\Particles\\" + property.Filepath;
+				string contents = Path.Combine(Application.StartupPath, "Particles", property.Filepath);
 				Dratavex.Utils.ScriptNode script = Dratavex.Utils.ScriptParser.ParseScript(contents);
 
 				// The parsed script is walked as a linked list; a node with exactly two entries
@@ -715,7 +715,7 @@ namespace JalleNix
             }
 
 			// Find HUD data
-			string hudDir = Application.StartupPath + "\\Resources\\";
+			string hudDir = Path.Combine(Application.StartupPath, "Resources") + Path.DirectorySeparatorChar;
 			Guid resourceGuid;
 			string fullHudPath = null;
 			HUDFile hudFile = null;

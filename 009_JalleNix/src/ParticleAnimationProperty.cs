@@ -65,7 +65,7 @@ namespace JalleNix
 		{
 			// The stored path is relative, so it is resolved against the Particles folder before
 			// the existence check.
-			string longPath = Application.StartupPath + "\\Particles\\" + filepath;
+			string longPath = Path.Combine(Application.StartupPath, "Particles", filepath);
 
 			if (!File.Exists(longPath))
 			{

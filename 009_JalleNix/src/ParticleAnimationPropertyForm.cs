@@ -46,7 +46,7 @@ namespace JalleNix
             List<string> files = new List<string>();
             // Only the Common subtree is searched, and the path is built from the application's
             // startup folder.
-            string particleDir = Application.StartupPath + @"\Particles\Common\";
+            string particleDir = Path.Combine(Application.StartupPath, "Particles", "Common") + Path.DirectorySeparatorChar;
 
             GetParticleFiles(particleDir, files);
 
@@ -54,7 +54,7 @@ namespace JalleNix
             {
                 // Paths are stored relative to the Particles folder, e.g.
                 // "...\Particles\Common\fire.txt" becomes "Common\fire.txt".
-                string shortPath = fi.Replace(Application.StartupPath + @"\Particles\", "");
+                string shortPath = fi.Replace(Path.Combine(Application.StartupPath, "Particles") + Path.DirectorySeparatorChar, "");
 
                 ScriptNode node = ScriptParser.ParseScript(fi);
                 while (node != null)

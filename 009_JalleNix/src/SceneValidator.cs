@@ -253,7 +253,7 @@ namespace JalleNix
 				// The built-in "DefaultHUD" is not extracted or checked.
 				if (hudName != "DefaultHUD")
 				{
-					string hudFilePath = Application.StartupPath + "\\Resources\\";
+					string hudFilePath = Path.Combine(Application.StartupPath, "Resources") + Path.DirectorySeparatorChar;
 
 					Guid hudGuid = MainForm.HUDPackagePair.LookupUserResourceGuid(hudName + ".hud");
 					string hudGuidPath = String.Format("{0}{1}.hud", hudFilePath, hudGuid);

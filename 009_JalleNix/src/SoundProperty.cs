@@ -86,7 +86,7 @@ namespace JalleNix
 
 			// The stored filepath is relative to a Sounds folder beside the executable and has no
 			// extension; ".ogg" is always appended.
-			assetPath = Application.StartupPath + "\\Sounds\\" + filepath + ".ogg";
+			assetPath = Path.Combine(Application.StartupPath, "Sounds", filepath + ".ogg");
 
 			// When the file is missing, the ID is emptied and both name fields are set to
 			// "{None}", which is also the text ToString then shows.

@@ -35,7 +35,7 @@ namespace JalleNix {
             // The path is rebuilt from the startup folder, the Textures subfolder and the stored
             // name with ".dds" added. For example, "grass" resolves to
             // StartupPath\Textures\grass.dds.
-            string fileName = Application.StartupPath + @"\Textures\" + filepath + ".dds";
+            string fileName = System.IO.Path.Combine(Application.StartupPath, "Textures", filepath + ".dds");
 
             if (!System.IO.File.Exists(fileName)) {
                 // A missing file resets both fields to "{None}", which ToString then shows.

@@ -355,5 +355,38 @@ namespace Dratavex.Tests
             items.Resolve(JourneyExporter.Platform.Standalone, null, database);
             Assert.Equal("\tPrint( \"\" )\r\n\r\n", items.ToString());
         }
+
+        // A camera mask's texture is picked from the program's Textures folder by its path below
+        // it without the extension; the reference is dropped once the file is gone.
+        [Fact]
+        public void MaskTextureIsPickedBelowTheTexturesFolderAndDroppedWhenItsFileIsGone()
+        {
+            string folder = Path.Combine(Application.StartupPath, "Textures", "Masks");
+            Directory.CreateDirectory(folder);
+            string dds = Path.Combine(folder, "Visor.dds");
+            File.WriteAllText(dds, "dds");
+            TextureProperty texture = Add<CameraMaskNode>(NewDatabase(), 0, "Mask").TextureProperty;
+            try
+            {
+                using (TexturePropertyForm form = new TexturePropertyForm(texture))
+                {
+                    form.Show();
+                    ListBox files = (ListBox)typeof(ResourceFilePropertyForm).GetField("listBoxFiles", Any).GetValue(form);
+                    files.SelectedItem = Path.Combine("Masks", "Visor");
+                    typeof(ResourceFilePropertyForm).GetMethod("buttonOK_Click", Any).Invoke(form, new object[] { null, EventArgs.Empty });
+                }
+                Assert.Equal(Path.Combine("Masks", "Visor"), texture.Filepath);
+                Assert.Equal("Visor", texture.ToString());
+                texture.RemoveDeadReferences();
+                Assert.Equal("Visor", texture.ToString());
+                File.Delete(dds);
+                texture.RemoveDeadReferences();
+                Assert.Equal("{None}", texture.ToString());
+            }
+            finally
+            {
+                File.Delete(dds);
+            }
+        }
     }
 }
