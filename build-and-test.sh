@@ -8,7 +8,6 @@ if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null; then
     DEBIAN_FRONTEND=noninteractive $SUDO apt-get install -y mono-complete xvfb xauth
 fi
 dotnet build Games.sln -nologo
-export MONO_IOMAP=all
 # One process a test class: Mono's X11 layer keeps state (the text caret) across forms, and a form
 # disposed in one class has crashed it while another class painted.
 failed=0
