@@ -29,21 +29,13 @@ namespace Dratavex.Tests
         // A journey "Trip" in dir with its scenes saved under dir/Trip, as the program lays them out.
         static string MakeJourney(string dir, params string[] scenes)
         {
-            // The environment and player the scenes use, compiled into the program folder.
-            string assets = TestPaths.NewTempDirectory();
-            foreach (string part in new[] { "g.geo", "m.model", "m.mtrl" }) File.WriteAllText(Path.Combine(assets, part), part);
-            Directory.CreateDirectory(Path.Combine(Application.StartupPath, "Environments"));
-            Directory.CreateDirectory(Path.Combine(Application.StartupPath, "Characters"));
-            new CompiledEnvironmentFile(Guid.Empty, "E", new List<string> { Path.Combine(assets, "m.model") }, new List<string>(), Path.Combine(assets, "g.geo"), "", new byte[0])
-                .Save(null, Path.Combine(Application.StartupPath, "Environments", "JourneyTestsE.compiledenvironment"));
-            new CompiledCharacterFile(Guid.Empty, "P", Path.Combine(assets, "m.model"), new List<string>(), Path.Combine(assets, "g.geo"), "", new byte[0], Path.Combine(assets, "m.mtrl"),
-                new Dictionary<CompiledCharacterFile.CharacterAnimation, string>(), 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1)
-                .Save(null, Path.Combine(Application.StartupPath, "Characters", "JourneyTestsP.compiledcharacter"));
+            // The environment and player the scenes use, installed as the program ships them.
+            SceneEditingTests.InstallEnvironmentAndPlayer();
             LearningJourneyFile journey = NewJourney(Path.Combine(dir, "Trip.journey"));
             Directory.CreateDirectory(Path.Combine(dir, "Trip"));
             foreach (string name in scenes)
             {
-                SceneFile scene = new SceneFile(journey.CurrentLocaleGuid, Path.Combine(dir, "Trip", name + ".scene"), "Environments/JourneyTestsE.compiledenvironment", "Characters/JourneyTestsP.compiledcharacter");
+                SceneFile scene = new SceneFile(journey.CurrentLocaleGuid, Path.Combine(dir, "Trip", name + ".scene"), "Environments/BlankEnvironment.compiledenvironment", "Characters/BlankPlayer.compiledcharacter");
                 scene.Save(scene.PathName);
                 journey.SceneFileInfo.Add(new SceneInfo(Path.Combine("Trip", name + ".scene"), name, scene.SceneGuid));
             }
@@ -146,46 +138,39 @@ namespace Dratavex.Tests
             return journey.SceneFileInfo.Select(info => info.SceneName).ToList();
         }
 
-        // Start page: the recent journeys and the install's example journeys are listed, Open
-        // Selected opens the chosen one into the explorer, and the recent menu opens another.
+        // Start page: the recent journeys and the example journey the install ships are listed,
+        // Open Selected opens the chosen one into the explorer, and the recent menu opens another.
         [Fact]
         public void StartPageOpensARecentOrExampleJourney()
         {
             string dir = TestPaths.NewTempDirectory();
             string trip = MakeJourney(dir, "Hall", "Yard");
-            string example = Path.Combine(Application.StartupPath, "ExampleJourneys", "JourneyTestsExample.journey");
-            NewJourney(example).Save(example);
-            try
+            string example = Path.Combine(Application.StartupPath, "ExampleJourneys", "ExampleJourney.journey");
+            JalleNix.Properties.Settings.Default.LastOpenedJourneysList = new System.Collections.Specialized.StringCollection { trip, Path.Combine(dir, "Gone.journey") };
+            WithMainForm(delegate(MainForm mainForm)
             {
-                JalleNix.Properties.Settings.Default.LastOpenedJourneysList = new System.Collections.Specialized.StringCollection { trip, Path.Combine(dir, "Gone.journey") };
-                WithMainForm(delegate(MainForm mainForm)
-                {
-                    ListView recent = Field<ListView>(mainForm, "listViewRecentJourneys");
-                    List<string> listed = recent.Items.Cast<ListViewItem>().Select(item => (string)item.Tag).ToList();
-                    Assert.Contains(trip, listed);
-                    Assert.Contains(example, listed);
-                    Assert.DoesNotContain(Path.Combine(dir, "Gone.journey"), listed);
+                ListView recent = Field<ListView>(mainForm, "listViewRecentJourneys");
+                List<string> listed = recent.Items.Cast<ListViewItem>().Select(item => (string)item.Tag).ToList();
+                Assert.Contains(trip, listed);
+                Assert.Contains(example, listed);
+                Assert.DoesNotContain(Path.Combine(dir, "Gone.journey"), listed);
 
-                    recent.Items.Cast<ListViewItem>().First(item => (string)item.Tag == trip).Selected = true;
-                    Call(mainForm, "btnOpenSelected_Click", null, EventArgs.Empty);
-                    Assert.Equal(trip, MainForm.CurrentJourneyFile.PathName);
-                    TreeView explorer = Field<TreeView>(mainForm, "treeViewLJExplorer");
-                    Assert.Equal(new[] { "Hall", "Yard" }, explorer.Nodes[0].Nodes.Cast<TreeNode>().Select(node => node.Text));
+                recent.Items.Cast<ListViewItem>().First(item => (string)item.Tag == trip).Selected = true;
+                Call(mainForm, "btnOpenSelected_Click", null, EventArgs.Empty);
+                Assert.Equal(trip, MainForm.CurrentJourneyFile.PathName);
+                TreeView explorer = Field<TreeView>(mainForm, "treeViewLJExplorer");
+                Assert.Equal(new[] { "Hall", "Yard" }, explorer.Nodes[0].Nodes.Cast<TreeNode>().Select(node => node.Text));
 
-                    recent.SelectedItems.Clear();
-                    recent.Items.Cast<ListViewItem>().First(item => (string)item.Tag == example).Selected = true;
-                    Call(mainForm, "LoadRecentJourneyItem");
-                    Assert.Equal(example, MainForm.CurrentJourneyFile.PathName);
+                recent.SelectedItems.Clear();
+                recent.Items.Cast<ListViewItem>().First(item => (string)item.Tag == example).Selected = true;
+                Call(mainForm, "LoadRecentJourneyItem");
+                Assert.Equal(example, MainForm.CurrentJourneyFile.PathName);
+                Assert.Equal(new[] { "FirstScene" }, explorer.Nodes[0].Nodes.Cast<TreeNode>().Select(node => node.Text));
 
-                    ToolStripItem menuItem = Field<ToolStripMenuItem>(mainForm, "contextMRU").DropDownItems.Cast<ToolStripItem>().First(item => (string)item.Tag == trip);
-                    mainForm.OnMRUItemClick(menuItem, EventArgs.Empty);
-                    Assert.Equal(trip, MainForm.CurrentJourneyFile.PathName);
-                });
-            }
-            finally
-            {
-                File.Delete(example);
-            }
+                ToolStripItem menuItem = Field<ToolStripMenuItem>(mainForm, "contextMRU").DropDownItems.Cast<ToolStripItem>().First(item => (string)item.Tag == trip);
+                mainForm.OnMRUItemClick(menuItem, EventArgs.Empty);
+                Assert.Equal(trip, MainForm.CurrentJourneyFile.PathName);
+            });
         }
 
         // Managing scenes from the explorer: clone beside the source, rename (a name already taken

@@ -373,13 +373,13 @@ namespace Dratavex.Tests
             };
         }
 
-        // A character and an object compiled beside the program are picked in their wizards
-        // (opened for new entities, with no previous file) and placed by a click; the scene
-        // settings take a compiled character as the new player character.
+        // The shipped character and an object compiled beside the program are picked in their
+        // wizards (opened for new entities, with no previous file) and placed by a click; the
+        // scene settings take the shipped character as the new player character.
         [Fact]
         public void CompiledCharacterAndObjectArePlacedAndTheCharacterBecomesThePlayer()
         {
-            string dir = TestPaths.NewTempDirectory();
+            string dir = InstallEnvironmentAndPlayer();
             string model = Path.Combine(dir, "m.model"), geometry = Path.Combine(dir, "g.geo");
             File.WriteAllText(model, "m");
             File.WriteAllText(geometry, "g");
@@ -391,12 +391,8 @@ namespace Dratavex.Tests
                 bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
                 thumbnail = stream.ToArray();
             }
-            string character = Path.Combine(Application.StartupPath, "Characters", "Guard.compiledcharacter");
             string crate = Path.Combine(Application.StartupPath, "Objects", "Crate.compiledobject");
-            Directory.CreateDirectory(Path.GetDirectoryName(character));
             Directory.CreateDirectory(Path.GetDirectoryName(crate));
-            new CompiledCharacterFile(Guid.NewGuid(), "Guard", model, new System.Collections.Generic.List<string>(), geometry, "", thumbnail, model,
-                new System.Collections.Generic.Dictionary<CompiledCharacterFile.CharacterAnimation, string>(), 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1).Save(null, character);
             new CompiledObjectFile("Crate", model, new System.Collections.Generic.List<string>(), geometry, "", thumbnail, model, "", new System.Collections.Generic.Dictionary<string, string>()).Save(null, crate);
             try
             {
@@ -420,12 +416,11 @@ namespace Dratavex.Tests
                         Field<Button>(settings, "buttonOK").PerformClick();
                         Assert.True(settings.CharacterChanged);
                     }
-                    Assert.Equal(Path.Combine("Characters", "Guard.compiledcharacter"), scene.PlayerCharacterData.CharacterFilePath);
+                    Assert.Equal(Path.Combine("Characters", "BlankPlayer.compiledcharacter"), scene.PlayerCharacterData.CharacterFilePath);
                 }, PickFirstAndFinish("NewNPCWizardForm", "listBoxCharacters"), PickFirstAndFinish("NewObjectWizardForm", "listBoxObjects"));
             }
             finally
             {
-                File.Delete(character);
                 File.Delete(crate);
                 AssetManager.Instance.Refresh();
             }
@@ -471,39 +466,22 @@ namespace Dratavex.Tests
         }
 
         // The install beside the program that editing a scene needs: the data the build ships
-        // (theme packages, templates) and a compiled environment E and player P; returns a new
-        // folder for the journey.
+        // (theme packages, templates, the blank environment and player, the example journey);
+        // returns a new folder for the journey.
         internal static string InstallEnvironmentAndPlayer()
         {
             string root = Application.StartupPath, shipped = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
-            foreach (string folder in new string[] { "Resources", "AuthoringToolData", "Textures" })
+            foreach (string folder in new string[] { "Resources", "AuthoringToolData", "Textures", "Environments", "Characters", "ExampleJourneys" })
             {
                 TestPaths.CopyTree(Path.Combine(shipped, folder), Path.Combine(root, folder));
             }
-            Directory.CreateDirectory(Path.Combine(root, "ExampleJourneys"));
-            string dir = TestPaths.NewTempDirectory(), model = Path.Combine(dir, "m.model"), geometry = Path.Combine(dir, "g.geo");
-            foreach (string file in new string[] { model, geometry, Path.Combine(dir, "m.mtrl") })
-            {
-                File.WriteAllText(file, "m");
-            }
-            Directory.CreateDirectory(Path.Combine(root, "Environments"));
-            Directory.CreateDirectory(Path.Combine(root, "Characters"));
-            byte[] thumbnail;
-            using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(4, 4))
-            using (MemoryStream stream = new MemoryStream())
-            {
-                bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
-                thumbnail = stream.ToArray();
-            }
-            new CompiledEnvironmentFile(Guid.Empty, "E", new System.Collections.Generic.List<string> { model }, new System.Collections.Generic.List<string>(), geometry, "", thumbnail).Save(null, Path.Combine(root, "Environments", "E.compiledenvironment"));
-            new CompiledCharacterFile(Guid.NewGuid(), "P", model, new System.Collections.Generic.List<string>(), geometry, "", thumbnail, model,
-                new System.Collections.Generic.Dictionary<CompiledCharacterFile.CharacterAnimation, string>(), 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1).Save(null, Path.Combine(root, "Characters", "P.compiledcharacter"));
+            string dir = TestPaths.NewTempDirectory();
             LogFile.CreateLog(Path.Combine(dir, "ToolLog.txt"));
             return dir;
         }
 
         // The main window made with `new MainForm()` is let go: its world, engine and the open
-        // journey and scene; the compiled environment and player are removed.
+        // journey and scene.
         internal static void CloseMainForm(MainForm mainForm)
         {
             Invoke(mainForm, "ResetWorld");
@@ -512,13 +490,22 @@ namespace Dratavex.Tests
                 typeof(MainForm).GetField(name, Any).SetValue(null, null);
             }
             Field<IDisposable>(mainForm, "theEngine").Dispose();
-            File.Delete(Path.Combine(Application.StartupPath, "Environments", "E.compiledenvironment"));
-            File.Delete(Path.Combine(Application.StartupPath, "Characters", "P.compiledcharacter"));
-            AssetManager.Instance.Refresh();
         }
 
-        // A scene made in a journey with the New Scene button (its wizard picks the environment
-        // and player) is opened for editing; a marker placed and moved there is saved, and after
+        // The New Scene wizard takes the first environment and player it lists and finishes.
+        internal static void FinishNewSceneWizard(Form wizard)
+        {
+            Field<ListBox>(wizard, "listBoxEnvironments").SelectedIndex = 0;
+            Field<ListBox>(wizard, "listBoxCharacters").SelectedIndex = 0;
+            Field<Button>(wizard, "buttonNext").PerformClick();
+            Field<Button>(wizard, "buttonNext").PerformClick();
+            // Mono draws the caret of a focused text box after its window is gone.
+            Field<Button>(wizard, "buttonFinish").Focus();
+            Field<Button>(wizard, "buttonFinish").PerformClick();
+        }
+
+        // A scene made in a journey with the New Scene button (its wizard picks the shipped
+        // environment and player) is opened for editing; a marker placed and moved there is saved, and after
         // the journey is opened again and the scene edited with the Edit button (the scene
         // published, its world built), the marker stands where it was left.
         [Fact]
@@ -540,13 +527,7 @@ namespace Dratavex.Tests
                     {
                         if (open is NewSceneWizardForm)
                         {
-                            Field<ListBox>(open, "listBoxEnvironments").SelectedIndex = 0;
-                            Field<ListBox>(open, "listBoxCharacters").SelectedIndex = 0;
-                            Field<Button>(open, "buttonNext").PerformClick();
-                            Field<Button>(open, "buttonNext").PerformClick();
-                            // Mono draws the caret of a focused text box after its window is gone.
-                            Field<Button>(open, "buttonFinish").Focus();
-                            Field<Button>(open, "buttonFinish").PerformClick();
+                            FinishNewSceneWizard(open);
                         }
                     }
                 };
@@ -558,6 +539,7 @@ namespace Dratavex.Tests
                     Invoke(mainForm, "buttonNewScene_Click", null, EventArgs.Empty);
                     newScene.Stop();
                     Assert.Equal(Path.Combine(dir, "J", "NewScene1.scene"), MainForm.CurrentSceneFile.PathName);
+                    Assert.Equal(Path.Combine("Environments", "BlankEnvironment.compiledenvironment"), MainForm.CurrentSceneFile.EnvironmentData.EnvironmentFilePath);
                     World world = Field<World>(mainForm, "theWorld");
                     RenderableEntity marker = AddMarker(mainForm, world, "Marker1", new Position(1f, 0f, 1f));
                     Invoke(mainForm, "SelectEntity", marker);
