@@ -207,16 +207,14 @@ namespace Dratavex.Tests
                 Assert.Equal((uint)journey.ConfigSettings.LodAttenuation, JalleNix.Properties.Settings.Default.LastExportQualityLevel);
 
                 // The standalone export packs the DDS textures themselves and copies the installed
-                // game player (a host program, stood for here by a placeholder file) beside them.
-                Directory.CreateDirectory(Path.GetDirectoryName(player));
-                File.WriteAllText(player, "host");
+                // game player (the build's stand-in) beside them.
                 string standalone = Path.Combine(dir, "standalone");
                 JourneyExporter.Export(journey.Name, standalone, JourneyExporter.Platform.Standalone, dependencies.PathNames, dependencies.ModelTexturePathNames,
                     dependencies.FileAliases, false, null);
                 packed = PackFile.Load(Path.Combine(standalone, "pakfiles", "export.pak")).PackFileEntryHeaders.Select(e => e.RelativePathName.TrimEnd('\0')).ToList();
                 Assert.Contains("Textures/Common/DialogBoxes/ButtonBackground2.dds", packed);
                 Assert.Contains("Strings/PubTrip/PubHallStringBank.txt", packed);
-                Assert.Equal("host", File.ReadAllText(Path.Combine(standalone, "ThinkingWorldsPlayer.exe")));
+                Assert.Equal(File.ReadAllBytes(player), File.ReadAllBytes(Path.Combine(standalone, "ThinkingWorldsPlayer.exe")));
 
                 // Another locale is published with its own collect and leave texts.
                 Guid french = Guid.NewGuid();
@@ -237,7 +235,6 @@ namespace Dratavex.Tests
             {
                 Environment.CurrentDirectory = cwd;
                 JalleNix.Properties.Settings.Default.LastExportQualityLevel = quality;
-                File.Delete(player);
                 Uninstall();
             }
         }
