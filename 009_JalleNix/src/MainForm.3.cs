@@ -401,6 +401,13 @@ namespace JalleNix
             errorReport.AutoShowOnNewMessage(true);
             errorReport.ShowIfNotEmpty();
 
+            // A journey named on the command line opens as File > Open would open it.
+            if (initialJourneyPath != null)
+            {
+                LoadJourney(initialJourneyPath);
+                ShowSideBarPanel(SideBarPanel.Explorer, true);
+            }
+
             if (JalleNix.Properties.Settings.Default.ShowGettingStartedWizard)
             {
                 ShowGettingStartedWizard();

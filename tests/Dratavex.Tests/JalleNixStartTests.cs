@@ -116,5 +116,33 @@ namespace Dratavex.Tests
                 ((IDisposable)typeof(JalleNix.MainForm).GetField("theEngine", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(mainForm)).Dispose();
             }
         }
+
+        [Fact]
+        public void JourneyNamedOnTheCommandLineOpensInTheExplorer()
+        {
+            // A journey as File > New writes it, handed to the main window as Program.Main hands
+            // over its first argument.
+            string journey = Path.Combine(TestPaths.NewTempDirectory(), "Trip.journey");
+            new Dratavex.IO.LearningJourneyFile(journey, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty).Save(journey);
+            JalleNix.Properties.Settings.Default.ShowGettingStartedWizard = false;
+            Dratavex.Utils.LogFile.CreateLog(Path.Combine(TestPaths.NewTempDirectory(), "ToolLog.txt"));
+            Directory.CreateDirectory(Path.Combine(Application.StartupPath, "ExampleJourneys"));
+            using (JalleNix.MainForm mainForm = new JalleNix.MainForm(journey))
+            {
+                try
+                {
+                    mainForm.Show();
+                    Application.DoEvents();
+
+                    Assert.Equal(journey, JalleNix.MainForm.CurrentJourneyFile?.PathName);
+                    Assert.Equal("Trip", ((TreeView)mainForm.Controls.Find("treeViewLJExplorer", true)[0]).Nodes[0].Text);
+                }
+                finally
+                {
+                    ((IDisposable)typeof(JalleNix.MainForm).GetField("theEngine", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(mainForm)).Dispose();
+                    typeof(JalleNix.MainForm).GetField("currentJourneyFile", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+                }
+            }
+        }
     }
 }
