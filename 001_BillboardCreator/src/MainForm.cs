@@ -257,10 +257,9 @@ namespace BillboardCreator
                     if(ext != ".dds")
                     {
                         progress.UpdateStatus(string.Format("Creating materials: Converting image to dds \"{0}\"", name));
-                        // The converted file keeps the source's base name, so two frames with the
-                        // same base name but different extensions write to the same file in this
-                        // folder.
-                        name = Path.GetFileNameWithoutExtension(name) + ".dds";
+                        // The converted file is named after the frame's material, so two frames
+                        // whose images share a base name do not write to the same file.
+                        name = string.Format("Material{0}.dds", mc + 1);
 
                         name = Path.Combine(searchPath, name);
                         Dratavex.Textures.ImageConverter.ConvertImage(frames.Value.ImagePath, name, Dratavex.Textures.ImageConverter.ImageFormat.DDS);
@@ -268,7 +267,7 @@ namespace BillboardCreator
                     else
                     {
                         progress.UpdateStatus(string.Format("Creating materials: Copying image \"{0}\"", name));
-                        name = Path.Combine(searchPath, name);
+                        name = Path.Combine(searchPath, string.Format("Material{0}.dds", mc + 1));
                         // Overwrite is on, so a file left from an earlier compile into the same
                         // asset folder does not stop the copy.
                         File.Copy(frames.Value.ImagePath, name, true);

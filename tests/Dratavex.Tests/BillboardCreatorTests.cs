@@ -199,6 +199,8 @@ namespace Dratavex.Tests
             var (bank, frames, walk) = Banks(dir, Color.Red, Color.Lime, Color.Blue);
             object idle = New("Animation", "Idle");
             Call(idle, "AddFrame", Ids(walk)[2], 0.5f);
+            // A frame whose image, from another folder, has the name of frame0's image.
+            Call(idle, "AddFrame", Get(Call(frames, "AddFrame", Png(Directory.CreateDirectory(Path.Combine(dir, "idle")).FullName, "frame0", Color.Yellow)), "ID"), 0.5f);
             Call(bank, "AddAnimation", idle);
             try
             {
@@ -226,8 +228,10 @@ namespace Dratavex.Tests
                 string script = File.ReadAllText(Path.Combine(folder, "BillboardsMaterial.mtrl"));
                 Assert.Contains("AnimatedMaterial \"TreeAnim_Walk\"", script);
                 Assert.Contains("MaterialFrame\t\t\"Tree_Material3\"\t0.5", script);
-                byte[] dds = File.ReadAllBytes(Path.Combine(folder, "frame0.dds"));
-                Assert.Equal("DXT5", System.Text.Encoding.ASCII.GetString(dds, 84, 4));
+                // Each frame keeps a texture of its own.
+                string[] textures = Directory.GetFiles(folder, "*.dds");
+                Assert.Equal(4, textures.Length);
+                Assert.Equal("DXT5", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(textures[0]), 84, 4));
 
                 using (var form = new BillboardCreator.MainForm())
                 {
@@ -236,10 +240,10 @@ namespace Dratavex.Tests
                     Assert.Equal("Tree", Ctl<TextBox>(form, "textBoxName").Text);
                     Assert.Equal("A tree.", Ctl<TextBox>(form, "textBoxDescription").Text);
                     Assert.NotNull(Ctl<PictureBox>(form, "pictureBoxPreview").Image);
-                    Assert.Equal("2 Animations, 3 Frames", Ctl<Label>(form, "labelAnimationCount").Text);
+                    Assert.Equal("2 Animations, 4 Frames", Ctl<Label>(form, "labelAnimationCount").Text);
                     object loaded = Get(form, "animationsBank");
                     Assert.Equal(new[] { 1f, 1f, 1f }, Lengths(Call(loaded, "get_Item", "Walk")));
-                    Assert.Equal(new[] { 0.5f }, Lengths(Call(loaded, "get_Item", "Idle")));
+                    Assert.Equal(new[] { 0.5f, 0.5f }, Lengths(Call(loaded, "get_Item", "Idle")));
                 }
             }
             finally
