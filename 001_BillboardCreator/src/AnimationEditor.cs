@@ -29,6 +29,8 @@ namespace BillboardCreator
     PlayState playState;
     float time = 0;
     int currentFrameIndex = 0;
+    // The name the animation had when the editor opened; the bank still holds it under that name.
+    string originalName;
 
     internal Animation Animation { get; private set; }
     internal FrameBank FrameBank { get { return frameBank; } }
@@ -44,6 +46,7 @@ namespace BillboardCreator
       this.animationsBank = animationsBank;
       this.frameBank = frameBank;
       this.Animation = animation;
+      originalName = animation.Name;
 
       // Preview playback: one tick every 100 ms, matching the 0.1 s step of updateTimer_Tick.
       components = new System.ComponentModel.Container();
@@ -650,7 +653,7 @@ namespace BillboardCreator
       labelWarning.Text = "";
 
       // Name has to be unique
-      if (textBoxName.Text != Animation.Name && animationsBank.Animations.ContainsKey(textBoxName.Text))
+      if (textBoxName.Text != originalName && animationsBank.Animations.ContainsKey(textBoxName.Text))
       {
         labelWarning.Text = @"Animation with specified name already exists";
         return false;

@@ -147,6 +147,9 @@ namespace Dratavex.Tests
                 name.Text = "Jump";
                 Assert.True(Ctl<Button>(editor, "buttonOK").Enabled);
                 Assert.Equal("Jump", Get(walk, "Name"));
+                // Its own name, which the bank holds it under, is taken back.
+                name.Text = "Walk";
+                Assert.True(Ctl<Button>(editor, "buttonOK").Enabled);
             }
         }
 
