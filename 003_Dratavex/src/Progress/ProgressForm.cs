@@ -6,8 +6,8 @@ using System.Windows.Forms;
 namespace Dratavex.Progress
 {
     /// <summary>
-    /// Dialog that polls shared progress state on a timer and closes with OK once the bar reaches
-    /// its maximum or End is called.
+    /// Window shown beside the work on the caller's thread: each report refreshes it and pumps the
+    /// thread's messages, and it closes once the bar reaches its maximum or End is called.
     /// </summary>
     public class ProgressForm : Dratavex.Theme.Form, IProgressReport
     {
@@ -34,42 +34,55 @@ namespace Dratavex.Progress
         public void Step()
         {
             progressData.Step();
+            Pump();
         }
 
         /// <summary>
-        /// The status is set before the step so the next tick never shows the new count with the
-        /// old text.
+        /// The status is set before the step so the bar and the text show together.
         /// </summary>
         public void Step(string status)
         {
-            UpdateStatus(status);
-            progressData.Step();
+            progressData.UpdateStatus(status);
+            Step();
         }
 
         public void UpdateStatus(string status)
         {
             progressData.UpdateStatus(status);
+            Pump();
         }
 
         public void End()
         {
-            this.DialogResult = DialogResult.OK;
+            Close();
         }
 
         /// <summary>
-        /// Runs on the UI thread via the timer, so worker threads only touch ProgressData and never
-        /// the controls.
+        /// Shows the report and lets the thread paint; a form not shown, or closed at its maximum
+        /// or by End, only counts the reports.
+        /// </summary>
+        private void Pump()
+        {
+            if (Visible)
+            {
+                UpdateForm(this, EventArgs.Empty);
+                Application.DoEvents();
+            }
+        }
+
+        /// <summary>
+        /// Runs on the form's thread, from each report and from the timer.
         /// </summary>
         private void UpdateForm(object sender, EventArgs e)
         {
-            // Assigning a count above Maximum makes the ProgressBar throw, so callers must not
-            // step past Maximum.
-            progressBar.Value = progressData.Progress;
+            // Assigning a count above Maximum makes the ProgressBar throw, and the number of steps
+            // is an estimate, so a count past it shows as a full bar.
+            progressBar.Value = Math.Min(progressData.Progress, progressBar.Maximum);
             textBoxInfo.Text = progressData.Status;
             if (progressBar.Value == progressBar.Maximum)
             {
-                // Setting DialogResult on a modally shown form closes it.
-                this.DialogResult = DialogResult.OK;
+                // The form is shown modeless, which DialogResult does not close.
+                Close();
             }
         }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
-using System.Threading;
-using System.Runtime.Remoting.Contexts;
+using System.Windows.Forms;
 
 namespace Dratavex.Progress
 {
@@ -21,19 +20,15 @@ namespace Dratavex.Progress
 #endif
         public static IProgressReport Start(string title, int numSubTasks)
         {
-            Thread thread;
-            ProgressTaskStartData startData;
+            // The form is shown on the caller's thread, which does the work and pumps the form at
+            // each report: a second UI thread would race this one in Mono's X11 driver, which
+            // keeps one display and caret state for all threads.
+            ProgressForm progressForm = new ProgressForm(title, numSubTasks);
 
-            thread = new Thread(new ParameterizedThreadStart(ProgressTaskStart));
-            startData = new ProgressTaskStartData(title, numSubTasks);
-            thread.Start(startData);
+            progressForm.Show();
+            Application.DoEvents();
 
-            while (startData.ProgressReport == null)
-            {
-                Thread.Sleep(10);
-            }
-
-            return startData.ProgressReport;
+            return progressForm;
         }
 
         /// <summary>
@@ -45,70 +40,6 @@ namespace Dratavex.Progress
             if (progressReport != null)
             {
                 progressReport.End();
-            }
-        }
-
-#if ! JVC
-        [MethodImpl(MethodImplOptions.NoInlining)]
-#endif
-        private static void ProgressTaskStart(object obj)
-        {
-            ProgressTaskStartData startData = (ProgressTaskStartData)obj;
-
-            using (ProgressForm progressForm = new ProgressForm(startData.Title, startData.NumSubTasks))
-            {
-                startData.ProgressReport = progressForm;
-                progressForm.ShowDialog();
-            }
-        }
-
-
-        /// <summary>
-        /// Progress task start data
-        /// </summary>
-        [Synchronization]
-        private class ProgressTaskStartData
-        {
-            private string title_;
-            private int numSubTasks_;
-            private IProgressReport progressReport_;
-
-#if ! JVC
-            [MethodImpl(MethodImplOptions.NoInlining)]
-#endif
-            internal ProgressTaskStartData(string title, int numSubTasks)
-            {
-                this.title_ = title;
-                this.numSubTasks_ = numSubTasks;
-            }
-
-            public string Title { 
-                #if ! JVC
-				[MethodImpl(MethodImplOptions.NoInlining)]
-				#endif
-				get { return title_; } }
-            public int NumSubTasks { 
-                #if ! JVC
-				[MethodImpl(MethodImplOptions.NoInlining)]
-				#endif
-				get { return numSubTasks_; } }
-
-            /// <summary>
-            /// The progress report is filled in
-            /// by the thread that contains the form.
-            /// Others who share this object can wait
-            /// until it becomes non-null.
-            /// </summary>
-            public IProgressReport ProgressReport
-            {
-#if ! JVC
-				[MethodImpl(MethodImplOptions.NoInlining)]
-#endif
-				get { return progressReport_; }
-#if ! JVC
-				[MethodImpl(MethodImplOptions.NoInlining)]
-#endif
-				set { progressReport_ = value; }
             }
         }
     }
