@@ -33,7 +33,7 @@ namespace Dratavex.Tests
 
         // Runs show() while a timer answers each window it opens: file dialogs get fileName, other
         // dialogs are handed to answer (or closed); returns the titles and message box texts seen.
-        static List<string> Answering(Action show, string fileName = null, Action<Form> answer = null)
+        internal static List<string> Answering(Action show, string fileName = null, Action<Form> answer = null)
         {
             List<string> seen = new List<string>();
             using (Timer timer = new Timer { Interval = 200 })
@@ -100,8 +100,7 @@ namespace Dratavex.Tests
             using (var form = new ImageModelBuilder.MainForm())
             {
                 form.Show();
-                form.GetType().GetMethod("SetImageData", Any).Invoke(form, new object[] { png, new NoProgress() });
-                form.GetType().GetMethod("RefreshMain", Any).Invoke(form, null);
+                Answering(() => Call(form, "buttonBrowse_Click"), png);
                 Field<TextBox>(form, "textBoxName").Text = "Quad " + Guid.NewGuid().ToString("N").Substring(0, 6);
                 Call(form, "buttonCreateModel_Click");
             }
@@ -241,9 +240,7 @@ namespace Dratavex.Tests
 
         // Getting started (Help menu): the wizard stays on the journey page while no journey is
         // made; then it makes the journey, and a scene not made on the next page closes it; "don't
-        // show again" turns it off for the next start. (Making the scene and finishing was tried
-        // by hand: opening the scene shows its progress window on a second thread, and Mono's X11
-        // caret of that window crashes the wizard's repaint now and then.)
+        // show again" turns it off for the next start.
         [Fact]
         public void GettingStartedWizardMakesAJourneyAndClosesWhenNoSceneIsMade()
         {

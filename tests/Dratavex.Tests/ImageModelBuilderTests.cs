@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Dratavex.IO;
-using Dratavex.Progress;
 using Xunit;
 
 namespace Dratavex.Tests
@@ -34,8 +33,7 @@ namespace Dratavex.Tests
             string png = Path.Combine(TestPaths.NewTempDirectory(), "image.png");
             using (Bitmap bitmap = new Bitmap(width, height))
                 bitmap.Save(png, System.Drawing.Imaging.ImageFormat.Png);
-            Call(form, "SetImageData", png, new NoProgress());
-            Call(form, "RefreshMain");
+            AssetsAndToolTests.Answering(() => Call(form, "buttonBrowse_Click", null, EventArgs.Empty), png);
         }
 
         [Fact]

@@ -7,10 +7,8 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
-using System.Runtime.Serialization;
 using System.Windows.Forms;
 using Dratavex.IO;
-using Dratavex.Resource;
 using JalleNix;
 using Xunit;
 
@@ -38,9 +36,6 @@ namespace Dratavex.Tests
 
         // The main window's report is made once, by its static constructor: the tests put it back.
         static readonly object MainReport = typeof(MainForm).GetField("errorReport", Any).GetValue(null);
-        static readonly string[] PackageFields = { "audioPackagePair", "animationPackagePair", "collectionLayoutPackagePair", "communicationLayoutPackagePair",
-            "conversationLayoutPackagePair", "hudPackagePair", "loadingScreenPackagePair", "inventoryPackagePair", "videoPackagePair", "flashPackagePair" };
-        static readonly string[] PackageNames = { "Audio", "Animations", "CollectionLayouts", "CommunicationLayouts", "ConversationLayouts", "HUDs", "LoadingScreens", "Inventorys", "Video", "Flash" };
 
         static byte[] Png()
         {
@@ -52,10 +47,13 @@ namespace Dratavex.Tests
             }
         }
 
+        static T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, Any).GetValue(owner);
+
         // The install beside the program: the data the build ships (theme packages, templates,
-        // config) and the environment, player and object the scene uses, then the main window's
-        // statics as it sets them; returns the report publishing writes to.
-        static Recorder Install(string dir, LearningJourneyFile journey)
+        // config) and the environment, player and object the scene uses, then the main window,
+        // made behind the licence check as the program does after login; returns the report
+        // publishing writes to.
+        static Recorder Install(string dir)
         {
             string root = Application.StartupPath, shipped = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
             foreach (string folder in new[] { "Resources", "AuthoringToolData", "Textures", "Models" }) TestPaths.CopyTree(Path.Combine(shipped, folder), Path.Combine(root, folder));
@@ -70,27 +68,49 @@ namespace Dratavex.Tests
                 .Save(null, Path.Combine(root, "Objects/PubCrate.compiledobject"));
 
             Recorder report = new Recorder(typeof(Dratavex.Error.IReport));
-            new AssetManager().LoadAndReportErrors(report.As<Dratavex.Error.IReport>());
-
-            MainForm mainForm = (MainForm)FormatterServices.GetUninitializedObject(typeof(MainForm));
-            GC.SuppressFinalize(mainForm);
-            typeof(MainForm).GetField("nodeColourManager", Any).SetValue(mainForm, new NodeColourManager());
-            typeof(MainForm).GetField("theMainForm", Any).SetValue(null, mainForm);
-            typeof(MainForm).GetField("currentJourneyFile", Any).SetValue(null, journey);
             typeof(MainForm).GetField("errorReport", Any).SetValue(null, report.As<Dratavex.Error.IReport>());
-            for (int i = 0; i < PackageFields.Length; i++)
-            {
-                typeof(MainForm).GetField(PackageFields[i], Any).SetValue(null, new ResourcePackagePair(Path.Combine(root, "Resources", "System" + PackageNames[i] + ".resindex"),
-                    Path.Combine(dir, "User" + PackageNames[i] + ".resindex")));
-            }
+            JalleNix.Properties.Settings.Default.ShowGettingStartedWizard = false;
+            new MainForm().Show();
             return report;
+        }
+
+        // The journey with the scene saved, opened in the main window and the scene selected.
+        static void Open(LearningJourneyFile journey, SceneFile scene)
+        {
+            scene.Save(scene.PathName);
+            journey.SceneFileInfo.Add(new SceneInfo("PubHall.scene", "PubHall", scene.SceneGuid));
+            journey.Save(journey.PathName);
+            typeof(MainForm).GetMethod("LoadJourney", Any).Invoke(MainForm.TheMainForm, new object[] { journey.PathName });
+            TreeView explorer = Field<TreeView>(MainForm.TheMainForm, "treeViewLJExplorer");
+            explorer.SelectedNode = explorer.Nodes[0].Nodes[0];
         }
 
         static void Uninstall()
         {
-            foreach (string name in PackageFields.Concat(new[] { "theMainForm", "currentJourneyFile" }))
+            Field<IDisposable>(MainForm.TheMainForm, "theEngine").Dispose();
+            MainForm.TheMainForm.Dispose();
+            foreach (string name in new[] { "theMainForm", "currentJourneyFile", "currentSceneFile" })
                 typeof(MainForm).GetField(name, Any).SetValue(null, null);
             typeof(MainForm).GetField("errorReport", Any).SetValue(null, MainReport);
+        }
+
+        // The selected scene's Publish menu item.
+        static List<string> Publish()
+        {
+            return ClosingMessageBoxes(() => Field<ToolStripItem>(MainForm.TheMainForm, "contextScenePublish").PerformClick());
+        }
+
+        // File > Export Journey, its dialog answered with the platform (its index in the list), the
+        // folder and, if given, more choices.
+        static List<string> Export(int platform, string folder, Action<Form> more = null)
+        {
+            return ClosingMessageBoxes(() => Field<ToolStripItem>(MainForm.TheMainForm, "menuFileExportLJ").PerformClick(), dialog =>
+            {
+                Field<ComboBox>(dialog, "comboBoxPlatform").SelectedIndex = platform;
+                Field<TextBox>(dialog, "textBoxLocation").Text = folder;
+                more?.Invoke(dialog);
+                Field<Button>(dialog, "buttonOK").PerformClick();
+            });
         }
 
         // A scene with a crate, a communication and the logic "scene start -> display it".
@@ -123,8 +143,9 @@ namespace Dratavex.Tests
             return scene;
         }
 
-        // Runs body while closing, and collecting, any message box it shows.
-        static List<string> ClosingMessageBoxes(Action body)
+        // Runs body while closing, and collecting, any message box it shows; the export dialog
+        // goes to answer.
+        static List<string> ClosingMessageBoxes(Action body, Action<Form> answer = null)
         {
             List<string> texts = new List<string>();
             using (Timer timer = new Timer { Interval = 100 })
@@ -133,6 +154,7 @@ namespace Dratavex.Tests
                 {
                     foreach (Form open in new ArrayList(Application.OpenForms))
                     {
+                        if (open is ExportJourneyForm && open.Visible) answer(open);
                         if (open.GetType().Name != "MessageBoxForm") continue;
                         texts.Add((string)open.GetType().GetField("msgbox_text", Any).GetValue(open));
                         open.Close();
@@ -149,8 +171,9 @@ namespace Dratavex.Tests
             return File.ReadAllText(Path.Combine(Application.StartupPath, folder, "PubTrip", file));
         }
 
-        // Job 1 (publish a scene, then for another locale), job 2 (export it for iOS, where its
-        // textures go through the DDSToPVR converter, and standalone), then cleaning up.
+        // Job 1 (publish a scene from its Publish menu item), job 2 (File > Export Journey for iOS,
+        // where its textures go through the DDSToPVR converter, and standalone, then for another
+        // locale), then cleaning up.
         [Fact]
         public void PublishedSceneIsExportedPerPlatformAndCleanedUp()
         {
@@ -162,23 +185,13 @@ namespace Dratavex.Tests
             Dratavex.Utils.LogFile.CreateLog(Path.Combine(dir, "ToolLog.txt"));
             try
             {
-                Recorder report = Install(dir, journey);
+                Recorder report = Install(dir);
                 InteractionManager interactions = new InteractionManager();
                 SceneFile scene = NewScene(dir, journey, interactions);
-                SceneInfo info = new SceneInfo("PubHall.scene", "PubHall", scene.SceneGuid);
-                DependencyCollection dependencies = new DependencyCollection(true);
-                FontHandler fonts = new FontHandler(journey.Name);
-                bool published = false;
+                Open(journey, scene);
 
-                List<string> boxes = ClosingMessageBoxes(() => published = ScenePublisher.PublishSceneFile(ScenePublisher.PublishContext.Export, JourneyExporter.Platform.iPhone,
-                    journey.CurrentLocaleGuid, info, scene, journey.Name, journey, interactions, dependencies, fonts, report.As<Dratavex.Error.IReport>(),
-                    new Recorder(typeof(Dratavex.Progress.IProgressReport)).As<Dratavex.Progress.IProgressReport>()));
-                fonts.CreateFonts();
-                fonts.AddFontsAsDependencies(dependencies);
-
-                Assert.Empty(boxes);
-                Assert.True(published);
-                Assert.Empty(dependencies.MissingPathNames);
+                Assert.Empty(Publish());
+                Assert.DoesNotContain(report.Messages, m => !m.StartsWith("AddInfo"));
                 Assert.Contains("CollectionPanel", Published("Layouts", "PubHallAuthoredLayouts.txt"));
                 Assert.Contains("InteractionEntity \"Crate1\"\n\t{\n\t\tTranslation 1 0 2", Published("SceneGraphs", "PubHallEntities.txt"));
                 // The logic's start runs the communication, which the interactions file lays out
@@ -188,31 +201,29 @@ namespace Dratavex.Tests
                 Assert.Matches("\"String[0-9]+\" \"Welcome to the hall\"", Published("Strings", "PubHallStringBank.txt").Replace("\0", ""));
 
                 string export = Path.Combine(dir, "export") + "/";
-                JourneyExporter.Export(journey.Name, export, JourneyExporter.Platform.iPhone, dependencies.PathNames, dependencies.ModelTexturePathNames,
-                    dependencies.FileAliases, false, null);
+                Assert.Empty(Export(1, export));
                 List<string> packed = PackFile.Load(export + "PubTrip.pak").PackFileEntryHeaders.Select(e => e.RelativePathName.TrimEnd('\0')).ToList();
                 Assert.Contains("CScripts/PubTrip/PubHall.cscript", packed);
                 Assert.Contains("Textures/Common/DialogBoxes/ButtonBackground2.pvr", packed);
                 Assert.Contains("Fonts/CustomFonts/PubTrip/Font1.pvr", packed);
                 Assert.Contains("config.cfg", packed);
-                Assert.DoesNotContain(report.Messages, m => m.StartsWith("AddError"));
+                // No error, nor a warning of missing dependencies.
+                Assert.DoesNotContain(report.Messages, m => !m.StartsWith("AddInfo"));
 
                 // Another quality level (the export dialog's slider) converts the textures again.
                 string pvr = Path.Combine(Application.StartupPath, "Textures/Common/DialogBoxes/ButtonBackground2.pvr");
                 DateTime converted = File.GetLastWriteTime(pvr);
-                journey.ConfigSettings.LodAttenuation = (int)JalleNix.Properties.Settings.Default.LastExportQualityLevel + 1;
-                JourneyExporter.Export(journey.Name, export, JourneyExporter.Platform.iPhone, dependencies.PathNames, dependencies.ModelTexturePathNames,
-                    dependencies.FileAliases, false, null);
+                int level = (int)JalleNix.Properties.Settings.Default.LastExportQualityLevel + 1;
+                Export(1, export, dialog => Field<TrackBar>(dialog, "trackBarIOSQuality").Value = level);
                 Assert.True(File.GetLastWriteTime(pvr) > converted);
-                Assert.Equal((uint)journey.ConfigSettings.LodAttenuation, JalleNix.Properties.Settings.Default.LastExportQualityLevel);
+                Assert.Equal((uint)level, JalleNix.Properties.Settings.Default.LastExportQualityLevel);
 
                 // The standalone export packs the DDS textures themselves and copies the installed
                 // game player (a host program, stood for here by a placeholder file) beside them.
                 Directory.CreateDirectory(Path.GetDirectoryName(player));
                 File.WriteAllText(player, "host");
                 string standalone = Path.Combine(dir, "standalone");
-                JourneyExporter.Export(journey.Name, standalone, JourneyExporter.Platform.Standalone, dependencies.PathNames, dependencies.ModelTexturePathNames,
-                    dependencies.FileAliases, false, null);
+                Export(0, standalone);
                 packed = PackFile.Load(Path.Combine(standalone, "pakfiles", "export.pak")).PackFileEntryHeaders.Select(e => e.RelativePathName.TrimEnd('\0')).ToList();
                 Assert.Contains("Textures/Common/DialogBoxes/ButtonBackground2.dds", packed);
                 Assert.Contains("Strings/PubTrip/PubHallStringBank.txt", packed);
@@ -220,15 +231,13 @@ namespace Dratavex.Tests
 
                 // Another locale is published with its own collect and leave texts.
                 Guid french = Guid.NewGuid();
-                journey.Locales.Add(french, new LocaleInfo("French", "Prendre", "Partir"));
-                Assert.Empty(ClosingMessageBoxes(() => ScenePublisher.PublishSceneFile(ScenePublisher.PublishContext.Export, JourneyExporter.Platform.Standalone,
-                    french, info, scene, journey.Name, journey, interactions, new DependencyCollection(false), new FontHandler(journey.Name), report.As<Dratavex.Error.IReport>(),
-                    new Recorder(typeof(Dratavex.Progress.IProgressReport)).As<Dratavex.Progress.IProgressReport>())));
+                MainForm.CurrentJourneyFile.Locales.Add(french, new LocaleInfo("French", "Prendre", "Partir"));
+                Assert.Empty(Export(0, standalone, dialog => Field<ComboBox>(dialog, "comboBoxLocales").SelectedIndex = 2));
                 Assert.Contains("\"Prendre\"", Published("Strings", "PubHallStringBank.txt").Replace("\0", ""));
 
                 // Clean up works on the folders of the current directory, the program's own.
                 Environment.CurrentDirectory = Application.StartupPath;
-                typeof(MainForm).GetMethod("OnCleanUpPublish", Any).Invoke(MainForm.TheMainForm, new object[] { null, EventArgs.Empty });
+                Field<ToolStripItem>(MainForm.TheMainForm, "menuPublishCleanUp").PerformClick();
                 Assert.False(Directory.Exists(Path.Combine(Application.StartupPath, "Layouts")));
                 Assert.False(Directory.Exists(Path.Combine(Application.StartupPath, "CScripts", "PubTrip")));
                 Assert.True(Directory.Exists(Path.Combine(Application.StartupPath, "CScripts", "Common")));
@@ -253,7 +262,7 @@ namespace Dratavex.Tests
             JalleNix.Properties.Settings.Default.AdditionalInteractionReporting = true;
             try
             {
-                Recorder report = Install(dir, journey);
+                Recorder report = Install(dir);
                 InteractionManager interactions = new InteractionManager();
                 SceneFile scene = NewScene(dir, journey, interactions);
                 scene.MarkerData["Spot1"] = new MarkerData("Spot1") { Translation = new Dratavex.Maths.Position(4f, 0f, 2f), RotationAngles = new Dratavex.Maths.Vector3(0f, 45f, 0f), Scale = new Dratavex.Maths.Vector3(1f, 1f, 1f) };
@@ -285,14 +294,10 @@ namespace Dratavex.Tests
                 scene.WireData.Clear();
                 foreach (LogicWire wire in logic.Wires) scene.WireData.Add(wire.BuildSaveData(logic.Nodes));
                 foreach (LogicNode node in logic.Nodes) scene.NodeData.Add(node.BuildSaveData(logic.Wires));
+                Open(journey, scene);
 
-                bool published = false;
-                List<string> boxes = ClosingMessageBoxes(() => published = ScenePublisher.PublishSceneFile(ScenePublisher.PublishContext.Export, JourneyExporter.Platform.Standalone,
-                    journey.CurrentLocaleGuid, new SceneInfo("PubHall.scene", "PubHall", scene.SceneGuid), scene, journey.Name, journey, interactions, new DependencyCollection(false),
-                    new FontHandler(journey.Name), report.As<Dratavex.Error.IReport>(), new Recorder(typeof(Dratavex.Progress.IProgressReport)).As<Dratavex.Progress.IProgressReport>()));
-
-                Assert.Empty(boxes);
-                Assert.True(published);
+                Assert.Empty(Publish());
+                Assert.DoesNotContain(report.Messages, m => !m.StartsWith("AddInfo"));
                 // Each template is read from beside the program, the manipulate one sized for its one node.
                 string script = Published("CScripts", "PubHall.cscript"), templates = Path.Combine(Application.StartupPath, "AuthoringToolData", "CScripts");
                 Assert.Contains(File.ReadAllText(Path.Combine(templates, "MCQCommon.cscript")), script);

@@ -23,14 +23,4 @@ namespace Dratavex.Tests
             }
         }
     }
-
-    // A progress report that shows nothing: the progress form runs on a second UI thread, and
-    // Mono's X11 layer has crashed painting the main form while that thread closed it.
-    class NoProgress : Dratavex.Progress.IProgressReport
-    {
-        public void Step() { }
-        public void Step(string info) { }
-        public void UpdateStatus(string status) { }
-        public void End() { }
-    }
 }
