@@ -126,22 +126,6 @@ namespace Dratavex.Tests
             Assert.Equal(File.ReadAllBytes(source), read.GetAssetData(guid));
         }
 
-        // Run Player saves the journey and, with no player installed, says so.
-        [Fact]
-        public void RunPlayerSavesTheJourneyAndReportsAMissingPlayer()
-        {
-            string dir = TestPaths.NewTempDirectory();
-            // The program opens its log before the main window writes to it.
-            Dratavex.Utils.LogFile.CreateLog(Path.Combine(dir, "ToolLog.txt"));
-            MainForm mainForm = NewMainForm(dir);
-            try
-            {
-                Assert.Contains("Error Starting Player", Answering(() => Call(mainForm, "toolStripButtonRunPlayer_Click")));
-                Assert.True(File.Exists(Path.Combine(dir, "J.journey")));
-            }
-            finally { CloseMainForm(); }
-        }
-
         // Tool options: OK stores the ticked option in the settings.
         [Fact]
         public void ToolOptionsOkStoresTheSetting()

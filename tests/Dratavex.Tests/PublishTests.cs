@@ -50,20 +50,17 @@ namespace Dratavex.Tests
         static T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, Any).GetValue(owner);
 
         // The install beside the program: the data the build ships (theme packages, templates,
-        // config) and the environment, player and object the scene uses, then the main window,
+        // config, environment, player, the game player's stand-in) and the object the scene uses, then the main window,
         // made behind the licence check as the program does after login; returns the report
         // publishing writes to.
         static Recorder Install(string dir)
         {
             string root = Application.StartupPath, shipped = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
-            foreach (string folder in new[] { "Resources", "AuthoringToolData", "Textures", "Models" }) TestPaths.CopyTree(Path.Combine(shipped, folder), Path.Combine(root, folder));
-            File.Copy(Path.Combine(shipped, "config.cfg"), Path.Combine(root, "config.cfg"), true);
-            foreach (string folder in new[] { "CScripts/Common", "SceneGraphs/Common", "Particles/Common", "Fonts", "Shaders/DX", "Shaders/GL", "Environments", "Characters", "Objects" })
+            foreach (string folder in new[] { "Resources", "AuthoringToolData", "Textures", "Models", "Environments", "Characters" }) TestPaths.CopyTree(Path.Combine(shipped, folder), Path.Combine(root, folder));
+            foreach (string file in new[] { "config.cfg", "ThinkingWorldsPlayer.exe" }) File.Copy(Path.Combine(shipped, file), Path.Combine(root, file), true);
+            foreach (string folder in new[] { "CScripts/Common", "SceneGraphs/Common", "Particles/Common", "Fonts", "Shaders/DX", "Shaders/GL", "Objects" })
                 Directory.CreateDirectory(Path.Combine(root, folder));
             foreach (string name in new[] { "m.model", "m.mtrl", "g.geo" }) File.WriteAllText(Path.Combine(dir, name), name);
-            new CompiledEnvironmentFile(Guid.Empty, "PubE", new List<string> { Path.Combine(dir, "m.model") }, new List<string>(), Path.Combine(dir, "g.geo"), "", Png()).Save(null, Path.Combine(root, "Environments/PubE.compiledenvironment"));
-            new CompiledCharacterFile(Guid.NewGuid(), "PubP", Path.Combine(dir, "m.model"), new List<string>(), Path.Combine(dir, "g.geo"), "", Png(), Path.Combine(dir, "m.mtrl"),
-                new Dictionary<CompiledCharacterFile.CharacterAnimation, string>(), 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1).Save(null, Path.Combine(root, "Characters/PubP.compiledcharacter"));
             new CompiledObjectFile("PubCrate", Path.Combine(dir, "m.model"), new List<string>(), Path.Combine(dir, "g.geo"), "", Png(), Path.Combine(dir, "m.mtrl"), "", new Dictionary<string, string>())
                 .Save(null, Path.Combine(root, "Objects/PubCrate.compiledobject"));
 
@@ -117,7 +114,7 @@ namespace Dratavex.Tests
         static SceneFile NewScene(string dir, LearningJourneyFile journey, InteractionManager interactions)
         {
             Guid locale = journey.CurrentLocaleGuid;
-            SceneFile scene = new SceneFile(locale, Path.Combine(dir, "PubHall.scene"), "Environments/PubE.compiledenvironment", "Characters/PubP.compiledcharacter");
+            SceneFile scene = new SceneFile(locale, Path.Combine(dir, "PubHall.scene"), "Environments/BlankEnvironment.compiledenvironment", "Characters/BlankPlayer.compiledcharacter");
             LocalisedStringTable strings = scene.LocalisedStringTable;
             scene.ObjectData["Crate1"] = new ObjectData("Objects/PubCrate.compiledobject", strings.AddLocaleString(locale, "Crate"), strings.AddLocaleString(locale, "A crate"),
                 strings.AddLocaleString(locale, "A crate"), true, true, true, "None", Guid.Empty, 100f);
@@ -128,7 +125,7 @@ namespace Dratavex.Tests
             greeting.Pages.Add(new CommunicationPageData(strings.AddLocaleString(locale, "Welcome to the hall")));
             scene.InteractionData["Greeting"] = greeting;
             // A guard placed without an interaction.
-            scene.NPCData["Guard1"] = new NPCData("Characters/PubP.compiledcharacter", strings.AddLocaleString(locale, "Guard"), true, true, "None", 100f);
+            scene.NPCData["Guard1"] = new NPCData("Characters/BlankPlayer.compiledcharacter", strings.AddLocaleString(locale, "Guard"), true, true, "None", 100f);
             interactions.InteractionData = new Dictionary<string, InteractionData>(scene.InteractionData);
 
             LogicDatabase logic = new LogicDatabase(interactions, MainForm.TheMainForm.NodeColourManager, LogicData.Context.RootLogic);
@@ -227,6 +224,20 @@ namespace Dratavex.Tests
                 Assert.Contains("Strings/PubTrip/PubHallStringBank.txt", packed);
                 Assert.Equal(File.ReadAllBytes(player), File.ReadAllBytes(Path.Combine(standalone, "ThinkingWorldsPlayer.exe")));
 
+                // The web players' exports write the page, the web player's stand-ins and the packed journey.
+                string[][] written = {
+                    new[] { "generic.dcr", "generic.htm", "images/background.jpg", "images/progbar_empty.jpg", "images/progbar_filled.jpg", "metadata.txt", "packfiles/generic.zip", "packfiles/packfilemap.pfm" },
+                    new[] { "TWJar.jar", "TW_Applet.html", "TW_DLL.dll.jar", "images/background.jpg", "images/progbar_empty.jpg", "images/progbar_filled.jpg", "metadata.txt", "packfiles/generic.zip", "packfiles/packfilemap.pfm" } };
+                List<string> offered = null;
+                for (int web = 0; web < written.Length; web++)
+                {
+                    string page = Path.Combine(dir, "web" + web) + "/";
+                    Assert.Empty(Export(web + 2, page, dialog => offered = Field<ComboBox>(dialog, "comboBoxPlatform").Items.Cast<object>().Select(name => name.ToString()).ToList()));
+                    Assert.Equal(written[web], Directory.GetFiles(page, "*", SearchOption.AllDirectories).Select(file => file.Substring(page.Length)).OrderBy(file => file, StringComparer.Ordinal));
+                }
+                Assert.Equal(new[] { "Standalone", "iPad / iPhone", "Internet (Shockwave)", "Internet (Java Applet)" }, offered);
+                Assert.DoesNotContain(report.Messages, m => !m.StartsWith("AddInfo"));
+
                 // Another locale is published with its own collect and leave texts.
                 Guid french = Guid.NewGuid();
                 MainForm.CurrentJourneyFile.Locales.Add(french, new LocaleInfo("French", "Prendre", "Partir"));
@@ -244,6 +255,37 @@ namespace Dratavex.Tests
             {
                 Environment.CurrentDirectory = cwd;
                 JalleNix.Properties.Settings.Default.LastExportQualityLevel = quality;
+                Uninstall();
+            }
+        }
+
+        // Job: after File > Publish Journey, the toolbar's Run Player saves the journey and starts the
+        // player (the build's stand-in) from the program's folder, which finds the world the publish named.
+        [Fact]
+        public void RunPlayerStartsThePlayerOnThePublishedWorld()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            LearningJourneyFile journey = new LearningJourneyFile(Path.Combine(dir, "PubTrip.journey"), Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty);
+            string cwd = Environment.CurrentDirectory;
+            Dratavex.Utils.LogFile.CreateLog(Path.Combine(dir, "ToolLog.txt"));
+            try
+            {
+                Install(dir);
+                Open(journey, NewScene(dir, journey, new InteractionManager()));
+                Environment.CurrentDirectory = Application.StartupPath;
+                Assert.Empty(ClosingMessageBoxes(() => Field<ToolStripItem>(MainForm.TheMainForm, "menuFilePublishLJ").PerformClick()));
+                DateTime saved = File.GetLastWriteTime(journey.PathName);
+                System.Threading.Thread.Sleep(1100);
+                Assert.Empty(ClosingMessageBoxes(() => Field<ToolStripItem>(MainForm.TheMainForm, "toolStripButtonRunPlayer").PerformClick()));
+
+                Assert.True(File.GetLastWriteTime(journey.PathName) > saved);
+                System.Diagnostics.Process player = Field<System.Diagnostics.Process>(MainForm.TheMainForm, "WorldPlayerProcess");
+                Assert.True(player.WaitForExit(60000));
+                Assert.Equal(0, player.ExitCode);
+            }
+            finally
+            {
+                Environment.CurrentDirectory = cwd;
                 Uninstall();
             }
         }
