@@ -81,10 +81,7 @@ namespace Dratavex.Tests
                 timer.Interval = 50;
                 timer.Tick += delegate
                 {
-                    Form top;
-                    // The progress window lives on its own thread and may open or close meanwhile.
-                    try { top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && f.GetType().Name != "ProgressForm"); }
-                    catch (InvalidOperationException) { return; }
+                    Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
                     // A dialog is answered on the tick after it is first seen, once it has settled.
                     if (top == null || top != seen) { seen = top; return; }
                     seen = null;
@@ -302,7 +299,7 @@ namespace Dratavex.Tests
 
         // Opening a scene checks it first: a scene whose environment is missing is not opened and,
         // when the repair is declined, the broken file is reported; a variable whose name starts
-        // with a digit is offered for renaming before the scene opens.
+        // with a digit is offered for renaming before the scene opens; an accepted repair opens it.
         [Fact]
         public void EditingABrokenSceneChecksItFirst()
         {
@@ -333,6 +330,15 @@ namespace Dratavex.Tests
                     Answering(DialogResult.Yes, () => Call(mainForm, "btnEditScene_Click", null, EventArgs.Empty),
                         dialog => { TextBox name = dialog.Controls.OfType<TextBox>().First(); offered.Add(name.Text); name.Text = "count"; Later(dialog, "buttonOK"); });
                     Assert.Equal(new[] { "1count" }, offered);
+
+                    // Accepted, the resolver repairs the environment with the one picked by Browse.
+                    explorer.SelectedNode = explorer.Nodes[0].Nodes[0];
+                    string shipped = Path.Combine(Application.StartupPath, "Environments", "BlankEnvironment.compiledenvironment");
+                    Answering(DialogResult.Yes, () => Call(mainForm, "btnEditScene_Click", null, EventArgs.Empty),
+                        resolver => { TreeView missing = Field<TreeView>(resolver, "treeViewDependencies"); missing.SelectedNode = missing.Nodes["Environment"].Nodes[0]; Later(resolver, "buttonBrowseEnvironments"); },
+                        PickFile(shipped), resolver => { Field<Button>(resolver, "buttonResolveEnvironment").PerformClick(); Later(resolver, "buttonOk"); });
+                    Assert.Equal("Broken", MainForm.CurrentSceneFile.Name);
+                    Assert.Equal(Path.Combine("Environments", "BlankEnvironment.compiledenvironment"), MainForm.CurrentSceneFile.EnvironmentData.EnvironmentFilePath);
                 }
                 finally
                 {
