@@ -223,16 +223,12 @@ namespace Dratavex.Tests
         }
 
         // Getting started (Help menu): the wizard stays on the journey page while no journey is
-        // made; then it makes the journey, and a scene not made on the next page closes it; "don't
-        // show again" turns it off for the next start.
+        // made; then it makes the journey and a scene on the shipped environment and player, and
+        // Finish opens the scene; "don't show again" turns it off for the next start.
         [Fact]
-        public void GettingStartedWizardMakesAJourneyAndClosesWhenNoSceneIsMade()
+        public void GettingStartedWizardMakesAJourneyAndASceneAndOpensTheScene()
         {
-            string dir = TestPaths.NewTempDirectory();
-            // The install beside the program: its resource packages and example journeys folder.
-            TestPaths.CopyTree(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources"), Path.Combine(Application.StartupPath, "Resources"));
-            Directory.CreateDirectory(Path.Combine(Application.StartupPath, "ExampleJourneys"));
-            Dratavex.Utils.LogFile.CreateLog(Path.Combine(dir, "ToolLog.txt"));
+            string dir = SceneEditingTests.InstallEnvironmentAndPlayer();
             var settings = JalleNix.Properties.Settings.Default;
             bool before = settings.ShowGettingStartedWizard;
             settings.ShowGettingStartedWizard = false;
@@ -244,7 +240,7 @@ namespace Dratavex.Tests
                 {
                     List<int> pages = new List<int>();
                     bool journeyRefused = false;
-                    List<string> seen = Answering(() => Call(mainForm, "getingStartedWizardToolStripMenuItem_Click"), null, dialog =>
+                    List<string> seen = Answering(() => Field<ToolStripMenuItem>(mainForm, "getingStartedWizardToolStripMenuItem").PerformClick(), null, dialog =>
                     {
                         if (dialog is NewFileForm && !journeyRefused)
                         {
@@ -259,29 +255,33 @@ namespace Dratavex.Tests
                             Field<Button>(dialog, "buttonOK").Focus();
                             Field<Button>(dialog, "buttonOK").PerformClick();
                         }
+                        else if (dialog is NewSceneWizardForm)
+                            SceneEditingTests.FinishNewSceneWizard(dialog);
                         else if (dialog is FirstTimeUseWizardForm && pages.Count == 0)
                         {
-                            Call(dialog, "buttonContinue_Click");
+                            Field<Button>(dialog, "buttonContinue").PerformClick();
                             pages.Add(Field<int>(dialog, "currentPage"));
                             dialog.BeginInvoke((MethodInvoker)delegate
                             {
                                 Field<CheckBox>(dialog, "checkBoxDontShowAgain").Checked = true;
                                 for (int step = 0; step < 3; step++)
                                 {
-                                    Call(dialog, "buttonContinue_Click");
+                                    Field<Button>(dialog, "buttonContinue").PerformClick();
                                     pages.Add(Field<int>(dialog, "currentPage"));
                                 }
+                                Field<Button>(dialog, "buttonFinish").PerformClick();
                             });
                         }
                         else if (!(dialog is FirstTimeUseWizardForm))
                             dialog.Close();
                     });
-                    Assert.Equal(new[] { 2, 2, 3, 3 }, pages);
+                    Assert.Equal(new[] { 2, 2, 3, 4 }, pages);
                     Assert.Contains("New Learning Journey", seen);
-                    Assert.Contains("New Scene Wizard", seen);
                     Assert.Equal(Path.Combine(dir, "Trip.journey"), MainForm.CurrentJourneyFile.PathName);
                     Assert.True(File.Exists(MainForm.CurrentJourneyFile.PathName));
-                    Assert.Null(MainForm.CurrentSceneFile);
+                    Assert.Equal(Path.Combine(dir, "Trip", "NewScene1.scene"), MainForm.CurrentSceneFile.PathName);
+                    Assert.True(File.Exists(MainForm.CurrentSceneFile.PathName));
+                    Assert.NotNull(Field<Dratavex.Engine.World>(mainForm, "theWorld").SceneGraph.FindChildByName("Environment"));
                     Assert.False(settings.ShowGettingStartedWizard);
                 }
                 finally
