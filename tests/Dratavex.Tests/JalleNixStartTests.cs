@@ -93,9 +93,8 @@ namespace Dratavex.Tests
             JalleNix.Properties.Settings.Default.ShowGettingStartedWizard = false;
             // The program opens its log before the main window writes to it.
             Dratavex.Utils.LogFile.CreateLog(Path.Combine(TestPaths.NewTempDirectory(), "ToolLog.txt"));
-            // The install has an ExampleJourneys folder beside the program (here the test runner).
-            Directory.CreateDirectory(Path.Combine(Application.StartupPath, "ExampleJourneys"));
-            Directory.CreateDirectory(Path.Combine(Application.StartupPath, "Resources"));
+            // The install beside the program (here the test runner).
+            TestPaths.InstallProgram();
             using (JalleNix.MainForm mainForm = new JalleNix.MainForm())
             {
                 mainForm.Show();
@@ -126,7 +125,7 @@ namespace Dratavex.Tests
             new Dratavex.IO.LearningJourneyFile(journey, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty).Save(journey);
             JalleNix.Properties.Settings.Default.ShowGettingStartedWizard = false;
             Dratavex.Utils.LogFile.CreateLog(Path.Combine(TestPaths.NewTempDirectory(), "ToolLog.txt"));
-            Directory.CreateDirectory(Path.Combine(Application.StartupPath, "ExampleJourneys"));
+            TestPaths.InstallProgram();
             using (JalleNix.MainForm mainForm = new JalleNix.MainForm(journey))
             {
                 try

@@ -49,7 +49,7 @@ namespace Dratavex.Tests
         {
             JalleNix.Properties.Settings.Default.ShowGettingStartedWizard = false;
             Dratavex.Utils.LogFile.CreateLog(Path.Combine(TestPaths.NewTempDirectory(), "ToolLog.txt"));
-            Directory.CreateDirectory(Path.Combine(Application.StartupPath, "ExampleJourneys"));
+            TestPaths.InstallProgram();
             try
             {
                 using (MainForm mainForm = new MainForm())

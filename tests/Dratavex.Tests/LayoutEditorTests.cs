@@ -163,6 +163,7 @@ namespace Dratavex.Tests
         {
             string outside = Path.Combine(TestPaths.NewTempDirectory(), "Outside.dds");
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Textures", "Common", "DefaultMCQ.dds"), outside);
+            TestPaths.InstallProgram();
             using (LayoutEditorForm form = new LayoutEditorForm("Page", new LayoutFileData(), LayoutEditorForm.UserControls.Standard))
             using (Timer yes = new Timer { Interval = 50 })
             {

@@ -55,11 +55,9 @@ namespace Dratavex.Tests
         // publishing writes to.
         static Recorder Install(string dir)
         {
-            string root = Application.StartupPath, shipped = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
-            foreach (string folder in new[] { "Resources", "AuthoringToolData", "Textures", "Models", "Environments", "Characters" }) TestPaths.CopyTree(Path.Combine(shipped, folder), Path.Combine(root, folder));
-            foreach (string file in new[] { "config.cfg", "ThinkingWorldsPlayer.exe" }) File.Copy(Path.Combine(shipped, file), Path.Combine(root, file), true);
-            foreach (string folder in new[] { "CScripts/Common", "SceneGraphs/Common", "Particles/Common", "Fonts", "Shaders/DX", "Shaders/GL", "Objects" })
-                Directory.CreateDirectory(Path.Combine(root, folder));
+            string root = Application.StartupPath;
+            TestPaths.InstallProgram();
+            Directory.CreateDirectory(Path.Combine(root, "Objects"));
             foreach (string name in new[] { "m.model", "m.mtrl", "g.geo" }) File.WriteAllText(Path.Combine(dir, name), name);
             new CompiledObjectFile("PubCrate", Path.Combine(dir, "m.model"), new List<string>(), Path.Combine(dir, "g.geo"), "", Png(), Path.Combine(dir, "m.mtrl"), "", new Dictionary<string, string>())
                 .Save(null, Path.Combine(root, "Objects/PubCrate.compiledobject"));

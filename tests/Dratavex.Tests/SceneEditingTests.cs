@@ -156,8 +156,7 @@ namespace Dratavex.Tests
         {
             JalleNix.Properties.Settings.Default.ShowGettingStartedWizard = false;
             LogFile.CreateLog(Path.Combine(TestPaths.NewTempDirectory(), "ToolLog.txt"));
-            Directory.CreateDirectory(Path.Combine(Application.StartupPath, "Resources"));
-            Directory.CreateDirectory(Path.Combine(Application.StartupPath, "ExampleJourneys"));
+            TestPaths.InstallProgram();
             string dir = TestPaths.NewTempDirectory();
             LearningJourneyFile journey = new LearningJourneyFile(Path.Combine(dir, "J.journey"), Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty);
             SceneFile scene = new SceneFile(journey.CurrentLocaleGuid, Path.Combine(dir, "S.scene"), "Environments\\E.compiledenvironment", "Characters\\P.compiledcharacter");
@@ -470,11 +469,7 @@ namespace Dratavex.Tests
         // returns a new folder for the journey.
         internal static string InstallEnvironmentAndPlayer()
         {
-            string root = Application.StartupPath, shipped = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
-            foreach (string folder in new string[] { "Resources", "AuthoringToolData", "Textures", "Environments", "Characters", "ExampleJourneys" })
-            {
-                TestPaths.CopyTree(Path.Combine(shipped, folder), Path.Combine(root, folder));
-            }
+            TestPaths.InstallProgram();
             string dir = TestPaths.NewTempDirectory();
             LogFile.CreateLog(Path.Combine(dir, "ToolLog.txt"));
             return dir;
