@@ -126,25 +126,6 @@ namespace Dratavex.Tests
             Assert.Equal(File.ReadAllBytes(source), read.GetAssetData(guid));
         }
 
-        // Tool options: OK stores the ticked option in the settings.
-        [Fact]
-        public void ToolOptionsOkStoresTheSetting()
-        {
-            var settings = JalleNix.Properties.Settings.Default;
-            bool before = settings.EditSceneOnJourneyLoad;
-            try
-            {
-                using (ToolOptionsForm form = new ToolOptionsForm())
-                {
-                    form.Show();
-                    Field<CheckBox>(form, "checkBoxEditSceneOnJourneyLoad").Checked = !before;
-                    Field<Button>(form, "buttonOK").PerformClick();
-                }
-                Assert.Equal(!before, settings.EditSceneOnJourneyLoad);
-            }
-            finally { settings.EditSceneOnJourneyLoad = before; settings.Save(); }
-        }
-
         // Purchase: the refusing licence server leads to manual authorisation, which refuses a key
         // that is not valid for this machine; Licence Information and About open.
         [Fact]

@@ -4,11 +4,11 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.Serialization;
 using System.Windows.Forms;
 using Dratavex.IO;
 using JalleNix;
 using Xunit;
+using static Dratavex.Tests.SceneEditingTests;
 
 namespace Dratavex.Tests
 {
@@ -16,10 +16,6 @@ namespace Dratavex.Tests
     public class InteractionTests
     {
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
-        static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-        }
 
         static LearningJourneyFile NewJourney(string dir)
         {
@@ -37,23 +33,10 @@ namespace Dratavex.Tests
         {
             // The install beside the program holds the common art the build ships.
             TestPaths.CopyTree(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Textures"), Path.Combine(Application.StartupPath, "Textures"));
-            MainForm mainForm = (MainForm)FormatterServices.GetUninitializedObject(typeof(MainForm));
-            GC.SuppressFinalize(mainForm);
-            typeof(MainForm).GetField("theMainForm", Any).SetValue(null, mainForm);
-            typeof(MainForm).GetField("currentJourneyFile", Any).SetValue(null, journey);
-            typeof(MainForm).GetField("currentSceneFile", Any).SetValue(null, scene);
-            typeof(MainForm).GetField("journeyTreeNode", Any).SetValue(mainForm, new TreeNode());
+            MainForm mainForm = SceneEditingTests.NewMainForm(journey, scene);
             typeof(MainForm).GetField("interactionManager", Any).SetValue(mainForm, manager);
             typeof(MainForm).GetField("logicDatabase", Any).SetValue(mainForm, new LogicDatabase(manager, new NodeColourManager(), LogicData.Context.RootLogic));
             return mainForm;
-        }
-
-        static void ResetMainForm()
-        {
-            foreach (string name in new string[] { "theMainForm", "currentJourneyFile", "currentSceneFile" })
-            {
-                typeof(MainForm).GetField(name, Any).SetValue(null, null);
-            }
         }
 
         // Runs an action that opens dialogs; each dialog is answered once by the given handler

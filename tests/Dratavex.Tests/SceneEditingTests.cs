@@ -31,7 +31,7 @@ namespace Dratavex.Tests
             }
         }
 
-        static T Field<T>(object owner, string name)
+        internal static T Field<T>(object owner, string name)
         {
             return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
         }
@@ -40,7 +40,7 @@ namespace Dratavex.Tests
 
         // MainForm stands behind the licence check: the commands get the main window with the
         // journey and scene it would have open.
-        static MainForm NewMainForm(LearningJourneyFile journey, SceneFile scene)
+        internal static MainForm NewMainForm(LearningJourneyFile journey, SceneFile scene)
         {
             MainForm mainForm = (MainForm)FormatterServices.GetUninitializedObject(typeof(MainForm));
             GC.SuppressFinalize(mainForm);
@@ -95,12 +95,7 @@ namespace Dratavex.Tests
                 }
                 finally
                 {
-                    // The open journey and scene are the main window's statics; later tests start
-                    // with none open.
-                    foreach (string name in new string[] { "theMainForm", "currentJourneyFile", "currentSceneFile" })
-                    {
-                        typeof(MainForm).GetField(name, Any).SetValue(null, null);
-                    }
+                    ResetMainForm();
                 }
             });
         }
@@ -197,12 +192,7 @@ namespace Dratavex.Tests
                 }
                 finally
                 {
-                    Invoke(mainForm, "ResetWorld");
-                    foreach (string name in new string[] { "theMainForm", "currentJourneyFile", "currentSceneFile" })
-                    {
-                        typeof(MainForm).GetField(name, Any).SetValue(null, null);
-                    }
-                    Field<IDisposable>(mainForm, "theEngine").Dispose();
+                    CloseMainForm(mainForm);
                 }
             }
         }
@@ -480,11 +470,17 @@ namespace Dratavex.Tests
         internal static void CloseMainForm(MainForm mainForm)
         {
             Invoke(mainForm, "ResetWorld");
+            ResetMainForm();
+            Field<IDisposable>(mainForm, "theEngine").Dispose();
+        }
+
+        // The open journey and scene are the main window's statics; later tests start with none open.
+        internal static void ResetMainForm()
+        {
             foreach (string name in new string[] { "theMainForm", "currentJourneyFile", "currentSceneFile" })
             {
                 typeof(MainForm).GetField(name, Any).SetValue(null, null);
             }
-            Field<IDisposable>(mainForm, "theEngine").Dispose();
         }
 
         // The New Scene wizard takes the first environment and player it lists and finishes.

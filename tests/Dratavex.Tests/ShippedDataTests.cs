@@ -1,12 +1,12 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using Dratavex.Engine;
 using Dratavex.IO;
 using JalleNix;
 using Xunit;
+using static Dratavex.Tests.SceneEditingTests;
 
 namespace Dratavex.Tests
 {
@@ -14,11 +14,6 @@ namespace Dratavex.Tests
     [Collection("WinForms")]
     public class ShippedDataTests
     {
-        static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-        }
-
         // File > New Learning Journey with a first scene: the New Scene wizard offers the shipped
         // environment and player with their thumbnails, and the scene made on them is saved and
         // opened for editing with the environment in its world.
