@@ -82,8 +82,7 @@ namespace Dratavex.IO
 
             #region Setup the process information
 
-            // The bare file name is found through the normal process search, so the converter must
-            // sit beside the app or on the PATH.
+            // The converter is started from the program's folder, so it must sit beside the app.
             ProcessStartInfo startInfo = new ProcessStartInfo(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "OGGToWAV.exe"), arguments);
             startInfo.WindowStyle = ProcessWindowStyle.Hidden;
 

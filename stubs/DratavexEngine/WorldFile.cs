@@ -6,6 +6,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using Dratavex.Utils;
 
 namespace Dratavex.Engine
 {
@@ -29,15 +31,14 @@ namespace Dratavex.Engine
             }
             Dictionary<string, string> definitionModels = new Dictionary<string, string>();
             List<Block> entities = new List<Block>();
-            foreach (string line in File.ReadAllLines(worldFile))
+            for (ScriptNode line = ScriptParser.ParseScript(worldFile); line != null; line = line.Next)
             {
-                string[] parts = line.Trim().Split(new char[] { ' ', '\t' }, 2, StringSplitOptions.RemoveEmptyEntries);
-                if (parts.Length < 2)
+                if (line.Count < 2)
                 {
                     continue;
                 }
-                string file = parts[1].Trim().Trim('"');
-                if (parts[0] == "Definition")
+                string file = line[1].Value;
+                if (line[0].Value == "Definition")
                 {
                     foreach (Block definition in ReadBlocks(Path.Combine(root, "Definitions", file + ".txt"), 0))
                     {
@@ -47,7 +48,7 @@ namespace Dratavex.Engine
                         }
                     }
                 }
-                else if (parts[0] == "SceneGraph")
+                else if (line[0].Value == "SceneGraph")
                 {
                     entities.AddRange(ReadBlocks(Path.Combine(root, "SceneGraphs", file + ".txt"), 1));
                 }
@@ -121,46 +122,31 @@ namespace Dratavex.Engine
         private static List<Block> ReadBlocks(string path, int depth)
         {
             List<Block> blocks = new List<Block>();
-            if (!File.Exists(path))
+            if (File.Exists(path))
             {
-                return blocks;
-            }
-            int level = 0;
-            Block current = null;
-            string previous = null;
-            foreach (string rawLine in File.ReadAllLines(path))
-            {
-                string line = rawLine.Trim();
-                if (line.Length == 0 || line.StartsWith("//"))
-                {
-                    continue;
-                }
-                if (line == "{")
-                {
-                    if (level == depth && previous != null)
-                    {
-                        string[] header = previous.Split(new char[] { ' ', '\t' }, 2, StringSplitOptions.RemoveEmptyEntries);
-                        current = new Block { Kind = header[0], Name = header.Length > 1 ? header[1].Trim().Trim('"') : "" };
-                        blocks.Add(current);
-                    }
-                    ++level;
-                }
-                else if (line == "}")
-                {
-                    --level;
-                    if (level == depth)
-                    {
-                        current = null;
-                    }
-                }
-                else if (current != null && level == depth + 1)
-                {
-                    string[] pair = line.Split(new char[] { ' ', '\t' }, 2, StringSplitOptions.RemoveEmptyEntries);
-                    current.Values[pair[0]] = pair.Length > 1 ? pair[1].Trim().Trim('"') : "";
-                }
-                previous = line;
+                AddBlocks(ScriptParser.ParseScript(path), depth, blocks);
             }
             return blocks;
+        }
+
+        private static void AddBlocks(ScriptNode first, int depth, List<Block> blocks)
+        {
+            for (ScriptNode node = first; node != null; node = node.Next)
+            {
+                if (depth > 0)
+                {
+                    AddBlocks(node.Child, depth - 1, blocks);
+                }
+                else if (node.HasOpeningBrace)
+                {
+                    Block block = new Block { Kind = node[0].Value, Name = node.Count > 1 ? node[1].Value : "" };
+                    for (ScriptNode value = node.Child; value != null; value = value.Next)
+                    {
+                        block.Values[value[0].Value] = string.Join(" ", value.Tokens.Skip(1).Select(token => token.Value));
+                    }
+                    blocks.Add(block);
+                }
+            }
         }
     }
 }
