@@ -226,7 +226,7 @@ namespace JalleNix
                             // gives C:\J\Trip\Intro.scn.
                             string newSceneFile = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(currentJourneyFile.PathName), currentJourneyFile.Name, System.IO.Path.GetFileName(selectedSceneFile.PathName));
 
-                            // Removing the journey directory plus a backslash leaves the relative
+                            // Removing the journey directory plus a separator leaves the relative
                             // path, for example "Trip\Intro.scn", in the form SceneFileInfo
                             // stores.
                             string relativeSceneFile = newSceneFile.Replace(System.IO.Path.GetDirectoryName(currentJourneyFile.PathName) + System.IO.Path.DirectorySeparatorChar, "");

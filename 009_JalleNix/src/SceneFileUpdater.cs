@@ -745,7 +745,7 @@ namespace JalleNix
             }
 
             // Layouts are extracted to disk only so that LayoutFile.Load can read them. The
-            // trailing backslash matters because the GUID is appended directly to this path.
+            // trailing separator matters because the GUID is appended directly to this path.
             tempOutputDirectory = Path.Combine(Application.StartupPath, "Theme data") + Path.DirectorySeparatorChar;
 
             Directory.CreateDirectory(tempOutputDirectory);

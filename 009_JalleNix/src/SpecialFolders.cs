@@ -15,7 +15,7 @@ namespace JalleNix
         internal static string ExportedJourneysDirectory
         {
             // Builds the personal documents folder, then the tool folder, then this folder, with a
-            // trailing backslash, for example "C:\Users\x\Documents\Dratavex\Exported Journeys\".
+            // trailing separator, for example "C:\Users\x\Documents\Dratavex\Exported Journeys\".
             get
             {
                 // The platform separator ends the path, so file names can be appended directly.
@@ -41,7 +41,7 @@ namespace JalleNix
         internal static string HUDsDirectory
         {
             // Same layout as the other directories: documents, tool folder, then "Huds", ending in
-            // a backslash so file names can be appended directly.
+            // a separator so file names can be appended directly.
             get
             {
                 return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal),
@@ -65,7 +65,7 @@ namespace JalleNix
         /// </summary>
         internal static string JourneysDirectory
         {
-            // Ends in a backslash, so callers append file names directly without adding a
+            // Ends in a separator, so callers append file names directly without adding a
             // separator.
             get
             {
@@ -115,7 +115,7 @@ namespace JalleNix
         /// </summary>
         internal static string LogicTemplatesDirectory
         {
-            // Folder and tool names are joined with String.Format, so a folder name that holds a
+            // Folder and tool names are joined with Path.Combine, so a folder name that holds a
             // separator would add extra path levels.
             get
             {
@@ -141,7 +141,7 @@ namespace JalleNix
         /// </summary>
         internal static string MyDocumentsDirectory
         {
-            // Only the documents folder with a trailing backslash, without the tool folder that
+            // Only the documents folder with a trailing separator, without the tool folder that
             // the other directories add.
             get
             {

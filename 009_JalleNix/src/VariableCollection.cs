@@ -811,8 +811,6 @@ namespace JalleNix
             GetDeclarationScript(fileBuilder, "Sound variables"            , soundIDVariables             , variablesToExclude);
             GetDeclarationScript(fileBuilder, "Video variables"            , videoIDVariables             , variablesToExclude);
             GetDeclarationScript(fileBuilder, "Sprite ID variables"        , spriteIDVariables            , variablesToExclude);
-            // tempVariables is never filled in the code shown, so this section is empty and is
-            // skipped.
             GetDeclarationScript(fileBuilder, "Temporary variables"        , tempVariables                , variablesToExclude);
             GetDeclarationScript(fileBuilder, "Camera overrides"           , cameraOverrideVariables      , variablesToExclude);
         }
@@ -955,9 +953,6 @@ namespace JalleNix
         private SortedDictionary<string, VideoVariables> videoVariables = new SortedDictionary<string, VideoVariables>();
         private SortedDictionary<string, Variable> splineVariables = new SortedDictionary<string, Variable>();
         private SortedDictionary<string, Variable> splineEndVariables = new SortedDictionary<string, Variable>();
-        /// <summary>
-        /// These temporary fields are not assigned in the code shown, so their getters return null.
-        /// </summary>
         private Variable tempIntVariable;
         private Variable tempIntVariable2;
         private Variable tempFloatVariable;

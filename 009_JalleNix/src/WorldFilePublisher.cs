@@ -167,8 +167,8 @@ namespace JalleNix
 
 					string srcPath = Path.Combine(Application.StartupPath, assetName + ".vertanim");
 						
-					// Asset names use forward slashes, so they are converted to backslashes for
-					// the Windows dependency path.
+					// Asset names use forward slashes, so they are converted to the platform's
+					// separator for the dependency path.
 					dependancyCollection.AddDependantFile(srcPath.Replace('/', Path.DirectorySeparatorChar));
 				}
 			}
