@@ -1,3 +1,4 @@
+// Stand-in for the SCORM wrapper a web player's page includes (a host's file), small and working:
 // The SCORM 1.2 calls the journey page and its player make (doLMS...), passed to the LMS's API object,
 // found in a parent frame or the window that opened the page.
 var lmsAPI = null;
