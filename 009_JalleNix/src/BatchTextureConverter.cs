@@ -34,7 +34,7 @@ namespace JalleNix
                     new ProcessStartInfo(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PAAToPVR.exe"), arguments);
                 startInfo.WindowStyle = ProcessWindowStyle.Hidden;
                 // Shell execute must be off for the hidden, windowless start to apply; the
-                // converter is found by file name alone.
+                // converter is started from beside the program.
                 startInfo.UseShellExecute = false;
                 startInfo.CreateNoWindow = true;
                 Process process = Process.Start(startInfo);

@@ -239,8 +239,9 @@ namespace JalleNix
 			// placeholders receive the final maxima.
 			if(optionListCopyRequired)
 			{
-				// The template path comes from the RootDirectory setting; a missing file makes
-				// ReadAllText throw and stops the build.
+				// The template path joins the program folder, the RootDirectory setting (empty by
+				// default) and AuthoringToolData; a missing file makes ReadAllText throw and stops
+				// the build.
 				string optionListFunction = System.IO.File.ReadAllText(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, Properties.Settings.Default.RootDirectory, "AuthoringToolData", "CScripts", "OptionListGeneric.cscript")) + "\r\n\r\n";
 				optionListFunction = optionListFunction.Replace("<MaxCheckBoxes>", maxCheckboxes + "");
 				optionListFunction = optionListFunction.Replace("<MaxSets>", maxSets + "");

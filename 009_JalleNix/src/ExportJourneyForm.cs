@@ -205,7 +205,7 @@ namespace JalleNix
             LearningJourneyFile journey = MainForm.CurrentJourneyFile;
 
             // A stored directory is reused as is. Otherwise the default is the exported-journeys
-            // folder plus the journey name, with a trailing backslash.
+            // folder plus the journey name, with a trailing separator.
             if (journey.LastExportDirectory.Length != 0)
             {
                 // Setting Text raises TextChanged, which runs ValidateForm. That is the only place

@@ -169,8 +169,6 @@ namespace JalleNix
 
                 // Copy exe across
                 string sourcePlayerPathName = Path.Combine(System.Windows.Forms.Application.StartupPath, "AuthoringToolData", "Binaries", "ThinkingWorldsPlayer.exe");
-                // directory already ends with a separator. The extra backslash gives a doubled
-                // separator, which Windows path handling accepts.
                 string targetPlayerPathName = Path.Combine(directory, "ThinkingWorldsPlayer.exe");
                 File.Copy(sourcePlayerPathName, targetPlayerPathName, true);
 
@@ -805,8 +803,6 @@ namespace JalleNix
 					Directory.CreateDirectory(packFilesPath);
 				}
 
-                // This path differs from the other exports only in letter case, which the Windows
-                // file system ignores.
                 string configSourcePath = Path.Combine(System.Windows.Forms.Application.StartupPath, "config.cfg");
                 packFileBuilder.AddFile(configSourcePath);
 
@@ -894,7 +890,7 @@ namespace JalleNix
                     string[] imagesPath = Directory.GetFiles(Path.Combine(internetFilesPath, "images"));
                     foreach (string image in imagesPath)
                     {
-                        File.Copy(image, Path.Combine(directory, "images") + Path.DirectorySeparatorChar + Path.GetFileName(image), true);
+                        File.Copy(image, Path.Combine(directory, "images", Path.GetFileName(image)), true);
                     }
 
                     
@@ -1064,11 +1060,11 @@ namespace JalleNix
 
                     File.Copy(internetFilesPath + "packfilemap.pfm", packFilesPath + "packfilemap.pfm", true);
 
-                    File.Copy(Path.Combine(internetFilesPath, "WebStart") + Path.DirectorySeparatorChar + "metadata.txt", directory + "metadata.txt", true);
-                    File.Copy(Path.Combine(internetFilesPath, "WebStart") + Path.DirectorySeparatorChar + "TWJar.jar", directory + "TWJar.jar", true);
-                    File.Copy(Path.Combine(internetFilesPath, "WebStart") + Path.DirectorySeparatorChar + "TW_DLL.dll.jar", directory + "TW_DLL.dll.jar", true);
+                    File.Copy(Path.Combine(internetFilesPath, "WebStart", "metadata.txt"), directory + "metadata.txt", true);
+                    File.Copy(Path.Combine(internetFilesPath, "WebStart", "TWJar.jar"), directory + "TWJar.jar", true);
+                    File.Copy(Path.Combine(internetFilesPath, "WebStart", "TW_DLL.dll.jar"), directory + "TW_DLL.dll.jar", true);
 
-                    string sourcePathName = Path.Combine(internetFilesPath, "WebStart") + Path.DirectorySeparatorChar + "WebStart.jnlp";
+                    string sourcePathName = Path.Combine(internetFilesPath, "WebStart", "WebStart.jnlp");
                     string targetPathName = directory + "WebStart.jnlp";
                     // The JNLP file is generated from the template, not copied, so it points at
                     // the configured Web Start URL.
@@ -1078,7 +1074,7 @@ namespace JalleNix
                     string[] imagesPath = Directory.GetFiles(Path.Combine(internetFilesPath, "images"));
                     for ( int imageIndex = 0; imageIndex < imagesPath.Length; ++imageIndex )
                     {
-                        File.Copy(imagesPath[imageIndex], Path.Combine(directory, "images") + Path.DirectorySeparatorChar + Path.GetFileName(imagesPath[imageIndex]), true);
+                        File.Copy(imagesPath[imageIndex], Path.Combine(directory, "images", Path.GetFileName(imagesPath[imageIndex])), true);
                     }
 
                     progressReport.Step("");

@@ -30,6 +30,7 @@ namespace JalleNix
         /// A stored image path is either below the program folder with a leading "\" or "/"
         /// (the default layouts) or a full path (the layout controls store it so).
         /// </summary>
+        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private static string FromStartupPath(string pathName)
         {
             pathName += "";
@@ -1291,7 +1292,7 @@ namespace JalleNix
         {
             LayoutProgressBar control = new LayoutProgressBar(uid, controlName, mandatory);
 
-            // Progress bar image paths are always prefixed with StartupPath, with no special case
+            // Progress bar image paths are always joined to StartupPath, with no special case
             // for an empty stored path.
             control.ImagePathName = FromStartupPath(fileData.ImagePathName);
             control.Bounds = fileData.Bounds;

@@ -243,7 +243,7 @@ namespace JalleNix
 
                 // The path depends only on hudName under the Resources folder beside the
                 // executable. The guid looked up above does not feed into it.
-                hudPathName = string.Format("{0}{1}.hud", System.IO.Path.Combine(Application.StartupPath, "Resources") + System.IO.Path.DirectorySeparatorChar, hudName);
+                hudPathName = System.IO.Path.Combine(Application.StartupPath, "Resources", hudName + ".hud");
 
                 //attempt to load
                 hud = HUDFile.Load(hudPathName);
