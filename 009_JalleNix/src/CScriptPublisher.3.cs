@@ -27,7 +27,7 @@ namespace JalleNix
 		[System.Runtime.CompilerServices.MethodImplAttribute( System.Runtime.CompilerServices.MethodImplOptions.NoInlining )] 
 		private static void CreateForwardDeclCScriptFile( string learningJourneyName, LearningJourneyFile learningJourneyFile, SceneFile sceneFile, DependencyCollection dependancyCollection )
 		{
-			string filePath = Path.Combine( Application.StartupPath, "Cscripts", learningJourneyName, sceneFile.Name + "ForwardDecl.cscript" );
+			string filePath = Path.Combine( Application.StartupPath, "CScripts", learningJourneyName, sceneFile.Name + "ForwardDecl.cscript" );
 			string fileData = "";
 
 			// Only the temporary learning journey gets a game timer variable. Score and lives are
@@ -68,7 +68,7 @@ namespace JalleNix
 		{
 			// The parameterless overload reads this static field, so it must be set first. Each
 			// call overwrites the path from the previous one.
-			HandCodedFileName = Path.Combine( Application.StartupPath, "Cscripts", learningJourneyName, sceneFile.Name + "HandCoded.cscript" );
+			HandCodedFileName = Path.Combine( Application.StartupPath, "CScripts", learningJourneyName, sceneFile.Name + "HandCoded.cscript" );
 			CreateHandCodedCScriptFile();
 		}
 

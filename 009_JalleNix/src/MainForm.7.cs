@@ -19,10 +19,10 @@ namespace JalleNix
             // Without an open scene there is no script to edit, so the menu item does nothing.
             if (currentSceneFile != null)
             {
-                // The path is built as StartupPath\Cscripts\<journey name>\<scene
+                // The path is built as StartupPath\CScripts\<journey name>\<scene
                 // name>HandCoded.cscript. With a startup path of C:\App, journey J1 and scene S1,
-                // that gives C:\App\Cscripts\J1\S1HandCoded.cscript.
-                string cscriptFile = Path.Combine(Application.StartupPath, "Cscripts",
+                // that gives C:\App\CScripts\J1\S1HandCoded.cscript.
+                string cscriptFile = Path.Combine(Application.StartupPath, "CScripts",
                     currentJourneyFile.Name, currentSceneFile.Name + "HandCoded.cscript");
 
                 // A form shown with ShowDialog is not disposed when it closes, so the using block

@@ -350,7 +350,7 @@ namespace Dratavex.Tests
         {
             string journeyName = "J" + Guid.NewGuid().ToString("N");
             MainForm mainForm = NewMainForm(TestPaths.NewTempDirectory(), journeyName);
-            string folder = Path.Combine(Application.StartupPath, "Cscripts", journeyName);
+            string folder = Path.Combine(Application.StartupPath, "CScripts", journeyName);
             Directory.CreateDirectory(folder);
             try
             {
