@@ -317,8 +317,9 @@ namespace JalleNix
         private void onlineHelpToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // Process.Start hands the URL to the shell, which opens it in the user's default
-            // browser.
-            System.Diagnostics.Process.Start(helpURL);
+            // browser. Mono's shell execution passes no URL on, so on Unix it goes to the
+            // desktop's opener, xdg-open.
+            System.Diagnostics.Process.Start(Environment.OSVersion.Platform == PlatformID.Unix ? new ProcessStartInfo("xdg-open", helpURL) : new ProcessStartInfo(helpURL));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -111,6 +111,12 @@ namespace Dratavex.Tests
                 }
                 Assert.Equal(new[] { "File", "Edit", "Create", "Tools", "View", "Licence", "Help" }, menus);
                 Assert.Null(JalleNix.MainForm.CurrentJourneyFile);
+                // Help > Online Help and Tools > Get Content hand their links to the desktop's opener; the program goes on.
+                foreach (string link in new[] { "onlineHelpToolStripMenuItem", "getContentToolStripMenuItem" })
+                {
+                    ((ToolStripItem)typeof(JalleNix.MainForm).GetField(link, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(mainForm)).PerformClick();
+                }
+                Assert.True(mainForm.Visible);
                 // The program's engine lives until the process ends; here it is released for the tests after this one.
                 ((IDisposable)typeof(JalleNix.MainForm).GetField("theEngine", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(mainForm)).Dispose();
             }
