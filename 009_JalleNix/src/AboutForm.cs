@@ -14,8 +14,8 @@ namespace JalleNix
         public AboutForm()
         {
             InitializeComponent();
-            this.Text = String.Format("About {0}", Application.ProductName);
-            this.labelProduct.Text = String.Format("{0}\r\nVersion {1}", Application.ProductName, Application.ProductVersion);
+            this.Text = String.Format("About {0}", Dratavex.Theme.ThemeManager.ProductName);
+            this.labelProduct.Text = String.Format("{0}\r\nVersion {1}", Dratavex.Theme.ThemeManager.ProductName, Application.ProductVersion);
         }
 
         private void InitializeComponent()

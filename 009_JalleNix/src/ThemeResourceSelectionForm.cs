@@ -149,7 +149,7 @@ namespace JalleNix {
                     return;
                 }
 
-                string tempDirectory = String.Format("{0}\\Theme data\\", System.Windows.Forms.Application.StartupPath);
+                string tempDirectory = Path.Combine(System.Windows.Forms.Application.StartupPath, "Theme data");
                 Directory.CreateDirectory(tempDirectory);
 
                 string tempFilePath;
@@ -158,22 +158,22 @@ namespace JalleNix {
                     // HUD files are written under the Resources folder of the startup path rather
                     // than the Theme data folder; that folder is not created here, so it must
                     // already exist.
-                    tempFilePath = String.Format(@"{0}\Resources\{1}.hud", Application.StartupPath, addResourceForm.NewResourceName);
+                    tempFilePath = Path.Combine(Application.StartupPath, "Resources", addResourceForm.NewResourceName + ".hud");
 
                     layoutEditorUserControls = LayoutEditorForm.UserControls.Hud;
                 }
                 else if (themeResource == ThemeResource.LoadingScreen) {
-                    tempFilePath = String.Format("{0}{1}.ls", tempDirectory, addResourceForm.NewResourceName);
+                    tempFilePath = Path.Combine(tempDirectory, addResourceForm.NewResourceName + ".ls");
 
                     layoutEditorUserControls = LayoutEditorForm.UserControls.LoadingScreen;
                 }
                 else if (themeResource == ThemeResource.Inventory) {
-                    tempFilePath = String.Format("{0}{1}.inventory", tempDirectory, addResourceForm.NewResourceName);
+                    tempFilePath = Path.Combine(tempDirectory, addResourceForm.NewResourceName + ".inventory");
 
                     layoutEditorUserControls = LayoutEditorForm.UserControls.Standard;
                 }
                 else {
-                    tempFilePath = String.Format("{0}{1}.layout", tempDirectory, addResourceForm.NewResourceName);
+                    tempFilePath = Path.Combine(tempDirectory, addResourceForm.NewResourceName + ".layout");
 
                     layoutEditorUserControls = LayoutEditorForm.UserControls.Standard;
                 }
@@ -199,7 +199,7 @@ namespace JalleNix {
         }
 
         private void OnUpdateResource(object sender, EventArgs e) {
-            string tempDirectory = String.Format("{0}\\Theme data\\", Application.StartupPath);
+            string tempDirectory = Path.Combine(Application.StartupPath, "Theme data");
             if (themeResource == ThemeResource.HUD) {
                 // HUDs are edited in the Resources folder, the same place new HUDs are created,
                 // instead of Theme data.
@@ -214,7 +214,7 @@ namespace JalleNix {
 
             // The temp file keeps the package entry's own name and extension, so the editor and
             // UpdateResource see the same file name the package stores.
-            string tempFilePath = String.Format("{0}{1}", tempDirectory, resourcePackageEntry.Name);
+            string tempFilePath = Path.Combine(tempDirectory, resourcePackageEntry.Name);
 
             string layoutName = Path.GetFileNameWithoutExtension(tempFilePath);
 
