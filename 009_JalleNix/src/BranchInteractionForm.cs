@@ -23,6 +23,8 @@ namespace JalleNix
         private string interactionName;
         private BranchInteractionData interactionData;
 
+        private List<Guid> deletedStrings = new List<Guid>();
+
         public BranchInteractionForm(LearningJourneyFile journeyFile, SceneFile sceneFile, InteractionManager interactionManager, string interactionName)
         {
             InitializeComponent();
@@ -182,10 +184,10 @@ namespace JalleNix
         private void buttonOptionDelete_Click(object sender, EventArgs e)
         {
             BranchChoiceFormData itemFormData = (BranchChoiceFormData)listViewChoices.SelectedItems[0].Tag;
-            // The choice's localised string is removed from the scene table before its row is
-            // dropped, so deleted choices leave no orphaned entries. This needs a selection, and
-            // the delete button is only enabled when there is one.
-            sceneFile.LocalisedStringTable.RemoveLocalisedString(itemFormData.TextGuid);
+            // The choice's localised string is removed from the scene table only when the dialog
+            // is confirmed with OK. This needs a selection, and the delete button is only enabled
+            // when there is one.
+            deletedStrings.Add(itemFormData.TextGuid);
             listViewChoices.Items.Remove(listViewChoices.SelectedItems[0]);
             UpdateActionButtons();
             ValidateChoices();
@@ -225,6 +227,9 @@ namespace JalleNix
             // The data is built before DialogResult is set, so InteractionData is ready when the
             // caller sees OK.
             GenerateInteractionData();
+
+            foreach (Guid stringGuid in deletedStrings)
+                sceneFile.LocalisedStringTable.RemoveLocalisedString(stringGuid);
 
             DialogResult = DialogResult.OK;
         }

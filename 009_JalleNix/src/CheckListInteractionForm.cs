@@ -477,16 +477,14 @@ namespace JalleNix
             ListViewItem item;
 
             item = (ListViewItem)listViewOptions.SelectedItems[0];
-            // The list item is removed before its string is deleted. Removing the selected item
-            // clears the selection, which fires SelectedIndexChanged and disables the detail
-            // fields.
+            // Removing the selected item clears the selection, which fires SelectedIndexChanged
+            // and disables the detail fields.
             listViewOptions.Items.Remove(item);
 
             // remove loc string
             CheckListOptionFormData itemData = (CheckListOptionFormData)item.Tag;
-            // The string is removed from the table at once, with no undo. Cancelling the dialog
-            // does not bring it back.
-            sceneFile.LocalisedStringTable.RemoveLocalisedString(itemData.TextGuid);
+            // The string is removed from the table only when the dialog is confirmed with OK.
+            deletedStrings.Add(itemData.TextGuid);
 
             UpdateActionButtons();
         }
@@ -527,6 +525,9 @@ namespace JalleNix
             // Builds the final data before closing. The caller reads it back through
             // InteractionData.
             GenerateInteractionData();
+
+            foreach (Guid stringGuid in deletedStrings)
+                sceneFile.LocalisedStringTable.RemoveLocalisedString(stringGuid);
 
             DialogResult = DialogResult.OK;
         }
@@ -984,6 +985,7 @@ namespace JalleNix
         String interactionName;
         CheckListInteractionData interactionData;
         List<TextBox> headings;
+        List<Guid> deletedStrings = new List<Guid>();
 
         bool layoutChanged = false;
 

@@ -26,6 +26,8 @@ namespace JalleNix
 
         private List<System.Windows.Forms.TextBox> headings = new List<System.Windows.Forms.TextBox>();
 
+        private List<Guid> deletedStrings = new List<Guid>();
+
         private bool layoutChanged = false;
 
         #endregion
@@ -329,6 +331,9 @@ namespace JalleNix
         {
             GenerateInteractionData();
 
+            foreach (Guid stringGuid in deletedStrings)
+                sceneFile.LocalisedStringTable.RemoveLocalisedString(stringGuid);
+
             DialogResult = DialogResult.OK;
         }
 
@@ -509,11 +514,13 @@ namespace JalleNix
 
                 // The count guards keep this handler repeatable. Load sets Value after
                 // SetupHeadings has already matched the lists, so a second add or remove must not
-                // happen.
+                // happen. Heading 3 keeps its GUID in the list (the stored interaction's when
+                // editing), so Cancel leaves it; GenerateInteractionData takes only the headings in
+                // use, and the string is removed from the table only when the dialog is confirmed
+                // with OK.
                 if (interactionData.ColumnHeadingTextGuids.Count == 3)
                 {
-                    sceneFile.LocalisedStringTable.RemoveLocalisedString(interactionData.ColumnHeadingTextGuids[2]);
-                    interactionData.ColumnHeadingTextGuids.RemoveAt(2);
+                    deletedStrings.Add(interactionData.ColumnHeadingTextGuids[2]);
                 }
 
                 textBoxHeading3.Enabled = false;
@@ -541,13 +548,15 @@ namespace JalleNix
             }
             else if (numericUpDownHeadings.Value == 3)
             {
-                // A new heading string is created only once. Going from 3 to 2 and back gives a
-                // fresh "Heading 3" string, because the old one was removed from the table.
+                // A new heading string is created only once. Going from 3 to 2 and back keeps the
+                // old "Heading 3" string, which is then no longer removed on OK.
                 if (interactionData.ColumnHeadingTextGuids.Count == 2)
                 {
                     // Add Heading 3.
                     interactionData.ColumnHeadingTextGuids.Add(sceneFile.LocalisedStringTable.AddLocaleString(journeyFile.CurrentLocaleGuid, "Heading 3"));
                 }
+
+                deletedStrings.Remove(interactionData.ColumnHeadingTextGuids[2]);
 
                 textBoxHeading3.Enabled = true;
 

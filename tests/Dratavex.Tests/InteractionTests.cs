@@ -383,5 +383,72 @@ namespace Dratavex.Tests
                 Assert.Equal("Go left", scene.LocalisedStringTable.GetLocaleString(form.InteractionData.ItemData[0].TextGuid, journey.CurrentLocaleGuid));
             }
         }
+
+        // Branch, check list, MCQ and option list forms: a deleted choice (the option list's third
+        // heading) keeps its text on Cancel, so the interaction opens again; on OK the text goes.
+        [Theory]
+        [InlineData("Simple Branch")]
+        [InlineData("Check List")]
+        [InlineData("MCQ")]
+        [InlineData("Option List")]
+        public void DeletedChoiceKeepsItsTextOnCancelAndLosesItOnOk(string type)
+        {
+            string dir = TestPaths.NewTempDirectory();
+            LearningJourneyFile journey = NewJourney(dir);
+            SceneFile scene = NewScene(journey, dir, "Scene1");
+            InteractionManager manager = new InteractionManager();
+            NewMainForm(journey, scene, manager);
+            try
+            {
+                InteractionHandler handler = new InteractionHandler(manager);
+                string name = null;
+                Answer(form =>
+                {
+                    if (form is NewInteractionForm)
+                        Field<ComboBox>(form, "comboBoxInteractions").SelectedItem = type;
+                    else if (form is OptionListInteractionForm)
+                        Field<NumericUpDown>(form, "numericUpDownHeadings").Value = 3;
+                    else if (form is MCQInteractionForm)
+                        foreach (string question in new[] { "Q1", "Q2" })
+                        {
+                            foreach (string box in new[] { "textBoxQuestionText", "textBoxCorrectAnswer", "textBoxIncorrectAnswer1" })
+                                Field<TextBox>(form, box).Text = question;
+                            if (question == "Q1")
+                                Field<Button>(form, "buttonAdd").PerformClick();
+                        }
+                    else
+                        Field<Button>(form, "buttonOptionAdd").PerformClick();
+                    Ok(form);
+                }, () => name = handler.AddInteraction(journey, scene));
+
+                Func<Guid> first = () => manager.GetInteraction(name) switch
+                {
+                    BranchInteractionData b => b.ItemData[0].TextGuid,
+                    CheckListInteractionData c => c.ItemData[0].TextGuid,
+                    OptionListInteractionData o => o.ColumnHeadingTextGuids[2],
+                    var m => ((MCQInteractionData)m).Questions[0].QuestionTextGuid,
+                };
+                Guid deleted = first();
+                string text = scene.LocalisedStringTable.GetLocaleString(deleted, journey.CurrentLocaleGuid);
+                foreach (string button in new[] { "buttonCancel", "buttonOK" })
+                {
+                    Answer(form =>
+                    {
+                        if (form is OptionListInteractionForm)
+                            Field<NumericUpDown>(form, "numericUpDownHeadings").Value = 2;
+                        else
+                            Field<Button>(form, form is MCQInteractionForm ? "buttonDelete" : "buttonOptionDelete").PerformClick();
+                        Field<Button>(form, button).PerformClick();
+                    }, () => handler.EditInteraction(journey, scene, name));
+                    if (button == "buttonCancel")
+                        Assert.Equal(text, scene.LocalisedStringTable.GetLocaleString(first(), journey.CurrentLocaleGuid));
+                }
+                Assert.Throws<ApplicationException>(() => scene.LocalisedStringTable.GetLocalisedString(deleted));
+            }
+            finally
+            {
+                ResetMainForm();
+            }
+        }
     }
 }
