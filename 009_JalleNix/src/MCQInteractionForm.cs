@@ -53,7 +53,7 @@ namespace JalleNix
 		private InteractionManager interactionManager;
 		private MCQInteractionData interactionData;
 		private Dictionary<string, MCQQuestionFormData> questionData;
-		private List<Guid> deletedStrings = new List<Guid>();
+		private List<MCQQuestionFormData> deletedQuestions = new List<MCQQuestionFormData>();
 		private bool layoutChanged;
 		private List<TextBox> answerTextBoxes;
 
@@ -721,8 +721,8 @@ namespace JalleNix
 		private void buttonOK_Click( object sender, EventArgs e )
 		{
 			CreateMCQData();
-			foreach ( Guid stringGuid in deletedStrings )
-				localisedStringTable.RemoveLocalisedString( stringGuid );
+			foreach ( MCQQuestionFormData deletedQuestion in deletedQuestions )
+				deletedQuestion.UnregisterAllStrings();
 			DialogResult = DialogResult.OK;
 		}
 
@@ -813,8 +813,7 @@ namespace JalleNix
 			string name = (string)listBoxQuestions.SelectedItem;
 			// The question's strings are removed from the table only when the dialog is confirmed
 			// with OK.
-			deletedStrings.Add( questionData[name].QuestionTextGuid );
-			deletedStrings.AddRange( questionData[name].AnswerTextGuids );
+			deletedQuestions.Add( questionData[name] );
 			questionData.Remove( name );
 			// When the last item is deleted, the selection moves to the one before it. For
 			// example, deleting index 2 of 3 selects index 1. Delete is enabled only when more

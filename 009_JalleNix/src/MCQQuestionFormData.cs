@@ -101,6 +101,22 @@ namespace JalleNix
         }
 
         /// <summary>
+        /// Unregister all strings using in the form (question and answers)
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void UnregisterAllStrings()
+        {
+            // Only the answers still in the lists are unregistered, so answers already dropped by
+            // RemoveAnswers are not reached here.
+            localisedStringTable.RemoveLocalisedString(questionTextGuid);
+
+            for (int a = 0; a < answerTextGuids.Count; ++a)
+            {
+                localisedStringTable.RemoveLocalisedString(answerTextGuids[a]);
+            }
+        }
+
+        /// <summary>
         /// Update the localised string table with the current values in the form,
         /// allows for registration of strings, and letting the user change them.
         /// </summary>
