@@ -65,11 +65,10 @@ namespace JalleNix
 		[MethodImpl( MethodImplOptions.NoInlining )]
 		private bool CheckDirtyFilesAndContinue()
 		{
-			// Once a save-or-discard answer has been given, later calls skip the prompt and always
-			// allow continuing, so closing after the user already chose does not ask twice.
+			// Once File > Exit has had its save-or-discard answer, the close it starts skips the
+			// prompt, so the user is not asked twice.
 			if ( quitConfirmed )
 			{
-				quitConfirmed = true; // this will force a shutdown.
 				return true; // allow continue.
 			}
 
@@ -85,22 +84,16 @@ namespace JalleNix
 				{
 					// Save.
 					OnSaveAll( this, new EventArgs() );
-
-					// Set after OnSaveAll returns, so any close attempt made while saving still
-					// prompts.
-					quitConfirmed = true; // this will force a shutdown.
 					return true; // allow continue.
 				}
 				else if ( yesOrNo == DialogResult.Cancel )
 				{
-					// Cancel is the only answer that blocks, and it leaves quitConfirmed unset so
-					// the next attempt prompts again.
+					// Cancel is the only answer that blocks.
 					return false; // block continue.
 				}
 				else
 				{
 					// We don't want to save.
-					quitConfirmed = true; // this will force a shutdown.
 					return true; // allow continue.
 				}
 			}

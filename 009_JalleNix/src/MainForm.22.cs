@@ -379,9 +379,6 @@ namespace JalleNix
                 // load.
                 using (AutoDisableUI dsui = new AutoDisableUI(btnOpenSelected))
                 {
-                    // Reset so that a cancelled dirty-files prompt is not taken as a confirmed
-                    // quit.
-                    quitConfirmed = false;
                     // Returns without loading if the user cancels saving changes that are still
                     // pending.
                     if (!CheckDirtyFilesAndContinue())

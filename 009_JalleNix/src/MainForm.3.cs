@@ -488,10 +488,6 @@ namespace JalleNix
         {
             try
             {
-                // The quit flag is reset so the dirty-file check below prompts again rather than
-                // relying on an earlier quit confirmation.
-                quitConfirmed = false;
-
                 // Declining the unsaved-changes prompt ends Save As without copying anything.
                 if (CheckDirtyFilesAndContinue())
                 {

@@ -136,7 +136,10 @@ namespace JalleNix
             else
                 return;
 
-            Application.Exit();
+            // Closing the main window saves the settings in MainForm_FormClosed, which Mono's
+            // Application.Exit does not raise; quitConfirmed keeps the close from asking again.
+            quitConfirmed = true;
+            Close();
         }
 
         private void OnUndo(object sender, System.EventArgs e)

@@ -34,7 +34,9 @@ namespace JalleNix
                     if (cscriptForm.ShowDialog() == DialogResult.OK)
                     {
                         // WriteAllText replaces the whole file. The scene is marked dirty only
-                        // after the write returns, so a failed write never flags the scene.
+                        // after the write returns, so a failed write never flags the scene. The
+                        // folder is made first, as the publisher does: an unpublished journey has none.
+                        Directory.CreateDirectory(Path.GetDirectoryName(cscriptFile));
                         File.WriteAllText(cscriptFile, cscriptForm.GetNewScript());
                         MarkCurrentSceneDirty(true);
                     }

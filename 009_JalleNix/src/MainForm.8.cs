@@ -275,7 +275,9 @@ namespace JalleNix
                             }
                             else
                             {
-                                //no name change so we can just copy it directly
+                                //no name change so we can just copy it directly, into the
+                                //scene folder, which a journey without scenes does not have yet
+                                System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(newSceneFile));
                                 System.IO.File.Copy(oldSceneFile, newSceneFile, true);
                             }
 

@@ -344,14 +344,14 @@ namespace Dratavex.Tests
             finally { File.Delete(inside); CloseMainForm(); }
         }
 
-        // Hand-coded CScript: OK saves the text where the publisher's hand-coded step keeps it.
+        // Hand-coded CScript: OK saves the text where the publisher's hand-coded step keeps it,
+        // making the folder a journey not yet published lacks.
         [Fact]
         public void CScriptEditorSavesTheHandCodedScriptThePublisherKeeps()
         {
             string journeyName = "J" + Guid.NewGuid().ToString("N");
             MainForm mainForm = NewMainForm(TestPaths.NewTempDirectory(), journeyName);
             string folder = Path.Combine(Application.StartupPath, "CScripts", journeyName);
-            Directory.CreateDirectory(folder);
             try
             {
                 Answering(() => Call(mainForm, "OnCScriptEditor"), null, dialog =>

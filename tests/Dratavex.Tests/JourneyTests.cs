@@ -214,35 +214,37 @@ namespace Dratavex.Tests
             });
         }
 
-        // Importing a scene from another journey: it is copied into this journey's scene folder
-        // with a new Guid; importing it again under a taken name asks for another name.
+        // File > New with an imported first scene, then Add > Imported Scene: the scene is copied
+        // into the new journey's scene folder with a new Guid; importing it again under a taken
+        // name asks for another name.
         [Fact]
         public void SceneIsImportedFromAnotherJourney()
         {
             string dir = TestPaths.NewTempDirectory();
             string other = MakeJourney(TestPaths.NewTempDirectory(), "Attic");
-            string trip = MakeJourney(dir, "Hall");
             Action<Form> pickAttic = dialog => { Field<ListBox>(dialog, "listBoxScenes").SelectedIndex = 0; Later(dialog, "buttonOK"); };
             WithMainForm(delegate(MainForm mainForm)
             {
-                Call(mainForm, "LoadJourney", trip);
-                Answering(DialogResult.Yes, () => Assert.True(mainForm.ImportScene()), PickFile(other), pickAttic);
-                Answering(DialogResult.Yes, () => Assert.True(mainForm.ImportScene()), PickFile(other), pickAttic,
+                Answering(DialogResult.Yes, () => Field<ToolStripMenuItem>(mainForm, "menuFileNewLJ").PerformClick(),
+                    dialog => { Field<TextBox>(dialog, "textBoxLocation").Text = dir; Field<TextBox>(dialog, "textBoxName").Text = "Trip"; Field<RadioButton>(dialog, "radioImportScene").Checked = true; Later(dialog, "buttonOK"); },
+                    PickFile(other), pickAttic);
+                Answering(DialogResult.Yes, () => Field<ToolStripMenuItem>(mainForm, "contextJourneyAddImportedScene").PerformClick(), PickFile(other), pickAttic,
                     dialog => { dialog.Controls.OfType<TextBox>().First().Text = "Attic2"; Later(dialog, "buttonOK"); });
 
                 LearningJourneyFile journey = MainForm.CurrentJourneyFile;
-                Assert.Equal(new[] { "Hall", "Attic", "Attic2" }, SceneNames(journey));
-                Assert.Equal(Path.Combine("Trip", "Attic2.scene"), journey.SceneFileInfo[2].RelativePathName);
+                Assert.Equal(new[] { "Attic", "Attic2" }, SceneNames(journey));
+                Assert.Equal(Path.Combine("Trip", "Attic2.scene"), journey.SceneFileInfo[1].RelativePathName);
                 SceneFile imported = SceneFile.Load(Path.Combine(dir, "Trip", "Attic.scene"), null, null, null, null, null, null, null, null, null);
-                Assert.Equal(journey.SceneFileInfo[1].SceneGuid, imported.SceneGuid);
-                Assert.NotEqual(journey.SceneFileInfo[2].SceneGuid, imported.SceneGuid);
+                Assert.Equal(journey.SceneFileInfo[0].SceneGuid, imported.SceneGuid);
+                Assert.NotEqual(journey.SceneFileInfo[1].SceneGuid, imported.SceneGuid);
             });
         }
 
-        // Closing with unsaved changes asks first (Cancel stays); Save As copies the journey and
-        // its scenes under the new name and opens the copy.
+        // Unsaved changes are asked about at each File > Open and Exit (Cancel stays); Save As
+        // copies the journey and its scenes under the new name and opens the copy; Exit answered
+        // Yes saves the journey and, as closing the window does, the settings.
         [Fact]
-        public void DirtyPromptAndSaveAsCopyTheJourney()
+        public void DirtyPromptSaveAsAndExit()
         {
             string dir = TestPaths.NewTempDirectory();
             string trip = MakeJourney(dir, "Hall", "Yard");
@@ -250,7 +252,9 @@ namespace Dratavex.Tests
             {
                 Call(mainForm, "LoadJourney", trip);
                 mainForm.MarkCurrentJourneyDirty(true);
-                Answering(DialogResult.Cancel, () => Assert.False((bool)Call(mainForm, "CheckDirtyFilesAndContinue")));
+                Answering(DialogResult.No, () => Field<ToolStripMenuItem>(mainForm, "menuFileOpenLJ").PerformClick());
+                Answering(DialogResult.Cancel, () => Field<ToolStripMenuItem>(mainForm, "menuFileExit").PerformClick());
+                Assert.False(mainForm.IsDisposed);
 
                 Answering(DialogResult.No, () => Call(mainForm, "OnSaveAs", null, EventArgs.Empty),
                     dialog => { Field<TextBox>(dialog, "textBoxLocation").Text = dir; Field<TextBox>(dialog, "textBoxName").Text = "Tour"; Later(dialog, "buttonOK"); });
@@ -260,6 +264,13 @@ namespace Dratavex.Tests
                 Assert.Equal(new[] { "Hall", "Yard" }, SceneNames(copy));
                 Assert.True(File.Exists(Path.Combine(dir, "Tour", "Yard.scene")));
                 Assert.Equal(new[] { "Hall", "Yard" }, SceneNames(LearningJourneyFile.Load(trip, null, null, null, null, null, null)));
+
+                mainForm.MarkCurrentJourneyDirty(true);
+                Answering(DialogResult.Yes, () => Field<ToolStripMenuItem>(mainForm, "menuFileExit").PerformClick());
+                Assert.True(mainForm.IsDisposed);
+                Assert.False(copy.IsDirty);
+                JalleNix.Properties.Settings.Default.Reload();
+                Assert.Equal(copy.PathName, JalleNix.Properties.Settings.Default.LastOpenedJourneysList[0]);
             });
         }
 
