@@ -197,11 +197,11 @@ namespace JalleNix
 					Dratavex.Engine.RenderableEntity entity = (Dratavex.Engine.RenderableEntity)node;
 
 					// Check whether the position is outside the entity's radius.
-					if (intersectionPosition.X >= entity.Translation.X)
+					if (intersectionPosition.X >= entity.Translation.X + entity.BoundingRadius)
 						continue;
-					if (intersectionPosition.Z <= -entity.BoundingRadius)
+					if (intersectionPosition.Z <= entity.Translation.Z - entity.BoundingRadius)
 						continue;
-					if (intersectionPosition.X <= -entity.BoundingRadius || intersectionPosition.Z >= entity.Translation.Z)
+					if (intersectionPosition.X <= entity.Translation.X - entity.BoundingRadius || intersectionPosition.Z >= entity.Translation.Z + entity.BoundingRadius)
 						continue;
 
 					return true;

@@ -152,7 +152,7 @@ namespace JalleNix
 
         private Node selectedEntityNode;
 
-        private CreationMode creationMode;
+        private CreationMode creationMode = CreationMode.None;
         private EntityConstructionData entityConstructionData;
 
         private CultureInfo currentCulture;

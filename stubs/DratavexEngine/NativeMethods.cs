@@ -2,6 +2,7 @@
 // Module1 helpers it reaches through this class. The real engine renders with DirectX 9 into the
 // viewport window; this one keeps its objects in zeroed native blocks (NativeHeap) and draws nothing.
 using System;
+using System.IO;
 
 namespace Dratavex.Engine
 {
@@ -227,7 +228,7 @@ namespace Dratavex.Engine
             return (*(dratavex.Entity***)((byte*)world + 56))[index];
         }
 
-        // Tests the ray against the bounding sphere of every entity in the scene graph.
+        // Tests the ray against the bounds of every entity in the scene graph.
         private static int IntersectRay(dratavex.World* world, float* origin, float* direction)
         {
             NativeHeap.Free(*(void**)((byte*)world + 56));
@@ -259,29 +260,41 @@ namespace Dratavex.Engine
             return hitCount;
         }
 
+        // The entity's bounds (its model's, or its own without a model) as a box about its world
+        // transform; bounds of no radius (a model with no vertices) are met by nothing. The
+        // distance is to where the ray enters the box, or 0 from inside it.
         private static bool RayHitsEntity(dratavex.Entity* entity, float* origin, float* direction, float* distance)
         {
             dratavex.Model* model = IsRenderable(entity) ? Module1.GetRenderableModel((dratavex.RenderableEntity*)entity) : null;
-            float radius = Module1.GetBoundsRadius(model != null ? Module1.GetModelBounds(model) : Module1.GetEntityBounds(entity));
-            float* centre = (float*)Module1.GetEntityWorldTransform(entity) + 12;
-            float lengthSquared = direction[0] * direction[0] + direction[1] * direction[1] + direction[2] * direction[2];
-            float along = 0f;
-            float offsetSquared = 0f;
+            float* bounds = (float*)(model != null ? Module1.GetModelBounds(model) : Module1.GetEntityBounds(entity));
+            float* world = (float*)Module1.GetEntityWorldTransform(entity);
+            float near = 0f;
+            float far = float.MaxValue;
             for (int axis = 0; axis < 3; axis++)
             {
-                along += (centre[axis] - origin[axis]) * direction[axis];
+                float low = world[12 + axis];
+                float high = world[12 + axis];
+                for (int row = 0; row < 3; row++)
+                {
+                    low += Math.Min(world[row * 4 + axis] * bounds[row], world[row * 4 + axis] * bounds[3 + row]);
+                    high += Math.Max(world[row * 4 + axis] * bounds[row], world[row * 4 + axis] * bounds[3 + row]);
+                }
+                if (direction[axis] == 0f && (origin[axis] < low || origin[axis] > high))
+                {
+                    return false;
+                }
+                if (direction[axis] == 0f)
+                {
+                    continue;
+                }
+                near = Math.Max(near, Math.Min((low - origin[axis]) / direction[axis], (high - origin[axis]) / direction[axis]));
+                far = Math.Min(far, Math.Max((low - origin[axis]) / direction[axis], (high - origin[axis]) / direction[axis]));
             }
-            along /= lengthSquared;
-            for (int axis = 0; axis < 3; axis++)
-            {
-                float offset = origin[axis] + along * direction[axis] - centre[axis];
-                offsetSquared += offset * offset;
-            }
-            if (radius <= 0f || along < 0f || offsetSquared > radius * radius)
+            if (Module1.GetBoundsRadius((dratavex.BoundingBox*)bounds) <= 0f || near > far)
             {
                 return false;
             }
-            *distance = (along - (float)Math.Sqrt((radius * radius - offsetSquared) / lengthSquared)) * (float)Math.Sqrt(lengthSquared);
+            *distance = near * (float)Math.Sqrt(direction[0] * direction[0] + direction[1] * direction[1] + direction[2] * direction[2]);
             return true;
         }
 
@@ -361,20 +374,25 @@ namespace Dratavex.Engine
             int count = *(int*)((byte*)spline + 1556);
             float* points = *(float**)((byte*)spline + 1568);
             float* bounds = (float*)Module1.GetEntityBounds((dratavex.Entity*)spline);
-            float radiusSquared = 0f;
+            bounds[6] = 0f;
             for (int index = 0; index < count; index++)
             {
-                float* point = points + index * 3;
-                float lengthSquared = 0f;
-                for (int axis = 0; axis < 3; axis++)
-                {
-                    bounds[axis] = index == 0 ? point[axis] : Math.Min(bounds[axis], point[axis]);
-                    bounds[3 + axis] = index == 0 ? point[axis] : Math.Max(bounds[3 + axis], point[axis]);
-                    lengthSquared += point[axis] * point[axis];
-                }
-                radiusSquared = Math.Max(radiusSquared, lengthSquared);
+                FitBounds(bounds, index, points + index * 3);
             }
-            bounds[6] = (float)Math.Sqrt(radiusSquared);
+        }
+
+        // Widens the bounds by the point (the first one of a set starts them); the radius is the
+        // farthest point's distance from the origin.
+        private static void FitBounds(float* bounds, int index, float* point)
+        {
+            float lengthSquared = 0f;
+            for (int axis = 0; axis < 3; axis++)
+            {
+                bounds[axis] = index == 0 ? point[axis] : Math.Min(bounds[axis], point[axis]);
+                bounds[3 + axis] = index == 0 ? point[axis] : Math.Max(bounds[3 + axis], point[axis]);
+                lengthSquared += point[axis] * point[axis];
+            }
+            bounds[6] = Math.Max(bounds[6], (float)Math.Sqrt(lengthSquared));
         }
 
         internal static void SplineEntity_TerminateSpline(dratavex.SplineEntity* spline)
@@ -640,9 +658,36 @@ namespace Dratavex.Engine
             return NativeHeap.CreateResource((dratavex.ResourceTable*)container, type, name, fileName, size);
         }
 
+        /// <summary>
+        /// A model loaded by name (its first reference) gets the bounds of the vertices in its file
+        /// (Models/name, with .model added to a name without it), read with 006's model file
+        /// classes; a missing or empty file leaves them zeroed. The meshes themselves are not loaded.
+        /// </summary>
         internal static dratavex.Model* ModelContainer_GetModel(dratavex.NativeModelCache* cache, string modelName)
         {
-            return (dratavex.Model*)GetOrCreateResource(cache, dratavex.ResourceManager.Type.Model, modelName, modelName, NativeHeap.ResourceSize);
+            dratavex.Model* model = (dratavex.Model*)GetOrCreateResource(cache, dratavex.ResourceManager.Type.Model, modelName, modelName, NativeHeap.ResourceSize);
+            string path = Path.Combine(System.Windows.Forms.Application.StartupPath, "Models", modelName);
+            path = File.Exists(path) ? path : path + ".model";
+            Dratavex.IO.ModelFileHeader header;
+            if (*(int*)model > 1 || !File.Exists(path) || new FileInfo(path).Length == 0 || !Dratavex.IO.ModelFile.LoadHeader(path, out header))
+            {
+                return model;
+            }
+            float* point = stackalloc float[3];
+            using (BinaryReader reader = new BinaryReader(File.OpenRead(path)))
+            {
+                for (uint index = 0; index < header.VertexCount; index++)
+                {
+                    // The vertices lie evenly between their offset and the indices; each starts with its position.
+                    reader.BaseStream.Seek(header.VerticesOffset + index * ((header.IndicesOffset - header.VerticesOffset) / header.VertexCount), SeekOrigin.Begin);
+                    Dratavex.Maths.Vector3 position = new Dratavex.IO.ModelVertex(reader, 0, 0).Position;
+                    point[0] = position.X;
+                    point[1] = position.Y;
+                    point[2] = position.Z;
+                    FitBounds((float*)Module1.GetModelBounds(model), (int)index, point);
+                }
+            }
+            return model;
         }
 
         internal static dratavex.CollisionGeometry* CollisionGeometryContainer_GetCollisionGeometry(dratavex.MemoryOwner* owner, string geometryName)

@@ -2,7 +2,7 @@
 // publisher writes (Worlds/<name>.txt under the program folder), which lists the scene graph and
 // definition files of the scene. The top-level entities of each scene graph (renderable,
 // interaction, NPC and billboard entities) are created in the world's scene graph with their
-// transforms, and with the model they or their definition name; meshes are not read.
+// transforms, frozen flag, and the model they or their definition name; meshes are not read.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -92,6 +92,10 @@ namespace Dratavex.Engine
                     dratavex.Model* rawModel = NativeMethods.ModelContainer_GetModel((dratavex.NativeModelCache*)Module1.GetModelContainer(), model);
                     Module1.SetRenderableModel((dratavex.RenderableEntity*)entity, rawModel);
                     NativeMethods.ModelContainer_Release((dratavex.NativeModelCache*)Module1.GetModelContainer(), rawModel);
+                }
+                if (block.Values.ContainsKey("Frozen"))
+                {
+                    Module1.SetRenderableFrozen((dratavex.RenderableEntity*)entity, true);
                 }
                 NativeMethods.SceneGraph_AddChild(sceneGraph, entity);
             }

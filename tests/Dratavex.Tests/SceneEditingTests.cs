@@ -144,17 +144,18 @@ namespace Dratavex.Tests
             });
         }
 
-        // The main window with the scene open in the viewport as EditScene leaves it: the world,
-        // the scene's user camera and a ground to click on (the stand-in loads no meshes, so the
-        // ground's model gets the bounding radius its mesh would give).
+        // The main window with a scene made by the New Scene button in a new journey (its wizard
+        // picks the shipped environment, a flat ground, and player), the view turned down onto the
+        // ground as a rotate drag turns it.
         static void WithOpenScene(Action<MainForm, World, SceneFile> body, params Func<Form, bool>[] dialogs)
         {
-            JalleNix.Properties.Settings.Default.ShowGettingStartedWizard = false;
-            LogFile.CreateLog(Path.Combine(TestPaths.NewTempDirectory(), "ToolLog.txt"));
-            TestPaths.InstallProgram();
-            string dir = TestPaths.NewTempDirectory();
-            LearningJourneyFile journey = new LearningJourneyFile(Path.Combine(dir, "J.journey"), Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty);
-            SceneFile scene = new SceneFile(journey.CurrentLocaleGuid, Path.Combine(dir, "S.scene"), "Environments\\E.compiledenvironment", "Characters\\P.compiledcharacter");
+            string dir = InstallEnvironmentAndPlayer();
+            JalleNix.Properties.Settings settings = JalleNix.Properties.Settings.Default;
+            LearningJourneyFile journey = new LearningJourneyFile(Path.Combine(dir, "J.journey"), settings.CollectionLayoutGuid, settings.CommunicationLayoutGuid,
+                settings.ConversationLayoutGuid, settings.InventoryGuid, settings.HUDGuid, settings.MapLayoutGuid);
+            journey.Save(journey.PathName);
+            bool wizard = settings.ShowGettingStartedWizard;
+            settings.ShowGettingStartedWizard = false;
             using (MainForm mainForm = new MainForm())
             using (Timer closer = new Timer())
             {
@@ -163,7 +164,11 @@ namespace Dratavex.Tests
                 {
                     foreach (Form open in new System.Collections.ArrayList(Application.OpenForms))
                     {
-                        if (open.Modal && Array.Find(dialogs, answer => answer(open)) == null)
+                        if (open is NewSceneWizardForm)
+                        {
+                            FinishNewSceneWizard(open);
+                        }
+                        else if (open.Modal && Array.Find(dialogs, answer => answer(open)) == null)
                         {
                             open.Close();
                         }
@@ -171,36 +176,19 @@ namespace Dratavex.Tests
                 };
                 closer.Start();
                 mainForm.Show();
-                World world = new World("S");
                 try
                 {
-                    typeof(MainForm).GetField("currentJourneyFile", Any).SetValue(null, journey);
-                    typeof(MainForm).GetField("currentSceneFile", Any).SetValue(null, scene);
-                    typeof(MainForm).GetField("theWorld", Any).SetValue(mainForm, world);
-                    typeof(MainForm).GetField("journeyTreeNode", Any).SetValue(mainForm, new TreeNode());
-                    object camera = Field<object>(mainForm, "userCamera");
-                    Invoke(mainForm, "UpdateCameraFromLoadedData", camera, scene.CameraData["User"]);
-                    typeof(MainForm).GetField("currentCamera", Any).SetValue(mainForm, camera);
-                    RenderableEntity ground = EntityContainer.CreateRenderableEntity("Ground");
-                    ground.Model = ModelContainer.GetModel("Ground");
-                    ground.Geometry = CollisionGeometryContainer.GetCollisionGeometry("Ground");
-                    GiveModelRadius(ground, 100000f);
-                    ground.Translation = new Position(0f, -100000f, 0f);
-                    world.SceneGraph.AddChild(ground);
-                    mainForm.Render();
-                    body(mainForm, world, scene);
+                    Invoke(mainForm, "LoadJourney", journey.PathName);
+                    Invoke(mainForm, "buttonNewScene_Click", null, EventArgs.Empty);
+                    Invoke(mainForm, "RotateCameraAroundInterest", new System.Drawing.Point(0, 30));
+                    body(mainForm, Field<World>(mainForm, "theWorld"), MainForm.CurrentSceneFile);
                 }
                 finally
                 {
+                    settings.ShowGettingStartedWizard = wizard;
                     CloseMainForm(mainForm);
                 }
             }
-        }
-
-        static unsafe void GiveModelRadius(RenderableEntity entity, float radius)
-        {
-            byte* model = *(byte**)((byte*)entity.GetRawEntity() + 1444);
-            *(float*)(model + 240) = radius;
         }
 
         static object Invoke(object owner, string name, params object[] args)
@@ -234,42 +222,87 @@ namespace Dratavex.Tests
             };
         }
 
-        // A marker made through its wizard is placed where the viewport is clicked; a click picks
-        // it, a drag in move mode moves it and one in scale mode scales it, each undone in turn;
-        // delete and undo bring it back.
-        [Fact]
-        public void MarkerPlacedByClickIsPickedMovedScaledAndDeletedWithUndo()
+        // An object the author compiled beside the program: a crate whose model, made with 005's
+        // model builder, spans a box one unit a side standing on its origin.
+        static string CompileCrate()
         {
-            WithOpenScene((mainForm, world, scene) =>
+            string dir = TestPaths.NewTempDirectory(), model = Path.Combine(dir, "Crate.model"), geometry = Path.Combine(dir, "Crate.geo");
+            string texture = Path.Combine(TestPaths.NewTempDirectory(), "Crate.png");
+            using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(4, 4))
             {
-                Control viewport = Field<Control>(mainForm, "viewport");
-                int x = viewport.ClientSize.Width / 2, y = viewport.ClientSize.Height * 3 / 4;
-                Invoke(mainForm, "OnCreateMarker", null, EventArgs.Empty);
-                Drag(mainForm, x, y, 0, 0);
-                RenderableEntity marker = (RenderableEntity)world.SceneGraph.FindChildByName("Marker1");
-                Assert.True(scene.MarkerData.ContainsKey("Marker1"));
-                Position placed = (Position)marker.Translation.Clone();
+                bitmap.Save(texture, System.Drawing.Imaging.ImageFormat.Png);
+            }
+            Func<float, float, float, Dratavex.Geometry.NormalVertex> corner = (x, y, z) =>
+            {
+                Dratavex.Geometry.NormalVertex vertex = new Dratavex.Geometry.NormalVertex();
+                vertex.SetPosition(x, y, z);
+                return vertex;
+            };
+            Dratavex.Geometry.ModelBuilder builder = new Dratavex.Geometry.ModelBuilder(Dratavex.Geometry.VertexFormat.Basic);
+            builder.CreateRenderCommandBuilder("Crate", texture, Dratavex.Geometry.Transparentcy.Opaque).AddTriangle(corner(-0.5f, 0f, -0.5f), corner(0.5f, 1f, 0.5f), corner(0.5f, 0f, -0.5f));
+            builder.Build(model);
+            File.WriteAllText(geometry, "g");
+            string crate = Path.Combine(Application.StartupPath, "Objects", "Crate.compiledobject");
+            Directory.CreateDirectory(Path.GetDirectoryName(crate));
+            new CompiledObjectFile("Crate", model, new System.Collections.Generic.List<string>(), geometry, "", File.ReadAllBytes(texture), model, "", new System.Collections.Generic.Dictionary<string, string>()).Save(null, crate);
+            AssetManager.Instance.Refresh();
+            return crate;
+        }
 
-                GiveModelRadius(marker, 5f);
-                Invoke(mainForm, "OnMouseModeMove", null, EventArgs.Empty);
-                Drag(mainForm, x, y, -30, 0);
-                Assert.Equal("Marker1", Field<Node>(mainForm, "selectedEntityNode").Name);
-                Assert.NotEqual(placed.ToString(), marker.Translation.ToString());
-                Invoke(mainForm, "OnUndo", null, EventArgs.Empty);
-                Assert.Equal(placed.X, marker.Translation.X, 3);
+        // The mouse crosses the fresh scene and a click on the bare ground picks nothing. A crate
+        // picked in its wizard is placed by a click on the ground, where a click picks it again;
+        // a drag in move mode takes it right, left, forward and back, and one in scale mode scales
+        // it, each undone in turn; delete and undo bring it back.
+        [Fact]
+        public void ObjectPlacedOnTheGroundIsPickedDraggedEveryWayScaledAndDeletedWithUndo()
+        {
+            string crate = CompileCrate();
+            try
+            {
+                WithOpenScene((mainForm, world, scene) =>
+                {
+                    Control viewport = Field<Control>(mainForm, "viewport");
+                    int x = viewport.ClientSize.Width / 2, y = viewport.ClientSize.Height * 3 / 4;
+                    Drag(mainForm, x, y, 0, 0);
+                    Assert.Null(Field<Node>(mainForm, "selectedEntityNode"));
+                    Invoke(mainForm, "OnCreateObject", null, EventArgs.Empty);
+                    Drag(mainForm, x, y, 0, 0);
+                    Assert.True(scene.ObjectData.ContainsKey("NewObject1"));
+                    Drag(mainForm, x + 100, y, 0, 0);
+                    Assert.Null(Field<Node>(mainForm, "selectedEntityNode"));
+                    Drag(mainForm, x, y, 0, 0);
+                    RenderableEntity placed = Field<RenderableEntity>(mainForm, "selectedEntityNode");
+                    Assert.Equal("NewObject1", placed.Name);
+                    Position at = (Position)placed.Translation.Clone();
 
-                Invoke(mainForm, "OnMouseModeScale", null, EventArgs.Empty);
-                Drag(mainForm, x, y, 0, -20);
-                Assert.True(marker.Scale.X > 1f);
-                Invoke(mainForm, "OnUndo", null, EventArgs.Empty);
-                Assert.Equal(1f, marker.Scale.X);
+                    Invoke(mainForm, "OnMouseModeMove", null, EventArgs.Empty);
+                    foreach (System.Drawing.Point move in new[] { new System.Drawing.Point(40, 0), new System.Drawing.Point(-40, 0), new System.Drawing.Point(0, -40), new System.Drawing.Point(0, 40) })
+                    {
+                        // Right moves it along X, up the screen (forward) along Z.
+                        Drag(mainForm, x, y, move.X, move.Y);
+                        Assert.True((placed.Translation.X - at.X) * move.X - (placed.Translation.Z - at.Z) * move.Y > 0, move.ToString());
+                        Invoke(mainForm, "OnUndo", null, EventArgs.Empty);
+                        Assert.Equal(0f, (placed.Translation - at).Length, 3);
+                    }
 
-                Invoke(mainForm, "OnDeleteSelected", null, EventArgs.Empty);
-                Assert.Null(world.SceneGraph.FindChildByName("Marker1"));
-                Invoke(mainForm, "OnUndo", null, EventArgs.Empty);
-                Assert.True(scene.MarkerData.ContainsKey("Marker1"));
-                Assert.NotNull(world.SceneGraph.FindChildByName("Marker1"));
-            }, Finish("NewMarkerWizardForm"));
+                    Invoke(mainForm, "OnMouseModeScale", null, EventArgs.Empty);
+                    Drag(mainForm, x, y, 0, -20);
+                    Assert.True(placed.Scale.X > 1f);
+                    Invoke(mainForm, "OnUndo", null, EventArgs.Empty);
+                    Assert.Equal(1f, placed.Scale.X);
+
+                    Invoke(mainForm, "OnDeleteSelected", null, EventArgs.Empty);
+                    Assert.Null(world.SceneGraph.FindChildByName("NewObject1"));
+                    Invoke(mainForm, "OnUndo", null, EventArgs.Empty);
+                    Assert.True(scene.ObjectData.ContainsKey("NewObject1"));
+                    Assert.NotNull(world.SceneGraph.FindChildByName("NewObject1"));
+                }, PickFirstAndFinish("NewObjectWizardForm", "listBoxObjects"));
+            }
+            finally
+            {
+                File.Delete(crate);
+                AssetManager.Instance.Refresh();
+            }
         }
 
         // Markers placed at once, as the marker-at-camera command places them.
@@ -328,7 +361,7 @@ namespace Dratavex.Tests
                 Invoke(mainForm, "OnCameraModeChange", null, EventArgs.Empty);
                 Position before = (Position)camera.Translation.Clone();
                 Invoke(mainForm, "ProcessDialogKey", Keys.Q);
-                Assert.Equal(before.Y + 6f, camera.Translation.Y, 3);
+                Assert.Equal(6f, (camera.Translation - before).Length, 3);
 
                 RenderableEntity sceneCamera = EntityContainer.CreateRenderableEntity("Camera1");
                 Field<CommandManager>(mainForm, "commandManager").DoCommand(new AddCameraCommand(world.SceneGraph, sceneCamera, mainForm, "AuthoringTool/Camera", AddCameraCommand.CreationMode.AddToSceneGraph));
@@ -362,63 +395,33 @@ namespace Dratavex.Tests
             };
         }
 
-        // The shipped character and an object compiled beside the program are picked in their
-        // wizards (opened for new entities, with no previous file) and placed by a click; the
-        // scene settings take the shipped character as the new player character.
+        // The shipped character is picked in its wizard (opened for a new entity, with no previous
+        // file) and placed by a click; the scene settings take it as the new player character.
         [Fact]
-        public void CompiledCharacterAndObjectArePlacedAndTheCharacterBecomesThePlayer()
+        public void CompiledCharacterIsPlacedAndBecomesThePlayer()
         {
-            string dir = InstallEnvironmentAndPlayer();
-            string model = Path.Combine(dir, "m.model"), geometry = Path.Combine(dir, "g.geo");
-            File.WriteAllText(model, "m");
-            File.WriteAllText(geometry, "g");
-            File.WriteAllText(Path.Combine(dir, "m.mtrl"), "t");
-            byte[] thumbnail;
-            using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(4, 4))
-            using (MemoryStream stream = new MemoryStream())
+            WithOpenScene((mainForm, world, scene) =>
             {
-                bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
-                thumbnail = stream.ToArray();
-            }
-            string crate = Path.Combine(Application.StartupPath, "Objects", "Crate.compiledobject");
-            Directory.CreateDirectory(Path.GetDirectoryName(crate));
-            new CompiledObjectFile("Crate", model, new System.Collections.Generic.List<string>(), geometry, "", thumbnail, model, "", new System.Collections.Generic.Dictionary<string, string>()).Save(null, crate);
-            try
-            {
-                AssetManager.Instance.Refresh();
-                WithOpenScene((mainForm, world, scene) =>
-                {
-                    Control viewport = Field<Control>(mainForm, "viewport");
-                    int x = viewport.ClientSize.Width / 2, y = viewport.ClientSize.Height * 3 / 4;
-                    Invoke(mainForm, "OnCreateNPC", null, EventArgs.Empty);
-                    Drag(mainForm, x, y, 0, 0);
-                    Invoke(mainForm, "OnCreateObject", null, EventArgs.Empty);
-                    Drag(mainForm, x - 20, y, 0, 0);
-                    Assert.True(scene.NPCData.ContainsKey("NewCharacter1"));
-                    Assert.True(scene.ObjectData.ContainsKey("NewObject1"));
-                    Assert.NotNull(world.SceneGraph.FindChildByName("NewObject1"));
+                Control viewport = Field<Control>(mainForm, "viewport");
+                Invoke(mainForm, "OnCreateNPC", null, EventArgs.Empty);
+                Drag(mainForm, viewport.ClientSize.Width / 2, viewport.ClientSize.Height * 3 / 4, 0, 0);
+                Assert.True(scene.NPCData.ContainsKey("NewCharacter1"));
 
-                    using (SceneSettingsForm settings = new SceneSettingsForm(MainForm.CurrentJourneyFile, scene))
-                    {
-                        settings.Show();
-                        Field<ListBox>(settings, "listBoxCharacters").SelectedIndex = 0;
-                        Field<Button>(settings, "buttonOK").PerformClick();
-                        Assert.True(settings.CharacterChanged);
-                    }
-                    Assert.Equal(Path.Combine("Characters", "BlankPlayer.compiledcharacter"), scene.PlayerCharacterData.CharacterFilePath);
-                }, PickFirstAndFinish("NewNPCWizardForm", "listBoxCharacters"), PickFirstAndFinish("NewObjectWizardForm", "listBoxObjects"));
-            }
-            finally
-            {
-                File.Delete(crate);
-                AssetManager.Instance.Refresh();
-            }
+                using (SceneSettingsForm settings = new SceneSettingsForm(MainForm.CurrentJourneyFile, scene))
+                {
+                    settings.Show();
+                    Field<ListBox>(settings, "listBoxCharacters").SelectedIndex = 0;
+                    Field<Button>(settings, "buttonOK").PerformClick();
+                    Assert.True(settings.CharacterChanged);
+                }
+                Assert.Equal(Path.Combine("Characters", "BlankPlayer.compiledcharacter"), scene.PlayerCharacterData.CharacterFilePath);
+            }, PickFirstAndFinish("NewNPCWizardForm", "listBoxCharacters"));
         }
 
-        // A trigger volume made through its wizard is placed by a click; a path is drawn point by
-        // point and ends when a click lands by its last point and the author says so.
+        // A marker and a trigger volume made through their wizards are placed by clicks; a path is
+        // drawn point by point and ends when a click lands by its last point and the author says so.
         [Fact]
-        public void TriggerVolumeAndPathArePlacedByClicks()
+        public void MarkerTriggerVolumeAndPathArePlacedByClicks()
         {
             Func<Form, bool> endPath = form =>
             {
@@ -439,6 +442,9 @@ namespace Dratavex.Tests
             {
                 Control viewport = Field<Control>(mainForm, "viewport");
                 int x = viewport.ClientSize.Width / 2, y = viewport.ClientSize.Height * 3 / 4;
+                Invoke(mainForm, "OnCreateMarker", null, EventArgs.Empty);
+                Drag(mainForm, x, y, 0, 0);
+                Assert.True(scene.MarkerData.ContainsKey("Marker1"));
                 Invoke(mainForm, "OnCreateTriggerVolume", null, EventArgs.Empty);
                 Drag(mainForm, x, y, 0, 0);
                 Assert.True(scene.TriggerVolumeData.ContainsKey("TriggerVolume1"));
@@ -451,7 +457,7 @@ namespace Dratavex.Tests
                 Assert.Equal(2, scene.SplineData["Path1"].Points.Count);
                 Assert.NotNull(world.SceneGraph.FindChildByName("Path1"));
                 Assert.Equal("None", Field<object>(mainForm, "creationMode").ToString());
-            }, Finish("NewTriggerVolumeWizardForm"), Finish("NewSplineWizardForm"), endPath);
+            }, Finish("NewMarkerWizardForm"), Finish("NewTriggerVolumeWizardForm"), Finish("NewSplineWizardForm"), endPath);
         }
 
         // The install beside the program that editing a scene needs: the data the build ships
@@ -502,54 +508,22 @@ namespace Dratavex.Tests
         [Fact]
         public void MarkerMovedInANewSceneIsWhereItWasLeftAfterTheJourneyIsReopened()
         {
-            string dir = InstallEnvironmentAndPlayer();
-            JalleNix.Properties.Settings settings = JalleNix.Properties.Settings.Default;
-            LearningJourneyFile journey = new LearningJourneyFile(Path.Combine(dir, "J.journey"), settings.CollectionLayoutGuid, settings.CommunicationLayoutGuid,
-                settings.ConversationLayoutGuid, settings.InventoryGuid, settings.HUDGuid, settings.MapLayoutGuid);
-            journey.Save(journey.PathName);
-            bool wizard = settings.ShowGettingStartedWizard;
-            settings.ShowGettingStartedWizard = false;
-            using (MainForm mainForm = new MainForm())
-            using (Timer newScene = new Timer { Interval = 100 })
+            WithOpenScene((mainForm, world, scene) =>
             {
-                newScene.Tick += delegate
-                {
-                    foreach (Form open in new System.Collections.ArrayList(Application.OpenForms))
-                    {
-                        if (open is NewSceneWizardForm)
-                        {
-                            FinishNewSceneWizard(open);
-                        }
-                    }
-                };
-                mainForm.Show();
-                try
-                {
-                    Invoke(mainForm, "LoadJourney", journey.PathName);
-                    newScene.Start();
-                    Invoke(mainForm, "buttonNewScene_Click", null, EventArgs.Empty);
-                    newScene.Stop();
-                    Assert.Equal(Path.Combine(dir, "J", "NewScene1.scene"), MainForm.CurrentSceneFile.PathName);
-                    Assert.Equal(Path.Combine("Environments", "BlankEnvironment.compiledenvironment"), MainForm.CurrentSceneFile.EnvironmentData.EnvironmentFilePath);
-                    World world = Field<World>(mainForm, "theWorld");
-                    RenderableEntity marker = AddMarker(mainForm, world, "Marker1", new Position(1f, 0f, 1f));
-                    Invoke(mainForm, "SelectEntity", marker);
-                    Field<NumericUpDown>(mainForm, "numericPosX").Value = 12;
-                    Invoke(mainForm, "OnSceneSave", null, EventArgs.Empty);
-                    Invoke(mainForm, "OnSaveAll", null, EventArgs.Empty);
+                Assert.Equal(Path.Combine(Path.GetDirectoryName(MainForm.CurrentJourneyFile.PathName), "J", "NewScene1.scene"), scene.PathName);
+                Assert.Equal(Path.Combine("Environments", "BlankEnvironment.compiledenvironment"), scene.EnvironmentData.EnvironmentFilePath);
+                RenderableEntity marker = AddMarker(mainForm, world, "Marker1", new Position(1f, 0f, 1f));
+                Invoke(mainForm, "SelectEntity", marker);
+                Field<NumericUpDown>(mainForm, "numericPosX").Value = 12;
+                Invoke(mainForm, "OnSceneSave", null, EventArgs.Empty);
+                Invoke(mainForm, "OnSaveAll", null, EventArgs.Empty);
 
-                    Invoke(mainForm, "LoadJourney", journey.PathName);
-                    Field<TreeView>(mainForm, "treeViewLJExplorer").SelectedNode = Field<TreeNode>(mainForm, "journeyTreeNode").Nodes[0];
-                    Invoke(mainForm, "btnEditScene_Click", null, EventArgs.Empty);
-                    Assert.NotSame(world, Field<World>(mainForm, "theWorld"));
-                    Assert.Equal("12 0 1", ((Entity)Field<World>(mainForm, "theWorld").SceneGraph.FindChildByName("Marker1")).Translation.ToString());
-                }
-                finally
-                {
-                    settings.ShowGettingStartedWizard = wizard;
-                    CloseMainForm(mainForm);
-                }
-            }
+                Invoke(mainForm, "LoadJourney", MainForm.CurrentJourneyFile.PathName);
+                Field<TreeView>(mainForm, "treeViewLJExplorer").SelectedNode = Field<TreeNode>(mainForm, "journeyTreeNode").Nodes[0];
+                Invoke(mainForm, "btnEditScene_Click", null, EventArgs.Empty);
+                Assert.NotSame(world, Field<World>(mainForm, "theWorld"));
+                Assert.Equal("12 0 1", ((Entity)Field<World>(mainForm, "theWorld").SceneGraph.FindChildByName("Marker1")).Translation.ToString());
+            });
         }
 
         // Placing a marker: the wizard offers the next free name and refuses one in use.
