@@ -209,6 +209,16 @@ namespace Dratavex.Tests
             }
         }
 
+        // A click on the bare ground beside (x, y) picks nothing, one at (x, y) picks the named entity.
+        static RenderableEntity ClickPicks(MainForm mainForm, int x, int y, string name)
+        {
+            Drag(mainForm, x + 100, y, 0, 0);
+            Assert.Null(Field<Node>(mainForm, "selectedEntityNode"));
+            Drag(mainForm, x, y, 0, 0);
+            Assert.Equal(name, Field<Node>(mainForm, "selectedEntityNode").Name);
+            return Field<RenderableEntity>(mainForm, "selectedEntityNode");
+        }
+
         static Func<Form, bool> Finish(string wizard)
         {
             return form =>
@@ -268,11 +278,7 @@ namespace Dratavex.Tests
                     Invoke(mainForm, "OnCreateObject", null, EventArgs.Empty);
                     Drag(mainForm, x, y, 0, 0);
                     Assert.True(scene.ObjectData.ContainsKey("NewObject1"));
-                    Drag(mainForm, x + 100, y, 0, 0);
-                    Assert.Null(Field<Node>(mainForm, "selectedEntityNode"));
-                    Drag(mainForm, x, y, 0, 0);
-                    RenderableEntity placed = Field<RenderableEntity>(mainForm, "selectedEntityNode");
-                    Assert.Equal("NewObject1", placed.Name);
+                    RenderableEntity placed = ClickPicks(mainForm, x, y, "NewObject1");
                     Position at = (Position)placed.Translation.Clone();
 
                     Invoke(mainForm, "OnMouseModeMove", null, EventArgs.Empty);
@@ -396,16 +402,23 @@ namespace Dratavex.Tests
         }
 
         // The shipped character is picked in its wizard (opened for a new entity, with no previous
-        // file) and placed by a click; the scene settings take it as the new player character.
+        // file), placed by a click, picked by a click and dragged right; the scene settings take it
+        // as the new player character.
         [Fact]
         public void CompiledCharacterIsPlacedAndBecomesThePlayer()
         {
             WithOpenScene((mainForm, world, scene) =>
             {
                 Control viewport = Field<Control>(mainForm, "viewport");
+                int x = viewport.ClientSize.Width / 2, y = viewport.ClientSize.Height * 3 / 4;
                 Invoke(mainForm, "OnCreateNPC", null, EventArgs.Empty);
-                Drag(mainForm, viewport.ClientSize.Width / 2, viewport.ClientSize.Height * 3 / 4, 0, 0);
+                Drag(mainForm, x, y, 0, 0);
                 Assert.True(scene.NPCData.ContainsKey("NewCharacter1"));
+                RenderableEntity npc = ClickPicks(mainForm, x, y, "NewCharacter1");
+                float placedX = npc.Translation.X;
+                Invoke(mainForm, "OnMouseModeMove", null, EventArgs.Empty);
+                Drag(mainForm, x, y, 40, 0);
+                Assert.True(npc.Translation.X > placedX);
 
                 using (SceneSettingsForm settings = new SceneSettingsForm(MainForm.CurrentJourneyFile, scene))
                 {
@@ -419,7 +432,8 @@ namespace Dratavex.Tests
         }
 
         // A marker and a trigger volume made through their wizards are placed by clicks; a path is
-        // drawn point by point and ends when a click lands by its last point and the author says so.
+        // drawn point by point and ends when a click lands by its last point and the author says so;
+        // each, and a camera made through its wizard, is then picked by a click.
         [Fact]
         public void MarkerTriggerVolumeAndPathArePlacedByClicks()
         {
@@ -443,21 +457,27 @@ namespace Dratavex.Tests
                 Control viewport = Field<Control>(mainForm, "viewport");
                 int x = viewport.ClientSize.Width / 2, y = viewport.ClientSize.Height * 3 / 4;
                 Invoke(mainForm, "OnCreateMarker", null, EventArgs.Empty);
-                Drag(mainForm, x, y, 0, 0);
+                Drag(mainForm, x - 150, y, 0, 0);
                 Assert.True(scene.MarkerData.ContainsKey("Marker1"));
+                ClickPicks(mainForm, x - 150, y, "Marker1");
                 Invoke(mainForm, "OnCreateTriggerVolume", null, EventArgs.Empty);
-                Drag(mainForm, x, y, 0, 0);
+                Drag(mainForm, x + 150, y, 0, 0);
                 Assert.True(scene.TriggerVolumeData.ContainsKey("TriggerVolume1"));
-                Assert.NotNull(world.SceneGraph.FindChildByName("TriggerVolume1"));
+                ClickPicks(mainForm, x + 150, y, "TriggerVolume1");
 
                 Invoke(mainForm, "OnCreateSpline", null, EventArgs.Empty);
                 Drag(mainForm, x - 150, y - 60, 0, 0);
                 Drag(mainForm, x + 150, y - 60, 0, 0);
                 Drag(mainForm, x + 150, y - 60, 0, 0);
                 Assert.Equal(2, scene.SplineData["Path1"].Points.Count);
-                Assert.NotNull(world.SceneGraph.FindChildByName("Path1"));
                 Assert.Equal("None", Field<object>(mainForm, "creationMode").ToString());
-            }, Finish("NewMarkerWizardForm"), Finish("NewTriggerVolumeWizardForm"), Finish("NewSplineWizardForm"), endPath);
+                ClickPicks(mainForm, x, y - 60, "Path1");
+
+                // The camera stands where the view was, one unit in front of it; the view backs off.
+                Invoke(mainForm, "OnCreateCamera", null, EventArgs.Empty);
+                Invoke(mainForm, "OnMouseWheel", null, new MouseEventArgs(MouseButtons.None, 0, 0, 0, -120));
+                ClickPicks(mainForm, x, viewport.ClientSize.Height / 2, "Camera1");
+            }, Finish("NewMarkerWizardForm"), Finish("NewTriggerVolumeWizardForm"), Finish("NewSplineWizardForm"), endPath, Finish("NewCameraWizardForm"));
         }
 
         // The install beside the program that editing a scene needs: the data the build ships
