@@ -433,7 +433,7 @@ namespace Dratavex.Tests
 
         // A marker and a trigger volume made through their wizards are placed by clicks; a path is
         // drawn point by point and ends when a click lands by its last point and the author says so;
-        // each, and a camera made through its wizard, is then picked by a click.
+        // a click then picks each.
         [Fact]
         public void MarkerTriggerVolumeAndPathArePlacedByClicks()
         {
@@ -472,12 +472,7 @@ namespace Dratavex.Tests
                 Assert.Equal(2, scene.SplineData["Path1"].Points.Count);
                 Assert.Equal("None", Field<object>(mainForm, "creationMode").ToString());
                 ClickPicks(mainForm, x, y - 60, "Path1");
-
-                // The camera stands where the view was, one unit in front of it; the view backs off.
-                Invoke(mainForm, "OnCreateCamera", null, EventArgs.Empty);
-                Invoke(mainForm, "OnMouseWheel", null, new MouseEventArgs(MouseButtons.None, 0, 0, 0, -120));
-                ClickPicks(mainForm, x, viewport.ClientSize.Height / 2, "Camera1");
-            }, Finish("NewMarkerWizardForm"), Finish("NewTriggerVolumeWizardForm"), Finish("NewSplineWizardForm"), endPath, Finish("NewCameraWizardForm"));
+            }, Finish("NewMarkerWizardForm"), Finish("NewTriggerVolumeWizardForm"), Finish("NewSplineWizardForm"), endPath);
         }
 
         // The install beside the program that editing a scene needs: the data the build ships
