@@ -128,8 +128,7 @@ namespace JalleNix
         /// <param name="e"></param>
         private void getContentToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            // As Online Help: on Unix the link goes to xdg-open.
-            Process.Start(Environment.OSVersion.Platform == PlatformID.Unix ? new ProcessStartInfo("xdg-open", "www.vendor.example/?page_id=7") : new ProcessStartInfo("www.vendor.example/?page_id=7"));
+            OpenLink("www.vendor.example/?page_id=7");
         }
 
         private void webBrowserMain_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)

@@ -318,10 +318,17 @@ namespace JalleNix
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void onlineHelpToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            // Process.Start hands the URL to the shell, which opens it in the user's default
-            // browser. Mono's shell execution passes no URL on, so on Unix it goes to the
-            // desktop's opener, xdg-open.
-            System.Diagnostics.Process.Start(Environment.OSVersion.Platform == PlatformID.Unix ? new ProcessStartInfo("xdg-open", helpURL) : new ProcessStartInfo(helpURL));
+            OpenLink(helpURL);
+        }
+
+        /// <summary>
+        /// Opens a link in the user's default browser. Process.Start hands it to the shell; Mono's
+        /// shell execution never starts an opener (it throws that the file cannot be found), so on
+        /// Unix the link goes to the desktop's opener, xdg-open.
+        /// </summary>
+        private static void OpenLink(string url)
+        {
+            Process.Start(Environment.OSVersion.Platform == PlatformID.Unix ? new ProcessStartInfo("xdg-open", url) : new ProcessStartInfo(url));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
