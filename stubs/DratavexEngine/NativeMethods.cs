@@ -660,7 +660,7 @@ namespace Dratavex.Engine
 
         /// <summary>
         /// A model loaded by name (its first reference) gets the bounds of the vertices in its file
-        /// (Models/name, with .model added to a name without it), read with 006's model file
+        /// (Models/name, or Models/name.model when that is missing), read with 006's model file
         /// classes; a missing or empty file leaves them zeroed. The meshes themselves are not loaded.
         /// </summary>
         internal static dratavex.Model* ModelContainer_GetModel(dratavex.NativeModelCache* cache, string modelName)
