@@ -145,7 +145,7 @@ namespace Dratavex.Tests
                 Assert.Equal("Manual Authorisation - New Features", seen[0]);
                 Assert.True(refused);
                 Assert.Equal("Licence Information", Answering(() => Call(mainForm, "OnLicenseInformation"))[0]);
-                Assert.StartsWith("About ", Answering(() => Call(mainForm, "aboutJalleNixToolStripMenuItem_Click"))[0]);
+                Assert.Equal("About " + Dratavex.Theme.ThemeManager.ProductName, Answering(() => Call(mainForm, "aboutJalleNixToolStripMenuItem_Click"))[0]);
             }
             finally { CloseMainForm(); }
         }

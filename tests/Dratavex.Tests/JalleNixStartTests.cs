@@ -127,11 +127,9 @@ namespace Dratavex.Tests
         {
             // A journey as File > New writes it, handed to the main window as Program.Main hands
             // over its first argument.
-            string journey = Path.Combine(TestPaths.NewTempDirectory(), "Trip.journey");
+            string journey = Path.Combine(SceneEditingTests.InstallEnvironmentAndPlayer(), "Trip.journey");
             new Dratavex.IO.LearningJourneyFile(journey, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty).Save(journey);
             JalleNix.Properties.Settings.Default.ShowGettingStartedWizard = false;
-            Dratavex.Utils.LogFile.CreateLog(Path.Combine(TestPaths.NewTempDirectory(), "ToolLog.txt"));
-            TestPaths.InstallProgram();
             using (JalleNix.MainForm mainForm = new JalleNix.MainForm(journey))
             {
                 try
@@ -144,8 +142,7 @@ namespace Dratavex.Tests
                 }
                 finally
                 {
-                    ((IDisposable)typeof(JalleNix.MainForm).GetField("theEngine", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(mainForm)).Dispose();
-                    typeof(JalleNix.MainForm).GetField("currentJourneyFile", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+                    SceneEditingTests.CloseMainForm(mainForm);
                 }
             }
         }

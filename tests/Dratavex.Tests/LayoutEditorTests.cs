@@ -243,16 +243,6 @@ namespace Dratavex.Tests
             });
         }
 
-        // Help > About names the program as its menu item does.
-        [Fact]
-        public void AboutShowsTheProductName()
-        {
-            string title = null;
-            WithMainForm(mainForm => Field<ToolStripItem>(mainForm, "aboutJalleNixToolStripMenuItem").PerformClick(),
-                top => { title = top.Text; top.Close(); });
-            Assert.Equal("About " + Dratavex.Theme.ThemeManager.ProductName, title);
-        }
-
         [Fact]
         public void NewThemeResourceNameMustBeFreeAndSpaceFreeUnlessAllowed()
         {

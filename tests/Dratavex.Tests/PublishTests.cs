@@ -11,6 +11,7 @@ using System.Windows.Forms;
 using Dratavex.IO;
 using JalleNix;
 using Xunit;
+using static Dratavex.Tests.SceneEditingTests;
 
 namespace Dratavex.Tests
 {
@@ -46,8 +47,6 @@ namespace Dratavex.Tests
                 return stream.ToArray();
             }
         }
-
-        static T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, Any).GetValue(owner);
 
         // The install beside the program: the data the build ships (theme packages, templates,
         // config, environment, player, the game player's stand-in) and the object the scene uses, then the main window,

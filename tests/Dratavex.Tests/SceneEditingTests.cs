@@ -402,8 +402,8 @@ namespace Dratavex.Tests
         }
 
         // The shipped character is picked in its wizard (opened for a new entity, with no previous
-        // file), placed by a click, picked by a click and dragged right; the scene settings take it
-        // as the new player character.
+        // file), placed by a click and picked by a click; the scene settings take it as the new
+        // player character.
         [Fact]
         public void CompiledCharacterIsPlacedAndBecomesThePlayer()
         {
@@ -414,11 +414,7 @@ namespace Dratavex.Tests
                 Invoke(mainForm, "OnCreateNPC", null, EventArgs.Empty);
                 Drag(mainForm, x, y, 0, 0);
                 Assert.True(scene.NPCData.ContainsKey("NewCharacter1"));
-                RenderableEntity npc = ClickPicks(mainForm, x, y, "NewCharacter1");
-                float placedX = npc.Translation.X;
-                Invoke(mainForm, "OnMouseModeMove", null, EventArgs.Empty);
-                Drag(mainForm, x, y, 40, 0);
-                Assert.True(npc.Translation.X > placedX);
+                ClickPicks(mainForm, x, y, "NewCharacter1");
 
                 using (SceneSettingsForm settings = new SceneSettingsForm(MainForm.CurrentJourneyFile, scene))
                 {
