@@ -45,7 +45,7 @@ namespace Dratavex.Tests
 
         // Runs body on a main window created behind the licence check, as the program does after
         // login, then releases its engine and puts back the statics and settings it changed.
-        static void WithMainForm(Action<MainForm> body)
+        internal static void WithMainForm(Action<MainForm> body)
         {
             JalleNix.Properties.Settings.Default.ShowGettingStartedWizard = false;
             Dratavex.Utils.LogFile.CreateLog(Path.Combine(TestPaths.NewTempDirectory(), "ToolLog.txt"));
@@ -71,7 +71,7 @@ namespace Dratavex.Tests
         // Runs run while answering the dialogs it opens: message boxes get reply, every other
         // dialog the next action (an action clicks through Later, so nested dialogs get answered
         // too); a PickFile action answers Mono's file dialog until it closes.
-        static void Answering(DialogResult reply, Action run, params Action<Form>[] dialogs)
+        internal static void Answering(DialogResult reply, Action run, params Action<Form>[] dialogs)
         {
             Queue<Action<Form>> queue = new Queue<Action<Form>>(dialogs);
             Form seen = null;

@@ -181,65 +181,29 @@ namespace Dratavex.Tests
             }
         }
 
-        // Runs body on a main window made behind the licence check, answering each modal dialog it
-        // opens once the dialog has settled.
-        static void WithMainForm(Action<MainForm> body, Action<Form> answer)
-        {
-            SceneEditingTests.InstallEnvironmentAndPlayer();
-            JalleNix.Properties.Settings.Default.ShowGettingStartedWizard = false;
-            using (MainForm mainForm = new MainForm())
-            using (Timer timer = new Timer { Interval = 50 })
-            {
-                Form seen = null;
-                timer.Tick += delegate
-                {
-                    Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
-                    if (top != null && top == seen) answer(top);
-                    seen = top == seen ? null : top;
-                };
-                mainForm.Show();
-                timer.Start();
-                try { body(mainForm); }
-                finally { SceneEditingTests.CloseMainForm(mainForm); JalleNix.Properties.Settings.Default.Reload(); }
-            }
-        }
-
         // Add New in the theme resource selection, for a layout and for a HUD: the proposed name is
         // accepted, and the copy of the default is edited and added under that name.
         [Fact]
         public void ThemeLayoutAndHudAddedNewAreEditedAndAddedUnderTheirNames()
         {
-            string name = null;
-            bool hud = false;
-            WithMainForm(mainForm =>
+            JourneyTests.WithMainForm(mainForm =>
             {
                 foreach (ThemeResourceSelectionForm.ThemeResource kind in new[] { ThemeResourceSelectionForm.ThemeResource.Collection, ThemeResourceSelectionForm.ThemeResource.HUD })
                 {
-                    hud = kind == ThemeResourceSelectionForm.ThemeResource.HUD;
+                    bool hud = kind == ThemeResourceSelectionForm.ThemeResource.HUD;
+                    string name = null;
                     using (ThemeResourceSelectionForm form = new ThemeResourceSelectionForm(kind, Guid.Empty))
                     {
                         form.Show();
-                        Field<IButtonControl>(form, "buttonAddNew").PerformClick();
+                        JourneyTests.Answering(DialogResult.OK, () => Field<IButtonControl>(form, "buttonAddNew").PerformClick(),
+                            add => { name = ((AddThemeResourceForm)add).NewResourceName; Field<IButtonControl>(add, "buttonOK").PerformClick(); },
+                            editor => { Draw((LayoutEditorForm)editor, hud ? LayoutEditorForm.ToolboxControlType.HudImage : LayoutEditorForm.ToolboxControlType.Image, 20, 20, 120, 80); editor.Close(); });
                     }
                     var pair = hud ? MainForm.HUDPackagePair : MainForm.CollectionLayoutPackagePair;
                     string copy = Path.Combine(TestPaths.NewTempDirectory(), name + (hud ? ".hud" : ".layout"));
                     pair.ExtractResource(pair.LookupUserResourceGuid(Path.GetFileName(copy)), copy, true);
                     Assert.Equal(new Rectangle(20, 20, 100, 60), (hud ? HUDFile.Load(copy).Data.LayoutControls : LayoutFile.Load(copy).Data.LayoutControls).Last().Bounds);
                 }
-            }, top =>
-            {
-                if (top is AddThemeResourceForm)
-                {
-                    name = ((AddThemeResourceForm)top).NewResourceName;
-                    Field<IButtonControl>(top, "buttonOK").PerformClick();
-                }
-                else if (top is LayoutEditorForm)
-                {
-                    LayoutEditorForm editor = (LayoutEditorForm)top;
-                    Draw(editor, hud ? LayoutEditorForm.ToolboxControlType.HudImage : LayoutEditorForm.ToolboxControlType.Image, 20, 20, 120, 80);
-                    editor.Close();
-                }
-                else top.DialogResult = DialogResult.OK;
             });
         }
 
