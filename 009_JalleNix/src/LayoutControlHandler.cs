@@ -1335,7 +1335,10 @@ namespace JalleNix
         {
             LayoutHudProgressBar control = new LayoutHudProgressBar(uid, controlName, mandatory);
 
-            control.ImagePathName = FromStartupPath(fileData.ImagePathName);
+            if (string.IsNullOrEmpty(fileData.ImagePathName))
+                control.ImagePathName = "";
+            else
+                control.ImagePathName = FromStartupPath(fileData.ImagePathName);
             control.Bounds = fileData.Bounds;
             control.Orientation = fileData.Orientation;
             control.Minimum = fileData.Minimum;

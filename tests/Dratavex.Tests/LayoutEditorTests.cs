@@ -207,6 +207,38 @@ namespace Dratavex.Tests
             });
         }
 
+        // Journey Properties > Theme > HUD > Add New: a progress bar drawn in the new HUD (it has no
+        // image yet) is there again when Update opens the HUD.
+        [Fact]
+        public void HudProgressBarAddedNewIsThereOnUpdate()
+        {
+            string journey = Path.Combine(SceneEditingTests.InstallEnvironmentAndPlayer(), "Trip.journey");
+            new LearningJourneyFile(journey, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty).Save(journey);
+            JalleNix.Properties.Settings.Default.ShowGettingStartedWizard = false;
+            using (MainForm mainForm = new MainForm(journey))
+            {
+                try
+                {
+                    mainForm.Show();
+                    Application.DoEvents();
+                    Action<Form, string> later = (form, button) => form.BeginInvoke((Action)Field<IButtonControl>(form, button).PerformClick);
+                    Form reopened = null;
+                    JourneyTests.Answering(DialogResult.OK, () => Field<ToolStripItem>(mainForm, "contextJourneyProperties").PerformClick(),
+                        properties => { Field<TabControl>(properties, "tabControl").SelectedIndex = 2; later(properties, "buttonSelectHUD"); },
+                        selection => later(selection, "buttonAddNew"),
+                        add => later(add, "buttonOK"),
+                        editor => { Draw((LayoutEditorForm)editor, LayoutEditorForm.ToolboxControlType.HudProgressBar, 20, 20, 120, 40); editor.Close(); },
+                        selection => later(selection, "buttonUpdate"),
+                        editor => { reopened = editor; editor.Close(); });
+                    Assert.Equal(new Rectangle(20, 20, 100, 20), Controls(Assert.IsType<LayoutEditorForm>(reopened)).OfType<LayoutHudProgressBar>().Single().Bounds);
+                }
+                finally
+                {
+                    SceneEditingTests.CloseMainForm(mainForm);
+                }
+            }
+        }
+
         [Fact]
         public void NewThemeResourceNameMustBeFreeAndSpaceFreeUnlessAllowed()
         {
