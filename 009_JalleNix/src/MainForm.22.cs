@@ -128,7 +128,7 @@ namespace JalleNix
         /// <param name="e"></param>
         private void getContentToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            OpenLink("www.vendor.example/?page_id=7");
+            OpenLink("http://www.vendor.example/?page_id=7");
         }
 
         private void webBrowserMain_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)

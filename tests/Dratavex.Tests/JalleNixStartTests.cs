@@ -111,11 +111,20 @@ namespace Dratavex.Tests
                 }
                 Assert.Equal(new[] { "File", "Edit", "Create", "Tools", "View", "Licence", "Help" }, menus);
                 Assert.Null(JalleNix.MainForm.CurrentJourneyFile);
-                // Help > Online Help and Tools > Get Content hand their links to the desktop's opener; the program goes on.
+                // Help > Online Help and Tools > Get Content hand their links to the desktop's opener (here one
+                // found first on the PATH that notes them), each a link with its scheme; the program goes on.
+                string opener = TestPaths.NewTempDirectory(), opened = Path.Combine(opener, "opened"), path = Environment.GetEnvironmentVariable("PATH");
+                File.WriteAllText(Path.Combine(opener, "xdg-open"), "#!/bin/sh\necho \"$1\" >> \"" + opened + "\"\n");
+                Process.Start("chmod", "+x \"" + Path.Combine(opener, "xdg-open") + "\"").WaitForExit();
+                Environment.SetEnvironmentVariable("PATH", opener + ":" + path);
                 foreach (string link in new[] { "onlineHelpToolStripMenuItem", "getContentToolStripMenuItem" })
                 {
                     ((ToolStripItem)typeof(JalleNix.MainForm).GetField(link, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(mainForm)).PerformClick();
                 }
+                Environment.SetEnvironmentVariable("PATH", path);
+                for (int wait = 0; wait < 100 && (!File.Exists(opened) || File.ReadAllLines(opened).Length < 2); wait++)
+                    System.Threading.Thread.Sleep(50);
+                Assert.All(File.ReadAllLines(opened), link => Assert.StartsWith("http://", link));
                 Assert.True(mainForm.Visible);
                 // The program's engine lives until the process ends; here it is released for the tests after this one.
                 ((IDisposable)typeof(JalleNix.MainForm).GetField("theEngine", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(mainForm)).Dispose();
