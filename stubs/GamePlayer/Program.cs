@@ -1,6 +1,7 @@
-// Plain stand-in for ThinkingWorldsPlayer.exe, the game player a host installs, which plays a published
-// journey. JalleNix's Run Player starts it by name from the program's folder, and a standalone export
-// copies it from AuthoringToolData/Binaries/ beside the exported pack. It renders nothing: it reads the
+// Plain stand-in for the game player a host installs, which plays a published journey: the player that
+// JalleNix's Run Player starts by name from the program's folder, and that JourneyExporter copies from
+// AuthoringToolData/Binaries/ beside a standalone export's pack (both under the file name the project
+// file gives it, the one their code uses). It renders nothing: it reads the
 // config.cfg beside it, whose world line each publish rewrites (world "<journey>/<world name>"), checks
 // that the world file it names (Worlds/<journey>/<world name>.txt) is there, says so and exits:
 // 0 when the world is there, 1 when it or the config is not. (A copy in an export finds no config beside
