@@ -785,6 +785,10 @@ namespace JalleNix
 				{
 					text2 = ((EnvironmentData)asset).FilePath;
 				}
+				else if (asset is BillboardData)
+				{
+					text2 = ((BillboardData)asset).FilePath;
+				}
 			}
 			else if (asset is CharacterData)
 			{
@@ -821,6 +825,18 @@ namespace JalleNix
 					Path.GetExtension(environmentData.FilePath)
 				}));
 				text2 = environmentData.FilePath;
+			}
+			else if (asset is BillboardData)
+			{
+				BillboardData billboardData = (BillboardData)asset;
+				text = Path.Combine(Application.StartupPath, "Billboards", string.Format("{1} {2}{3}", new object[]
+				{
+					Application.StartupPath,
+					billboardData.Header.Name,
+					assetGuid,
+					Path.GetExtension(billboardData.FilePath)
+				}));
+				text2 = billboardData.FilePath;
 			}
 			if (text2 == "")
 			{

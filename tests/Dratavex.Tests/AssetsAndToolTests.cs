@@ -107,6 +107,39 @@ namespace Dratavex.Tests
             return Directory.GetFiles(Path.Combine(root, "Objects"), "*.compiledobject")[0];
         }
 
+        // A billboard of one animation of one frame as BillboardCreator's Compile writes it.
+        static string NewCompiledBillboard()
+        {
+            string root = TestPaths.NewTempDirectory(), png = Path.Combine(root, "frame.png"), current = Environment.CurrentDirectory;
+            using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(8, 8))
+                bitmap.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+            Assembly creator = typeof(BillboardCreator.MainForm).Assembly;
+            Func<string, object[], object> make = (type, args) => Activator.CreateInstance(creator.GetType("BillboardCreator." + type), Any, null, args, null);
+            object frames = make("FrameBank", null), animations = make("AnimationsBank", null), walk = make("Animation", new object[] { "Walk" });
+            object frame = frames.GetType().GetMethod("AddFrame").Invoke(frames, new object[] { png });
+            walk.GetType().GetMethod("AddFrame").Invoke(walk, new[] { frame.GetType().GetProperty("ID").GetValue(frame), 1f });
+            animations.GetType().GetMethod("AddAnimation").Invoke(animations, new[] { walk });
+            Type settings = creator.GetType("BillboardCreator.Properties.Settings");
+            settings.GetProperty("ATRoot").SetValue(settings.GetProperty("Default").GetValue(null), root);
+            Environment.CurrentDirectory = root;
+            try
+            {
+                using (var form = new BillboardCreator.MainForm())
+                {
+                    form.Show();
+                    form.GetType().GetField("animationsBank", Any).SetValue(form, animations);
+                    form.GetType().GetField("frameBank", Any).SetValue(form, frames);
+                    Field<TextBox>(form, "textBoxName").Text = "Sign" + Guid.NewGuid().ToString("N").Substring(0, 6);
+                    Field<PictureBox>(form, "pictureBoxPreview").ImageLocation = png;
+                    form.GetType().GetMethod("ValidateForm", Any).Invoke(form, null);
+                    Field<ToolStripMenuItem>(form, "compileToolStripMenuItem").PerformClick();
+                    Field<Form>(form, "errorReport").Dispose();
+                }
+            }
+            finally { Environment.CurrentDirectory = current; }
+            return Directory.GetFiles(Path.Combine(root, "Billboards"), "*.compiledbillboard")[0];
+        }
+
         // Export assets: the package saved where the dialog says reads back with the asset.
         [Fact]
         public void ExportedAssetPackageReadsBackWithTheAsset()
@@ -201,6 +234,73 @@ namespace Dratavex.Tests
                 JalleNix.Properties.Settings.Default.LastAssetDirectory = lastDirectory;
                 CloseMainForm();
             }
+        }
+
+        // Import assets: a compiled billboard added through the dialog is copied into the
+        // program's Billboards folder; Create > Billboard... offers it and a click on the ground
+        // places it in the open scene.
+        [Fact]
+        public void ImportedBillboardIsOfferedByCreateBillboardAndPlaced()
+        {
+            string source = NewCompiledBillboard();
+            CompiledBillboardFile header = CompiledBillboardFile.LoadHeader(source);
+            string imported = Path.Combine(Application.StartupPath, "Billboards", header.Name + " " + header.AssetGuid + ".compiledbillboard");
+            JourneyTests.WithMainForm(mainForm =>
+            {
+                var settings = JalleNix.Properties.Settings.Default;
+                LearningJourneyFile journey = new LearningJourneyFile(Path.Combine(TestPaths.NewTempDirectory(), "J.journey"), settings.CollectionLayoutGuid, settings.CommunicationLayoutGuid,
+                    settings.ConversationLayoutGuid, settings.InventoryGuid, settings.HUDGuid, settings.MapLayoutGuid);
+                journey.Save(journey.PathName);
+                typeof(MainForm).GetMethod("LoadJourney", Any).Invoke(mainForm, new object[] { journey.PathName });
+                Answering(() => Call(mainForm, "buttonNewScene_Click"), null, SceneEditingTests.FinishNewSceneWizard);
+                typeof(MainForm).GetMethod("RotateCameraAroundInterest", Any).Invoke(mainForm, new object[] { new System.Drawing.Point(0, 30) });
+                try
+                {
+                    // The second import overwrites the billboard the first one copied.
+                    List<bool> failed = new List<bool>();
+                    for (int round = 0; round < 2; round++)
+                    {
+                        bool driven = false;
+                        Answering(() => Field<ToolStripMenuItem>(mainForm, "menuImportAssets").PerformClick(), source, dialog =>
+                        {
+                            if (!(dialog is ImportAssetsForm) || driven)
+                                return;
+                            driven = true;
+                            dialog.BeginInvoke((MethodInvoker)delegate
+                            {
+                                Call(dialog, "OnAddAssets");
+                                Call(dialog, "buttonSelectAll_Click");
+                                Call(dialog, "OnImport");
+                                failed.Add(Field<Dratavex.Error.IReport>(dialog, "errorReport").HasErrors());
+                                Call(dialog, "OnDone");
+                            });
+                        });
+                    }
+                    Assert.Equal(new[] { false, false }, failed);
+                    object picked = null;
+                    Answering(() => Field<ToolStripMenuItem>(mainForm, "menuCreateBillboard").PerformClick(), null, dialog =>
+                    {
+                        ListBox billboards = Field<ListBox>(dialog, "listBoxBillboards");
+                        foreach (object item in billboards.Items)
+                            if (item.ToString() == header.Name)
+                                billboards.SelectedItem = picked = item;
+                        if (picked != null)
+                            Field<Button>(dialog, "buttonFinish").PerformClick();
+                        else
+                            dialog.Close();
+                    });
+                    Assert.NotNull(picked);
+                    Control viewport = Field<Control>(mainForm, "viewport");
+                    mainForm.Render();
+                    typeof(MainForm).GetMethod("OnMouseDownOverViewport", Any).Invoke(mainForm, new object[] { viewport, new MouseEventArgs(MouseButtons.Left, 1, viewport.ClientSize.Width / 2, viewport.ClientSize.Height * 3 / 4, 0) });
+                    Assert.Equal(Path.Combine("Billboards", Path.GetFileName(imported)), MainForm.CurrentSceneFile.BillboardData["NewBillboard1"].BillboardFilePath);
+                }
+                finally
+                {
+                    File.Delete(imported);
+                    typeof(MainForm).GetMethod("ResetWorld", Any).Invoke(mainForm, null);
+                }
+            });
         }
 
         // Getting started (Help menu): the wizard stays on the journey page while no journey is
