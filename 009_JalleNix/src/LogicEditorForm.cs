@@ -341,6 +341,9 @@ namespace JalleNix
         {
             using (LogicTemplateManagerForm form = new LogicTemplateManagerForm(logicDatabase, this))
             {
+                // The manager cancels its close to be shown again, but Mono enables the windows a
+                // dialog disabled only when its close goes through; this instance is not shown again.
+                form.FormClosing += delegate(object sender, FormClosingEventArgs e) { e.Cancel = false; };
                 form.ShowDialog(this);
             }
         }

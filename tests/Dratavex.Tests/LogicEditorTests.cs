@@ -388,5 +388,34 @@ namespace Dratavex.Tests
                 File.Delete(dds);
             }
         }
+
+        // The main window behind the licence check, with the scene of a journey made by File > New
+        // Journey open and Scene Flow shown from the View menu.
+        static void WithSceneFlow(Action<MainForm, LogicEditorForm> body)
+        {
+            string dir = TestPaths.NewTempDirectory();
+            JourneyTests.WithMainForm(mainForm =>
+            {
+                JourneyTests.Answering(DialogResult.Yes, () => SceneEditingTests.Field<ToolStripMenuItem>(mainForm, "menuFileNewLJ").PerformClick(),
+                    dialog => { SceneEditingTests.Field<TextBox>(dialog, "textBoxLocation").Text = dir; SceneEditingTests.Field<TextBox>(dialog, "textBoxName").Text = "Trip"; dialog.BeginInvoke((Action)SceneEditingTests.Field<Button>(dialog, "buttonOK").PerformClick); },
+                    SceneEditingTests.FinishNewSceneWizard);
+                SceneEditingTests.Field<ToolStripMenuItem>(mainForm, "menuViewLogicEditor").PerformClick();
+                body(mainForm, mainForm.LogicEditorForm);
+            });
+        }
+
+        // Scene Flow's Templates shows the template manager, which disables the other windows; after
+        // Done the main window and Scene Flow take input again.
+        [Fact]
+        public void EveryWindowTakesInputAgainAfterTheTemplateManagerIsDone()
+        {
+            WithSceneFlow((mainForm, editor) =>
+            {
+                JourneyTests.Answering(DialogResult.OK, () => SceneEditingTests.Field<ToolStripButton>(editor, "buttonTemplates").PerformClick(),
+                    manager => { Assert.False(mainForm.Enabled); manager.BeginInvoke((Action)SceneEditingTests.Field<Button>(manager, "buttonDone").PerformClick); });
+                Assert.True(mainForm.Enabled);
+                Assert.True(editor.Enabled);
+            });
+        }
     }
 }
