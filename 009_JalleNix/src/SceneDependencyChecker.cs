@@ -416,6 +416,11 @@ namespace JalleNix
 						// The cast assumes any property named "Model" is a ModelProperty. Any
 						// other type throws InvalidCastException.
 						ModelProperty model = (ModelProperty)prop;
+
+						// A model left at {None} has no file to check.
+						if (model.AssetFilePath == "")
+							continue;
+
 						tempPath = Path.Combine(Application.StartupPath, model.AssetFilePath);
 
 						// Character models are checked with CheckCharacter and object models with

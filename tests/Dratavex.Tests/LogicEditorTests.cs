@@ -417,5 +417,30 @@ namespace Dratavex.Tests
                 Assert.True(editor.Enabled);
             });
         }
+
+        // A Change Entity Model node left at {None} is saved with the scene, and the scene's Edit
+        // opens it again.
+        [Fact]
+        public void SceneWithAChangeEntityModelNodeLeftAtNoneOpensWithEdit()
+        {
+            WithSceneFlow((mainForm, editor) =>
+            {
+                editor.CreateNewNode(typeof(ChangeEntityModelNode).GetConstructor(new[] { typeof(LogicDatabase), typeof(Point), typeof(string) }), new CanvasPoint(0, 0));
+                // Its entity, edited as a double-click on that row does, is set to the player, which
+                // gives it a model property, left at {None}.
+                JourneyTests.Answering(DialogResult.OK, () => ((LogicNode)editor.SelectedNodes[0]).Properties[0].Edit(), form =>
+                {
+                    TreeView entities = Find<TreeView>(form);
+                    entities.SelectedNode = entities.Nodes.Find("Player", true)[0];
+                    form.BeginInvoke((Action)((Button)form.AcceptButton).PerformClick);
+                });
+                SceneEditingTests.Field<ToolStripMenuItem>(mainForm, "menuFileSaveAll").PerformClick();
+                Dratavex.Engine.World before = SceneEditingTests.Field<Dratavex.Engine.World>(mainForm, "theWorld");
+                SceneEditingTests.Field<TreeView>(mainForm, "treeViewLJExplorer").SelectedNode = SceneEditingTests.Field<TreeNode>(mainForm, "journeyTreeNode").Nodes[0];
+                JourneyTests.Answering(DialogResult.No, () => SceneEditingTests.Field<Button>(mainForm, "btnEditScene").PerformClick());
+                Assert.NotSame(before, SceneEditingTests.Field<Dratavex.Engine.World>(mainForm, "theWorld"));
+                Assert.Contains(SceneEditingTests.Field<LogicDatabase>(mainForm, "logicDatabase").Nodes, node => node is ChangeEntityModelNode);
+            });
+        }
     }
 }
