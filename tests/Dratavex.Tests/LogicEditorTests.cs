@@ -388,5 +388,59 @@ namespace Dratavex.Tests
                 File.Delete(dds);
             }
         }
+
+        // The main window behind the licence check, with the scene of a journey made by File > New
+        // Journey open and Scene Flow shown from the View menu.
+        static void WithSceneFlow(Action<MainForm, LogicEditorForm> body)
+        {
+            string dir = TestPaths.NewTempDirectory();
+            JourneyTests.WithMainForm(mainForm =>
+            {
+                JourneyTests.Answering(DialogResult.Yes, () => SceneEditingTests.Field<ToolStripMenuItem>(mainForm, "menuFileNewLJ").PerformClick(),
+                    dialog => { SceneEditingTests.Field<TextBox>(dialog, "textBoxLocation").Text = dir; SceneEditingTests.Field<TextBox>(dialog, "textBoxName").Text = "Trip"; dialog.BeginInvoke((Action)SceneEditingTests.Field<Button>(dialog, "buttonOK").PerformClick); },
+                    SceneEditingTests.FinishNewSceneWizard);
+                SceneEditingTests.Field<ToolStripMenuItem>(mainForm, "menuViewLogicEditor").PerformClick();
+                body(mainForm, mainForm.LogicEditorForm);
+            });
+        }
+
+        // Scene Flow's Templates shows the template manager, which disables the other windows; after
+        // Done the main window and Scene Flow take input again.
+        [Fact]
+        public void EveryWindowTakesInputAgainAfterTheTemplateManagerIsDone()
+        {
+            WithSceneFlow((mainForm, editor) =>
+            {
+                JourneyTests.Answering(DialogResult.OK, () => SceneEditingTests.Field<ToolStripButton>(editor, "buttonTemplates").PerformClick(),
+                    manager => { Assert.False(mainForm.Enabled); manager.BeginInvoke((Action)SceneEditingTests.Field<Button>(manager, "buttonDone").PerformClick); });
+                Assert.True(mainForm.Enabled);
+                Assert.True(editor.Enabled);
+            });
+        }
+
+        // A Change Entity Model node left at {None} is saved with the scene, and the scene's Edit
+        // opens it again.
+        [Fact]
+        public void SceneWithAChangeEntityModelNodeLeftAtNoneOpensWithEdit()
+        {
+            WithSceneFlow((mainForm, editor) =>
+            {
+                editor.CreateNewNode(typeof(ChangeEntityModelNode).GetConstructor(new[] { typeof(LogicDatabase), typeof(Point), typeof(string) }), new CanvasPoint(0, 0));
+                // Its entity, edited as a double-click on that row does, is set to the player, which
+                // gives it a model property, left at {None}.
+                JourneyTests.Answering(DialogResult.OK, () => ((LogicNode)editor.SelectedNodes[0]).Properties[0].Edit(), form =>
+                {
+                    TreeView entities = Find<TreeView>(form);
+                    entities.SelectedNode = entities.Nodes.Find("Player", true)[0];
+                    form.BeginInvoke((Action)((Button)form.AcceptButton).PerformClick);
+                });
+                SceneEditingTests.Field<ToolStripMenuItem>(mainForm, "menuFileSaveAll").PerformClick();
+                Dratavex.Engine.World before = SceneEditingTests.Field<Dratavex.Engine.World>(mainForm, "theWorld");
+                SceneEditingTests.Field<TreeView>(mainForm, "treeViewLJExplorer").SelectedNode = SceneEditingTests.Field<TreeNode>(mainForm, "journeyTreeNode").Nodes[0];
+                JourneyTests.Answering(DialogResult.No, () => SceneEditingTests.Field<Button>(mainForm, "btnEditScene").PerformClick());
+                Assert.NotSame(before, SceneEditingTests.Field<Dratavex.Engine.World>(mainForm, "theWorld"));
+                Assert.Contains(SceneEditingTests.Field<LogicDatabase>(mainForm, "logicDatabase").Nodes, node => node is ChangeEntityModelNode);
+            });
+        }
     }
 }
