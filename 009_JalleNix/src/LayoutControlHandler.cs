@@ -1292,9 +1292,10 @@ namespace JalleNix
         {
             LayoutProgressBar control = new LayoutProgressBar(uid, controlName, mandatory);
 
-            // Progress bar image paths are always joined to StartupPath, with no special case
-            // for an empty stored path.
-            control.ImagePathName = FromStartupPath(fileData.ImagePathName);
+            if (string.IsNullOrEmpty(fileData.ImagePathName))
+                control.ImagePathName = "";
+            else
+                control.ImagePathName = FromStartupPath(fileData.ImagePathName);
             control.Bounds = fileData.Bounds;
             control.Orientation = fileData.Orientation;
             // Minimum and Maximum are copied as stored. No ordering between them is enforced here.

@@ -208,7 +208,8 @@ namespace Dratavex.Tests
         }
 
         // Journey Properties > Theme > HUD > Add New: a progress bar drawn in the new HUD (it has no
-        // image yet) is there again when Update opens the HUD.
+        // image yet) is there again when Update opens the HUD; so is one drawn in a new custom
+        // interaction when Edit opens it.
         [Fact]
         public void HudProgressBarAddedNewIsThereOnUpdate()
         {
@@ -231,6 +232,13 @@ namespace Dratavex.Tests
                         selection => later(selection, "buttonUpdate"),
                         editor => { reopened = editor; editor.Close(); });
                     Assert.Equal(new Rectangle(20, 20, 100, 20), Controls(Assert.IsType<LayoutEditorForm>(reopened)).OfType<LayoutHudProgressBar>().Single().Bounds);
+
+                    InteractionHandler interactions = Field<InteractionHandler>(mainForm, "interactionHandler");
+                    JourneyTests.Answering(DialogResult.OK, () => interactions.AddInteraction(MainForm.CurrentJourneyFile, null),
+                        pick => { Field<ComboBox>(pick, "comboBoxInteractions").SelectedItem = "Custom"; later(pick, "buttonOK"); },
+                        editor => { Draw((LayoutEditorForm)editor, LayoutEditorForm.ToolboxControlType.ProgressBar, 20, 20, 120, 40); editor.Close(); });
+                    JourneyTests.Answering(DialogResult.OK, () => interactions.EditInteraction(MainForm.CurrentJourneyFile, null, "Custom1"), editor => { reopened = editor; editor.Close(); });
+                    Assert.Equal(new Rectangle(20, 20, 100, 20), Controls(Assert.IsType<LayoutEditorForm>(reopened)).OfType<LayoutProgressBar>().Single().Bounds);
                 }
                 finally
                 {
