@@ -211,7 +211,7 @@ namespace Dratavex.Tests
         // image yet) is there again when Update opens the HUD; so is one drawn in a new custom
         // interaction when Edit opens it.
         [Fact]
-        public void HudProgressBarAddedNewIsThereOnUpdate()
+        public void ProgressBarWithNoImageIsThereWhenReopened()
         {
             string journey = Path.Combine(SceneEditingTests.InstallEnvironmentAndPlayer(), "Trip.journey");
             new LearningJourneyFile(journey, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty).Save(journey);
