@@ -287,6 +287,47 @@ namespace Dratavex.Tests
             }
         }
 
+        // Job: while File > Publish Journey's progress shows, a click on the scene's Publish button
+        // (the user's input, taken as the work pumps the thread's messages) starts nothing; once the
+        // progress has closed, the click publishes the scene.
+        [Fact]
+        public void PublishButtonTakesNoClickWhileTheJourneyPublishes()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            LearningJourneyFile journey = new LearningJourneyFile(Path.Combine(dir, "PubTrip.journey"), Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty);
+            Dratavex.Utils.LogFile.CreateLog(Path.Combine(dir, "ToolLog.txt"));
+            try
+            {
+                Install(dir);
+                Open(journey, NewScene(dir, journey, new InteractionManager()));
+                Button publish = Field<Button>(MainForm.TheMainForm, "btnPublishScene");
+                int clicks = 0, published = 0;
+                publish.Click += delegate { published++; };
+                using (Timer user = new Timer { Interval = 1 })
+                {
+                    user.Tick += delegate
+                    {
+                        if (clicks == 0 && Application.OpenForms.OfType<Dratavex.Progress.ProgressForm>().Any(progress => progress.Visible))
+                        {
+                            clicks++;
+                            publish.PerformClick();
+                        }
+                    };
+                    user.Start();
+                    Assert.Empty(ClosingMessageBoxes(() => Field<ToolStripItem>(MainForm.TheMainForm, "menuFilePublishLJ").PerformClick()));
+                }
+                Assert.Equal(1, clicks);
+                Assert.Equal(0, published);
+
+                Assert.Empty(ClosingMessageBoxes(publish.PerformClick));
+                Assert.Equal(1, published);
+            }
+            finally
+            {
+                Uninstall();
+            }
+        }
+
         // Job 1 with the shipped script templates: a scene whose quiz (MCQ) leads to a text compare
         // and a manipulate-entity node publishes a CScript holding the templates' functions.
         [Fact]

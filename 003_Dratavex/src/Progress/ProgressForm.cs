@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -7,7 +8,9 @@ namespace Dratavex.Progress
 {
     /// <summary>
     /// Window shown beside the work on the caller's thread: each report refreshes it and pumps the
-    /// thread's messages, and it closes once the bar reaches its maximum or End is called.
+    /// thread's messages, and it closes once the bar reaches its maximum or End is called. While it
+    /// shows, the program's other windows are disabled, as a modal dialog's owner is, so the pumped
+    /// messages start no other work.
     /// </summary>
     public class ProgressForm : Dratavex.Theme.Form, IProgressReport
     {
@@ -16,6 +19,7 @@ namespace Dratavex.Progress
         private Dratavex.Theme.ProgressBar progressBar;
         private Dratavex.Theme.TextBox textBoxInfo;
         private Timer timerUpdate;
+        private List<Form> disabledForms = new List<Form>();
 
         public ProgressForm(string title, int numSubTasks)
         {
@@ -26,9 +30,32 @@ namespace Dratavex.Progress
             progressBar.Maximum = numSubTasks;
         }
 
+        /// <summary>
+        /// The windows that show and take input are disabled; one that a modal dialog has already
+        /// disabled is left to the dialog.
+        /// </summary>
         private void OnFormLoad(object sender, EventArgs e)
         {
+            foreach (Form form in Application.OpenForms)
+            {
+                if (form != this && form.CanFocus)
+                {
+                    disabledForms.Add(form);
+                    form.Enabled = false;
+                }
+            }
+        }
 
+        /// <summary>
+        /// The windows are enabled again before this one goes, so one of them takes the activation.
+        /// </summary>
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            foreach (Form form in disabledForms)
+            {
+                form.Enabled = true;
+            }
+            base.OnFormClosing(e);
         }
 
         public void Step()
