@@ -201,21 +201,7 @@ namespace Dratavex.Tests
             MainForm.CurrentSceneFile.IsDirty = false;
             try
             {
-                bool driven = false;
-                Answering(() => Call(mainForm, "OnImportAssets"), source, dialog =>
-                {
-                    if (!(dialog is ImportAssetsForm) || driven)
-                        return;
-                    driven = true;
-                    // Run after the timer's tick, so the timer can answer the file dialog.
-                    dialog.BeginInvoke((MethodInvoker)delegate
-                    {
-                        Call(dialog, "OnAddAssets");
-                        Call(dialog, "buttonSelectAll_Click");
-                        Call(dialog, "OnImport");
-                        Call(dialog, "OnDone");
-                    });
-                });
+                Assert.False(Import(() => Call(mainForm, "OnImportAssets"), source));
                 imported = assets.GetCompiledAssetFilePath(guid);
                 Assert.Equal(Path.Combine(Application.StartupPath, "Objects"), Path.GetDirectoryName(imported));
                 Assert.Equal(File.ReadAllBytes(source), File.ReadAllBytes(imported));
@@ -236,47 +222,44 @@ namespace Dratavex.Tests
             }
         }
 
+        // Tools > Import assets, answered with the file: adds it, selects all, imports and is done;
+        // true when the import reported errors.
+        static bool Import(Action open, string source)
+        {
+            bool driven = false, failed = false;
+            Answering(open, source, dialog =>
+            {
+                if (!(dialog is ImportAssetsForm) || driven)
+                    return;
+                driven = true;
+                // Run after the timer's tick, so the timer can answer the file dialog.
+                dialog.BeginInvoke((MethodInvoker)delegate
+                {
+                    Call(dialog, "OnAddAssets");
+                    Call(dialog, "buttonSelectAll_Click");
+                    Call(dialog, "OnImport");
+                    failed = Field<Dratavex.Error.IReport>(dialog, "errorReport").HasErrors();
+                    Call(dialog, "OnDone");
+                });
+            });
+            return failed;
+        }
+
         // Import assets: a compiled billboard added through the dialog is copied into the
-        // program's Billboards folder; Create > Billboard... offers it and a click on the ground
-        // places it in the open scene.
+        // program's Billboards folder (a second import overwrites it); Create > Billboard... offers
+        // it and a click on the ground places it in the open scene.
         [Fact]
         public void ImportedBillboardIsOfferedByCreateBillboardAndPlaced()
         {
             string source = NewCompiledBillboard();
             CompiledBillboardFile header = CompiledBillboardFile.LoadHeader(source);
             string imported = Path.Combine(Application.StartupPath, "Billboards", header.Name + " " + header.AssetGuid + ".compiledbillboard");
-            JourneyTests.WithMainForm(mainForm =>
+            SceneEditingTests.WithOpenScene((mainForm, world, scene) =>
             {
-                var settings = JalleNix.Properties.Settings.Default;
-                LearningJourneyFile journey = new LearningJourneyFile(Path.Combine(TestPaths.NewTempDirectory(), "J.journey"), settings.CollectionLayoutGuid, settings.CommunicationLayoutGuid,
-                    settings.ConversationLayoutGuid, settings.InventoryGuid, settings.HUDGuid, settings.MapLayoutGuid);
-                journey.Save(journey.PathName);
-                typeof(MainForm).GetMethod("LoadJourney", Any).Invoke(mainForm, new object[] { journey.PathName });
-                Answering(() => Call(mainForm, "buttonNewScene_Click"), null, SceneEditingTests.FinishNewSceneWizard);
-                typeof(MainForm).GetMethod("RotateCameraAroundInterest", Any).Invoke(mainForm, new object[] { new System.Drawing.Point(0, 30) });
                 try
                 {
-                    // The second import overwrites the billboard the first one copied.
-                    List<bool> failed = new List<bool>();
-                    for (int round = 0; round < 2; round++)
-                    {
-                        bool driven = false;
-                        Answering(() => Field<ToolStripMenuItem>(mainForm, "menuImportAssets").PerformClick(), source, dialog =>
-                        {
-                            if (!(dialog is ImportAssetsForm) || driven)
-                                return;
-                            driven = true;
-                            dialog.BeginInvoke((MethodInvoker)delegate
-                            {
-                                Call(dialog, "OnAddAssets");
-                                Call(dialog, "buttonSelectAll_Click");
-                                Call(dialog, "OnImport");
-                                failed.Add(Field<Dratavex.Error.IReport>(dialog, "errorReport").HasErrors());
-                                Call(dialog, "OnDone");
-                            });
-                        });
-                    }
-                    Assert.Equal(new[] { false, false }, failed);
+                    Action open = () => Field<ToolStripMenuItem>(mainForm, "menuImportAssets").PerformClick();
+                    Assert.Equal(new[] { false, false }, new[] { Import(open, source), Import(open, source) });
                     object picked = null;
                     Answering(() => Field<ToolStripMenuItem>(mainForm, "menuCreateBillboard").PerformClick(), null, dialog =>
                     {
@@ -291,16 +274,14 @@ namespace Dratavex.Tests
                     });
                     Assert.NotNull(picked);
                     Control viewport = Field<Control>(mainForm, "viewport");
-                    mainForm.Render();
-                    typeof(MainForm).GetMethod("OnMouseDownOverViewport", Any).Invoke(mainForm, new object[] { viewport, new MouseEventArgs(MouseButtons.Left, 1, viewport.ClientSize.Width / 2, viewport.ClientSize.Height * 3 / 4, 0) });
-                    Assert.Equal(Path.Combine("Billboards", Path.GetFileName(imported)), MainForm.CurrentSceneFile.BillboardData["NewBillboard1"].BillboardFilePath);
+                    SceneEditingTests.Drag(mainForm, viewport.ClientSize.Width / 2, viewport.ClientSize.Height * 3 / 4, 0, 0);
+                    Assert.Equal(Path.Combine("Billboards", Path.GetFileName(imported)), scene.BillboardData["NewBillboard1"].BillboardFilePath);
                 }
                 finally
                 {
                     File.Delete(imported);
-                    typeof(MainForm).GetMethod("ResetWorld", Any).Invoke(mainForm, null);
                 }
-            });
+            }, open => true);
         }
 
         // Getting started (Help menu): the wizard stays on the journey page while no journey is

@@ -213,38 +213,26 @@ namespace Dratavex.Tests
         [Fact]
         public void ProgressBarWithNoImageIsThereWhenReopened()
         {
-            string journey = Path.Combine(SceneEditingTests.InstallEnvironmentAndPlayer(), "Trip.journey");
-            new LearningJourneyFile(journey, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty).Save(journey);
-            JalleNix.Properties.Settings.Default.ShowGettingStartedWizard = false;
-            using (MainForm mainForm = new MainForm(journey))
+            SceneEditingTests.WithOpenScene((mainForm, world, scene) =>
             {
-                try
-                {
-                    mainForm.Show();
-                    Application.DoEvents();
-                    Action<Form, string> later = (form, button) => form.BeginInvoke((Action)Field<IButtonControl>(form, button).PerformClick);
-                    Form reopened = null;
-                    JourneyTests.Answering(DialogResult.OK, () => Field<ToolStripItem>(mainForm, "contextJourneyProperties").PerformClick(),
-                        properties => { Field<TabControl>(properties, "tabControl").SelectedIndex = 2; later(properties, "buttonSelectHUD"); },
-                        selection => later(selection, "buttonAddNew"),
-                        add => later(add, "buttonOK"),
-                        editor => { Draw((LayoutEditorForm)editor, LayoutEditorForm.ToolboxControlType.HudProgressBar, 20, 20, 120, 40); editor.Close(); },
-                        selection => later(selection, "buttonUpdate"),
-                        editor => { reopened = editor; editor.Close(); });
-                    Assert.Equal(new Rectangle(20, 20, 100, 20), Controls(Assert.IsType<LayoutEditorForm>(reopened)).OfType<LayoutHudProgressBar>().Single().Bounds);
+                Action<Form, string> later = (form, button) => form.BeginInvoke((Action)Field<IButtonControl>(form, button).PerformClick);
+                Form reopened = null;
+                JourneyTests.Answering(DialogResult.OK, () => Field<ToolStripItem>(mainForm, "contextJourneyProperties").PerformClick(),
+                    properties => { Field<TabControl>(properties, "tabControl").SelectedIndex = 2; later(properties, "buttonSelectHUD"); },
+                    selection => later(selection, "buttonAddNew"),
+                    add => later(add, "buttonOK"),
+                    editor => { Draw((LayoutEditorForm)editor, LayoutEditorForm.ToolboxControlType.HudProgressBar, 20, 20, 120, 40); editor.Close(); },
+                    selection => later(selection, "buttonUpdate"),
+                    editor => { reopened = editor; editor.Close(); });
+                Assert.Equal(new Rectangle(20, 20, 100, 20), Controls(Assert.IsType<LayoutEditorForm>(reopened)).OfType<LayoutHudProgressBar>().Single().Bounds);
 
-                    InteractionHandler interactions = Field<InteractionHandler>(mainForm, "interactionHandler");
-                    JourneyTests.Answering(DialogResult.OK, () => interactions.AddInteraction(MainForm.CurrentJourneyFile, null),
-                        pick => { Field<ComboBox>(pick, "comboBoxInteractions").SelectedItem = "Custom"; later(pick, "buttonOK"); },
-                        editor => { Draw((LayoutEditorForm)editor, LayoutEditorForm.ToolboxControlType.ProgressBar, 20, 20, 120, 40); editor.Close(); });
-                    JourneyTests.Answering(DialogResult.OK, () => interactions.EditInteraction(MainForm.CurrentJourneyFile, null, "Custom1"), editor => { reopened = editor; editor.Close(); });
-                    Assert.Equal(new Rectangle(20, 20, 100, 20), Controls(Assert.IsType<LayoutEditorForm>(reopened)).OfType<LayoutProgressBar>().Single().Bounds);
-                }
-                finally
-                {
-                    SceneEditingTests.CloseMainForm(mainForm);
-                }
-            }
+                JourneyTests.Answering(DialogResult.OK, () => Field<ToolStripItem>(mainForm, "menuCreateInteraction").PerformClick(),
+                    pick => { Field<ComboBox>(pick, "comboBoxInteractions").SelectedItem = "Custom"; later(pick, "buttonOK"); },
+                    editor => { Draw((LayoutEditorForm)editor, LayoutEditorForm.ToolboxControlType.ProgressBar, 20, 20, 120, 40); editor.Close(); });
+                JourneyTests.Answering(DialogResult.OK, () => Field<InteractionHandler>(mainForm, "interactionHandler").EditInteraction(MainForm.CurrentJourneyFile, scene, "Custom1"),
+                    editor => { reopened = editor; editor.Close(); });
+                Assert.Equal(new Rectangle(20, 20, 100, 20), Controls(Assert.IsType<LayoutEditorForm>(reopened)).OfType<LayoutProgressBar>().Single().Bounds);
+            }, open => true);
         }
 
         [Fact]

@@ -389,19 +389,15 @@ namespace Dratavex.Tests
             }
         }
 
-        // The main window behind the licence check, with the scene of a journey made by File > New
-        // Journey open and Scene Flow shown from the View menu.
+        // The main window with a scene made by the New Scene button and Scene Flow shown from the
+        // View menu; the dialogs are left to the test.
         static void WithSceneFlow(Action<MainForm, LogicEditorForm> body)
         {
-            string dir = TestPaths.NewTempDirectory();
-            JourneyTests.WithMainForm(mainForm =>
+            SceneEditingTests.WithOpenScene((mainForm, world, scene) =>
             {
-                JourneyTests.Answering(DialogResult.Yes, () => SceneEditingTests.Field<ToolStripMenuItem>(mainForm, "menuFileNewLJ").PerformClick(),
-                    dialog => { SceneEditingTests.Field<TextBox>(dialog, "textBoxLocation").Text = dir; SceneEditingTests.Field<TextBox>(dialog, "textBoxName").Text = "Trip"; dialog.BeginInvoke((Action)SceneEditingTests.Field<Button>(dialog, "buttonOK").PerformClick); },
-                    SceneEditingTests.FinishNewSceneWizard);
                 SceneEditingTests.Field<ToolStripMenuItem>(mainForm, "menuViewLogicEditor").PerformClick();
                 body(mainForm, mainForm.LogicEditorForm);
-            });
+            }, open => true);
         }
 
         // Scene Flow's Templates shows the template manager, which disables the other windows; after

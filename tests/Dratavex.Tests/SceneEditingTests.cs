@@ -147,7 +147,7 @@ namespace Dratavex.Tests
         // The main window with a scene made by the New Scene button in a new journey (its wizard
         // picks the shipped environment, a flat ground, and player), the view turned down onto the
         // ground as a rotate drag turns it.
-        static void WithOpenScene(Action<MainForm, World, SceneFile> body, params Func<Form, bool>[] dialogs)
+        internal static void WithOpenScene(Action<MainForm, World, SceneFile> body, params Func<Form, bool>[] dialogs)
         {
             string dir = InstallEnvironmentAndPlayer();
             JalleNix.Properties.Settings settings = JalleNix.Properties.Settings.Default;
@@ -198,7 +198,7 @@ namespace Dratavex.Tests
 
         // A left press, drag and release over the viewport at viewport pixel (x, y), rendered
         // between the events as the program's loop does.
-        static void Drag(MainForm mainForm, int x, int y, int dx, int dy)
+        internal static void Drag(MainForm mainForm, int x, int y, int dx, int dy)
         {
             Control viewport = Field<Control>(mainForm, "viewport");
             foreach (object[] step in new object[][] { new object[] { "Move", MouseButtons.None, 0, 0 }, new object[] { "Down", MouseButtons.Left, 0, 0 },
