@@ -76,10 +76,7 @@ namespace JalleNix
 
                     if (billboardData.BillboardFilePath.EndsWith(".compiledbillboard"))
                     {
-                        // Billboards resolve against the current scene folder, not the startup
-                        // folder like every other asset here, so a billboard path from a scene
-                        // other than the current one is combined with the wrong base folder.
-                        gameAssetsToPackage.Add(Path.Combine(Path.GetDirectoryName(currentSceneFile.PathName), billboardData.BillboardFilePath));
+                        gameAssetsToPackage.Add(Path.Combine(Application.StartupPath, billboardData.BillboardFilePath));
                     }
                 }
                 

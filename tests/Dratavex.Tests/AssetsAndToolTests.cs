@@ -247,7 +247,8 @@ namespace Dratavex.Tests
 
         // Import assets: a compiled billboard added through the dialog is copied into the
         // program's Billboards folder (a second import overwrites it); Create > Billboard... offers
-        // it and a click on the ground places it in the open scene.
+        // it and a click on the ground places it in the open scene; Export assets packages it, and
+        // importing the package puts it back into the Billboards folder.
         [Fact]
         public void ImportedBillboardIsOfferedByCreateBillboardAndPlaced()
         {
@@ -276,6 +277,12 @@ namespace Dratavex.Tests
                     Control viewport = Field<Control>(mainForm, "viewport");
                     SceneEditingTests.Drag(mainForm, viewport.ClientSize.Width / 2, viewport.ClientSize.Height * 3 / 4, 0, 0);
                     Assert.Equal(Path.Combine("Billboards", Path.GetFileName(imported)), scene.BillboardData["NewBillboard1"].BillboardFilePath);
+                    string package = Path.Combine(TestPaths.NewTempDirectory(), "out.assets");
+                    Answering(() => Field<ToolStripMenuItem>(mainForm, "menuExportAssets").PerformClick(), package);
+                    Assert.Equal(Path.Combine("Billboards", Path.GetFileName(imported)), AssetPackageFile.LoadHeaders(package).AssetHeaders[header.AssetGuid].OriginalRelativePathName);
+                    File.Delete(imported);
+                    Assert.False(Import(open, package));
+                    Assert.Equal(File.ReadAllBytes(source), File.ReadAllBytes(imported));
                 }
                 finally
                 {
