@@ -19,6 +19,8 @@ namespace JalleNix
         public LayoutProgressBar(Guid uid, string name, bool mandatory)
             : base(uid, name, mandatory)
         {
+            // An empty path is the "no image" state that saving, loading and cloning keep.
+            imagePathName = "";
         }
 
         private Image image;

@@ -209,7 +209,8 @@ namespace Dratavex.Tests
 
         // Journey Properties > Theme > HUD > Add New: a progress bar drawn in the new HUD (it has no
         // image yet) is there again when Update opens the HUD; so is one drawn in a new custom
-        // interaction when Edit opens it.
+        // interaction when, after File > Save All, the scene's Edit opens the scene again and Edit
+        // opens the interaction.
         [Fact]
         public void ProgressBarWithNoImageIsThereWhenReopened()
         {
@@ -229,7 +230,11 @@ namespace Dratavex.Tests
                 JourneyTests.Answering(DialogResult.OK, () => Field<ToolStripItem>(mainForm, "menuCreateInteraction").PerformClick(),
                     pick => { Field<ComboBox>(pick, "comboBoxInteractions").SelectedItem = "Custom"; later(pick, "buttonOK"); },
                     editor => { Draw((LayoutEditorForm)editor, LayoutEditorForm.ToolboxControlType.ProgressBar, 20, 20, 120, 40); editor.Close(); });
-                JourneyTests.Answering(DialogResult.OK, () => Field<InteractionHandler>(mainForm, "interactionHandler").EditInteraction(MainForm.CurrentJourneyFile, scene, "Custom1"),
+                Field<ToolStripItem>(mainForm, "menuFileSaveAll").PerformClick();
+                Field<TreeView>(mainForm, "treeViewLJExplorer").SelectedNode = Field<TreeNode>(mainForm, "journeyTreeNode").Nodes[0];
+                JourneyTests.Answering(DialogResult.No, () => Field<IButtonControl>(mainForm, "btnEditScene").PerformClick());
+                Assert.NotSame(scene, MainForm.CurrentSceneFile);
+                JourneyTests.Answering(DialogResult.OK, () => Field<InteractionHandler>(mainForm, "interactionHandler").EditInteraction(MainForm.CurrentJourneyFile, MainForm.CurrentSceneFile, "Custom1"),
                     editor => { reopened = editor; editor.Close(); });
                 Assert.Equal(new Rectangle(20, 20, 100, 20), Controls(Assert.IsType<LayoutEditorForm>(reopened)).OfType<LayoutProgressBar>().Single().Bounds);
             }, open => true);
