@@ -231,6 +231,10 @@ namespace JalleNix
             AssetManager.Instance.Refresh();
 
             this.listBoxCharacters.Items.Clear();
+            // With Sorted set, the list orders its items by their ToString text, which is the
+            // file name. It is set before the items are added, so the item selected below stays
+            // selected; sorting afterwards keeps the selected index under Mono, not the item.
+            this.listBoxCharacters.Sorted = true;
             foreach (CompiledCharacterFile compiledCharFile in AssetManager.Instance.CompiledCharacterFiles)
             {
                 string characterFilePath = AssetManager.Instance.CompiledAssetPathNames[compiledCharFile.AssetGuid];
@@ -258,9 +262,6 @@ namespace JalleNix
                     this.listBoxCharacters.SelectedItem = itm;
                     this.tabControlCharacters.SelectedIndex = 1;
                 }
-                // With Sorted set, the list orders its items by their ToString text, which is the
-                // file name.
-                this.listBoxCharacters.Sorted = true;
             }
 
             // The VBS tab is taken out after selection, so only the TW list can be picked in this

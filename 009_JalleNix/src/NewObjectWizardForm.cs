@@ -331,6 +331,11 @@ namespace JalleNix
         {
             listBoxObjects.Items.Clear();
             AssetManager.Instance.Refresh();
+            // Sorting is turned on before the items are added, so both the compiled and plain
+            // object files go into their places in one alphabetical list and the item selected
+            // below stays selected; sorting afterwards keeps the selected index under Mono, not
+            // the item.
+            listBoxObjects.Sorted = true;
 
             foreach (CompiledObjectFile file in AssetManager.Instance.CompiledObjectFiles)
             {
@@ -359,10 +364,6 @@ namespace JalleNix
                     tabControlObjects.SelectedIndex = 1;
                 }
             }
-            // Sorting is turned on only after all items are added, so both the compiled and plain
-            // object files end up in one alphabetical list. The selected item stays selected
-            // through the sort.
-            listBoxObjects.Sorted = true;
 
             // The VBS tab is taken out here, so only the object list is offered, and the tab
             // indexes tested in tabControlObjects_SelectedIndexChanged refer to the remaining

@@ -233,8 +233,9 @@ namespace Dratavex.Tests
         }
 
         // An object the author compiled beside the program: a crate whose model, made with 005's
-        // model builder, spans a box one unit a side standing on its origin.
-        static string CompileCrate()
+        // model builder, spans a box one unit a side standing on its origin; it is saved as
+        // Objects\<file>.compiledobject under the name given.
+        static string CompileCrate(string name = "Crate", string file = "Crate")
         {
             string dir = TestPaths.NewTempDirectory(), model = Path.Combine(dir, "Crate.model"), geometry = Path.Combine(dir, "Crate.geo");
             string texture = Path.Combine(TestPaths.NewTempDirectory(), "Crate.png");
@@ -252,9 +253,9 @@ namespace Dratavex.Tests
             builder.CreateRenderCommandBuilder("Crate", texture, Dratavex.Geometry.Transparentcy.Opaque).AddTriangle(corner(-0.5f, 0f, -0.5f), corner(0.5f, 1f, 0.5f), corner(0.5f, 0f, -0.5f));
             builder.Build(model);
             File.WriteAllText(geometry, "g");
-            string crate = Path.Combine(Application.StartupPath, "Objects", "Crate.compiledobject");
+            string crate = Path.Combine(Application.StartupPath, "Objects", file + ".compiledobject");
             Directory.CreateDirectory(Path.GetDirectoryName(crate));
-            new CompiledObjectFile("Crate", model, new System.Collections.Generic.List<string>(), geometry, "", File.ReadAllBytes(texture), model, "", new System.Collections.Generic.Dictionary<string, string>()).Save(null, crate);
+            new CompiledObjectFile(name, model, new System.Collections.Generic.List<string>(), geometry, "", File.ReadAllBytes(texture), model, "", new System.Collections.Generic.Dictionary<string, string>()).Save(null, crate);
             AssetManager.Instance.Refresh();
             return crate;
         }
@@ -307,6 +308,68 @@ namespace Dratavex.Tests
             finally
             {
                 File.Delete(crate);
+                AssetManager.Instance.Refresh();
+            }
+        }
+
+        // With two objects installed, Edit > Clone... on each placed object opens its wizard on
+        // that object, and Finish places a copy of it. The objects' names are swapped between two
+        // rounds, so in one of them the sorted list differs from the order the files are read.
+        [Fact]
+        public void CloneWizardOpensOnTheClonedObjectAndPlacesACopyOfIt()
+        {
+            string[] files = { CompileCrate("Crate", "A"), CompileCrate("Sign1", "B") }, names = { "Crate", "Sign1" };
+            string pick = null, opened = null;
+            Func<Form, bool> wizard = form =>
+            {
+                if (form.GetType().Name != "NewObjectWizardForm")
+                {
+                    return false;
+                }
+                ListBox list = Field<ListBox>(form, "listBoxObjects");
+                opened = Convert.ToString(list.SelectedItem);
+                if (pick != null)
+                {
+                    list.SelectedIndex = list.FindStringExact(pick);
+                }
+                Field<Button>(form, "buttonFinish").PerformClick();
+                return true;
+            };
+            try
+            {
+                WithOpenScene((mainForm, world, scene) =>
+                {
+                    Control viewport = Field<Control>(mainForm, "viewport");
+                    int[] xs = { viewport.ClientSize.Width / 3, viewport.ClientSize.Width * 2 / 3 };
+                    int y = viewport.ClientSize.Height * 3 / 4;
+                    for (int i = 0; i < 2; i++)
+                    {
+                        pick = names[i];
+                        Invoke(mainForm, "OnCreateObject", null, EventArgs.Empty);
+                        Drag(mainForm, xs[i], y, 0, 0);
+                        Assert.EndsWith(Path.GetFileName(files[i]), scene.ObjectData["NewObject" + (i + 1)].ObjectFilePath);
+                    }
+                    pick = null;
+                    for (int round = 0; round < 2; round++)
+                    {
+                        for (int i = 0; i < 2; i++)
+                        {
+                            string source = "NewObject" + (i + 1);
+                            ClickPicks(mainForm, xs[i], y, source);
+                            Invoke(mainForm, "OnCloneSelected", null, EventArgs.Empty);
+                            Assert.Equal(names[(i + round) % 2], opened);
+                            Assert.Equal(3, scene.ObjectData.Count);
+                            Assert.Equal(scene.ObjectData[source].ObjectFilePath, scene.ObjectData[Field<Node>(mainForm, "selectedEntityNode").Name].ObjectFilePath);
+                            Invoke(mainForm, "OnUndo", null, EventArgs.Empty);
+                        }
+                        CompileCrate("Sign1", "A");
+                        CompileCrate("Crate", "B");
+                    }
+                }, wizard);
+            }
+            finally
+            {
+                Array.ForEach(files, File.Delete);
                 AssetManager.Instance.Refresh();
             }
         }
