@@ -230,10 +230,7 @@ namespace Dratavex.Tests
                 JourneyTests.Answering(DialogResult.OK, () => Field<ToolStripItem>(mainForm, "menuCreateInteraction").PerformClick(),
                     pick => { Field<ComboBox>(pick, "comboBoxInteractions").SelectedItem = "Custom"; later(pick, "buttonOK"); },
                     editor => { Draw((LayoutEditorForm)editor, LayoutEditorForm.ToolboxControlType.ProgressBar, 20, 20, 120, 40); editor.Close(); });
-                Field<ToolStripItem>(mainForm, "menuFileSaveAll").PerformClick();
-                Field<TreeView>(mainForm, "treeViewLJExplorer").SelectedNode = Field<TreeNode>(mainForm, "journeyTreeNode").Nodes[0];
-                JourneyTests.Answering(DialogResult.No, () => Field<IButtonControl>(mainForm, "btnEditScene").PerformClick());
-                Assert.NotSame(scene, MainForm.CurrentSceneFile);
+                SceneEditingTests.SaveAllAndEditScene(mainForm);
                 JourneyTests.Answering(DialogResult.OK, () => Field<InteractionHandler>(mainForm, "interactionHandler").EditInteraction(MainForm.CurrentJourneyFile, MainForm.CurrentSceneFile, "Custom1"),
                     editor => { reopened = editor; editor.Close(); });
                 Assert.Equal(new Rectangle(20, 20, 100, 20), Controls(Assert.IsType<LayoutEditorForm>(reopened)).OfType<LayoutProgressBar>().Single().Bounds);

@@ -430,11 +430,7 @@ namespace Dratavex.Tests
                     entities.SelectedNode = entities.Nodes.Find("Player", true)[0];
                     form.BeginInvoke((Action)((Button)form.AcceptButton).PerformClick);
                 });
-                SceneEditingTests.Field<ToolStripMenuItem>(mainForm, "menuFileSaveAll").PerformClick();
-                Dratavex.Engine.World before = SceneEditingTests.Field<Dratavex.Engine.World>(mainForm, "theWorld");
-                SceneEditingTests.Field<TreeView>(mainForm, "treeViewLJExplorer").SelectedNode = SceneEditingTests.Field<TreeNode>(mainForm, "journeyTreeNode").Nodes[0];
-                JourneyTests.Answering(DialogResult.No, () => SceneEditingTests.Field<Button>(mainForm, "btnEditScene").PerformClick());
-                Assert.NotSame(before, SceneEditingTests.Field<Dratavex.Engine.World>(mainForm, "theWorld"));
+                SceneEditingTests.SaveAllAndEditScene(mainForm);
                 Assert.Contains(SceneEditingTests.Field<LogicDatabase>(mainForm, "logicDatabase").Nodes, node => node is ChangeEntityModelNode);
             });
         }

@@ -554,6 +554,16 @@ namespace Dratavex.Tests
             Field<IDisposable>(mainForm, "theEngine").Dispose();
         }
 
+        // File > Save All, then the scene's Edit in the journey tree reads the scene back from disk.
+        internal static void SaveAllAndEditScene(MainForm mainForm)
+        {
+            SceneFile before = MainForm.CurrentSceneFile;
+            Field<ToolStripMenuItem>(mainForm, "menuFileSaveAll").PerformClick();
+            Field<TreeView>(mainForm, "treeViewLJExplorer").SelectedNode = Field<TreeNode>(mainForm, "journeyTreeNode").Nodes[0];
+            JourneyTests.Answering(DialogResult.No, () => Field<Button>(mainForm, "btnEditScene").PerformClick());
+            Assert.NotSame(before, MainForm.CurrentSceneFile);
+        }
+
         // The open journey and scene are the main window's statics; later tests start with none open.
         internal static void ResetMainForm()
         {
