@@ -337,6 +337,7 @@ namespace JalleNix
             // 
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
             this.BackColor = System.Drawing.Color.FromArgb(59, 59, 59);
+            this.Text = "Check List";
             this.ClientSize = new System.Drawing.Size(647, 451);
             this.ControlBox = false;
             this.Controls.Add(this.buttonGenerateLayout);
@@ -353,7 +354,6 @@ namespace JalleNix
             this.ShowIcon = false;
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-            this.Text = "Check List";
             this.Load += new System.EventHandler(this.CheckListInteractionForm_Load);
             this.groupBoxOptionDetails.ResumeLayout(false);
             this.groupBoxOptionDetails.PerformLayout();

@@ -118,13 +118,13 @@ namespace JalleNix
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
             this.BackColor = System.Drawing.SystemColors.Control;
             this.CancelButton = this.buttonCancel;
+            this.Text = "Select Counter Name";
             this.ClientSize = new System.Drawing.Size(318, 375);
             this.ControlBox = false;
             this.Controls.Add(this.buttonOK);
             this.Controls.Add(this.buttonCancel);
             this.Controls.Add(this.groupBoxCounters);
             this.Name = "CounterNameRefForm";
-            this.Text = "Select Counter Name";
             this.Load += new System.EventHandler(this.CounterNameRefForm_Load);
             this.groupBoxCounters.ResumeLayout(false);
             this.ResumeLayout(false);

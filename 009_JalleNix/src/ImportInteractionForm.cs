@@ -735,6 +735,7 @@ namespace JalleNix
             // 
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
             this.BackColor = System.Drawing.Color.FromArgb(59, 59, 59);
+            this.Text = "Import Interactions";
             this.ClientSize = new System.Drawing.Size(819, 390);
             this.ControlBox = false;
             this.Controls.Add(this.groupBoxImports);
@@ -744,7 +745,6 @@ namespace JalleNix
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
             this.Name = "ImportInteractionForm";
             this.ShowIcon = false;
-            this.Text = "Import Interactions";
             this.Load += new System.EventHandler(this.ImportInteractionForm_Load);
             this.groupBoxInteractions.ResumeLayout(false);
             this.groupBoxInteractions.PerformLayout();

@@ -119,6 +119,7 @@ namespace JalleNix
             // 
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
             this.BackColor = System.Drawing.SystemColors.Control;
+            this.Text = "Interaction Locale Selection";
             this.ClientSize = new System.Drawing.Size(613, 308);
             this.ControlBox = false;
             this.Controls.Add(this.buttonCancel);
@@ -127,7 +128,6 @@ namespace JalleNix
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
             this.Name = "InteractionImportLocaleSelectionForm";
             this.ShowIcon = false;
-            this.Text = "Interaction Locale Selection";
             this.Load += new System.EventHandler(this.InteractionImportLocaleSelectionForm_Load);
             this.panelLocales.ResumeLayout(false);
             this.panelLocales.PerformLayout();

@@ -200,6 +200,7 @@ namespace JalleNix
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
             this.BackColor = System.Drawing.Color.FromArgb(59, 59, 59);
             this.CancelButton = this.buttonCancel;
+            this.Text = "Select Key";
             this.ClientSize = new System.Drawing.Size(274, 79);
             this.ControlBox = false;
             this.Controls.Add(this.comboBoxKeys);
@@ -209,7 +210,6 @@ namespace JalleNix
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.Name = "KeyPropertyForm";
             this.ShowIcon = false;
-            this.Text = "Select Key";
             this.Load += new System.EventHandler(this.KeyPropertyForm_Load);
             this.ResumeLayout(false);
             this.PerformLayout();

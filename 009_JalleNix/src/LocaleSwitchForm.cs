@@ -377,6 +377,7 @@ namespace JalleNix
             // 
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
             this.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(59)))), ((int)(((byte)(59)))), ((int)(((byte)(59)))));
+            this.Text = "Locale Assignment";
             this.ClientSize = new System.Drawing.Size(259, 491);
             this.ControlBox = false;
             this.Controls.Add(this.labelJourneyLocales);
@@ -389,7 +390,6 @@ namespace JalleNix
             this.ForeColor = System.Drawing.Color.Ivory;
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
             this.Name = "LocaleSwitchForm";
-            this.Text = "Locale Assignment";
             this.Load += new System.EventHandler(this.LocaleSwitchForm_Load);
             this.ResumeLayout(false);
             this.PerformLayout();

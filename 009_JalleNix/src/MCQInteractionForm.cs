@@ -511,6 +511,7 @@ namespace JalleNix
 			// 
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
 			this.BackColor = System.Drawing.SystemColors.Control;
+			this.Text = "MCQ Interaction";
 			this.ClientSize = new System.Drawing.Size(741, 542);
 			this.Controls.Add(this.buttonGenerateLayout);
 			this.Controls.Add(this.buttonEditLayout);
@@ -527,7 +528,6 @@ namespace JalleNix
 			this.ShowIcon = false;
 			this.ShowInTaskbar = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-			this.Text = "MCQ Interaction";
 			this.Load += new System.EventHandler(this.MCQInteractionForm_Load);
 			this.groupBoxGeneral.ResumeLayout(false);
 			this.groupBoxQuestions.ResumeLayout(false);

@@ -199,6 +199,7 @@ namespace JalleNix
             this.ControlBox = false;
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
             this.BackColor = System.Drawing.Color.FromArgb(59, 59, 59);
+            this.Text = "Missing Variable";
             this.ClientSize = new System.Drawing.Size(343, 238);
 
             this.Controls.Add(this.labelImportInfo);
@@ -209,7 +210,6 @@ namespace JalleNix
             this.Controls.Add(this.buttonDeleteReferences);
 
             this.Name = "MissingVariablesForm";
-            this.Text = "Missing Variable";
 
             this.panelType.ResumeLayout(false);
             this.panelType.PerformLayout();

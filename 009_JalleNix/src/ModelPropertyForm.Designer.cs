@@ -136,6 +136,7 @@ namespace JalleNix
       // 
       this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
       this.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(59)))), ((int)(((byte)(59)))), ((int)(((byte)(59)))));
+      this.Text = "Edit Entity Model";
       this.ClientSize = new System.Drawing.Size(630, 476);
       this.ControlBox = false;
       this.Controls.Add(this.buttonCancel);
@@ -143,7 +144,6 @@ namespace JalleNix
       this.Controls.Add(this.PanelMain);
       this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
       this.Name = "ModelPropertyForm";
-      this.Text = "Edit Entity Model";
       this.Load += new System.EventHandler(this.ModelPropertyForm_Load);
       this.PanelMain.ResumeLayout(false);
       this.groupBoxThumbnail.ResumeLayout(false);

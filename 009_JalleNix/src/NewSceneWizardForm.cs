@@ -277,6 +277,7 @@ namespace JalleNix
             // ToString names.
             listBoxEnvironments.Sorted = true;
 
+            tabControlEnvironments.SelectedIndex = 1;
             tabControlEnvironments.TabPages.Remove(tabPageVBSEnvironments);
         }
 
@@ -301,6 +302,7 @@ namespace JalleNix
 
             listBoxCharacters.Sorted = true;
 
+            tabControlCharacters.SelectedIndex = 1;
             tabControlCharacters.TabPages.Remove(tabPageVBSCharacters);
         }
 

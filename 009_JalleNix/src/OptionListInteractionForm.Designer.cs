@@ -385,6 +385,7 @@ namespace JalleNix
             // 
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
             this.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(59)))), ((int)(((byte)(59)))), ((int)(((byte)(59)))));
+            this.Text = "Option List";
             this.ClientSize = new System.Drawing.Size(646, 491);
             this.ControlBox = false;
             this.Controls.Add(this.buttonGenerateLayout);
@@ -403,7 +404,6 @@ namespace JalleNix
             this.ShowIcon = false;
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-            this.Text = "Option List";
             this.Load += new System.EventHandler(this.OptionListInteractionForm_Load);
             ((System.ComponentModel.ISupportInitialize)(this.numericUpDownHeadings)).EndInit();
             this.groupBoxOptionDetails.ResumeLayout(false);

@@ -118,6 +118,7 @@ namespace JalleNix
             // 
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
             this.BackColor = System.Drawing.SystemColors.Control;
+            this.Text = "Select Scene";
             this.ClientSize = new System.Drawing.Size(314, 281);
             this.ControlBox = false;
             this.Controls.Add(this.listBoxScenes);
@@ -127,7 +128,6 @@ namespace JalleNix
             this.Name = "SceneSelectionForm";
             this.ShowIcon = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-            this.Text = "Select Scene";
             this.Load += new System.EventHandler(this.SceneSelectionForm_Load);
             this.ResumeLayout(false);
         }

@@ -101,6 +101,7 @@ namespace JalleNix
             listBoxEnvironments.Sorted = true;
 
             // Remove VBS environments page
+            tabControlEnvironment.SelectedIndex = 1;
             tabControlEnvironment.TabPages.Remove(tabPageVBSEnvironments);            
         }
 
