@@ -414,6 +414,21 @@ namespace Dratavex.Tests
             });
         }
 
+        // A Change Entity Model node whose entity, edited as a double-click on that row does, is set
+        // to the player, which gives it a model property.
+        static LogicNode NewChangeEntityModelNodeOnThePlayer(LogicEditorForm editor)
+        {
+            editor.CreateNewNode(typeof(ChangeEntityModelNode).GetConstructor(new[] { typeof(LogicDatabase), typeof(Point), typeof(string) }), new CanvasPoint(0, 0));
+            LogicNode node = (LogicNode)editor.SelectedNodes[0];
+            JourneyTests.Answering(DialogResult.OK, () => node.Properties[0].Edit(), form =>
+            {
+                TreeView entities = Find<TreeView>(form);
+                entities.SelectedNode = entities.Nodes.Find("Player", true)[0];
+                form.BeginInvoke((Action)((Button)form.AcceptButton).PerformClick);
+            });
+            return node;
+        }
+
         // A Change Entity Model node left at {None} is saved with the scene, and the scene's Edit
         // opens it again.
         [Fact]
@@ -421,17 +436,31 @@ namespace Dratavex.Tests
         {
             WithSceneFlow((mainForm, editor) =>
             {
-                editor.CreateNewNode(typeof(ChangeEntityModelNode).GetConstructor(new[] { typeof(LogicDatabase), typeof(Point), typeof(string) }), new CanvasPoint(0, 0));
-                // Its entity, edited as a double-click on that row does, is set to the player, which
-                // gives it a model property, left at {None}.
-                JourneyTests.Answering(DialogResult.OK, () => ((LogicNode)editor.SelectedNodes[0]).Properties[0].Edit(), form =>
-                {
-                    TreeView entities = Find<TreeView>(form);
-                    entities.SelectedNode = entities.Nodes.Find("Player", true)[0];
-                    form.BeginInvoke((Action)((Button)form.AcceptButton).PerformClick);
-                });
+                // Its model property is left at {None}.
+                NewChangeEntityModelNodeOnThePlayer(editor);
                 SceneEditingTests.SaveAllAndEditScene(mainForm);
                 Assert.Contains(SceneEditingTests.Field<LogicDatabase>(mainForm, "logicDatabase").Nodes, node => node is ChangeEntityModelNode);
+            });
+        }
+
+        // The player's Model, edited as a double-click on that row does, shows Edit Entity Model with
+        // OK wholly inside its client area, and OK sets the model picked from its list.
+        [Fact]
+        public void ChangeEntityModelNodeTakesTheModelPickedInEditEntityModel()
+        {
+            WithSceneFlow((mainForm, editor) =>
+            {
+                ModelProperty model = (ModelProperty)NewChangeEntityModelNodeOnThePlayer(editor).Properties[1];
+                JourneyTests.Answering(DialogResult.OK, () => model.Edit(), form =>
+                {
+                    Button ok = SceneEditingTests.Field<Button>(form, "buttonOK");
+                    Assert.True(form.ClientRectangle.Contains(ok.Bounds), "OK " + ok.Bounds + " lies outside the client area " + form.ClientRectangle);
+                    ListBox models = Find<ListBox>(form);
+                    models.SelectedIndex = models.FindStringExact("Blank Player");
+                    form.BeginInvoke((Action)ok.PerformClick);
+                });
+                Assert.Equal("Blank Player", model.AssetName);
+                Assert.Equal(Path.Combine("Characters", "BlankPlayer.compiledcharacter"), model.AssetFilePath);
             });
         }
     }

@@ -156,6 +156,7 @@ namespace Dratavex.Tests
             journey.Save(journey.PathName);
             bool wizard = settings.ShowGettingStartedWizard;
             settings.ShowGettingStartedWizard = false;
+            Exception failure = null;
             using (MainForm mainForm = new MainForm())
             using (Timer closer = new Timer())
             {
@@ -164,12 +165,21 @@ namespace Dratavex.Tests
                 {
                     foreach (Form open in new System.Collections.ArrayList(Application.OpenForms))
                     {
-                        if (open is NewSceneWizardForm)
+                        try
                         {
-                            FinishNewSceneWizard(open);
+                            if (open is NewSceneWizardForm)
+                            {
+                                FinishNewSceneWizard(open);
+                            }
+                            else if (open.Modal && Array.Find(dialogs, answer => answer(open)) == null)
+                            {
+                                open.Close();
+                            }
                         }
-                        else if (open.Modal && Array.Find(dialogs, answer => answer(open)) == null)
+                        catch (Exception e)
                         {
+                            // A dialog whose answer fails is closed; the test fails with that.
+                            failure = failure ?? e;
                             open.Close();
                         }
                     }
@@ -182,6 +192,15 @@ namespace Dratavex.Tests
                     Invoke(mainForm, "buttonNewScene_Click", null, EventArgs.Empty);
                     Invoke(mainForm, "RotateCameraAroundInterest", new System.Drawing.Point(0, 30));
                     body(mainForm, Field<World>(mainForm, "theWorld"), MainForm.CurrentSceneFile);
+                    if (failure != null)
+                    {
+                        throw failure;
+                    }
+                }
+                catch (Exception) when (failure != null)
+                {
+                    // What failed in a dialog is reported, not what followed from it.
+                    throw failure;
                 }
                 finally
                 {
@@ -458,18 +477,55 @@ namespace Dratavex.Tests
                 {
                     return false;
                 }
-                Field<ListBox>(form, list).SelectedIndex = 0;
+                PickFirstShown(form, list, "buttonFinish");
                 Field<Button>(form, "buttonFinish").PerformClick();
                 return true;
             };
         }
 
+        // The first item of a model list on screen (Mono leaves a tab page hidden when the
+        // selected one before it is removed) is picked; the wizard's button given, Next or
+        // Finish, is off before the pick and on after it.
+        internal static void PickFirstShown(Form form, string list, string button)
+        {
+            Assert.True(Field<ListBox>(form, list).Visible, form.GetType().Name + "." + list + " is not on screen");
+            Assert.False(button != null && Field<Button>(form, button).Enabled);
+            Field<ListBox>(form, list).SelectedIndex = 0;
+            Assert.True(button == null || Field<Button>(form, button).Enabled);
+        }
+
         // The shipped character is picked in its wizard (opened for a new entity, with no previous
-        // file), placed by a click and picked by a click; the scene settings take it as the new
-        // player character.
+        // file), placed by a click and picked by a click. View > Settings takes the shipped
+        // environment and player picked on their pages: the environment change is confirmed, and
+        // the scene is saved and its world built again with both.
         [Fact]
         public void CompiledCharacterIsPlacedAndBecomesThePlayer()
         {
+            SceneSettingsForm shown = null;
+            bool confirmed = false;
+            Func<Form, bool> settings = form =>
+            {
+                if (!(form is SceneSettingsForm))
+                {
+                    return false;
+                }
+                shown = (SceneSettingsForm)form;
+                PickFirstShown(form, "listBoxEnvironments", null);
+                Field<TabControl>(form, "tabControlSettings").SelectedTab = Field<TabPage>(form, "tabPagePlayer");
+                PickFirstShown(form, "listBoxCharacters", null);
+                Field<Button>(form, "buttonOK").PerformClick();
+                return true;
+            };
+            Func<Form, bool> confirm = form =>
+            {
+                if (form.Text != "Change of Environment Model")
+                {
+                    return false;
+                }
+                confirmed = true;
+                form.DialogResult = DialogResult.OK;
+                return true;
+            };
             WithOpenScene((mainForm, world, scene) =>
             {
                 Control viewport = Field<Control>(mainForm, "viewport");
@@ -479,15 +535,17 @@ namespace Dratavex.Tests
                 Assert.True(scene.NPCData.ContainsKey("NewCharacter1"));
                 ClickPicks(mainForm, x, y, "NewCharacter1");
 
-                using (SceneSettingsForm settings = new SceneSettingsForm(MainForm.CurrentJourneyFile, scene))
-                {
-                    settings.Show();
-                    Field<ListBox>(settings, "listBoxCharacters").SelectedIndex = 0;
-                    Field<Button>(settings, "buttonOK").PerformClick();
-                    Assert.True(settings.CharacterChanged);
-                }
+                Field<ToolStripMenuItem>(mainForm, "menuViewSettings").PerformClick();
+                Assert.True(shown.CharacterChanged);
+                Assert.True(confirmed);
+                Assert.Equal(Path.Combine("Environments", "BlankEnvironment.compiledenvironment"), scene.EnvironmentData.EnvironmentFilePath);
                 Assert.Equal(Path.Combine("Characters", "BlankPlayer.compiledcharacter"), scene.PlayerCharacterData.CharacterFilePath);
-            }, PickFirstAndFinish("NewNPCWizardForm", "listBoxCharacters"));
+                Assert.False(scene.IsDirty);
+                World rebuilt = Field<World>(mainForm, "theWorld");
+                Assert.NotSame(world, rebuilt);
+                Assert.NotNull(rebuilt.SceneGraph.FindChildByName("Environment"));
+                Assert.NotNull(rebuilt.SceneGraph.FindChildByName("NewCharacter1"));
+            }, PickFirstAndFinish("NewNPCWizardForm", "listBoxCharacters"), settings, confirm);
         }
 
         // A marker and a trigger volume made through their wizards are placed by clicks; a path is
@@ -573,13 +631,14 @@ namespace Dratavex.Tests
             }
         }
 
-        // The New Scene wizard takes the first environment and player it lists and finishes.
+        // The New Scene wizard goes on from the scene's name and takes the first environment and
+        // player it shows on their pages, then finishes.
         internal static void FinishNewSceneWizard(Form wizard)
         {
-            Field<ListBox>(wizard, "listBoxEnvironments").SelectedIndex = 0;
-            Field<ListBox>(wizard, "listBoxCharacters").SelectedIndex = 0;
             Field<Button>(wizard, "buttonNext").PerformClick();
+            PickFirstShown(wizard, "listBoxEnvironments", "buttonNext");
             Field<Button>(wizard, "buttonNext").PerformClick();
+            PickFirstShown(wizard, "listBoxCharacters", "buttonFinish");
             // Mono draws the caret of a focused text box after its window is gone.
             Field<Button>(wizard, "buttonFinish").Focus();
             Field<Button>(wizard, "buttonFinish").PerformClick();
