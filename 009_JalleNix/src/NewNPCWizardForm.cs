@@ -264,9 +264,9 @@ namespace JalleNix
                 }
             }
 
+            this.tabControlCharacters.SelectedIndex = 1;
             // The VBS tab is taken out after selection, so only the TW list can be picked in this
             // dialog.
-            this.tabControlCharacters.SelectedIndex = 1;
             this.tabControlCharacters.TabPages.Remove(this.tabPage2);
             this.buttonNewThumbnail.Visible = false;
         }

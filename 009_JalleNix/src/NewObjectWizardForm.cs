@@ -365,10 +365,10 @@ namespace JalleNix
                 }
             }
 
+            this.tabControlObjects.SelectedIndex = 1;
             // The VBS tab is taken out here, so only the object list is offered, and the tab
             // indexes tested in tabControlObjects_SelectedIndexChanged refer to the remaining
             // tabs.
-            this.tabControlObjects.SelectedIndex = 1;
             this.tabControlObjects.TabPages.Remove(this.tabVbsAssets);
 
             buttonNewThumbnail.Visible = false;

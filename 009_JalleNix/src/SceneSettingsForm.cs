@@ -100,8 +100,8 @@ namespace JalleNix
             // As with characters, both environment item kinds sort together by their Name.
             listBoxEnvironments.Sorted = true;
 
-            // Remove VBS environments page
             tabControlEnvironment.SelectedIndex = 1;
+            // Remove VBS environments page
             tabControlEnvironment.TabPages.Remove(tabPageVBSEnvironments);            
         }
 

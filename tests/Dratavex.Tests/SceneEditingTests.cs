@@ -486,7 +486,7 @@ namespace Dratavex.Tests
         // The first item of a model list on screen (Mono leaves a tab page hidden when the
         // selected one before it is removed) is picked; the wizard's button given, Next or
         // Finish, is off before the pick and on after it.
-        internal static void PickFirstShown(Form form, string list, string button)
+        static void PickFirstShown(Form form, string list, string button)
         {
             Assert.True(Field<ListBox>(form, list).Visible, form.GetType().Name + "." + list + " is not on screen");
             Assert.False(button != null && Field<Button>(form, button).Enabled);
