@@ -285,10 +285,10 @@ namespace JalleNix
 
                             try
                             {
-                                // The scene is read again from its source location. Path, locales
-                                // and GUID are then changed on this instance before it is saved to
-                                // the new location.
-                                sceneFile = SceneFile.Load(oldSceneFile, audioPackagePair, animationPackagePair, collectionLayoutPackagePair, communicationLayoutPackagePair, conversationLayoutPackagePair, hudPackagePair, inventoryPackagePair, videoPackagePair, flashPackagePair);
+                                // The scene read above, with the Missing Variable choices made on
+                                // it, goes on. Path, locales and GUID are then changed on this
+                                // instance before it is saved to the new location.
+                                sceneFile = selectedSceneFile;
                             }
                             catch (ApplicationException exception)
                             {

@@ -57,7 +57,7 @@ namespace JalleNix
             this.buttonDeleteReferences.ForeColor = System.Drawing.Color.Ivory;
             this.buttonDeleteReferences.Location = new System.Drawing.Point(176, 203);
             this.buttonDeleteReferences.Name = "buttonDeleteReferences";
-            this.buttonDeleteReferences.Size = new System.Drawing.Size(155, 23);
+            this.buttonDeleteReferences.Size = new System.Drawing.Size(155, 25);
             this.buttonDeleteReferences.TabIndex = 0;
             this.buttonDeleteReferences.Text = "Delete References";
             this.buttonDeleteReferences.UseVisualStyleBackColor = true;
@@ -70,7 +70,7 @@ namespace JalleNix
             this.buttonCreateVariable.Location = new System.Drawing.Point(11, 203);
             this.buttonCreateVariable.Name = "buttonCreateVariable";
             this.buttonCreateVariable.Enabled = false;
-            this.buttonCreateVariable.Size = new System.Drawing.Size(159, 23);
+            this.buttonCreateVariable.Size = new System.Drawing.Size(159, 25);
             this.buttonCreateVariable.TabIndex = 1;
             this.buttonCreateVariable.Text = "Create Variable";
             this.buttonCreateVariable.UseVisualStyleBackColor = true;
