@@ -240,6 +240,38 @@ namespace Dratavex.Tests
             });
         }
 
+        // Add > Imported Scene of a scene whose Variable set node uses a variable it does not
+        // declare: Missing Variable's Delete References and Create Variable (Scene) reach the
+        // imported scene saved in the journey.
+        [Fact]
+        public void MissingVariableChoicesReachTheImportedScene()
+        {
+            string other = MakeJourney(TestPaths.NewTempDirectory(), "Hall");
+            string hallFile = Path.Combine(Path.GetDirectoryName(other), "Trip", "Hall.scene");
+            SceneFile hall = SceneFile.Load(hallFile, null, null, null, null, null, null, null, null, null);
+            Dictionary<LogicNodeBorder.Border, List<int>> unwired = Enum.GetValues(typeof(LogicNodeBorder.Border)).Cast<LogicNodeBorder.Border>().ToDictionary(border => border, border => new List<int>());
+            hall.NodeData.Add(new LogicNodeSaveData("Set Lives", "Variable set", typeof(VariableSetNode), new List<string> { "OnSet" }, new List<string> { "SetVariable" },
+                new List<NodeProperty> { new VariableProperty("Variable", "Lives", VariableProperty.AllowedTypes.AnyVariable) }, 1, System.Drawing.Point.Empty, System.Drawing.Color.Empty, unwired));
+            hall.Save(hallFile);
+            string dir = TestPaths.NewTempDirectory();
+            string trip = MakeJourney(dir, "Yard");
+            Action<Form> pickHall = dialog => { Field<ListBox>(dialog, "listBoxScenes").SelectedIndex = 0; Later(dialog, "buttonOK"); };
+            WithMainForm(delegate(MainForm mainForm)
+            {
+                Call(mainForm, "LoadJourney", trip);
+                Answering(DialogResult.Yes, () => Field<ToolStripMenuItem>(mainForm, "contextJourneyAddImportedScene").PerformClick(), PickFile(other), pickHall,
+                    dialog => Later(dialog, "buttonDeleteReferences"));
+                Answering(DialogResult.Yes, () => Field<ToolStripMenuItem>(mainForm, "contextJourneyAddImportedScene").PerformClick(), PickFile(other), pickHall,
+                    dialog => { Field<RadioButton>(dialog, "radioButtonSceneScope").Checked = true; Field<RadioButton>(dialog, "radioButtonWholeNumberType").Checked = true; Later(dialog, "buttonCreateVariable"); },
+                    dialog => { dialog.Controls.OfType<TextBox>().First().Text = "Hall2"; Later(dialog, "buttonOK"); });
+
+                SceneFile deleted = SceneFile.Load(Path.Combine(dir, "Trip", "Hall.scene"), null, null, null, null, null, null, null, null, null);
+                Assert.Equal("", deleted.NodeData.Single().Properties.OfType<VariableProperty>().Single().VariableName);
+                SceneFile created = SceneFile.Load(Path.Combine(dir, "Trip", "Hall2.scene"), null, null, null, null, null, null, null, null, null);
+                Assert.Equal(LogicVariableData.ContextType.Scene, created.LogicVariables.Single(variable => variable.Name == "Lives").Context);
+            });
+        }
+
         // Unsaved changes are asked about at each File > Open and Exit (Cancel stays); Save As
         // copies the journey and its scenes under the new name and opens the copy; Exit answered
         // Yes saves the journey and, as closing the window does, the settings.
