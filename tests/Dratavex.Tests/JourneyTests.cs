@@ -214,6 +214,13 @@ namespace Dratavex.Tests
             });
         }
 
+        // Scene selection of an imported journey takes its first scene.
+        static void PickFirstScene(Form dialog)
+        {
+            Field<ListBox>(dialog, "listBoxScenes").SelectedIndex = 0;
+            Later(dialog, "buttonOK");
+        }
+
         // File > New with an imported first scene, then Add > Imported Scene: the scene is copied
         // into the new journey's scene folder with a new Guid; importing it again under a taken
         // name asks for another name.
@@ -222,13 +229,12 @@ namespace Dratavex.Tests
         {
             string dir = TestPaths.NewTempDirectory();
             string other = MakeJourney(TestPaths.NewTempDirectory(), "Attic");
-            Action<Form> pickAttic = dialog => { Field<ListBox>(dialog, "listBoxScenes").SelectedIndex = 0; Later(dialog, "buttonOK"); };
             WithMainForm(delegate(MainForm mainForm)
             {
                 Answering(DialogResult.Yes, () => Field<ToolStripMenuItem>(mainForm, "menuFileNewLJ").PerformClick(),
                     dialog => { Field<TextBox>(dialog, "textBoxLocation").Text = dir; Field<TextBox>(dialog, "textBoxName").Text = "Trip"; Field<RadioButton>(dialog, "radioImportScene").Checked = true; Later(dialog, "buttonOK"); },
-                    PickFile(other), pickAttic);
-                Answering(DialogResult.Yes, () => Field<ToolStripMenuItem>(mainForm, "contextJourneyAddImportedScene").PerformClick(), PickFile(other), pickAttic,
+                    PickFile(other), PickFirstScene);
+                Answering(DialogResult.Yes, () => Field<ToolStripMenuItem>(mainForm, "contextJourneyAddImportedScene").PerformClick(), PickFile(other), PickFirstScene,
                     dialog => { dialog.Controls.OfType<TextBox>().First().Text = "Attic2"; Later(dialog, "buttonOK"); });
 
                 LearningJourneyFile journey = MainForm.CurrentJourneyFile;
@@ -255,13 +261,12 @@ namespace Dratavex.Tests
             hall.Save(hallFile);
             string dir = TestPaths.NewTempDirectory();
             string trip = MakeJourney(dir, "Yard");
-            Action<Form> pickHall = dialog => { Field<ListBox>(dialog, "listBoxScenes").SelectedIndex = 0; Later(dialog, "buttonOK"); };
             WithMainForm(delegate(MainForm mainForm)
             {
                 Call(mainForm, "LoadJourney", trip);
-                Answering(DialogResult.Yes, () => Field<ToolStripMenuItem>(mainForm, "contextJourneyAddImportedScene").PerformClick(), PickFile(other), pickHall,
+                Answering(DialogResult.Yes, () => Field<ToolStripMenuItem>(mainForm, "contextJourneyAddImportedScene").PerformClick(), PickFile(other), PickFirstScene,
                     dialog => Later(dialog, "buttonDeleteReferences"));
-                Answering(DialogResult.Yes, () => Field<ToolStripMenuItem>(mainForm, "contextJourneyAddImportedScene").PerformClick(), PickFile(other), pickHall,
+                Answering(DialogResult.Yes, () => Field<ToolStripMenuItem>(mainForm, "contextJourneyAddImportedScene").PerformClick(), PickFile(other), PickFirstScene,
                     dialog => { Field<RadioButton>(dialog, "radioButtonSceneScope").Checked = true; Field<RadioButton>(dialog, "radioButtonWholeNumberType").Checked = true; Later(dialog, "buttonCreateVariable"); },
                     dialog => { dialog.Controls.OfType<TextBox>().First().Text = "Hall2"; Later(dialog, "buttonOK"); });
 
