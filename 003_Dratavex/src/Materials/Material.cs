@@ -81,13 +81,13 @@ namespace Dratavex.Materials
                 // throws.
                 MaterialVar<T> matVarB = obj as MaterialVar<T>;
 
-                // An unset value counts as smaller than any set value. Two unset values compare
-                // equal, and so does an unset value against a set one, so the ordering is not
-                // symmetric.
+                // A set value sorts before any unset value. Two unset values compare equal.
                 if (IsSet && matVarB.IsSet)
                     return internalValue.CompareTo(matVarB.internalValue);
                 else if (IsSet)
                     return -1;
+                else if (matVarB.IsSet)
+                    return 1;
                 else
                     return 0;
             }
