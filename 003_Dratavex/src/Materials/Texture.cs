@@ -78,8 +78,8 @@ namespace Dratavex.Materials
 		}
 
 		/// <summary>
-		/// Nulls sort after values: a set left before an unset right gives -1. An unset left always
-		/// returns 0, even against a set right, so the order is not symmetric.
+		/// Nulls sort after values: a set left before an unset right gives -1, an unset left after a
+		/// set right gives 1, and two unset values give 0.
 		/// </summary>
 		public int Cmp<T>( T? left, T? right )
 			where T : struct, IComparable
@@ -90,7 +90,7 @@ namespace Dratavex.Materials
 					return left.Value.CompareTo(right.Value);
 				return -1;
 			}
-			return 0;
+			return right.HasValue ? 1 : 0;
 		}
 	}
 }
