@@ -3,6 +3,7 @@ namespace Dratavex.Particles
     using Dratavex.Conversion;
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using System.IO;
     using System.Runtime.CompilerServices;
 
@@ -205,8 +206,8 @@ namespace Dratavex.Particles
         {
             // The loader is a line-driven state machine, and every non-empty line must fit the
             // current state or an IOException is thrown. Arguments that are not numbers surface as
-            // FormatException from Convert.ToSingle. Convert.ToSingle uses the current culture, so
-            // the decimal separator must match the culture the file was saved under.
+            // FormatException from Convert.ToSingle. Numbers are read with the invariant culture,
+            // so the decimal separator is always '.'.
             LoadState loadState = LoadState.FileScope;
             List<Builder> builders = new List<Builder>();
             Builder builder = null;
@@ -339,11 +340,11 @@ namespace Dratavex.Particles
                             switch (tokens.Length - 1)
                             {
                             case 1:
-                                animationEvent.Duration.Set(Convert.ToSingle(tokens[1]));
+                                animationEvent.Duration.Set(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture));
                                 break;
 
                             case 2:
-                                animationEvent.Duration.Set(Convert.ToSingle(tokens[1]), Convert.ToSingle(tokens[2]));
+                                animationEvent.Duration.Set(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture));
                                 break;
 
                             default:
@@ -359,23 +360,23 @@ namespace Dratavex.Particles
                             switch (tokens.Length - 1)
                             {
                             case 1:
-                                animationEvent.Scale.Set(Convert.ToSingle(tokens[1]));
+                                animationEvent.Scale.Set(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture));
                                 break;
 
                             case 2:
-                                animationEvent.Scale.Set(Convert.ToSingle(tokens[1]), Convert.ToSingle(tokens[2]));
+                                animationEvent.Scale.Set(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture));
                                 break;
 
                             // With three arguments, the duration is a single value, while the
                             // scale is always the range given by the first two.
                             case 3:
-                                animationEvent.Scale.Set(Convert.ToSingle(tokens[1]), Convert.ToSingle(tokens[2]));
-                                animationEvent.Duration.Set(Convert.ToSingle(tokens[3]));
+                                animationEvent.Scale.Set(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture));
+                                animationEvent.Duration.Set(Convert.ToSingle(tokens[3], CultureInfo.InvariantCulture));
                                 break;
 
                             case 4:
-                                animationEvent.Scale.Set(Convert.ToSingle(tokens[1]), Convert.ToSingle(tokens[2]));
-                                animationEvent.Duration.Set(Convert.ToSingle(tokens[3]), Convert.ToSingle(tokens[4]));
+                                animationEvent.Scale.Set(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture));
+                                animationEvent.Duration.Set(Convert.ToSingle(tokens[3], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[4], CultureInfo.InvariantCulture));
                                 break;
 
                             default:
@@ -394,21 +395,21 @@ namespace Dratavex.Particles
                                 // Angles are written in degrees in the file and held in radians on
                                 // the event. For example, 90 loads as about 1.5708, and saving
                                 // converts back.
-                                animationEvent.Angle.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[1])));
+                                animationEvent.Angle.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture)));
                                 break;
 
                             case 2:
-                                animationEvent.Angle.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[1])), Angle.DegreesToRadians(Convert.ToSingle(tokens[2])));
+                                animationEvent.Angle.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture)), Angle.DegreesToRadians(Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture)));
                                 break;
 
                             case 3:
-                                animationEvent.Angle.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[1])), Angle.DegreesToRadians(Convert.ToSingle(tokens[2])));
-                                animationEvent.Duration.Set(Convert.ToSingle(tokens[3]));
+                                animationEvent.Angle.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture)), Angle.DegreesToRadians(Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture)));
+                                animationEvent.Duration.Set(Convert.ToSingle(tokens[3], CultureInfo.InvariantCulture));
                                 break;
 
                             case 4:
-                                animationEvent.Angle.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[1])), Angle.DegreesToRadians(Convert.ToSingle(tokens[2])));
-                                animationEvent.Duration.Set(Convert.ToSingle(tokens[3]), Convert.ToSingle(tokens[4]));
+                                animationEvent.Angle.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture)), Angle.DegreesToRadians(Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture)));
+                                animationEvent.Duration.Set(Convert.ToSingle(tokens[3], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[4], CultureInfo.InvariantCulture));
                                 break;
 
                             default:
@@ -424,21 +425,21 @@ namespace Dratavex.Particles
                             switch (tokens.Length - 1)
                             {
                             case 1:
-                                animationEvent.Angle.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[1])));
+                                animationEvent.Angle.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture)));
                                 break;
 
                             case 2:
-                                animationEvent.Angle.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[1])), Angle.DegreesToRadians(Convert.ToSingle(tokens[2])));
+                                animationEvent.Angle.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture)), Angle.DegreesToRadians(Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture)));
                                 break;
 
                             case 3:
-                                animationEvent.Angle.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[1])), Angle.DegreesToRadians(Convert.ToSingle(tokens[2])));
-                                animationEvent.Duration.Set(Convert.ToSingle(tokens[3]));
+                                animationEvent.Angle.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture)), Angle.DegreesToRadians(Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture)));
+                                animationEvent.Duration.Set(Convert.ToSingle(tokens[3], CultureInfo.InvariantCulture));
                                 break;
 
                             case 4:
-                                animationEvent.Angle.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[1])), Angle.DegreesToRadians(Convert.ToSingle(tokens[2])));
-                                animationEvent.Duration.Set(Convert.ToSingle(tokens[3]), Convert.ToSingle(tokens[4]));
+                                animationEvent.Angle.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture)), Angle.DegreesToRadians(Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture)));
+                                animationEvent.Duration.Set(Convert.ToSingle(tokens[3], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[4], CultureInfo.InvariantCulture));
                                 break;
 
                             default:
@@ -457,41 +458,41 @@ namespace Dratavex.Particles
                             switch (tokens.Length - 1)
                             {
                             case 4:
-                                animationEvent.Red.Set(Convert.ToSingle(tokens[1]));
-                                animationEvent.Green.Set(Convert.ToSingle(tokens[2]));
-                                animationEvent.Blue.Set(Convert.ToSingle(tokens[3]));
-                                animationEvent.Alpha.Set(Convert.ToSingle(tokens[4]));
+                                animationEvent.Red.Set(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture));
+                                animationEvent.Green.Set(Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture));
+                                animationEvent.Blue.Set(Convert.ToSingle(tokens[3], CultureInfo.InvariantCulture));
+                                animationEvent.Alpha.Set(Convert.ToSingle(tokens[4], CultureInfo.InvariantCulture));
                                 break;
 
                             case 5:
-                                animationEvent.Red.Set(Convert.ToSingle(tokens[1]));
-                                animationEvent.Green.Set(Convert.ToSingle(tokens[2]));
-                                animationEvent.Blue.Set(Convert.ToSingle(tokens[3]));
-                                animationEvent.Alpha.Set(Convert.ToSingle(tokens[4]));
-                                animationEvent.Duration.Set(Convert.ToSingle(tokens[5]));
+                                animationEvent.Red.Set(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture));
+                                animationEvent.Green.Set(Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture));
+                                animationEvent.Blue.Set(Convert.ToSingle(tokens[3], CultureInfo.InvariantCulture));
+                                animationEvent.Alpha.Set(Convert.ToSingle(tokens[4], CultureInfo.InvariantCulture));
+                                animationEvent.Duration.Set(Convert.ToSingle(tokens[5], CultureInfo.InvariantCulture));
                                 break;
 
                             case 8:
-                                animationEvent.Red.Set(Convert.ToSingle(tokens[1]), Convert.ToSingle(tokens[2]));
-                                animationEvent.Green.Set(Convert.ToSingle(tokens[3]), Convert.ToSingle(tokens[4]));
-                                animationEvent.Blue.Set(Convert.ToSingle(tokens[5]), Convert.ToSingle(tokens[6]));
-                                animationEvent.Alpha.Set(Convert.ToSingle(tokens[7]), Convert.ToSingle(tokens[8]));
+                                animationEvent.Red.Set(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture));
+                                animationEvent.Green.Set(Convert.ToSingle(tokens[3], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[4], CultureInfo.InvariantCulture));
+                                animationEvent.Blue.Set(Convert.ToSingle(tokens[5], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[6], CultureInfo.InvariantCulture));
+                                animationEvent.Alpha.Set(Convert.ToSingle(tokens[7], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[8], CultureInfo.InvariantCulture));
                                 break;
 
                             case 9:
-                                animationEvent.Red.Set(Convert.ToSingle(tokens[1]), Convert.ToSingle(tokens[2]));
-                                animationEvent.Green.Set(Convert.ToSingle(tokens[3]), Convert.ToSingle(tokens[4]));
-                                animationEvent.Blue.Set(Convert.ToSingle(tokens[5]), Convert.ToSingle(tokens[6]));
-                                animationEvent.Alpha.Set(Convert.ToSingle(tokens[7]), Convert.ToSingle(tokens[8]));
-                                animationEvent.Duration.Set(Convert.ToSingle(tokens[9]));
+                                animationEvent.Red.Set(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture));
+                                animationEvent.Green.Set(Convert.ToSingle(tokens[3], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[4], CultureInfo.InvariantCulture));
+                                animationEvent.Blue.Set(Convert.ToSingle(tokens[5], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[6], CultureInfo.InvariantCulture));
+                                animationEvent.Alpha.Set(Convert.ToSingle(tokens[7], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[8], CultureInfo.InvariantCulture));
+                                animationEvent.Duration.Set(Convert.ToSingle(tokens[9], CultureInfo.InvariantCulture));
                                 break;
 
                             case 10:
-                                animationEvent.Red.Set(Convert.ToSingle(tokens[1]), Convert.ToSingle(tokens[2]));
-                                animationEvent.Green.Set(Convert.ToSingle(tokens[3]), Convert.ToSingle(tokens[4]));
-                                animationEvent.Blue.Set(Convert.ToSingle(tokens[5]), Convert.ToSingle(tokens[6]));
-                                animationEvent.Alpha.Set(Convert.ToSingle(tokens[7]), Convert.ToSingle(tokens[8]));
-                                animationEvent.Duration.Set(Convert.ToSingle(tokens[9]), Convert.ToSingle(tokens[10]));
+                                animationEvent.Red.Set(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture));
+                                animationEvent.Green.Set(Convert.ToSingle(tokens[3], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[4], CultureInfo.InvariantCulture));
+                                animationEvent.Blue.Set(Convert.ToSingle(tokens[5], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[6], CultureInfo.InvariantCulture));
+                                animationEvent.Alpha.Set(Convert.ToSingle(tokens[7], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[8], CultureInfo.InvariantCulture));
+                                animationEvent.Duration.Set(Convert.ToSingle(tokens[9], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[10], CultureInfo.InvariantCulture));
                                 break;
 
                             default:
@@ -509,36 +510,36 @@ namespace Dratavex.Particles
                             switch (tokens.Length - 1)
                             {
                             case 3:
-                                animationEvent.Red.Set(Convert.ToSingle(tokens[1]));
-                                animationEvent.Green.Set(Convert.ToSingle(tokens[2]));
-                                animationEvent.Blue.Set(Convert.ToSingle(tokens[3]));
+                                animationEvent.Red.Set(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture));
+                                animationEvent.Green.Set(Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture));
+                                animationEvent.Blue.Set(Convert.ToSingle(tokens[3], CultureInfo.InvariantCulture));
                                 break;
 
                             case 4:
-                                animationEvent.Red.Set(Convert.ToSingle(tokens[1]));
-                                animationEvent.Green.Set(Convert.ToSingle(tokens[2]));
-                                animationEvent.Blue.Set(Convert.ToSingle(tokens[3]));
-                                animationEvent.Duration.Set(Convert.ToSingle(tokens[4]));
+                                animationEvent.Red.Set(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture));
+                                animationEvent.Green.Set(Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture));
+                                animationEvent.Blue.Set(Convert.ToSingle(tokens[3], CultureInfo.InvariantCulture));
+                                animationEvent.Duration.Set(Convert.ToSingle(tokens[4], CultureInfo.InvariantCulture));
                                 break;
 
                             case 6:
-                                animationEvent.Red.Set(Convert.ToSingle(tokens[1]), Convert.ToSingle(tokens[2]));
-                                animationEvent.Green.Set(Convert.ToSingle(tokens[3]), Convert.ToSingle(tokens[4]));
-                                animationEvent.Blue.Set(Convert.ToSingle(tokens[5]), Convert.ToSingle(tokens[6]));
+                                animationEvent.Red.Set(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture));
+                                animationEvent.Green.Set(Convert.ToSingle(tokens[3], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[4], CultureInfo.InvariantCulture));
+                                animationEvent.Blue.Set(Convert.ToSingle(tokens[5], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[6], CultureInfo.InvariantCulture));
                                 break;
 
                             case 7:
-                                animationEvent.Red.Set(Convert.ToSingle(tokens[1]), Convert.ToSingle(tokens[2]));
-                                animationEvent.Green.Set(Convert.ToSingle(tokens[3]), Convert.ToSingle(tokens[4]));
-                                animationEvent.Blue.Set(Convert.ToSingle(tokens[5]), Convert.ToSingle(tokens[6]));
-                                animationEvent.Duration.Set(Convert.ToSingle(tokens[7]));
+                                animationEvent.Red.Set(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture));
+                                animationEvent.Green.Set(Convert.ToSingle(tokens[3], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[4], CultureInfo.InvariantCulture));
+                                animationEvent.Blue.Set(Convert.ToSingle(tokens[5], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[6], CultureInfo.InvariantCulture));
+                                animationEvent.Duration.Set(Convert.ToSingle(tokens[7], CultureInfo.InvariantCulture));
                                 break;
 
                             case 8:
-                                animationEvent.Red.Set(Convert.ToSingle(tokens[1]), Convert.ToSingle(tokens[2]));
-                                animationEvent.Green.Set(Convert.ToSingle(tokens[3]), Convert.ToSingle(tokens[4]));
-                                animationEvent.Blue.Set(Convert.ToSingle(tokens[5]), Convert.ToSingle(tokens[6]));
-                                animationEvent.Duration.Set(Convert.ToSingle(tokens[7]), Convert.ToSingle(tokens[8]));
+                                animationEvent.Red.Set(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture));
+                                animationEvent.Green.Set(Convert.ToSingle(tokens[3], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[4], CultureInfo.InvariantCulture));
+                                animationEvent.Blue.Set(Convert.ToSingle(tokens[5], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[6], CultureInfo.InvariantCulture));
+                                animationEvent.Duration.Set(Convert.ToSingle(tokens[7], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[8], CultureInfo.InvariantCulture));
                                 break;
 
                             default:
@@ -554,21 +555,21 @@ namespace Dratavex.Particles
                             switch (tokens.Length - 1)
                             {
                             case 1:
-                                animationEvent.Alpha.Set(Convert.ToSingle(tokens[1]));
+                                animationEvent.Alpha.Set(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture));
                                 break;
 
                             case 2:
-                                animationEvent.Alpha.Set(Convert.ToSingle(tokens[1]), Convert.ToSingle(tokens[2]));
+                                animationEvent.Alpha.Set(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture));
                                 break;
 
                             case 3:
-                                animationEvent.Alpha.Set(Convert.ToSingle(tokens[1]), Convert.ToSingle(tokens[2]));
-                                animationEvent.Duration.Set(Convert.ToSingle(tokens[3]));
+                                animationEvent.Alpha.Set(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture));
+                                animationEvent.Duration.Set(Convert.ToSingle(tokens[3], CultureInfo.InvariantCulture));
                                 break;
 
                             case 4:
-                                animationEvent.Alpha.Set(Convert.ToSingle(tokens[1]), Convert.ToSingle(tokens[2]));
-                                animationEvent.Duration.Set(Convert.ToSingle(tokens[3]), Convert.ToSingle(tokens[4]));
+                                animationEvent.Alpha.Set(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture));
+                                animationEvent.Duration.Set(Convert.ToSingle(tokens[3], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[4], CultureInfo.InvariantCulture));
                                 break;
 
                             default:
@@ -584,21 +585,21 @@ namespace Dratavex.Particles
                             switch (tokens.Length - 1)
                             {
                             case 1:
-                                animationEvent.Transparency.Set(Convert.ToSingle(tokens[1]));
+                                animationEvent.Transparency.Set(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture));
                                 break;
 
                             case 2:
-                                animationEvent.Transparency.Set(Convert.ToSingle(tokens[1]), Convert.ToSingle(tokens[2]));
+                                animationEvent.Transparency.Set(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture));
                                 break;
 
                             case 3:
-                                animationEvent.Transparency.Set(Convert.ToSingle(tokens[1]), Convert.ToSingle(tokens[2]));
-                                animationEvent.Duration.Set(Convert.ToSingle(tokens[3]));
+                                animationEvent.Transparency.Set(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture));
+                                animationEvent.Duration.Set(Convert.ToSingle(tokens[3], CultureInfo.InvariantCulture));
                                 break;
 
                             case 4:
-                                animationEvent.Transparency.Set(Convert.ToSingle(tokens[1]), Convert.ToSingle(tokens[2]));
-                                animationEvent.Duration.Set(Convert.ToSingle(tokens[3]), Convert.ToSingle(tokens[4]));
+                                animationEvent.Transparency.Set(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture));
+                                animationEvent.Duration.Set(Convert.ToSingle(tokens[3], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[4], CultureInfo.InvariantCulture));
                                 break;
 
                             default:
@@ -616,11 +617,11 @@ namespace Dratavex.Particles
                             switch (tokens.Length - 1)
                             {
                             case 1:
-                                animationEvent.Gravity.Set(Convert.ToSingle(tokens[1]));
+                                animationEvent.Gravity.Set(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture));
                                 break;
 
                             case 2:
-                                animationEvent.Gravity.Set(Convert.ToSingle(tokens[1]), Convert.ToSingle(tokens[2]));
+                                animationEvent.Gravity.Set(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture));
                                 break;
 
                             default:
@@ -636,11 +637,11 @@ namespace Dratavex.Particles
                             switch (tokens.Length - 1)
                             {
                             case 1:
-                                animationEvent.Damping.Set(Convert.ToSingle(tokens[1]));
+                                animationEvent.Damping.Set(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture));
                                 break;
 
                             case 2:
-                                animationEvent.Damping.Set(Convert.ToSingle(tokens[1]), Convert.ToSingle(tokens[2]));
+                                animationEvent.Damping.Set(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture));
                                 break;
 
                             default:
@@ -656,21 +657,21 @@ namespace Dratavex.Particles
                             switch (tokens.Length - 1)
                             {
                             case 1:
-                                animationEvent.AngularSpeed.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[1])));
+                                animationEvent.AngularSpeed.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture)));
                                 break;
 
                             case 2:
-                                animationEvent.AngularSpeed.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[1])), Angle.DegreesToRadians(Convert.ToSingle(tokens[2])));
+                                animationEvent.AngularSpeed.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture)), Angle.DegreesToRadians(Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture)));
                                 break;
 
                             case 3:
-                                animationEvent.AngularSpeed.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[1])), Angle.DegreesToRadians(Convert.ToSingle(tokens[2])));
-                                animationEvent.Duration.Set(Convert.ToSingle(tokens[3]));
+                                animationEvent.AngularSpeed.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture)), Angle.DegreesToRadians(Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture)));
+                                animationEvent.Duration.Set(Convert.ToSingle(tokens[3], CultureInfo.InvariantCulture));
                                 break;
 
                             case 4:
-                                animationEvent.AngularSpeed.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[1])), Angle.DegreesToRadians(Convert.ToSingle(tokens[2])));
-                                animationEvent.Duration.Set(Convert.ToSingle(tokens[3]), Convert.ToSingle(tokens[4]));
+                                animationEvent.AngularSpeed.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture)), Angle.DegreesToRadians(Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture)));
+                                animationEvent.Duration.Set(Convert.ToSingle(tokens[3], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[4], CultureInfo.InvariantCulture));
                                 break;
 
                             default:
@@ -689,15 +690,15 @@ namespace Dratavex.Particles
                             switch (tokens.Length - 1)
                             {
                             case 3:
-                                animationEvent.X.Set(Convert.ToSingle(tokens[1]));
-                                animationEvent.Y.Set(Convert.ToSingle(tokens[2]));
-                                animationEvent.Z.Set(Convert.ToSingle(tokens[3]));
+                                animationEvent.X.Set(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture));
+                                animationEvent.Y.Set(Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture));
+                                animationEvent.Z.Set(Convert.ToSingle(tokens[3], CultureInfo.InvariantCulture));
                                 break;
 
                             case 6:
-                                animationEvent.X.Set(Convert.ToSingle(tokens[1]), Convert.ToSingle(tokens[2]));
-                                animationEvent.Y.Set(Convert.ToSingle(tokens[3]), Convert.ToSingle(tokens[4]));
-                                animationEvent.Z.Set(Convert.ToSingle(tokens[5]), Convert.ToSingle(tokens[6]));
+                                animationEvent.X.Set(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture));
+                                animationEvent.Y.Set(Convert.ToSingle(tokens[3], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[4], CultureInfo.InvariantCulture));
+                                animationEvent.Z.Set(Convert.ToSingle(tokens[5], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[6], CultureInfo.InvariantCulture));
                                 break;
 
                             default:
@@ -722,21 +723,21 @@ namespace Dratavex.Particles
                             switch (tokens.Length - 1)
                             {
                             case 1:
-                                animationEvent.Speed.Set(Convert.ToSingle(tokens[1]));
+                                animationEvent.Speed.Set(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture));
                                 break;
 
                             case 2:
-                                animationEvent.Speed.Set(Convert.ToSingle(tokens[1]), Convert.ToSingle(tokens[2]));
+                                animationEvent.Speed.Set(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture));
                                 break;
 
                             case 3:
-                                animationEvent.Speed.Set(Convert.ToSingle(tokens[1]), Convert.ToSingle(tokens[2]));
-                                animationEvent.Duration.Set(Convert.ToSingle(tokens[3]));
+                                animationEvent.Speed.Set(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture));
+                                animationEvent.Duration.Set(Convert.ToSingle(tokens[3], CultureInfo.InvariantCulture));
                                 break;
 
                             case 4:
-                                animationEvent.Speed.Set(Convert.ToSingle(tokens[1]), Convert.ToSingle(tokens[2]));
-                                animationEvent.Duration.Set(Convert.ToSingle(tokens[3]), Convert.ToSingle(tokens[4]));
+                                animationEvent.Speed.Set(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture));
+                                animationEvent.Duration.Set(Convert.ToSingle(tokens[3], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[4], CultureInfo.InvariantCulture));
                                 break;
 
                             default:
@@ -752,11 +753,11 @@ namespace Dratavex.Particles
                             switch (tokens.Length - 1)
                             {
                             case 1:
-                                animationEvent.SpeedMultiplier.Set(Convert.ToSingle(tokens[1]));
+                                animationEvent.SpeedMultiplier.Set(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture));
                                 break;
 
                             case 2:
-                                animationEvent.SpeedMultiplier.Set(Convert.ToSingle(tokens[1]), Convert.ToSingle(tokens[2]));
+                                animationEvent.SpeedMultiplier.Set(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture));
                                 break;
 
                             default:
@@ -775,17 +776,17 @@ namespace Dratavex.Particles
                             switch (tokens.Length - 1)
                             {
                             case 3:
-                                animationEvent.Pitch.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[1])));
-                                animationEvent.Yaw.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[2])));
-                                animationEvent.Speed.Set(Convert.ToSingle(tokens[3]));
+                                animationEvent.Pitch.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture)));
+                                animationEvent.Yaw.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture)));
+                                animationEvent.Speed.Set(Convert.ToSingle(tokens[3], CultureInfo.InvariantCulture));
                                 break;
 
                             case 6:
                             // With 8 arguments, only the first six are read.
                             case 8:
-                                animationEvent.Pitch.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[1])), Angle.DegreesToRadians(Convert.ToSingle(tokens[2])));
-                                animationEvent.Yaw.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[3])), Angle.DegreesToRadians(Convert.ToSingle(tokens[4])));
-                                animationEvent.Speed.Set(Convert.ToSingle(tokens[5]), Convert.ToSingle(tokens[6]));
+                                animationEvent.Pitch.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture)), Angle.DegreesToRadians(Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture)));
+                                animationEvent.Yaw.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[3], CultureInfo.InvariantCulture)), Angle.DegreesToRadians(Convert.ToSingle(tokens[4], CultureInfo.InvariantCulture)));
+                                animationEvent.Speed.Set(Convert.ToSingle(tokens[5], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[6], CultureInfo.InvariantCulture));
                                 break;
 
                             default:
@@ -805,31 +806,31 @@ namespace Dratavex.Particles
                             switch (tokens.Length - 1)
                             {
                             case 2:
-                                animationEvent.Pitch.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[1])));
-                                animationEvent.Yaw.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[2])));
+                                animationEvent.Pitch.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture)));
+                                animationEvent.Yaw.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture)));
                                 break;
 
                             case 3:
-                                animationEvent.Pitch.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[1])));
-                                animationEvent.Yaw.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[2])));
-                                animationEvent.Duration.Set(Convert.ToSingle(tokens[3]));
+                                animationEvent.Pitch.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture)));
+                                animationEvent.Yaw.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture)));
+                                animationEvent.Duration.Set(Convert.ToSingle(tokens[3], CultureInfo.InvariantCulture));
                                 break;
 
                             case 4:
-                                animationEvent.Pitch.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[1])), Angle.DegreesToRadians(Convert.ToSingle(tokens[2])));
-                                animationEvent.Yaw.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[3])), Angle.DegreesToRadians(Convert.ToSingle(tokens[4])));
+                                animationEvent.Pitch.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture)), Angle.DegreesToRadians(Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture)));
+                                animationEvent.Yaw.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[3], CultureInfo.InvariantCulture)), Angle.DegreesToRadians(Convert.ToSingle(tokens[4], CultureInfo.InvariantCulture)));
                                 break;
 
                             case 5:
-                                animationEvent.Pitch.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[1])), Angle.DegreesToRadians(Convert.ToSingle(tokens[2])));
-                                animationEvent.Yaw.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[3])), Angle.DegreesToRadians(Convert.ToSingle(tokens[4])));
-                                animationEvent.Duration.Set(Convert.ToSingle(tokens[5]));
+                                animationEvent.Pitch.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture)), Angle.DegreesToRadians(Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture)));
+                                animationEvent.Yaw.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[3], CultureInfo.InvariantCulture)), Angle.DegreesToRadians(Convert.ToSingle(tokens[4], CultureInfo.InvariantCulture)));
+                                animationEvent.Duration.Set(Convert.ToSingle(tokens[5], CultureInfo.InvariantCulture));
                                 break;
 
                             case 6:
-                                animationEvent.Pitch.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[1])), Angle.DegreesToRadians(Convert.ToSingle(tokens[2])));
-                                animationEvent.Yaw.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[3])), Angle.DegreesToRadians(Convert.ToSingle(tokens[4])));
-                                animationEvent.Duration.Set(Convert.ToSingle(tokens[5]), Convert.ToSingle(tokens[6]));
+                                animationEvent.Pitch.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture)), Angle.DegreesToRadians(Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture)));
+                                animationEvent.Yaw.Set(Angle.DegreesToRadians(Convert.ToSingle(tokens[3], CultureInfo.InvariantCulture)), Angle.DegreesToRadians(Convert.ToSingle(tokens[4], CultureInfo.InvariantCulture)));
+                                animationEvent.Duration.Set(Convert.ToSingle(tokens[5], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[6], CultureInfo.InvariantCulture));
                                 break;
 
                             default:

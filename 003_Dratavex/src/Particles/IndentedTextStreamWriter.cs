@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 
 namespace Dratavex.Particles
@@ -39,7 +40,7 @@ namespace Dratavex.Particles
 
         public void WriteLine(string format, params object[] args)
         {
-            WriteLine(string.Format(format, args));
+            WriteLine(string.Format(CultureInfo.InvariantCulture, format, args));
         }
 
         public void Dispose()
