@@ -106,11 +106,13 @@ namespace Dratavex.Text
                 string word = startTag + token + endTag;
                 string replace = startTag + replacement + endTag;
                 // Replace runs again until no match is left. If the replacement itself contains
-                // the tagged token, this loop never ends.
+                // the tagged token, only one pass is made.
                 int index = val.IndexOf(word);
                 while (index != -1)
                 {
                     val = val.Replace(word, replace);
+                    if (replace.Contains(word))
+                        break;
                     index = val.IndexOf(word);
                 }
                 return val;
