@@ -73,8 +73,8 @@ namespace Dratavex.Text
             int charCount = 0;
 
             int end = byteStartIndex + byteCount;
-            // Reads bytes in pairs. The byte count is expected to be even.
-            for (int pos = byteStartIndex; pos < end; pos += 2)
+            // Reads bytes in pairs. A trailing odd byte is skipped.
+            for (int pos = byteStartIndex; pos + 1 < end; pos += 2)
             {
                 byte low    = bytes[pos];
                 byte high   = bytes[pos + 1];
