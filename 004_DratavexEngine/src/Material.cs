@@ -13,6 +13,8 @@ namespace Dratavex.Engine
         {
         }
 
+        private bool disposed_;
+
         private void CleanupMaterial()
         {            
             unsafe
@@ -42,8 +44,9 @@ namespace Dratavex.Engine
         {
             // Release happens only through Dispose(true); a wrapper that is never disposed does
             // not release its material.
-            if (disposing)
+            if (disposing && !disposed_)
             {
+                disposed_ = true;
                 CleanupMaterial();
             }
         }
