@@ -905,7 +905,7 @@ internal partial class Module1
 
     internal static unsafe std.StringSetTree._Node** GetSetTailPtr(std.SetBase2* self)
     {
-        var result = GetSetRightPtr(*(std.StringSetTree._Node**)((nint)self + 4));
+        var result = GetSetParentPtr(*(std.StringSetTree._Node**)((nint)self + 4));
         return result;
     }
 
