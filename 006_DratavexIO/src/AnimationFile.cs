@@ -118,7 +118,7 @@ namespace Dratavex.IO
 			// The buffer holds null-terminated names back to back; stopping one short of the total
 			// skips the final terminator. Empty entries from doubled terminators are dropped
 			// below.
-			while(end < header.TotalBoneNameLength - 1)
+			while(end + 1 < header.TotalBoneNameLength)
 			{
 				// Runs past the buffer and throws if the last name has no terminating null.
 				while(boneNamesChars[end] != 0)
