@@ -365,7 +365,8 @@ namespace Dratavex.IO
             CharacterFile characterFile = new CharacterFile(pathName);
 
             // Open file
-            Stream loadStream = File.OpenRead(pathName);
+            using (Stream loadStream = File.OpenRead(pathName))
+            {
 
             // Check ID
             string id = (string)deserializer.Deserialize(loadStream);
@@ -439,6 +440,7 @@ namespace Dratavex.IO
             
             // Close stream
             loadStream.Close();
+            }
 
             // The returned object holds only what was read from the file. Its dirty state is
             // whatever the base class sets when it is constructed.
