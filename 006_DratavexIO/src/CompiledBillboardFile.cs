@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Collections.Generic;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -35,7 +36,13 @@ namespace Dratavex.IO
 			private string name;
 			private List<BillboardFrame> frames;
 			[NonSerialized]
-			private readonly CompiledBillboardFile billboardFile;
+			private CompiledBillboardFile billboardFile;
+
+			[OnDeserialized]
+			private void OnDeserialized(StreamingContext context)
+			{
+				this.billboardFile = context.Context as CompiledBillboardFile;
+			}
 
 			internal BillboardAnimation(string name, CompiledBillboardFile billboardFile)
 			{
@@ -127,6 +134,7 @@ namespace Dratavex.IO
 			{
 				file = System.IO.File.OpenRead(pathName);
 				binFormatter = new BinaryFormatter();
+				binFormatter.Context = new StreamingContext(StreamingContextStates.All, cbf);
 
 				uint version = (uint)binFormatter.Deserialize(file);
 				if (version != CompiledBillboardFile.CurrentVersion) { throw new ApplicationException("Invalid CompiledEnvironmentFile version number"); }
@@ -166,7 +174,10 @@ namespace Dratavex.IO
 			int index = this.Materials.FindIndex(delegate(Material m) { return m.CompareTo(material) == 0; });
 			if (index >= 0) { return index; }
 
-			this.textureCompressedFileHeaderMap.Add(material.TextureMap.Value.Guid, new CompressedFileHeader(material.TextureMap.Value.Name));
+			if (!this.textureCompressedFileHeaderMap.ContainsKey(material.TextureMap.Value.Guid))
+			{
+				this.textureCompressedFileHeaderMap.Add(material.TextureMap.Value.Guid, new CompressedFileHeader(material.TextureMap.Value.Name));
+			}
 			this.Materials.Add(material);
 
 			return (this.Materials.Count - 1);
