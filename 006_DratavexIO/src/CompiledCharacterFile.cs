@@ -425,6 +425,12 @@ namespace Dratavex.IO
 				// This type of serializer will serialize anything under itself (i.e. the full object tree).
 				BinaryFormatter serializer = new BinaryFormatter();
 
+				// Bring the compressed data into memory if only the header was loaded.
+				if (compressedFileDataMap == null && loadedPathName != "")
+				{
+					LoadCompressedFileDataMap();
+				}
+
 				// Create the asset's binary file that will be used as the Asset definition.
 				using (Stream stream = File.Create(targetPathName))
 				{
@@ -479,6 +485,25 @@ namespace Dratavex.IO
 			}
 
 			return success;
+		}
+
+		/// <summary>
+		/// Reads the compressed file data map from the loaded character file.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void LoadCompressedFileDataMap()
+		{
+			BinaryFormatter formatter = new BinaryFormatter();
+			using (Stream stream = File.OpenRead(loadedPathName))
+			{
+				// Skip the version, header fields, metrics, animation guids, dependent guids and header maps.
+				for (int i = 0; i < 33; i++)
+				{
+					formatter.Deserialize(stream);
+				}
+				compressedFileDataMap = (Dictionary<Guid, CompressedFile>)formatter.Deserialize(stream);
+				loadedPathName = "";
+			}
 		}
 
 		/// <summary>
@@ -594,12 +619,11 @@ namespace Dratavex.IO
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				// Create a memory stream for loading the image from memory.
-				using (MemoryStream stream = new MemoryStream(thumbnailData))
-				{
-					// Use classes built into.NET to load the image from memory.
-					return System.Drawing.Image.FromStream(stream);
-				}
+				// Create a memory stream for loading the image from memory (kept open for the image's lifetime).
+				MemoryStream stream = new MemoryStream(thumbnailData);
+
+				// Use classes built into.NET to load the image from memory.
+				return System.Drawing.Image.FromStream(stream);
 			}
 		}
 
