@@ -154,6 +154,7 @@ namespace Dratavex.IO
 			}
 
 			if ( extractIds.Count > 0 ) {
+				if ( compressedFileDataMap == null )
 				using ( Stream inFile = File.OpenRead( this.loadedPathName ) ) {
 					BinaryFormatter formatter = new BinaryFormatter();
 
