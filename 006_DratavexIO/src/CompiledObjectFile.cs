@@ -243,7 +243,9 @@ namespace Dratavex.IO
 				return;
 			}
 
-			// Read the compressed file data from the file the header was loaded from
+			// Read the compressed file data from the file the header was loaded from, unless already in memory
+			if (this.compressedFileDataMap == null)
+			{
 			BinaryFormatter iformatter = new BinaryFormatter();
 			Stream istream = File.OpenRead(this.loadedPathName);
 
@@ -273,6 +275,7 @@ namespace Dratavex.IO
 			finally
 			{
 				istream.Close();
+			}
 			}
 
 			// If the guids are out of date, extract the files to the disk
