@@ -97,7 +97,11 @@ namespace Dratavex.IO
         public void Extract(string targetPathName)
         {
             // Create the target directory
-            Directory.CreateDirectory(Path.GetDirectoryName(targetPathName));
+            string targetDirectory = Path.GetDirectoryName(targetPathName);
+            if (!string.IsNullOrEmpty(targetDirectory))
+            {
+                Directory.CreateDirectory(targetDirectory);
+            }
 
             // Unzip the data
             MemoryStream ms = new MemoryStream(data.Length);
@@ -115,7 +119,16 @@ namespace Dratavex.IO
                 // Buffer
                 byte[] buffer = new byte[entry.Size];
                 // Read into the buffer
-                inputStream.Read(buffer, 0, (int)entry.Size);
+                int offset = 0;
+                while (offset < buffer.Length)
+                {
+                    int bytesRead = inputStream.Read(buffer, offset, buffer.Length - offset);
+                    if (bytesRead <= 0)
+                    {
+                        break;
+                    }
+                    offset += bytesRead;
+                }
 
                 // Store the contents of the buffer into the final
                 // extracted file
