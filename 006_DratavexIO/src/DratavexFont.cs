@@ -149,15 +149,15 @@ namespace Dratavex.IO
 		}
 
 		///
-		/// Returns the hash code for the Font combined with the publish location
+		/// Returns the hash code for the Font
 		///
-		/// <returns>The combined hash code</returns>
+		/// <returns>The hash code of the Font</returns>
 		///
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public override int GetHashCode()
 		{
-			// The hash mixes in publishLocation, which Equals does not compare.
-			return (font.GetHashCode() ^ publishLocation.GetHashCode());
+			// Only the Font is hashed, matching what Equals compares.
+			return (font.GetHashCode());
 		}
 
 		public Font Font
