@@ -54,6 +54,8 @@ namespace Dratavex.IO
 				catch (Exception)
 				{
 					Dratavex.Utils.FileName.MakeFileWritable(pathName);
+					f = File.Create(pathName);
+					break;
 				}
 			}
 			bf = new BinaryFormatter();
