@@ -161,12 +161,27 @@ namespace Dratavex.IO
         private static uint CurrentVersion = 1;
 
         /// <summary>
+        /// Restricts the types that may be read back from an environment file.
+        /// </summary>
+        private sealed class EnvironmentBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName);
+                if (type == typeof(EnvironmentDataV1) || type == typeof(List<string>) || type == typeof(string) || type == typeof(uint) || type == typeof(byte[]))
+                    return type;
+                throw new SerializationException("Unexpected type in environment file");
+            }
+        }
+
+        /// <summary>
         /// Load an EnvironmentFile from a file on disk.
         /// </summary>
         /// <param name="pathName">The full pathname to the file</param>
         public static EnvironmentFile Load(String pathName)
         {
             BinaryFormatter bf = new BinaryFormatter();
+            bf.Binder = new EnvironmentBinder();
             EnvironmentFile ef;
             Stream stream;
 
