@@ -74,10 +74,9 @@ namespace Dratavex.IO
 			{
 				string localeString = localisedStrings[originalLocaleGuid];
 				localisedStrings.Remove(originalLocaleGuid);
-				// Add throws if newLocaleGuid already has a string, and that throw comes after the
-				// original entry is removed, so the string is lost. Swapping a locale onto itself
-				// works, since it is removed first.
-				localisedStrings.Add(newLocaleGuid, localeString);
+				// The indexer overwrites any string newLocaleGuid already has. Swapping a locale
+				// onto itself works, since it is removed first.
+				localisedStrings[newLocaleGuid] = localeString;
 			}
 		}
 
