@@ -36,9 +36,11 @@ namespace Dratavex.IO
         {
             bool result = true;
 
-            // The thumbnail file is read here, so a missing or unreadable path throws instead of
-            // being reported.
-            if (!Compile(errorReport, loaded.ObjectGuid, targetPathName, name, modelFilePathName, geometryPathName, description, File.ReadAllBytes(thumbnailPathName), interactionThumbnailPathName, videoMaterial, vertexAnimations))
+            // The thumbnail path is checked before it is read, so an empty or missing path is
+            // reported rather than passed to File.ReadAllBytes.
+            if (!ValidateThumbnail(errorReport, thumbnailPathName))
+                result = false;
+            else if (!Compile(errorReport, loaded.ObjectGuid, targetPathName, name, modelFilePathName, geometryPathName, description, File.ReadAllBytes(thumbnailPathName), interactionThumbnailPathName, videoMaterial, vertexAnimations))
                 result = false;
 
             return result;
@@ -116,11 +118,16 @@ namespace Dratavex.IO
         {
             bool result = true;
 
-            // Only an empty string is treated as unspecified here. Whether the file exists is not
-            // checked at this point.
+            // Only an empty string is treated as unspecified here. A path that is given must also
+            // exist.
             if (thumbnailPathName == "")
             {
                 errorReport.AddError("No thumbnail file specified", "A thumbnail file must be specified to compile an object.");
+                result = false;
+            }
+            else if (!File.Exists(thumbnailPathName))
+            {
+                errorReport.AddError("Missing thumbnail file", string.Format("The thumbnail file {0} could not be found. This file is required to compile the object.", thumbnailPathName));
                 result = false;
             }
 
