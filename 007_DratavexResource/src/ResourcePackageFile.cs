@@ -158,6 +158,8 @@ namespace Dratavex.Resource
 				if (embeddedResource.FileTime > resources_[guid].FileTime)
 				{
 					resources_[guid] = new ResourcePackageEntry(embeddedResource.Name, embeddedResource.FileTime, embeddedResource.FileSize);
+
+					Save();
 					resourcePathName = GetResourcePathName(guid);
 
 					Directory.CreateDirectory(Path.GetDirectoryName(resourcePathName));
@@ -182,6 +184,8 @@ namespace Dratavex.Resource
 				}
 
 				resources_.Add(guid, resource);
+
+				Save();
 			}
 		}
 
@@ -266,7 +270,16 @@ namespace Dratavex.Resource
 				ZipEntry entry = input.GetNextEntry();
 
 				byte[] entryData = new byte[entry.Size];
-				input.Read(entryData, 0, (int)entry.Size);
+				int offset = 0;
+				while (offset < entryData.Length)
+				{
+					int bytesRead = input.Read(entryData, offset, entryData.Length - offset);
+					if (bytesRead <= 0)
+					{
+						break;
+					}
+					offset += bytesRead;
+				}
 
 				using (FileStream uncompressedOut = File.Create(pathName))
 				{
