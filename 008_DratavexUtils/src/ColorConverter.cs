@@ -19,7 +19,7 @@ namespace Dratavex.Utils
             double green = 0;
             double blue = 0;
 
-            // A saturation of zero gives black here, not a grey at the given brightness.
+            // A saturation of zero gives a grey at the given brightness.
             if (saturation != 0)
             {
                 double huebysixty = hue / 60;
@@ -71,9 +71,9 @@ namespace Dratavex.Utils
             }
             else
             {
-                red = 0;
-                green = 0;
-                blue = 0;
+                red = brightness;
+                green = brightness;
+                blue = brightness;
             }
             // Channels are truncated, not rounded; values outside 0 to 1 make FromArgb throw.
             return System.Drawing.Color.FromArgb((int)(red * 255), (int)(green * 255), (int)(blue * 255));
