@@ -27,9 +27,10 @@ namespace Dratavex.Utils
             }
             catch(Exception e)
             {
-                // Creation failure is only shown to the user; writer stays null, so the next line
-                // then throws.
+                // Creation failure is only shown to the user; entries are then discarded by a
+                // null writer.
                 MessageBox.Show(e.Message, "Log file exception", MessageBoxButtons.OK);
+                writer = TextWriter.Null;
             }
 
             DateTime now = DateTime.Now;
