@@ -95,8 +95,11 @@ namespace Dratavex.Utils
                 do
                 {
                     fileName = ReadString(br);
+                    if (fileName == "")
+                        break;
+                    string propValue = ReadString(br);
                     if (fileName.ToLower() == "prefix")
-                        Prefix = ReadString(br).ToLower();
+                        Prefix = propValue.ToLower();
                 } while (fileName != "");
             }
 
@@ -160,7 +163,7 @@ namespace Dratavex.Utils
                         string leafName = subPath.TrimStart('\\', '/');
                         if (leafName == "." || leafName == ".." || leafName.IndexOf(':') != -1)
                             return false;
-                        string writeFile = writePath + subPath;
+                        string writeFile = Path.Combine(writePath, leafName);
 
                         fs.Position = DataStart + entry.DataOffset;
                         byte[] fileData = new byte[entry.Size];
