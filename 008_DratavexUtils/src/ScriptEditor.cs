@@ -238,6 +238,7 @@ namespace Dratavex.Utils
         {
             // The text box is hidden and painting stopped while the selection is moved around to
             // recolour. Otherwise each intermediate selection would be shown.
+            bool hadFocus = textBoxScript.Focused;
             allowPaint = false;
             textBoxScript.Visible = allowPaint;
             /* Firstly, we store the selection start and length to finally restore it after painting the richtextbox. 
@@ -263,6 +264,8 @@ namespace Dratavex.Utils
             SelectionLength = numSelLength;
             allowPaint = true;
             textBoxScript.Visible = allowPaint;
+            if (hadFocus)
+                textBoxScript.Focus();
         }
 
         internal void HighlightText(string text, int index, Regex regex, Color color)
@@ -452,8 +455,8 @@ namespace Dratavex.Utils
             else if ((e.KeyCode == System.Windows.Forms.Keys.Left) || (e.KeyCode == System.Windows.Forms.Keys.Right))
             {
                 // Moving the caret sideways can change the word under it, so the matches are
-                // rebuilt.
-                UpdateIntellisense();
+                // rebuilt once the caret has moved.
+                this.BeginInvoke(new MethodInvoker(UpdateIntellisense));
             }
             else if (e.KeyCode == System.Windows.Forms.Keys.Return && matchingFunctions.Count > 0)
             {
