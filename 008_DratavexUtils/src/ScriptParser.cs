@@ -54,9 +54,8 @@ namespace Dratavex.Utils
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static ScriptNode ParseScript(Stream stream, bool ignoreComments)
         {
-            // Reads with the reader's default encoding, not the Win Latin encoding used when
-            // writing.
-            StreamReader reader = new StreamReader(stream);
+            // Reads with the same Win Latin encoding used when writing.
+            StreamReader reader = new StreamReader(stream, WinLatinFile.WinLatinEncoding);
             string line = reader.ReadLine();
             // Root is the first node created, so empty or blank-only input returns null.
             ScriptNode root = null;
