@@ -520,6 +520,12 @@ namespace JalleNix
 
             UpdatePreview(previewImage);
 
+            if (old.Width == 0 || old.Height == 0)
+            {
+                this.Refresh();
+                return;
+            }
+
             // Scale of the new preview against the old; the gizmos are shifted to image-relative
             // values before scaling and shifted back after, so the border is not scaled.
             float sx = (float)previewBounds.Width / old.Width;
@@ -1132,15 +1138,15 @@ namespace JalleNix
                 previewBounds.Width = width;
                 previewBounds.Height = height;
 
-                if (aspectRatio > 1)
+                if (aspectRatio > (float)width / (float)height)
                 {
-                    // A landscape image keeps the full width and shrinks the height to match, e.g.
+                    // An image wider than the area keeps the full width and shrinks the height to match, e.g.
                     // a 512x256 image in a 555x510 area gives 555x277.
                     previewBounds.Height = (int)(width / aspectRatio);
                 }
                 else
                 {
-                    // A portrait or square image keeps the full height and shrinks the width, e.g.
+                    // Any other image keeps the full height and shrinks the width, e.g.
                     // a 256x512 image in a 555x510 area gives 255x510.
                     previewBounds.Width = (int)(height * aspectRatio);
                 }
@@ -1289,7 +1295,7 @@ namespace JalleNix
             buttonReset.Visible = (formState != FormState.Normal);
             buttonDone.Visible = (formState != FormState.Normal);
 
-            buttonOK.Enabled = (formState == FormState.Normal)  && (textBoxImageFile.Text != "");
+            buttonOK.Enabled = (formState == FormState.Normal)  && (textBoxImageFile.Text != "") && (textureImage != null);
             buttonCancel.Enabled = (formState == FormState.Normal);
 
             comboBoxMode.Enabled = (formState == FormState.Normal);
