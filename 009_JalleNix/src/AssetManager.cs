@@ -240,6 +240,7 @@ namespace JalleNix
 												+ "the environments folder", file);
 
 					report.AddError(msg, desc);
+					success = false;
 				}
 
 
@@ -483,11 +484,14 @@ namespace JalleNix
 												+ "the characters folder", file);
 
 					report.AddError(msg, desc);
+					success = false;
 				}
 
 
 				//make sure we loaded a file, and validate that we have any dependencies
-				if ((null != charFile) && this.ValidateCharacterFileDependencies(report, charFile))
+				bool valid = (null != charFile) && this.ValidateCharacterFileDependencies(report, charFile);
+				success = valid && success;
+				if (valid)
 				{
 					//we were able to load the file, try to add it to the collection
 					try
@@ -720,11 +724,14 @@ namespace JalleNix
 												+ "the objects folder", file);
 
 					report.AddError(msg, desc);
+					success = false;
 				}
 
 
 				//make sure we loaded a file, and validate that we have any dependencies
-				if ((null != objFile) && this.ValidateObjectFileDependencies(report, objFile))
+				bool valid = (null != objFile) && this.ValidateObjectFileDependencies(report, objFile);
+				success = valid && success;
+				if (valid)
 				{
 					//we were able to load the file, try to add it to the collection
 					try
