@@ -405,7 +405,7 @@ namespace JalleNix
                         barVar = barVar.Replace("_Entity2DID", "Variable");
                         barHorizontal = barHorizontal.Replace("_Entity2DID", "IsHorizontal");
 
-                        // If an integer's name contains the bar's "Variable" name, the text left
+                        // If another integer's name contains the bar's "Variable" name, the text left
                         // after removing it gets "LogicVariableValue" appended and becomes the
                         // value the bar reads. When several names match, the last one in the
                         // collection wins; with no match the bar keeps its own "Value" variable.
@@ -413,7 +413,7 @@ namespace JalleNix
                         {
                             if (vars is IntVariable)
                             {
-                                if (vars.Name.Contains(barVar))
+                                if (vars.Name.Contains(barVar) && vars.Name != barVar)
                                 {
                                         barValue = vars.Name.Replace(barVar, "");
                                         int lenghTrimp = barValue.Length;
