@@ -814,10 +814,10 @@ namespace JalleNix
                     "CLDCall(\"mcqgetcorrectcontinue\", g_ButtonMessage));");
 
                 eventFunction.AddLine("gv_pageIter = CLDCall(\"mcqrefgetcount\", gv_qrefguid);");
-                // The stored count is turned into a zero-based index. An undefined count gives -1,
+                // The stored count is turned into a zero-based index. An undefined count gives 0,
                 // and a count of 3 gives 2. The count is then incremented, so the next press reads
                 // the following page.
-                eventFunction.AddLine("if (gv_pageIter == CLCONST_INT_UNDEFINED) gv_pageIter = 0 - 1 else gv_pageIter = gv_pageIter - 1;");
+                eventFunction.AddLine("if (gv_pageIter == CLCONST_INT_UNDEFINED) gv_pageIter = 0; else gv_pageIter = gv_pageIter - 1;");
                 eventFunction.AddLine("gv_qrefname=CLDCall(\"mcqrefget\", gv_qrefguid, gv_pageIter);");
                 eventFunction.AddLine("CLDCall(\"mcqrefincrementcount\", gv_qrefguid);");
                 eventFunction.AddLine("if (CLDWasLastActionCorrect(\"true\"))");
@@ -1082,11 +1082,9 @@ namespace JalleNix
                     // Support for cutscenes - we need to ensure that the state transition for cutscenes is inserted begore the cutscene data
                     if (ln.FunctionName == LogicNodeIDConstants.CUTSCENE_FUNCTION)
                     {
-                        // The cutscene node wraps the arguments it has gathered, and the result is
-                        // written back into the same writer, so the data read afterwards includes
-                        // everything written so far.
-                        csw.WriteLine(((CutsceneNode)ln).SetCutsceneCScriptFormat(cscriptformat));
-                        cscriptformat = csw.Data;
+                        // The cutscene node wraps the arguments it has gathered, and the wrapped
+                        // result replaces them.
+                        cscriptformat = ((CutsceneNode)ln).SetCutsceneCScriptFormat(cscriptformat);
                     }
 
                     if (ln.ActionName != FunctionBuildItem.FunctionType.Loop)
