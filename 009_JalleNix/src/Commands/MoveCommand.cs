@@ -40,6 +40,7 @@ namespace JalleNix.Commands
 
 			// Reverse.
 			e.Translation -= movement;
+			sceneGraph.RebuildOctree();
 
 
 			mainForm.MarkCurrentSceneDirty(true);
