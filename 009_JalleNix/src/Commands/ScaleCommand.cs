@@ -35,6 +35,7 @@ namespace JalleNix.Commands
         protected override void UndoImpl()
         {
             entity.Scale = entity.Scale - changeInScale;
+            sceneGraph.RebuildOctree();
             mainForm.MarkCurrentSceneDirty(true);
         }
     }
