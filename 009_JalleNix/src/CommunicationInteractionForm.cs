@@ -261,6 +261,7 @@ namespace JalleNix
 
 			// A 1 ms timer postpones the preview capture until the text box has repainted with the
 			// new text, since the capture reads pixels from the screen.
+			timer.Tick -= new EventHandler( TimerEventProcessor );
 			timer.Tick += new EventHandler( TimerEventProcessor );
 			timer.Interval = 1;
 			timer.Start();
@@ -418,6 +419,7 @@ namespace JalleNix
 		{
 			AddPage();
 
+			timer.Tick -= new EventHandler( TimerEventProcessor );
 			timer.Tick += new EventHandler( TimerEventProcessor );
 			timer.Interval = 1;
 			timer.Start();
@@ -472,6 +474,8 @@ namespace JalleNix
 			}
 			else if( currentPage > pageToDelete )
 				SelectPage( currentPage - 1 );
+			else
+				SelectPage( currentPage );
 
 			tabPagePages.Invalidate();
 		}
