@@ -46,6 +46,11 @@ namespace JalleNix
         {
                 // Save the index position of the selected control.
                 originalIndex = controls.IndexOf(control);
+                if (originalIndex < 0 || originalIndex >= controls.Count - 1)
+                {
+                    originalIndex = -1;
+                    return;
+                }
 
                 // At last but not least save existing control's position.
                 LayoutControl existingTabIndex = controls[originalIndex + 1];
@@ -55,8 +60,7 @@ namespace JalleNix
                 controls[originalIndex + 1] = control;
                 // Writing the selected control into the next slot before this line is safe because
                 // the neighbour is already held in existingTabIndex. If control is not in the
-                // list, IndexOf gives -1 and the swap touches indexes -1 and 0. If control is last
-                // in the list, originalIndex + 1 is out of range and throws.
+                // list or is already last, nothing is moved and originalIndex is left at -1.
                 controls[originalIndex] = existingTabIndex;
         }
 
@@ -65,6 +69,8 @@ namespace JalleNix
         protected override void UndoImpl()
         {
             // Swap the index position; restore the existing index position.
+                if (originalIndex < 0)
+                    return;
                 LayoutControl temp = controls[originalIndex];
                 // Relies on the list being unchanged since DoImpl, so the neighbour is now at
                 // originalIndex and the selected control at originalIndex + 1. For example, a
