@@ -712,10 +712,14 @@ namespace JalleNix
             previewRegionPosition = this.PointToScreen(groupBoxThumbnail.Location);
             previewRegionPosition.Offset(new Point(-previewRegionBorderSizeX, -previewRegionBorderSizeY));
             graphic.CopyFromScreen(previewRegionPosition, new Point(0, 0), new Size(width, height));
+            graphic.Dispose();
 
             // Besides the image, the page's speaker and text are taken from the controls here, so
             // a page's stored data changes only when its preview is refreshed.
+            Image oldImage = pages[pageIndex].PictureBox.Image;
             pages[pageIndex].PictureBox.Image = bitmap;
+            if (oldImage != null)
+                oldImage.Dispose();
             pages[pageIndex].Speaker = comboBoxSpeaker.SelectedIndex;
             pages[pageIndex].Text = textBoxText.Text;
         }
