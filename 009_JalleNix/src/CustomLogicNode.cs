@@ -104,7 +104,7 @@ namespace JalleNix
 					found = true;
                     // An existing comment directly above the function is overwritten with the
                     // current comment text.
-                    if (lastNode.IsComment)
+                    if (lastNode != null && lastNode.IsComment)
                     {
                         if (lastNode.Line != comment)
                             lastNode.Line = comment;
@@ -114,7 +114,10 @@ namespace JalleNix
                         // Insert the comment above the function
                         ScriptNode lineNode = new ScriptNode(scriptNode.Parent);
                         lineNode.Line = comment;
-                        lastNode.Next = lineNode;
+                        if (lastNode != null)
+                            lastNode.Next = lineNode;
+                        else
+                            scriptTree = lineNode;
                         lineNode.Next = scriptNode;
                     }
 				}
