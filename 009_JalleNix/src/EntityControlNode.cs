@@ -110,12 +110,13 @@ namespace JalleNix
 
                         SelectionProperty selProp = activityProperty;
 
-                        // Visibility and scene presence produce the same commands: render and
-                        // active are always set together.
+                        // Scene presence sets render and active together; visibility only sets
+                        // render.
                         if (selProp.SelectionName == "Add to scene" || selProp.SelectionName == "Make visible")
                         {
                             items.Add(new ScriptCommand(string.Format("SetEntityRender( {0}, 1 )\r\n", entityVarName)));
-                            items.Add(new ScriptCommand(string.Format("SetEntityActive( {0}, 1 )\r\n", entityVarName)));
+                            if (selProp.SelectionName == "Add to scene")
+                                items.Add(new ScriptCommand(string.Format("SetEntityActive( {0}, 1 )\r\n", entityVarName)));
                         }
                         else
                         {
@@ -124,7 +125,8 @@ namespace JalleNix
                             if (selProp.SelectionName == "Remove from scene" || selProp.SelectionName == "Make invisible")
                             {
                                 items.Add(new ScriptCommand(string.Format("SetEntityRender( {0}, 0 )\r\n", entityVarName)));
-                                items.Add(new ScriptCommand(string.Format("SetEntityActive( {0}, 0 )\r\n", entityVarName)));
+                                if (selProp.SelectionName == "Remove from scene")
+                                    items.Add(new ScriptCommand(string.Format("SetEntityActive( {0}, 0 )\r\n", entityVarName)));
                             }
                         }
                     }
