@@ -631,6 +631,11 @@ namespace JalleNix
 
 					// Have to do a look up for data in the object xml file for entities 
 					// which are object in their own right
+					if( !sceneFile.ObjectData.ContainsKey(changeEntityModelNode.EntityProperty.EntityName) )
+					{
+						// Something wrong or old scene
+						continue;
+					}
 					ObjectData tempObjectData = sceneFile.ObjectData[changeEntityModelNode.EntityProperty.EntityName];
 					objectDefinitionData.DisplayName = sceneFile.LocalisedStringTable.GetLocaleString(tempObjectData.DisplayNameStringGuid, localeGuid);
 					objectDefinitionData.Description = sceneFile.LocalisedStringTable.GetLocaleString(tempObjectData.DescriptionStringGuid, localeGuid);
