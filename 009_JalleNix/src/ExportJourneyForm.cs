@@ -424,12 +424,9 @@ namespace JalleNix
             textBoxWebStartURL.Visible  = toggleJNLPVectibility;
             labelJNLP_URL.Visible       = toggleJNLPVectibility;
 
-            // A platform change re-enables OK without running ValidateForm, except when exports
-            // are disabled.
-            if (enableOKButton)
-            {
-                buttonOK.Enabled = true;
-            }
+            // A platform change runs ValidateForm, so OK stays disabled for an invalid location
+            // or when exports are disabled.
+            ValidateForm();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
