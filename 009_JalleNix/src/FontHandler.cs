@@ -33,6 +33,7 @@ namespace JalleNix
         private string learningJourneyName;
         private Dictionary<string, List<DratavexFont>> variablesFonts;
         private List<int> allFontsGlyphValues;
+        private Dictionary<string, List<DratavexFont>> propagatedVariableFonts;
         #endregion
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -45,6 +46,7 @@ namespace JalleNix
             textureSize = new Size(512, 512);
             variablesFonts = new Dictionary<string, List<DratavexFont>>();
             allFontsGlyphValues = new List<int>();
+            propagatedVariableFonts = new Dictionary<string, List<DratavexFont>>();
         }
 
         /// <summary>
@@ -226,6 +228,7 @@ namespace JalleNix
                     AddUsedString(usedFont.Value, numberGlyphs);
                 }
             }
+            propagatedVariableFonts.Clear();
             AddVariableUsedStrings(logicDatabase, variablesFonts);
         }
 
@@ -277,7 +280,17 @@ namespace JalleNix
                             }
                             else if (varProp.VariableName != valueProp.VariableName)
                             {
-                                newVariables.Add(valueProp.VariableName, fonts);
+                                if (!propagatedVariableFonts.ContainsKey(valueProp.VariableName))
+                                    propagatedVariableFonts.Add(valueProp.VariableName, new List<DratavexFont>());
+                                foreach (DratavexFont sourceFont in fonts)
+                                {
+                                    if (propagatedVariableFonts[valueProp.VariableName].Contains(sourceFont))
+                                        continue;
+                                    propagatedVariableFonts[valueProp.VariableName].Add(sourceFont);
+                                    if (!newVariables.ContainsKey(valueProp.VariableName))
+                                        newVariables.Add(valueProp.VariableName, new List<DratavexFont>());
+                                    newVariables[valueProp.VariableName].Add(sourceFont);
+                                }
                             }
                         }
                     }
@@ -285,7 +298,7 @@ namespace JalleNix
                 }
             }
 
-            // Recursion ends once a pass finds no further source variables. Each pass reruns over
+            // Recursion ends once a pass finds no source variable and font pair not already followed. Each pass reruns over
             // every set node, but only for the variables named in that pass.
             if (newVariables.Count > 0)
             {
