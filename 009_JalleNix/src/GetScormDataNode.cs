@@ -69,7 +69,7 @@ namespace JalleNix
 						// converts it to a number, so the temp variable is overwritten with the
 						// fetched value.
 						items.Add(new ScriptCommand(string.Format("{0} := ExternalParamValue( {1} )", tempVariableForStrings, tempVariableForStrings)));
-						items.Add(new ScriptCommand(string.Format("{0} := StringToNumber( tempStringVar )", destinationVariableName)));
+						items.Add(new ScriptCommand(string.Format("{0} := StringToNumber( {1} )", destinationVariableName, tempVariableForStrings)));
 						break;
 				}
 
