@@ -74,9 +74,8 @@ namespace JalleNix
 			this.selectedHudGuid = ThemeGuidController.GetSafeHUDGuid(MainForm.CurrentJourneyFile, MainForm.CurrentSceneFile);
 
 			ResourcePackageEntry entryHUD = MainForm.HUDPackagePair.GetResourceEntry(selectedHudGuid);
-			// Strips the ".hud" extension; unlike SetHudIndex, this assumes the name contains it,
-			// because Remove throws on -1.
-			this.hudName = entryHUD.Name.Remove(entryHUD.Name.LastIndexOf(".hud"));
+			// Strips the ".hud" extension when present, as SetHudIndex does.
+			this.hudName = entryHUD.Name.Contains(".hud") ? entryHUD.Name.Remove(entryHUD.Name.LastIndexOf(".hud")) : entryHUD.Name;
 
 			SetHudIndex();
 		}
