@@ -456,6 +456,16 @@ namespace JalleNix
         {
             bool add = true;
 
+            // A source interaction that is already queued is not queued again, because the queued
+            // entries share the same InteractionData object.
+            foreach (InteractionImport queuedImport in interactionsToImport.Values)
+            {
+                if (object.ReferenceEquals(queuedImport.InteractionData, interactionImport.InteractionData))
+                {
+                    return;
+                }
+            }
+
             if (interactionsToImport.ContainsKey(interactionImport.InteractionName) ||
                 interactionManager.InteractionData.ContainsKey(interactionImport.InteractionName) ||
                 char.IsDigit(interactionImport.InteractionName[0]))
