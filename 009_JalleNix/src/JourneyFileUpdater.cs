@@ -69,7 +69,7 @@ namespace JalleNix
         {
             // Journey-wide inventory is set from saved settings for any file older than version
             // 13, independently of the scene migration below, which only runs for versions under
-            // 9.
+            // 10.
             if (journeyFile.LoadedVersion < 13)
             {
                 // The inventory GUID comes from the tool's saved settings rather than the file, so
@@ -80,9 +80,8 @@ namespace JalleNix
             }
 
             // All scene-level migrations (versions 5 to 10) live inside this block, so a journey
-            // already at version 9 skips every scene step, including the version 10 rebuild
-            // further down.
-            if (journeyFile.LoadedVersion < 9)
+            // already at version 10 skips every scene step.
+            if (journeyFile.LoadedVersion < 10)
             {
                 // Build a list of relative file paths for the scene files owned by this journey.
                 // Scene files were owned by the overall device model prior to version 6.
@@ -231,7 +230,7 @@ namespace JalleNix
                                 videoPackagePair);
                         }
 
-                        // Always true inside the version 9 block above, so every migrated scene is
+                        // Always true inside the version 10 block above, so every migrated scene is
                         // marked dirty and rebuilt.
                         if (journeyFile.LoadedVersion < 10)
                         {
