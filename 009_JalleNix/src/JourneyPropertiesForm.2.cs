@@ -180,8 +180,14 @@ namespace JalleNix
 					progress.Step();
 					progress.End();
 				}
-				catch (Exception)
+				catch (Exception exception)
 				{
+					MessageBox.Show(
+						String.Format(
+							"An unexpected exception was thrown" +
+							" while exporting CSV. \"{0}\"",
+							exception.Message),
+						"Unexpected error occurred");
 					// If ProgressTask.Start itself threw, progress is still null here and this
 					// line throws a NullReferenceException out of the handler.
 					progress.End();
