@@ -142,8 +142,8 @@ namespace JalleNix
         {
             get
             {
-                // The arrays handed out are the control's own instances, so changing their
-                // elements changes the control directly.
+                // The arrays handed out are copies, so a value read here keeps these settings
+                // after the control changes, as undo needs.
                 AdvancedImageProperties d;
                 d.UseTextureCoords = UseTextureCoords;
                 d.ImagePathName = ImagePathName;
@@ -153,7 +153,7 @@ namespace JalleNix
                 d.Widths = Widths;
                 d.Heights = Heights;
 
-                return d;
+                return d.Clone();
             }
             set
             {
@@ -319,10 +319,9 @@ namespace JalleNix
             ip.UseTextureCoords = UseTextureCoords;
             ip.ImagePathName = ImagePathName;
             ip.HighlightImagePathName = HighlightImagePathName;
-            ip.TextureCoords = TextureCoords;
-            ip.HighlightTextureCoords = HighlightTextureCoords;
-            // Widths and heights get their own copies, but both texture coordinate arrays are
-            // still shared with the source.
+            ip.TextureCoords = (float[])TextureCoords.Clone();
+            ip.HighlightTextureCoords = (float[])HighlightTextureCoords.Clone();
+            // Widths, heights and both texture coordinate arrays get their own copies.
             ip.Widths = (float[])Widths.Clone();
             ip.Heights = (float[])Heights.Clone();
 
