@@ -33,9 +33,9 @@ namespace JalleNix
         public string EmptyImage
         {
             get { return control.EmptyImagePathName; }
-            // Sets the same property name as FilledImage, so both entries write the same property
-            // of the control.
-            set { LayoutEditorForm.TheLayoutEditorForm.DoCommand(new SetObjectPropertyCommand(control, typeof(LayoutBitmapProgressBar), "ImagePathName", value)); }
+            // Sets the control's empty-image property by name, separate from the one FilledImage
+            // writes.
+            set { LayoutEditorForm.TheLayoutEditorForm.DoCommand(new SetObjectPropertyCommand(control, typeof(LayoutBitmapProgressBar), "EmptyImagePathName", value)); }
         }
 
     }
