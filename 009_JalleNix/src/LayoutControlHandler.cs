@@ -512,6 +512,10 @@ namespace JalleNix
             {
                 return CreateAdvancedImageFromFileData((LayoutAdvancedImageFileData)controlFileData, uid, controlName, mandatory);
             }
+            else if (controlFileData is LayoutLocalisedTextBoxFileData)
+            {
+                return CreateLocalisedTextBoxFromFileData((LayoutLocalisedTextBoxFileData)controlFileData, uid, controlName, mandatory);
+            }
             else if (controlFileData is LayoutTextBoxFileData)
             {
                 return CreateTextBoxFromFileData((LayoutTextBoxFileData)controlFileData, uid, controlName, mandatory);
@@ -551,6 +555,10 @@ namespace JalleNix
             else if (controlFileData is LayoutHudAdvancedImageFileData)
             {
                 return CreateHudAdvancedImageFromFileData((LayoutHudAdvancedImageFileData)controlFileData, uid, controlName, mandatory);
+            }
+            else if (controlFileData is LayoutHudLocalisedTextBoxFileData)
+            {
+                return CreateHudLocalisedTextBoxFromFileData((LayoutHudLocalisedTextBoxFileData)controlFileData, uid, controlName, mandatory);
             }
             else if (controlFileData is LayoutHudTextBoxFileData)
             {
