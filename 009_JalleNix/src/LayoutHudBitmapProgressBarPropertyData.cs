@@ -36,7 +36,7 @@ namespace JalleNix
                 LayoutEditorForm.TheLayoutEditorForm.DoCommand(new SetObjectPropertyCommand(
                     control,
                     typeof(LayoutHudBitmapProgressBar),
-                    "ImagePathName",
+                    "FilledImagePathName",
                     value));
             }
 
@@ -55,7 +55,7 @@ namespace JalleNix
                 LayoutEditorForm.TheLayoutEditorForm.DoCommand(new SetObjectPropertyCommand(
                     control,
                     typeof(LayoutHudBitmapProgressBar),
-                    "ImagePathName",
+                    "EmptyImagePathName",
                     value));
             }
 
