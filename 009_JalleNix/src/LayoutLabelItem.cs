@@ -88,7 +88,7 @@ namespace JalleNix
             {
                 // An empty string clears the image but keeps the current size, and does not raise
                 // OnImageChanged.
-                if (value == "")
+                if (string.IsNullOrEmpty(value))
                 {
                     imagePathName = value;
                     image = null;
