@@ -1107,8 +1107,12 @@ namespace JalleNix
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void BuildLayoutEntityDataFromControl( LayoutControlFileData control, Dictionary<string, Definition2DData> definition2DData, StringBank stringBank, DependencyCollection dependancyCollection, List<LayoutEntityData> layoutEntityData )
 		{
-			// The result is appended even when the other overload returns null.
-			layoutEntityData.Add( BuildLayoutEntityDataFromControl( control, definition2DData, stringBank, dependancyCollection ) );
+			// The result is appended only when the other overload returns an entity.
+			LayoutEntityData entityData = BuildLayoutEntityDataFromControl( control, definition2DData, stringBank, dependancyCollection );
+			if( entityData != null )
+			{
+				layoutEntityData.Add( entityData );
+			}
 		}
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1157,7 +1161,7 @@ namespace JalleNix
 				throw new ApplicationException( "Unrecognised control type" );
 			}
 			// This is reached when a button, image or advanced image has an empty image path. The
-			// list overload above adds that null as it is.
+			// list overload above skips that null.
 			return null;
 		}
 
