@@ -218,10 +218,10 @@ namespace JalleNix
 			if (GetNodeActionType(GetType()) != ActionType.Control)
 				return false;
 
-			// Only the first outgoing wire is followed, because the loop returns on its first
-			// pass.
+			// Every outgoing wire is followed until one of them reaches the target.
 			foreach (LogicWire wire in OutgoingWires)
-				return ((LogicNode)wire.Target).ConnectsToViaControlNodes(outwardNode, nodesParsed);
+				if (((LogicNode)wire.Target).ConnectsToViaControlNodes(outwardNode, nodesParsed))
+					return true;
 			return false;
 		}
 
