@@ -558,7 +558,7 @@ namespace JalleNix
             this.textBoxDescription.Location = new System.Drawing.Point(82, 47);
             this.textBoxDescription.Multiline = true;
             this.textBoxDescription.Name = "textBoxDescription";
-            this.textBoxDescription.ReadOnly = true;
+            this.textBoxDescription.ReadOnly = false;
             this.textBoxDescription.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
             this.textBoxDescription.Size = new System.Drawing.Size(221, 218);
             this.textBoxDescription.TabIndex = 1;
