@@ -611,6 +611,10 @@ namespace JalleNix
 			else if ( numAnswersToAdd > 0 )
 			{
 				questionData[q].RemoveAnswers( numAnswersToAdd );
+				for ( int number = numAnswers; number < answerTextBoxes.Count; number++ )
+				{
+					answerTextBoxes[number].Text = "";
+				}
 			}
 
 			// The correct answer and incorrect answer 1 stay enabled, because the combo box never
