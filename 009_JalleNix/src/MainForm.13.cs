@@ -194,6 +194,7 @@ namespace JalleNix
                 float dz = (float)numericPosZ.Value - entity.Translation.Z;
 
                 entity.Translation = new Position((float)numericPosX.Value, (float)numericPosY.Value, (float)numericPosZ.Value);
+                bool valid = true;
 
                 if (currentSceneFile.CameraData.ContainsKey(entity.Name))
                 {
@@ -203,6 +204,7 @@ namespace JalleNix
 
                     ((Entity)currentCamera.EngineCamera).Translation = newPosition;
                     ((Entity)currentCamera.EngineCamera).Rotation = entity.Rotation;
+                    valid = IsValidCameraPosition((RenderableEntity)entity);
 
                     ((Entity)currentCamera.EngineCamera).Translation = oldPointOfInterest;
                     ((Entity)currentCamera.EngineCamera).Rotation = oldCameraRotation;
@@ -211,11 +213,18 @@ namespace JalleNix
                 entity.Translation = oldPosition;
 
                 // The command receives a relative offset, not the absolute field values.
-                JalleNix.Commands.MoveCommand moveCommand = new JalleNix.Commands.MoveCommand(theWorld.SceneGraph, entity, this, new Direction(dx, dy, dz));
+                if (valid)
+                {
+                    JalleNix.Commands.MoveCommand moveCommand = new JalleNix.Commands.MoveCommand(theWorld.SceneGraph, entity, this, new Direction(dx, dy, dz));
 
-                commandManager.DoCommand(moveCommand);
+                    commandManager.DoCommand(moveCommand);
 
-                MarkSceneDirtyAndUpdateUI(currentSceneFile);
+                    MarkSceneDirtyAndUpdateUI(currentSceneFile);
+                }
+                else
+                {
+                    UpdateSelectedNodeDetails();
+                }
             }
         }
 
