@@ -138,6 +138,7 @@ namespace JalleNix
         {
             bool success = true;
             bool updateJourneyAccepted = true;
+            LearningJourneyFile previousJourneyFile = currentJourneyFile;
 
             try
             {
@@ -176,6 +177,8 @@ namespace JalleNix
                     {
                         // Don't continue - User doesn't want to keep the file
                         success = false;
+                        currentJourneyFile = previousJourneyFile;
+                        return;
                     }
                 }
                 else
@@ -241,9 +244,9 @@ namespace JalleNix
             }
             catch (System.Reflection.TargetInvocationException ex)
             {
-                // Only version and application failures that arrive wrapped in a reflection
-                // invocation exception are handled here. Any other inner exception type falls
-                // through this block with no message, log entry or reset of the loaded journey.
+                // Version and application failures that arrive wrapped in a reflection
+                // invocation exception get specific handling here. Any other inner exception type
+                // is logged and reported with the generic message, and the journey is reset.
                 if (ex.InnerException is UnsupportedVersionException)
                 {
                     UnsupportedVersionException unsupportedVersionException = ex.InnerException as UnsupportedVersionException;
@@ -276,6 +279,19 @@ namespace JalleNix
                 {
                     ApplicationException applicationException = ex.InnerException as ApplicationException;
                     LogFile.Add("Failed to load journey \r\n {0}", applicationException.ToString());
+
+                    String msg =
+                        String.Format(
+                         "Unable to open journey file at {0}.  Is this file missing or corrupt?",
+                         filePath);
+                    MessageBox.Show(msg,
+                     "Error opening journey file", MessageBoxButtons.OK);
+                    success = false;
+                    currentJourneyFile = null;
+                }
+                else
+                {
+                    LogFile.Add("Failed to load journey \r\n {0}", ex.ToString());
 
                     String msg =
                         String.Format(
