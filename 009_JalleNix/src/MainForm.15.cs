@@ -34,6 +34,7 @@ namespace JalleNix
 
 					// The scene is exposed as current while the dialogs run. It is cleared again
 					// after the loop.
+					SceneFile previousSceneFile = currentSceneFile;
 					currentSceneFile = sceneFile;
 					foreach (LogicVariableData logicVariable in invalidVariables)
 					{
@@ -80,6 +81,7 @@ namespace JalleNix
 							{
 								// Cancelling any single rename stops the whole pass, but renames
 								// already accepted stay applied.
+								currentSceneFile = previousSceneFile;
 								return false;
 							}
 						}
