@@ -42,7 +42,7 @@ namespace JalleNix
 			}
 			// Move, rotate and scale all need a selection; the cast below assumes the selected
 			// node is a RenderableEntity.
-			if(selectedEntityNode == null) {
+			if(selectedEntityNode == null || (selectedEntityNode is RenderableEntity) == false) {
 				return;
 			}
 			RenderableEntity entity = (RenderableEntity)selectedEntityNode;
