@@ -340,7 +340,8 @@ namespace JalleNix
             listViewRecentJourneys.EndUpdate();
 
             //Point the FileSystemWatcher at the ExampleJourneys folder. When a change is detected, the recent list is updated.
-            ExampleJourneyWatch.Path = directory;
+            if (Directory.Exists(directory))
+                ExampleJourneyWatch.Path = directory;
         }
         #endregion
 
@@ -402,7 +403,9 @@ namespace JalleNix
                     }
                     catch
                     {
-                        String.Format("Unable to open selected journey file.  Is this file missing or corrupt?");
+                        string message = String.Format("Unable to open selected journey file.  Is this file missing or corrupt?");
+                        LogFile.Add(message);
+                        System.Windows.Forms.MessageBox.Show(message);
                     }
                 }
             }
