@@ -24,7 +24,7 @@ namespace JalleNix
         {
             // Shows the path for the filled state; EmptyImage below shows the empty state.
             get { return control.FilledImagePathName; }
-            set { LayoutEditorForm.TheLayoutEditorForm.DoCommand(new Dratavex.Utils.SetObjectPropertyCommand(control, typeof(LayoutBitmapProgressBar), "ImagePathName", value)); }
+            set { LayoutEditorForm.TheLayoutEditorForm.DoCommand(new Dratavex.Utils.SetObjectPropertyCommand(control, typeof(LayoutBitmapProgressBar), "FilledImagePathName", value)); }
         }
 
         [Category("Appearance")]
@@ -32,7 +32,7 @@ namespace JalleNix
         public string EmptyImage
         {
             get { return control.EmptyImagePathName; }
-            set { LayoutEditorForm.TheLayoutEditorForm.DoCommand(new Dratavex.Utils.SetObjectPropertyCommand(control, typeof(LayoutBitmapProgressBar), "ImagePathName", value)); }
+            set { LayoutEditorForm.TheLayoutEditorForm.DoCommand(new Dratavex.Utils.SetObjectPropertyCommand(control, typeof(LayoutBitmapProgressBar), "EmptyImagePathName", value)); }
         }
     }
 }
