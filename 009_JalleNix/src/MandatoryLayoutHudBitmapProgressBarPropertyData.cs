@@ -32,7 +32,7 @@ namespace JalleNix
             {
                 // The string given here names the LayoutHudBitmapProgressBar property that this
                 // command writes.
-                SetObjectPropertyCommand command = new SetObjectPropertyCommand(control, typeof(LayoutHudBitmapProgressBar), "ImagePathName", value);
+                SetObjectPropertyCommand command = new SetObjectPropertyCommand(control, typeof(LayoutHudBitmapProgressBar), "FilledImagePathName", value);
                 LayoutEditorForm.TheLayoutEditorForm.DoCommand(command);
             }
         }
@@ -49,7 +49,7 @@ namespace JalleNix
             {
                 // The property name must match a member of LayoutHudBitmapProgressBar, because the
                 // command finds it by name.
-                SetObjectPropertyCommand command = new SetObjectPropertyCommand(control, typeof(LayoutHudBitmapProgressBar), "ImagePathName", value);
+                SetObjectPropertyCommand command = new SetObjectPropertyCommand(control, typeof(LayoutHudBitmapProgressBar), "EmptyImagePathName", value);
                 LayoutEditorForm.TheLayoutEditorForm.DoCommand(command);
             }
         }
