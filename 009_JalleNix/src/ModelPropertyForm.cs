@@ -516,7 +516,10 @@ namespace JalleNix
 
           try
           {
-            pictureBoxThumbnail.Image = System.Drawing.Image.FromStream(memoryStream);
+            using (System.Drawing.Image image = System.Drawing.Image.FromStream(memoryStream))
+            {
+              pictureBoxThumbnail.Image = new System.Drawing.Bitmap(image);
+            }
           }
           finally
           {
@@ -551,7 +554,10 @@ namespace JalleNix
 
           try
           {
-            pictureBoxThumbnail.Image = System.Drawing.Image.FromStream(memoryStream);
+            using (System.Drawing.Image image = System.Drawing.Image.FromStream(memoryStream))
+            {
+              pictureBoxThumbnail.Image = new System.Drawing.Bitmap(image);
+            }
           }
           finally
           {
