@@ -508,8 +508,9 @@ namespace JalleNix
                     CharacterFileItem charFileItem = (CharacterFileItem)this.listBoxCharacters.SelectedItem;
 
                     using (MemoryStream stream = new MemoryStream(charFileItem.File.ThumbnailData))
+                    using (Image image = Image.FromStream(stream))
                     {
-                        this.pictureBoxThumbnail.Image = Image.FromStream(stream);
+                        this.pictureBoxThumbnail.Image = new Bitmap(image);
                     }
                     this.textBoxDescription.Text = charFileItem.File.Description;
                 }
