@@ -454,7 +454,7 @@ namespace JalleNix
                 {
                     foreach (TreeNode parentNode in treeViewNodeTypes.Nodes)
                     {
-                        foreach (TreeNode childNode in parentNode.Nodes)
+                        foreach (TreeNode childNode in new System.Collections.ArrayList(parentNode.Nodes))
                         {
                             foreach (string name in names)
                             {
