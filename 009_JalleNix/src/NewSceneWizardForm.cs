@@ -600,7 +600,8 @@ namespace JalleNix
                 {
                     EnvironmentFileItem temp = (EnvironmentFileItem)listBoxEnvironments.SelectedItem;
 
-                    using (MemoryStream memStream = new MemoryStream(temp.File.ThumbnailData))
+                    // The stream stays open for as long as the image uses it.
+                    MemoryStream memStream = new MemoryStream(temp.File.ThumbnailData);
                     {
                         pictureBoxThumbnail.Image = System.Drawing.Image.FromStream(memStream);
                     }
@@ -640,7 +641,8 @@ namespace JalleNix
                 {
                     CharacterFileItem temp = (CharacterFileItem)listBoxCharacters.SelectedItem;
 
-                    using (MemoryStream memStream = new MemoryStream(temp.File.ThumbnailData))
+                    // The stream stays open for as long as the image uses it.
+                    MemoryStream memStream = new MemoryStream(temp.File.ThumbnailData);
                     {
                         pictureBoxCharacterThumbnail.Image = System.Drawing.Image.FromStream(memStream);
                     }
