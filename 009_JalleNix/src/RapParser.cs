@@ -20,7 +20,7 @@ namespace JalleNix
 
             // The stream is opened here and closed inside IsRapFile(Stream). If the signature read
             // throws, for example on a file shorter than ten bytes, the stream is left open.
-            return IsRapFile(File.Open(filename, FileMode.Open));
+            return IsRapFile(File.Open(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -153,9 +153,9 @@ namespace JalleNix
             // 1 and a zero-length read.
             reader.BaseStream.Position -= strlength;
 
-            // This assumes the reader's encoding maps one byte to one char. With a multi-byte
-            // encoding, the char count and the rewound byte span would not match.
-            string ret = new string(reader.ReadChars(strlength - 1));
+            // This decodes exactly the rewound byte span as UTF-8, so multi-byte characters do
+            // not move the stream past the terminator.
+            string ret = System.Text.Encoding.UTF8.GetString(reader.ReadBytes(strlength - 1));
 
             // This consumes the zero terminator and leaves the stream on the first byte after the
             // string.
