@@ -831,8 +831,8 @@ namespace JalleNix
                         else
                         {
                             // DefaultHUD is a system resource and is not looked up among user
-                            // HUDs.
-                            if (hudProperty.HudName == "DefaultHUD")
+                            // HUDs. A null name means the theme HUD, which is scanned above.
+                            if (hudProperty.HudName == "DefaultHUD" || hudProperty.HudName == null)
                             {
                             }
                             else
