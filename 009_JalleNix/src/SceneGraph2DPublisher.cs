@@ -160,8 +160,11 @@ namespace JalleNix
             string outputDefinitionsFilename = Path.Combine(Application.StartupPath, "SceneGraphs", learningJourneyName, sceneFile.Name + "Authored2DDefinitions.txt");
             string outputSceneGraphFilename = Path.Combine(Application.StartupPath, "SceneGraphs", learningJourneyName, sceneFile.Name + "AuthoredSceneGraph2D.txt");
             // Definitions are recreated on each publish, while the scene graph data is appended to
-            // whatever file already exists at that path.
+            // the file the HUD step has just recreated. An edit publish has no HUD step, so its old
+            // file is removed first.
             Write2DDefinitionsData(definition2DData, outputDefinitionsFilename);
+            if (learningJourneyName == MainForm.TempLearningJourneyName)
+                File.Delete(outputSceneGraphFilename);
             Write2DSceneGraphData(sceneGraph2DEntityData, outputSceneGraphFilename);
             dependancyCollection.AddDependantFile(outputDefinitionsFilename);
             dependancyCollection.AddDependantFile(outputSceneGraphFilename);
@@ -182,8 +185,8 @@ namespace JalleNix
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void Write2DSceneGraphData(Dictionary<string, SceneGraph2DData> sceneGraph2DEntityData, string targetPathName)
         {
-            // AppendText adds to an existing file rather than replacing it, so publishing the same
-            // scene again adds to it.
+            // AppendText adds to an existing file rather than replacing it, so the HUD scene graph
+            // written before it is kept.
             HierarchicalTextWriter writer = new HierarchicalTextWriter(WinLatinFile.AppendText(targetPathName));
 
             // With no scene graph entries a blank line is still written, so the file exists for
