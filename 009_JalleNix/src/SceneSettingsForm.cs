@@ -375,7 +375,10 @@ namespace JalleNix
                 MemoryStream memStream = new MemoryStream(fileItem.File.ThumbnailData); 
                 try
                 {
-                    pictureBoxThumbnail.Image = Image.FromStream(memStream);
+                    using (Image streamImage = Image.FromStream(memStream))
+                    {
+                        pictureBoxThumbnail.Image = new Bitmap(streamImage);
+                    }
                 }
                 finally
                 {
@@ -409,7 +412,10 @@ namespace JalleNix
                 MemoryStream memStream = new MemoryStream(fileItem.File.ThumbnailData);
                 try
                 {
-                    pictureBoxEnvThumbnail.Image = Image.FromStream(memStream);
+                    using (Image streamImage = Image.FromStream(memStream))
+                    {
+                        pictureBoxEnvThumbnail.Image = new Bitmap(streamImage);
+                    }
                 }
                 finally
                 {
