@@ -86,7 +86,7 @@ namespace JalleNix
                 }
                 else
                 {
-                    sic.Add(new ScriptCommand(string.Format("AppendString(JavaScriptCommandSetData, \"{0}\" )", stringProperty.Text)));   
+                    sic.Add(new ScriptCommand(string.Format("AppendString(JavaScriptCommandSetData, \"{0}\" )", stringProperty.Text.Replace("\\", "\\\\\\\\").Replace("\"", "\\\\\\\""))));   
                 }
 
                 // This closes the quoted value and the call, giving the form doLMSSetValue("path",
