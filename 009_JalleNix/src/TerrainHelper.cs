@@ -379,11 +379,11 @@ namespace JalleNix
                         // longer, which is why 2 is added to the offset.
                         int index = fileText.IndexOf("Stage0");
                         int offset = "texture=\"".Length;
-                        int temp = fileText.IndexOf("texture=\"", index);
+                        int temp = index < 0 ? -1 : fileText.IndexOf("texture=\"", index);
                         if (temp < 0)
                         {
                             offset += 2;
-                            index = fileText.IndexOf("texture = \"", index);
+                            index = index < 0 ? -1 : fileText.IndexOf("texture = \"", index);
                         }
                         else
                         {
@@ -406,11 +406,11 @@ namespace JalleNix
                         // independent of the Stage0 result.
                         index = fileText.IndexOf("Stage1");
                         offset = "texture=\"".Length;
-                        temp = fileText.IndexOf("texture=\"", index);
+                        temp = index < 0 ? -1 : fileText.IndexOf("texture=\"", index);
                         if (temp < 0)
                         {
                             offset += 2;
-                            index = fileText.IndexOf("texture = \"", index);
+                            index = index < 0 ? -1 : fileText.IndexOf("texture = \"", index);
                         }
                         else
                         {
@@ -584,8 +584,8 @@ namespace JalleNix
                         return false;
                     }
                     // For the text worldName = "a\b.wrp"; the taken value runs from just after the
-                    // marker up to the ";", quotes included.
-                    worldName = configFileData.Substring(startIndex + "worldName = ".Length, endIndex - (startIndex + "worldName = ".Length));
+                    // marker up to the ";", with the surrounding quotes removed.
+                    worldName = configFileData.Substring(startIndex + "worldName = ".Length, endIndex - (startIndex + "worldName = ".Length)).Trim().Trim('"');
                     //Get models
                     startIndex = configFileData.IndexOf("model = ");
                     while (startIndex >= 0)
@@ -607,6 +607,14 @@ namespace JalleNix
                         // A surface entry ends at "*;", and the "*" is excluded from the stored
                         // value.
                         endIndex = configFileData.IndexOf("*;", startIndex);
+                        if (endIndex < 0)
+                        {
+                            if (reportErrors)
+                            {
+                                MainForm.ErrorReport.AddError("Config file has an invalid surface entry", "The specified config file contains a files entry without a terminator");
+                            }
+                            return false;
+                        }
                         string textureFile = configFileData.Substring(startIndex + "files = ".Length, endIndex - (startIndex + "files = ".Length));
                         if (!SurfaceFiles.Contains(textureFile))
                         {
