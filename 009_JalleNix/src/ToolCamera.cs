@@ -203,9 +203,9 @@ namespace JalleNix
 				Direction amountToStrafe = offset * amount;
 			
 				engineCamera.Translation += amountToStrafe;
-				// The point of interest is offset along the strafe axis, not the forward axis, so
-				// after a strafe it no longer lies straight ahead.
-				pointOfInterest = engineCamera.Translation + ( offset * distance );
+				// The point of interest is placed along the forward axis, so after a strafe it
+				// still lies straight ahead.
+				pointOfInterest = engineCamera.Translation + ( new UnitDirection( tmpOrientation.Row3 ) * distance );
 			}
 		}
 		
@@ -223,9 +223,9 @@ namespace JalleNix
 				Direction rotatedAmount = forwardDir * amount;
 			
 				engineCamera.Translation += rotatedAmount;
-				// As in Strafe, the point of interest is offset along the up axis here rather than
-				// the forward axis.
-				pointOfInterest = engineCamera.Translation + ( forwardDir * distance );
+				// As in Strafe, the point of interest is placed along the forward axis rather than
+				// the up axis.
+				pointOfInterest = engineCamera.Translation + ( new UnitDirection( tmpOrientation.Row3 ) * distance );
 			}
 		}
 
