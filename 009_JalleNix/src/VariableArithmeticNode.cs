@@ -202,13 +202,15 @@ namespace JalleNix
                     {
                         operatorHeader = (SelectionProperty)GetProperty("Operator");
 
-                        // In this branch the existing operator is only removed. A new one is built
-                        // below, so its selection returns to index 0 ("Add").
+                        // The existing operator is taken out here so that it can be registered
+                        // again in the right position, keeping its current selection.
                         UnregisterProperty(operatorHeader);
                     }
-
-                    selections.Add("Divide");
-                    operatorHeader = new SelectionProperty("Operator", selections, 0);
+                    else
+                    {
+                        selections.Add("Divide");
+                        operatorHeader = new SelectionProperty("Operator", selections, 0);
+                    }
 
                     // Ensure the Operand 2 property is a FloatOrVariableProperty
                     NodeProperty oldOperand2Header;
