@@ -585,6 +585,11 @@ namespace JalleNix
                             // The current scene will have been modified so mark it as such
 
                             MainForm.TheMainForm.MarkSceneDirtyAndUpdateUI(sceneFile);
+
+                            if (variable.Context == LogicVariableData.ContextType.Journey)
+                            {
+                                MainForm.TheMainForm.SetJourneyDirtyStatus(true);
+                            }
                         }
 
                         // Finally update the list view so it displays the new variable name
