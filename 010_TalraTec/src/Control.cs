@@ -356,7 +356,10 @@ namespace TalraTec
             if (selected_nodes_.Count != 0)
             {
                 canvas_.RemoveNodes(selected_nodes_);
-                canvas_.RemoveComments(selected_comments_);
+            }
+            if (selected_comments_.Count != 0)
+            {
+                canvas_.RemoveComments(new List<Comment>(selected_comments_));
             }
         }
 
@@ -729,6 +732,7 @@ namespace TalraTec
             // The selection is cleared while canvas_ still refers to the old canvas, because the
             // selected nodes belong to it.
             ClearSelection();
+            ClearSelectedComments();
             canvas_ = canvas;
 
             // The old canvas is unsubscribed last, after the switch, so it stops driving repaints
@@ -804,6 +808,11 @@ namespace TalraTec
         private void OnCommentRemoved(Comment comment)
         {
             Invalidate();
+            if (selected_comments_.RemoveAll(c => c == comment) > 0)
+            {
+                comment.Selected = false;
+                OnSelectedCommentsChanged();
+            }
         }
 
         private void OnCentreChanged(CanvasPoint centre)
