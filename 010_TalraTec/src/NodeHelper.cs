@@ -37,18 +37,26 @@ namespace TalraTec
 
         /// <summary>
         /// Depth-first search that follows outgoing wires from start and counts start itself as
-        /// reachable. It keeps no visited set, so a cycle that does not contain node recurses
-        /// without end, and shared paths are searched again.
+        /// reachable. It keeps a visited set, so each node is searched at most once.
         /// </summary>
         public static bool IsReachable(Node node, Node start)
+        {
+            return IsReachable(node, start, new HashSet<Node>());
+        }
+
+        private static bool IsReachable(Node node, Node start, HashSet<Node> visited)
         {
             if (node == start)
             {
                 return true;
             }
+            if (!visited.Add(start))
+            {
+                return false;
+            }
             foreach (Wire wire in start.OutgoingWires)
             {
-                if (IsReachable(node, wire.Target))
+                if (IsReachable(node, wire.Target, visited))
                 {
                     return true;
                 }
