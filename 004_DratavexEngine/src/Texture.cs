@@ -13,6 +13,8 @@ namespace Dratavex.Engine
         {
         }
 
+        private bool disposed_;
+
         private void CleanupTexture()
         {            
             unsafe
@@ -51,8 +53,9 @@ namespace Dratavex.Engine
         {
             // Release happens only through Dispose(true); a texture that is never disposed is not
             // released here.
-            if (disposing)
+            if (disposing && !disposed_)
             {
+                disposed_ = true;
                 CleanupTexture();
             }
         }
