@@ -19,6 +19,8 @@ namespace Dratavex.Engine
         {
         }
 
+        private bool disposed_;
+
         private void Cleanup()
         {
             unsafe
@@ -36,8 +38,9 @@ namespace Dratavex.Engine
         {
             // Release happens only through Dispose(true); an animation that is never disposed is
             // not released here.
-            if (disposing)
+            if (disposing && !disposed_)
             {
+                disposed_ = true;
                 Cleanup();
             }
         }
