@@ -90,7 +90,7 @@ namespace Dratavex.Text
 			int nFilledChars = 0;
 			int end = byteStartIndex + byteCount;
 
-			for (int byteIndex = byteStartIndex; byteIndex < end; byteIndex += 2)
+			for (int byteIndex = byteStartIndex; byteIndex + 1 < end; byteIndex += 2)
 			{
 				ushort high = bytes[byteIndex + 1];
 				ushort low = bytes[byteIndex];
