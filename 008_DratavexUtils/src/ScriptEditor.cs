@@ -384,6 +384,7 @@ namespace Dratavex.Utils
                 SelectionLength = numSelLength;
                 allowPaint = true;
                 textBoxScript.Visible = allowPaint;
+                textBoxScript.Focus();
                 updateLineHighlights = true;
 
                 UpdateCurrentLineHighlights();
