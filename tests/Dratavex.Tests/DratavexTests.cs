@@ -92,6 +92,28 @@ namespace Dratavex.Tests
         }
 
         [Fact]
+        public void ParticleAnimationSavesAndLoadsBackUnderACommaDecimalCulture()
+        {
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                string dir = TestPaths.NewTempDirectory();
+                string source = Path.Combine(dir, "a.txt"), saved = Path.Combine(dir, "b.txt");
+                File.WriteAllLines(source, new[] { "ParticleAnimation \"a\"", "{", "Timeline \"x\"", "{", "Scale 1.5 2.5", "}", "}" });
+                Particles.IO.SaveBuilder(Particles.IO.LoadBuilder(source).Single(), saved);
+
+                var scale = (Event_Scale)Particles.IO.LoadBuilder(saved).Single().Timelines.Single().Events.Single();
+                Assert.Equal(1.5f, scale.Scale.Low);
+                Assert.Equal(2.5f, scale.Scale.High);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void MathsOperationsTheCallersUse()
         {
             Assert.Equal(32f, Vector3.Dot(new Vector3(1, 2, 3), new Vector3(4, 5, 6)));
