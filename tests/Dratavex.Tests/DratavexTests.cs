@@ -114,6 +114,14 @@ namespace Dratavex.Tests
         }
 
         [Fact]
+        public void ReplacingATagWithItsOwnNameFinishes()
+        {
+            var replace = System.Threading.Tasks.Task.Run(() => StringHelper.ReplaceAllInstancesOfToken("Score: {score}", "score", "score", '{', '}'));
+            Assert.True(replace.Wait(5000));
+            Assert.Equal("Score: {score}", replace.Result);
+        }
+
+        [Fact]
         public void MathsOperationsTheCallersUse()
         {
             Assert.Equal(32f, Vector3.Dot(new Vector3(1, 2, 3), new Vector3(4, 5, 6)));
