@@ -80,6 +80,24 @@ namespace Dratavex.Tests
         }
 
         [Fact]
+        public void EmbeddedResourceAddedToThePairIsThereAfterReload()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            string sys = Path.Combine(dir, "System.resindex"), user = Path.Combine(dir, "User.resindex"), a = Path.Combine(dir, "a.txt");
+            File.WriteAllText(a, "embedded");
+            ResourcePackagePair pair = new ResourcePackagePair(sys, user);
+            EmbeddedResource embedded = new EmbeddedResource(pair.AddResource(a), pair);
+            Guid guid = Guid.NewGuid();
+            pair.AddEmbeddedResourceIfNewer(guid, embedded);
+
+            ResourcePackagePair loaded = new ResourcePackagePair(sys, user);
+            Assert.True(loaded.UserResourceExists(guid));
+            string extracted = Path.Combine(dir, "out", "a.txt");
+            loaded.ExtractResource(guid, extracted, true);
+            Assert.Equal("embedded", File.ReadAllText(extracted));
+        }
+
+        [Fact]
         public void PairLooksInSystemIndexBeforeUserIndex()
         {
             string dir = TestPaths.NewTempDirectory();
