@@ -112,6 +112,16 @@ namespace Dratavex.Tests
         }
 
         [Fact]
+        public void WrittenScriptWithAccentedTextReadsBack()
+        {
+            string path = Path.Combine(TestPaths.NewTempDirectory(), "m.mtrl");
+            var script = new ScriptBuilder();
+            script.Add("Material \"Café\"");
+            ScriptParser.WriteScript(path, script.Root);
+            Assert.Equal("Café", ScriptParser.ParseScript(path)[1].Value);
+        }
+
+        [Fact]
         public void ScriptEditorColoursHighlightMatches()
         {
             using (var editor = new ScriptEditor())
