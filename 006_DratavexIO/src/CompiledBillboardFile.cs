@@ -362,10 +362,8 @@ namespace Dratavex.IO
 				if (this.ThumbnailData == null) { return null; }
 				else
 				{
-					using (MemoryStream memStream = new MemoryStream(this.ThumbnailData))
-					{
-						return Image.FromStream(memStream);
-					}
+					// The stream stays open for the image's lifetime, as Image.FromStream requires.
+					return Image.FromStream(new MemoryStream(this.ThumbnailData));
 				}
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
