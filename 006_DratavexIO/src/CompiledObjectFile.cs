@@ -414,10 +414,8 @@ namespace Dratavex.IO
 		{
 			get
 			{
-				using (MemoryStream memoryStream = new MemoryStream(this.thumbnailData))
-				{
-					return Image.FromStream(memoryStream);
-				}
+				// The stream stays open for the image's lifetime, as Image.FromStream requires.
+				return Image.FromStream(new MemoryStream(this.thumbnailData));
 			}
 		}
 
