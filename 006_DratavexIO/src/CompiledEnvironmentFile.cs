@@ -271,13 +271,8 @@ namespace Dratavex.IO
 		{
 			get
 			{
-				System.Drawing.Image retVal;
-				using ( System.IO.MemoryStream memImage = new System.IO.MemoryStream( thumbnailData ) )
-				{
-					retVal = System.Drawing.Image.FromStream( memImage );
-				}
-
-				return retVal;
+				//The stream stays open for the image's lifetime, as Image.FromStream requires.
+				return System.Drawing.Image.FromStream( new System.IO.MemoryStream( thumbnailData ) );
 			}
 		}
 
