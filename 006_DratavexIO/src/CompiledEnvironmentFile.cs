@@ -198,6 +198,16 @@ namespace Dratavex.IO
 			try {
 				BinaryFormatter formatter	= new BinaryFormatter();
 
+				//A header-only load still has to write the compressed data, so read it in first.
+				if ( compressedFileDataMap == null ) {
+					using ( Stream inFile = File.OpenRead( this.loadedPathName ) ) {
+						for ( int i = 0; i < 9; i++ ) {
+							formatter.Deserialize( inFile );
+						}
+						compressedFileDataMap = (Dictionary<Guid, CompressedFile>)formatter.Deserialize( inFile );
+					}
+				}
+
 				using ( Stream outFile = File.Create( targetPathName ) ) {
 					//Save off all the info
 					formatter.Serialize( outFile, currentVersion );
