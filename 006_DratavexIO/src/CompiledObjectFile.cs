@@ -324,6 +324,18 @@ namespace Dratavex.IO
 			try
 			{
 				BinaryFormatter binaryFormatter = new BinaryFormatter();
+				// A header-only load still has to write the compressed data, so read it in first
+				if (this.compressedFileDataMap == null)
+				{
+					using (Stream istream = File.OpenRead(this.loadedPathName))
+					{
+						for (int i = 0; i < 14; i++)
+						{
+							binaryFormatter.Deserialize(istream);
+						}
+						this.compressedFileDataMap = (Dictionary<Guid, CompressedFile>)binaryFormatter.Deserialize(istream);
+					}
+				}
 				using (Stream fileStream = File.Create(targetPathName))
 				{
 					binaryFormatter.Serialize(fileStream, CompiledObjectFile.currentVersion); // 0
