@@ -89,10 +89,10 @@ namespace Dratavex.IO
             ObjectFile objectFile;
 
             // First check the file is valid
+            using (Stream stream = File.OpenRead(pathName))
             {
                 BinaryFormatter binaryFormatter = new BinaryFormatter();
                 objectFile = new ObjectFile(pathName);
-                Stream stream = File.OpenRead(pathName);
                 String fileID = (String)binaryFormatter.Deserialize(stream);
                 if (fileID != FileID)
                 {
