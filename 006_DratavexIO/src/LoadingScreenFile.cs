@@ -24,15 +24,16 @@ namespace Dratavex.IO
         {
             BinaryFormatter formatter = new BinaryFormatter();
             LoadingScreenFile loadingScreenFile = new LoadingScreenFile();
-            Stream stream = File.OpenRead(pathName);
-            string identifier = (string)formatter.Deserialize(stream);
-            if (identifier != LoadingScreenFile.FileID)
+            using (Stream stream = File.OpenRead(pathName))
             {
-                throw (new System.ApplicationException("Invalid file ID"));
+                string identifier = (string)formatter.Deserialize(stream);
+                if (identifier != LoadingScreenFile.FileID)
+                {
+                    throw (new System.ApplicationException("Invalid file ID"));
+                }
+                loadingScreenFile.Name = (string)formatter.Deserialize(stream);
+                loadingScreenFile.data = (LoadingScreenFileData) formatter.Deserialize(stream);
             }
-            loadingScreenFile.Name = (string)formatter.Deserialize(stream);
-            loadingScreenFile.data = (LoadingScreenFileData) formatter.Deserialize(stream);
-            stream.Close();
 
             return (loadingScreenFile);
         }
