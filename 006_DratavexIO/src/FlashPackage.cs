@@ -210,14 +210,10 @@ namespace Dratavex.IO
 		{
 			BinaryFormatter formatter = new BinaryFormatter();
 			formatter.Binder = new FlashPackageBinder();
-			// If Deserialize throws, Close is skipped and the stream stays open until it is
-			// finalized.
-			Stream inStream = File.OpenRead(pathName);
-
-			FlashPackage flashPackage = (FlashPackage)formatter.Deserialize(inStream);
-			inStream.Close();
-
-			return flashPackage;
+			using (Stream inStream = File.OpenRead(pathName))
+			{
+				return (FlashPackage)formatter.Deserialize(inStream);
+			}
 		}
 
 		private FlashFileHeader swiffFileHeader;
