@@ -516,10 +516,12 @@ namespace Dratavex.IO
 		/// <returns>The learning journey file.</returns>
 		public static LearningJourneyFile Load(string pathName, ResourcePackagePair collectionLayoutPackagePair, ResourcePackagePair communicationLayoutPackagePair, ResourcePackagePair conversationLayoutPackagePair, ResourcePackagePair hudPackagePair, ResourcePackagePair loadingScreenPackagePair, ResourcePackagePair inventoryPackagePair)
 		{
-			Stream s = File.OpenRead(pathName);
-			BinaryFormatter f = new BinaryFormatter();
-			LearningJourneyFile file = (LearningJourneyFile)f.Deserialize(s);
-			s.Close();
+			LearningJourneyFile file;
+			using (Stream s = File.OpenRead(pathName))
+			{
+				BinaryFormatter f = new BinaryFormatter();
+				file = (LearningJourneyFile)f.Deserialize(s);
+			}
 
 			// Update file if necessary.
 			if (file.loadedVersion < currentVersion)
