@@ -89,6 +89,19 @@ namespace Dratavex.Tests
         }
 
         [Fact]
+        public void SwappingALocaleOntoOneThatHasTextKeepsTheSwappedText()
+        {
+            Guid imported = Guid.NewGuid(), current = Guid.NewGuid();
+            LocalisedStringTable table = new LocalisedStringTable();
+            Guid text = table.AddLocaleString(imported, "Bonjour");
+            table.SetLocaleString(text, current, "Hello");
+
+            table.SwapLocales(imported, current);
+
+            Assert.Equal("Bonjour", table.GetLocaleString(text, current));
+        }
+
+        [Fact]
         public void EnvironmentCompilerPacksModelMaterialAndTexturesAndRefusesMissingTextures()
         {
             string dir = TestPaths.NewTempDirectory();
