@@ -146,6 +146,15 @@ namespace Dratavex.Tests
         }
 
         [Fact]
+        public void HudSavedIntoAMissingFolderFailsInsteadOfHanging()
+        {
+            string path = Path.Combine(Path.Combine(TestPaths.NewTempDirectory(), "missing"), "a.hud");
+            System.Threading.Tasks.Task save = System.Threading.Tasks.Task.Run(() => new HUDFile().Save(path));
+
+            Assert.Throws<AggregateException>(() => save.Wait(10000));
+        }
+
+        [Fact]
         public void PngToPvrJobFailsWhenItsConvertersCannotRunOrFail()
         {
             string dir = TestPaths.NewTempDirectory();
