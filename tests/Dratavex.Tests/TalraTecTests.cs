@@ -130,6 +130,26 @@ namespace Dratavex.Tests
         }
 
         [Fact]
+        public void SelectedCommentDroppedOnTheBinIsDeleted()
+        {
+            InForm((canvas, editor) =>
+            {
+                var comment = new BoxComment();
+                comment.SetBounds(new CanvasPoint(200, 150), 100, 40);
+                canvas.AddComment(comment);
+                editor.BinActive = true;
+                editor.BinPoint = new Point(360, 260);
+                editor.BinRadius = 20;
+                editor.Refresh();
+
+                // The press on its border selects the comment; the release is on the bin.
+                editor.Drag(248, 168, 360, 260);
+                Assert.Equal(0, canvas.CommentCount);
+                Assert.Empty(editor.SelectedComments);
+            });
+        }
+
+        [Fact]
         public void WireTypeFollowsSetEndsAndRemoveDetachesOnlyThose()
         {
             var canvas = new Canvas();
