@@ -667,8 +667,7 @@ namespace JalleNix
 
             this.tabPagePages.Invalidate();
 
-            // Each call adds another Tick handler to the same timer, so after several selections
-            // one tick runs UpdateCurrentPreview once per subscription before Stop takes effect.
+            timer.Tick -= new EventHandler(TimerEventProcessor);
             timer.Tick += new EventHandler(TimerEventProcessor);
             // A one-millisecond interval lets pending paint messages run first, so the captured
             // screen shows the newly selected page.
@@ -760,6 +759,7 @@ namespace JalleNix
                 pictureBoxThumbnail.Image = speaker2Thumbnail;
             }
 
+            timer.Tick -= new EventHandler(TimerEventProcessor);
             timer.Tick += new EventHandler(TimerEventProcessor);
             timer.Interval = 1;
             timer.Start();
@@ -905,6 +905,7 @@ namespace JalleNix
         {
             this.AddPage();
 
+            timer.Tick -= new EventHandler(TimerEventProcessor);
             timer.Tick += new EventHandler(TimerEventProcessor);
             timer.Interval = 1;
             timer.Start();
