@@ -951,6 +951,10 @@ namespace JalleNix
             {
                 this.SelectPage(currentPage - 1);
             }
+            else
+            {
+                this.SelectPage(currentPage);
+            }
 
             this.tabPagePages.Invalidate();
         }
