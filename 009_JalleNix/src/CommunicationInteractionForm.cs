@@ -333,8 +333,12 @@ namespace JalleNix
 			screenCaptureLocation.Offset( new Point( -(int)previewRegionBorderSizeX, -(int)previewRegionBorderSizeY));
 
 			textureGraphics.CopyFromScreen( screenCaptureLocation, new Point( 0, 0 ), new Size( textureSizeX, textureSizeY));
+			textureGraphics.Dispose();
 			
+			Image oldImage = pages[pageIndex].PictureBox.Image;
 			pages[pageIndex].PictureBox.Image = pagePreview;
+			if( oldImage != null )
+				oldImage.Dispose();
 			// The page text is stored here as well, so a page's text only changes through a
 			// preview update.
 			pages[pageIndex].Text = textBoxText.Text;
