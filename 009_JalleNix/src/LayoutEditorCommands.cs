@@ -79,14 +79,19 @@ namespace JalleNix
 		}
 
 		/// <summary>
-		/// Swaps the control with its predecessor; index 0 or a control not in the list gives index
-		/// -1 or -2 and throws.
+		/// Swaps the control with its predecessor; a control already first or not in the list is
+		/// not moved.
 		/// </summary>
 		protected override void DoImpl()
 		{
 			//Update the original index. We need to do this in-case another command has 
 			//affected the original value.
 			originalIndex = controls.IndexOf( control );
+			if ( originalIndex < 1 )
+			{
+				originalIndex = -1;
+				return;
+			}
 			LayoutControl temp = controls[ originalIndex - 1 ];
 			controls[ originalIndex - 1 ] = control;
 			controls[ originalIndex ] = temp;
@@ -96,6 +101,8 @@ namespace JalleNix
 		{
 			// Assumes the list is unchanged since DoImpl, with the control still at originalIndex
 			// - 1.
+			if ( originalIndex < 0 )
+				return;
 			LayoutControl temp = controls[ originalIndex ];
 			controls[ originalIndex - 1 ] = temp;
 			controls[ originalIndex ] = control;
