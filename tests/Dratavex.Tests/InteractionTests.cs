@@ -450,5 +450,41 @@ namespace Dratavex.Tests
                 ResetMainForm();
             }
         }
+
+        // Communication form: with the second of three pages picked, the third is deleted from its
+        // right-click menu; the second is now the last, so Move Down is off and does nothing.
+        [Fact]
+        public void CommunicationPageDeletedBelowThePickedOneTurnsMoveDownOff()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            LearningJourneyFile journey = NewJourney(dir);
+            SceneFile scene = NewScene(journey, dir, "Scene1");
+
+            using (CommunicationInteractionForm form = new CommunicationInteractionForm(journey, scene, new InteractionManager(), "Communication1"))
+            {
+                form.Show();
+                Field<Button>(form, "buttonAdd").PerformClick();
+                Field<Button>(form, "buttonAdd").PerformClick();
+                IList pages = Field<IList>(form, "pages");
+                Func<int, PictureBox> page = i => (PictureBox)pages[i].GetType().GetProperty("PictureBox").GetValue(pages[i]);
+                typeof(Control).GetMethod("OnClick", Any).Invoke(page(1), new object[] { EventArgs.Empty });
+                typeof(Control).GetMethod("OnMouseEnter", Any).Invoke(page(2), new object[] { EventArgs.Empty });
+                ContextMenuStrip menu = Field<ContextMenuStrip>(form, "contextMenuStripInteractionPages");
+                menu.Show(page(2), new System.Drawing.Point(5, 5));
+                Field<ToolStripMenuItem>(form, "deletePageToolStripMenuItem").PerformClick();
+                menu.Close();
+
+                Assert.Equal(2, pages.Count);
+                Button moveDown = Field<Button>(form, "buttonMovePageDown");
+                Assert.False(moveDown.Enabled);
+                moveDown.PerformClick();
+                Assert.Equal(2, pages.Count);
+
+                // The preview capture the page changes started runs before the form goes.
+                Timer capture = Field<Timer>(form, "timer");
+                while (capture.Enabled)
+                    Application.DoEvents();
+            }
+        }
     }
 }
