@@ -459,5 +459,59 @@ namespace Dratavex.Tests
                 typeof(MainForm).GetField("errorReport", Any).SetValue(null, MainReport);
             }
         }
+
+        // Job 1 with a variable shown in a text: two set nodes fill the text variable "Score" from
+        // "Name", then the greeting shows "Score"; the scene publishes without an error.
+        [Fact]
+        public void TextVariableSetTwiceFromAnotherIsPublished()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            LearningJourneyFile journey = new LearningJourneyFile(Path.Combine(dir, "PubTrip.journey"), Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty);
+            Dratavex.Utils.LogFile.CreateLog(Path.Combine(dir, "ToolLog.txt"));
+            try
+            {
+                Recorder report = Install(dir);
+                InteractionManager interactions = new InteractionManager();
+                SceneFile scene = NewScene(dir, journey, interactions);
+                scene.LocalisedStringTable.SetLocaleString(((CommunicationInteractionData)scene.InteractionData["Greeting"]).Pages[0].TextGuid, journey.CurrentLocaleGuid, "Welcome {ScoreLogicVariableValue}");
+                foreach (string name in new[] { "Score", "Name" })
+                    scene.LogicVariables.Add(new LogicVariableData(LogicVariableData.ContextType.Scene, name, LogicVariableData.VariableType.Text));
+                typeof(MainForm).GetField("currentSceneFile", Any).SetValue(null, scene);
+
+                LogicDatabase logic = new LogicDatabase(interactions, MainForm.TheMainForm.NodeColourManager, LogicData.Context.RootLogic);
+                LogicStartNode start = new LogicStartNode(logic, new Point(0, 0), "Scene start");
+                logic.AddNode(start);
+                LogicNode previous = start;
+                foreach (string name in new[] { "Set1", "Set2" })
+                {
+                    VariableSetNode set = new VariableSetNode(logic, new Point(0, 100), name);
+                    set.Properties.OfType<VariableProperty>().Single().VariableName = "Score";
+                    TextOrVariableProperty value = set.Properties.OfType<TextOrVariableProperty>().Single();
+                    value.ValueMode = TextOrVariableProperty.Mode.Variable;
+                    value.VariableName = "Name";
+                    logic.AddNode(set);
+                    logic.AddWire(new LogicWire(previous == start ? "OnStart" : "OnSet", "SetVariable"), previous.GetAnyCreationMarker(), set.GetAnyCreationMarker());
+                    previous = set;
+                }
+                DisplayCommunicationNode display = new DisplayCommunicationNode(logic, new Point(0, 300), "Greet");
+                display.InteractionName = "Greeting";
+                logic.AddNode(display);
+                logic.AddWire(new LogicWire("OnSet", "Display"), previous.GetAnyCreationMarker(), display.GetAnyCreationMarker());
+                scene.NodeData.Clear();
+                scene.WireData.Clear();
+                foreach (LogicWire wire in logic.Wires) scene.WireData.Add(wire.BuildSaveData(logic.Nodes));
+                foreach (LogicNode node in logic.Nodes) scene.NodeData.Add(node.BuildSaveData(logic.Wires));
+                Open(journey, scene);
+
+                Assert.Empty(Publish());
+                Assert.DoesNotContain(report.Messages, m => !m.StartsWith("AddInfo"));
+                Assert.Contains("ScoreLogicVariableValue := NameLogicVariableValue", Published("CScripts", "PubHall.cscript"));
+            }
+            finally
+            {
+                typeof(MainForm).GetField("currentSceneFile", Any).SetValue(null, null);
+                Uninstall();
+            }
+        }
     }
 }
