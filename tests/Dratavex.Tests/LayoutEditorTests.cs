@@ -261,5 +261,32 @@ namespace Dratavex.Tests
                 Assert.True(Field<System.Windows.Forms.Button>(form, "buttonOK").Enabled);
             }
         }
+
+        // The front one of two images is sent backward, another tool is taken and then Select
+        // again, and a click on the empty canvas drops the pick; Bring Forward, still on, leaves
+        // the order.
+        [Fact]
+        public void BringForwardWithThePickDroppedOnTheCanvasLeavesTheOrder()
+        {
+            using (LayoutEditorForm form = new LayoutEditorForm("Page", new LayoutFileData(), LayoutEditorForm.UserControls.Standard))
+            {
+                form.Show();
+                List<LayoutControl> controls = Controls(form);
+                Draw(form, LayoutEditorForm.ToolboxControlType.Image, 20, 20, 120, 80);
+                Draw(form, LayoutEditorForm.ToolboxControlType.Image, 300, 200, 400, 260);
+                Click(form, "contextSendBackward");
+                LayoutControl[] sent = controls.ToArray();
+
+                TabPage toolbox = Field<TabPage>(form, "tabPageToolbox");
+                toolbox.Controls.OfType<RadioButton>().First(button => LayoutEditorForm.ToolboxControlType.Image.Equals(button.Tag)).Checked = true;
+                toolbox.Controls.OfType<RadioButton>().First(button => LayoutEditorForm.ToolboxControlType.Select.Equals(button.Tag)).Checked = true;
+                Mouse(form, "Down", new Point(600, 400));
+                Mouse(form, "Up", new Point(600, 400));
+                Click(form, "contextBringForward");
+
+                Assert.Equal(sent, controls);
+                form.Close();
+            }
+        }
     }
 }
