@@ -22,6 +22,8 @@ namespace JalleNix
 			// The index is recorded on every Do, so redo records the position again before the
 			// move.
 			originalIndex = controls.IndexOf( control );
+			if ( originalIndex < 0 )
+				return;
 
 			controls.Remove( control );
 			// Appending places the control last, which is the front position in this list.
@@ -30,6 +32,8 @@ namespace JalleNix
 
 		protected override void UndoImpl()
 		{
+			if ( originalIndex < 0 )
+				return;
 			controls.Remove( control );
 			// Reinserting at the saved index restores the order only if the list is unchanged
 			// since Do.
