@@ -24,12 +24,16 @@ namespace JalleNix
       // Recorded on every Do so that undo after a redo restores the position the control held just
       // before that redo.
       originalIndex = controls.IndexOf(control);
+      if (originalIndex < 0)
+        return;
       controls.Remove(control);
       controls.Insert(0, control);
     }
 
     protected override void UndoImpl()
     {
+      if (originalIndex < 0)
+        return;
       controls.Remove(control);
       controls.Insert(originalIndex, control);
     }
