@@ -25,7 +25,7 @@ namespace JalleNix
             get { return control.FilledImagePathName; }
             // The property is set by name through reflection on LayoutBitmapProgressBar, so the
             // string must match a settable property there.
-            set { LayoutEditorForm.TheLayoutEditorForm.DoCommand(new SetObjectPropertyCommand(control, typeof(LayoutBitmapProgressBar), "ImagePathName", value)); }
+            set { LayoutEditorForm.TheLayoutEditorForm.DoCommand(new SetObjectPropertyCommand(control, typeof(LayoutBitmapProgressBar), "FilledImagePathName", value)); }
         }
 
         [Category("Appearance"),
