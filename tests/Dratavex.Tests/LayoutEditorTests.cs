@@ -288,5 +288,40 @@ namespace Dratavex.Tests
                 form.Close();
             }
         }
+
+        // A bitmap progress bar's filled and empty images, on a page and on a HUD, are set from
+        // the property grid, each to its own image, and undo puts the empty one back.
+        [Fact]
+        public void BitmapProgressBarImagesAreSetFromThePropertyGrid()
+        {
+            string[] png = new string[3];
+            for (int i = 0; i < png.Length; i++)
+            {
+                png[i] = Path.Combine(Application.StartupPath, "Textures", "Bar" + i + ".png");
+                Directory.CreateDirectory(Path.GetDirectoryName(png[i]));
+                using (Bitmap bitmap = new Bitmap(40, 10))
+                    bitmap.Save(png[i], System.Drawing.Imaging.ImageFormat.Png);
+            }
+            LayoutFileData page = new LayoutFileData();
+            page.LayoutControls.Add(new LayoutBitmapProgressBarFileData(Guid.NewGuid(), "Bar1", false, new Rectangle(10, 10, 40, 10), png[0], png[0]));
+            page.LayoutControls.Add(new LayoutHudBitmapProgressBarFileData(Guid.NewGuid(), "Bar2", false, new Rectangle(10, 100, 40, 10), png[0], png[0], false));
+            using (LayoutEditorForm form = new LayoutEditorForm("Page", page, LayoutEditorForm.UserControls.Standard))
+            {
+                form.Show();
+                foreach (int y in new[] { 15, 105 })
+                {
+                    Drag(form, 20, y, 20, y);
+                    LayoutControl bar = Controls(form).Single(c => c.Bounds.Contains(20, y));
+                    object data = Field<PropertyGrid>(form, "propertyGridMain").SelectedObject;
+                    PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(data);
+                    properties["FilledImage"].SetValue(data, png[1]);
+                    properties["EmptyImage"].SetValue(data, png[2]);
+                    Assert.Equal(new[] { png[1], png[2] }, new[] { properties["FilledImage"].GetValue(data), properties["EmptyImage"].GetValue(data) });
+                    Click(form, "toolStripUndo");
+                    Assert.Equal(new[] { png[1], png[0] }, new[] { properties["FilledImage"].GetValue(data), properties["EmptyImage"].GetValue(data) });
+                }
+                form.Close();
+            }
+        }
     }
 }
