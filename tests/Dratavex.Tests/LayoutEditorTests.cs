@@ -323,5 +323,25 @@ namespace Dratavex.Tests
                 form.Close();
             }
         }
+
+        // A label item drawn on a label interaction's page gets a background image from the
+        // property grid; undo takes the image away again.
+        [Fact]
+        public void LabelItemBackgroundImageSetFromThePropertyGridIsUndone()
+        {
+            TestPaths.InstallProgram();
+            using (LayoutEditorForm form = new LayoutEditorForm("Page", new LayoutFileData(), LayoutEditorForm.UserControls.Label))
+            {
+                form.Show();
+                Draw(form, LayoutEditorForm.ToolboxControlType.LabelItem, 20, 20, 120, 80);
+                LayoutLabelItem item = (LayoutLabelItem)Controls(form)[0];
+                object data = Field<PropertyGrid>(form, "propertyGridMain").SelectedObject;
+                TypeDescriptor.GetProperties(data)["BackgroundImage"].SetValue(data, Path.Combine(Application.StartupPath, "Textures", "Common", "DefaultMCQ.dds"));
+                Assert.NotNull(item.Image);
+                Click(form, "toolStripUndo");
+                Assert.Null(item.Image);
+                form.Close();
+            }
+        }
     }
 }
