@@ -343,5 +343,31 @@ namespace Dratavex.Tests
                 form.Close();
             }
         }
+
+        // An advanced image's coordinates changed in its image editor leave the control as it
+        // was until OK (so Cancel keeps them), and after OK, undo puts the old ones back.
+        [Fact]
+        public void AdvancedImageCoordinatesAreKeptOnCancelAndRestoredByUndo()
+        {
+            using (LayoutEditorForm form = new LayoutEditorForm("Page", new LayoutFileData(), LayoutEditorForm.UserControls.Standard))
+            {
+                form.Show();
+                Draw(form, LayoutEditorForm.ToolboxControlType.AdvancedImage, 20, 20, 120, 80);
+                LayoutAdvancedImage image = (LayoutAdvancedImage)Controls(form)[0];
+                object data = Field<PropertyGrid>(form, "propertyGridMain").SelectedObject;
+                PropertyDescriptor property = TypeDescriptor.GetProperties(data)["Image"];
+                using (AdvancedImagePropertyEditor editor = new AdvancedImagePropertyEditor((AdvancedImageProperties)property.GetValue(data)))
+                {
+                    editor.ImageProperties.TextureCoords[0] = 0.5f;
+                    editor.ImageProperties.Widths[0] = 0.25f;
+                    Assert.Equal(new[] { 0f, 0f }, new[] { image.TextureCoords[0], image.Widths[0] });
+                    property.SetValue(data, editor.ImageProperties);
+                }
+                Assert.Equal(new[] { 0.5f, 0.25f }, new[] { image.TextureCoords[0], image.Widths[0] });
+                Click(form, "toolStripUndo");
+                Assert.Equal(new[] { 0f, 0f }, new[] { image.TextureCoords[0], image.Widths[0] });
+                form.Close();
+            }
+        }
     }
 }
