@@ -111,7 +111,7 @@ namespace JalleNix
                 // outside the program folder is copied under Textures, or the edit is dropped if
                 // the user declines.
                 Image image;
-                if (value == "")
+                if (string.IsNullOrEmpty(value))
                 {
                     filledImagePathName = value;
                     FilledImage = null;
@@ -184,7 +184,7 @@ namespace JalleNix
                 DialogResult result;
                 Image image;
 
-                if (value == "")
+                if (string.IsNullOrEmpty(value))
                 {
                     emptyImagePathName = value;
                     EmptyImage = null;
