@@ -93,7 +93,7 @@ namespace JalleNix
             {
                 // An empty string clears the picture without a prompt; the old picture is dropped,
                 // not disposed.
-                if (value == "")
+                if (string.IsNullOrEmpty(value))
                 {
                     filledImagePathName = value;
                     FilledImage = null;
@@ -147,7 +147,7 @@ namespace JalleNix
             {
                 // Same rules as the filled path: empty clears, outside paths prompt for a copy
                 // into Textures.
-                if (value == "")
+                if (string.IsNullOrEmpty(value))
                 {
                     emptyImagePathName = value;
                     EmptyImage = null;
