@@ -936,7 +936,7 @@ namespace JalleNix
                         {
                             UpdateMandatoryInventoryLayoutEntity(control.Name, layoutEntityData, layoutData.EntityData);
                         }
-                        else
+                        else if (layoutEntityData != null)
                         {
                             layoutData.EntityData.Add(layoutEntityData);
                         }
