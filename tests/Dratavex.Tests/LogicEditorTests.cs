@@ -463,5 +463,28 @@ namespace Dratavex.Tests
                 Assert.Equal(Path.Combine("Characters", "BlankPlayer.compiledcharacter"), model.AssetFilePath);
             });
         }
+
+        // The validator reports a loop of control nodes also when each node in it has another
+        // wire, leading nowhere, ahead of the loop's.
+        [Fact]
+        public void ValidatorFlagsALoopBehindAnotherWire()
+        {
+            LogicDatabase database = NewDatabase();
+            LogicStartNode start = Add<LogicStartNode>(database, 0, "Start");
+            PassThruNode a = Add<PassThruNode>(database, 100, "A"), b = Add<PassThruNode>(database, 200, "B");
+            Wire(database, start, "OnStart", a, "Pass");
+            Wire(database, a, "OnThru", b, "Pass");
+            Wire(database, b, "OnThru", a, "Pass");
+            // Each new wire is put first on its node, ahead of the loop's.
+            Wire(database, a, "OnThru", Add<PassThruNode>(database, 300, "EndA"), "Pass");
+            Wire(database, b, "OnThru", Add<PassThruNode>(database, 400, "EndB"), "Pass");
+            database.BuildConnectedNodeList();
+            string dir = TestPaths.NewTempDirectory();
+            LearningJourneyFile journey = new LearningJourneyFile(Path.Combine(dir, "Trip.journey"), Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty);
+            SceneFile scene = new SceneFile(Guid.NewGuid(), Path.Combine(dir, "Loop.scene"), "room.environment", "hero.character");
+            Errors errors = new Errors();
+            Assert.False(SceneValidator.ValidateScene(JourneyExporter.Platform.Standalone, journey, scene, database, errors.Report));
+            Assert.Equal(new[] { "Scene \"Loop\" contains a cyclic logic loop" }, errors.Summaries);
+        }
     }
 }
