@@ -513,5 +513,34 @@ namespace Dratavex.Tests
                 Uninstall();
             }
         }
+
+        // Job 1 with a theme collection layout holding an image that was given no picture: the
+        // publish leaves that image out and writes the layouts.
+        [Fact]
+        public void ImageWithNoPictureInTheThemeLayoutIsLeftOutOfThePublish()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            Dratavex.Utils.LogFile.CreateLog(Path.Combine(dir, "ToolLog.txt"));
+            try
+            {
+                Recorder report = Install(dir);
+                string bare = Path.Combine(dir, "Bare.layout");
+                MainForm.CollectionLayoutPackagePair.ExtractResource(ThemeGuids.DefaultCollectionLayoutGuid, bare, true);
+                LayoutFile layout = LayoutFile.Load(bare);
+                layout.Data.LayoutControls.Add(new LayoutImageFileData(Guid.NewGuid(), "Blank", false, new Rectangle(10, 10, 40, 40), "", false));
+                layout.Save(bare);
+                Guid collection = MainForm.CollectionLayoutPackagePair.AddResource(bare);
+                LearningJourneyFile journey = new LearningJourneyFile(Path.Combine(dir, "PubTrip.journey"), collection, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty);
+                Open(journey, NewScene(dir, journey, new InteractionManager()));
+
+                Assert.Empty(Publish());
+                Assert.DoesNotContain(report.Messages, m => !m.StartsWith("AddInfo"));
+                Assert.Contains("CollectionPanel", Published("Layouts", "PubHallAuthoredLayouts.txt"));
+            }
+            finally
+            {
+                Uninstall();
+            }
+        }
     }
 }
