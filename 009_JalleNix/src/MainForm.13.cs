@@ -316,10 +316,8 @@ namespace JalleNix
 
         private void CentreOnSelectedEntity()
         {
-            if (selectedEntityNode != null)
+            if (selectedEntityNode is RenderableEntity)
             {
-                // The selection is cast directly. A selected node that is not a RenderableEntity
-                // throws InvalidCastException.
                 RenderableEntity entity = (RenderableEntity)selectedEntityNode;
                 // The position is cloned, so later moves of the entity do not drag the camera's
                 // point of interest.
@@ -329,7 +327,7 @@ namespace JalleNix
 
         private void ZoomToSelectedEntity()
         {
-            if (selectedEntityNode != null)
+            if (selectedEntityNode is RenderableEntity)
             {
                 RenderableEntity entity = (RenderableEntity)selectedEntityNode;
                 // The distance scales with the object's bounding radius, so large and small
