@@ -23,7 +23,7 @@ namespace JalleNix
 
                 if (currentFormMode == FormMode.EntityMode)
                 {
-                    if (selectedEntityNode != null)
+                    if (selectedEntityNode is RenderableEntity)
                     {
                         #region Commands
 
