@@ -78,12 +78,11 @@ using System.Linq;
 		{
             RenderableEntity entity;
 
-			if(selectedEntityNode == null)
+			if(!(selectedEntityNode is RenderableEntity))
 			{
 				return;
 			}
 
-            // The selection is assumed to be a RenderableEntity. Any other node type throws here.
             entity = (RenderableEntity)selectedEntityNode;
             // The camera gets a clone of the entity's rotation rather than the entity's own
             // rotation object.
@@ -95,7 +94,7 @@ using System.Linq;
 		private void OnShowHideEntity(object sender, System.EventArgs e)
 		{
             RenderableEntity renderEntity;
-			if(selectedEntityNode == null)
+			if(!(selectedEntityNode is RenderableEntity))
 			{
 				return;
 			}
@@ -201,7 +200,9 @@ using System.Linq;
 
 		private void OnSnapSelectedDown( object sender, EventArgs e )
 		{
-            RenderableEntity re = (RenderableEntity)selectedEntityNode;
+            RenderableEntity re = selectedEntityNode as RenderableEntity;
+			if(re == null)
+				return;
 
 			// Only the Y difference is applied, so X and Z never change. For example, an entity at
 			// Y=4.5 snapping to ground at Y=1 moves by -3.5.
@@ -243,6 +244,8 @@ using System.Linq;
 
 		private void OnMatchEntityTransformations(object sender, System.EventArgs e)
 		{
+			if(!(selectedEntityNode is RenderableEntity))
+				return;
 			using(EntityListForm form = new EntityListForm("", currentJourneyFile, currentSceneFile))
             {
                 if (form.ShowDialog() == DialogResult.OK)
@@ -325,7 +328,7 @@ using System.Linq;
 			float x, y, z, rotX, rotY, rotZ;
 			TransformCommand command;
 
-			if(selectedEntityNode == null)
+			if(!(selectedEntityNode is RenderableEntity))
 			{
 				return;
 			}
