@@ -914,8 +914,9 @@ namespace JalleNix
 			if (array != null)
 			{
 				using (MemoryStream memoryStream = new MemoryStream(array))
+				using (Image image = Image.FromStream(memoryStream))
 				{
-					this.pictureBoxThumbnail.Image = Image.FromStream(memoryStream);
+					this.pictureBoxThumbnail.Image = new Bitmap(image);
 				}
 			}
 		}
