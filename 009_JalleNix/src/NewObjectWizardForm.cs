@@ -739,7 +739,10 @@ namespace JalleNix
                 MemoryStream imageStream = new MemoryStream( item.File.ThumbnailData );
                 try
                 {
-                    pictureBoxThumbnail.Image = Image.FromStream( imageStream );
+                    using( Image image = Image.FromStream( imageStream ) )
+                    {
+                        pictureBoxThumbnail.Image = new Bitmap( image );
+                    }
                 }
                 finally
                 {
