@@ -66,7 +66,7 @@ namespace JalleNix
                 return null;
 
             // If parsing throws, Close is skipped and the file stays open.
-            Stream stream = File.Open(filename, FileMode.Open);
+            Stream stream = File.Open(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 
             RapClass ret = ParseRap(stream);
 
