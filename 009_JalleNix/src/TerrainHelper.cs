@@ -593,6 +593,14 @@ namespace JalleNix
                         // Every model entry is expected to end with ";". Duplicate models are
                         // stored once.
                         endIndex = configFileData.IndexOf(";", startIndex);
+                        if (endIndex < 0)
+                        {
+                            if (reportErrors)
+                            {
+                                MainForm.ErrorReport.AddError("Config file has an invalid model entry", "The specified config file contains a model entry without a terminator");
+                            }
+                            return false;
+                        }
                         string modelLocation = configFileData.Substring(startIndex + "model = ".Length, endIndex - (startIndex + "model = ".Length));
                         if (!ClutterModels.Contains(modelLocation))
                         {
