@@ -73,9 +73,9 @@ namespace JalleNix
                 // quoted path, then the value, then the closing quote and bracket.
                 sic.Add(new ScriptCommand("JavaScriptCommandSetData := \"doLMSSetValue(\\\"\""));
 
-                // The data path is inserted as text with no escaping, so a quote in the path ends
-                // the generated string early.
-                sic.Add(new ScriptCommand(string.Format("AppendString(JavaScriptCommandSetData, \"{0}\\\", \\\"\" ) ", scormDataPathProperty.Text)));     
+                // The data path is escaped as the value below is, so a quote in the path stays
+                // inside the generated string.
+                sic.Add(new ScriptCommand(string.Format("AppendString(JavaScriptCommandSetData, \"{0}\\\", \\\"\" ) ", scormDataPathProperty.Text.Replace("\\", "\\\\\\\\").Replace("\"", "\\\\\\\""))));     
                 
                 // add string or variable ..
                 if (variableProperty.VariableName != "{None}")
