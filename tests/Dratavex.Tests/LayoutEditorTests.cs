@@ -369,5 +369,38 @@ namespace Dratavex.Tests
                 form.Close();
             }
         }
+
+        // A HUD's mandatory bitmap progress bar, selected on the canvas, takes the filled and the
+        // empty image set in the property grid, each into its own path.
+        [Fact]
+        public void MandatoryHudBitmapProgressBarTakesItsFilledAndEmptyImages()
+        {
+            JourneyTests.WithMainForm(mainForm =>
+            {
+                string[] images = new[] { "BarFull", "BarEmpty", "BarNew" }.Select(name => Path.Combine(Application.StartupPath, "Textures", name + ".png")).ToArray();
+                foreach (string image in images)
+                    using (Bitmap bitmap = new Bitmap(40, 10)) bitmap.Save(image, System.Drawing.Imaging.ImageFormat.Png);
+                Guid id = Guid.NewGuid();
+                HUDFile file = new HUDFile();
+                file.Name = "BarHUD";
+                file.Data.LayoutControls.Add(new LayoutHudBitmapProgressBarFileData(id, "Bar", true, new Rectangle(10, 10, 40, 10), images[0], images[1], false));
+                string path = Path.Combine(Application.StartupPath, "Resources", "BarHUD.hud");
+                file.Save(path);
+
+                using (LayoutEditorForm form = new LayoutEditorForm("BarHUD", path, LayoutEditorForm.UserControls.Hud))
+                {
+                    form.Show();
+                    LayoutHudBitmapProgressBar bar = (LayoutHudBitmapProgressBar)form.GetControl(id);
+                    Drag(form, 20, 15, 20, 15);
+                    object data = Field<PropertyGrid>(form, "propertyGridMain").SelectedObject;
+                    PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(data);
+                    properties["FilledImage"].SetValue(data, images[2]);
+                    properties["EmptyImage"].SetValue(data, images[0]);
+                    Assert.Equal(new[] { images[2], images[0] }, new[] { bar.FilledImagePathName, bar.EmptyImagePathName });
+                    form.Close();
+                }
+                File.Delete(path);
+            });
+        }
     }
 }
