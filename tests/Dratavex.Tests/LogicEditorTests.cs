@@ -486,5 +486,33 @@ namespace Dratavex.Tests
             Assert.False(SceneValidator.ValidateScene(JourneyExporter.Platform.Standalone, journey, scene, database, errors.Report));
             Assert.Equal(new[] { "Scene \"Loop\" contains a cyclic logic loop" }, errors.Summaries);
         }
+
+        // Picking a decimal result variable again keeps the operator chosen for it, so the exported
+        // statement still multiplies.
+        [Fact]
+        public void ArithmeticKeepsItsOperatorWhenItsDecimalResultIsPickedAgain()
+        {
+            LogicDatabase database = NewDatabase();
+            SceneFile scene = new SceneFile(Guid.Empty, Path.Combine(TestPaths.NewTempDirectory(), "one.scene"), "room.environment", "hero.character");
+            scene.LogicVariables.Add(new LogicVariableData(LogicVariableData.ContextType.Scene, "speed", LogicVariableData.VariableType.DecimalNumber));
+            typeof(MainForm).GetField("currentSceneFile", Any).SetValue(null, scene);
+            try
+            {
+                VariableArithmeticNode node = Add<VariableArithmeticNode>(database, 0, "Scale");
+                VariableProperty result = (VariableProperty)node.Properties.Find(property => property.Name == "Result");
+                result.VariableName = "speed";
+                ((SelectionProperty)node.Properties.Find(property => property.Name == "Operator")).SelectionIndex = 2;
+                result.VariableName = "speed";
+                VariableCollection variables = new VariableCollection();
+                variables.RegisterLogicVariable("speed", LogicVariableData.VariableType.DecimalNumber);
+                ScriptItemCollection items = node.GetActionScriptItems(JourneyExporter.Platform.Standalone, "PerformOperation", variables, database);
+                items.Resolve(JourneyExporter.Platform.Standalone, variables, database);
+                Assert.Contains(" * ", items.ToString());
+            }
+            finally
+            {
+                typeof(MainForm).GetField("currentSceneFile", Any).SetValue(null, null);
+            }
+        }
     }
 }
