@@ -514,5 +514,32 @@ namespace Dratavex.Tests
                 typeof(MainForm).GetField("currentSceneFile", Any).SetValue(null, null);
             }
         }
+
+        // A journey variable renamed in the Variable Editor has its new name in the journey file
+        // that Save All writes.
+        [Fact]
+        public void RenamedJourneyVariableIsSavedWithTheJourney()
+        {
+            WithSceneFlow((mainForm, editor) =>
+            {
+                LearningJourneyFile journey = MainForm.CurrentJourneyFile;
+                journey.LogicVariables.Add(new LogicVariableData(LogicVariableData.ContextType.Journey, "score", LogicVariableData.VariableType.WholeNumber));
+                journey.Save(journey.PathName);
+                JourneyTests.Answering(DialogResult.OK, () => SceneEditingTests.Field<ToolStripMenuItem>(mainForm, "menuViewVariableEditor").PerformClick(),
+                    variables =>
+                    {
+                        ListView list = Find<ListView>(variables);
+                        foreach (ListViewItem item in list.Items) item.Selected = item.Text == "score";
+                        variables.BeginInvoke((Action)SceneEditingTests.Field<IButtonControl>(variables, "buttonRename").PerformClick);
+                    },
+                    rename =>
+                    {
+                        Find<Dratavex.Theme.TextBox>(rename).Text = "points";
+                        rename.BeginInvoke((Action)rename.AcceptButton.PerformClick);
+                    });
+                SceneEditingTests.Field<ToolStripMenuItem>(mainForm, "menuFileSaveAll").PerformClick();
+                Assert.Contains(LearningJourneyFile.Load(journey.PathName, null, null, null, null, null, null).LogicVariables, variable => variable.Name == "points");
+            });
+        }
     }
 }
