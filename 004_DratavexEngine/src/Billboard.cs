@@ -17,7 +17,7 @@ namespace Dratavex.Engine
 		/// material.
 		/// </summary>
 		unsafe public Billboard( Engine engine, string name, Material material, float texU, float texV, float texWidth, float texHeight )
-			: base( (dratavex.Resource*)NativeMethods.ResourceManager_CreateBillboard( (dratavex.ResourceManager*)Module1.GetResourceManager(), name, material.GetRawMaterial(), texU, texV, texWidth, texHeight ) )
+			: base( (dratavex.Resource*)NativeMethods.ResourceManager_CreateBillboard( (dratavex.ResourceManager*)NativeHelpers.GetResourceManager(), name, material.GetRawMaterial(), texU, texV, texWidth, texHeight ) )
 		{
 		}
 
@@ -26,20 +26,20 @@ namespace Dratavex.Engine
 		/// </summary>
 		unsafe public object Clone()
 		{
-			return new Billboard( (dratavex.Resource*)NativeMethods.ResourceManager_CloneBillboard( (dratavex.ResourceManager*)Module1.GetResourceManager(), (dratavex.Billboard*)resource_ ) );
+			return new Billboard( (dratavex.Resource*)NativeMethods.ResourceManager_CloneBillboard( (dratavex.ResourceManager*)NativeHelpers.GetResourceManager(), (dratavex.Billboard*)resource_ ) );
 		}
 
 		public unsafe string Name
 		{
 			get
 			{
-				return new string( Module1.GetResourceName( resource_ ) );
+				return new string( NativeHelpers.GetResourceName( resource_ ) );
 			}
 		}
 
 		unsafe private void DestroyResource()
 		{
-			Module1.DestroyBillboardResource( (dratavex.ResourceManager*)Module1.GetResourceManager(), (dratavex.Billboard*)resource_ );
+			NativeHelpers.DestroyBillboardResource( (dratavex.ResourceManager*)NativeHelpers.GetResourceManager(), (dratavex.Billboard*)resource_ );
 		}
 
 		unsafe public dratavex.Billboard* GetRawBillboard()

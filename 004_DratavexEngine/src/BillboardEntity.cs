@@ -16,11 +16,11 @@ namespace Dratavex.Engine
 		{
 			get
 			{
-				return Module1.IsBillboardHit( _rawBillboardEntity );
+				return NativeHelpers.IsBillboardHit( _rawBillboardEntity );
 			}
 			set
 			{
-				Module1.SetBillboardHit( _rawBillboardEntity, value );
+				NativeHelpers.SetBillboardHit( _rawBillboardEntity, value );
 			}
 		}
 
@@ -32,11 +32,11 @@ namespace Dratavex.Engine
 		{
 			get
 			{
-				return new Billboard( (dratavex.Resource*)Module1.GetBillboard( _rawBillboardEntity ) );
+				return new Billboard( (dratavex.Resource*)NativeHelpers.GetBillboard( _rawBillboardEntity ) );
 			}
 			set
 			{
-				Module1.SetBillboard( _rawBillboardEntity, value.GetRawBillboard() );
+				NativeHelpers.SetBillboard( _rawBillboardEntity, value.GetRawBillboard() );
 			}
 		}
 	}

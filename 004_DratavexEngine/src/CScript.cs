@@ -26,7 +26,7 @@ namespace Dratavex.Engine
         /// <summary>
         /// True exactly when the engine reports a non-null function for this processor.
         /// </summary>
-        unsafe public bool HasFunction { get { return (Module1.GetScriptFunction(_rawCScriptProcessor) != null) ? true : false; } }
+        unsafe public bool HasFunction { get { return (NativeHelpers.GetScriptFunction(_rawCScriptProcessor) != null) ? true : false; } }
         unsafe public CScriptFunction Function
         {
             get
@@ -34,7 +34,7 @@ namespace Dratavex.Engine
                 // The engine is queried twice, once here and once to build the wrapper, so a null
                 // pointer never reaches the Resource constructor, which would throw.
                 if (HasFunction == false) return null;
-                else return new CScriptFunction(Module1.GetScriptFunction(_rawCScriptProcessor));
+                else return new CScriptFunction(NativeHelpers.GetScriptFunction(_rawCScriptProcessor));
             }
         }
     }

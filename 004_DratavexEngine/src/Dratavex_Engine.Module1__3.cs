@@ -5,7 +5,7 @@ using MapNode = std.MapNodeBase._Node;
 using SetNode = std.SetNodeBase._Node;
 using QueueNode = std.QueueNodeBase._Node;
 
-internal unsafe partial class Module1 {
+internal unsafe partial class NativeHelpers {
     /// <summary>
     /// Lower-bound search: walks from the root and returns the first node whose key is not less
     /// than _Keyval. If every key is less, or the tree is empty, the head node stored at offset 4

@@ -30,12 +30,12 @@ namespace Dratavex.Engine
 			[return: MarshalAs( UnmanagedType.U1 )]
 			get
 			{
-				return Module1.IsStateEntityFlagged( (dratavex.StateEntity*)_rawEntity );
+				return NativeHelpers.IsStateEntityFlagged( (dratavex.StateEntity*)_rawEntity );
 			}
 			[param: MarshalAs( UnmanagedType.U1 )]
 			set
 			{
-				Module1.SetStateEntityFlagged( (dratavex.StateEntity*)_rawEntity, value );
+				NativeHelpers.SetStateEntityFlagged( (dratavex.StateEntity*)_rawEntity, value );
 			}
 		}
 
@@ -48,15 +48,15 @@ namespace Dratavex.Engine
 			get
 			{
 				Dratavex.Maths.Position returnPosition = null;
-				returnPosition = new Dratavex.Maths.Position( ((float*)Module1.GetEntityPosition(_rawEntity))[0],
-															 ((float*)Module1.GetEntityPosition(_rawEntity))[1],
-															 ((float*)Module1.GetEntityPosition(_rawEntity))[2] );
+				returnPosition = new Dratavex.Maths.Position( ((float*)NativeHelpers.GetEntityPosition(_rawEntity))[0],
+															 ((float*)NativeHelpers.GetEntityPosition(_rawEntity))[1],
+															 ((float*)NativeHelpers.GetEntityPosition(_rawEntity))[2] );
 				return returnPosition;
 			}
 			set
 			{
 				// The native call runs before the event, so OnMove handlers see the new position.
-				Module1.SetEntityPosition(_rawEntity, value.X, value.Y, value.Z);
+				NativeHelpers.SetEntityPosition(_rawEntity, value.X, value.Y, value.Z);
 				raise_OnMove(this);
 			}
 		}
@@ -70,17 +70,17 @@ namespace Dratavex.Engine
 			get
 			{
 				Dratavex.Maths.Vector3 returnVector = null;
-				returnVector = new Dratavex.Maths.Vector3( Module1.RadiansToDegrees( ((float*)Module1.GetEntityOrientation(_rawEntity))[0] ),
-															Module1.RadiansToDegrees( ((float*)Module1.GetEntityOrientation(_rawEntity))[1] ),
-															Module1.RadiansToDegrees( ((float*)Module1.GetEntityOrientation(_rawEntity))[2] ) );
+				returnVector = new Dratavex.Maths.Vector3( NativeHelpers.RadiansToDegrees( ((float*)NativeHelpers.GetEntityOrientation(_rawEntity))[0] ),
+															NativeHelpers.RadiansToDegrees( ((float*)NativeHelpers.GetEntityOrientation(_rawEntity))[1] ),
+															NativeHelpers.RadiansToDegrees( ((float*)NativeHelpers.GetEntityOrientation(_rawEntity))[2] ) );
 				return returnVector;
 			}
 			set
 			{
-				Module1.SetEntityOrientation( _rawEntity,
-											Module1.DegreesToRadians( value.X ),
-											Module1.DegreesToRadians( value.Y ),
-											Module1.DegreesToRadians( value.Z ) );
+				NativeHelpers.SetEntityOrientation( _rawEntity,
+											NativeHelpers.DegreesToRadians( value.X ),
+											NativeHelpers.DegreesToRadians( value.Y ),
+											NativeHelpers.DegreesToRadians( value.Z ) );
 				raise_OnMove(this);
 			}
 		}
@@ -93,14 +93,14 @@ namespace Dratavex.Engine
 			get
 			{
 				Dratavex.Maths.Vector3 returnVector = null;
-				returnVector = new Dratavex.Maths.Vector3( ((float*)Module1.GetEntityOffset(_rawEntity))[0],
-															((float*)Module1.GetEntityOffset(_rawEntity))[1],
-															((float*)Module1.GetEntityOffset(_rawEntity))[2] );
+				returnVector = new Dratavex.Maths.Vector3( ((float*)NativeHelpers.GetEntityOffset(_rawEntity))[0],
+															((float*)NativeHelpers.GetEntityOffset(_rawEntity))[1],
+															((float*)NativeHelpers.GetEntityOffset(_rawEntity))[2] );
 				return returnVector;
 			}
 			set
 			{
-				Module1.SetEntityOffset( _rawEntity, value.X, value.Y, value.Z );
+				NativeHelpers.SetEntityOffset( _rawEntity, value.X, value.Y, value.Z );
 				raise_OnMove(this);
 			}
 		}
@@ -113,7 +113,7 @@ namespace Dratavex.Engine
 		{
 			get
 			{
-				dratavex.Matrix4 *temp = Module1.GetEntityLocalTransform( _rawEntity );
+				dratavex.Matrix4 *temp = NativeHelpers.GetEntityLocalTransform( _rawEntity );
 				float* elements = (float*)temp;
 				Dratavex.Maths.Matrix4 returnMatrix = null;
 				returnMatrix = new Dratavex.Maths.Matrix4( elements[0], elements[1], elements[2], elements[3],
@@ -128,7 +128,7 @@ namespace Dratavex.Engine
 		{
 			get
 			{
-				dratavex.Matrix4 *temp = Module1.GetEntityWorldTransform( _rawEntity );
+				dratavex.Matrix4 *temp = NativeHelpers.GetEntityWorldTransform( _rawEntity );
 				float* elements = (float*)temp;
 				Dratavex.Maths.Matrix4 returnMatrix = null;
 				returnMatrix = new Dratavex.Maths.Matrix4( elements[0], elements[1], elements[2], elements[3],
@@ -147,12 +147,12 @@ namespace Dratavex.Engine
 			[return: MarshalAs( UnmanagedType.U1 )]
 			get
 			{
-				return Module1.IsEntityEnabled( _rawEntity );
+				return NativeHelpers.IsEntityEnabled( _rawEntity );
 			}
 			[param: MarshalAs( UnmanagedType.U1 )]
 			set
 			{
-				Module1.SetEntityEnabled( _rawEntity, value );
+				NativeHelpers.SetEntityEnabled( _rawEntity, value );
 			}
 		}
 
@@ -174,7 +174,7 @@ namespace Dratavex.Engine
 		{
 			get
 			{
-				dratavex.EntityDefinition* rawDefinition = Module1.GetEntityDefinition( _rawEntity );
+				dratavex.EntityDefinition* rawDefinition = NativeHelpers.GetEntityDefinition( _rawEntity );
 				if ( rawDefinition != null )
 					return new EntityDefinition( rawDefinition );
 				else
@@ -182,7 +182,7 @@ namespace Dratavex.Engine
 			}
 			set
 			{
-				Module1.SetEntityDefinition( _rawEntity, (value != null) ? value.GetRawEntityDefinition() : null );
+				NativeHelpers.SetEntityDefinition( _rawEntity, (value != null) ? value.GetRawEntityDefinition() : null );
 			}
 		}
 

@@ -17,30 +17,30 @@ namespace Dratavex.Engine
         /// bytes and the full pointer is kept. Example: base + 0x68 is the
         /// String 104 bytes in.
         /// </summary>
-        unsafe public string DisplayNameStringID { get { return new string(Module1.GetStringChars((dratavex.String*)((byte*)resource_ + 0x68))); } }
-        unsafe public string DescriptionStringID { get { return new string(Module1.GetStringChars((dratavex.String*)((byte*)resource_ + 0x94))); } }
-        unsafe public string Description2StringID { get { return new string(Module1.GetStringChars((dratavex.String*)((byte*)resource_ + 0xC0))); } }
-        unsafe public string Thumbnail { get { return new string(Module1.GetStringChars((dratavex.String*)((byte*)resource_ + 0xE0))); } }
-        unsafe public string Model { get { return new string(Module1.GetStringChars((dratavex.String*)((byte*)resource_ + 0x100))); } set { SetString(0x100, value); } }
-        unsafe public string Geometry { get { return new string(Module1.GetStringChars((dratavex.String*)((byte*)resource_ + 0x120))); } set { SetString(0x120, value); } }
-        unsafe public string InventorySceneGraph2D { get { return new string(Module1.GetStringChars((dratavex.String*)((byte*)resource_ + 0x160))); } }
+        unsafe public string DisplayNameStringID { get { return new string(NativeHelpers.GetStringChars((dratavex.String*)((byte*)resource_ + 0x68))); } }
+        unsafe public string DescriptionStringID { get { return new string(NativeHelpers.GetStringChars((dratavex.String*)((byte*)resource_ + 0x94))); } }
+        unsafe public string Description2StringID { get { return new string(NativeHelpers.GetStringChars((dratavex.String*)((byte*)resource_ + 0xC0))); } }
+        unsafe public string Thumbnail { get { return new string(NativeHelpers.GetStringChars((dratavex.String*)((byte*)resource_ + 0xE0))); } }
+        unsafe public string Model { get { return new string(NativeHelpers.GetStringChars((dratavex.String*)((byte*)resource_ + 0x100))); } set { SetString(0x100, value); } }
+        unsafe public string Geometry { get { return new string(NativeHelpers.GetStringChars((dratavex.String*)((byte*)resource_ + 0x120))); } set { SetString(0x120, value); } }
+        unsafe public string InventorySceneGraph2D { get { return new string(NativeHelpers.GetStringChars((dratavex.String*)((byte*)resource_ + 0x160))); } }
         /// <summary>
         /// The HUD offset 0x140 lies below the inventory offset 0x160; the property order does not
         /// follow memory order.
         /// </summary>
-        unsafe public string HUDSceneGraph2D { get { return new string(Module1.GetStringChars((dratavex.String*)((byte*)resource_ + 0x140))); } }
+        unsafe public string HUDSceneGraph2D { get { return new string(NativeHelpers.GetStringChars((dratavex.String*)((byte*)resource_ + 0x140))); } }
         /// <summary>
         /// Animation names sit 0x20 apart, 32 bytes each, from 0x180 up to 0x280.
         /// </summary>
-        unsafe public string IdleAnimation { get { return new string(Module1.GetStringChars((dratavex.String*)((byte*)resource_ + 0x180))); } set { SetString(0x180, value); } }
-        unsafe public string WalkAnimation { get { return new string(Module1.GetStringChars((dratavex.String*)((byte*)resource_ + 0x1A0))); } }
-        unsafe public string TurnLeftAnimation { get { return new string(Module1.GetStringChars((dratavex.String*)((byte*)resource_ + 0x1C0))); } }
-        unsafe public string TurnRightAnimation { get { return new string(Module1.GetStringChars((dratavex.String*)((byte*)resource_ + 0x1E0))); } }
-        unsafe public string RunAnimation { get { return new string(Module1.GetStringChars((dratavex.String*)((byte*)resource_ + 0x200))); } }
-        unsafe public string BackstepAnimation { get { return new string(Module1.GetStringChars((dratavex.String*)((byte*)resource_ + 0x220))); } }
-        unsafe public string StepAnimation { get { return new string(Module1.GetStringChars((dratavex.String*)((byte*)resource_ + 0x240))); } }
-        unsafe public string PickupAnimation { get { return new string(Module1.GetStringChars((dratavex.String*)((byte*)resource_ + 0x260))); } }
-        unsafe public string PutdownAnimation { get { return new string(Module1.GetStringChars((dratavex.String*)((byte*)resource_ + 0x280))); } }
+        unsafe public string IdleAnimation { get { return new string(NativeHelpers.GetStringChars((dratavex.String*)((byte*)resource_ + 0x180))); } set { SetString(0x180, value); } }
+        unsafe public string WalkAnimation { get { return new string(NativeHelpers.GetStringChars((dratavex.String*)((byte*)resource_ + 0x1A0))); } }
+        unsafe public string TurnLeftAnimation { get { return new string(NativeHelpers.GetStringChars((dratavex.String*)((byte*)resource_ + 0x1C0))); } }
+        unsafe public string TurnRightAnimation { get { return new string(NativeHelpers.GetStringChars((dratavex.String*)((byte*)resource_ + 0x1E0))); } }
+        unsafe public string RunAnimation { get { return new string(NativeHelpers.GetStringChars((dratavex.String*)((byte*)resource_ + 0x200))); } }
+        unsafe public string BackstepAnimation { get { return new string(NativeHelpers.GetStringChars((dratavex.String*)((byte*)resource_ + 0x220))); } }
+        unsafe public string StepAnimation { get { return new string(NativeHelpers.GetStringChars((dratavex.String*)((byte*)resource_ + 0x240))); } }
+        unsafe public string PickupAnimation { get { return new string(NativeHelpers.GetStringChars((dratavex.String*)((byte*)resource_ + 0x260))); } }
+        unsafe public string PutdownAnimation { get { return new string(NativeHelpers.GetStringChars((dratavex.String*)((byte*)resource_ + 0x280))); } }
         #endregion
         #region movment
         /// <summary>
@@ -84,10 +84,10 @@ namespace Dratavex.Engine
         /// </summary>
         unsafe private void SetString(int offset, string value)
         {
-            Module1.RawCharString rawString;
-            Module1.SetRawCharString(&rawString, value);
-            Module1.SetStringValue((dratavex.String*)((byte*)resource_ + offset), Module1.GetRawCharPointer(&rawString));
-            Module1.FreeRawCharString(&rawString);
+            NativeHelpers.RawCharString rawString;
+            NativeHelpers.SetRawCharString(&rawString, value);
+            NativeHelpers.SetStringValue((dratavex.String*)((byte*)resource_ + offset), NativeHelpers.GetRawCharPointer(&rawString));
+            NativeHelpers.FreeRawCharString(&rawString);
         }
 
     }

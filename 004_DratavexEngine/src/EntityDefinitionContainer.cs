@@ -11,7 +11,7 @@ namespace Dratavex.Engine
         {
             unsafe
             {
-                return new EntityDefinition(NativeMethods.EntityDefinitionContainer_Create(Module1.GetEntityDefinitionContainer(), name));
+                return new EntityDefinition(NativeMethods.EntityDefinitionContainer_Create(NativeHelpers.GetEntityDefinitionContainer(), name));
             }
         }
 
@@ -25,7 +25,7 @@ namespace Dratavex.Engine
             {
                 unsafe
                 {
-                    return Resource.GetAll(Module1.GetEntityDefinitionContainer(), raw => new EntityDefinition((dratavex.EntityDefinition*)raw.ToPointer()));
+                    return Resource.GetAll(NativeHelpers.GetEntityDefinitionContainer(), raw => new EntityDefinition((dratavex.EntityDefinition*)raw.ToPointer()));
                 }
             }
         }

@@ -17,12 +17,12 @@ namespace Dratavex.Engine
 			{
 				List<PageLinkCommand> temp = null;
 				temp = new List<PageLinkCommand>();
-				uint commandCount = Module1.GetInteractionCommandCount( (dratavex.Interaction*)resource_ );
+				uint commandCount = NativeHelpers.GetInteractionCommandCount( (dratavex.Interaction*)resource_ );
 				// Uses the count read once before the loop; an index of zero up to count minus one
 				// is passed to the native getter.
 				for( uint currentCommand=0; currentCommand!=commandCount; currentCommand++ )
 				{
-					temp.Add( new PageLinkCommand( Module1.GetInteractionCommand( (dratavex.Interaction*)resource_, currentCommand ) ) );
+					temp.Add( new PageLinkCommand( NativeHelpers.GetInteractionCommand( (dratavex.Interaction*)resource_, currentCommand ) ) );
 				}
 				return temp;
 			}
@@ -30,7 +30,7 @@ namespace Dratavex.Engine
 
 		unsafe public void RemoveCommand( int commandIndex )
 		{
-			Module1.RemoveInteractionCommand( (dratavex.Interaction*)resource_, commandIndex );
+			NativeHelpers.RemoveInteractionCommand( (dratavex.Interaction*)resource_, commandIndex );
 		}
 		
 		unsafe public dratavex.Interaction* GetRawInteraction()

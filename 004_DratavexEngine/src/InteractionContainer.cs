@@ -14,7 +14,7 @@ namespace Dratavex.Engine
             {
                 unsafe
                 {
-                    return Resource.GetAll(Module1.GetInteractionContainer(), raw => new Interaction((dratavex.Interaction*)raw.ToPointer()));
+                    return Resource.GetAll(NativeHelpers.GetInteractionContainer(), raw => new Interaction((dratavex.Interaction*)raw.ToPointer()));
                 }
             }
         }

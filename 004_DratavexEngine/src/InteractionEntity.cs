@@ -17,7 +17,7 @@ namespace Dratavex.Engine
 		{
 			get
 			{
-				dratavex.Interaction* rawInteraction = Module1.GetEntityInteraction(_rawInteractionEntity);
+				dratavex.Interaction* rawInteraction = NativeHelpers.GetEntityInteraction(_rawInteractionEntity);
 				if (rawInteraction != null)
 					return new Interaction(rawInteraction);
 				else
@@ -25,7 +25,7 @@ namespace Dratavex.Engine
 			}
 			set
 			{
-				Module1.SetEntityInteraction( _rawInteractionEntity, value.GetRawInteraction() );
+				NativeHelpers.SetEntityInteraction( _rawInteractionEntity, value.GetRawInteraction() );
 			}
 		}
 	}

@@ -16,7 +16,7 @@ namespace Dratavex.Engine
 		{
 			get
 			{
-				return new string( Module1.GetStringChars( Module1.GetPageName( _rawInteractionPage ) ) );
+				return new string( NativeHelpers.GetStringChars( NativeHelpers.GetPageName( _rawInteractionPage ) ) );
 			}
 		}
 
@@ -31,9 +31,9 @@ namespace Dratavex.Engine
 				List<PageControl> controls = null;
 				PageControl tempControl = null;
 				controls = new List<PageControl>();
-				for( uint currentControlIndex=0; currentControlIndex<Module1.GetPageControlCount( _rawInteractionPage ); currentControlIndex++ )
+				for( uint currentControlIndex=0; currentControlIndex<NativeHelpers.GetPageControlCount( _rawInteractionPage ); currentControlIndex++ )
 				{
-					tempControl = new PageControl( Module1.GetPageControlAt( _rawInteractionPage, currentControlIndex ) );
+					tempControl = new PageControl( NativeHelpers.GetPageControlAt( _rawInteractionPage, currentControlIndex ) );
 					controls.Add( tempControl );
 				}
 				return controls;
@@ -45,7 +45,7 @@ namespace Dratavex.Engine
 			[return: MarshalAs( UnmanagedType.U1 )]
 			get
 			{
-				return Module1.IsPageStatic( _rawInteractionPage );
+				return NativeHelpers.IsPageStatic( _rawInteractionPage );
 			}
 		}
 
@@ -53,7 +53,7 @@ namespace Dratavex.Engine
 		{
 			get
 			{
-				return new string( Module1.GetStringChars( Module1.GetPageLayoutName( _rawInteractionPage ) ) );
+				return new string( NativeHelpers.GetStringChars( NativeHelpers.GetPageLayoutName( _rawInteractionPage ) ) );
 			}
 		}
 

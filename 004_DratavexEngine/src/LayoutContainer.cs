@@ -14,7 +14,7 @@ namespace Dratavex.Engine
             {
                 unsafe
                 {
-                    return Resource.GetAll(Module1.GetLayoutContainer(), raw => new Layout((dratavex.Layout*)raw.ToPointer()));
+                    return Resource.GetAll(NativeHelpers.GetLayoutContainer(), raw => new Layout((dratavex.Layout*)raw.ToPointer()));
                 }
             }
         }

@@ -31,22 +31,22 @@ namespace Dratavex.Engine
 			get
 			{
 				LightType temp = LightType.Unknown;
-				if ( Module1.GetLightKind( _rawLight ) == dratavex.Light.Type.DIRECTIONAL )
+				if ( NativeHelpers.GetLightKind( _rawLight ) == dratavex.Light.Type.DIRECTIONAL )
 					temp = LightType.Directional;
-				else if ( Module1.GetLightKind( _rawLight ) == dratavex.Light.Type.POINT )
+				else if ( NativeHelpers.GetLightKind( _rawLight ) == dratavex.Light.Type.POINT )
 					temp = LightType.Point;
-				else if ( Module1.GetLightKind( _rawLight ) == dratavex.Light.Type.SPOT )
+				else if ( NativeHelpers.GetLightKind( _rawLight ) == dratavex.Light.Type.SPOT )
 					temp = LightType.Spot;
 				return temp;
 			}
 			set
 			{
 				if ( value == LightType.Directional )
-					Module1.SetLightKind( _rawLight, dratavex.Light.Type.DIRECTIONAL );
+					NativeHelpers.SetLightKind( _rawLight, dratavex.Light.Type.DIRECTIONAL );
 				else if ( value == LightType.Point )
-					Module1.SetLightKind( _rawLight, dratavex.Light.Type.POINT );
+					NativeHelpers.SetLightKind( _rawLight, dratavex.Light.Type.POINT );
 				else if ( value == LightType.Spot )
-					Module1.SetLightKind( _rawLight, dratavex.Light.Type.SPOT );
+					NativeHelpers.SetLightKind( _rawLight, dratavex.Light.Type.SPOT );
 			}
 		}
 
@@ -55,12 +55,12 @@ namespace Dratavex.Engine
 			[return: MarshalAs( UnmanagedType.U1 )]
 			get
 			{
-				return Module1.IsMainLight( _rawLight );
+				return NativeHelpers.IsMainLight( _rawLight );
 			}
 			[param: MarshalAs( UnmanagedType.U1 )]
 			set
 			{
-				Module1.SetMainLight( _rawLight, value );
+				NativeHelpers.SetMainLight( _rawLight, value );
 			}
 		}
 
@@ -71,7 +71,7 @@ namespace Dratavex.Engine
 		{
 			get
 			{
-				return ((float*)Module1.GetLightPosition( _rawLight ))[0];
+				return ((float*)NativeHelpers.GetLightPosition( _rawLight ))[0];
 			}
 		}
 
@@ -79,7 +79,7 @@ namespace Dratavex.Engine
 		{
 			get
 			{
-				return ((float*)Module1.GetLightPosition( _rawLight ))[1];
+				return ((float*)NativeHelpers.GetLightPosition( _rawLight ))[1];
 			}
 		}
 
@@ -87,7 +87,7 @@ namespace Dratavex.Engine
 		{
 			get
 			{
-				return ((float*)Module1.GetLightPosition( _rawLight ))[2];
+				return ((float*)NativeHelpers.GetLightPosition( _rawLight ))[2];
 			}
 		}
 
@@ -99,11 +99,11 @@ namespace Dratavex.Engine
 		{
 			get
 			{
-				return ((float*)Module1.GetDiffuseColour( _rawLight ) )[0];
+				return ((float*)NativeHelpers.GetDiffuseColour( _rawLight ) )[0];
 			}
 			set
 			{
-				Module1.SetDiffuseColour( _rawLight, value, DiffuseG, DiffuseB );
+				NativeHelpers.SetDiffuseColour( _rawLight, value, DiffuseG, DiffuseB );
 			}
 		}
 
@@ -111,11 +111,11 @@ namespace Dratavex.Engine
 		{
 			get
 			{
-				return ((float*)Module1.GetDiffuseColour( _rawLight ) )[1];
+				return ((float*)NativeHelpers.GetDiffuseColour( _rawLight ) )[1];
 			}
 			set
 			{
-				Module1.SetDiffuseColour( _rawLight, DiffuseR, value, DiffuseB );
+				NativeHelpers.SetDiffuseColour( _rawLight, DiffuseR, value, DiffuseB );
 			}
 		}
 
@@ -123,11 +123,11 @@ namespace Dratavex.Engine
 		{
 			get
 			{
-				return ((float*)Module1.GetDiffuseColour( _rawLight ) )[2];
+				return ((float*)NativeHelpers.GetDiffuseColour( _rawLight ) )[2];
 			}
 			set
 			{
-				Module1.SetDiffuseColour( _rawLight, DiffuseR, DiffuseG, value );
+				NativeHelpers.SetDiffuseColour( _rawLight, DiffuseR, DiffuseG, value );
 			}
 		}
 
@@ -135,11 +135,11 @@ namespace Dratavex.Engine
 		{
 			get
 			{
-				return ((float*)Module1.GetSpecularColour( _rawLight ) )[0];
+				return ((float*)NativeHelpers.GetSpecularColour( _rawLight ) )[0];
 			}
 			set
 			{
-				Module1.SetSpecularColour( _rawLight, value, SpecularG, SpecularB );
+				NativeHelpers.SetSpecularColour( _rawLight, value, SpecularG, SpecularB );
 			}
 		}
 
@@ -147,11 +147,11 @@ namespace Dratavex.Engine
 		{
 			get
 			{
-				return ((float*)Module1.GetSpecularColour( _rawLight ) )[1];
+				return ((float*)NativeHelpers.GetSpecularColour( _rawLight ) )[1];
 			}
 			set
 			{
-				Module1.SetSpecularColour( _rawLight, SpecularR, value, SpecularB );
+				NativeHelpers.SetSpecularColour( _rawLight, SpecularR, value, SpecularB );
 			}
 		}
 
@@ -159,11 +159,11 @@ namespace Dratavex.Engine
 		{
 			get
 			{
-				return ((float*)Module1.GetSpecularColour( _rawLight ) )[2];
+				return ((float*)NativeHelpers.GetSpecularColour( _rawLight ) )[2];
 			}
 			set
 			{
-				Module1.SetSpecularColour( _rawLight, SpecularR, SpecularG, value );
+				NativeHelpers.SetSpecularColour( _rawLight, SpecularR, SpecularG, value );
 			}
 		}
 	}

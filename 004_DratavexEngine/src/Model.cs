@@ -15,7 +15,7 @@ namespace Dratavex.Engine
 		{
 			get
 			{
-				return Module1.GetModelHeight( (dratavex.Model*)resource_ );
+				return NativeHelpers.GetModelHeight( (dratavex.Model*)resource_ );
 			}
 		}
 
@@ -23,7 +23,7 @@ namespace Dratavex.Engine
 		{
 			get
 			{
-				return Module1.GetModelWidth( (dratavex.Model*)resource_ );
+				return NativeHelpers.GetModelWidth( (dratavex.Model*)resource_ );
 			}
 		}
 
@@ -31,7 +31,7 @@ namespace Dratavex.Engine
 		{
 			get
 			{
-				return Module1.GetModelDepth( (dratavex.Model*)resource_ );
+				return NativeHelpers.GetModelDepth( (dratavex.Model*)resource_ );
 			}
 		}
 
@@ -39,7 +39,7 @@ namespace Dratavex.Engine
 		{
 			get
 			{
-				return Module1.GetModelBase( (dratavex.Model*)resource_ );
+				return NativeHelpers.GetModelBase( (dratavex.Model*)resource_ );
 			}
 		}
 
@@ -48,7 +48,7 @@ namespace Dratavex.Engine
 			[return: MarshalAs( UnmanagedType.U1 )]
 			get
 			{
-				return Module1.IsModelVbs( (dratavex.Model*)resource_ );
+				return NativeHelpers.IsModelVbs( (dratavex.Model*)resource_ );
 			}
 		}
 
@@ -57,7 +57,7 @@ namespace Dratavex.Engine
 			[return: MarshalAs( UnmanagedType.U1 )]
 			get
 			{
-				return Module1.IsModelCharacter( (dratavex.Model*)resource_ );
+				return NativeHelpers.IsModelCharacter( (dratavex.Model*)resource_ );
 			}
 		}
 
@@ -66,7 +66,7 @@ namespace Dratavex.Engine
 		/// </summary>
 		public unsafe void InitialiseSkeleton()
 		{
-			Module1.InitialiseModelSkeleton( (dratavex.Model*)resource_, 0, 0.0f );
+			NativeHelpers.InitialiseModelSkeleton( (dratavex.Model*)resource_, 0, 0.0f );
 		}
 
 		/// <summary>
@@ -74,7 +74,7 @@ namespace Dratavex.Engine
 		/// </summary>
 		unsafe public void Render()
 		{
-			Module1.RenderModel( (dratavex.Model*)resource_, 0 );
+			NativeHelpers.RenderModel( (dratavex.Model*)resource_, 0 );
 		}
 
 		/// <summary>

@@ -1,4 +1,4 @@
-internal static unsafe partial class Module1
+internal static unsafe partial class NativeHelpers
 {
     /// <summary>
     /// Zeroes the stored node pointer. The iterator then points at no node, not at end, and must be

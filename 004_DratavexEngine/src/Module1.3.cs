@@ -1,4 +1,4 @@
-internal partial class Module1
+internal partial class NativeHelpers
 {
     internal static unsafe sbyte* GetIsNilPtr(std.ListMapTree._Node* _Pnode)
     {

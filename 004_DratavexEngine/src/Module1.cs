@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 using ListNode = std.StdListTree._Node;
 using MapNode = std.StdMapTree._Node;
 
-internal partial class Module1
+internal partial class NativeHelpers
 {
     private const int StringBufferOffset = 4;
     private const int StringInlineBufferOffset = 8;

@@ -10,7 +10,7 @@ using SortedSetNode = std.SortedSetNodes._Node;
 using ValueMapNode = std.ValueMapNodes._Node;
 using ListMapNode = std.ListMapNodes._Node;
 
-partial class Module1
+partial class NativeHelpers
 {
 	/// <summary>
 	/// Rotates right around _Wherenode: its left child (pivot) takes its place and _Wherenode

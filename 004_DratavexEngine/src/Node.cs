@@ -29,7 +29,7 @@ namespace Dratavex.Engine
             {
                 // The native parent is re-read on each access, so the result follows reordering or
                 // reparenting done in the engine.
-                var parent = Module1.GetNodeParent(_rawNode);
+                var parent = NativeHelpers.GetNodeParent(_rawNode);
                 if (parent != null)
                 {
                     return RawNodeToManagedNode(parent);
@@ -41,8 +41,8 @@ namespace Dratavex.Engine
 
 
         // Property Getters
-        public unsafe string Name { get { return new string(Module1.GetNodeName(_rawNode)); } }
-        public unsafe UInt32 ReferenceCount { get { return (uint)Module1.GetNodeReferenceCount(_rawNode); } }
+        public unsafe string Name { get { return new string(NativeHelpers.GetNodeName(_rawNode)); } }
+        public unsafe UInt32 ReferenceCount { get { return (uint)NativeHelpers.GetNodeReferenceCount(_rawNode); } }
         /// <summary>
         /// Wraps each native child in the parent's order; a new list is built on every read.
         /// </summary>
@@ -51,10 +51,10 @@ namespace Dratavex.Engine
             get
             {
                 List<Node> children = new List<Node>();
-                int childCount = Module1.GetNodeChildCount(_rawNode);
+                int childCount = NativeHelpers.GetNodeChildCount(_rawNode);
                 for (int index = 0; index < childCount; ++index)
                 {
-                    children.Add(RawNodeToManagedNode(Module1.GetNodeChild(_rawNode, index)));
+                    children.Add(RawNodeToManagedNode(NativeHelpers.GetNodeChild(_rawNode, index)));
                 }
                 return children;
             }
@@ -128,20 +128,20 @@ namespace Dratavex.Engine
         /// </summary>
         public unsafe void MoveChildToTop(int index)
         {
-            Module1.NodeMoveChildToTop(_rawNode, index);
+            NativeHelpers.NodeMoveChildToTop(_rawNode, index);
         }
 
         public unsafe void MoveChildUp(int index)
         {
-            Module1.NodeMoveChildUp(_rawNode, index);
+            NativeHelpers.NodeMoveChildUp(_rawNode, index);
         }
         public unsafe void MoveChildDown(int index)
         {
-            Module1.NodeMoveChildDown(_rawNode, index);
+            NativeHelpers.NodeMoveChildDown(_rawNode, index);
         }
         public unsafe void MoveChildToBottom(int index)
         {
-            Module1.NodeMoveChildToBottom(_rawNode, index);
+            NativeHelpers.NodeMoveChildToBottom(_rawNode, index);
         }
 
         //
@@ -165,7 +165,7 @@ namespace Dratavex.Engine
         // wraps a native node: entities get the wrapper of their own kind
         private static unsafe Node RawNodeToManagedNode(dratavex.Node* rawNode)
         {
-            if (Module1.IsNodeFlagged(rawNode))
+            if (NativeHelpers.IsNodeFlagged(rawNode))
             {
                 return EntityContainer.GetManagedReferenceFromRawEntity((dratavex.Entity*)rawNode);
             }

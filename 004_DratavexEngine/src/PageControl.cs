@@ -41,7 +41,7 @@ namespace Dratavex.Engine
 		{
 			get
 			{
-				return (PageControl.ControlType)Module1.GetControlType( (dratavex.Control*)_rawPageControl );
+				return (PageControl.ControlType)NativeHelpers.GetControlType( (dratavex.Control*)_rawPageControl );
 			}
 			set
 			{
@@ -52,7 +52,7 @@ namespace Dratavex.Engine
 		{
 			get
 			{
-				return new string(Module1.GetControlName( (dratavex.Control*)_rawPageControl ));
+				return new string(NativeHelpers.GetControlName( (dratavex.Control*)_rawPageControl ));
 			}
 		}
 
@@ -60,7 +60,7 @@ namespace Dratavex.Engine
 		{
 			get
 			{
-				return new string(Module1.GetStringChars( Module1.GetPageControlLayoutElementName( _rawPageControl ) ));
+				return new string(NativeHelpers.GetStringChars( NativeHelpers.GetPageControlLayoutElementName( _rawPageControl ) ));
 			}
 		}
 
@@ -68,8 +68,8 @@ namespace Dratavex.Engine
 		{
 			get
 			{
-				if ( Module1.GetPageControlList( _rawPageControl ) != null )
-					return new PageControl( Module1.GetPageControlList( _rawPageControl ) );
+				if ( NativeHelpers.GetPageControlList( _rawPageControl ) != null )
+					return new PageControl( NativeHelpers.GetPageControlList( _rawPageControl ) );
 				else
 					return null;
 			}
@@ -82,8 +82,8 @@ namespace Dratavex.Engine
 		{
 			get
 			{
-				if ( Module1.GetPageControlList( _rawPageControl ) != null )
-					return new PageControl( Module1.GetPageControlList( _rawPageControl ) );
+				if ( NativeHelpers.GetPageControlList( _rawPageControl ) != null )
+					return new PageControl( NativeHelpers.GetPageControlList( _rawPageControl ) );
 				else
 					return null;
 			}

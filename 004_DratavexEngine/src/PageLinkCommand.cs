@@ -41,7 +41,7 @@ namespace Dratavex.Engine
 		{
 			get
 			{
-				return (PageLinkCommand.CommandType)Module1.GetCommandType( _rawCommand );
+				return (PageLinkCommand.CommandType)NativeHelpers.GetCommandType( _rawCommand );
 			}
 		}
 
@@ -54,7 +54,7 @@ namespace Dratavex.Engine
 			get
 			{
 				InteractionPage temp = null;
-				dratavex.InteractionPage* rawPage = Module1.GetCommandPage( _rawCommand );
+				dratavex.InteractionPage* rawPage = NativeHelpers.GetCommandPage( _rawCommand );
 				if ( rawPage != null )
 					temp = new InteractionPage( rawPage );
 				else
@@ -67,7 +67,7 @@ namespace Dratavex.Engine
 		{
 			get
 			{
-				return new string( Module1.GetStringChars( Module1.GetCommandName( _rawCommand ) ) );
+				return new string( NativeHelpers.GetStringChars( NativeHelpers.GetCommandName( _rawCommand ) ) );
 			}
 		}
 
@@ -75,7 +75,7 @@ namespace Dratavex.Engine
 		{
 			get
 			{
-				return new string( Module1.GetStringChars( Module1.GetCommandName2( _rawCommand ) ) );
+				return new string( NativeHelpers.GetStringChars( NativeHelpers.GetCommandName2( _rawCommand ) ) );
 			}
 		}
 

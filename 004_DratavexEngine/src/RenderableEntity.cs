@@ -26,12 +26,12 @@ namespace Dratavex.Engine
 			[return: MarshalAs( UnmanagedType.U1 )]
 			get
 			{
-				return Module1.IsRenderableMainLit( _rawRenderableEntity );
+				return NativeHelpers.IsRenderableMainLit( _rawRenderableEntity );
 			}
 			[param: MarshalAs( UnmanagedType.U1 )]
 			set
 			{
-				Module1.SetRenderableMainLit( _rawRenderableEntity, value );
+				NativeHelpers.SetRenderableMainLit( _rawRenderableEntity, value );
 			}
 		}
 
@@ -40,12 +40,12 @@ namespace Dratavex.Engine
 			[return: MarshalAs( UnmanagedType.U1 )]
 			get
 			{
-				return Module1.IsRenderableVisible( _rawRenderableEntity );
+				return NativeHelpers.IsRenderableVisible( _rawRenderableEntity );
 			}
 			[param: MarshalAs( UnmanagedType.U1 )]
 			set
 			{
-				Module1.SetRenderableVisible( _rawRenderableEntity, value );
+				NativeHelpers.SetRenderableVisible( _rawRenderableEntity, value );
 			}
 		}
 
@@ -54,12 +54,12 @@ namespace Dratavex.Engine
 			[return: MarshalAs( UnmanagedType.U1 )]
 			get
 			{
-				return Module1.IsRenderableRenderAabb( _rawRenderableEntity );
+				return NativeHelpers.IsRenderableRenderAabb( _rawRenderableEntity );
 			}
 			[param: MarshalAs( UnmanagedType.U1 )]
 			set
 			{
-				Module1.SetRenderableRenderAabb( _rawRenderableEntity, value );
+				NativeHelpers.SetRenderableRenderAabb( _rawRenderableEntity, value );
 			}
 		}
 
@@ -71,12 +71,12 @@ namespace Dratavex.Engine
 			[return: MarshalAs( UnmanagedType.U1 )]
 			get
 			{
-				return Module1.IsRenderableFlagTwo( _rawRenderableEntity );
+				return NativeHelpers.IsRenderableFlagTwo( _rawRenderableEntity );
 			}
 			[param: MarshalAs( UnmanagedType.U1 )]
 			set
 			{
-				Module1.SetRenderableFlagTwo( _rawRenderableEntity, value );
+				NativeHelpers.SetRenderableFlagTwo( _rawRenderableEntity, value );
 			}
 		}
 
@@ -88,7 +88,7 @@ namespace Dratavex.Engine
 		{
 			get
 			{
-				dratavex.Model* rawModel = Module1.GetRenderableModel( _rawRenderableEntity );
+				dratavex.Model* rawModel = NativeHelpers.GetRenderableModel( _rawRenderableEntity );
 				if (rawModel != null)
 					return new Model( rawModel );
 				else
@@ -96,7 +96,7 @@ namespace Dratavex.Engine
 			}
 			set
 			{
-				Module1.SetRenderableModel( _rawRenderableEntity, value.GetRawModel() );
+				NativeHelpers.SetRenderableModel( _rawRenderableEntity, value.GetRawModel() );
 			}
 		}
 
@@ -104,7 +104,7 @@ namespace Dratavex.Engine
 		{
 			get
 			{
-				dratavex.CollisionGeometry* rawGeometry = Module1.GetRenderableCollisionGeometry( _rawRenderableEntity );
+				dratavex.CollisionGeometry* rawGeometry = NativeHelpers.GetRenderableCollisionGeometry( _rawRenderableEntity );
 				if ( rawGeometry != null )
 					return new CollisionGeometry( rawGeometry );
 				else
@@ -114,9 +114,9 @@ namespace Dratavex.Engine
 			set
 			{
 				if ( value != null )
-					Module1.SetRenderableCollisionGeometry( _rawRenderableEntity, value.GetRawGeometry() );
+					NativeHelpers.SetRenderableCollisionGeometry( _rawRenderableEntity, value.GetRawGeometry() );
 				else
-					Module1.SetRenderableCollisionGeometry( _rawRenderableEntity, (dratavex.CollisionGeometry*)0 );
+					NativeHelpers.SetRenderableCollisionGeometry( _rawRenderableEntity, (dratavex.CollisionGeometry*)0 );
 			}
 		}
 
@@ -125,12 +125,12 @@ namespace Dratavex.Engine
 			[return: MarshalAs( UnmanagedType.U1 )]
 			get
 			{
-				return Module1.IsRenderableFrozen( _rawRenderableEntity );
+				return NativeHelpers.IsRenderableFrozen( _rawRenderableEntity );
 			}
 			[param: MarshalAs( UnmanagedType.U1 )]
 			set
 			{
-				Module1.SetRenderableFrozen( _rawRenderableEntity, value );
+				NativeHelpers.SetRenderableFrozen( _rawRenderableEntity, value );
 			}
 		}
 
@@ -155,10 +155,10 @@ namespace Dratavex.Engine
 		{
 			get
 			{
-				if ( Module1.GetRenderableModel( _rawRenderableEntity ) != null )
-					return Module1.GetBoundsRadius( Module1.GetModelBounds( Module1.GetRenderableModel( _rawRenderableEntity ) ) );
+				if ( NativeHelpers.GetRenderableModel( _rawRenderableEntity ) != null )
+					return NativeHelpers.GetBoundsRadius( NativeHelpers.GetModelBounds( NativeHelpers.GetRenderableModel( _rawRenderableEntity ) ) );
 				else
-					return Module1.GetBoundsRadius( Module1.GetEntityBounds( (dratavex.Entity*)_rawRenderableEntity ) );
+					return NativeHelpers.GetBoundsRadius( NativeHelpers.GetEntityBounds( (dratavex.Entity*)_rawRenderableEntity ) );
 			}
 		}
 	}

@@ -27,12 +27,12 @@ namespace Dratavex.Engine
         {
             // Copies the native characters into a new managed string on every read; edits to the
             // result do not reach the engine.
-            get { return new string(Module1.GetResourceName(resource_)); }
+            get { return new string(NativeHelpers.GetResourceName(resource_)); }
         }
 
         unsafe public string FileName
         {
-            get { return new string(Module1.GetResourceFileName(resource_)); }
+            get { return new string(NativeHelpers.GetResourceFileName(resource_)); }
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace Dratavex.Engine
             {
                 unsafe
                 {
-                    return Resource.GetAll(Module1.GetSprite2DContainer(), raw => new Sprite2D((dratavex.Sprite2D*)raw.ToPointer()));
+                    return Resource.GetAll(NativeHelpers.GetSprite2DContainer(), raw => new Sprite2D((dratavex.Sprite2D*)raw.ToPointer()));
                 }
             }
         }

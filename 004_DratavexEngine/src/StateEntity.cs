@@ -17,7 +17,7 @@ namespace Dratavex.Engine
         }
 
         // processor
-        unsafe public bool HasProcessor { get { return (Module1.GetStateEntityProcessor(_rawStateEntity) != null) ? true : false; } }
+        unsafe public bool HasProcessor { get { return (NativeHelpers.GetStateEntityProcessor(_rawStateEntity) != null) ? true : false; } }
         unsafe public CScriptProcessor Processor
         {
             get
@@ -25,7 +25,7 @@ namespace Dratavex.Engine
                 CScriptProcessor processor = null;
                 // Wraps whatever pointer the engine returns, including null, because
                 // CScriptProcessor does not reject null; use HasProcessor to tell the cases apart.
-                processor = new CScriptProcessor(Module1.GetStateEntityProcessor(_rawStateEntity));
+                processor = new CScriptProcessor(NativeHelpers.GetStateEntityProcessor(_rawStateEntity));
                 return processor;
             }
         }

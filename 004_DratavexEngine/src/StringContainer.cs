@@ -15,13 +15,13 @@ namespace Dratavex.Engine
                 unsafe
                 {
                     List<StringResource> resources = new List<StringResource>();
-                    void* container = Module1.GetResourceManager();
+                    void* container = NativeHelpers.GetResourceManager();
                     int resourceCount = NativeMethods.ResourceContainer_GetCount(container);
                     for (int index = 0; index < resourceCount; ++index)
                     {
                         // The resource manager holds resources of every type; only strings are kept.
                         dratavex.Resource* resource = (dratavex.Resource*)NativeMethods.ResourceContainer_GetAt(container, index);
-                        if (Module1.GetResourceType(resource) == dratavex.ResourceManager.Type.String)
+                        if (NativeHelpers.GetResourceType(resource) == dratavex.ResourceManager.Type.String)
                         {
                             resources.Add(new StringResource((dratavex.StringResource*)resource));
                         }

@@ -1,7 +1,7 @@
-// Stand-in for the native 3D engine (C++): the Module1 members that the wrapper and the Module1
-// helpers call and that stand for engine work or native fields, and the engine's singletons.
+// Stand-in for the native 3D engine (C++): the NativeHelpers members that the wrapper and the rest
+// of NativeHelpers call and that stand for engine work or native fields, and the engine's singletons.
 // Native objects are zeroed blocks of unmanaged memory (see NativeHeap); the layouts follow the
-// offsets the Module1 helpers read, and fields of the stand-in's own are pointer-width.
+// offsets the NativeHelpers methods read, and fields of the stand-in's own are pointer-width.
 using System;
 using System.Runtime.InteropServices;
 using TreeMapNode = std.TreeMapNodeBase._Node;
@@ -11,7 +11,7 @@ using OrderedMapNode = std.OrderedMapNodes._Node;
 using StringSetNode = std.StringSetNodes._Node;
 using InteractionNode = std.InteractionTree._Node;
 
-internal unsafe partial class Module1
+internal unsafe partial class NativeHelpers
 {
     internal struct RawCharString
     {

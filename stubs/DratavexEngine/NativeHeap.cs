@@ -36,7 +36,7 @@ internal static unsafe class NativeHeap
     internal static void SetString(dratavex.String* str, string value)
     {
         IntPtr chars = Marshal.StringToHGlobalAnsi(value);
-        Module1.AssignString(str, (sbyte*)chars, 0u);
+        NativeHelpers.AssignString(str, (sbyte*)chars, 0u);
         Marshal.FreeHGlobal(chars);
     }
 
@@ -80,7 +80,7 @@ internal static unsafe class NativeHeap
         for (int index = 0; index < table->Count_; index++)
         {
             void* item = table->Items_[index];
-            if (Module1.CompareStrings(Module1.GetStringChars((dratavex.String*)((byte*)item + nameOffset)), name) == 0)
+            if (NativeHelpers.CompareStrings(NativeHelpers.GetStringChars((dratavex.String*)((byte*)item + nameOffset)), name) == 0)
             {
                 return item;
             }
@@ -98,7 +98,7 @@ internal static unsafe class NativeHeap
         dratavex.Resource* resource = (dratavex.Resource*)Allocate(size);
         *(int*)resource = 1;
         *(dratavex.ResourceManager.Type*)((byte*)resource + 4) = type;
-        Module1.SetResourceId(resource, (uint)++lastResourceId);
+        NativeHelpers.SetResourceId(resource, (uint)++lastResourceId);
         SetString((dratavex.String*)((byte*)resource + 12), name);
         SetString((dratavex.String*)((byte*)resource + 44), fileName);
         Add(table, resource);
@@ -117,8 +117,8 @@ internal static unsafe class NativeHeap
 
     internal static void DestroyResource(dratavex.Resource* resource)
     {
-        Module1.DestroyString((dratavex.String*)((byte*)resource + 12));
-        Module1.DestroyString((dratavex.String*)((byte*)resource + 44));
+        NativeHelpers.DestroyString((dratavex.String*)((byte*)resource + 12));
+        NativeHelpers.DestroyString((dratavex.String*)((byte*)resource + 44));
         Free(resource);
     }
 

@@ -1,5 +1,5 @@
 // Stand-in for the native 3D engine (C++): the engine functions the managed wrapper calls, and the
-// Module1 helpers it reaches through this class. The real engine renders with DirectX 9 into the
+// NativeHelpers methods it reaches through this class. The real engine renders with DirectX 9 into the
 // viewport window; this one keeps its objects in zeroed native blocks (NativeHeap) and draws nothing.
 using System;
 using System.IO;
@@ -40,25 +40,25 @@ namespace Dratavex.Engine
             }
             engine = (dratavex.Engine*)NativeHeap.Allocate(EngineSize);
             *(long*)((byte*)engine + 8) = Environment.TickCount;
-            Module1.EntityContainerInstance = (dratavex.EntityContainer*)NativeHeap.Allocate(ContainerSize);
-            Module1.EntityDefinitionContainerInstance = (dratavex.EntityDefinitionContainer*)NativeHeap.Allocate(ContainerSize);
-            Module1.ResourceManagerInstance = (dratavex.ResourceManager*)NativeHeap.Allocate(ContainerSize);
-            Module1.InteractionContainerInstance = (dratavex.InteractionContainer*)NativeHeap.Allocate(ContainerSize);
-            Module1.CollisionGeometryContainerInstance = (dratavex.CollisionGeometryContainer*)NativeHeap.Allocate(ContainerSize);
-            Module1.CollisionManagerInstance = (dratavex.CollisionManager*)NativeHeap.Allocate(ContainerSize);
-            Module1.LayoutContainerInstance = (dratavex.LayoutContainer*)NativeHeap.Allocate(ContainerSize);
-            Module1.Sprite2DContainerInstance = (dratavex.Sprite2DContainer*)NativeHeap.Allocate(ContainerSize);
-            Module1.VariableContainerInstance = (dratavex.VariableContainer*)NativeHeap.Allocate(ContainerSize);
-            Module1.ScriptFunctionContainerInstance = (dratavex.CScriptFunctionContainer*)NativeHeap.Allocate(ContainerSize);
-            Module1.animationContainer = (dratavex.ParticleAnimationContainer*)NativeHeap.Allocate(ContainerSize);
-            Module1.m_materialContainer = (dratavex.MaterialContainer*)NativeHeap.Allocate(ContainerSize);
-            Module1.m_modelContainer = (dratavex.ModelContainer*)NativeHeap.Allocate(ContainerSize);
-            Module1.m_textureContainer = (dratavex.TextureContainer*)NativeHeap.Allocate(ContainerSize);
-            Module1.m_renderTargetManager = (dratavex.RenderTargetManager*)NativeHeap.Allocate(ContainerSize);
-            Module1.renderTargetmanager = (dratavex.RenderTargetContainer*)NativeHeap.Allocate(ContainerSize);
-            Module1.render2dManager = (dratavex.Render2DManager*)NativeHeap.Allocate(ContainerSize);
+            NativeHelpers.EntityContainerInstance = (dratavex.EntityContainer*)NativeHeap.Allocate(ContainerSize);
+            NativeHelpers.EntityDefinitionContainerInstance = (dratavex.EntityDefinitionContainer*)NativeHeap.Allocate(ContainerSize);
+            NativeHelpers.ResourceManagerInstance = (dratavex.ResourceManager*)NativeHeap.Allocate(ContainerSize);
+            NativeHelpers.InteractionContainerInstance = (dratavex.InteractionContainer*)NativeHeap.Allocate(ContainerSize);
+            NativeHelpers.CollisionGeometryContainerInstance = (dratavex.CollisionGeometryContainer*)NativeHeap.Allocate(ContainerSize);
+            NativeHelpers.CollisionManagerInstance = (dratavex.CollisionManager*)NativeHeap.Allocate(ContainerSize);
+            NativeHelpers.LayoutContainerInstance = (dratavex.LayoutContainer*)NativeHeap.Allocate(ContainerSize);
+            NativeHelpers.Sprite2DContainerInstance = (dratavex.Sprite2DContainer*)NativeHeap.Allocate(ContainerSize);
+            NativeHelpers.VariableContainerInstance = (dratavex.VariableContainer*)NativeHeap.Allocate(ContainerSize);
+            NativeHelpers.ScriptFunctionContainerInstance = (dratavex.CScriptFunctionContainer*)NativeHeap.Allocate(ContainerSize);
+            NativeHelpers.animationContainer = (dratavex.ParticleAnimationContainer*)NativeHeap.Allocate(ContainerSize);
+            NativeHelpers.m_materialContainer = (dratavex.MaterialContainer*)NativeHeap.Allocate(ContainerSize);
+            NativeHelpers.m_modelContainer = (dratavex.ModelContainer*)NativeHeap.Allocate(ContainerSize);
+            NativeHelpers.m_textureContainer = (dratavex.TextureContainer*)NativeHeap.Allocate(ContainerSize);
+            NativeHelpers.m_renderTargetManager = (dratavex.RenderTargetManager*)NativeHeap.Allocate(ContainerSize);
+            NativeHelpers.renderTargetmanager = (dratavex.RenderTargetContainer*)NativeHeap.Allocate(ContainerSize);
+            NativeHelpers.render2dManager = (dratavex.Render2DManager*)NativeHeap.Allocate(ContainerSize);
             // The default render target is the active one (pointer at 52 of the container).
-            *(dratavex.RenderTarget**)((byte*)Module1.renderTargetmanager + 52) = (dratavex.RenderTarget*)NativeHeap.Allocate(RenderTargetSize);
+            *(dratavex.RenderTarget**)((byte*)NativeHelpers.renderTargetmanager + 52) = (dratavex.RenderTarget*)NativeHeap.Allocate(RenderTargetSize);
             System.Windows.Forms.Control viewport = System.Windows.Forms.Control.FromHandle(viewportHandle);
             backBufferWidth = viewport == null ? 640f : viewport.ClientSize.Width;
             backBufferHeight = viewport == null ? 480f : viewport.ClientSize.Height;
@@ -72,24 +72,24 @@ namespace Dratavex.Engine
             {
                 return;
             }
-            NativeHeap.Free(*(dratavex.RenderTarget**)((byte*)Module1.renderTargetmanager + 52));
-            FreeContainer(ref Module1.EntityContainerInstance);
-            FreeContainer(ref Module1.EntityDefinitionContainerInstance);
-            FreeContainer(ref Module1.ResourceManagerInstance);
-            FreeContainer(ref Module1.InteractionContainerInstance);
-            FreeContainer(ref Module1.CollisionGeometryContainerInstance);
-            FreeContainer(ref Module1.CollisionManagerInstance);
-            FreeContainer(ref Module1.LayoutContainerInstance);
-            FreeContainer(ref Module1.Sprite2DContainerInstance);
-            FreeContainer(ref Module1.VariableContainerInstance);
-            FreeContainer(ref Module1.ScriptFunctionContainerInstance);
-            FreeContainer(ref Module1.animationContainer);
-            FreeContainer(ref Module1.m_materialContainer);
-            FreeContainer(ref Module1.m_modelContainer);
-            FreeContainer(ref Module1.m_textureContainer);
-            FreeContainer(ref Module1.m_renderTargetManager);
-            FreeContainer(ref Module1.renderTargetmanager);
-            FreeContainer(ref Module1.render2dManager);
+            NativeHeap.Free(*(dratavex.RenderTarget**)((byte*)NativeHelpers.renderTargetmanager + 52));
+            FreeContainer(ref NativeHelpers.EntityContainerInstance);
+            FreeContainer(ref NativeHelpers.EntityDefinitionContainerInstance);
+            FreeContainer(ref NativeHelpers.ResourceManagerInstance);
+            FreeContainer(ref NativeHelpers.InteractionContainerInstance);
+            FreeContainer(ref NativeHelpers.CollisionGeometryContainerInstance);
+            FreeContainer(ref NativeHelpers.CollisionManagerInstance);
+            FreeContainer(ref NativeHelpers.LayoutContainerInstance);
+            FreeContainer(ref NativeHelpers.Sprite2DContainerInstance);
+            FreeContainer(ref NativeHelpers.VariableContainerInstance);
+            FreeContainer(ref NativeHelpers.ScriptFunctionContainerInstance);
+            FreeContainer(ref NativeHelpers.animationContainer);
+            FreeContainer(ref NativeHelpers.m_materialContainer);
+            FreeContainer(ref NativeHelpers.m_modelContainer);
+            FreeContainer(ref NativeHelpers.m_textureContainer);
+            FreeContainer(ref NativeHelpers.m_renderTargetManager);
+            FreeContainer(ref NativeHelpers.renderTargetmanager);
+            FreeContainer(ref NativeHelpers.render2dManager);
             NativeHeap.Free(engine);
             engine = null;
         }
@@ -127,7 +127,7 @@ namespace Dratavex.Engine
             NativeHeap.SetString((dratavex.String*)((byte*)world + 24), worldName);
             dratavex.SceneGraph* sceneGraph = NativeHeap.New<dratavex.SceneGraph>();
             InitEntity((dratavex.Entity*)sceneGraph, worldName, 1);
-            Module1.SetSceneName(sceneGraph, Module1.GetStringChars((dratavex.String*)((byte*)world + 24)));
+            NativeHelpers.SetSceneName(sceneGraph, NativeHelpers.GetStringChars((dratavex.String*)((byte*)world + 24)));
             *(dratavex.SceneGraph**)world = sceneGraph;
             *(dratavex.ParticleSystem**)((byte*)world + 8) = (dratavex.ParticleSystem*)NativeHeap.Allocate(ParticleSystemSize);
             WorldFile.Load(sceneGraph, worldName);
@@ -152,15 +152,15 @@ namespace Dratavex.Engine
         internal static void World_Destroy(dratavex.World* world)
         {
             dratavex.Node* sceneGraph = (dratavex.Node*)World_GetSceneGraph(world);
-            while (Module1.GetNodeChildCount(sceneGraph) > 0)
+            while (NativeHelpers.GetNodeChildCount(sceneGraph) > 0)
             {
-                dratavex.Node* child = Module1.GetNodeChild(sceneGraph, 0);
-                Module1.NodeRemoveChild(sceneGraph, child);
-                NativeHeap.Remove((dratavex.ResourceTable*)Module1.GetEntityContainer(), child);
+                dratavex.Node* child = NativeHelpers.GetNodeChild(sceneGraph, 0);
+                NativeHelpers.NodeRemoveChild(sceneGraph, child);
+                NativeHeap.Remove((dratavex.ResourceTable*)NativeHelpers.GetEntityContainer(), child);
             }
             FreeEntity((dratavex.Entity*)sceneGraph);
             NativeHeap.Free(World_GetParticleSystem(world));
-            Module1.DestroyString((dratavex.String*)((byte*)world + 24));
+            NativeHelpers.DestroyString((dratavex.String*)((byte*)world + 24));
             NativeHeap.Free(*(void**)((byte*)world + 56));
             NativeHeap.Free(*(void**)((byte*)world + 64));
             NativeHeap.Free(world);
@@ -202,7 +202,7 @@ namespace Dratavex.Engine
         /// </summary>
         internal static int World_IntersectionTest(dratavex.World* world, int x, int y, int flags)
         {
-            dratavex.Camera* camera = *(dratavex.Camera**)Module1.GetRenderTargetManager();
+            dratavex.Camera* camera = *(dratavex.Camera**)NativeHelpers.GetRenderTargetManager();
             if (camera == null)
             {
                 return IntersectRay(world, null, null);
@@ -212,7 +212,7 @@ namespace Dratavex.Engine
             float* projection = (float*)Camera_GetProjectionMatrix(camera);
             float viewX = (2f * x / width - 1f) / projection[0];
             float viewY = (1f - 2f * y / height) / projection[5];
-            float* world_ = (float*)Module1.GetEntityWorldTransform((dratavex.Entity*)camera);
+            float* world_ = (float*)NativeHelpers.GetEntityWorldTransform((dratavex.Entity*)camera);
             float* origin = stackalloc float[] { world_[12], world_[13], world_[14] };
             float* direction = stackalloc float[3];
             for (int axis = 0; axis < 3; axis++)
@@ -234,15 +234,15 @@ namespace Dratavex.Engine
             NativeHeap.Free(*(void**)((byte*)world + 56));
             NativeHeap.Free(*(void**)((byte*)world + 64));
             dratavex.Node* sceneGraph = (dratavex.Node*)World_GetSceneGraph(world);
-            int childCount = Module1.GetNodeChildCount(sceneGraph);
+            int childCount = NativeHelpers.GetNodeChildCount(sceneGraph);
             dratavex.Entity** hits = (dratavex.Entity**)NativeHeap.Allocate((childCount + 1) * sizeof(void*));
             float* distances = (float*)NativeHeap.Allocate((childCount + 1) * sizeof(float));
             int hitCount = 0;
             for (int index = 0; origin != null && index < childCount; index++)
             {
-                dratavex.Entity* entity = (dratavex.Entity*)Module1.GetNodeChild(sceneGraph, index);
+                dratavex.Entity* entity = (dratavex.Entity*)NativeHelpers.GetNodeChild(sceneGraph, index);
                 float distance;
-                if (Module1.IsNodeFlagged((dratavex.Node*)entity) && RayHitsEntity(entity, origin, direction, &distance))
+                if (NativeHelpers.IsNodeFlagged((dratavex.Node*)entity) && RayHitsEntity(entity, origin, direction, &distance))
                 {
                     int slot = hitCount++;
                     for (; slot > 0 && distances[slot - 1] > distance * distance; slot--)
@@ -265,9 +265,9 @@ namespace Dratavex.Engine
         // distance is to where the ray enters the box, or 0 from inside it.
         private static bool RayHitsEntity(dratavex.Entity* entity, float* origin, float* direction, float* distance)
         {
-            dratavex.Model* model = IsRenderable(entity) ? Module1.GetRenderableModel((dratavex.RenderableEntity*)entity) : null;
-            float* bounds = (float*)(model != null ? Module1.GetModelBounds(model) : Module1.GetEntityBounds(entity));
-            float* world = (float*)Module1.GetEntityWorldTransform(entity);
+            dratavex.Model* model = IsRenderable(entity) ? NativeHelpers.GetRenderableModel((dratavex.RenderableEntity*)entity) : null;
+            float* bounds = (float*)(model != null ? NativeHelpers.GetModelBounds(model) : NativeHelpers.GetEntityBounds(entity));
+            float* world = (float*)NativeHelpers.GetEntityWorldTransform(entity);
             float near = 0f;
             float far = float.MaxValue;
             for (int axis = 0; axis < 3; axis++)
@@ -290,7 +290,7 @@ namespace Dratavex.Engine
                 near = Math.Max(near, Math.Min((low - origin[axis]) / direction[axis], (high - origin[axis]) / direction[axis]));
                 far = Math.Min(far, Math.Max((low - origin[axis]) / direction[axis], (high - origin[axis]) / direction[axis]));
             }
-            if (Module1.GetBoundsRadius((dratavex.BoundingBox*)bounds) <= 0f || near > far)
+            if (NativeHelpers.GetBoundsRadius((dratavex.BoundingBox*)bounds) <= 0f || near > far)
             {
                 return false;
             }
@@ -318,24 +318,24 @@ namespace Dratavex.Engine
             {
                 return false;
             }
-            float* position = (float*)Module1.GetEntityPosition(entity);
-            Module1.SetEntityPosition(entity, position[0], position[1] - distance, position[2]);
+            float* position = (float*)NativeHelpers.GetEntityPosition(entity);
+            NativeHelpers.SetEntityPosition(entity, position[0], position[1] - distance, position[2]);
             return true;
         }
 
         private static bool NearestCollisionHit(dratavex.SceneGraph* sceneGraph, dratavex.Entity* entity, float direction, float* nearest)
         {
-            float* position = (float*)Module1.GetEntityWorldTransform(entity) + 12;
+            float* position = (float*)NativeHelpers.GetEntityWorldTransform(entity) + 12;
             float* origin = stackalloc float[] { position[0], position[1], position[2] };
             float* ray = stackalloc float[] { 0f, direction, 0f };
             dratavex.Node* scene = (dratavex.Node*)sceneGraph;
             bool hit = false;
-            for (int index = 0; index < Module1.GetNodeChildCount(scene); index++)
+            for (int index = 0; index < NativeHelpers.GetNodeChildCount(scene); index++)
             {
-                dratavex.Entity* other = (dratavex.Entity*)Module1.GetNodeChild(scene, index);
+                dratavex.Entity* other = (dratavex.Entity*)NativeHelpers.GetNodeChild(scene, index);
                 float distance;
-                if (other != entity && Module1.IsNodeFlagged((dratavex.Node*)other) && IsRenderable(other)
-                    && Module1.GetRenderableCollisionGeometry((dratavex.RenderableEntity*)other) != null
+                if (other != entity && NativeHelpers.IsNodeFlagged((dratavex.Node*)other) && IsRenderable(other)
+                    && NativeHelpers.GetRenderableCollisionGeometry((dratavex.RenderableEntity*)other) != null
                     && RayHitsEntity(other, origin, ray, &distance) && (!hit || distance < *nearest))
                 {
                     hit = true;
@@ -373,7 +373,7 @@ namespace Dratavex.Engine
         {
             int count = *(int*)((byte*)spline + 1556);
             float* points = *(float**)((byte*)spline + 1568);
-            float* bounds = (float*)Module1.GetEntityBounds((dratavex.Entity*)spline);
+            float* bounds = (float*)NativeHelpers.GetEntityBounds((dratavex.Entity*)spline);
             bounds[6] = 0f;
             for (int index = 0; index < count; index++)
             {
@@ -409,16 +409,16 @@ namespace Dratavex.Engine
         // Scene graph
         internal static void SceneGraph_AddChild(dratavex.SceneGraph* sceneGraph, dratavex.Entity* entity)
         {
-            Module1.NodeAddChild((dratavex.Node*)sceneGraph, (dratavex.Node*)entity);
-            Module1.UpdateEntityTransform(entity);
-            OctreeNode_AddItem(Module1.GetSceneOctree(sceneGraph), &entity->OctreeLink_);
+            NativeHelpers.NodeAddChild((dratavex.Node*)sceneGraph, (dratavex.Node*)entity);
+            NativeHelpers.UpdateEntityTransform(entity);
+            OctreeNode_AddItem(NativeHelpers.GetSceneOctree(sceneGraph), &entity->OctreeLink_);
         }
 
         internal static void SceneGraph_RemoveChild(dratavex.SceneGraph* sceneGraph, dratavex.Entity* entity)
         {
-            Octree_RemoveItem(Module1.GetSceneOctree(sceneGraph), entity);
-            Module1.NodeRemoveChild((dratavex.Node*)sceneGraph, (dratavex.Node*)entity);
-            Module1.UpdateEntityTransform(entity);
+            Octree_RemoveItem(NativeHelpers.GetSceneOctree(sceneGraph), entity);
+            NativeHelpers.NodeRemoveChild((dratavex.Node*)sceneGraph, (dratavex.Node*)entity);
+            NativeHelpers.UpdateEntityTransform(entity);
         }
 
         // Cameras: view matrix at 1444, projection at 1508 (45 degree field of view, 4:3, depth
@@ -427,7 +427,7 @@ namespace Dratavex.Engine
         {
             // The inverse of the camera's rigid world transform: transposed rotation, and the
             // translation taken back through it.
-            float* world_ = (float*)Module1.GetEntityWorldTransform((dratavex.Entity*)camera);
+            float* world_ = (float*)NativeHelpers.GetEntityWorldTransform((dratavex.Entity*)camera);
             float* view = (float*)((byte*)camera + 1444);
             for (int row = 0; row < 3; row++)
             {
@@ -469,7 +469,7 @@ namespace Dratavex.Engine
             *(int*)((byte*)entity + 16) = 1;
             *(int*)((byte*)entity + 20) = typeFlags;
             NativeHeap.SetString((dratavex.String*)((byte*)entity + 28), name);
-            Module1.SetEntityOffset(entity, 1f, 1f, 1f);
+            NativeHelpers.SetEntityOffset(entity, 1f, 1f, 1f);
         }
 
         // The entity container: each entity holds one reference for the container while it is
@@ -484,7 +484,7 @@ namespace Dratavex.Engine
             InitEntity((dratavex.Entity*)entity, name, typeFlags);
             *(int*)((byte*)entity + 60) = 1;
             *(int*)((byte*)entity + 24) = ++lastEntityId;
-            Module1.SetRenderableVisible((dratavex.RenderableEntity*)entity, (typeFlags & RenderableTypes) != 0);
+            NativeHelpers.SetRenderableVisible((dratavex.RenderableEntity*)entity, (typeFlags & RenderableTypes) != 0);
             NativeHeap.Add((dratavex.ResourceTable*)container, entity);
             return entity;
         }
@@ -552,18 +552,18 @@ namespace Dratavex.Engine
             {
                 return;
             }
-            dratavex.Node* parent = Module1.GetNodeParent((dratavex.Node*)entity);
+            dratavex.Node* parent = NativeHelpers.GetNodeParent((dratavex.Node*)entity);
             if (parent != null)
             {
                 if (entity->OctreeLink_.Octree_ != null)
                 {
                     Octree_RemoveItem(entity->OctreeLink_.Octree_, entity);
                 }
-                Module1.NodeRemoveChild(parent, (dratavex.Node*)entity);
+                NativeHelpers.NodeRemoveChild(parent, (dratavex.Node*)entity);
             }
-            while (Module1.GetNodeChildCount((dratavex.Node*)entity) > 0)
+            while (NativeHelpers.GetNodeChildCount((dratavex.Node*)entity) > 0)
             {
-                Module1.NodeRemoveChild((dratavex.Node*)entity, Module1.GetNodeChild((dratavex.Node*)entity, 0));
+                NativeHelpers.NodeRemoveChild((dratavex.Node*)entity, NativeHelpers.GetNodeChild((dratavex.Node*)entity, 0));
             }
             NativeHeap.Remove((dratavex.ResourceTable*)container, entity);
             FreeEntity(entity);
@@ -571,9 +571,9 @@ namespace Dratavex.Engine
 
         private static void FreeEntity(dratavex.Entity* entity)
         {
-            Module1.DestroyString((dratavex.String*)((byte*)entity + 28));
+            NativeHelpers.DestroyString((dratavex.String*)((byte*)entity + 28));
             NativeHeap.Free(*(void**)((byte*)entity + 72));
-            if (Module1.IsPendingRemoval(entity))
+            if (NativeHelpers.IsPendingRemoval(entity))
             {
                 NativeHeap.Free(*(void**)((byte*)entity + 1568));
             }
@@ -613,36 +613,36 @@ namespace Dratavex.Engine
         {
         }
 
-        // Forwarded Module1 helpers
-        internal static dratavex.EntityContainer* GetEntityContainer() { return Module1.GetEntityContainer(); }
-        internal static dratavex.CollisionManager* GetCollisionManager() { return Module1.GetCollisionManager(); }
-        internal static int GetEntityIndex(dratavex.NativeEntityLookup* lookup, dratavex.Entity* entity) { return Module1.GetEntityIndex(lookup, entity); }
-        internal static bool IsEnabled(dratavex.Entity* entity) { return Module1.IsEnabled(entity); }
-        internal static bool IsVisible(dratavex.Entity* entity) { return Module1.IsVisible(entity); }
-        internal static bool IsStatic(dratavex.Entity* entity) { return Module1.IsStatic(entity); }
-        internal static bool IsSelectable(dratavex.Entity* entity) { return Module1.IsSelectable(entity); }
-        internal static bool IsLocked(dratavex.Entity* entity) { return Module1.IsLocked(entity); }
-        internal static bool IsDirty(dratavex.Entity* entity) { return Module1.IsDirty(entity); }
-        internal static bool IsPendingRemoval(dratavex.Entity* entity) { return Module1.IsPendingRemoval(entity); }
-        internal static dratavex.EntityOctree* GetSceneOctree(dratavex.SceneGraph* scene) { return Module1.GetSceneOctree(scene); }
-        internal static dratavex.Vector3* GetSceneBackgroundColor(dratavex.SceneGraph* scene) { return Module1.GetSceneBackgroundColor(scene); }
-        internal static void SetSceneBackgroundColor(dratavex.SceneGraph* scene, float red, float green, float blue) { Module1.SetSceneBackgroundColor(scene, red, green, blue); }
-        internal static sbyte* GetSceneName(dratavex.SceneGraph* scene) { return Module1.GetSceneName(scene); }
-        internal static sbyte* GetResourceName(dratavex.Resource* resource) { return Module1.GetResourceName(resource); }
-        internal static dratavex.ModelContainer* GetModelContainer() { return Module1.GetModelContainer(); }
-        internal static dratavex.MaterialContainer* GetMaterialContainer() { return Module1.GetMaterialContainer(); }
-        internal static dratavex.TextureContainer* GetTextureContainer() { return Module1.GetTextureContainer(); }
-        internal static dratavex.CollisionGeometryContainer* GetCollisionGeometryContainer() { return Module1.GetCollisionGeometryContainer(); }
-        internal static dratavex.ParticleAnimationContainer* GetAnimationContainer() { return Module1.GetAnimationContainer(); }
-        internal static dratavex.RenderTargetManager* GetRenderTargetManager() { return Module1.GetRenderTargetManager(); }
-        internal static dratavex.RenderTargetContainer* GetRenderTargetContainer() { return Module1.GetRenderTargetContainer(); }
-        internal static dratavex.RenderTarget* GetActiveRenderTarget(dratavex.RenderTargetContainer* container) { return Module1.GetActiveRenderTarget(container); }
-        internal static void SetClearColour(dratavex.RenderTarget* renderTarget, uint colour) { Module1.SetClearColour(renderTarget, colour); }
-        internal static dratavex.Render2DManager* GetRender2DManager() { return Module1.GetRender2DManager(); }
-        internal static uint GetTextureWidth(dratavex.Texture* texture) { return Module1.GetTextureWidth(texture); }
-        internal static uint GetTextureHeight(dratavex.Texture* texture) { return Module1.GetTextureHeight(texture); }
-        internal static dratavex.Material* GetMaterial(dratavex.Sprite2D* sprite) { return Module1.GetMaterial(sprite); }
-        internal static uint GetVariableFlags(dratavex.Variable* variable) { return Module1.GetVariableFlags(variable); }
+        // Forwarded NativeHelpers methods
+        internal static dratavex.EntityContainer* GetEntityContainer() { return NativeHelpers.GetEntityContainer(); }
+        internal static dratavex.CollisionManager* GetCollisionManager() { return NativeHelpers.GetCollisionManager(); }
+        internal static int GetEntityIndex(dratavex.NativeEntityLookup* lookup, dratavex.Entity* entity) { return NativeHelpers.GetEntityIndex(lookup, entity); }
+        internal static bool IsEnabled(dratavex.Entity* entity) { return NativeHelpers.IsEnabled(entity); }
+        internal static bool IsVisible(dratavex.Entity* entity) { return NativeHelpers.IsVisible(entity); }
+        internal static bool IsStatic(dratavex.Entity* entity) { return NativeHelpers.IsStatic(entity); }
+        internal static bool IsSelectable(dratavex.Entity* entity) { return NativeHelpers.IsSelectable(entity); }
+        internal static bool IsLocked(dratavex.Entity* entity) { return NativeHelpers.IsLocked(entity); }
+        internal static bool IsDirty(dratavex.Entity* entity) { return NativeHelpers.IsDirty(entity); }
+        internal static bool IsPendingRemoval(dratavex.Entity* entity) { return NativeHelpers.IsPendingRemoval(entity); }
+        internal static dratavex.EntityOctree* GetSceneOctree(dratavex.SceneGraph* scene) { return NativeHelpers.GetSceneOctree(scene); }
+        internal static dratavex.Vector3* GetSceneBackgroundColor(dratavex.SceneGraph* scene) { return NativeHelpers.GetSceneBackgroundColor(scene); }
+        internal static void SetSceneBackgroundColor(dratavex.SceneGraph* scene, float red, float green, float blue) { NativeHelpers.SetSceneBackgroundColor(scene, red, green, blue); }
+        internal static sbyte* GetSceneName(dratavex.SceneGraph* scene) { return NativeHelpers.GetSceneName(scene); }
+        internal static sbyte* GetResourceName(dratavex.Resource* resource) { return NativeHelpers.GetResourceName(resource); }
+        internal static dratavex.ModelContainer* GetModelContainer() { return NativeHelpers.GetModelContainer(); }
+        internal static dratavex.MaterialContainer* GetMaterialContainer() { return NativeHelpers.GetMaterialContainer(); }
+        internal static dratavex.TextureContainer* GetTextureContainer() { return NativeHelpers.GetTextureContainer(); }
+        internal static dratavex.CollisionGeometryContainer* GetCollisionGeometryContainer() { return NativeHelpers.GetCollisionGeometryContainer(); }
+        internal static dratavex.ParticleAnimationContainer* GetAnimationContainer() { return NativeHelpers.GetAnimationContainer(); }
+        internal static dratavex.RenderTargetManager* GetRenderTargetManager() { return NativeHelpers.GetRenderTargetManager(); }
+        internal static dratavex.RenderTargetContainer* GetRenderTargetContainer() { return NativeHelpers.GetRenderTargetContainer(); }
+        internal static dratavex.RenderTarget* GetActiveRenderTarget(dratavex.RenderTargetContainer* container) { return NativeHelpers.GetActiveRenderTarget(container); }
+        internal static void SetClearColour(dratavex.RenderTarget* renderTarget, uint colour) { NativeHelpers.SetClearColour(renderTarget, colour); }
+        internal static dratavex.Render2DManager* GetRender2DManager() { return NativeHelpers.GetRender2DManager(); }
+        internal static uint GetTextureWidth(dratavex.Texture* texture) { return NativeHelpers.GetTextureWidth(texture); }
+        internal static uint GetTextureHeight(dratavex.Texture* texture) { return NativeHelpers.GetTextureHeight(texture); }
+        internal static dratavex.Material* GetMaterial(dratavex.Sprite2D* sprite) { return NativeHelpers.GetMaterial(sprite); }
+        internal static uint GetVariableFlags(dratavex.Variable* variable) { return NativeHelpers.GetVariableFlags(variable); }
 
         // Resources: loaded by name on first use; later uses take a reference.
         private static dratavex.Resource* GetOrCreateResource(void* container, dratavex.ResourceManager.Type type, string name, string fileName, int size)
@@ -684,7 +684,7 @@ namespace Dratavex.Engine
                     point[0] = position.X;
                     point[1] = position.Y;
                     point[2] = position.Z;
-                    FitBounds((float*)Module1.GetModelBounds(model), (int)index, point);
+                    FitBounds((float*)NativeHelpers.GetModelBounds(model), (int)index, point);
                 }
             }
             return model;
@@ -722,7 +722,7 @@ namespace Dratavex.Engine
         internal static dratavex.Billboard* ResourceManager_CloneBillboard(dratavex.ResourceManager* resourceManager, dratavex.Billboard* billboard)
         {
             float* rectangle = (float*)((byte*)billboard + 100);
-            return ResourceManager_CreateBillboard(resourceManager, new string(Module1.GetResourceName((dratavex.Resource*)billboard)), *(dratavex.Material**)((byte*)billboard + 92), rectangle[0], rectangle[1], rectangle[2], rectangle[3]);
+            return ResourceManager_CreateBillboard(resourceManager, new string(NativeHelpers.GetResourceName((dratavex.Resource*)billboard)), *(dratavex.Material**)((byte*)billboard + 92), rectangle[0], rectangle[1], rectangle[2], rectangle[3]);
         }
 
         /// <summary>
@@ -738,15 +738,15 @@ namespace Dratavex.Engine
         /// </summary>
         internal static void NPC_Initialise(dratavex.NPC* npc)
         {
-            dratavex.EntityDefinition* definition = Module1.GetEntityDefinition((dratavex.Entity*)npc);
+            dratavex.EntityDefinition* definition = NativeHelpers.GetEntityDefinition((dratavex.Entity*)npc);
             if (definition == null)
             {
                 return;
             }
-            string modelName = new string(Module1.GetStringChars((dratavex.String*)((byte*)definition + 0x100)));
+            string modelName = new string(NativeHelpers.GetStringChars((dratavex.String*)((byte*)definition + 0x100)));
             if (modelName.Length > 0)
             {
-                Module1.SetRenderableModel((dratavex.RenderableEntity*)npc, ModelContainer_GetModel((dratavex.NativeModelCache*)Module1.GetModelContainer(), modelName));
+                NativeHelpers.SetRenderableModel((dratavex.RenderableEntity*)npc, ModelContainer_GetModel((dratavex.NativeModelCache*)NativeHelpers.GetModelContainer(), modelName));
             }
         }
 
@@ -759,19 +759,19 @@ namespace Dratavex.Engine
 
         internal static void Node_AddChild(dratavex.Node* node, dratavex.Node* child)
         {
-            Module1.NodeAddChild(node, child);
-            if (Module1.IsNodeFlagged(child))
+            NativeHelpers.NodeAddChild(node, child);
+            if (NativeHelpers.IsNodeFlagged(child))
             {
-                Module1.UpdateEntityTransform((dratavex.Entity*)child);
+                NativeHelpers.UpdateEntityTransform((dratavex.Entity*)child);
             }
         }
 
         internal static void Node_RemoveChild(dratavex.Node* node, dratavex.Node* child)
         {
-            Module1.NodeRemoveChild(node, child);
-            if (Module1.IsNodeFlagged(child))
+            NativeHelpers.NodeRemoveChild(node, child);
+            if (NativeHelpers.IsNodeFlagged(child))
             {
-                Module1.UpdateEntityTransform((dratavex.Entity*)child);
+                NativeHelpers.UpdateEntityTransform((dratavex.Entity*)child);
             }
         }
 
@@ -842,7 +842,7 @@ namespace Dratavex.Engine
         /// </summary>
         internal static dratavex.ParticleAnimation* ParticleAnimation_Create(string name, Dratavex.Particles.Builder builder)
         {
-            dratavex.ResourceTable* container = (dratavex.ResourceTable*)Module1.GetAnimationContainer();
+            dratavex.ResourceTable* container = (dratavex.ResourceTable*)NativeHelpers.GetAnimationContainer();
             dratavex.Resource* animation = NativeHeap.CreateResource(container, dratavex.ResourceManager.Type.ParticleAnimation, name, "", NativeHeap.ResourceSize);
             int timelineCount = 0;
             foreach (Dratavex.Particles.Timeline timeline in builder.Timelines)
@@ -898,7 +898,7 @@ namespace Dratavex.Engine
         internal static void Timeline_AddBillboardEvent(std.NativeTimeline* timeline, string billboardName)
         {
             IntPtr chars = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(billboardName);
-            void* billboard = NativeHeap.FindByName((dratavex.ResourceTable*)Module1.GetResourceManager(), (sbyte*)chars);
+            void* billboard = NativeHeap.FindByName((dratavex.ResourceTable*)NativeHelpers.GetResourceManager(), (sbyte*)chars);
             System.Runtime.InteropServices.Marshal.FreeHGlobal(chars);
             *(void**)((byte*)AppendEvent(timeline, dratavex.ParticleAnimationEvent.Type.Billboard) + 4) = billboard;
         }

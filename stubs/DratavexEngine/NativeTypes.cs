@@ -8,7 +8,7 @@ using System.Runtime.InteropServices;
 namespace dratavex
 {
     /// <summary>
-    /// Entities (offsets read by Module1): node flags 16, type flags 20, id 24, name 28, reference
+    /// Entities (offsets read by NativeHelpers): node flags 16, type flags 20, id 24, name 28, reference
     /// count 60, parent 64, children 72 (count 80), processor 88, position 376, orientation 388,
     /// scale 416, octree link 432, definition 448, bounds 476, transforms 512 and 576, enabled 712.
     /// </summary>

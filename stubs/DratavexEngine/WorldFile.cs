@@ -53,7 +53,7 @@ namespace Dratavex.Engine
                     entities.AddRange(ReadBlocks(Path.Combine(root, "SceneGraphs", file + ".txt"), 1));
                 }
             }
-            dratavex.EntityContainer* container = Module1.GetEntityContainer();
+            dratavex.EntityContainer* container = NativeHelpers.GetEntityContainer();
             foreach (Block block in entities)
             {
                 dratavex.Entity* entity;
@@ -72,15 +72,15 @@ namespace Dratavex.Engine
                 float[] vector;
                 if ((vector = Floats(block, "Translation")) != null)
                 {
-                    Module1.SetEntityPosition(entity, vector[0], vector[1], vector[2]);
+                    NativeHelpers.SetEntityPosition(entity, vector[0], vector[1], vector[2]);
                 }
                 if ((vector = Floats(block, "EulerRotation")) != null)
                 {
-                    Module1.SetEntityOrientation(entity, Module1.DegreesToRadians(vector[0]), Module1.DegreesToRadians(vector[1]), Module1.DegreesToRadians(vector[2]));
+                    NativeHelpers.SetEntityOrientation(entity, NativeHelpers.DegreesToRadians(vector[0]), NativeHelpers.DegreesToRadians(vector[1]), NativeHelpers.DegreesToRadians(vector[2]));
                 }
                 if ((vector = Floats(block, "Scale")) != null)
                 {
-                    Module1.SetEntityOffset(entity, vector[0], vector[1], vector[2]);
+                    NativeHelpers.SetEntityOffset(entity, vector[0], vector[1], vector[2]);
                 }
                 string model;
                 if (!block.Values.TryGetValue("Model", out model) && block.Values.ContainsKey("Definition"))
@@ -89,13 +89,13 @@ namespace Dratavex.Engine
                 }
                 if (!string.IsNullOrEmpty(model))
                 {
-                    dratavex.Model* rawModel = NativeMethods.ModelContainer_GetModel((dratavex.NativeModelCache*)Module1.GetModelContainer(), model);
-                    Module1.SetRenderableModel((dratavex.RenderableEntity*)entity, rawModel);
-                    NativeMethods.ModelContainer_Release((dratavex.NativeModelCache*)Module1.GetModelContainer(), rawModel);
+                    dratavex.Model* rawModel = NativeMethods.ModelContainer_GetModel((dratavex.NativeModelCache*)NativeHelpers.GetModelContainer(), model);
+                    NativeHelpers.SetRenderableModel((dratavex.RenderableEntity*)entity, rawModel);
+                    NativeMethods.ModelContainer_Release((dratavex.NativeModelCache*)NativeHelpers.GetModelContainer(), rawModel);
                 }
                 if (block.Values.ContainsKey("Frozen"))
                 {
-                    Module1.SetRenderableFrozen((dratavex.RenderableEntity*)entity, true);
+                    NativeHelpers.SetRenderableFrozen((dratavex.RenderableEntity*)entity, true);
                 }
                 NativeMethods.SceneGraph_AddChild(sceneGraph, entity);
             }
