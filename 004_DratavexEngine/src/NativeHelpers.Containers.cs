@@ -138,7 +138,7 @@ partial class NativeHelpers
 	/// </summary>
 	internal static unsafe StringSetElement* ValueSlotOf(StringSetNode* _Pnode)
 	{
-		return (StringSetElement*)((byte*)_Pnode + 12);
+		return (StringSetElement*)((byte*)_Pnode + NodeValueOffset);
 	}
 
 	/// <summary>
@@ -506,7 +506,7 @@ partial class NativeHelpers
 	/// </summary>
 	internal static unsafe sbyte* NilFlagOf(SortedMapNode* _Pnode)
 	{
-		return (sbyte*)((byte*)_Pnode + 49);
+		return (sbyte*)((byte*)_Pnode + NodeIsNilOffset);
 	}
 
 	internal static unsafe SortedMapNode** LeftOf(SortedMapNode* _Pnode)
@@ -516,12 +516,12 @@ partial class NativeHelpers
 
 	internal static unsafe SortedMapNode** RightOf(SortedMapNode* _Pnode)
 	{
-		return (SortedMapNode**)((byte*)_Pnode + 4);
+		return (SortedMapNode**)((byte*)_Pnode + NodeParentOffset);
 	}
 
 	internal static unsafe SortedMapNode** ParentOf(SortedMapNode* _Pnode)
 	{
-		return (SortedMapNode**)((byte*)_Pnode + 8);
+		return (SortedMapNode**)((byte*)_Pnode + NodeRightOffset);
 	}
 
 	/// <summary>
@@ -529,7 +529,7 @@ partial class NativeHelpers
 	/// </summary>
 	internal static unsafe SortedMapValue* ValueSlotOf2(SortedMapNode* _Pnode)
 	{
-		return (SortedMapValue*)((byte*)_Pnode + 12);
+		return (SortedMapValue*)((byte*)_Pnode + NodeValueOffset);
 	}
 
 	/// <summary>
@@ -572,7 +572,7 @@ partial class NativeHelpers
 
 	internal static unsafe sbyte* ColorOf(SortedMapNode* _Pnode)
 	{
-		return (sbyte*)((byte*)_Pnode + 48);
+		return (sbyte*)((byte*)_Pnode + NodeColorOffset);
 	}
 
 	internal static unsafe String* KeyOf3(SortedMapNode* _Pnode)
@@ -743,7 +743,7 @@ partial class NativeHelpers
 
 	internal static unsafe void DestroyNodeValue3(SortedMapNode* node)
 	{
-		ReleaseValue((SortedMapValue*)((byte*)node + 12));
+		ReleaseValue((SortedMapValue*)((byte*)node + NodeValueOffset));
 	}
 
 	internal static unsafe void ReleaseValue(SortedMapValue* value)
@@ -848,7 +848,7 @@ partial class NativeHelpers
 
 	internal static unsafe sbyte* NilFlagOf2(SortedSetNode* _Pnode)
 	{
-		return (sbyte*)((byte*)_Pnode + 49);
+		return (sbyte*)((byte*)_Pnode + NodeIsNilOffset);
 	}
 
 	internal static unsafe SortedSetNode** LeftOf2(SortedSetNode* _Pnode)
@@ -858,17 +858,17 @@ partial class NativeHelpers
 
 	internal static unsafe SortedSetNode** RightOf2(SortedSetNode* _Pnode)
 	{
-		return (SortedSetNode**)((byte*)_Pnode + 4);
+		return (SortedSetNode**)((byte*)_Pnode + NodeParentOffset);
 	}
 
 	internal static unsafe SortedSetNode** ParentOf2(SortedSetNode* _Pnode)
 	{
-		return (SortedSetNode**)((byte*)_Pnode + 8);
+		return (SortedSetNode**)((byte*)_Pnode + NodeRightOffset);
 	}
 
 	internal static unsafe SortedSetValue* ValueSlotOf3(SortedSetNode* _Pnode)
 	{
-		return (SortedSetValue*)((byte*)_Pnode + 12);
+		return (SortedSetValue*)((byte*)_Pnode + NodeValueOffset);
 	}
 
 	internal static unsafe SortedSetNode* MinimumNode2(SortedSetNode* _Pnode)
@@ -977,7 +977,7 @@ partial class NativeHelpers
 
 	internal static unsafe sbyte* NilFlagOf3(ValueMapNode* _Pnode)
 	{
-		return (sbyte*)((byte*)_Pnode + 49);
+		return (sbyte*)((byte*)_Pnode + NodeIsNilOffset);
 	}
 
 	internal static unsafe ValueMapNode** LeftOf3(ValueMapNode* _Pnode)
@@ -987,17 +987,17 @@ partial class NativeHelpers
 
 	internal static unsafe ValueMapNode** RightOf3(ValueMapNode* _Pnode)
 	{
-		return (ValueMapNode**)((byte*)_Pnode + 4);
+		return (ValueMapNode**)((byte*)_Pnode + NodeParentOffset);
 	}
 
 	internal static unsafe ValueMapNode** ParentOf3(ValueMapNode* _Pnode)
 	{
-		return (ValueMapNode**)((byte*)_Pnode + 8);
+		return (ValueMapNode**)((byte*)_Pnode + NodeRightOffset);
 	}
 
 	internal static unsafe ValueMapValue* ValueSlotOf4(ValueMapNode* _Pnode)
 	{
-		return (ValueMapValue*)((byte*)_Pnode + 12);
+		return (ValueMapValue*)((byte*)_Pnode + NodeValueOffset);
 	}
 
 	internal static unsafe ValueMapNode* MinimumNode3(ValueMapNode* _Pnode)

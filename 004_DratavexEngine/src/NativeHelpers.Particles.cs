@@ -4,7 +4,7 @@ internal partial class NativeHelpers
     {
         // The flag byte at offset 49 is nonzero only on sentinel nodes, so loops stop there
         // instead of following a sentinel's links.
-        var result = (sbyte*)((nint)_Pnode + 49);
+        var result = (sbyte*)((nint)_Pnode + NodeIsNilOffset);
         return result;
     }
 
@@ -16,19 +16,19 @@ internal partial class NativeHelpers
 
     internal static unsafe std.ListMapTree._Node** GetRightPtr(std.ListMapTree._Node* _Pnode)
     {
-        var result = (std.ListMapTree._Node**)((nint)_Pnode + 4);
+        var result = (std.ListMapTree._Node**)((nint)_Pnode + NodeParentOffset);
         return result;
     }
 
     internal static unsafe std.ListMapTree._Node** GetParentPtr(std.ListMapTree._Node* _Pnode)
     {
-        var result = (std.ListMapTree._Node**)((nint)_Pnode + 8);
+        var result = (std.ListMapTree._Node**)((nint)_Pnode + NodeRightOffset);
         return result;
     }
 
     internal static unsafe std.ListMapValue* GetNodeProxy(std.ListMapTree._Node* _Pnode)
     {
-        var result = (std.ListMapValue*)((nint)_Pnode + 12);
+        var result = (std.ListMapValue*)((nint)_Pnode + NodeValueOffset);
         return result;
     }
 
@@ -580,13 +580,13 @@ internal partial class NativeHelpers
 
     internal static unsafe sbyte* GetNodeIsNilPtr48(std.StringMapTree._Node* _Pnode)
     {
-        var result = (sbyte*)((nint)_Pnode + 48);
+        var result = (sbyte*)((nint)_Pnode + NodeColorOffset);
         return result;
     }
 
     internal static unsafe sbyte* GetNodeIsNilPtr(std.StringMapTree._Node* _Pnode)
     {
-        var result = (sbyte*)((nint)_Pnode + 49);
+        var result = (sbyte*)((nint)_Pnode + NodeIsNilOffset);
         return result;
     }
 
@@ -604,13 +604,13 @@ internal partial class NativeHelpers
 
     internal static unsafe std.StringMapTree._Node** GetMapRightPtr(std.StringMapTree._Node* _Pnode)
     {
-        var result = (std.StringMapTree._Node**)((nint)_Pnode + 4);
+        var result = (std.StringMapTree._Node**)((nint)_Pnode + NodeParentOffset);
         return result;
     }
 
     internal static unsafe std.StringMapTree._Node** GetMapParentPtr(std.StringMapTree._Node* _Pnode)
     {
-        var result = (std.StringMapTree._Node**)((nint)_Pnode + 8);
+        var result = (std.StringMapTree._Node**)((nint)_Pnode + NodeRightOffset);
         return result;
     }
 
@@ -798,13 +798,13 @@ internal partial class NativeHelpers
 
     internal static unsafe std.StringSetTree._Node** GetSetRightPtr(std.StringSetTree._Node* _Pnode)
     {
-        var result = (std.StringSetTree._Node**)((nint)_Pnode + 4);
+        var result = (std.StringSetTree._Node**)((nint)_Pnode + NodeParentOffset);
         return result;
     }
 
     internal static unsafe std.StringSetTree._Node** GetSetParentPtr(std.StringSetTree._Node* _Pnode)
     {
-        var result = (std.StringSetTree._Node**)((nint)_Pnode + 8);
+        var result = (std.StringSetTree._Node**)((nint)_Pnode + NodeRightOffset);
         return result;
     }
 
@@ -824,7 +824,7 @@ internal partial class NativeHelpers
 
     internal static unsafe std.MapEntry* GetNodeValue(std.StringMapTree._Node* _Pnode)
     {
-        var result = (std.MapEntry*)((nint)_Pnode + 12);
+        var result = (std.MapEntry*)((nint)_Pnode + NodeValueOffset);
         return result;
     }
 
@@ -899,7 +899,7 @@ internal partial class NativeHelpers
 
     internal static unsafe sbyte* GetSetNodeIsNil2(std.StringSetTree._Node* _Pnode)
     {
-        var result = (sbyte*)((nint)_Pnode + 49);
+        var result = (sbyte*)((nint)_Pnode + NodeIsNilOffset);
         return result;
     }
 
@@ -1029,7 +1029,7 @@ internal partial class NativeHelpers
 
     internal static unsafe void DestroyNodeValue4(std.StringMapTree._Node* node)
     {
-        FreeStringKey((std.MapEntry*)((nint)node + 12));
+        FreeStringKey((std.MapEntry*)((nint)node + NodeValueOffset));
     }
 
     internal static unsafe void ConstructAt(std.NativeCurveCopier* self, std.NativeTimeline* _Ptr, std.NativeTimeline* _Val)

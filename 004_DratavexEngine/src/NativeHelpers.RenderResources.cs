@@ -304,11 +304,11 @@ internal unsafe partial class NativeHelpers {
     /// sentinel byte at 49. The walks in this section test byte 49.
     /// </summary>
     internal static sbyte* GetMapNodeNilFlag(MapNode* _Pnode) {
-        sbyte* ret = (sbyte*)(((byte*)_Pnode) + 48);
+        sbyte* ret = (sbyte*)(((byte*)_Pnode) + NodeColorOffset);
         return ret;
     }
     internal static sbyte* GetMapNodeColorFlag(MapNode* _Pnode) {
-        sbyte* ret = (sbyte*)(((byte*)_Pnode) + 49);
+        sbyte* ret = (sbyte*)(((byte*)_Pnode) + NodeIsNilOffset);
         return ret;
     }
     internal static String* GetMapNodeKey(MapNode* _Pnode) {
@@ -320,11 +320,11 @@ internal unsafe partial class NativeHelpers {
         return ret;
     }
     internal static MapNode** GetMapNodeParentLink(MapNode* _Pnode) {
-        MapNode** ret = (MapNode**)(((byte*)_Pnode) + 4);
+        MapNode** ret = (MapNode**)(((byte*)_Pnode) + NodeParentOffset);
         return ret;
     }
     internal static MapNode** GetMapNodeRightLink(MapNode* _Pnode) {
-        MapNode** ret = (MapNode**)(((byte*)_Pnode) + 8);
+        MapNode** ret = (MapNode**)(((byte*)_Pnode) + NodeRightOffset);
         return ret;
     }
     /// <summary>
@@ -473,7 +473,7 @@ internal unsafe partial class NativeHelpers {
         return _Tmp;
     }
     internal static KeyValueStorage* GetMapNodeValueRef(MapNode* _Pnode) {
-        KeyValueStorage* ret = (KeyValueStorage*)(((byte*)_Pnode) + 12);
+        KeyValueStorage* ret = (KeyValueStorage*)(((byte*)_Pnode) + NodeValueOffset);
         return ret;
     }
     /// <summary>
@@ -535,7 +535,7 @@ internal unsafe partial class NativeHelpers {
         return ret;
     }
     internal static void DestroyMapNodeValue(MapNode* b) {
-        DestroyMapNodeKey((KeyValueStorage*)(((byte*)b) + 12));
+        DestroyMapNodeKey((KeyValueStorage*)(((byte*)b) + NodeValueOffset));
     }
     internal static void DestroyMapNodeKey(KeyValueStorage* b) {
         DestroyString((String*)b);
@@ -629,11 +629,11 @@ internal unsafe partial class NativeHelpers {
         return _Temp;
     }
     internal static sbyte* GetSetNodeNilFlag(SetNode* _Pnode) {
-        sbyte* ret = (sbyte*)(((byte*)_Pnode) + 48);
+        sbyte* ret = (sbyte*)(((byte*)_Pnode) + NodeColorOffset);
         return ret;
     }
     internal static sbyte* GetSetNodeColorFlag(SetNode* _Pnode) {
-        sbyte* ret = (sbyte*)(((byte*)_Pnode) + 49);
+        sbyte* ret = (sbyte*)(((byte*)_Pnode) + NodeIsNilOffset);
         return ret;
     }
     internal static String* GetSetNodeKey2(SetNode* _Pnode) {
@@ -645,11 +645,11 @@ internal unsafe partial class NativeHelpers {
         return ret;
     }
     internal static SetNode** GetSetNodeParentLink(SetNode* _Pnode) {
-        SetNode** ret = (SetNode**)(((byte*)_Pnode) + 4);
+        SetNode** ret = (SetNode**)(((byte*)_Pnode) + NodeParentOffset);
         return ret;
     }
     internal static SetNode** GetSetNodeRightLink(SetNode* _Pnode) {
-        SetNode** ret = (SetNode**)(((byte*)_Pnode) + 8);
+        SetNode** ret = (SetNode**)(((byte*)_Pnode) + NodeRightOffset);
         return ret;
     }
     internal static SetBase.iterator* FindSetIterator(SetBase* b, SetBase.iterator* g, String* _Keyval) {
@@ -767,7 +767,7 @@ internal unsafe partial class NativeHelpers {
         return _Tmp;
     }
     internal static SetKeyStorage* GetSetNodeValueRef(SetNode* _Pnode) {
-        SetKeyStorage* ret = (SetKeyStorage*)(((byte*)_Pnode) + 12);
+        SetKeyStorage* ret = (SetKeyStorage*)(((byte*)_Pnode) + NodeValueOffset);
         return ret;
     }
     /// <summary>
@@ -815,7 +815,7 @@ internal unsafe partial class NativeHelpers {
         return ret;
     }
     internal static void DestroySetNodeValue(SetNode* b) {
-        DestroySetKeyString((SetKeyStorage*)(((byte*)b) + 12));
+        DestroySetKeyString((SetKeyStorage*)(((byte*)b) + NodeValueOffset));
     }
     internal static void DestroySetKeyString(SetKeyStorage* b) {
         DestroyString((String*)b);
@@ -876,11 +876,11 @@ internal unsafe partial class NativeHelpers {
         return _Temp;
     }
     internal static sbyte* GetQueueNodeNilFlag(QueueNode* _Pnode) {
-        sbyte* ret = (sbyte*)(((byte*)_Pnode) + 48);
+        sbyte* ret = (sbyte*)(((byte*)_Pnode) + NodeColorOffset);
         return ret;
     }
     internal static sbyte* GetQueueNodeColorFlag(QueueNode* _Pnode) {
-        sbyte* ret = (sbyte*)(((byte*)_Pnode) + 49);
+        sbyte* ret = (sbyte*)(((byte*)_Pnode) + NodeIsNilOffset);
         return ret;
     }
     internal static String* GetQueueNodeKey(QueueNode* _Pnode) {
@@ -892,11 +892,11 @@ internal unsafe partial class NativeHelpers {
         return ret;
     }
     internal static QueueNode** GetQueueNodeParentLink(QueueNode* _Pnode) {
-        QueueNode** ret = (QueueNode**)(((byte*)_Pnode) + 4);
+        QueueNode** ret = (QueueNode**)(((byte*)_Pnode) + NodeParentOffset);
         return ret;
     }
     internal static QueueNode** GetQueueNodeRightLink(QueueNode* _Pnode) {
-        QueueNode** ret = (QueueNode**)(((byte*)_Pnode) + 8);
+        QueueNode** ret = (QueueNode**)(((byte*)_Pnode) + NodeRightOffset);
         return ret;
     }
     internal static QueueBase.iterator* FindQueueIterator(QueueBase* b, QueueBase.iterator* g, String* _Keyval) {

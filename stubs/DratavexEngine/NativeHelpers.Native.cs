@@ -180,7 +180,7 @@ internal unsafe partial class NativeHelpers
 
     internal static sbyte* GetTreeMapNodeNilFlag(TreeMapNode* node)
     {
-        return (sbyte*)((byte*)node + 49);
+        return (sbyte*)((byte*)node + NodeIsNilOffset);
     }
 
     internal static TreeMapNode** GetTreeMapNodeLeftLink(TreeMapNode* node)
@@ -200,7 +200,7 @@ internal unsafe partial class NativeHelpers
 
     internal static sbyte* GetTreeSetNodeNilFlag(TreeSetNode* node)
     {
-        return (sbyte*)((byte*)node + 49);
+        return (sbyte*)((byte*)node + NodeIsNilOffset);
     }
 
     internal static TreeSetNode** GetTreeSetNodeLeftLink(TreeSetNode* node)
@@ -324,14 +324,14 @@ internal unsafe partial class NativeHelpers
     internal static void StepInteractionIterator(std.InteractionMap.const_iterator* iterator)
     {
         InteractionNode** current = (InteractionNode**)iterator;
-        if (*((byte*)*current + 49) != 0)
+        if (*((byte*)*current + NodeIsNilOffset) != 0)
         {
             return;
         }
         InteractionNode* right = *(InteractionNode**)((byte*)*current + 8);
-        if (*((byte*)right + 49) == 0)
+        if (*((byte*)right + NodeIsNilOffset) == 0)
         {
-            while (*((byte*)*GetInteractionLeftLink(right) + 49) == 0)
+            while (*((byte*)*GetInteractionLeftLink(right) + NodeIsNilOffset) == 0)
             {
                 right = *GetInteractionLeftLink(right);
             }
@@ -343,7 +343,7 @@ internal unsafe partial class NativeHelpers
             while (true)
             {
                 parent = *(InteractionNode**)((byte*)*current + 4);
-                if (*((byte*)parent + 49) != 0 || *current != *(InteractionNode**)((byte*)parent + 8))
+                if (*((byte*)parent + NodeIsNilOffset) != 0 || *current != *(InteractionNode**)((byte*)parent + 8))
                 {
                     break;
                 }
@@ -370,7 +370,7 @@ internal unsafe partial class NativeHelpers
 
     internal static sbyte* OrderedMapNilFlagOf(OrderedMapNode* node)
     {
-        return (sbyte*)((byte*)node + 49);
+        return (sbyte*)((byte*)node + NodeIsNilOffset);
     }
 
     internal static OrderedMapNode** OrderedMapRootLinkOf(std.OrderedMap* map)
@@ -405,7 +405,7 @@ internal unsafe partial class NativeHelpers
 
     internal static sbyte* StringSetNilFlagOf(StringSetNode* node)
     {
-        return (sbyte*)((byte*)node + 49);
+        return (sbyte*)((byte*)node + NodeIsNilOffset);
     }
 
     internal static StringSetNode** StringSetLeftLinkOf(StringSetNode* node)
