@@ -380,7 +380,7 @@ internal partial class NativeHelpers
     {
         var maxCount = 268435455u;
         uint count;
-        if ((uint)0u < maxCount)
+        if (0u < maxCount)
         {
             count = maxCount;
         }
@@ -482,7 +482,7 @@ internal partial class NativeHelpers
     {
         var maxCount = 97612893u;
         uint count;
-        if ((uint)0u < maxCount)
+        if (0u < maxCount)
         {
             count = maxCount;
         }
