@@ -578,7 +578,7 @@ internal partial class NativeHelpers
         return result;
     }
 
-    internal static unsafe sbyte* GetNodeIsNilPtr48(std.StringMapTree._Node* _Pnode)
+    internal static unsafe sbyte* GetNodeColorPtr(std.StringMapTree._Node* _Pnode)
     {
         var result = (sbyte*)((nint)_Pnode + NodeColorOffset);
         return result;
