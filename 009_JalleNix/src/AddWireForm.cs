@@ -23,7 +23,7 @@ namespace JalleNix
 
         public string ActionName
         {
-            get { return (string)comboBoxPerformAction.Text; }
+            get { return comboBoxPerformAction.Text; }
         }
 
         private void button1_Click(object sender, EventArgs e)

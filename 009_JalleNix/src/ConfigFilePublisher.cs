@@ -42,65 +42,65 @@ namespace JalleNix
 						case "world":
 							// Points the world entry at the journey's resource folder, using the
 							// fixed name that follows it.
-							scriptNode2.Line = string.Format("world \"{0}/E9129F437EA040568BAE1CE6BFC6344F\"", (object)learningJourneyName);
+							scriptNode2.Line = string.Format("world \"{0}/E9129F437EA040568BAE1CE6BFC6344F\"", learningJourneyName);
 							break;
 						case "displayWidth":
-							scriptNode2.Line = string.Format("displayWidth {0}", (object)configSettings.DisplayWidth);
+							scriptNode2.Line = string.Format("displayWidth {0}", configSettings.DisplayWidth);
 							break;
 						case "displayHeight":
-							scriptNode2.Line = string.Format("displayHeight {0}", (object)configSettings.DisplayHeight);
+							scriptNode2.Line = string.Format("displayHeight {0}", configSettings.DisplayHeight);
 							break;
 						case "windowWidth":
 							// The window size is set to the same values as the display size.
-							scriptNode2.Line = string.Format("windowWidth {0}", (object)configSettings.DisplayWidth);
+							scriptNode2.Line = string.Format("windowWidth {0}", configSettings.DisplayWidth);
 							break;
 						case "windowHeight":
-							scriptNode2.Line = string.Format("windowHeight {0}", (object)configSettings.DisplayHeight);
+							scriptNode2.Line = string.Format("windowHeight {0}", configSettings.DisplayHeight);
 							break;
 						case "keyPlayerForward":
 							// Key lines take the script key constant without its "KEY_" prefix.
-							scriptNode2.Line = string.Format("keyPlayerForward {0}", (object)ConfigFilePublisher.CScriptKeyToConfigKey(configSettings.PlayerForwardKey));
+							scriptNode2.Line = string.Format("keyPlayerForward {0}", ConfigFilePublisher.CScriptKeyToConfigKey(configSettings.PlayerForwardKey));
 							break;
 						case "keyPlayerBackward":
-							scriptNode2.Line = string.Format("keyPlayerBackward {0}", (object)ConfigFilePublisher.CScriptKeyToConfigKey(configSettings.PlayerBackwardKey));
+							scriptNode2.Line = string.Format("keyPlayerBackward {0}", ConfigFilePublisher.CScriptKeyToConfigKey(configSettings.PlayerBackwardKey));
 							break;
 						case "keyPlayerLeft":
-							scriptNode2.Line = string.Format("keyPlayerLeft {0}", (object)ConfigFilePublisher.CScriptKeyToConfigKey(configSettings.PlayerLeftKey));
+							scriptNode2.Line = string.Format("keyPlayerLeft {0}", ConfigFilePublisher.CScriptKeyToConfigKey(configSettings.PlayerLeftKey));
 							break;
 						case "keyPlayerRight":
-							scriptNode2.Line = string.Format("keyPlayerRight {0}", (object)ConfigFilePublisher.CScriptKeyToConfigKey(configSettings.PlayerRightKey));
+							scriptNode2.Line = string.Format("keyPlayerRight {0}", ConfigFilePublisher.CScriptKeyToConfigKey(configSettings.PlayerRightKey));
 							break;
 						case "keyPlayerStrafeLeft":
-							scriptNode2.Line = string.Format("keyPlayerStrafeLeft {0}", (object)ConfigFilePublisher.CScriptKeyToConfigKey(configSettings.PlayerStrafeLeftKey));
+							scriptNode2.Line = string.Format("keyPlayerStrafeLeft {0}", ConfigFilePublisher.CScriptKeyToConfigKey(configSettings.PlayerStrafeLeftKey));
 							break;
 						case "keyPlayerStrafeRight":
-							scriptNode2.Line = string.Format("keyPlayerStrafeRight {0}", (object)ConfigFilePublisher.CScriptKeyToConfigKey(configSettings.PlayerStrafeRightKey));
+							scriptNode2.Line = string.Format("keyPlayerStrafeRight {0}", ConfigFilePublisher.CScriptKeyToConfigKey(configSettings.PlayerStrafeRightKey));
 							break;
 						case "keyPlayerRun":
-							scriptNode2.Line = string.Format("keyPlayerRun {0}", (object)ConfigFilePublisher.CScriptKeyToConfigKey(configSettings.PlayerRunKey));
+							scriptNode2.Line = string.Format("keyPlayerRun {0}", ConfigFilePublisher.CScriptKeyToConfigKey(configSettings.PlayerRunKey));
 							break;
 						case "cscriptDebug":
 							// Boolean options are written as 1 or 0.
-							scriptNode2.Line = string.Format("cscriptDebug {0}", (object)ConfigFilePublisher.BoolToIntString(configSettings.CScriptDebug));
+							scriptNode2.Line = string.Format("cscriptDebug {0}", ConfigFilePublisher.BoolToIntString(configSettings.CScriptDebug));
 							break;
 						case "vsyncLock":
-							scriptNode2.Line = string.Format("vsyncLock {0}", (object)ConfigFilePublisher.BoolToIntString(configSettings.VSyncLock));
+							scriptNode2.Line = string.Format("vsyncLock {0}", ConfigFilePublisher.BoolToIntString(configSettings.VSyncLock));
 							break;
 						case "fullscreen":
-							scriptNode2.Line = string.Format("fullscreen {0}", (object)ConfigFilePublisher.BoolToIntString(configSettings.Fullscreen));
+							scriptNode2.Line = string.Format("fullscreen {0}", ConfigFilePublisher.BoolToIntString(configSettings.Fullscreen));
 							break;
 						case "virtualDPad":
-							scriptNode2.Line = string.Format("virtualDPad {0}", (object)ConfigFilePublisher.BoolToIntString(configSettings.VirtualDPad));
+							scriptNode2.Line = string.Format("virtualDPad {0}", ConfigFilePublisher.BoolToIntString(configSettings.VirtualDPad));
 							break;
 						case "vdpad":
 							// The vdpad key takes the same VirtualDPad setting as virtualDPad.
-							scriptNode2.Line = string.Format("vdpad {0}", (object)ConfigFilePublisher.BoolToIntString(configSettings.VirtualDPad));
+							scriptNode2.Line = string.Format("vdpad {0}", ConfigFilePublisher.BoolToIntString(configSettings.VirtualDPad));
 							break;
 						case "accelerometer":
-							scriptNode2.Line = string.Format("accelerometer {0}", (object)ConfigFilePublisher.BoolToIntString(configSettings.Accelerometer));
+							scriptNode2.Line = string.Format("accelerometer {0}", ConfigFilePublisher.BoolToIntString(configSettings.Accelerometer));
 							break;
 						case "lodAttenuation":
-							scriptNode2.Line = string.Format("lodAttenuation {0}", (object)configSettings.LodAttenuation);
+							scriptNode2.Line = string.Format("lodAttenuation {0}", configSettings.LodAttenuation);
 							break;
 					}
 				}

@@ -150,7 +150,7 @@ namespace JalleNix
             {
                 ListViewItem item = listViewCounters.SelectedItems[0];
                 LogicVariableData lvd = (LogicVariableData)item.Tag;
-                return (string)lvd.Name;
+                return lvd.Name;
             }
         }
 
@@ -163,11 +163,11 @@ namespace JalleNix
             List<LogicVariableData> scenelist = MainForm.CurrentSceneFile.LogicVariables;
             foreach (LogicVariableData lvd in journeylist)
             {
-                AddCounterToList((string)lvd.Name, (LogicVariableData.ContextType)lvd.Context);
+                AddCounterToList(lvd.Name, lvd.Context);
             }
             foreach (LogicVariableData lvd in scenelist)
             {
-                AddCounterToList((string)lvd.Name, (LogicVariableData.ContextType)lvd.Context);
+                AddCounterToList(lvd.Name, lvd.Context);
             }
             // Nothing is selected right after loading, so this starts OK disabled.
             ValidateForm();
@@ -178,12 +178,12 @@ namespace JalleNix
         {
             string[] items = new string[2];
             items[0] = name;
-            items[1] = ((LogicVariableData.ContextType)context).ToString();
+            items[1] = context.ToString();
             ListViewItem item1 = new ListViewItem(items);
             // The Tag holds a new LogicVariableData built from the name and context and always
             // typed as Counter, whatever the source variable's type; SelectedCounterName reads its
             // name back from here.
-            item1.Tag = new LogicVariableData((LogicVariableData.ContextType)context, name, LogicVariableData.VariableType.WholeNumber);
+            item1.Tag = new LogicVariableData(context, name, LogicVariableData.VariableType.WholeNumber);
             listViewCounters.Items.Add(item1);
         }
 

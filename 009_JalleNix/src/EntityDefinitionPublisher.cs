@@ -250,7 +250,7 @@ namespace JalleNix
 				lowerMovementAnimationSpeed = 0.0075f;
 				upperMovementAnimationSpeed = 0.0075f;
 			}
-			writer.WriteLine("EntityDefinition \"{0}\"", (object)characterDefinitionData.DefinitionName);
+			writer.WriteLine("EntityDefinition \"{0}\"", characterDefinitionData.DefinitionName);
 			writer.WriteLine("{");
 			writer.NestedLevel += 1;
 
@@ -258,7 +258,7 @@ namespace JalleNix
 			writer.WriteLine("DisplayName \"{0}\"", displayName);
 			string thumbnailImageRelativePath = spriteBank.GetStringID(thumbnailImage);
 			writer.WriteLine("Thumbnail \"{0}\"", thumbnailImageRelativePath);
-			writer.WriteLine("Model \"{0}\"", (object)modelFileName.Replace('\\', '/') );
+			writer.WriteLine("Model \"{0}\"", modelFileName.Replace('\\', '/') );
 			if( characterDefinitionData.IsCollidable )
 			{
 				string sceneGeometryFilePath = geometryFileName;
@@ -661,7 +661,7 @@ namespace JalleNix
 		static private void PublishObjectDefinitionEntry(HierarchicalTextWriter writer, ObjectDefinitionData objectDefinitionData,
 						StringTable stringBank, StringTable spriteBank, string learningJourneyName, string sceneName, DependencyCollection dependancyCollection)
 		{
-			writer.WriteLine("EntityDefinition \"{0}\"", (object)objectDefinitionData.DefinitionName);
+			writer.WriteLine("EntityDefinition \"{0}\"", objectDefinitionData.DefinitionName);
 			writer.WriteLine("{");
 			writer.NestedLevel += 1;
 
@@ -674,7 +674,7 @@ namespace JalleNix
 			writer.WriteLine("Description2 \"{0}\"", inventoryDescription);
 			string thumbnailImageRelativePath = spriteBank.GetStringID(objectDefinitionData.InteractionThumbnailFileName);
 			writer.WriteLine("Thumbnail \"{0}\"", thumbnailImageRelativePath);
-			writer.WriteLine("Model \"{0}\"", (object)objectDefinitionData.ModelFileName.Replace('\\', '/'));
+			writer.WriteLine("Model \"{0}\"", objectDefinitionData.ModelFileName.Replace('\\', '/'));
 			// Geometry is written only for collidable objects that have a geometry file.
 			if( objectDefinitionData.IsCollidable && objectDefinitionData.GeometryFileName.Length > 0 )
 			{

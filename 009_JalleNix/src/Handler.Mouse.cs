@@ -462,7 +462,7 @@ namespace JalleNix
                 return;
             }
 
-            if (currentSceneFile.CameraData.ContainsKey((string)entity.Name))
+            if (currentSceneFile.CameraData.ContainsKey(entity.Name))
             {
                 SelectEntity(entity);
             }

@@ -18,7 +18,7 @@ namespace JalleNix
 		{
 			// Declares the variable by name only; the value is assigned separately by the
 			// initialisation script.
-			return string.Format("integer {0}", (object)this.Name);
+			return string.Format("integer {0}", this.Name);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -27,7 +27,7 @@ namespace JalleNix
 			int num = this.value;
 
 			// For example, a variable named count with value 5 yields "count := 5".
-			return string.Format("{0} := {1}", (object)this.Name, (object)num);
+			return string.Format("{0} := {1}", this.Name, num);
 		}
 
 		public int Value

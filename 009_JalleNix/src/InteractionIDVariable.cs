@@ -12,7 +12,7 @@ namespace JalleNix
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public InteractionIDVariable(string interactionName) :
-            base(string.Format("{0}_InteractionID", (object)interactionName))
+            base(string.Format("{0}_InteractionID", interactionName))
         {
             this.interactionName = interactionName;
         }
@@ -20,14 +20,14 @@ namespace JalleNix
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override string GetDeclarationScript()
         {
-            return string.Format("integer {0}", (object)this.Name);
+            return string.Format("integer {0}", this.Name);
         }
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override string GetInitialisationScript()
         {
             // Looks the interaction up by name at runtime, so the ID is not fixed at export time.
-            return string.Format("{0} := GetInteraction( \"{1}\" )", (object)this.Name, (object)this.interactionName);
+            return string.Format("{0} := GetInteraction( \"{1}\" )", this.Name, this.interactionName);
         }
     }
 }

@@ -30,7 +30,7 @@ namespace JalleNix
 
                 // The locale guid is stored in Tag so that GetSelectedGuid can map a selected row
                 // back to its key in locales.
-                currentLocaleItem.Tag = (object)currentLocaleInfo.Key;
+                currentLocaleItem.Tag = currentLocaleInfo.Key;
 
                 // The current locale is shown with a distinct font. This does not depend on
                 // whether it is selected.

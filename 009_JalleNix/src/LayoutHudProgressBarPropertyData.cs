@@ -87,7 +87,7 @@ namespace JalleNix
     [Editor(typeof(VariableNameRefEditor), typeof(UITypeEditor))]
     public string VariableName
     {
-      get { return (string)control.VariableName; }
+      get { return control.VariableName; }
       set
       {
         LayoutEditorForm.TheLayoutEditorForm.DoCommand(new SetObjectPropertyCommand(control, typeof(LayoutHudProgressBar), "VariableName", value));

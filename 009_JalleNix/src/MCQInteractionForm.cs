@@ -675,7 +675,7 @@ namespace JalleNix
 		private void textBoxCorrectAnswer_TextChanged( object sender, EventArgs e )
 		{
 			string q = (string)listBoxQuestions.SelectedItem;
-			questionData[q].AnswerText[0] = (string)textBoxCorrectAnswer.Text;
+			questionData[q].AnswerText[0] = textBoxCorrectAnswer.Text;
 			ValidateDialog();
 		}
 

@@ -244,7 +244,7 @@ namespace JalleNix
                 {
                     // For an entity that has camera data, the new rotation is tried and then
                     // undone before any command runs. Only the validity result is kept.
-                    Vector3 oldRot = (Vector3)((Vector3)entity.Rotation.Clone());
+                    Vector3 oldRot = (Vector3)entity.Rotation.Clone();
                     entity.Rotation = newRot;
                     valid = IsValidCameraPosition((RenderableEntity)entity);
                     entity.Rotation = oldRot;

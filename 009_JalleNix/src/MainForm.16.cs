@@ -83,7 +83,7 @@ namespace JalleNix
 						// For a camera entity the target position is applied only long enough for
 						// IsValidCameraPosition to judge it, then the original is put back; the
 						// move is committed below only if that check passed.
-						Position trigLocationPreTransform = (Position)((Position)entity.Translation).Clone();
+						Position trigLocationPreTransform = (Position)entity.Translation.Clone();
 						// Translate the entity.
 						entity.Translation = vertIntersect;
 						canMove = IsValidCameraPosition(entity);

@@ -14,7 +14,7 @@ namespace JalleNix
         {
 			// The scene file's marker table is keyed by entity name, so the entity and its data
 			// must always be renamed together.
-			Dratavex.IO.MarkerData markerData = (Dratavex.IO.MarkerData)currentSceneFile.MarkerData[ entityToEdit.Name ];
+			Dratavex.IO.MarkerData markerData = currentSceneFile.MarkerData[ entityToEdit.Name ];
 
 			using (NewMarkerWizardForm wizardForm = new NewMarkerWizardForm( NewMarkerWizardForm.FormMode.Edit, entityToEdit.Name, markerData ))
 			{
@@ -55,7 +55,7 @@ namespace JalleNix
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         private void OnEditTriggerVolume(Dratavex.Engine.RenderableEntity entityToEdit)
         {
-			Dratavex.IO.TriggerVolumeData triggerVolumeData = (Dratavex.IO.TriggerVolumeData)currentSceneFile.TriggerVolumeData[ entityToEdit.Name ];
+			Dratavex.IO.TriggerVolumeData triggerVolumeData = currentSceneFile.TriggerVolumeData[ entityToEdit.Name ];
 
 			using (NewTriggerVolumeWizardForm wizardForm = new NewTriggerVolumeWizardForm( NewTriggerVolumeWizardForm.FormMode.Edit, entityToEdit.Name, triggerVolumeData ))
 			{
@@ -115,7 +115,7 @@ namespace JalleNix
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         private void OnEditCamera(Dratavex.Engine.RenderableEntity entityToEdit)
         {
-			Dratavex.IO.CameraData cameraData = (Dratavex.IO.CameraData)currentSceneFile.CameraData[ entityToEdit.Name ];
+			Dratavex.IO.CameraData cameraData = currentSceneFile.CameraData[ entityToEdit.Name ];
 
 			using (NewCameraWizardForm wizardForm = new NewCameraWizardForm( NewCameraWizardForm.FormMode.Edit, entityToEdit.Name, cameraData ))
 			{
@@ -295,7 +295,7 @@ namespace JalleNix
 		[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         private void OnEditSpline(Dratavex.Engine.RenderableEntity entityToEdit)
         {
-			Dratavex.IO.SplineData splineData = (Dratavex.IO.SplineData)currentSceneFile.SplineData[ entityToEdit.Name ];
+			Dratavex.IO.SplineData splineData = currentSceneFile.SplineData[ entityToEdit.Name ];
 
 			using (NewSplineWizardForm wizardForm = new NewSplineWizardForm( NewSplineWizardForm.FormMode.Edit, entityToEdit.Name, splineData ))
 			{

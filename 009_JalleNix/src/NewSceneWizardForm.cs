@@ -677,7 +677,7 @@ namespace JalleNix
                 buttonNewEnviroThumbnail.Visible = true;
                 selectedVbsEnvironmentAsset = true;
 
-                pictureBoxThumbnail.Image = (System.Drawing.Image)System.Drawing.Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\Textures\\VBS2\\Thumbs for TW\\DefaultThumbnail.png");
+                pictureBoxThumbnail.Image = System.Drawing.Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\Textures\\VBS2\\Thumbs for TW\\DefaultThumbnail.png");
             }
             else
             {
@@ -723,7 +723,7 @@ namespace JalleNix
 
                 if (!previewFound)
                 {
-                    pictureBoxCharacterThumbnail.Image = (System.Drawing.Image)System.Drawing.Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\Textures\\VBS2\\Thumbs for TW\\DefaultThumbnail.png");
+                    pictureBoxCharacterThumbnail.Image = System.Drawing.Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\Textures\\VBS2\\Thumbs for TW\\DefaultThumbnail.png");
                     buttonNewNPCThumbnail.Enabled = buttonNewNPCThumbnail.Visible = true;
 
                 }
@@ -749,7 +749,7 @@ namespace JalleNix
             if (FileBrowser.OpenBrowseForThumbnailFile(initialDirectory, ref newPath))
             {
                 extension = Path.GetExtension(newPath);
-                pictureBoxCharacterThumbnail.Image = (System.Drawing.Image)System.Drawing.Image.FromFile(newPath);
+                pictureBoxCharacterThumbnail.Image = System.Drawing.Image.FromFile(newPath);
 
                 // Saved as userThumbs\preview_<name><ext> under people. That path holds both
                 // "preview" and the character name, so UpdateVBSCharacterPreview finds it next

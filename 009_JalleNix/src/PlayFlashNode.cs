@@ -92,7 +92,7 @@ namespace JalleNix
                 }
                 else 
                 {
-                  xString = (string)xPositionProperty.VariableName;
+                  xString = xPositionProperty.VariableName;
                 }
               
 
@@ -124,7 +124,7 @@ namespace JalleNix
                 }
                 else
                 {
-                    heightString = (string)heightProperty.VariableName;
+                    heightString = heightProperty.VariableName;
                 }
 
                 HierarchicalStringBuilder builder = new HierarchicalStringBuilder();

@@ -82,9 +82,9 @@ namespace JalleNix
 						// The halves of the original quoted literal are re-closed by the added
 						// quote characters, and the braced name gets the LogicVariableValue
 						// suffix.
-						string str5 = string.Format("{0} := \"\"\r\nAppendString( {0}, {1}\" )\r\nAppendString( {0}, {2}LogicVariableValue )\r\nAppendString( {0}, \"{3} )\r\n", (object)str1, (object)str2, (object)str3, (object)str4);
+						string str5 = string.Format("{0} := \"\"\r\nAppendString( {0}, {1}\" )\r\nAppendString( {0}, {2}LogicVariableValue )\r\nAppendString( {0}, \"{3} )\r\n", str1, str2, str3, str4);
 						ScriptCommand scriptCommand = new ScriptCommand(str5);
-						list.Add((ScriptItem)scriptCommand);
+						list.Add(scriptCommand);
 					}
 					else
 						list.Add(scriptItem);

@@ -124,9 +124,9 @@ namespace JalleNix
 
             // Exactly one source must be given: a variable, or text that is neither empty nor the
             // placeholder.
-            if ((string)variableProperty.VariableName == "{None}")
+            if (variableProperty.VariableName == "{None}")
             {
-                if ((string)stringProperty.Text == "[Enter text here]" || (string)stringProperty.Text == "" )
+                if (stringProperty.Text == "[Enter text here]" || stringProperty.Text == "" )
                 {
                     string error = string.Format("Scene \"{0}\" - Invalid SCORM assignment", sceneName);
                     string description = string.Format("Node \"{1}\" ({0}) is not sending any data. Assign either a numeric or text value to fix this error.", GetNodeTypeName(), Name);

@@ -15,14 +15,14 @@ namespace JalleNix
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override string GetDeclarationScript()
         {
-            return string.Format("string {0}", (object)this.Name);
+            return string.Format("string {0}", this.Name);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override string GetInitialisationScript()
         {          
             // The value is wrapped in double quotes as is; embedded quotes are not escaped.
-            return string.Format("{0} := \"{1}\"", (object)this.Name, (object)this.value);          
+            return string.Format("{0} := \"{1}\"", this.Name, this.value);          
         }
 
         /// <summary>

@@ -36,7 +36,7 @@ namespace JalleNix
             radioButtonValue.Checked = property.ValueMode == TextOrVariableProperty.Mode.Value;
             radioButtonCounter.Checked = property.ValueMode == TextOrVariableProperty.Mode.Variable;
             textBoxValue.Text = property.Value.ToString();
-            textBoxVariable.Text = (string)property.VariableName;
+            textBoxVariable.Text = property.VariableName;
         }
 
         private void OnValueClick(object sender, EventArgs e)
@@ -58,7 +58,7 @@ namespace JalleNix
             List<LogicVariableData.VariableType> visibleVariableTypes = new List<LogicVariableData.VariableType>();
             // Only counter variables are offered in the picker, matching the "Variable:" option.
             visibleVariableTypes.Add(LogicVariableData.VariableType.Text);
-            using (VariablePropertyForm dialog = new VariablePropertyForm((string)textBoxVariable.Text, visibleVariableTypes, false))
+            using (VariablePropertyForm dialog = new VariablePropertyForm(textBoxVariable.Text, visibleVariableTypes, false))
             {
                 DialogResult result = dialog.ShowDialog();
 
