@@ -428,7 +428,7 @@ namespace BillboardCreator
       // while the box shows an invalid one.
       if (ValidateName())
       {
-        Animation.Name = (string)textBoxName.Text;
+        Animation.Name = textBoxName.Text;
       }
       ValidateForm();
     }
