@@ -31,12 +31,12 @@ namespace JalleNix
 				// change of kind replaces it, and the old entry is then lost.
 				if (PropertyExists("Value"))
 				{
-					NodeProperty property2 = GetProperty("Value");
-					if (!(property2 is IntOrVariableProperty))
+					NodeProperty property = GetProperty("Value");
+					if (!(property is IntOrVariableProperty))
 					{
 						// The old property is unregistered before the new one is registered,
 						// because both use the name Value and only one may be present at a time.
-						UnregisterProperty(property2);
+						UnregisterProperty(property);
 						this.valueProperty = new IntOrVariableProperty("Value");
 						RegisterProperty(this.valueProperty);
 					}
@@ -54,10 +54,10 @@ namespace JalleNix
                 {
                     if (PropertyExists("Value"))
                     {
-                        NodeProperty property3 = GetProperty("Value");
-                        if (!(property3 is FloatOrVariableProperty))
+                        NodeProperty property = GetProperty("Value");
+                        if (!(property is FloatOrVariableProperty))
                         {
-                            UnregisterProperty(property3);
+                            UnregisterProperty(property);
                             this.valueProperty = new FloatOrVariableProperty("Value");
                             RegisterProperty(this.valueProperty);
                         }
@@ -128,43 +128,43 @@ namespace JalleNix
 			// order of these checks, not the order of the wires.
 			if (list.Contains("OnEqualTo"))
 			{
-				string text = "";
+				string equalCondition = "";
 				// The value property's runtime class decides the comparison form. Whole and
 				// decimal values use the script's own operators, while text goes through
 				// ICompareString.
 				if (this.valueProperty is IntOrVariableProperty)
 				{
-					IntOrVariableProperty intOrVariableProperty = (IntOrVariableProperty)this.valueProperty;
-					if (intOrVariableProperty.ValueMode == IntOrVariableProperty.Mode.Constant)
+					IntOrVariableProperty intValue = (IntOrVariableProperty)this.valueProperty;
+					if (intValue.ValueMode == IntOrVariableProperty.Mode.Constant)
 					{
 						// A constant is written directly into the condition. For a variable named
 						// Score and the constant 5 this gives "if Score = 5".
-						text = string.Format("if {0} = {1}", variableName, intOrVariableProperty.Value);
+						equalCondition = string.Format("if {0} = {1}", variableName, intValue.Value);
 					}
-                    else if (intOrVariableProperty.ValueMode == IntOrVariableProperty.Mode.Variable)
+                    else if (intValue.ValueMode == IntOrVariableProperty.Mode.Variable)
 					{
-                        string variableName2 = variableCollection.GetLogicVariable( intOrVariableProperty.VariableName).Name;
-						text = string.Format("if {0} = {1}", variableName, variableName2);
+                        string otherName = variableCollection.GetLogicVariable( intValue.VariableName).Name;
+						equalCondition = string.Format("if {0} = {1}", variableName, otherName);
 					}
 				}
                 else
                 {
                     if (this.valueProperty is FloatOrVariableProperty)
                     {
-                        FloatOrVariableProperty floatOrVariableProperty = (FloatOrVariableProperty)this.valueProperty;
-                        if (floatOrVariableProperty.ValueMode == FloatOrVariableProperty.Mode.Constant)
+                        FloatOrVariableProperty floatValue = (FloatOrVariableProperty)this.valueProperty;
+                        if (floatValue.ValueMode == FloatOrVariableProperty.Mode.Constant)
                         {
                             // The decimal is formatted with string.Format and so with the current
                             // culture, which controls the decimal separator that reaches the
                             // script.
-                            text = string.Format("if {0} = {1}", variableName, floatOrVariableProperty.Value);
+                            equalCondition = string.Format("if {0} = {1}", variableName, floatValue.Value);
                         }
                         else
                         {
-                            if (floatOrVariableProperty.ValueMode == FloatOrVariableProperty.Mode.Variable)
+                            if (floatValue.ValueMode == FloatOrVariableProperty.Mode.Variable)
                             {
-                                string variableName3 = variableCollection.GetLogicVariable(floatOrVariableProperty.VariableName).Name;
-                                text = string.Format("if {0} = {1}", variableName, variableName3);
+                                string otherName = variableCollection.GetLogicVariable(floatValue.VariableName).Name;
+                                equalCondition = string.Format("if {0} = {1}", variableName, otherName);
                             }
                         }
                     }
@@ -172,24 +172,24 @@ namespace JalleNix
                     {
                         if (this.valueProperty is TextOrVariableProperty)
                         {
-                            TextOrVariableProperty textOrVariableProperty = (TextOrVariableProperty)this.valueProperty;
-                            if (textOrVariableProperty.ValueMode == TextOrVariableProperty.Mode.Constant)
+                            TextOrVariableProperty textValue = (TextOrVariableProperty)this.valueProperty;
+                            if (textValue.ValueMode == TextOrVariableProperty.Mode.Constant)
                             {
                                 // Text is compared through ICompareString, whose result is tested
                                 // against zero: equal when the result is 0. The constant is placed
                                 // between quotes as it stands, so a value of abc is written as
                                 // "abc".
-                                text = string.Format("if ICompareString( {0}, \"{1}\" ) = 0", variableName, textOrVariableProperty.Value);
+                                equalCondition = string.Format("if ICompareString( {0}, \"{1}\" ) = 0", variableName, textValue.Value);
                             }
                             else
                             {
-                                if (textOrVariableProperty.ValueMode == TextOrVariableProperty.Mode.Variable)
+                                if (textValue.ValueMode == TextOrVariableProperty.Mode.Variable)
                                 {
-                                    string variableName4 = variableCollection.GetLogicVariable(textOrVariableProperty.VariableName).Name;
+                                    string otherName = variableCollection.GetLogicVariable(textValue.VariableName).Name;
                                     // When the target is another variable, its resolved name is
                                     // written unquoted so the script compares the two variables'
                                     // contents.
-                                    text = string.Format("if ICompareString( {0}, {1} ) = 0", variableName, variableName4);
+                                    equalCondition = string.Format("if ICompareString( {0}, {1} ) = 0", variableName, otherName);
                                 }
                             }
                         }
@@ -199,7 +199,7 @@ namespace JalleNix
 				// that runs whatever is wired to this outcome, and a closing brace. The braces
 				// must stay paired around the event so the outcome's actions stay inside the
 				// condition.
-				scriptItemCollection.Add(new ScriptCommand(text));
+				scriptItemCollection.Add(new ScriptCommand(equalCondition));
 				scriptItemCollection.Add(new ScriptCommand("{"));
 				scriptItemCollection.Add(new ScriptEvent(this, "OnEqualTo"));
 				scriptItemCollection.Add(new ScriptCommand("}"));
@@ -207,20 +207,20 @@ namespace JalleNix
 			// Not equal uses != for numbers, and ICompareString not equal to 0 for text.
 			if (list.Contains("OnNotEqualTo"))
 			{
-				string text2 = "";
+				string notEqualCondition = "";
 				if (this.valueProperty is IntOrVariableProperty)
 				{
-					IntOrVariableProperty intOrVariableProperty2 = (IntOrVariableProperty)this.valueProperty;
-					if (intOrVariableProperty2.ValueMode == IntOrVariableProperty.Mode.Constant)
+					IntOrVariableProperty intValue = (IntOrVariableProperty)this.valueProperty;
+					if (intValue.ValueMode == IntOrVariableProperty.Mode.Constant)
 					{
-						text2 = string.Format("if {0} != {1}", variableName, intOrVariableProperty2.Value);
+						notEqualCondition = string.Format("if {0} != {1}", variableName, intValue.Value);
 					}
                     else
                     {
-                        if (intOrVariableProperty2.ValueMode == IntOrVariableProperty.Mode.Variable)
+                        if (intValue.ValueMode == IntOrVariableProperty.Mode.Variable)
                         {
-                            string variableName5 = variableCollection.GetLogicVariable(intOrVariableProperty2.VariableName).Name;
-                            text2 = string.Format("if {0} != {1}", variableName, variableName5);
+                            string otherName = variableCollection.GetLogicVariable(intValue.VariableName).Name;
+                            notEqualCondition = string.Format("if {0} != {1}", variableName, otherName);
                         }
                     }
 				}
@@ -228,17 +228,17 @@ namespace JalleNix
                 {
                     if (this.valueProperty is FloatOrVariableProperty)
                     {
-                        FloatOrVariableProperty floatOrVariableProperty2 = (FloatOrVariableProperty)this.valueProperty;
-                        if (floatOrVariableProperty2.ValueMode == FloatOrVariableProperty.Mode.Constant)
+                        FloatOrVariableProperty floatValue = (FloatOrVariableProperty)this.valueProperty;
+                        if (floatValue.ValueMode == FloatOrVariableProperty.Mode.Constant)
                         {
-                            text2 = string.Format("if {0} != {1}", variableName, floatOrVariableProperty2.Value);
+                            notEqualCondition = string.Format("if {0} != {1}", variableName, floatValue.Value);
                         }
                         else
                         {
-                            if (floatOrVariableProperty2.ValueMode == FloatOrVariableProperty.Mode.Variable)
+                            if (floatValue.ValueMode == FloatOrVariableProperty.Mode.Variable)
                             {
-                                string variableName6 = variableCollection.GetLogicVariable(floatOrVariableProperty2.VariableName).Name;
-                                text2 = string.Format("if {0} != {1}", variableName, variableName6);
+                                string otherName = variableCollection.GetLogicVariable(floatValue.VariableName).Name;
+                                notEqualCondition = string.Format("if {0} != {1}", variableName, otherName);
                             }
                         }
                     }
@@ -246,23 +246,23 @@ namespace JalleNix
                     {
                         if (this.valueProperty is TextOrVariableProperty)
                         {
-                            TextOrVariableProperty textOrVariableProperty2 = (TextOrVariableProperty)this.valueProperty;
-                            if (textOrVariableProperty2.ValueMode == TextOrVariableProperty.Mode.Constant)
+                            TextOrVariableProperty textValue = (TextOrVariableProperty)this.valueProperty;
+                            if (textValue.ValueMode == TextOrVariableProperty.Mode.Constant)
                             {
-                                text2 = string.Format("if ICompareString( {0}, \"{1}\" ) != 0", variableName, textOrVariableProperty2.Value);
+                                notEqualCondition = string.Format("if ICompareString( {0}, \"{1}\" ) != 0", variableName, textValue.Value);
                             }
                             else
                             {
-                                if (textOrVariableProperty2.ValueMode == TextOrVariableProperty.Mode.Variable)
+                                if (textValue.ValueMode == TextOrVariableProperty.Mode.Variable)
                                 {
-                                    string variableName7 = variableCollection.GetLogicVariable(textOrVariableProperty2.VariableName).Name;
-                                    text2 = string.Format("if ICompareString( {0}, {1} ) != 0", variableName, variableName7);
+                                    string otherName = variableCollection.GetLogicVariable(textValue.VariableName).Name;
+                                    notEqualCondition = string.Format("if ICompareString( {0}, {1} ) != 0", variableName, otherName);
                                 }
                             }
                         }
                     }
 				}
-				scriptItemCollection.Add(new ScriptCommand(text2));
+				scriptItemCollection.Add(new ScriptCommand(notEqualCondition));
 				scriptItemCollection.Add(new ScriptCommand("{"));
 				scriptItemCollection.Add(new ScriptEvent(this, "OnNotEqualTo"));
 				scriptItemCollection.Add(new ScriptCommand("}"));
@@ -270,20 +270,20 @@ namespace JalleNix
 			// For text, less than means ICompareString returns a negative result.
 			if (list.Contains("OnLessThan"))
 			{
-				string text3 = "";
+				string lessCondition = "";
 				if (this.valueProperty is IntOrVariableProperty)
 				{
-					IntOrVariableProperty intOrVariableProperty3 = (IntOrVariableProperty)this.valueProperty;
-					if (intOrVariableProperty3.ValueMode == IntOrVariableProperty.Mode.Constant)
+					IntOrVariableProperty intValue = (IntOrVariableProperty)this.valueProperty;
+					if (intValue.ValueMode == IntOrVariableProperty.Mode.Constant)
 					{
-						text3 = string.Format("if {0} < {1}", variableName, intOrVariableProperty3.Value);
+						lessCondition = string.Format("if {0} < {1}", variableName, intValue.Value);
 					}
                     else
                     {
-                        if (intOrVariableProperty3.ValueMode == IntOrVariableProperty.Mode.Variable)
+                        if (intValue.ValueMode == IntOrVariableProperty.Mode.Variable)
                         {
-                            string variableName8 = variableCollection.GetLogicVariable(intOrVariableProperty3.VariableName).Name;
-                            text3 = string.Format("if {0} < {1}", variableName, variableName8);
+                            string otherName = variableCollection.GetLogicVariable(intValue.VariableName).Name;
+                            lessCondition = string.Format("if {0} < {1}", variableName, otherName);
                         }
                     }
 				}
@@ -291,17 +291,17 @@ namespace JalleNix
                 {
                     if (this.valueProperty is FloatOrVariableProperty)
                     {
-                        FloatOrVariableProperty floatOrVariableProperty3 = (FloatOrVariableProperty)this.valueProperty;
-                        if (floatOrVariableProperty3.ValueMode == FloatOrVariableProperty.Mode.Constant)
+                        FloatOrVariableProperty floatValue = (FloatOrVariableProperty)this.valueProperty;
+                        if (floatValue.ValueMode == FloatOrVariableProperty.Mode.Constant)
                         {
-                            text3 = string.Format("if {0} < {1}", variableName, floatOrVariableProperty3.Value);
+                            lessCondition = string.Format("if {0} < {1}", variableName, floatValue.Value);
                         }
                         else
                         {
-                            if (floatOrVariableProperty3.ValueMode == FloatOrVariableProperty.Mode.Variable)
+                            if (floatValue.ValueMode == FloatOrVariableProperty.Mode.Variable)
                             {
-                                string variableName9 = variableCollection.GetLogicVariable(floatOrVariableProperty3.VariableName).Name;
-                                text3 = string.Format("if {0} < {1}", variableName, variableName9);
+                                string otherName = variableCollection.GetLogicVariable(floatValue.VariableName).Name;
+                                lessCondition = string.Format("if {0} < {1}", variableName, otherName);
                             }
                         }
                     }
@@ -309,43 +309,43 @@ namespace JalleNix
                     {
                         if (this.valueProperty is TextOrVariableProperty)
                         {
-                            TextOrVariableProperty textOrVariableProperty3 = (TextOrVariableProperty)this.valueProperty;
-                            if (textOrVariableProperty3.ValueMode == TextOrVariableProperty.Mode.Constant)
+                            TextOrVariableProperty textValue = (TextOrVariableProperty)this.valueProperty;
+                            if (textValue.ValueMode == TextOrVariableProperty.Mode.Constant)
                             {
-                                text3 = string.Format("if ICompareString( {0}, \"{1}\" ) < 0", variableName, textOrVariableProperty3.Value);
+                                lessCondition = string.Format("if ICompareString( {0}, \"{1}\" ) < 0", variableName, textValue.Value);
                             }
                             else
                             {
-                                if (textOrVariableProperty3.ValueMode == TextOrVariableProperty.Mode.Variable)
+                                if (textValue.ValueMode == TextOrVariableProperty.Mode.Variable)
                                 {
-                                    string variableName10 = variableCollection.GetLogicVariable(textOrVariableProperty3.VariableName).Name;
-                                    text3 = string.Format("if ICompareString( {0}, {1} ) < 0", variableName, variableName10);
+                                    string otherName = variableCollection.GetLogicVariable(textValue.VariableName).Name;
+                                    lessCondition = string.Format("if ICompareString( {0}, {1} ) < 0", variableName, otherName);
                                 }
                             }
                         }
                     }
                 }
-				scriptItemCollection.Add(new ScriptCommand(text3));
+				scriptItemCollection.Add(new ScriptCommand(lessCondition));
 				scriptItemCollection.Add(new ScriptCommand("{"));
 				scriptItemCollection.Add(new ScriptEvent(this, "OnLessThan"));
 				scriptItemCollection.Add(new ScriptCommand("}"));
 			}
 			if (list.Contains("OnLessThanOrEqualTo"))
 			{
-				string text5 = "";
+				string lessOrEqualCondition = "";
 				if (this.valueProperty is IntOrVariableProperty)
 				{
-					IntOrVariableProperty intOrVariableProperty5 = (IntOrVariableProperty)this.valueProperty;
-					if (intOrVariableProperty5.ValueMode == IntOrVariableProperty.Mode.Constant)
+					IntOrVariableProperty intValue = (IntOrVariableProperty)this.valueProperty;
+					if (intValue.ValueMode == IntOrVariableProperty.Mode.Constant)
 					{
-						text5 = string.Format("if {0} <= {1}", variableName, intOrVariableProperty5.Value);
+						lessOrEqualCondition = string.Format("if {0} <= {1}", variableName, intValue.Value);
 					}
                     else
                     {
-                        if (intOrVariableProperty5.ValueMode == IntOrVariableProperty.Mode.Variable)
+                        if (intValue.ValueMode == IntOrVariableProperty.Mode.Variable)
                         {
-                            string variableName14 = variableCollection.GetLogicVariable(intOrVariableProperty5.VariableName).Name;
-                            text5 = string.Format("if {0} <= {1}", variableName, variableName14);
+                            string otherName = variableCollection.GetLogicVariable(intValue.VariableName).Name;
+                            lessOrEqualCondition = string.Format("if {0} <= {1}", variableName, otherName);
                         }
                     }
 				}
@@ -353,17 +353,17 @@ namespace JalleNix
                 {
                     if (this.valueProperty is FloatOrVariableProperty)
                     {
-                        FloatOrVariableProperty floatOrVariableProperty5 = (FloatOrVariableProperty)this.valueProperty;
-                        if (floatOrVariableProperty5.ValueMode == FloatOrVariableProperty.Mode.Constant)
+                        FloatOrVariableProperty floatValue = (FloatOrVariableProperty)this.valueProperty;
+                        if (floatValue.ValueMode == FloatOrVariableProperty.Mode.Constant)
                         {
-                            text5 = string.Format("if {0} <= {1}", variableName, floatOrVariableProperty5.Value);
+                            lessOrEqualCondition = string.Format("if {0} <= {1}", variableName, floatValue.Value);
                         }
                         else
                         {
-                            if (floatOrVariableProperty5.ValueMode == FloatOrVariableProperty.Mode.Variable)
+                            if (floatValue.ValueMode == FloatOrVariableProperty.Mode.Variable)
                             {
-                                string variableName15 = variableCollection.GetLogicVariable(floatOrVariableProperty5.VariableName).Name;
-                                text5 = string.Format("if {0} <= {1}", variableName, variableName15);
+                                string otherName = variableCollection.GetLogicVariable(floatValue.VariableName).Name;
+                                lessOrEqualCondition = string.Format("if {0} <= {1}", variableName, otherName);
                             }
                         }
                     }
@@ -371,23 +371,23 @@ namespace JalleNix
                     {
                         if (this.valueProperty is TextOrVariableProperty)
                         {
-                            TextOrVariableProperty textOrVariableProperty5 = (TextOrVariableProperty)this.valueProperty;
-                            if (textOrVariableProperty5.ValueMode == TextOrVariableProperty.Mode.Constant)
+                            TextOrVariableProperty textValue = (TextOrVariableProperty)this.valueProperty;
+                            if (textValue.ValueMode == TextOrVariableProperty.Mode.Constant)
                             {
-                                text5 = string.Format("if ICompareString( {0}, \"{1}\" ) <= 0", variableName, textOrVariableProperty5.Value);
+                                lessOrEqualCondition = string.Format("if ICompareString( {0}, \"{1}\" ) <= 0", variableName, textValue.Value);
                             }
                             else
                             {
-                                if (textOrVariableProperty5.ValueMode == TextOrVariableProperty.Mode.Variable)
+                                if (textValue.ValueMode == TextOrVariableProperty.Mode.Variable)
                                 {
-                                    string variableName16 = variableCollection.GetLogicVariable(textOrVariableProperty5.VariableName).Name;
-                                    text5 = string.Format("if ICompareString( {0}, {1} ) <= 0", variableName, variableName16);
+                                    string otherName = variableCollection.GetLogicVariable(textValue.VariableName).Name;
+                                    lessOrEqualCondition = string.Format("if ICompareString( {0}, {1} ) <= 0", variableName, otherName);
                                 }
                             }
                         }
                     }
 				}
-				scriptItemCollection.Add(new ScriptCommand(text5));
+				scriptItemCollection.Add(new ScriptCommand(lessOrEqualCondition));
 				scriptItemCollection.Add(new ScriptCommand("{"));
 				scriptItemCollection.Add(new ScriptEvent(this, "OnLessThanOrEqualTo"));
 				scriptItemCollection.Add(new ScriptCommand("}"));
@@ -395,20 +395,20 @@ namespace JalleNix
 			// For text, greater than means ICompareString returns a positive result.
 			if (list.Contains("OnGreaterThan"))
 			{
-				string text4 = "";
+				string greaterCondition = "";
 				if (this.valueProperty is IntOrVariableProperty)
 				{
-					IntOrVariableProperty intOrVariableProperty4 = (IntOrVariableProperty)this.valueProperty;
-					if (intOrVariableProperty4.ValueMode == IntOrVariableProperty.Mode.Constant)
+					IntOrVariableProperty intValue = (IntOrVariableProperty)this.valueProperty;
+					if (intValue.ValueMode == IntOrVariableProperty.Mode.Constant)
 					{
-						text4 = string.Format("if {0} > {1}", variableName, intOrVariableProperty4.Value);
+						greaterCondition = string.Format("if {0} > {1}", variableName, intValue.Value);
 					}
                     else
                     {
-                        if (intOrVariableProperty4.ValueMode == IntOrVariableProperty.Mode.Variable)
+                        if (intValue.ValueMode == IntOrVariableProperty.Mode.Variable)
                         {
-                            string variableName11 = variableCollection.GetLogicVariable(intOrVariableProperty4.VariableName).Name;
-                            text4 = string.Format("if {0} > {1}", variableName, variableName11);
+                            string otherName = variableCollection.GetLogicVariable(intValue.VariableName).Name;
+                            greaterCondition = string.Format("if {0} > {1}", variableName, otherName);
                         }
                     }
 				}
@@ -416,17 +416,17 @@ namespace JalleNix
                 {
                     if (this.valueProperty is FloatOrVariableProperty)
                     {
-                        FloatOrVariableProperty floatOrVariableProperty4 = (FloatOrVariableProperty)this.valueProperty;
-                        if (floatOrVariableProperty4.ValueMode == FloatOrVariableProperty.Mode.Constant)
+                        FloatOrVariableProperty floatValue = (FloatOrVariableProperty)this.valueProperty;
+                        if (floatValue.ValueMode == FloatOrVariableProperty.Mode.Constant)
                         {
-                            text4 = string.Format("if {0} > {1}", variableName, floatOrVariableProperty4.Value);
+                            greaterCondition = string.Format("if {0} > {1}", variableName, floatValue.Value);
                         }
                         else
                         {
-                            if (floatOrVariableProperty4.ValueMode == FloatOrVariableProperty.Mode.Variable)
+                            if (floatValue.ValueMode == FloatOrVariableProperty.Mode.Variable)
                             {
-                                string variableName12 = variableCollection.GetLogicVariable(floatOrVariableProperty4.VariableName).Name;
-                                text4 = string.Format("if {0} > {1}", variableName, variableName12);
+                                string otherName = variableCollection.GetLogicVariable(floatValue.VariableName).Name;
+                                greaterCondition = string.Format("if {0} > {1}", variableName, otherName);
                             }
                         }
                     }
@@ -434,43 +434,43 @@ namespace JalleNix
                     {
                         if (this.valueProperty is TextOrVariableProperty)
                         {
-                            TextOrVariableProperty textOrVariableProperty4 = (TextOrVariableProperty)this.valueProperty;
-                            if (textOrVariableProperty4.ValueMode == TextOrVariableProperty.Mode.Constant)
+                            TextOrVariableProperty textValue = (TextOrVariableProperty)this.valueProperty;
+                            if (textValue.ValueMode == TextOrVariableProperty.Mode.Constant)
                             {
-                                text4 = string.Format("if ICompareString( {0}, \"{1}\" ) > 0", variableName, textOrVariableProperty4.Value);
+                                greaterCondition = string.Format("if ICompareString( {0}, \"{1}\" ) > 0", variableName, textValue.Value);
                             }
                             else
                             {
-                                if (textOrVariableProperty4.ValueMode == TextOrVariableProperty.Mode.Variable)
+                                if (textValue.ValueMode == TextOrVariableProperty.Mode.Variable)
                                 {
-                                    string variableName13 = variableCollection.GetLogicVariable(textOrVariableProperty4.VariableName).Name;
-                                    text4 = string.Format("if ICompareString( {0}, {1} ) > 0", variableName, variableName13);
+                                    string otherName = variableCollection.GetLogicVariable(textValue.VariableName).Name;
+                                    greaterCondition = string.Format("if ICompareString( {0}, {1} ) > 0", variableName, otherName);
                                 }
                             }
                         }
                     }
                 }
-				scriptItemCollection.Add(new ScriptCommand(text4));
+				scriptItemCollection.Add(new ScriptCommand(greaterCondition));
 				scriptItemCollection.Add(new ScriptCommand("{"));
 				scriptItemCollection.Add(new ScriptEvent(this, "OnGreaterThan"));
 				scriptItemCollection.Add(new ScriptCommand("}"));
 			}
 			if (list.Contains("OnGreaterThanOrEqualTo"))
 			{
-				string text6 = "";
+				string greaterOrEqualCondition = "";
 				if (this.valueProperty is IntOrVariableProperty)
 				{
-					IntOrVariableProperty intOrVariableProperty6 = (IntOrVariableProperty)this.valueProperty;
-					if (intOrVariableProperty6.ValueMode == IntOrVariableProperty.Mode.Constant)
+					IntOrVariableProperty intValue = (IntOrVariableProperty)this.valueProperty;
+					if (intValue.ValueMode == IntOrVariableProperty.Mode.Constant)
 					{
-						text6 = string.Format("if {0} >= {1}", variableName, intOrVariableProperty6.Value);
+						greaterOrEqualCondition = string.Format("if {0} >= {1}", variableName, intValue.Value);
 					}
                     else
                     {
-                        if (intOrVariableProperty6.ValueMode == IntOrVariableProperty.Mode.Variable)
+                        if (intValue.ValueMode == IntOrVariableProperty.Mode.Variable)
                         {
-                            string variableName17 = variableCollection.GetLogicVariable(intOrVariableProperty6.VariableName).Name;
-                            text6 = string.Format("if {0} >= {1}", variableName, variableName17);
+                            string otherName = variableCollection.GetLogicVariable(intValue.VariableName).Name;
+                            greaterOrEqualCondition = string.Format("if {0} >= {1}", variableName, otherName);
                         }
                     }
 				}
@@ -478,17 +478,17 @@ namespace JalleNix
                 {
                     if (this.valueProperty is FloatOrVariableProperty)
                     {
-                        FloatOrVariableProperty floatOrVariableProperty6 = (FloatOrVariableProperty)this.valueProperty;
-                        if (floatOrVariableProperty6.ValueMode == FloatOrVariableProperty.Mode.Constant)
+                        FloatOrVariableProperty floatValue = (FloatOrVariableProperty)this.valueProperty;
+                        if (floatValue.ValueMode == FloatOrVariableProperty.Mode.Constant)
                         {
-                            text6 = string.Format("if {0} >= {1}", variableName, floatOrVariableProperty6.Value);
+                            greaterOrEqualCondition = string.Format("if {0} >= {1}", variableName, floatValue.Value);
                         }
                         else
                         {
-                            if (floatOrVariableProperty6.ValueMode == FloatOrVariableProperty.Mode.Variable)
+                            if (floatValue.ValueMode == FloatOrVariableProperty.Mode.Variable)
                             {
-                                string variableName18 = variableCollection.GetLogicVariable(floatOrVariableProperty6.VariableName).Name;
-                                text6 = string.Format("if {0} >= {1}", variableName, variableName18);
+                                string otherName = variableCollection.GetLogicVariable(floatValue.VariableName).Name;
+                                greaterOrEqualCondition = string.Format("if {0} >= {1}", variableName, otherName);
                             }
                         }
                     }
@@ -496,23 +496,23 @@ namespace JalleNix
                     {
                         if (this.valueProperty is TextOrVariableProperty)
                         {
-                            TextOrVariableProperty textOrVariableProperty6 = (TextOrVariableProperty)this.valueProperty;
-                            if (textOrVariableProperty6.ValueMode == TextOrVariableProperty.Mode.Constant)
+                            TextOrVariableProperty textValue = (TextOrVariableProperty)this.valueProperty;
+                            if (textValue.ValueMode == TextOrVariableProperty.Mode.Constant)
                             {
-                                text6 = string.Format("if ICompareString( {0}, \"{1}\" ) >= 0", variableName, textOrVariableProperty6.Value);
+                                greaterOrEqualCondition = string.Format("if ICompareString( {0}, \"{1}\" ) >= 0", variableName, textValue.Value);
                             }
                             else
                             {
-                                if (textOrVariableProperty6.ValueMode == TextOrVariableProperty.Mode.Variable)
+                                if (textValue.ValueMode == TextOrVariableProperty.Mode.Variable)
                                 {
-                                    string variableName19 = variableCollection.GetLogicVariable(textOrVariableProperty6.VariableName).Name;
-                                    text6 = string.Format("if ICompareString( {0}, {1} ) >= 0", variableName, variableName19);
+                                    string otherName = variableCollection.GetLogicVariable(textValue.VariableName).Name;
+                                    greaterOrEqualCondition = string.Format("if ICompareString( {0}, {1} ) >= 0", variableName, otherName);
                                 }
                             }
                         }
                     }
 				}
-				scriptItemCollection.Add(new ScriptCommand(text6));
+				scriptItemCollection.Add(new ScriptCommand(greaterOrEqualCondition));
 				scriptItemCollection.Add(new ScriptCommand("{"));
 				scriptItemCollection.Add(new ScriptEvent(this, "OnGreaterThanOrEqualTo"));
 				scriptItemCollection.Add(new ScriptCommand("}"));
