@@ -45,11 +45,9 @@ namespace JalleNix
 		private void OnVariableChanged(string newVariableName)
 		{
 			// "{None}" means no variable is chosen, so the Value property is removed.
-			bool flag = newVariableName == "{None}";
-			if (flag)
+			if (newVariableName == "{None}")
 			{
-				bool flag2 = this.valueProperty != null;
-				if (flag2)
+				if (this.valueProperty != null)
 				{
 					this.UnregisterProperty(this.valueProperty);
 				}
@@ -59,14 +57,11 @@ namespace JalleNix
 				LogicVariableData variableData = MainForm.TheMainForm.GetVariableData(newVariableName);
 				// Looks up variable data for any name other than "{None}". Variable types other
 				// than Scalar, Integer or String leave the property unchanged.
-				bool flag3 = variableData.Type == LogicVariableData.VariableType.DecimalNumber;
-				if (flag3)
+				if (variableData.Type == LogicVariableData.VariableType.DecimalNumber)
 				{
-					bool flag4 = this.PropertyExists("Value");
-					if (flag4)
+					if (this.PropertyExists("Value"))
 					{
-						bool flag5 = !(this.GetProperty("Value") is FloatOrVariableProperty);
-						if (flag5)
+						if (!(this.GetProperty("Value") is FloatOrVariableProperty))
 						{
 							this.UnregisterProperty(this.GetProperty("Value"));
 							this.valueProperty = new FloatOrVariableProperty("Value");
@@ -81,17 +76,13 @@ namespace JalleNix
 				}
 				else
 				{
-					bool flag6 = variableData.Type != LogicVariableData.VariableType.WholeNumber;
-					if (flag6)
+					if (variableData.Type != LogicVariableData.VariableType.WholeNumber)
 					{
-						bool flag7 = variableData.Type == LogicVariableData.VariableType.Text;
-						if (flag7)
+						if (variableData.Type == LogicVariableData.VariableType.Text)
 						{
-							bool flag8 = this.PropertyExists("Value");
-							if (flag8)
+							if (this.PropertyExists("Value"))
 							{
-								bool flag9 = !(this.GetProperty("Value") is TextOrVariableProperty);
-								if (flag9)
+								if (!(this.GetProperty("Value") is TextOrVariableProperty))
 								{
 									this.UnregisterProperty(this.GetProperty("Value"));
 									this.valueProperty = new TextOrVariableProperty("Value");
@@ -107,11 +98,9 @@ namespace JalleNix
 					}
 					else
 					{
-						bool flag10 = this.PropertyExists("Value");
-						if (flag10)
+						if (this.PropertyExists("Value"))
 						{
-							bool flag11 = !(this.GetProperty("Value") is IntOrVariableProperty);
-							if (flag11)
+							if (!(this.GetProperty("Value") is IntOrVariableProperty))
 							{
 								this.UnregisterProperty(this.GetProperty("Value"));
 								this.valueProperty = new IntOrVariableProperty("Value");
@@ -155,8 +144,7 @@ namespace JalleNix
 				while (enumerator.MoveNext())
 				{
 					LogicWire logicWire = (LogicWire)enumerator.Current;
-					bool flag = list.Contains(logicWire.EventName);
-					if (!flag)
+					if (!list.Contains(logicWire.EventName))
 					{
 						list.Add(logicWire.EventName);
 					}
@@ -165,25 +153,21 @@ namespace JalleNix
 			// The watched variable must resolve in the collection. Validate checks the name, but
 			// this line does not guard against an unresolved one.
 			string text = variableCollection.GetLogicVariable(this.variableProperty.VariableName).Name;
-			bool flag4 = list.Contains("OnceEqualTo");
-			if (flag4)
+			if (list.Contains("OnceEqualTo"))
 			{
 				// Stays empty if the value property is missing or its mode is neither Scalar nor
 				// Variable. The emitted block then has no condition line.
 				string text2 = "";
-				bool flag5 = this.valueProperty is IntOrVariableProperty;
-				if (flag5)
+				if (this.valueProperty is IntOrVariableProperty)
 				{
 					IntOrVariableProperty intOrVariableProperty = (IntOrVariableProperty)this.valueProperty;
-					bool flag6 = intOrVariableProperty.ValueMode == IntOrVariableProperty.Mode.Scalar;
-					if (flag6)
+					if (intOrVariableProperty.ValueMode == IntOrVariableProperty.Mode.Scalar)
 					{
 						text2 = string.Format("if {0} = {1}", text, intOrVariableProperty.Value);
 					}
 					else
 					{
-						bool flag7 = intOrVariableProperty.ValueMode == IntOrVariableProperty.Mode.Variable;
-						if (flag7)
+						if (intOrVariableProperty.ValueMode == IntOrVariableProperty.Mode.Variable)
 						{
 							string text3 = variableCollection.GetLogicVariable(intOrVariableProperty.VariableName).Name;
 							text2 = string.Format("if {0} = {1}", text, text3);
@@ -192,19 +176,16 @@ namespace JalleNix
 				}
 				else
 				{
-					bool flag8 = this.valueProperty is FloatOrVariableProperty;
-					if (flag8)
+					if (this.valueProperty is FloatOrVariableProperty)
 					{
 						FloatOrVariableProperty floatOrVariableProperty = (FloatOrVariableProperty)this.valueProperty;
-						bool flag9 = floatOrVariableProperty.ValueMode == FloatOrVariableProperty.Mode.Scalar;
-						if (flag9)
+						if (floatOrVariableProperty.ValueMode == FloatOrVariableProperty.Mode.Scalar)
 						{
 							text2 = string.Format("if {0} = {1}", text, floatOrVariableProperty.Value);
 						}
 						else
 						{
-							bool flag10 = floatOrVariableProperty.ValueMode == FloatOrVariableProperty.Mode.Variable;
-							if (flag10)
+							if (floatOrVariableProperty.ValueMode == FloatOrVariableProperty.Mode.Variable)
 							{
 								string text4 = variableCollection.GetLogicVariable(((FloatOrVariableProperty)this.valueProperty).VariableName).Name;
 								text2 = string.Format("if {0} = {1}", text, text4);
@@ -213,12 +194,10 @@ namespace JalleNix
 					}
 					else
 					{
-						bool flag11 = this.valueProperty is TextOrVariableProperty;
-						if (flag11)
+						if (this.valueProperty is TextOrVariableProperty)
 						{
 							TextOrVariableProperty textOrVariableProperty = (TextOrVariableProperty)this.valueProperty;
-							bool flag12 = textOrVariableProperty.ValueMode == TextOrVariableProperty.Mode.Scalar;
-							if (flag12)
+							if (textOrVariableProperty.ValueMode == TextOrVariableProperty.Mode.Scalar)
 							{
 								// A literal text value is wrapped in quotes, while a variable
 								// operand in the Variable branch is not. The condition holds when
@@ -227,8 +206,7 @@ namespace JalleNix
 							}
 							else
 							{
-								bool flag13 = textOrVariableProperty.ValueMode == TextOrVariableProperty.Mode.Variable;
-								if (flag13)
+								if (textOrVariableProperty.ValueMode == TextOrVariableProperty.Mode.Variable)
 								{
 									string text5 = variableCollection.GetLogicVariable(textOrVariableProperty.VariableName).Name;
 									text2 = string.Format("if ICompareString( {0}, {1} ) = 0", text, text5);
@@ -260,23 +238,19 @@ namespace JalleNix
 			}
 			else
 			{
-				bool flag14 = list.Contains("OnceGreaterThan");
-				if (flag14)
+				if (list.Contains("OnceGreaterThan"))
 				{
 					string text8 = "";
-					bool flag15 = this.valueProperty is IntOrVariableProperty;
-					if (flag15)
+					if (this.valueProperty is IntOrVariableProperty)
 					{
 						IntOrVariableProperty intOrVariableProperty2 = (IntOrVariableProperty)this.valueProperty;
-						bool flag16 = intOrVariableProperty2.ValueMode == IntOrVariableProperty.Mode.Scalar;
-						if (flag16)
+						if (intOrVariableProperty2.ValueMode == IntOrVariableProperty.Mode.Scalar)
 						{
 							text8 = string.Format("if {0} > {1}", text, intOrVariableProperty2.Value);
 						}
 						else
 						{
-							bool flag17 = intOrVariableProperty2.ValueMode == IntOrVariableProperty.Mode.Variable;
-							if (flag17)
+							if (intOrVariableProperty2.ValueMode == IntOrVariableProperty.Mode.Variable)
 							{
 								string text9 = variableCollection.GetLogicVariable(intOrVariableProperty2.VariableName).Name;
 								text8 = string.Format("if {0} > {1}", text, text9);
@@ -285,19 +259,16 @@ namespace JalleNix
 					}
 					else
 					{
-						bool flag18 = this.valueProperty is FloatOrVariableProperty;
-						if (flag18)
+						if (this.valueProperty is FloatOrVariableProperty)
 						{
 							FloatOrVariableProperty floatOrVariableProperty2 = (FloatOrVariableProperty)this.valueProperty;
-							bool flag19 = floatOrVariableProperty2.ValueMode == FloatOrVariableProperty.Mode.Scalar;
-							if (flag19)
+							if (floatOrVariableProperty2.ValueMode == FloatOrVariableProperty.Mode.Scalar)
 							{
 								text8 = string.Format("if {0} > {1}", text, floatOrVariableProperty2.Value);
 							}
 							else
 							{
-								bool flag20 = floatOrVariableProperty2.ValueMode == FloatOrVariableProperty.Mode.Variable;
-								if (flag20)
+								if (floatOrVariableProperty2.ValueMode == FloatOrVariableProperty.Mode.Variable)
 								{
 									string text10 = variableCollection.GetLogicVariable(((FloatOrVariableProperty)this.valueProperty).VariableName).Name;
 									text8 = string.Format("if {0} > {1}", text, text10);
@@ -306,20 +277,17 @@ namespace JalleNix
 						}
 						else
 						{
-							bool flag21 = this.valueProperty is TextOrVariableProperty;
-							if (flag21)
+							if (this.valueProperty is TextOrVariableProperty)
 							{
 								TextOrVariableProperty textOrVariableProperty2 = (TextOrVariableProperty)this.valueProperty;
-								bool flag22 = textOrVariableProperty2.ValueMode == TextOrVariableProperty.Mode.Scalar;
-								if (flag22)
+								if (textOrVariableProperty2.ValueMode == TextOrVariableProperty.Mode.Scalar)
 								{
 									// Greater than means ICompareString returns a positive result.
 									text8 = string.Format("if ICompareString( {0}, \"{1}\" ) > 0", text, textOrVariableProperty2.Value);
 								}
 								else
 								{
-									bool flag23 = textOrVariableProperty2.ValueMode == TextOrVariableProperty.Mode.Variable;
-									if (flag23)
+									if (textOrVariableProperty2.ValueMode == TextOrVariableProperty.Mode.Variable)
 									{
 										string text11 = variableCollection.GetLogicVariable(textOrVariableProperty2.VariableName).Name;
 										text8 = string.Format("if ICompareString( {0}, {1} ) > 0", text, text11);
@@ -346,23 +314,19 @@ namespace JalleNix
 				}
 				else
 				{
-					bool flag24 = list.Contains("OnceLessThan");
-					if (flag24)
+					if (list.Contains("OnceLessThan"))
 					{
 						string text14 = "";
-						bool flag25 = this.valueProperty is IntOrVariableProperty;
-						if (flag25)
+						if (this.valueProperty is IntOrVariableProperty)
 						{
 							IntOrVariableProperty intOrVariableProperty3 = (IntOrVariableProperty)this.valueProperty;
-							bool flag26 = intOrVariableProperty3.ValueMode == IntOrVariableProperty.Mode.Scalar;
-							if (flag26)
+							if (intOrVariableProperty3.ValueMode == IntOrVariableProperty.Mode.Scalar)
 							{
 								text14 = string.Format("if {0} < {1}", text, intOrVariableProperty3.Value);
 							}
 							else
 							{
-								bool flag27 = intOrVariableProperty3.ValueMode == IntOrVariableProperty.Mode.Variable;
-								if (flag27)
+								if (intOrVariableProperty3.ValueMode == IntOrVariableProperty.Mode.Variable)
 								{
 									string text15 = variableCollection.GetLogicVariable(intOrVariableProperty3.VariableName).Name;
 									text14 = string.Format("if {0} < {1}", text, text15);
@@ -371,19 +335,16 @@ namespace JalleNix
 						}
 						else
 						{
-							bool flag28 = this.valueProperty is FloatOrVariableProperty;
-							if (flag28)
+							if (this.valueProperty is FloatOrVariableProperty)
 							{
 								FloatOrVariableProperty floatOrVariableProperty3 = (FloatOrVariableProperty)this.valueProperty;
-								bool flag29 = floatOrVariableProperty3.ValueMode == FloatOrVariableProperty.Mode.Scalar;
-								if (flag29)
+								if (floatOrVariableProperty3.ValueMode == FloatOrVariableProperty.Mode.Scalar)
 								{
 									text14 = string.Format("if {0} < {1}", text, floatOrVariableProperty3.Value);
 								}
 								else
 								{
-									bool flag30 = floatOrVariableProperty3.ValueMode == FloatOrVariableProperty.Mode.Variable;
-									if (flag30)
+									if (floatOrVariableProperty3.ValueMode == FloatOrVariableProperty.Mode.Variable)
 									{
 										string text16 = variableCollection.GetLogicVariable(((FloatOrVariableProperty)this.valueProperty).VariableName).Name;
 										text14 = string.Format("if {0} < {1}", text, text16);
@@ -392,12 +353,10 @@ namespace JalleNix
 							}
 							else
 							{
-								bool flag31 = this.valueProperty is TextOrVariableProperty;
-								if (flag31)
+								if (this.valueProperty is TextOrVariableProperty)
 								{
 									TextOrVariableProperty textOrVariableProperty3 = (TextOrVariableProperty)this.valueProperty;
-									bool flag32 = textOrVariableProperty3.ValueMode == TextOrVariableProperty.Mode.Scalar;
-									if (flag32)
+									if (textOrVariableProperty3.ValueMode == TextOrVariableProperty.Mode.Scalar)
 									{
 										// Less than means ICompareString returns a negative
 										// result.
@@ -405,8 +364,7 @@ namespace JalleNix
 									}
 									else
 									{
-										bool flag33 = textOrVariableProperty3.ValueMode == TextOrVariableProperty.Mode.Variable;
-										if (flag33)
+										if (textOrVariableProperty3.ValueMode == TextOrVariableProperty.Mode.Variable)
 										{
 											string text17 = variableCollection.GetLogicVariable(textOrVariableProperty3.VariableName).Name;
 											text14 = string.Format("if ICompareString( {0}, {1} ) < 0", text, text17);
@@ -443,8 +401,7 @@ namespace JalleNix
 		public override ScriptItemCollection GetActionScriptItems(JourneyExporter.Platform platform, string actionName, VariableCollection variableCollection, LogicDatabase flattenedDatabase)
 		{
 			ScriptItemCollection scriptItemCollection = default(ScriptItemCollection);
-			bool flag = actionName == "Watch";
-			if (flag)
+			if (actionName == "Watch")
 			{
 				scriptItemCollection = new ScriptItemCollection();
 				scriptItemCollection.Add(new ScriptCommand(string.Format("{0} := 1", this.isEnabledVar.Name)));
@@ -466,8 +423,7 @@ namespace JalleNix
 		public override bool Validate(JourneyExporter.Platform platform, string sceneName, IReport report)
 		{
 			bool result = true;
-			bool flag = !NodeValidator.IsVariableNameValid(sceneName, this.variableProperty, this, report);
-			if (flag)
+			if (!NodeValidator.IsVariableNameValid(sceneName, this.variableProperty, this, report))
 			{
 				result = false;
 			}
@@ -477,8 +433,7 @@ namespace JalleNix
 				while (enumerator.MoveNext())
 				{
 					LogicWire logicWire = (LogicWire)enumerator.Current;
-					bool flag2 = list.Contains(logicWire.EventName);
-					if (!flag2)
+					if (!list.Contains(logicWire.EventName))
 					{
 						list.Add(logicWire.EventName);
 					}
@@ -486,8 +441,7 @@ namespace JalleNix
 			}
 			// Count is taken over distinct names. Two wires that both carry OnceEqualTo give a
 			// count of 1 and pass.
-			bool flag3 = list.Contains("OnceEqualTo") && list.Count > 1;
-			if (flag3)
+			if (list.Contains("OnceEqualTo") && list.Count > 1)
 			{
 				string concat = string.Format("Scene \"{0}\" - contradiction in outgoing wire contexts", sceneName);
 				// The format arguments are used out of order: {1} is the node name and {0} is the
@@ -496,16 +450,14 @@ namespace JalleNix
 				report.AddError(concat, message, this);
 				result = false;
 			}
-			bool flag4 = list.Contains("OnceGreaterThan") && list.Count > 1;
-			if (flag4)
+			if (list.Contains("OnceGreaterThan") && list.Count > 1)
 			{
 				string concat2 = string.Format("Scene \"{0}\" - contradiction in outgoing wire contexts", sceneName);
 				string message2 = string.Format("Node \"{1}\" ({0}) must handle OnceGreaterThan events exclusively", VariableWatchNode.GetNodeTypeName(), this.Name);
 				report.AddError(concat2, message2, this);
 				result = false;
 			}
-			bool flag5 = list.Contains("OnceLessThan") && list.Count > 1;
-			if (flag5)
+			if (list.Contains("OnceLessThan") && list.Count > 1)
 			{
 				string concat3 = string.Format("Scene \"{0}\" - contradiction in outgoing wire contexts", sceneName);
 				string message3 = string.Format("Node \"{1}\" ({0}) must handle OnceLessThan events exclusively", VariableWatchNode.GetNodeTypeName(), this.Name);
