@@ -152,25 +152,25 @@ namespace JalleNix
 			}
 			// The watched variable must resolve in the collection. Validate checks the name, but
 			// this line does not guard against an unresolved one.
-			string text = variableCollection.GetLogicVariable(this.variableProperty.VariableName).Name;
+			string watchedName = variableCollection.GetLogicVariable(this.variableProperty.VariableName).Name;
 			if (list.Contains("OnceEqualTo"))
 			{
 				// Stays empty if the value property is missing or its mode is neither Scalar nor
 				// Variable. The emitted block then has no condition line.
-				string text2 = "";
+				string equalCondition = "";
 				if (this.valueProperty is IntOrVariableProperty)
 				{
-					IntOrVariableProperty intOrVariableProperty = (IntOrVariableProperty)this.valueProperty;
-					if (intOrVariableProperty.ValueMode == IntOrVariableProperty.Mode.Scalar)
+					IntOrVariableProperty intValue = (IntOrVariableProperty)this.valueProperty;
+					if (intValue.ValueMode == IntOrVariableProperty.Mode.Scalar)
 					{
-						text2 = string.Format("if {0} = {1}", text, intOrVariableProperty.Value);
+						equalCondition = string.Format("if {0} = {1}", watchedName, intValue.Value);
 					}
 					else
 					{
-						if (intOrVariableProperty.ValueMode == IntOrVariableProperty.Mode.Variable)
+						if (intValue.ValueMode == IntOrVariableProperty.Mode.Variable)
 						{
-							string text3 = variableCollection.GetLogicVariable(intOrVariableProperty.VariableName).Name;
-							text2 = string.Format("if {0} = {1}", text, text3);
+							string otherName = variableCollection.GetLogicVariable(intValue.VariableName).Name;
+							equalCondition = string.Format("if {0} = {1}", watchedName, otherName);
 						}
 					}
 				}
@@ -178,17 +178,17 @@ namespace JalleNix
 				{
 					if (this.valueProperty is FloatOrVariableProperty)
 					{
-						FloatOrVariableProperty floatOrVariableProperty = (FloatOrVariableProperty)this.valueProperty;
-						if (floatOrVariableProperty.ValueMode == FloatOrVariableProperty.Mode.Scalar)
+						FloatOrVariableProperty floatValue = (FloatOrVariableProperty)this.valueProperty;
+						if (floatValue.ValueMode == FloatOrVariableProperty.Mode.Scalar)
 						{
-							text2 = string.Format("if {0} = {1}", text, floatOrVariableProperty.Value);
+							equalCondition = string.Format("if {0} = {1}", watchedName, floatValue.Value);
 						}
 						else
 						{
-							if (floatOrVariableProperty.ValueMode == FloatOrVariableProperty.Mode.Variable)
+							if (floatValue.ValueMode == FloatOrVariableProperty.Mode.Variable)
 							{
-								string text4 = variableCollection.GetLogicVariable(((FloatOrVariableProperty)this.valueProperty).VariableName).Name;
-								text2 = string.Format("if {0} = {1}", text, text4);
+								string otherName = variableCollection.GetLogicVariable(((FloatOrVariableProperty)this.valueProperty).VariableName).Name;
+								equalCondition = string.Format("if {0} = {1}", watchedName, otherName);
 							}
 						}
 					}
@@ -196,20 +196,20 @@ namespace JalleNix
 					{
 						if (this.valueProperty is TextOrVariableProperty)
 						{
-							TextOrVariableProperty textOrVariableProperty = (TextOrVariableProperty)this.valueProperty;
-							if (textOrVariableProperty.ValueMode == TextOrVariableProperty.Mode.Scalar)
+							TextOrVariableProperty textValue = (TextOrVariableProperty)this.valueProperty;
+							if (textValue.ValueMode == TextOrVariableProperty.Mode.Scalar)
 							{
 								// A literal text value is wrapped in quotes, while a variable
 								// operand in the Variable branch is not. The condition holds when
 								// ICompareString returns 0.
-								text2 = string.Format("if ICompareString( {0}, \"{1}\" ) = 0", text, textOrVariableProperty.Value);
+								equalCondition = string.Format("if ICompareString( {0}, \"{1}\" ) = 0", watchedName, textValue.Value);
 							}
 							else
 							{
-								if (textOrVariableProperty.ValueMode == TextOrVariableProperty.Mode.Variable)
+								if (textValue.ValueMode == TextOrVariableProperty.Mode.Variable)
 								{
-									string text5 = variableCollection.GetLogicVariable(textOrVariableProperty.VariableName).Name;
-									text2 = string.Format("if ICompareString( {0}, {1} ) = 0", text, text5);
+									string otherName = variableCollection.GetLogicVariable(textValue.VariableName).Name;
+									equalCondition = string.Format("if ICompareString( {0}, {1} ) = 0", watchedName, otherName);
 								}
 							}
 						}
@@ -218,42 +218,42 @@ namespace JalleNix
 				// Builds the block "if( flag = 1 ) { <condition> { flag := 0". The flag is cleared
 				// before the event script so the event fires once per Watch, not on every loop
 				// while the condition holds.
-				string text6 = "";
-				text6 += string.Format("if( {0} = 1 )\r\n", this.isEnabledVar.Name);
-				text6 += "{\r\n";
-				text6 += text2 + "\r\n";
-				text6 += "{\r\n";
-				text6 += string.Format("{0} := 0\r\n", this.isEnabledVar.Name);
-				text6 += "\r\n";
+				string equalBlockStart = "";
+				equalBlockStart += string.Format("if( {0} = 1 )\r\n", this.isEnabledVar.Name);
+				equalBlockStart += "{\r\n";
+				equalBlockStart += equalCondition + "\r\n";
+				equalBlockStart += "{\r\n";
+				equalBlockStart += string.Format("{0} := 0\r\n", this.isEnabledVar.Name);
+				equalBlockStart += "\r\n";
 				// The event's own script is inserted between this opening part and the closing
 				// braces. That places it inside both the enabled check and the condition.
-				result.Add(new ScriptCommand(text6));
+				result.Add(new ScriptCommand(equalBlockStart));
 				result.Add(new ScriptEvent(this, "OnceEqualTo"));
 				// Closes the two blocks opened above. The count must match the two "{" lines
 				// written earlier.
-				string text7 = "";
-				text7 += "}\r\n";
-				text7 += "}\r\n";
-				result.Add(new ScriptCommand(text7));
+				string equalBlockEnd = "";
+				equalBlockEnd += "}\r\n";
+				equalBlockEnd += "}\r\n";
+				result.Add(new ScriptCommand(equalBlockEnd));
 			}
 			else
 			{
 				if (list.Contains("OnceGreaterThan"))
 				{
-					string text8 = "";
+					string greaterCondition = "";
 					if (this.valueProperty is IntOrVariableProperty)
 					{
-						IntOrVariableProperty intOrVariableProperty2 = (IntOrVariableProperty)this.valueProperty;
-						if (intOrVariableProperty2.ValueMode == IntOrVariableProperty.Mode.Scalar)
+						IntOrVariableProperty intValue = (IntOrVariableProperty)this.valueProperty;
+						if (intValue.ValueMode == IntOrVariableProperty.Mode.Scalar)
 						{
-							text8 = string.Format("if {0} > {1}", text, intOrVariableProperty2.Value);
+							greaterCondition = string.Format("if {0} > {1}", watchedName, intValue.Value);
 						}
 						else
 						{
-							if (intOrVariableProperty2.ValueMode == IntOrVariableProperty.Mode.Variable)
+							if (intValue.ValueMode == IntOrVariableProperty.Mode.Variable)
 							{
-								string text9 = variableCollection.GetLogicVariable(intOrVariableProperty2.VariableName).Name;
-								text8 = string.Format("if {0} > {1}", text, text9);
+								string otherName = variableCollection.GetLogicVariable(intValue.VariableName).Name;
+								greaterCondition = string.Format("if {0} > {1}", watchedName, otherName);
 							}
 						}
 					}
@@ -261,17 +261,17 @@ namespace JalleNix
 					{
 						if (this.valueProperty is FloatOrVariableProperty)
 						{
-							FloatOrVariableProperty floatOrVariableProperty2 = (FloatOrVariableProperty)this.valueProperty;
-							if (floatOrVariableProperty2.ValueMode == FloatOrVariableProperty.Mode.Scalar)
+							FloatOrVariableProperty floatValue = (FloatOrVariableProperty)this.valueProperty;
+							if (floatValue.ValueMode == FloatOrVariableProperty.Mode.Scalar)
 							{
-								text8 = string.Format("if {0} > {1}", text, floatOrVariableProperty2.Value);
+								greaterCondition = string.Format("if {0} > {1}", watchedName, floatValue.Value);
 							}
 							else
 							{
-								if (floatOrVariableProperty2.ValueMode == FloatOrVariableProperty.Mode.Variable)
+								if (floatValue.ValueMode == FloatOrVariableProperty.Mode.Variable)
 								{
-									string text10 = variableCollection.GetLogicVariable(((FloatOrVariableProperty)this.valueProperty).VariableName).Name;
-									text8 = string.Format("if {0} > {1}", text, text10);
+									string otherName = variableCollection.GetLogicVariable(((FloatOrVariableProperty)this.valueProperty).VariableName).Name;
+									greaterCondition = string.Format("if {0} > {1}", watchedName, otherName);
 								}
 							}
 						}
@@ -279,18 +279,18 @@ namespace JalleNix
 						{
 							if (this.valueProperty is TextOrVariableProperty)
 							{
-								TextOrVariableProperty textOrVariableProperty2 = (TextOrVariableProperty)this.valueProperty;
-								if (textOrVariableProperty2.ValueMode == TextOrVariableProperty.Mode.Scalar)
+								TextOrVariableProperty textValue = (TextOrVariableProperty)this.valueProperty;
+								if (textValue.ValueMode == TextOrVariableProperty.Mode.Scalar)
 								{
 									// Greater than means ICompareString returns a positive result.
-									text8 = string.Format("if ICompareString( {0}, \"{1}\" ) > 0", text, textOrVariableProperty2.Value);
+									greaterCondition = string.Format("if ICompareString( {0}, \"{1}\" ) > 0", watchedName, textValue.Value);
 								}
 								else
 								{
-									if (textOrVariableProperty2.ValueMode == TextOrVariableProperty.Mode.Variable)
+									if (textValue.ValueMode == TextOrVariableProperty.Mode.Variable)
 									{
-										string text11 = variableCollection.GetLogicVariable(textOrVariableProperty2.VariableName).Name;
-										text8 = string.Format("if ICompareString( {0}, {1} ) > 0", text, text11);
+										string otherName = variableCollection.GetLogicVariable(textValue.VariableName).Name;
+										greaterCondition = string.Format("if ICompareString( {0}, {1} ) > 0", watchedName, otherName);
 									}
 								}
 							}
@@ -298,38 +298,38 @@ namespace JalleNix
 					}
 					// Same layout as the OnceEqualTo block: check the flag, test the condition,
 					// clear the flag, fire the event, close both braces.
-					string text12 = "";
-					text12 += string.Format("if( {0} = 1 )\r\n", this.isEnabledVar.Name);
-					text12 += "{\r\n";
-					text12 += text8 + "\r\n";
-					text12 += "{\r\n";
-					text12 += string.Format("{0} := 0\r\n", this.isEnabledVar.Name);
-					text12 += "\r\n";
-					result.Add(new ScriptCommand(text12));
+					string greaterBlockStart = "";
+					greaterBlockStart += string.Format("if( {0} = 1 )\r\n", this.isEnabledVar.Name);
+					greaterBlockStart += "{\r\n";
+					greaterBlockStart += greaterCondition + "\r\n";
+					greaterBlockStart += "{\r\n";
+					greaterBlockStart += string.Format("{0} := 0\r\n", this.isEnabledVar.Name);
+					greaterBlockStart += "\r\n";
+					result.Add(new ScriptCommand(greaterBlockStart));
 					result.Add(new ScriptEvent(this, "OnceGreaterThan"));
-					string text13 = "";
-					text13 += "}\r\n";
-					text13 += "}\r\n";
-					result.Add(new ScriptCommand(text13));
+					string greaterBlockEnd = "";
+					greaterBlockEnd += "}\r\n";
+					greaterBlockEnd += "}\r\n";
+					result.Add(new ScriptCommand(greaterBlockEnd));
 				}
 				else
 				{
 					if (list.Contains("OnceLessThan"))
 					{
-						string text14 = "";
+						string lessCondition = "";
 						if (this.valueProperty is IntOrVariableProperty)
 						{
-							IntOrVariableProperty intOrVariableProperty3 = (IntOrVariableProperty)this.valueProperty;
-							if (intOrVariableProperty3.ValueMode == IntOrVariableProperty.Mode.Scalar)
+							IntOrVariableProperty intValue = (IntOrVariableProperty)this.valueProperty;
+							if (intValue.ValueMode == IntOrVariableProperty.Mode.Scalar)
 							{
-								text14 = string.Format("if {0} < {1}", text, intOrVariableProperty3.Value);
+								lessCondition = string.Format("if {0} < {1}", watchedName, intValue.Value);
 							}
 							else
 							{
-								if (intOrVariableProperty3.ValueMode == IntOrVariableProperty.Mode.Variable)
+								if (intValue.ValueMode == IntOrVariableProperty.Mode.Variable)
 								{
-									string text15 = variableCollection.GetLogicVariable(intOrVariableProperty3.VariableName).Name;
-									text14 = string.Format("if {0} < {1}", text, text15);
+									string otherName = variableCollection.GetLogicVariable(intValue.VariableName).Name;
+									lessCondition = string.Format("if {0} < {1}", watchedName, otherName);
 								}
 							}
 						}
@@ -337,17 +337,17 @@ namespace JalleNix
 						{
 							if (this.valueProperty is FloatOrVariableProperty)
 							{
-								FloatOrVariableProperty floatOrVariableProperty3 = (FloatOrVariableProperty)this.valueProperty;
-								if (floatOrVariableProperty3.ValueMode == FloatOrVariableProperty.Mode.Scalar)
+								FloatOrVariableProperty floatValue = (FloatOrVariableProperty)this.valueProperty;
+								if (floatValue.ValueMode == FloatOrVariableProperty.Mode.Scalar)
 								{
-									text14 = string.Format("if {0} < {1}", text, floatOrVariableProperty3.Value);
+									lessCondition = string.Format("if {0} < {1}", watchedName, floatValue.Value);
 								}
 								else
 								{
-									if (floatOrVariableProperty3.ValueMode == FloatOrVariableProperty.Mode.Variable)
+									if (floatValue.ValueMode == FloatOrVariableProperty.Mode.Variable)
 									{
-										string text16 = variableCollection.GetLogicVariable(((FloatOrVariableProperty)this.valueProperty).VariableName).Name;
-										text14 = string.Format("if {0} < {1}", text, text16);
+										string otherName = variableCollection.GetLogicVariable(((FloatOrVariableProperty)this.valueProperty).VariableName).Name;
+										lessCondition = string.Format("if {0} < {1}", watchedName, otherName);
 									}
 								}
 							}
@@ -355,38 +355,38 @@ namespace JalleNix
 							{
 								if (this.valueProperty is TextOrVariableProperty)
 								{
-									TextOrVariableProperty textOrVariableProperty3 = (TextOrVariableProperty)this.valueProperty;
-									if (textOrVariableProperty3.ValueMode == TextOrVariableProperty.Mode.Scalar)
+									TextOrVariableProperty textValue = (TextOrVariableProperty)this.valueProperty;
+									if (textValue.ValueMode == TextOrVariableProperty.Mode.Scalar)
 									{
 										// Less than means ICompareString returns a negative
 										// result.
-										text14 = string.Format("if ICompareString( {0}, \"{1}\" ) < 0", text, textOrVariableProperty3.Value);
+										lessCondition = string.Format("if ICompareString( {0}, \"{1}\" ) < 0", watchedName, textValue.Value);
 									}
 									else
 									{
-										if (textOrVariableProperty3.ValueMode == TextOrVariableProperty.Mode.Variable)
+										if (textValue.ValueMode == TextOrVariableProperty.Mode.Variable)
 										{
-											string text17 = variableCollection.GetLogicVariable(textOrVariableProperty3.VariableName).Name;
-											text14 = string.Format("if ICompareString( {0}, {1} ) < 0", text, text17);
+											string otherName = variableCollection.GetLogicVariable(textValue.VariableName).Name;
+											lessCondition = string.Format("if ICompareString( {0}, {1} ) < 0", watchedName, otherName);
 										}
 									}
 								}
 							}
 						}
 						// Same layout as the OnceEqualTo block, firing OnceLessThan.
-						string text18 = "";
-						text18 += string.Format("if( {0} = 1 )\r\n", this.isEnabledVar.Name);
-						text18 += "{\r\n";
-						text18 += text14 + "\r\n";
-						text18 += "{\r\n";
-						text18 += string.Format("{0} := 0\r\n", this.isEnabledVar.Name);
-						text18 += "\r\n";
-						result.Add(new ScriptCommand(text18));
+						string lessBlockStart = "";
+						lessBlockStart += string.Format("if( {0} = 1 )\r\n", this.isEnabledVar.Name);
+						lessBlockStart += "{\r\n";
+						lessBlockStart += lessCondition + "\r\n";
+						lessBlockStart += "{\r\n";
+						lessBlockStart += string.Format("{0} := 0\r\n", this.isEnabledVar.Name);
+						lessBlockStart += "\r\n";
+						result.Add(new ScriptCommand(lessBlockStart));
 						result.Add(new ScriptEvent(this, "OnceLessThan"));
-						string text19 = "";
-						text19 += "}\r\n";
-						text19 += "}\r\n";
-						result.Add(new ScriptCommand(text19));
+						string lessBlockEnd = "";
+						lessBlockEnd += "}\r\n";
+						lessBlockEnd += "}\r\n";
+						result.Add(new ScriptCommand(lessBlockEnd));
 					}
 				}
 			}
@@ -443,25 +443,25 @@ namespace JalleNix
 			// count of 1 and pass.
 			if (list.Contains("OnceEqualTo") && list.Count > 1)
 			{
-				string concat = string.Format("Scene \"{0}\" - contradiction in outgoing wire contexts", sceneName);
+				string error = string.Format("Scene \"{0}\" - contradiction in outgoing wire contexts", sceneName);
 				// The format arguments are used out of order: {1} is the node name and {0} is the
 				// type name.
-				string message = string.Format("Node \"{1}\" ({0}) must handle OnceEqualTo events exclusively", VariableWatchNode.GetNodeTypeName(), this.Name);
-				report.AddError(concat, message, this);
+				string description = string.Format("Node \"{1}\" ({0}) must handle OnceEqualTo events exclusively", VariableWatchNode.GetNodeTypeName(), this.Name);
+				report.AddError(error, description, this);
 				result = false;
 			}
 			if (list.Contains("OnceGreaterThan") && list.Count > 1)
 			{
-				string concat2 = string.Format("Scene \"{0}\" - contradiction in outgoing wire contexts", sceneName);
-				string message2 = string.Format("Node \"{1}\" ({0}) must handle OnceGreaterThan events exclusively", VariableWatchNode.GetNodeTypeName(), this.Name);
-				report.AddError(concat2, message2, this);
+				string error = string.Format("Scene \"{0}\" - contradiction in outgoing wire contexts", sceneName);
+				string description = string.Format("Node \"{1}\" ({0}) must handle OnceGreaterThan events exclusively", VariableWatchNode.GetNodeTypeName(), this.Name);
+				report.AddError(error, description, this);
 				result = false;
 			}
 			if (list.Contains("OnceLessThan") && list.Count > 1)
 			{
-				string concat3 = string.Format("Scene \"{0}\" - contradiction in outgoing wire contexts", sceneName);
-				string message3 = string.Format("Node \"{1}\" ({0}) must handle OnceLessThan events exclusively", VariableWatchNode.GetNodeTypeName(), this.Name);
-				report.AddError(concat3, message3, this);
+				string error = string.Format("Scene \"{0}\" - contradiction in outgoing wire contexts", sceneName);
+				string description = string.Format("Node \"{1}\" ({0}) must handle OnceLessThan events exclusively", VariableWatchNode.GetNodeTypeName(), this.Name);
+				report.AddError(error, description, this);
 				result = false;
 			}
 			return result;
