@@ -187,7 +187,7 @@ namespace JalleNix
 						{
 							if (floatValue.ValueMode == FloatOrVariableProperty.Mode.Variable)
 							{
-								string otherName = variableCollection.GetLogicVariable(((FloatOrVariableProperty)this.valueProperty).VariableName).Name;
+								string otherName = variableCollection.GetLogicVariable(floatValue.VariableName).Name;
 								equalCondition = string.Format("if {0} = {1}", watchedName, otherName);
 							}
 						}
@@ -270,7 +270,7 @@ namespace JalleNix
 							{
 								if (floatValue.ValueMode == FloatOrVariableProperty.Mode.Variable)
 								{
-									string otherName = variableCollection.GetLogicVariable(((FloatOrVariableProperty)this.valueProperty).VariableName).Name;
+									string otherName = variableCollection.GetLogicVariable(floatValue.VariableName).Name;
 									greaterCondition = string.Format("if {0} > {1}", watchedName, otherName);
 								}
 							}
@@ -346,7 +346,7 @@ namespace JalleNix
 								{
 									if (floatValue.ValueMode == FloatOrVariableProperty.Mode.Variable)
 									{
-										string otherName = variableCollection.GetLogicVariable(((FloatOrVariableProperty)this.valueProperty).VariableName).Name;
+										string otherName = variableCollection.GetLogicVariable(floatValue.VariableName).Name;
 										lessCondition = string.Format("if {0} < {1}", watchedName, otherName);
 									}
 								}
