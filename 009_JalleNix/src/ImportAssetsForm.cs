@@ -459,8 +459,7 @@ namespace JalleNix
 							if (!this.assets.ContainsKey(current.Key))
 							{
 								AssetPackageData value5 = new AssetPackageData(assetPackageFile, current.Key);
-								bool flag5 = false;
-								flag5 = AssetManager.Instance.CompiledAssetPathNames.ContainsKey(current.Key);
+								bool flag5 = AssetManager.Instance.CompiledAssetPathNames.ContainsKey(current.Key);
 								if (!flag5)
 								{
 									if (current.Value.OriginalRelativePathName != "")
@@ -961,13 +960,10 @@ namespace JalleNix
 				}));
 			}
 			string[] files = Directory.GetFiles(directoryPath);
-			int num2;
 			if (files.Length > 0)
 			{
-				string[] array = files;
-				for (num2 = 0; num2 < array.Length; num2++)
+				foreach (string text3 in files)
 				{
-					string text3 = array[num2];
 					string destination = string.Concat(new string[]
 					{
 						Application.StartupPath,
@@ -984,10 +980,8 @@ namespace JalleNix
 			string[] directories = Directory.GetDirectories(directoryPath);
 			if (directories.Length > 0)
 			{
-				string[] array2 = directories;
-				for (num2 = 0; num2 < array2.Length; num2++)
+				foreach (string directoryPath2 in directories)
 				{
-					string directoryPath2 = array2[num2];
 					this.CopyContentsOfDirectory(directoryPath2, assetName, depth + 1);
 				}
 			}
