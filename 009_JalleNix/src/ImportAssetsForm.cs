@@ -371,111 +371,111 @@ namespace JalleNix
 			IEnumerable<string> files = null;
 			if (FileBrowser.OpenBrowseForAssetFiles(path, out files))
 			{
-				foreach (string text in files)
+				foreach (string assetPath in files)
 				{
-					Properties.Settings.Default.LastAssetDirectory = text;
-					string extension = Path.GetExtension(text);
+					Properties.Settings.Default.LastAssetDirectory = assetPath;
+					string extension = Path.GetExtension(assetPath);
 					if (extension == ".compiledenvironment")
 					{
-						CompiledEnvironmentFile compiledEnvironmentFile = CompiledEnvironmentFile.LoadHeader(text);
+						CompiledEnvironmentFile compiledEnvironmentFile = CompiledEnvironmentFile.LoadHeader(assetPath);
 						if (!this.assets.ContainsKey(compiledEnvironmentFile.AssetGuid))
 						{
-							bool flag = AssetManager.Instance.CompiledAssetPathNames.ContainsKey(compiledEnvironmentFile.AssetGuid);
-							this.hasExistingGuid |= flag;
+							bool alreadyInLibrary = AssetManager.Instance.CompiledAssetPathNames.ContainsKey(compiledEnvironmentFile.AssetGuid);
+							this.hasExistingGuid |= alreadyInLibrary;
 							ListViewItem listViewItem = new ListViewItem(new string[]
 							{
 								compiledEnvironmentFile.Name, 
 								"Environment", 
-								flag.ToString()
+								alreadyInLibrary.ToString()
 							});
 							listViewItem.Tag = compiledEnvironmentFile.AssetGuid;
 							this.listViewAssets.Items.Add(listViewItem);
-							EnvironmentData value = new EnvironmentData(text, compiledEnvironmentFile);
+							EnvironmentData value = new EnvironmentData(assetPath, compiledEnvironmentFile);
 							this.assets.Add(compiledEnvironmentFile.AssetGuid, value);
 						}
 					}
 					else if (extension == ".compiledobject")
 					{
-						CompiledObjectFile compiledObjectFile = (CompiledObjectFile)CompiledObjectFile.LoadHeader(text);
+						CompiledObjectFile compiledObjectFile = (CompiledObjectFile)CompiledObjectFile.LoadHeader(assetPath);
 						if (!this.assets.ContainsKey(compiledObjectFile.AssetGuid))
 						{
-							bool flag2 = AssetManager.Instance.CompiledAssetPathNames.ContainsKey(compiledObjectFile.AssetGuid);
-							this.hasExistingGuid |= flag2;
-							ListViewItem listViewItem2 = new ListViewItem(new string[]
+							bool alreadyInLibrary = AssetManager.Instance.CompiledAssetPathNames.ContainsKey(compiledObjectFile.AssetGuid);
+							this.hasExistingGuid |= alreadyInLibrary;
+							ListViewItem listViewItem = new ListViewItem(new string[]
 							{
 								compiledObjectFile.Name, 
 								"Object", 
-								flag2.ToString()
+								alreadyInLibrary.ToString()
 							});
-							listViewItem2.Tag = compiledObjectFile.AssetGuid;
-							this.listViewAssets.Items.Add(listViewItem2);
-							ObjectData value2 = new ObjectData(text, compiledObjectFile);
-							this.assets.Add(compiledObjectFile.AssetGuid, value2);
+							listViewItem.Tag = compiledObjectFile.AssetGuid;
+							this.listViewAssets.Items.Add(listViewItem);
+							ObjectData value = new ObjectData(assetPath, compiledObjectFile);
+							this.assets.Add(compiledObjectFile.AssetGuid, value);
 						}
 					}
 					else if (extension == ".compiledbillboard")
 					{
-						CompiledBillboardFile compiledBillboardFile = (CompiledBillboardFile)CompiledBillboardFile.LoadHeader(text);
+						CompiledBillboardFile compiledBillboardFile = (CompiledBillboardFile)CompiledBillboardFile.LoadHeader(assetPath);
 						if (!this.assets.ContainsKey(compiledBillboardFile.AssetGuid))
 						{
-							bool flag3 = AssetManager.Instance.CompiledAssetPathNames.ContainsKey(compiledBillboardFile.AssetGuid);
-							this.hasExistingGuid |= flag3;
-							ListViewItem listViewItem3 = new ListViewItem(new string[]
+							bool alreadyInLibrary = AssetManager.Instance.CompiledAssetPathNames.ContainsKey(compiledBillboardFile.AssetGuid);
+							this.hasExistingGuid |= alreadyInLibrary;
+							ListViewItem listViewItem = new ListViewItem(new string[]
 							{
 								compiledBillboardFile.Name, 
 								"Object", 
-								flag3.ToString()
+								alreadyInLibrary.ToString()
 							});
-							listViewItem3.Tag = compiledBillboardFile.AssetGuid;
-							this.listViewAssets.Items.Add(listViewItem3);
-							BillboardData value3 = new BillboardData(text, compiledBillboardFile);
-							this.assets.Add(compiledBillboardFile.AssetGuid, value3);
+							listViewItem.Tag = compiledBillboardFile.AssetGuid;
+							this.listViewAssets.Items.Add(listViewItem);
+							BillboardData value = new BillboardData(assetPath, compiledBillboardFile);
+							this.assets.Add(compiledBillboardFile.AssetGuid, value);
 						}
 					}
 					else if (extension == ".compiledcharacter")
 					{
-						CompiledCharacterFile compiledCharacterFile = CompiledCharacterFile.LoadHeader(text);
+						CompiledCharacterFile compiledCharacterFile = CompiledCharacterFile.LoadHeader(assetPath);
 						if (!this.assets.ContainsKey(compiledCharacterFile.AssetGuid))
 						{
-							bool flag4 = AssetManager.Instance.CompiledAssetPathNames.ContainsKey(compiledCharacterFile.AssetGuid);
-							this.hasExistingGuid |= flag4;
-							ListViewItem listViewItem4 = new ListViewItem(new string[]
+							bool alreadyInLibrary = AssetManager.Instance.CompiledAssetPathNames.ContainsKey(compiledCharacterFile.AssetGuid);
+							this.hasExistingGuid |= alreadyInLibrary;
+							ListViewItem listViewItem = new ListViewItem(new string[]
 							{
 								compiledCharacterFile.Name, 
 								"Character", 
-								flag4.ToString()
+								alreadyInLibrary.ToString()
 							});
-							listViewItem4.Tag = compiledCharacterFile.AssetGuid;
-							this.listViewAssets.Items.Add(listViewItem4);
-							CharacterData value4 = new CharacterData(text, compiledCharacterFile);
-							this.assets.Add(compiledCharacterFile.AssetGuid, value4);
+							listViewItem.Tag = compiledCharacterFile.AssetGuid;
+							this.listViewAssets.Items.Add(listViewItem);
+							CharacterData value = new CharacterData(assetPath, compiledCharacterFile);
+							this.assets.Add(compiledCharacterFile.AssetGuid, value);
 						}
 					}
 					else if (extension == ".assets")
 					{
-						AssetPackageFile assetPackageFile = AssetPackageFile.LoadHeaders(text);
-						foreach (KeyValuePair<Guid, AssetHeader> current in assetPackageFile.AssetHeaders)
+						AssetPackageFile assetPackageFile = AssetPackageFile.LoadHeaders(assetPath);
+						foreach (KeyValuePair<Guid, AssetHeader> header in assetPackageFile.AssetHeaders)
 						{
-							if (!this.assets.ContainsKey(current.Key))
+							if (!this.assets.ContainsKey(header.Key))
 							{
-								AssetPackageData value5 = new AssetPackageData(assetPackageFile, current.Key);
-								bool flag5 = AssetManager.Instance.CompiledAssetPathNames.ContainsKey(current.Key);
-								if (!flag5)
+								AssetPackageData value = new AssetPackageData(assetPackageFile, header.Key);
+								bool alreadyInLibrary = AssetManager.Instance.CompiledAssetPathNames.ContainsKey(header.Key);
+								if (!alreadyInLibrary)
 								{
-									if (current.Value.OriginalRelativePathName != "")
+									if (header.Value.OriginalRelativePathName != "")
 									{
-										string path2 = Path.Combine(Application.StartupPath, current.Value.OriginalRelativePathName);
-										if (File.Exists(path2))
+										string originalPath = Path.Combine(Application.StartupPath, header.Value.OriginalRelativePathName);
+										if (File.Exists(originalPath))
 										{
-											flag5 = true;
+											alreadyInLibrary = true;
 										}
 									}
 								}
-								this.hasExistingGuid |= flag5;
+								this.hasExistingGuid |= alreadyInLibrary;
 								string[] array = new string[3];
-								array[0] = current.Value.Name;
-								array[2] = flag5.ToString();
-								switch (current.Value.Type)
+								array[0] = header.Value.Name;
+								array[2] = alreadyInLibrary.ToString();
+								switch (header.Value.Type)
 								{
 								case AssetHeader.AssetType.Character:
 									array[1] = "Character";
@@ -490,12 +490,12 @@ namespace JalleNix
 									array[1] = "Billboard";
 									break;
 								}
-								ListViewItem value6 = new ListViewItem(array)
+								ListViewItem listViewItem = new ListViewItem(array)
 								{
-									Tag = current.Key
+									Tag = header.Key
 								};
-								this.listViewAssets.Items.Add(value6);
-								this.assets.Add(current.Key, value5);
+								this.listViewAssets.Items.Add(listViewItem);
+								this.assets.Add(header.Key, value);
 							}
 						}
 					}
@@ -513,11 +513,11 @@ namespace JalleNix
 				this.listViewAssets.Items.Remove(listViewItem);
 			}
 			this.hasExistingGuid = false;
-			using (Dictionary<Guid, object>.Enumerator enumerator2 = this.assets.GetEnumerator())
+			using (Dictionary<Guid, object>.Enumerator enumerator = this.assets.GetEnumerator())
 			{
-				while (enumerator2.MoveNext())
+				while (enumerator.MoveNext())
 				{
-					KeyValuePair<Guid, object> current = enumerator2.Current;
+					KeyValuePair<Guid, object> current = enumerator.Current;
 					if (AssetManager.Instance.CompiledAssetPathNames.ContainsKey(current.Key))
 					{
 						this.hasExistingGuid = true;
@@ -564,27 +564,27 @@ namespace JalleNix
 						progressReport.Step();
 					}
 				}
-				foreach (KeyValuePair<AssetPackageFile, List<Guid>> current2 in dictionary)
+				foreach (KeyValuePair<AssetPackageFile, List<Guid>> package in dictionary)
 				{
 					try
 					{
-						current2.Key.Load();
+						package.Key.Load();
 					}
 					catch
 					{
-						this.errorReport.AddError("Failed to load asset package", string.Format("A problem occured while loading asset package \"{0}\".", current2.Key.LoadedFilePath));
+						this.errorReport.AddError("Failed to load asset package", string.Format("A problem occured while loading asset package \"{0}\".", package.Key.LoadedFilePath));
 						continue;
 					}
-					foreach (Guid current3 in current2.Value)
+					foreach (Guid assetGuid in package.Value)
 					{
-						bool flag = true;
-						string text = "";
-						AssetPackageData assetPackageData2 = (AssetPackageData)this.assets[current3];
-						if (assetPackageData2.Header.OriginalRelativePathName == "")
+						bool import = true;
+						string targetPath = "";
+						AssetPackageData assetPackageData = (AssetPackageData)this.assets[assetGuid];
+						if (assetPackageData.Header.OriginalRelativePathName == "")
 						{
-							if (!AssetManager.Instance.CompiledAssetPathNames.ContainsKey(current3))
+							if (!AssetManager.Instance.CompiledAssetPathNames.ContainsKey(assetGuid))
 							{
-								AssetHeader.AssetType type = assetPackageData2.Header.Type;
+								AssetHeader.AssetType type = assetPackageData.Header.Type;
 								if (type != AssetHeader.AssetType.Character)
 								{
 									if (type != AssetHeader.AssetType.Environment)
@@ -593,24 +593,24 @@ namespace JalleNix
 										{
 											if (type == AssetHeader.AssetType.Billboard)
 											{
-												text = Path.Combine(Application.StartupPath, "Billboards", string.Format("{0} {1}.compiledbillboard", assetPackageData2.Header.Name, current3));
+												targetPath = Path.Combine(Application.StartupPath, "Billboards", string.Format("{0} {1}.compiledbillboard", assetPackageData.Header.Name, assetGuid));
 											}
 										}
 										else
 										{
-											text = Path.Combine(Application.StartupPath, "Objects", string.Format("{0} {1}.compiledobject", assetPackageData2.Header.Name, current3));
+											targetPath = Path.Combine(Application.StartupPath, "Objects", string.Format("{0} {1}.compiledobject", assetPackageData.Header.Name, assetGuid));
 										}
 									}
 									else
 									{
-										text = Path.Combine(Application.StartupPath, "Environments", string.Format("{0} {1}.compiledenvironment", assetPackageData2.Header.Name, current3));
+										targetPath = Path.Combine(Application.StartupPath, "Environments", string.Format("{0} {1}.compiledenvironment", assetPackageData.Header.Name, assetGuid));
 									}
 								}
 								else
 								{
-									text = Path.Combine(Application.StartupPath, "Characters", string.Format("{0} {1}.compiledcharacter", assetPackageData2.Header.Name, current3));
+									targetPath = Path.Combine(Application.StartupPath, "Characters", string.Format("{0} {1}.compiledcharacter", assetPackageData.Header.Name, assetGuid));
 								}
-								if (File.Exists(text))
+								if (File.Exists(targetPath))
 								{
 									DialogResult dialogResult = MessageBox.Show(string.Concat(new string[]
 									{
@@ -620,99 +620,99 @@ namespace JalleNix
 									}), "Replace asset?", MessageBoxButtons.YesNo);
 									if (dialogResult == DialogResult.No)
 									{
-										flag = false;
-										list.Add(current3);
-										this.errorReport.AddError("Asset not Imported", string.Format("Asset was not imported due to asset with a matching filename \"{0}\".", Path.GetFileName(text)));
+										import = false;
+										list.Add(assetGuid);
+										this.errorReport.AddError("Asset not Imported", string.Format("Asset was not imported due to asset with a matching filename \"{0}\".", Path.GetFileName(targetPath)));
 									}
 								}
 							}
 							else
 							{
-								text = AssetManager.Instance.CompiledAssetPathNames[current3];
+								targetPath = AssetManager.Instance.CompiledAssetPathNames[assetGuid];
 							}
 						}
 						else
 						{
-							text = Path.Combine(Application.StartupPath, assetPackageData2.Header.OriginalRelativePathName);
-							if (AssetManager.Instance.CompiledAssetPathNames.ContainsKey(current3))
+							targetPath = Path.Combine(Application.StartupPath, assetPackageData.Header.OriginalRelativePathName);
+							if (AssetManager.Instance.CompiledAssetPathNames.ContainsKey(assetGuid))
 							{
-								string text2 = AssetManager.Instance.CompiledAssetPathNames[current3];
-								if (text.ToLower() != text2.ToLower())
+								string existingPath = AssetManager.Instance.CompiledAssetPathNames[assetGuid];
+								if (targetPath.ToLower() != existingPath.ToLower())
 								{
-									if (File.Exists(text))
+									if (File.Exists(targetPath))
 									{
-										DialogResult dialogResult2 = MessageBox.Show(string.Format("{0}{1}{2}", "A different asset with a matching filename exists, ", "replacing the asset will affect scenes using this asset. ", "Do you want to replace the asset with the imported asset?"), "Replace asset?", MessageBoxButtons.YesNo);
-										if (dialogResult2 == DialogResult.Yes)
+										DialogResult dialogResult = MessageBox.Show(string.Format("{0}{1}{2}", "A different asset with a matching filename exists, ", "replacing the asset will affect scenes using this asset. ", "Do you want to replace the asset with the imported asset?"), "Replace asset?", MessageBoxButtons.YesNo);
+										if (dialogResult == DialogResult.Yes)
 										{
 											try
 											{
-												File.Delete(text2);
+												File.Delete(existingPath);
 											}
 											catch
 											{
-												flag = false;
-												list.Add(current3);
-												this.errorReport.AddError("Asset delete error", string.Format("An error occured while attempting to delete asset at \"{0}\".", Path.GetFileName(text2)));
+												import = false;
+												list.Add(assetGuid);
+												this.errorReport.AddError("Asset delete error", string.Format("An error occured while attempting to delete asset at \"{0}\".", Path.GetFileName(existingPath)));
 											}
 										}
 										else
 										{
-											flag = false;
-											list.Add(current3);
-											this.errorReport.AddError("Asset not imported", string.Format("Asset was not imported due to existence of matching asset \"{0}\".", Path.GetFileName(text2)));
+											import = false;
+											list.Add(assetGuid);
+											this.errorReport.AddError("Asset not imported", string.Format("Asset was not imported due to existence of matching asset \"{0}\".", Path.GetFileName(existingPath)));
 										}
 									}
 									else
 									{
-										DialogResult dialogResult3 = MessageBox.Show(string.Format("{0}{1}{2}", "A matching asset with a different file name exists, ", "replacing the matching asset may break Dependencies in some scenes. ", "Do you want to replace the matching asset with the imported asset?"), "Replace matching asset?", MessageBoxButtons.YesNo);
-										if (dialogResult3 == DialogResult.Yes)
+										DialogResult dialogResult = MessageBox.Show(string.Format("{0}{1}{2}", "A matching asset with a different file name exists, ", "replacing the matching asset may break Dependencies in some scenes. ", "Do you want to replace the matching asset with the imported asset?"), "Replace matching asset?", MessageBoxButtons.YesNo);
+										if (dialogResult == DialogResult.Yes)
 										{
 											try
 											{
-												File.Delete(text2);
+												File.Delete(existingPath);
 											}
 											catch
 											{
-												flag = false;
-												list.Add(current3);
-												this.errorReport.AddError("Asset delete error", string.Format("An error occured while attempting to delete asset at \"{0}\".", Path.GetFileName(text2)));
+												import = false;
+												list.Add(assetGuid);
+												this.errorReport.AddError("Asset delete error", string.Format("An error occured while attempting to delete asset at \"{0}\".", Path.GetFileName(existingPath)));
 											}
 										}
 										else
 										{
-											flag = false;
-											list.Add(current3);
-											this.errorReport.AddError("Asset not Imported", string.Format("Asset was not imported due to existence of matching asset \"{0}\".", Path.GetFileName(text2)));
+											import = false;
+											list.Add(assetGuid);
+											this.errorReport.AddError("Asset not Imported", string.Format("Asset was not imported due to existence of matching asset \"{0}\".", Path.GetFileName(existingPath)));
 										}
 									}
 								}
 							}
-							else if (File.Exists(text))
+							else if (File.Exists(targetPath))
 							{
-								DialogResult dialogResult4 = MessageBox.Show(string.Concat(new string[]
+								DialogResult dialogResult = MessageBox.Show(string.Concat(new string[]
 								{
 									"A different asset with a matching filename exists, ",
 									"replacing the asset will affect scenes using this asset. ",
 									"Do you want to replace the asset with the imported asset?"
 								}), "Replace asset?", MessageBoxButtons.YesNo);
-								if (dialogResult4 == DialogResult.No)
+								if (dialogResult == DialogResult.No)
 								{
-									flag = false;
-									list.Add(current3);
-									this.errorReport.AddError("Asset not Imported", string.Format("Asset was not imported due to asset with a matching filename \"{0}\".", Path.GetFileName(text)));
+									import = false;
+									list.Add(assetGuid);
+									this.errorReport.AddError("Asset not Imported", string.Format("Asset was not imported due to asset with a matching filename \"{0}\".", Path.GetFileName(targetPath)));
 								}
 							}
 						}
-						if (flag)
+						if (import)
 						{
 							try
 							{
-								File.WriteAllBytes(text, current2.Key.GetAssetData(current3));
+								File.WriteAllBytes(targetPath, package.Key.GetAssetData(assetGuid));
 							}
 							catch
 							{
-								this.errorReport.AddError("Asset file created problem", string.Format("There was a problem extracting packaged asset \"{0}\", from asset package \"{1}\".", assetPackageData2.Header.Name, current2.Key.LoadedFilePath));
-								list.Add(current3);
+								this.errorReport.AddError("Asset file created problem", string.Format("There was a problem extracting packaged asset \"{0}\", from asset package \"{1}\".", assetPackageData.Header.Name, package.Key.LoadedFilePath));
+								list.Add(assetGuid);
 							}
 						}
 						progressReport.Step();
@@ -767,82 +767,82 @@ namespace JalleNix
 
 		private bool ImportAsset(Guid assetGuid, object asset)
 		{
-			string text = "";
-			string text2 = "";
+			string destinationPath = "";
+			string sourcePath = "";
 			if (AssetManager.Instance.CompiledAssetPathNames.ContainsKey(assetGuid))
 			{
-				text = AssetManager.Instance.CompiledAssetPathNames[assetGuid];
+				destinationPath = AssetManager.Instance.CompiledAssetPathNames[assetGuid];
 				if (asset is CharacterData)
 				{
-					text2 = ((CharacterData)asset).FilePath;
+					sourcePath = ((CharacterData)asset).FilePath;
 				}
 				else if (asset is ObjectData)
 				{
-					text2 = ((ObjectData)asset).FilePath;
+					sourcePath = ((ObjectData)asset).FilePath;
 				}
 				else if (asset is EnvironmentData)
 				{
-					text2 = ((EnvironmentData)asset).FilePath;
+					sourcePath = ((EnvironmentData)asset).FilePath;
 				}
 				else if (asset is BillboardData)
 				{
-					text2 = ((BillboardData)asset).FilePath;
+					sourcePath = ((BillboardData)asset).FilePath;
 				}
 			}
 			else if (asset is CharacterData)
 			{
 				CharacterData characterData = (CharacterData)asset;
-				text = Path.Combine(Application.StartupPath, "Characters", string.Format("{1} {2}{3}", new object[]
+				destinationPath = Path.Combine(Application.StartupPath, "Characters", string.Format("{1} {2}{3}", new object[]
 				{
 					Application.StartupPath,
 					characterData.Header.Name,
 					assetGuid,
 					Path.GetExtension(characterData.FilePath)
 				}));
-				text2 = characterData.FilePath;
+				sourcePath = characterData.FilePath;
 			}
 			else if (asset is ObjectData)
 			{
 				ObjectData objectData = (ObjectData)asset;
-				text = Path.Combine(Application.StartupPath, "Objects", string.Format("{1} {2}{3}", new object[]
+				destinationPath = Path.Combine(Application.StartupPath, "Objects", string.Format("{1} {2}{3}", new object[]
 				{
 					Application.StartupPath,
 					objectData.Header.Name,
 					assetGuid,
 					Path.GetExtension(objectData.FilePath)
 				}));
-				text2 = objectData.FilePath;
+				sourcePath = objectData.FilePath;
 			}
 			else if (asset is EnvironmentData)
 			{
 				EnvironmentData environmentData = (EnvironmentData)asset;
-				text = Path.Combine(Application.StartupPath, "Environments", string.Format("{1} {2}{3}", new object[]
+				destinationPath = Path.Combine(Application.StartupPath, "Environments", string.Format("{1} {2}{3}", new object[]
 				{
 					Application.StartupPath,
 					environmentData.Header.Name,
 					assetGuid,
 					Path.GetExtension(environmentData.FilePath)
 				}));
-				text2 = environmentData.FilePath;
+				sourcePath = environmentData.FilePath;
 			}
 			else if (asset is BillboardData)
 			{
 				BillboardData billboardData = (BillboardData)asset;
-				text = Path.Combine(Application.StartupPath, "Billboards", string.Format("{1} {2}{3}", new object[]
+				destinationPath = Path.Combine(Application.StartupPath, "Billboards", string.Format("{1} {2}{3}", new object[]
 				{
 					Application.StartupPath,
 					billboardData.Header.Name,
 					assetGuid,
 					Path.GetExtension(billboardData.FilePath)
 				}));
-				text2 = billboardData.FilePath;
+				sourcePath = billboardData.FilePath;
 			}
-			if (text2 == "")
+			if (sourcePath == "")
 			{
 				this.errorReport.AddError("Unrecognised asset type", string.Format("\"{0}\" was not a recognised asset type.", asset.ToString()));
 				return false;
 			}
-			return this.SafeCopyFile(text2, text);
+			return this.SafeCopyFile(sourcePath, destinationPath);
 		}
 
 		private bool SafeCopyFile(string source, string destination)
@@ -932,21 +932,21 @@ namespace JalleNix
 			{
 				Directory.CreateDirectory(directoryPath);
 			}
-			string text = directoryPath;
-			int num = 0;
+			string parentPath = directoryPath;
+			int separatorIndex = 0;
 			for (int i = 0; i < depth; i++)
 			{
-				num = text.LastIndexOf("\\");
-				text = text.Substring(0, num);
+				separatorIndex = parentPath.LastIndexOf("\\");
+				parentPath = parentPath.Substring(0, separatorIndex);
 			}
-			string text2 = directoryPath.Substring(num + 1);
+			string relativeDirectory = directoryPath.Substring(separatorIndex + 1);
 			string path = string.Concat(new string[]
 			{
 				Application.StartupPath,
 				"\\VBS2\\importDir\\",
 				Path.GetFileNameWithoutExtension(assetName),
 				"\\",
-				text2
+				relativeDirectory
 			});
 			if (!Directory.Exists(path))
 			{
@@ -956,13 +956,13 @@ namespace JalleNix
 					"\\VBS2\\importDir\\",
 					Path.GetFileNameWithoutExtension(assetName),
 					"\\",
-					text2
+					relativeDirectory
 				}));
 			}
 			string[] files = Directory.GetFiles(directoryPath);
 			if (files.Length > 0)
 			{
-				foreach (string text3 in files)
+				foreach (string file in files)
 				{
 					string destination = string.Concat(new string[]
 					{
@@ -970,34 +970,34 @@ namespace JalleNix
 						"\\VBS2\\importDir\\",
 						Path.GetFileNameWithoutExtension(assetName),
 						"\\",
-						text2,
+						relativeDirectory,
 						"\\",
-						Path.GetFileName(text3)
+						Path.GetFileName(file)
 					});
-					this.SafeCopyFile(text3, destination);
+					this.SafeCopyFile(file, destination);
 				}
 			}
 			string[] directories = Directory.GetDirectories(directoryPath);
 			if (directories.Length > 0)
 			{
-				foreach (string directoryPath2 in directories)
+				foreach (string subdirectory in directories)
 				{
-					this.CopyContentsOfDirectory(directoryPath2, assetName, depth + 1);
+					this.CopyContentsOfDirectory(subdirectory, assetName, depth + 1);
 				}
 			}
 		}
 
 		private void CreateFoldersForPBOExtract(string assetName, string expandedPath)
 		{
-			int num = assetName.IndexOf("\\");
-			if (num == -1)
+			int separatorIndex = assetName.IndexOf("\\");
+			if (separatorIndex == -1)
 			{
 				return;
 			}
-			expandedPath = expandedPath + "\\" + assetName.Substring(0, num);
+			expandedPath = expandedPath + "\\" + assetName.Substring(0, separatorIndex);
 			string path = Application.StartupPath + "\\VBS2\\importDir\\PBOExtract\\" + expandedPath;
 			Directory.CreateDirectory(path);
-			string assetName2 = assetName.Substring(num + 1);
+			string assetName2 = assetName.Substring(separatorIndex + 1);
 			this.CreateFoldersForPBOExtract(assetName2, expandedPath);
 		}
 
