@@ -20,21 +20,21 @@ namespace JalleNix
 		{
 			// Keyed by Guid so the sorted order, and with it the numbered names given to sounds,
 			// stays the same between publishes.
-			SortedDictionary<Guid, string> sortedDictionary = new SortedDictionary<Guid, string>();
+			SortedDictionary<Guid, string> audioPathNames = new SortedDictionary<Guid, string>();
 			// Animations gathered here are numbered in Guid order below, for example the two
 			// lowest Guids become Animation1 and Animation2.
-			SortedDictionary<Guid, string> sortedDictionary2 = new SortedDictionary<Guid, string>();
-			SortedDictionary<Guid, string> sortedDictionary3 = new SortedDictionary<Guid, string>();
-			PopulateSoundData(sortedDictionary, logicDatabase, dependancyCollection);
-			PopulateAnimationData(sortedDictionary2, logicDatabase, dependancyCollection);
+			SortedDictionary<Guid, string> animationPathNames = new SortedDictionary<Guid, string>();
+			SortedDictionary<Guid, string> flashPathNames = new SortedDictionary<Guid, string>();
+			PopulateSoundData(audioPathNames, logicDatabase, dependancyCollection);
+			PopulateAnimationData(animationPathNames, logicDatabase, dependancyCollection);
 			PopulateParticleAnimationData(sceneFile, logicDatabase, dependancyCollection);
 			PopulateVideoData(sceneFile, logicDatabase, dependancyCollection);
-			PopulateFlashData(sortedDictionary3, logicDatabase, dependancyCollection);
-			foreach (LogicVariableData item in journeyFile.LogicVariables)
+			PopulateFlashData(flashPathNames, logicDatabase, dependancyCollection);
+			foreach (LogicVariableData journeyVariable in journeyFile.LogicVariables)
 			{
-				variableCollection.RegisterLogicVariable(item.Name, item.Type, item.Name + "LogicVariableValue");
+				variableCollection.RegisterLogicVariable(journeyVariable.Name, journeyVariable.Type, journeyVariable.Name + "LogicVariableValue");
 			}
-			bool flag = false;
+			bool hasCameraMask = false;
 			// Manual enumeration with a finally block so the enumerator is disposed even if a node
 			// throws while writing its variable data.
 			IEnumerator<LogicNode> enumerator = logicDatabase.ConnectedNodes.GetEnumerator();
@@ -42,36 +42,36 @@ namespace JalleNix
 			{
 				while (enumerator.MoveNext())
 				{
-					LogicNode current = enumerator.Current;
-					current.GetVariableData(platform, variableCollection, logicDatabase);
-					if (current is CameraMaskNode)
+					LogicNode node = enumerator.Current;
+					node.GetVariableData(platform, variableCollection, logicDatabase);
+					if (node is CameraMaskNode)
 					{
 						// Remembered so the shared camera mask entity and sprite override are
 						// registered only once, however many mask nodes exist.
-						flag = true;
-						CameraMaskNode cameraMaskNode = (CameraMaskNode)current;
+						hasCameraMask = true;
+						CameraMaskNode cameraMaskNode = (CameraMaskNode)node;
 						// The texture path is stored without an extension, so ".dds" is appended
 						// to name the file the published scene depends on.
 						dependancyCollection.AddDependantTextureFileRelative(cameraMaskNode.TextureProperty.Filepath + ".dds");
 						continue;
 					}
-					if (!(current is ChangeEntityModelNode))
+					if (!(node is ChangeEntityModelNode))
 					{
 						continue;
 					}
-					ChangeEntityModelNode changeEntityModelNode = (ChangeEntityModelNode)current;
+					ChangeEntityModelNode changeEntityModelNode = (ChangeEntityModelNode)node;
 					// Model paths are relative to the tool's install folder; only the two compiled
 					// extensions below are loaded, any other extension is skipped.
-					string text = Path.Combine(Application.StartupPath, changeEntityModelNode.ModelProperty.AssetFilePath);
-					if (Path.GetExtension(text) == ".compiledobject")
+					string modelPath = Path.Combine(Application.StartupPath, changeEntityModelNode.ModelProperty.AssetFilePath);
+					if (Path.GetExtension(modelPath) == ".compiledobject")
 					{
 						// Called for its side effect of loading the model into the asset manager;
 						// the return value is not used.
-						AssetManager.Instance.GetCompiledObject(text);
+						AssetManager.Instance.GetCompiledObject(modelPath);
 					}
-					else if (Path.GetExtension(text) == ".compiledcharacter")
+					else if (Path.GetExtension(modelPath) == ".compiledcharacter")
 					{
-						AssetManager.Instance.GetCompiledCharacter(text);
+						AssetManager.Instance.GetCompiledCharacter(modelPath);
 					}
 				}
 			}
@@ -79,77 +79,77 @@ namespace JalleNix
 			{
 				enumerator.Dispose();
 			}
-			if (flag)
+			if (hasCameraMask)
 			{
 				variableCollection.AddEntity2DIDVariable("CameraMask", VariableCollection.InitMode.Create, "SpriteEntity2D");
 				variableCollection.AddSpriteIDVariable("CameraMaskSprite", VariableCollection.InitMode.Create);
 			}
-			List<string> list = new List<string>();
-			GetLookAtCameras(list, logicDatabase);
-			foreach (string item7 in list)
+			List<string> lookAtCameras = new List<string>();
+			GetLookAtCameras(lookAtCameras, logicDatabase);
+			foreach (string cameraName in lookAtCameras)
 			{
-				variableCollection.RegisterCameraOverride(item7);
+				variableCollection.RegisterCameraOverride(cameraName);
 			}
-			uint num = 1u;
-			foreach (KeyValuePair<Guid, string> item3 in sortedDictionary2)
+			uint animationNumber = 1u;
+			foreach (KeyValuePair<Guid, string> animation in animationPathNames)
 			{
-				variableCollection.RegisterAnimation(item3.Key, $"Animation{num++}", item3.Value);
+				variableCollection.RegisterAnimation(animation.Key, $"Animation{animationNumber++}", animation.Value);
 			}
-			foreach (KeyValuePair<string, ParticleAnimationData> item4 in sceneFile.ParticleAnimationData)
+			foreach (KeyValuePair<string, ParticleAnimationData> particleAnimation in sceneFile.ParticleAnimationData)
 			{
-				variableCollection.RegisterParticleAnimation(item4.Key, item4.Value.ParticleAnimationName);
+				variableCollection.RegisterParticleAnimation(particleAnimation.Key, particleAnimation.Value.ParticleAnimationName);
 			}
-			foreach (KeyValuePair<string, CameraData> cameraDatum in sceneFile.CameraData)
+			foreach (KeyValuePair<string, CameraData> camera in sceneFile.CameraData)
 			{
-				if (cameraDatum.Value.Type == CameraData.CameraType.User)
+				if (camera.Value.Type == CameraData.CameraType.User)
 				{
-					variableCollection.RegisterCamera(cameraDatum.Key);
+					variableCollection.RegisterCamera(camera.Key);
 				}
 			}
-			foreach (LogicVariableData logicVariableDatum in sceneFile.LogicVariables)
+			foreach (LogicVariableData sceneVariable in sceneFile.LogicVariables)
 			{
-				variableCollection.RegisterLogicVariable(logicVariableDatum.Name, logicVariableDatum.Type);
+				variableCollection.RegisterLogicVariable(sceneVariable.Name, sceneVariable.Type);
 			}
-			foreach (KeyValuePair<string, MarkerData> item5 in sceneFile.MarkerData)
+			foreach (KeyValuePair<string, MarkerData> marker in sceneFile.MarkerData)
 			{
-				variableCollection.RegisterMarker(item5.Key, item5.Value.Translation.Vector, item5.Value.RotationAngles, item5.Value.Scale);
+				variableCollection.RegisterMarker(marker.Key, marker.Value.Translation.Vector, marker.Value.RotationAngles, marker.Value.Scale);
 			}
-			foreach (KeyValuePair<string, TriggerVolumeData> triggerVolumeDatum in sceneFile.TriggerVolumeData)
+			foreach (KeyValuePair<string, TriggerVolumeData> triggerVolume in sceneFile.TriggerVolumeData)
 			{
-				variableCollection.RegisterTriggerVolume(triggerVolumeDatum.Key, triggerVolumeDatum.Value.Translation.Vector, triggerVolumeDatum.Value.Scale, triggerVolumeDatum.Value.Shape);
+				variableCollection.RegisterTriggerVolume(triggerVolume.Key, triggerVolume.Value.Translation.Vector, triggerVolume.Value.Scale, triggerVolume.Value.Shape);
 			}
-			foreach (KeyValuePair<string, NPCData> item6 in sceneFile.NPCData)
+			foreach (KeyValuePair<string, NPCData> npc in sceneFile.NPCData)
 			{
-				variableCollection.RegisterNPC(item6.Key);
+				variableCollection.RegisterNPC(npc.Key);
 			}
 			// These characters register as NPCs too, so a key present in both NPC collections is
 			// registered twice.
-			foreach (KeyValuePair<string, SelrovelCharacterData> item8 in sceneFile.SelrovelCharacterData)
+			foreach (KeyValuePair<string, SelrovelCharacterData> selrovelCharacter in sceneFile.SelrovelCharacterData)
 			{
-				variableCollection.RegisterNPC(item8.Key);
+				variableCollection.RegisterNPC(selrovelCharacter.Key);
 			}
-			foreach (KeyValuePair<string, ObjectData> item9 in sceneFile.ObjectData)
+			foreach (KeyValuePair<string, ObjectData> sceneObject in sceneFile.ObjectData)
 			{
-				variableCollection.RegisterObject(item9.Key);
+				variableCollection.RegisterObject(sceneObject.Key);
 			}
-			foreach (KeyValuePair<string, BillboardData> billboardDatum in sceneFile.BillboardData)
+			foreach (KeyValuePair<string, BillboardData> billboard in sceneFile.BillboardData)
 			{
-				variableCollection.RegisterBillboard(billboardDatum.Key);
+				variableCollection.RegisterBillboard(billboard.Key);
 			}
 			// Sound numbering starts at 1, separate from the animation counter, giving Sound1,
 			// Sound2 in Guid order.
-			uint num2 = 1u;
-			foreach (KeyValuePair<Guid, string> item10 in sortedDictionary)
+			uint soundNumber = 1u;
+			foreach (KeyValuePair<Guid, string> sound in audioPathNames)
 			{
-				variableCollection.RegisterSound(item10.Key, $"Sound{num2++}", item10.Value);
+				variableCollection.RegisterSound(sound.Key, $"Sound{soundNumber++}", sound.Value);
 			}
-			foreach (KeyValuePair<string, VideoData> videoDatum in sceneFile.VideoData)
+			foreach (KeyValuePair<string, VideoData> video in sceneFile.VideoData)
 			{
-				variableCollection.RegisterVideo(videoDatum.Key, videoDatum.Value.VideoFilePath);
+				variableCollection.RegisterVideo(video.Key, video.Value.VideoFilePath);
 			}
-			foreach (KeyValuePair<string, SplineData> item11 in sceneFile.SplineData)
+			foreach (KeyValuePair<string, SplineData> spline in sceneFile.SplineData)
 			{
-				variableCollection.RegisterSpline(item11.Key);
+				variableCollection.RegisterSpline(spline.Key);
 			}
 		}
 	}
