@@ -45,11 +45,8 @@ namespace JalleNix
 			// Assumes every item is a ScriptCommand; any other item type makes the cast throw.
 			foreach (ScriptCommand scriptCommand in this.scriptItems)
 			{
-				string text2 = text1;
-				string scriptText = scriptCommand.ScriptText;
 				// Each command is tab-indented and ends with CRLF.
-				string str = text2 + "\t" + scriptText + "\r\n";
-				text1 = str;
+				text1 += "\t" + scriptCommand.ScriptText + "\r\n";
 			}
 			return text1;
 		}
