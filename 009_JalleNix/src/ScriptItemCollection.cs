@@ -33,28 +33,28 @@ namespace JalleNix
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Resolve(JourneyExporter.Platform platform, VariableCollection variableCollection, LogicDatabase logicDatabase)
 		{
-			bool flag1 = true;
-			while (flag1)
-				flag1 = this.ResolveInternal(platform, variableCollection, logicDatabase);
+			bool resolvedAny = true;
+			while (resolvedAny)
+				resolvedAny = this.ResolveInternal(platform, variableCollection, logicDatabase);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override string ToString()
 		{
-			string text1 = "";
+			string script = "";
 			// Assumes every item is a ScriptCommand; any other item type makes the cast throw.
 			foreach (ScriptCommand scriptCommand in this.scriptItems)
 			{
 				// Each command is tab-indented and ends with CRLF.
-				text1 += "\t" + scriptCommand.ScriptText + "\r\n";
+				script += "\t" + scriptCommand.ScriptText + "\r\n";
 			}
-			return text1;
+			return script;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool ResolveInternal(JourneyExporter.Platform platform, VariableCollection variableCollection, LogicDatabase logicDatabase)
 		{
-			bool flag1 = false;
+			bool resolvedAny = false;
 			List<ScriptItem> list = new List<ScriptItem>();
 			foreach (ScriptItem scriptItem in this.scriptItems)
 			{
@@ -65,22 +65,22 @@ namespace JalleNix
 					// appends of the text before it, the variable's value and the text after it.
 					if (command.ScriptText.Contains("TextToDisplay := ") && (command.ScriptText.Contains("{") && command.ScriptText.Contains("}")))
 					{
-						int num = command.ScriptText.IndexOf(" :=");
-						string str1 = command.ScriptText.Substring(0, num);
-						int startIndex = command.ScriptText.IndexOf("{");
+						int assignIndex = command.ScriptText.IndexOf(" :=");
+						string target = command.ScriptText.Substring(0, assignIndex);
+						int openIndex = command.ScriptText.IndexOf("{");
 						// The literal text starts 4 characters past " :=", skipping " := ". For `X
-						// := "Hi {v} there"`, str2 is `"Hi ` and str4 is ` there"`.
-						string str2 = command.ScriptText.Substring(num + 4, startIndex - (num + 4));
+						// := "Hi {v} there"`, before is `"Hi ` and after is ` there"`.
+						string before = command.ScriptText.Substring(assignIndex + 4, openIndex - (assignIndex + 4));
 						// Only the first braces are handled; any later braces stay in the tail
 						// text.
-						int length = command.ScriptText.IndexOf("}");
-						string str3 = command.ScriptText.Substring(startIndex + 1, length - (startIndex + 1));
-						string str4 = command.ScriptText.Substring(length + 1, command.ScriptText.Length - (length + 1));
+						int closeIndex = command.ScriptText.IndexOf("}");
+						string variableName = command.ScriptText.Substring(openIndex + 1, closeIndex - (openIndex + 1));
+						string after = command.ScriptText.Substring(closeIndex + 1, command.ScriptText.Length - (closeIndex + 1));
 						// The halves of the original quoted literal are re-closed by the added
 						// quote characters, and the braced name gets the LogicVariableValue
 						// suffix.
-						string str5 = string.Format("{0} := \"\"\r\nAppendString( {0}, {1}\" )\r\nAppendString( {0}, {2}LogicVariableValue )\r\nAppendString( {0}, \"{3} )\r\n", str1, str2, str3, str4);
-						ScriptCommand scriptCommand = new ScriptCommand(str5);
+						string expanded = string.Format("{0} := \"\"\r\nAppendString( {0}, {1}\" )\r\nAppendString( {0}, {2}LogicVariableValue )\r\nAppendString( {0}, \"{3} )\r\n", target, before, variableName, after);
+						ScriptCommand scriptCommand = new ScriptCommand(expanded);
 						list.Add(scriptCommand);
 					}
 					else
@@ -91,11 +91,11 @@ namespace JalleNix
 					List<ScriptItem> resolvedItems = ((ScriptEvent)scriptItem).Resolve(platform, variableCollection, logicDatabase);
 					list.AddRange(resolvedItems);
 					// An event was resolved, so another pass is required.
-					flag1 = true;
+					resolvedAny = true;
 				}
 			}
 			this.scriptItems = list;
-			return flag1;
+			return resolvedAny;
 		}
 	}
 }
