@@ -36,10 +36,7 @@ namespace JalleNix
 					string str1 = num1 >= 0 ? text.Substring(0, num1 + 1) : "";
 					string str2 = text.Substring(num1 + 1);
 					// int.Parse throws on a digit run too long for an int.
-					int num2 = int.Parse(str2);
-					int num3 = num2 + 1;
-					string str3 = num3.ToString();
-					text = str1 + str3;
+					text = str1 + (int.Parse(str2) + 1).ToString();
 				}
 				else
 					text = text + "1";
