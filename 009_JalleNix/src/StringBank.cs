@@ -11,38 +11,38 @@ namespace JalleNix
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string SuggestUniqueString(string str)
 		{
-			string text = str;
+			string candidate = str;
 
-			if (text.Length == 0)
-				text = "new1";
+			if (candidate.Length == 0)
+				candidate = "new1";
 
 			// Loops until the candidate is absent; "item9" becomes "item10", and "abc" becomes
 			// "abc1".
-			while (this.strings.Contains(text))
+			while (this.strings.Contains(candidate))
 			{
-				if (char.IsDigit(text[text.Length - 1]))
+				if (char.IsDigit(candidate[candidate.Length - 1]))
 				{
-					int num1 = text.Length - 1;
+					int lastNonDigitIndex = candidate.Length - 1;
 
 					// Walks back over the trailing digit run; stops at -1 when the whole string is
 					// digits, so the prefix becomes empty.
-					while (char.IsDigit(text[num1]))
+					while (char.IsDigit(candidate[lastNonDigitIndex]))
 					{
-						--num1;
-						if (num1 < 0)
+						--lastNonDigitIndex;
+						if (lastNonDigitIndex < 0)
 							break;
 					}
 
-					string str1 = num1 >= 0 ? text.Substring(0, num1 + 1) : "";
-					string str2 = text.Substring(num1 + 1);
+					string prefix = lastNonDigitIndex >= 0 ? candidate.Substring(0, lastNonDigitIndex + 1) : "";
+					string digits = candidate.Substring(lastNonDigitIndex + 1);
 					// int.Parse throws on a digit run too long for an int.
-					text = str1 + (int.Parse(str2) + 1).ToString();
+					candidate = prefix + (int.Parse(digits) + 1).ToString();
 				}
 				else
-					text = text + "1";
+					candidate = candidate + "1";
 			}
 
-			return text;
+			return candidate;
 		}
 
 		/// <summary>
