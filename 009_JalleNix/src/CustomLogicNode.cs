@@ -147,8 +147,7 @@ namespace JalleNix
         [MethodImpl(MethodImplOptions.NoInlining)]
 		public override bool Validate( JourneyExporter.Platform platform, string sceneName, IReport report )
 		{
-			bool passed = false;
-			passed = true;
+			bool passed = true;
 			
 			// Only the function name is checked; the comment property is not validated.
 			passed = (NodeValidator.IsCustomLogicNameValid(sceneName, functionNameProperty, this, report))
