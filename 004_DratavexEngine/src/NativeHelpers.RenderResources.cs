@@ -303,11 +303,11 @@ internal unsafe partial class NativeHelpers {
     /// Node layout: left link at 0, parent at 4, right at 8, value from 12, a byte at 48 and a
     /// sentinel byte at 49. The walks in this section test byte 49.
     /// </summary>
-    internal static sbyte* GetMapNodeNilFlag(MapNode* _Pnode) {
+    internal static sbyte* GetMapNodeColorFlag(MapNode* _Pnode) {
         sbyte* ret = (sbyte*)(((byte*)_Pnode) + NodeColorOffset);
         return ret;
     }
-    internal static sbyte* GetMapNodeColorFlag(MapNode* _Pnode) {
+    internal static sbyte* GetMapNodeNilFlag(MapNode* _Pnode) {
         sbyte* ret = (sbyte*)(((byte*)_Pnode) + NodeIsNilOffset);
         return ret;
     }
@@ -353,7 +353,7 @@ internal unsafe partial class NativeHelpers {
         MapNode* _Pnode = *GetMapNodeRightLink(_Wherenode);
         *GetMapNodeRightLink(_Wherenode) = *GetMapNodeLeftLink(_Pnode);
         // Only real nodes get a parent link written. The sentinel's parent is never touched here.
-        if (*GetMapNodeColorFlag(*GetMapNodeLeftLink(_Pnode)) == 0) {
+        if (*GetMapNodeNilFlag(*GetMapNodeLeftLink(_Pnode)) == 0) {
             *GetMapNodeParentLink(*GetMapNodeLeftLink(_Pnode)) = _Wherenode;
         }
         *GetMapNodeParentLink(_Pnode) = *GetMapNodeParentLink(_Wherenode);
@@ -370,14 +370,14 @@ internal unsafe partial class NativeHelpers {
         *GetMapNodeParentLink(_Wherenode) = _Pnode;
     }
     internal static MapNode* FindMapMaxNode(MapNode* _Pnode) {
-        while (*GetMapNodeColorFlag(*GetMapNodeRightLink(_Pnode)) == 0) {
+        while (*GetMapNodeNilFlag(*GetMapNodeRightLink(_Pnode)) == 0) {
             _Pnode = *GetMapNodeRightLink(_Pnode);
         }
         MapNode* _Parent = _Pnode;
         return _Parent;
     }
     internal static MapNode* FindMapMinNode(MapNode* _Pnode) {
-        while (*GetMapNodeColorFlag(*GetMapNodeLeftLink(_Pnode)) == 0) {
+        while (*GetMapNodeNilFlag(*GetMapNodeLeftLink(_Pnode)) == 0) {
             _Pnode = *GetMapNodeLeftLink(_Pnode);
         }
         MapNode* _Parent = _Pnode;
@@ -398,7 +398,7 @@ internal unsafe partial class NativeHelpers {
     internal static void EraseMapNodeMirrored(MapBase2* b, MapNode* _Wherenode) {
         MapNode* _Pnode = *GetMapNodeLeftLink(_Wherenode);
         *GetMapNodeLeftLink(_Wherenode) = *GetMapNodeRightLink(_Pnode);
-        if (*GetMapNodeColorFlag(*GetMapNodeRightLink(_Pnode)) == 0) {
+        if (*GetMapNodeNilFlag(*GetMapNodeRightLink(_Pnode)) == 0) {
             *GetMapNodeParentLink(*GetMapNodeRightLink(_Pnode)) = _Wherenode;
         }
         *GetMapNodeParentLink(_Pnode) = *GetMapNodeParentLink(_Wherenode);
@@ -450,8 +450,8 @@ internal unsafe partial class NativeHelpers {
     /// </summary>
     internal static void IncrementMapConstIterator2(MapBase2.const_iterator* b) {
         MapNode** _Ptr = (MapNode**)b;
-        if (*GetMapNodeColorFlag(*_Ptr) != 0) {
-        } else if (*GetMapNodeColorFlag(*GetMapNodeRightLink(*_Ptr)) == 0) {
+        if (*GetMapNodeNilFlag(*_Ptr) != 0) {
+        } else if (*GetMapNodeNilFlag(*GetMapNodeRightLink(*_Ptr)) == 0) {
             *_Ptr = FindMapMinNode(*GetMapNodeRightLink(*_Ptr));
         } else {
             // Otherwise climb while the current node is a right child. The first parent reached
@@ -460,7 +460,7 @@ internal unsafe partial class NativeHelpers {
             MapNode* _Pnode;
             while (true) {
                 _Pnode = *GetMapNodeParentLink(*_Ptr);
-                if ((*GetMapNodeColorFlag(_Pnode) != 0) || (*_Ptr != *GetMapNodeRightLink(_Pnode))) {
+                if ((*GetMapNodeNilFlag(_Pnode) != 0) || (*_Ptr != *GetMapNodeRightLink(_Pnode))) {
                     break;
                 }
                 *_Ptr = _Pnode;
@@ -483,7 +483,7 @@ internal unsafe partial class NativeHelpers {
     internal static MapNode* FindMapLowerBoundNode(MapBase2* b, String* _Keyval) {
         MapNode* _Pnode = *GetMapRootLink(b);
         MapNode* _Pdnode = *(MapNode**)(((byte*)b) + 4);
-        while (*GetMapNodeColorFlag(_Pnode) == 0) {
+        while (*GetMapNodeNilFlag(_Pnode) == 0) {
             if (CompareStringKeysLess((KeyComparer*)b, GetMapNodeKey(_Pnode), _Keyval)) {
                 _Pnode = *GetMapNodeRightLink(_Pnode);
             } else {
@@ -628,11 +628,11 @@ internal unsafe partial class NativeHelpers {
         }
         return _Temp;
     }
-    internal static sbyte* GetSetNodeNilFlag(SetNode* _Pnode) {
+    internal static sbyte* GetSetNodeColorFlag(SetNode* _Pnode) {
         sbyte* ret = (sbyte*)(((byte*)_Pnode) + NodeColorOffset);
         return ret;
     }
-    internal static sbyte* GetSetNodeColorFlag(SetNode* _Pnode) {
+    internal static sbyte* GetSetNodeNilFlag(SetNode* _Pnode) {
         sbyte* ret = (sbyte*)(((byte*)_Pnode) + NodeIsNilOffset);
         return ret;
     }
@@ -664,7 +664,7 @@ internal unsafe partial class NativeHelpers {
     internal static void EraseSetNode(SetBase* b, SetNode* _Wherenode) {
         SetNode* _Pnode = *GetSetNodeRightLink(_Wherenode);
         *GetSetNodeRightLink(_Wherenode) = *GetSetNodeLeftLink(_Pnode);
-        if (*GetSetNodeColorFlag(*GetSetNodeLeftLink(_Pnode)) == 0) {
+        if (*GetSetNodeNilFlag(*GetSetNodeLeftLink(_Pnode)) == 0) {
             *GetSetNodeParentLink(*GetSetNodeLeftLink(_Pnode)) = _Wherenode;
         }
         *GetSetNodeParentLink(_Pnode) = *GetSetNodeParentLink(_Wherenode);
@@ -679,14 +679,14 @@ internal unsafe partial class NativeHelpers {
         *GetSetNodeParentLink(_Wherenode) = _Pnode;
     }
     internal static SetNode* FindSetMaxNode(SetNode* _Pnode) {
-        while (*GetSetNodeColorFlag(*GetSetNodeRightLink(_Pnode)) == 0) {
+        while (*GetSetNodeNilFlag(*GetSetNodeRightLink(_Pnode)) == 0) {
             _Pnode = *GetSetNodeRightLink(_Pnode);
         }
         SetNode* _Parent = _Pnode;
         return _Parent;
     }
     internal static SetNode* FindSetMinNode(SetNode* _Pnode) {
-        while (*GetSetNodeColorFlag(*GetSetNodeLeftLink(_Pnode)) == 0) {
+        while (*GetSetNodeNilFlag(*GetSetNodeLeftLink(_Pnode)) == 0) {
             _Pnode = *GetSetNodeLeftLink(_Pnode);
         }
         SetNode* _Parent = _Pnode;
@@ -703,7 +703,7 @@ internal unsafe partial class NativeHelpers {
     internal static void EraseSetNodeMirrored(SetBase* b, SetNode* _Wherenode) {
         SetNode* _Pnode = *GetSetNodeLeftLink(_Wherenode);
         *GetSetNodeLeftLink(_Wherenode) = *GetSetNodeRightLink(_Pnode);
-        if (*GetSetNodeColorFlag(*GetSetNodeRightLink(_Pnode)) == 0) {
+        if (*GetSetNodeNilFlag(*GetSetNodeRightLink(_Pnode)) == 0) {
             *GetSetNodeParentLink(*GetSetNodeRightLink(_Pnode)) = _Wherenode;
         }
         *GetSetNodeParentLink(_Pnode) = *GetSetNodeParentLink(_Wherenode);
@@ -747,14 +747,14 @@ internal unsafe partial class NativeHelpers {
     /// </summary>
     internal static void IncrementSetConstIterator(SetBase.const_iterator* b) {
         SetNode** _Ptr = (SetNode**)b;
-        if (*GetSetNodeColorFlag(*_Ptr) != 0) {
-        } else if (*GetSetNodeColorFlag(*GetSetNodeRightLink(*_Ptr)) == 0) {
+        if (*GetSetNodeNilFlag(*_Ptr) != 0) {
+        } else if (*GetSetNodeNilFlag(*GetSetNodeRightLink(*_Ptr)) == 0) {
             *_Ptr = FindSetMinNode(*GetSetNodeRightLink(*_Ptr));
         } else {
             SetNode* _Pnode;
             while (true) {
                 _Pnode = *GetSetNodeParentLink(*_Ptr);
-                if ((*GetSetNodeColorFlag(_Pnode) != 0) || (*_Ptr != *GetSetNodeRightLink(_Pnode))) {
+                if ((*GetSetNodeNilFlag(_Pnode) != 0) || (*_Ptr != *GetSetNodeRightLink(_Pnode))) {
                     break;
                 }
                 *_Ptr = _Pnode;
@@ -777,7 +777,7 @@ internal unsafe partial class NativeHelpers {
     internal static SetNode* FindSetLowerBoundNode(SetBase* b, String* _Keyval) {
         SetNode* _Pnode = *GetSetRootLink(b);
         SetNode* _Pdnode = *(SetNode**)(((byte*)b) + 4);
-        while (*GetSetNodeColorFlag(_Pnode) == 0) {
+        while (*GetSetNodeNilFlag(_Pnode) == 0) {
             if (CompareStringKeysLess((KeyComparer*)b, GetSetNodeKey2(_Pnode), _Keyval)) {
                 _Pnode = *GetSetNodeRightLink(_Pnode);
             } else {
@@ -875,11 +875,11 @@ internal unsafe partial class NativeHelpers {
         }
         return _Temp;
     }
-    internal static sbyte* GetQueueNodeNilFlag(QueueNode* _Pnode) {
+    internal static sbyte* GetQueueNodeColorFlag(QueueNode* _Pnode) {
         sbyte* ret = (sbyte*)(((byte*)_Pnode) + NodeColorOffset);
         return ret;
     }
-    internal static sbyte* GetQueueNodeColorFlag(QueueNode* _Pnode) {
+    internal static sbyte* GetQueueNodeNilFlag(QueueNode* _Pnode) {
         sbyte* ret = (sbyte*)(((byte*)_Pnode) + NodeIsNilOffset);
         return ret;
     }

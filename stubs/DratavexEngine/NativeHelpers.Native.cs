@@ -257,14 +257,14 @@ internal unsafe partial class NativeHelpers
     internal static void IncrementQueueConstIterator(dratavex.QueueBase.const_iterator* iterator)
     {
         QueueNode** current = (QueueNode**)iterator;
-        if (*GetQueueNodeColorFlag(*current) != 0)
+        if (*GetQueueNodeNilFlag(*current) != 0)
         {
             return;
         }
-        if (*GetQueueNodeColorFlag(*GetQueueNodeRightLink(*current)) == 0)
+        if (*GetQueueNodeNilFlag(*GetQueueNodeRightLink(*current)) == 0)
         {
             QueueNode* node = *GetQueueNodeRightLink(*current);
-            while (*GetQueueNodeColorFlag(*GetQueueNodeLeftLink(node)) == 0)
+            while (*GetQueueNodeNilFlag(*GetQueueNodeLeftLink(node)) == 0)
             {
                 node = *GetQueueNodeLeftLink(node);
             }
@@ -276,7 +276,7 @@ internal unsafe partial class NativeHelpers
             while (true)
             {
                 parent = *GetQueueNodeParentLink(*current);
-                if (*GetQueueNodeColorFlag(parent) != 0 || *current != *GetQueueNodeRightLink(parent))
+                if (*GetQueueNodeNilFlag(parent) != 0 || *current != *GetQueueNodeRightLink(parent))
                 {
                     break;
                 }
@@ -290,7 +290,7 @@ internal unsafe partial class NativeHelpers
     {
         QueueNode* node = *GetQueueNodeParentLink(*(QueueNode**)((byte*)queue + 4));
         QueueNode* bound = *(QueueNode**)((byte*)queue + 4);
-        while (*GetQueueNodeColorFlag(node) == 0)
+        while (*GetQueueNodeNilFlag(node) == 0)
         {
             if (CompareStringKeysLess((std.KeyComparer*)queue, GetQueueNodeKey(node), key))
             {
