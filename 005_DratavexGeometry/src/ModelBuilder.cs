@@ -154,7 +154,7 @@ namespace Dratavex.Geometry
                 }
             }
 
-            // One record per mesh: material name (length-prefixed string), primitive type (1 for a
+            // One record per mesh: material name (its 32 chars, no length prefix), primitive type (1 for a
             // triangle strip, otherwise 0), first vertex, vertex count, first index, triangle
             // count. Each start value is written before it is advanced, so the first mesh starts
             // at 0.
