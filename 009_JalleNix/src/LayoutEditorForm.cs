@@ -148,7 +148,7 @@ namespace JalleNix {
         bool snapEnabled = true;
 
 
-#if LAYOUT_EDITOR_REPEATS // the editor's enums are declared in LayoutEditorForm.9.cs
+#if LAYOUT_EDITOR_REPEATS // the editor's enums are declared in LayoutEditorForm.Enums.cs
         enum FormMode {
             Toolbox,
             Select,
