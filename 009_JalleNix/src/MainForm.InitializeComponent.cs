@@ -1820,7 +1820,7 @@ namespace JalleNix
             0,
             0,
             131072});
-			this.numericScale.Location = new System.Drawing.Point(919, EDIT_SCENE_PROGRESS_STEPS);
+			this.numericScale.Location = new System.Drawing.Point(919, 19);
 			this.numericScale.Minimum = new decimal(new int[] {
             1,
             0,
@@ -1848,7 +1848,7 @@ namespace JalleNix
 			// numericRotZ
 			// 
 			this.numericRotZ.DecimalPlaces = 2;
-			this.numericRotZ.Location = new System.Drawing.Point(803, EDIT_SCENE_PROGRESS_STEPS);
+			this.numericRotZ.Location = new System.Drawing.Point(803, 19);
 			this.numericRotZ.Maximum = new decimal(new int[] {
             360,
             0,
@@ -1867,7 +1867,7 @@ namespace JalleNix
 			// numericRotY
 			// 
 			this.numericRotY.DecimalPlaces = 2;
-			this.numericRotY.Location = new System.Drawing.Point(730, EDIT_SCENE_PROGRESS_STEPS);
+			this.numericRotY.Location = new System.Drawing.Point(730, 19);
 			this.numericRotY.Maximum = new decimal(new int[] {
             360,
             0,
@@ -1886,7 +1886,7 @@ namespace JalleNix
 			// numericRotX
 			// 
 			this.numericRotX.DecimalPlaces = 2;
-			this.numericRotX.Location = new System.Drawing.Point(657, EDIT_SCENE_PROGRESS_STEPS);
+			this.numericRotX.Location = new System.Drawing.Point(657, 19);
 			this.numericRotX.Maximum = new decimal(new int[] {
             360,
             0,
@@ -1919,7 +1919,7 @@ namespace JalleNix
             0,
             0,
             0});
-			this.numericPosZ.Location = new System.Drawing.Point(518, EDIT_SCENE_PROGRESS_STEPS);
+			this.numericPosZ.Location = new System.Drawing.Point(518, 19);
 			this.numericPosZ.Maximum = new decimal(new int[] {
             1000000,
             0,
@@ -1943,7 +1943,7 @@ namespace JalleNix
             0,
             0,
             0});
-			this.numericPosY.Location = new System.Drawing.Point(435, EDIT_SCENE_PROGRESS_STEPS);
+			this.numericPosY.Location = new System.Drawing.Point(435, 19);
 			this.numericPosY.Maximum = new decimal(new int[] {
             1000000,
             0,
@@ -1967,7 +1967,7 @@ namespace JalleNix
             0,
             0,
             0});
-			this.numericPosX.Location = new System.Drawing.Point(352, EDIT_SCENE_PROGRESS_STEPS);
+			this.numericPosX.Location = new System.Drawing.Point(352, 19);
 			this.numericPosX.Maximum = new decimal(new int[] {
             1000000,
             0,
@@ -2003,7 +2003,7 @@ namespace JalleNix
 			// 
 			// textBoxObjectName
 			// 
-			this.textBoxObjectName.Location = new System.Drawing.Point(50, EDIT_SCENE_PROGRESS_STEPS);
+			this.textBoxObjectName.Location = new System.Drawing.Point(50, 19);
 			this.textBoxObjectName.Name = "textBoxObjectName";
 			this.textBoxObjectName.ReadOnly = true;
 			this.textBoxObjectName.Size = new System.Drawing.Size(243, 20);
