@@ -13,7 +13,7 @@ namespace JalleNix
     public partial class JourneyPropertiesForm : Dratavex.Theme.Form
     {
         private const int rowsUsedByJourneyText = 4;
-        private const int miniumRowsRequiredForJourneyText = 3;
+        private const int minimumRowsRequiredForJourneyText = 3;
 
         private Guid selectedCollectionLayoutGuid;
         private Guid selectedCommunicationLayoutGuid;
