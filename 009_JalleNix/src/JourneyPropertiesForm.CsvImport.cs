@@ -40,14 +40,14 @@ namespace JalleNix
         private void ImportJourneyText(List<CSVRow> rows)
         {
             // With fewer than four rows nothing is imported and no warning is logged.
-            if (rows.Count >= 4)
+            if (rows.Count >= rowsUsedByJourneyText)
             {
                 Dictionary<String, String> collectText = new Dictionary<String, String>();
                 Dictionary<String, String> leaveText = new Dictionary<String, String>();
 
                 // This check always passes because the outer check already requires four rows, so
                 // the warning below is never logged from here.
-                if (rows.Count >= 3)
+                if (rows.Count >= minimumRowsRequiredForJourneyText)
                 {
                     if (rows[1].RowData.Count >= 4)
                     {
@@ -77,7 +77,7 @@ namespace JalleNix
                 }
                 else
                 {
-                    this.errorReport.AddWarning("Could not import Journey text", String.Format("At least {0} rows were expected for journey", 3));
+                    this.errorReport.AddWarning("Could not import Journey text", String.Format("At least {0} rows were expected for journey", minimumRowsRequiredForJourneyText));
                 }
 
                 // A locale whose name has no column keeps its current collect and leave text. Only
@@ -125,7 +125,7 @@ namespace JalleNix
             // Scene sections start at row 4. A row whose first cell starts with "// " opens a
             // section, and the second cell names the scene's guid. Every row up to the next marker
             // belongs to that scene.
-            for (int i = 4; i < rows.Count; i++) //The initial rows are info about the journey.
+            for (int i = rowsUsedByJourneyText; i < rows.Count; i++) //The initial rows are info about the journey.
             {
                 // Rows with fewer than two cells are dropped, even inside the current scene, so
                 // they are never reported as empty rows below.
