@@ -130,7 +130,15 @@ namespace Dratavex.Tests
                     form.GetType().GetField("animationsBank", Any).SetValue(form, animations);
                     form.GetType().GetField("frameBank", Any).SetValue(form, frames);
                     Field<TextBox>(form, "textBoxName").Text = "Sign" + Guid.NewGuid().ToString("N").Substring(0, 6);
-                    Field<PictureBox>(form, "pictureBoxPreview").ImageLocation = png;
+                    // The form's default thumbnail loads in the background first, as it does before
+                    // a user can pick another.
+                    PictureBox preview = Field<PictureBox>(form, "pictureBoxPreview");
+                    for (int i = 0; i < 500 && (preview.Image == null || preview.Image == preview.InitialImage); i++)
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(10);
+                    }
+                    preview.ImageLocation = png;
                     form.GetType().GetMethod("ValidateForm", Any).Invoke(form, null);
                     Field<ToolStripMenuItem>(form, "compileToolStripMenuItem").PerformClick();
                     Field<Form>(form, "errorReport").Dispose();
