@@ -11,28 +11,24 @@ internal static unsafe partial class NativeHelpers
     }
     internal static std.MapEntry* GetIteratorValue2(std.StdMap.const_iterator* it)
     {
-        std.MapEntry* returnValue = GetNodeValue(it);
-        return returnValue;
+        return GetNodeValue(it);
     }
     internal static std.StdMap.const_iterator* AdvanceIterator2(std.StdMap.const_iterator* it)
     {
         IncrementIterator(it);
-        std.StdMap.const_iterator* returnValue = it;
-        return returnValue;
+        return it;
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static bool IteratorNotEquals(std.StdMap.const_iterator* it, std.StdMap.const_iterator* _Right)
     {
-        bool returnValue = !IteratorEquals(it, _Right);
-        return returnValue;
+        return !IteratorEquals(it, _Right);
     }
     /// <summary>
     /// The header's left link holds the smallest node, which is where iteration begins.
     /// </summary>
     internal static std.MapTree._Node** GetHeadLink(std.StdMap* map)
     {
-        std.MapTree._Node** returnValue = GetLeftLink2(*(std.MapTree._Node**)((nint)map + 4));
-        return returnValue;
+        return GetLeftLink2(*(std.MapTree._Node**)((nint)map + 4));
     }
     internal static std.StdMap.const_iterator* SetConstIteratorNode(std.StdMap.const_iterator* it, std.MapTree._Node* _Pnode)
     {
@@ -41,15 +37,13 @@ internal static unsafe partial class NativeHelpers
     }
     internal static std.MapEntry* GetNodeValue(std.StdMap.const_iterator* it)
     {
-        std.MapEntry* returnValue = GetNodeStorage(*(std.MapTree._Node**)it);
-        return returnValue;
+        return GetNodeStorage(*(std.MapTree._Node**)it);
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static bool IteratorEquals(std.StdMap.const_iterator* it, std.StdMap.const_iterator* _Right)
     {
         // Two iterators are equal when the node pointer in their first word is the same.
-        bool returnValue = *(int*)it == *(int*)_Right;
-        return returnValue;
+        return *(int*)it == *(int*)_Right;
     }
     /// <summary>
     /// Moves to the in-order successor. An iterator already on the header (end) is left unchanged,
@@ -86,28 +80,23 @@ internal static unsafe partial class NativeHelpers
     /// </summary>
     internal static sbyte* GetIsNilFlag(std.MapTree._Node* _Pnode)
     {
-        sbyte* returnValue = (sbyte*)((nint)_Pnode + (nint)49);
-        return returnValue;
+        return (sbyte*)((nint)_Pnode + (nint)49);
     }
     internal static std.MapTree._Node** GetLeftLink2(std.MapTree._Node* _Pnode)
     {
-        std.MapTree._Node** returnValue = (std.MapTree._Node**)_Pnode;
-        return returnValue;
+        return (std.MapTree._Node**)_Pnode;
     }
     internal static std.MapTree._Node** GetParentLink2(std.MapTree._Node* _Pnode)
     {
-        std.MapTree._Node** returnValue = (std.MapTree._Node**)((nint)_Pnode + (nint)4);
-        return returnValue;
+        return (std.MapTree._Node**)((nint)_Pnode + (nint)4);
     }
     internal static std.MapTree._Node** GetRightLink2(std.MapTree._Node* _Pnode)
     {
-        std.MapTree._Node** returnValue = (std.MapTree._Node**)((nint)_Pnode + (nint)8);
-        return returnValue;
+        return (std.MapTree._Node**)((nint)_Pnode + (nint)8);
     }
     internal static std.MapEntry* GetNodeStorage(std.MapTree._Node* _Pnode)
     {
-        std.MapEntry* returnValue = (std.MapEntry*)((nint)_Pnode + (nint)12);
-        return returnValue;
+        return (std.MapEntry*)((nint)_Pnode + (nint)12);
     }
     /// <summary>
     /// Follows left links down to the smallest node of the subtree. _Pnode itself must not be the
@@ -119,13 +108,11 @@ internal static unsafe partial class NativeHelpers
         {
             _Pnode = *GetLeftLink2(_Pnode);
         }
-        std.MapTree._Node* returnValue = _Pnode;
-        return returnValue;
+        return _Pnode;
     }
     internal static dratavex.EntityDefinition* FindEntityDefinition(dratavex.EntityRegistry* registry, sbyte* identifier, sbyte* className)
     {
-        dratavex.EntityDefinition* returnValue = LookupEntityDefinition(registry, identifier, className);
-        return returnValue;
+        return LookupEntityDefinition(registry, identifier, className);
     }
     /// <summary>
     /// The definition table is embedded at offset 16 of the registry, not reached through a
@@ -133,8 +120,7 @@ internal static unsafe partial class NativeHelpers
     /// </summary>
     internal static std.DefinitionMap* GetDefinitionTable(dratavex.EntityRegistry* registry)
     {
-        std.DefinitionMap* returnValue = (std.DefinitionMap*)((nint)registry + (nint)16);
-        return returnValue;
+        return (std.DefinitionMap*)((nint)registry + (nint)16);
     }
     /// <summary>
     /// End is the header node itself, read from offset 4 of the map.
@@ -142,18 +128,15 @@ internal static unsafe partial class NativeHelpers
     internal static std.StdMap.iterator* EndMapIterator(std.StdMap* map, std.StdMap.iterator* result)
     {
         SetIteratorNode(result, *(std.MapTree._Node**)((nint)map + 4));
-        std.StdMap.iterator* returnValue = result;
-        return returnValue;
+        return result;
     }
     internal static std.MapEntry* GetIteratorElement(std.StdMap.iterator* it)
     {
-        std.MapEntry* returnValue = GetIteratorPayload(it);
-        return returnValue;
+        return GetIteratorPayload(it);
     }
     internal static dratavex.String* GetNodeKey2(std.MapTree._Node* _Pnode)
     {
-        dratavex.String* returnValue = AsKeyString(GetNodeStorage(_Pnode));
-        return returnValue;
+        return AsKeyString(GetNodeStorage(_Pnode));
     }
     /// <summary>
     /// Positions at the lower bound, not at an exact match, so the found key may differ from
@@ -162,13 +145,11 @@ internal static unsafe partial class NativeHelpers
     internal static std.StdMap.iterator* FindKeyIterator(std.StdMap* map, std.StdMap.iterator* result, dratavex.String* _Keyval)
     {
         SetIteratorNode(result, LowerBoundNode(map, _Keyval));
-        std.StdMap.iterator* returnValue = result;
-        return returnValue;
+        return result;
     }
     internal static std.MapTree._Node* GetIteratorNode2(std.StdMap.const_iterator* it)
     {
-        std.MapTree._Node* returnValue = *(std.MapTree._Node**)it;
-        return returnValue;
+        return *(std.MapTree._Node**)it;
     }
     internal static std.StdMap.iterator* SetIteratorNode(std.StdMap.iterator* it, std.MapTree._Node* _Pnode)
     {
@@ -177,41 +158,34 @@ internal static unsafe partial class NativeHelpers
     }
     internal static std.MapEntry* GetIteratorPayload(std.StdMap.iterator* it)
     {
-        std.MapEntry* returnValue = GetNodeValue((std.StdMap.const_iterator*)it);
-        return returnValue;
+        return GetNodeValue((std.StdMap.const_iterator*)it);
     }
     internal static std.SetTree._Node** GetSetNodeLeft(std.SetTree._Node* _Pnode)
     {
-        std.SetTree._Node** returnValue = (std.SetTree._Node**)_Pnode;
-        return returnValue;
+        return (std.SetTree._Node**)_Pnode;
     }
     internal static std.SetTree._Node** GetSetNodeParent(std.SetTree._Node* _Pnode)
     {
-        std.SetTree._Node** returnValue = (std.SetTree._Node**)((nint)_Pnode + (nint)4);
-        return returnValue;
+        return (std.SetTree._Node**)((nint)_Pnode + (nint)4);
     }
     internal static std.SetTree._Node** GetSetNodeRight(std.SetTree._Node* _Pnode)
     {
-        std.SetTree._Node** returnValue = (std.SetTree._Node**)((nint)_Pnode + (nint)8);
-        return returnValue;
+        return (std.SetTree._Node**)((nint)_Pnode + (nint)8);
     }
     internal static std.StdSet.iterator* BeginSetIterator(std.StdSet* set, std.StdSet.iterator* result)
     {
         SetSetIteratorNode(result, *GetSetHeaderLink(set));
-        std.StdSet.iterator* returnValue = result;
-        return returnValue;
+        return result;
     }
     internal static std.StdSet.iterator* EndSetIterator(std.StdSet* set, std.StdSet.iterator* result)
     {
         SetSetIteratorNode(result, *(std.SetTree._Node**)((nint)set + 4));
-        std.StdSet.iterator* returnValue = result;
-        return returnValue;
+        return result;
     }
     internal static std.StdMap.iterator* BeginMapIterator(std.StdMap* map, std.StdMap.iterator* result)
     {
         SetIteratorNode(result, *GetHeadLink(map));
-        std.StdMap.iterator* returnValue = result;
-        return returnValue;
+        return result;
     }
     /// <summary>
     /// Returns the first node whose key is not less than _Keyval, or the header (end) when every
@@ -236,8 +210,7 @@ internal static unsafe partial class NativeHelpers
                 node = *GetLeftLink2(node);
             }
         }
-        std.MapTree._Node* returnValue = bound;
-        return returnValue;
+        return bound;
     }
     /// <summary>
     /// The key is the first member of the stored value, so the value pointer also serves as the key
@@ -245,8 +218,7 @@ internal static unsafe partial class NativeHelpers
     /// </summary>
     internal static dratavex.String* AsKeyString(std.MapEntry* _Val)
     {
-        dratavex.String* returnValue = (dratavex.String*)_Val;
-        return returnValue;
+        return (dratavex.String*)_Val;
     }
     /// <summary>
     /// Frees one node block. The allocator and count are not read.
@@ -257,13 +229,11 @@ internal static unsafe partial class NativeHelpers
     }
     internal static std.SetTree._Node** GetSetHeaderLink(std.StdSet* set)
     {
-        std.SetTree._Node** returnValue = GetSetNodeLeft(*(std.SetTree._Node**)((nint)set + 4));
-        return returnValue;
+        return GetSetNodeLeft(*(std.SetTree._Node**)((nint)set + 4));
     }
     internal static std.MapTree._Node** GetMapHeaderLink(std.StdMap* map)
     {
-        std.MapTree._Node** returnValue = GetParentLink2(*(std.MapTree._Node**)((nint)map + 4));
-        return returnValue;
+        return GetParentLink2(*(std.MapTree._Node**)((nint)map + 4));
     }
     internal static std.StdSet.iterator* SetSetIteratorNode(std.StdSet.iterator* it, std.SetTree._Node* _Pnode)
     {
@@ -273,23 +243,19 @@ internal static unsafe partial class NativeHelpers
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static bool SetIteratorEquals(std.StdSet.const_iterator* it, std.StdSet.const_iterator* _Right)
     {
-        bool returnValue = *(int*)it == *(int*)_Right;
-        return returnValue;
+        return *(int*)it == *(int*)_Right;
     }
     internal static sbyte* GetSetNodeIsNil(std.SetTree._Node* _Pnode)
     {
-        sbyte* returnValue = (sbyte*)((nint)_Pnode + (nint)49);
-        return returnValue;
+        return (sbyte*)((nint)_Pnode + (nint)49);
     }
     internal static std.SetTree._Node** GetSetRootLink(std.StdSet* set)
     {
-        std.SetTree._Node** returnValue = GetSetNodeParent(*(std.SetTree._Node**)((nint)set + 4));
-        return returnValue;
+        return GetSetNodeParent(*(std.SetTree._Node**)((nint)set + 4));
     }
     internal static sbyte* GetNodeColor(std.MapTree._Node* _Pnode)
     {
-        sbyte* returnValue = (sbyte*)((nint)_Pnode + (nint)48);
-        return returnValue;
+        return (sbyte*)((nint)_Pnode + (nint)48);
     }
     /// <summary>
     /// Rotates left around _Wherenode. Its right child (pivot) takes its place, and _Wherenode
@@ -325,13 +291,11 @@ internal static unsafe partial class NativeHelpers
         {
             _Pnode = *GetRightLink2(_Pnode);
         }
-        std.MapTree._Node* returnValue = _Pnode;
-        return returnValue;
+        return _Pnode;
     }
     internal static std.MapTree._Node** GetMapRootLink(std.StdMap* map)
     {
-        std.MapTree._Node** returnValue = GetRightLink2(*(std.MapTree._Node**)((nint)map + 4));
-        return returnValue;
+        return GetRightLink2(*(std.MapTree._Node**)((nint)map + 4));
     }
     /// <summary>
     /// Mirror image of EraseMapNode: it rotates right. The left child must not be nil, and
@@ -367,8 +331,7 @@ internal static unsafe partial class NativeHelpers
     }
     internal static std.SetTree._Node* GetSetIteratorNode(std.StdSet.const_iterator* it)
     {
-        std.SetTree._Node* returnValue = *(std.SetTree._Node**)it;
-        return returnValue;
+        return *(std.SetTree._Node**)it;
     }
     internal static void DestroyNodeStorage(std.MapTree._Node* _Ptr)
     {
@@ -389,8 +352,7 @@ internal static unsafe partial class NativeHelpers
         if ((_Flags & 1) != 0) {
             delete((void*)_Ptr);
         }
-        void* returnValue = (void*)_Ptr;
-        return returnValue;
+        return (void*)_Ptr;
     }
     internal static void DestroyNodeValue2(std.MapTree._Node* _Ptr)
     {
@@ -399,48 +361,40 @@ internal static unsafe partial class NativeHelpers
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static bool IsSetEmpty(std.StdSet* set)
     {
-        bool returnValue = GetSetSize(set) == 0;
-        return returnValue;
+        return GetSetSize(set) == 0;
     }
     internal static std.SetEntry* GetSetIteratorValue(std.StdSet.const_iterator* it)
     {
-        std.SetEntry* returnValue = GetSetElementStorage(it);
-        return returnValue;
+        return GetSetElementStorage(it);
     }
     internal static dratavex.String* GetSetNodeKey(std.SetTree._Node* _Pnode)
     {
-        dratavex.String* returnValue = AsSetKeyString(GetSetNodeStorage(_Pnode));
-        return returnValue;
+        return AsSetKeyString(GetSetNodeStorage(_Pnode));
     }
     /// <summary>
     /// The element count is the int at offset 8 of the set.
     /// </summary>
     internal static uint GetSetSize(std.StdSet* set)
     {
-        uint returnValue = (uint)(*(int*)((nint)set + 8));
-        return returnValue;
+        return (uint)(*(int*)((nint)set + 8));
     }
     internal static std.StdSet.iterator* FindSetIterator(std.StdSet* set, std.StdSet.iterator* result, dratavex.String* _Keyval)
     {
         SetSetIteratorNode(result, LowerBoundSetNode(set, _Keyval));
-        std.StdSet.iterator* returnValue = result;
-        return returnValue;
+        return result;
     }
     internal static std.StdMap.iterator* IncrementMapIteratorRef(std.StdMap.iterator* it)
     {
         IncrementMapConstIterator((std.StdMap.const_iterator*)it);
-        std.StdMap.iterator* returnValue = it;
-        return returnValue;
+        return it;
     }
     internal static std.SetEntry* GetSetElementStorage(std.StdSet.const_iterator* it)
     {
-        std.SetEntry* returnValue = GetSetNodeStorage(*(std.SetTree._Node**)it);
-        return returnValue;
+        return GetSetNodeStorage(*(std.SetTree._Node**)it);
     }
     internal static std.SetEntry* GetSetNodeStorage(std.SetTree._Node* _Pnode)
     {
-        std.SetEntry* returnValue = (std.SetEntry*)((nint)_Pnode + (nint)12);
-        return returnValue;
+        return (std.SetEntry*)((nint)_Pnode + (nint)12);
     }
     /// <summary>
     /// Same lower-bound search as LowerBoundNode, over the set tree: it returns the first node not
@@ -461,27 +415,23 @@ internal static unsafe partial class NativeHelpers
                 node = *GetSetNodeLeft(node);
             }
         }
-        std.SetTree._Node* returnValue = bound;
-        return returnValue;
+        return bound;
     }
     internal static dratavex.String* AsSetKeyString(std.SetEntry* _Val)
     {
-        dratavex.String* returnValue = (dratavex.String*)_Val;
-        return returnValue;
+        return (dratavex.String*)_Val;
     }
     /// <summary>
     /// The value comes from ComputeMaxSize, so it stays the same as entries are added or removed.
     /// </summary>
     internal static uint GetMapSize(std.StdMap* map)
     {
-        uint returnValue = ComputeMaxSize((std.MapEntryAllocator*)((nint)map + 3));
-        return returnValue;
+        return ComputeMaxSize((std.MapEntryAllocator*)((nint)map + 3));
     }
     internal static std.StdMap.const_iterator* IncrementMapConstIterator(std.StdMap.const_iterator* it)
     {
         StepToNextNode(it);
-        std.StdMap.const_iterator* returnValue = it;
-        return returnValue;
+        return it;
     }
     /// <summary>
     /// Always returns 119304647, whatever the allocator holds.
@@ -500,8 +450,7 @@ internal static unsafe partial class NativeHelpers
     }
     internal static std.MapTree._Node* AllocateNodes(std.MapNodeAllocator* allocator, uint _Count)
     {
-        std.MapTree._Node* returnValue = AllocateNodeMemory(_Count, 0);
-        return returnValue;
+        return AllocateNodeMemory(_Count, 0);
     }
     /// <summary>
     /// Moves the iterator to the in-order predecessor. From the header (end) it jumps to the
@@ -543,8 +492,7 @@ internal static unsafe partial class NativeHelpers
     /// </summary>
     internal static void* ConstructAtAddress(uint size, void* place)
     {
-        void* returnValue = place;
-        return returnValue;
+        return place;
     }
     /// <summary>
     /// The assignment is skipped when charString equals the pointer stored at offset 4 of the
@@ -708,14 +656,12 @@ internal static unsafe partial class NativeHelpers
     internal static bool IsNodeFlagged(dratavex.Node* node)
     {
         // Tests only bit 0 of the int at offset 16.
-        bool returnValue = (*(int*)((nint)node + 16) & 1) != 0;
-        return returnValue;
+        return (*(int*)((nint)node + 16) & 1) != 0;
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static bool IsStateEntityFlagged(dratavex.StateEntity* entity)
     {
-        bool returnValue = *(byte*)((nint)entity + (nint)97) != 0;
-        return returnValue;
+        return *(byte*)((nint)entity + (nint)97) != 0;
     }
     /// <summary>
     /// Leaves the state at offset 712 unchanged. It only records at 713 whether the requested state
@@ -735,8 +681,7 @@ internal static unsafe partial class NativeHelpers
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static bool IsEntityEnabled(dratavex.Entity* entity)
     {
-        bool returnValue = *(byte*)((nint)entity + 712) != 0;
-        return returnValue;
+        return *(byte*)((nint)entity + 712) != 0;
     }
     /// <summary>
     /// Each setter here rewrites its vector and then calls UpdateEntityTransform. Writing through
@@ -749,8 +694,7 @@ internal static unsafe partial class NativeHelpers
     }
     internal static dratavex.Vector3* GetEntityPosition(dratavex.Entity* entity)
     {
-        dratavex.Vector3* returnValue = (dratavex.Vector3*)((nint)entity + 376);
-        return returnValue;
+        return (dratavex.Vector3*)((nint)entity + 376);
     }
     /// <summary>
     /// The int at offset 372 is cleared before the new angles are stored and before
@@ -764,8 +708,7 @@ internal static unsafe partial class NativeHelpers
     }
     internal static dratavex.Vector3* GetEntityOrientation(dratavex.Entity* entity)
     {
-        dratavex.Vector3* returnValue = (dratavex.Vector3*)((nint)entity + 388);
-        return returnValue;
+        return (dratavex.Vector3*)((nint)entity + 388);
     }
     internal static void SetEntityOffset(dratavex.Entity* entity, float x, float y, float z)
     {
@@ -774,8 +717,7 @@ internal static unsafe partial class NativeHelpers
     }
     internal static dratavex.Vector3* GetEntityOffset(dratavex.Entity* entity)
     {
-        dratavex.Vector3* returnValue = (dratavex.Vector3*)((nint)entity + 416);
-        return returnValue;
+        return (dratavex.Vector3*)((nint)entity + 416);
     }
     /// <summary>
     /// Multiplies by pi/180, so 90 degrees gives about 1.5707964. The double product is narrowed to
@@ -783,31 +725,26 @@ internal static unsafe partial class NativeHelpers
     /// </summary>
     internal static float DegreesToRadians(float degrees)
     {
-        float returnValue = (float)(degrees * 0.01745329238474369);
-        return returnValue;
+        return (float)(degrees * 0.01745329238474369);
     }
     internal static float RadiansToDegrees(float radians)
     {
         // Multiplies by 180/pi, so pi/2 gives about 90.
-        float returnValue = (float)(radians * 57.295780181884766);
-        return returnValue;
+        return (float)(radians * 57.295780181884766);
     }
     internal static float sinf(float _X)
     {
-        float returnValue = (float)Sin(_X);
-        return returnValue;
+        return (float)Sin(_X);
     }
     internal static float cosf(float _X)
     {
-        float returnValue = (float)Cos(_X);
-        return returnValue;
+        return (float)Cos(_X);
     }
     internal static dratavex.Interaction* GetEntityInteraction(dratavex.InteractionEntity* entity)
     {
         // Reads a pointer stored at offset 1540. This differs from the bounds and the octree,
         // which are embedded and returned by address.
-        dratavex.Interaction* returnValue = *(dratavex.Interaction**)((nint)entity + (nint)1540);
-        return returnValue;
+        return *(dratavex.Interaction**)((nint)entity + (nint)1540);
     }
     [System.Runtime.CompilerServices.SpecialName]
     internal static dratavex.RenderCommand* AssignRenderCommand(dratavex.RenderCommand* target, dratavex.RenderCommand* renderCommand)
@@ -817,18 +754,15 @@ internal static unsafe partial class NativeHelpers
     }
     internal static dratavex.BoundingBox* GetEntityBounds(dratavex.Entity* entity)
     {
-        dratavex.BoundingBox* returnValue = (dratavex.BoundingBox*)((nint)entity + (nint)476);
-        return returnValue;
+        return (dratavex.BoundingBox*)((nint)entity + (nint)476);
     }
     internal static dratavex.Model* GetRenderableModel(dratavex.RenderableEntity* entity)
     {
-        dratavex.Model* returnValue = *(dratavex.Model**)((nint)entity + (nint)1444);
-        return returnValue;
+        return *(dratavex.Model**)((nint)entity + (nint)1444);
     }
     internal static dratavex.CollisionGeometry* GetRenderableCollisionGeometry(dratavex.RenderableEntity* entity)
     {
-        dratavex.CollisionGeometry* returnValue = *(dratavex.CollisionGeometry**)((nint)entity + (nint)(1444 + sizeof(void*)));
-        return returnValue;
+        return *(dratavex.CollisionGeometry**)((nint)entity + (nint)(1444 + sizeof(void*)));
     }
     /// <summary>
     /// The byte at offset 1520 holds several flags: visible in bit 0, flag two in bit 1, AABB
@@ -843,8 +777,7 @@ internal static unsafe partial class NativeHelpers
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static bool IsRenderableVisible(dratavex.RenderableEntity* entity)
     {
-        bool returnValue = (*(byte*)((nint)entity + (nint)1520) & 1) != 0;
-        return returnValue;
+        return (*(byte*)((nint)entity + (nint)1520) & 1) != 0;
     }
     internal static void SetRenderableFlagTwo(dratavex.RenderableEntity* entity, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool enable)
     {
@@ -853,14 +786,12 @@ internal static unsafe partial class NativeHelpers
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static bool IsRenderableFlagTwo(dratavex.RenderableEntity* entity)
     {
-        bool returnValue = ((*(byte*)((nint)entity + (nint)1520) >> 1) & 1) != 0;
-        return returnValue;
+        return ((*(byte*)((nint)entity + (nint)1520) >> 1) & 1) != 0;
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static bool IsRenderableRenderAabb(dratavex.RenderableEntity* entity)
     {
-        bool returnValue = ((*(byte*)((nint)entity + (nint)1520) >> 4) & 1) != 0;
-        return returnValue;
+        return ((*(byte*)((nint)entity + (nint)1520) >> 4) & 1) != 0;
     }
     internal static void SetRenderableRenderAabb(dratavex.RenderableEntity* entity, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool entityRenderAABB)
     {
@@ -873,14 +804,12 @@ internal static unsafe partial class NativeHelpers
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static bool IsRenderableMainLit(dratavex.RenderableEntity* entity)
     {
-        bool returnValue = ((*(byte*)((nint)entity + (nint)1520) >> 5) & 1) != 0;
-        return returnValue;
+        return ((*(byte*)((nint)entity + (nint)1520) >> 5) & 1) != 0;
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static bool IsRenderableFrozen(dratavex.RenderableEntity* entity)
     {
-        bool returnValue = ((*(byte*)((nint)entity + (nint)1521) >> 1) & 1) != 0;
-        return returnValue;
+        return ((*(byte*)((nint)entity + (nint)1521) >> 1) & 1) != 0;
     }
     /// <summary>
     /// Frozen lives in bit 1 of the next byte, 1521, not in the byte at 1520.
@@ -891,8 +820,7 @@ internal static unsafe partial class NativeHelpers
     }
     internal static dratavex.BoundingBox* GetModelBounds(dratavex.Model* model)
     {
-        dratavex.BoundingBox* returnValue = (dratavex.BoundingBox*)((nint)model + (nint)216);
-        return returnValue;
+        return (dratavex.BoundingBox*)((nint)model + (nint)216);
     }
     /// <summary>
     /// Returns _Left on a tie. It also returns _Left when either value is NaN, because the
@@ -906,13 +834,11 @@ internal static unsafe partial class NativeHelpers
         } else {
             larger = _Left;
         }
-        float* returnValue = larger;
-        return returnValue;
+        return larger;
     }
     internal static float fabsf(float _X)
     {
-        float returnValue = (float)Abs(_X);
-        return returnValue;
+        return (float)Abs(_X);
     }
     /// <summary>
     /// The octree is embedded in the scene, so the returned address is valid only while the scene
@@ -920,8 +846,7 @@ internal static unsafe partial class NativeHelpers
     /// </summary>
     internal static dratavex.EntityOctree* GetSceneOctree(dratavex.SceneGraph* scene)
     {
-        dratavex.EntityOctree* returnValue = (dratavex.EntityOctree*)((nint)scene + (nint)1524);
-        return returnValue;
+        return (dratavex.EntityOctree*)((nint)scene + (nint)1524);
     }
     internal static void SetSceneBackgroundColor(dratavex.SceneGraph* scene, float red, float green, float blue)
     {
@@ -930,8 +855,7 @@ internal static unsafe partial class NativeHelpers
     }
     internal static dratavex.Vector3* GetSceneBackgroundColor(dratavex.SceneGraph* scene)
     {
-        dratavex.Vector3* returnValue = (dratavex.Vector3*)((nint)scene + (nint)1664);
-        return returnValue;
+        return (dratavex.Vector3*)((nint)scene + (nint)1664);
     }
     internal static void SetSceneName(dratavex.SceneGraph* scene, sbyte* identifier)
     {
@@ -940,8 +864,7 @@ internal static unsafe partial class NativeHelpers
     }
     internal static sbyte* GetSceneName(dratavex.SceneGraph* scene)
     {
-        sbyte* returnValue = GetStringChars((dratavex.String*)((nint)scene + (nint)1676));
-        return returnValue;
+        return GetStringChars((dratavex.String*)((nint)scene + (nint)1676));
     }
     /// <summary>
     /// Performs the same writes as SetVector3 but returns vector, so calls can be chained.
@@ -957,28 +880,24 @@ internal static unsafe partial class NativeHelpers
     {
         // The registry is reinterpreted as the table, so the table must start at offset 0 of the
         // registry.
-        dratavex.Interaction* returnValue = LookupInteraction((dratavex.InteractionTable*)registry, identifier, classname);
-        return returnValue;
+        return LookupInteraction((dratavex.InteractionTable*)registry, identifier, classname);
     }
     internal static std.InteractionMap.const_iterator* BeginInteractionIterator(std.InteractionMap* map, std.InteractionMap.const_iterator* result)
     {
         SetInteractionIterator(result, *GetInteractionHeadLink(map));
-        std.InteractionMap.const_iterator* returnValue = result;
-        return returnValue;
+        return result;
     }
     internal static std.InteractionMap.const_iterator* EndInteractionIterator(std.InteractionMap* map, std.InteractionMap.const_iterator* result)
     {
         // The end of the interaction tree is the header at offset 4, as in the map and set trees.
         SetInteractionIterator(result, *(std.InteractionTree._Node**)((nint)map + 4));
-        std.InteractionMap.const_iterator* returnValue = result;
-        return returnValue;
+        return result;
     }
     [System.Diagnostics.DebuggerStepThrough]
     internal static dratavex.InteractionContainer* GetInteractionContainer()
     {
         // Returns the shared static instance as stored. Nothing is created here.
-        dratavex.InteractionContainer* returnValue = InteractionContainerInstance;
-        return returnValue;
+        return InteractionContainerInstance;
     }
     internal static std.InteractionMap.const_iterator* ClearInteractionIterator(std.InteractionMap.const_iterator* it)
     {
@@ -987,26 +906,22 @@ internal static unsafe partial class NativeHelpers
     }
     internal static std.InteractionEntry* GetInteractionValue(std.InteractionMap.const_iterator* it)
     {
-        std.InteractionEntry* returnValue = GetInteractionStorage(it);
-        return returnValue;
+        return GetInteractionStorage(it);
     }
     internal static std.InteractionMap.const_iterator* IncrementInteractionIterator(std.InteractionMap.const_iterator* it)
     {
         StepInteractionIterator(it);
-        std.InteractionMap.const_iterator* returnValue = it;
-        return returnValue;
+        return it;
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static bool InteractionIteratorNotEquals(std.InteractionMap.const_iterator* it, std.InteractionMap.const_iterator* _Right)
     {
-        bool returnValue = !InteractionIteratorEquals(it, _Right);
-        return returnValue;
+        return !InteractionIteratorEquals(it, _Right);
     }
     internal static std.InteractionTree._Node** GetInteractionHeadLink(std.InteractionMap* map)
     {
         // The header's left link holds the smallest interaction node.
-        std.InteractionTree._Node** returnValue = GetInteractionLeftLink(*(std.InteractionTree._Node**)((nint)map + 4));
-        return returnValue;
+        return GetInteractionLeftLink(*(std.InteractionTree._Node**)((nint)map + 4));
     }
     internal static std.InteractionMap.const_iterator* SetInteractionIterator(std.InteractionMap.const_iterator* it, std.InteractionTree._Node* _Pnode)
     {
@@ -1015,7 +930,6 @@ internal static unsafe partial class NativeHelpers
     }
     internal static std.InteractionEntry* GetInteractionStorage(std.InteractionMap.const_iterator* it)
     {
-        std.InteractionEntry* returnValue = GetInteractionNodeStorage(*(std.InteractionTree._Node**)it);
-        return returnValue;
+        return GetInteractionNodeStorage(*(std.InteractionTree._Node**)it);
     }
 }
