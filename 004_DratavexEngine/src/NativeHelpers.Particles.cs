@@ -4,32 +4,27 @@ internal partial class NativeHelpers
     {
         // The flag byte at offset 49 is nonzero only on sentinel nodes, so loops stop there
         // instead of following a sentinel's links.
-        var result = (sbyte*)((nint)_Pnode + NodeIsNilOffset);
-        return result;
+        return (sbyte*)((nint)_Pnode + NodeIsNilOffset);
     }
 
     internal static unsafe std.ListMapTree._Node** GetLeftPtr(std.ListMapTree._Node* _Pnode)
     {
-        var result = (std.ListMapTree._Node**)_Pnode;
-        return result;
+        return (std.ListMapTree._Node**)_Pnode;
     }
 
     internal static unsafe std.ListMapTree._Node** GetRightPtr(std.ListMapTree._Node* _Pnode)
     {
-        var result = (std.ListMapTree._Node**)((nint)_Pnode + NodeParentOffset);
-        return result;
+        return (std.ListMapTree._Node**)((nint)_Pnode + NodeParentOffset);
     }
 
     internal static unsafe std.ListMapTree._Node** GetParentPtr(std.ListMapTree._Node* _Pnode)
     {
-        var result = (std.ListMapTree._Node**)((nint)_Pnode + NodeRightOffset);
-        return result;
+        return (std.ListMapTree._Node**)((nint)_Pnode + NodeRightOffset);
     }
 
     internal static unsafe std.ListMapValue* GetNodeProxy(std.ListMapTree._Node* _Pnode)
     {
-        var result = (std.ListMapValue*)((nint)_Pnode + NodeValueOffset);
-        return result;
+        return (std.ListMapValue*)((nint)_Pnode + NodeValueOffset);
     }
 
     /// <summary>
@@ -42,20 +37,17 @@ internal partial class NativeHelpers
         {
             _Pnode = *GetLeftPtr(_Pnode);
         }
-        var result = _Pnode;
-        return result;
+        return _Pnode;
     }
 
     internal static unsafe std.AnimationStateList* GetAnimationState(dratavex.AnimatedInstance* self)
     {
-        var result = (std.AnimationStateList*)((nint)self + 16);
-        return result;
+        return (std.AnimationStateList*)((nint)self + 16);
     }
 
     internal static unsafe dratavex.CScriptFunction* GetScriptFunction(dratavex.CScriptProcessor* self)
     {
-        var result = *(dratavex.CScriptFunction**)((nint)self + 152);
-        return result;
+        return *(dratavex.CScriptFunction**)((nint)self + 152);
     }
 
     internal static unsafe dratavex.ParticleAnimationBuilder* InitializeBuilder(dratavex.ParticleAnimationBuilder* self)
@@ -69,33 +61,28 @@ internal partial class NativeHelpers
     internal static unsafe std.BlockIterator* CopyBeginIterator(std.VectorBase* self, std.BlockIterator* output)
     {
         StorePointerTo(output, *(std.NativeTimeline**)((nint)self + 4));
-        var result = output;
-        return result;
+        return output;
     }
 
     internal static unsafe uint GetVectorSize(std.VectorBase* self)
     {
-        var result = (uint)(*(int*)((nint)self + 8) - *(int*)((nint)self + 4) >> 4);
-        return result;
+        return (uint)(*(int*)((nint)self + 8) - *(int*)((nint)self + 4) >> 4);
     }
 
     internal static unsafe dratavex.ParticleAnimation* FindAnimation(dratavex.ParticleAnimationStore* self, sbyte* identifier, sbyte* classname)
     {
-        var result = FindAnimationByName((dratavex.NativeParticleCache*)self, identifier, classname);
-        return result;
+        return FindAnimationByName((dratavex.NativeParticleCache*)self, identifier, classname);
     }
 
     [System.Diagnostics.DebuggerStepThrough]
     internal static unsafe dratavex.ParticleAnimationContainer* GetAnimationContainer()
     {
-        var result = animationContainer;
-        return result;
+        return animationContainer;
     }
 
     internal static unsafe std.NativeTimeline* GetFirstEventPtr(std.BlockIterator* self)
     {
-        var result = LoadPointer((std.EventIterator*)self);
-        return result;
+        return LoadPointer((std.EventIterator*)self);
     }
 
     internal static unsafe void DestroyVectorHead(std.VectorHead* self) => NoOpDestroy((std.CurveAllocatorBase*)self);
@@ -171,8 +158,7 @@ internal partial class NativeHelpers
 
     internal static unsafe std.NativeTimeline* LoadPointer(std.EventIterator* self)
     {
-        var result = *(std.NativeTimeline**)self;
-        return result;
+        return *(std.NativeTimeline**)self;
     }
 
     internal static unsafe uint GetEventCount(std.NativeTimeline* self)
@@ -186,28 +172,24 @@ internal partial class NativeHelpers
         {
             count = (*(int*)((nint)self + 12) - *(int*)((nint)self + 4)) / 44;
         }
-        var result = (uint)count;
-        return result;
+        return (uint)count;
     }
 
     internal static unsafe std.EventVectorIterator* CopyEndIteratorTo(std.NativeTimeline* self, std.EventVectorIterator* output)
     {
         SetEventPtr(output, *(dratavex.ParticleAnimationEvent**)((nint)self + 8));
-        var result = output;
-        return result;
+        return output;
     }
 
     internal static unsafe uint GetEventCountFromRange(std.NativeTimeline* self)
     {
-        var result = (uint)((*(int*)((nint)self + 8) - *(int*)((nint)self + 4)) / 44);
-        return result;
+        return (uint)((*(int*)((nint)self + 8) - *(int*)((nint)self + 4)) / 44);
     }
 
     internal static unsafe dratavex.ParticleAnimationEvent* FillEventsAdvance(std.NativeTimeline* self, dratavex.ParticleAnimationEvent* _Ptr, uint _Count, dratavex.ParticleAnimationEvent* _Val)
     {
         UninitFillEvents(_Ptr, _Count, _Val, (std.NativeTrackCopier*)self);
-        var result = (dratavex.ParticleAnimationEvent*)((nint)_Ptr + (int)(_Count * 44u));
-        return result;
+        return (dratavex.ParticleAnimationEvent*)((nint)_Ptr + (int)(_Count * 44u));
     }
 
     internal static unsafe std.BlockIterator* StorePointerTo(std.BlockIterator* self, std.NativeTimeline* _Ptr)
@@ -219,8 +201,7 @@ internal partial class NativeHelpers
     internal static unsafe std.BlockIterator* AdvanceIteratorSelf(std.BlockIterator* self)
     {
         AdvanceIterator16((std.EventIterator*)self);
-        var result = self;
-        return result;
+        return self;
     }
 
     internal static unsafe void DestroyEventHead(std.EventVectorHead* self) => NoOpDestroyEvents((std.TrackAllocatorBase*)self);
@@ -228,14 +209,12 @@ internal partial class NativeHelpers
     internal static unsafe std.BlockIterator* CopyEndIterator16(std.VectorBase* self, std.BlockIterator* output)
     {
         StorePointerTo(output, *(std.NativeTimeline**)((nint)self + 8));
-        var result = output;
-        return result;
+        return output;
     }
 
     internal static unsafe uint GetVectorCapacity(std.VectorBase* self)
     {
-        var result = GetMaxSize16((std.NativeCurveCopier*)self);
-        return result;
+        return GetMaxSize16((std.NativeCurveCopier*)self);
     }
 
     internal static unsafe void FreeRange16(std.VectorBase* self, std.NativeTimeline* _First, std.NativeTimeline* _Last)
@@ -255,36 +234,31 @@ internal partial class NativeHelpers
 
     internal static unsafe std.NativeTimeline* AllocateBlock16(std.NativeCurveCopier* self, uint _Count)
     {
-        var result = AllocateTimelines(_Count, 0);
-        return result;
+        return AllocateTimelines(_Count, 0);
     }
 
     internal static unsafe std.EventIterator* AdvanceIterator16(std.EventIterator* self)
     {
         *(int*)self += 16;
-        var result = self;
-        return result;
+        return self;
     }
 
     internal static unsafe std.EventVectorIterator* CopyBeginIteratorTo(std.NativeTimeline* self, std.EventVectorIterator* output)
     {
         SetEventPtr(output, *(dratavex.ParticleAnimationEvent**)((nint)self + 4));
-        var result = output;
-        return result;
+        return output;
     }
 
     internal static unsafe std.EventConstIterator* CopyBeginIteratorToAny(std.NativeTimeline* self, std.EventConstIterator* output)
     {
         SetEventPointer(output, *(dratavex.ParticleAnimationEvent**)((nint)self + 4));
-        var result = output;
-        return result;
+        return output;
     }
 
     internal static unsafe std.EventConstIterator* CopyEndIteratorToAny(std.NativeTimeline* self, std.EventConstIterator* output)
     {
         SetEventPointer(output, *(dratavex.ParticleAnimationEvent**)((nint)self + 8));
-        var result = output;
-        return result;
+        return output;
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -350,8 +324,7 @@ internal partial class NativeHelpers
 
     internal static unsafe int DiffEventIterators(std.EventConstIterator* self, std.EventConstIterator* _Right)
     {
-        var result = (*(int*)self - *(int*)_Right) / 44;
-        return result;
+        return (*(int*)self - *(int*)_Right) / 44;
     }
 
     internal static unsafe uint GetVectorCount16(std.VectorBase* self)
@@ -365,15 +338,13 @@ internal partial class NativeHelpers
         {
             count = *(int*)((nint)self + 12) - *(int*)((nint)self + 4) >> 4;
         }
-        var result = (uint)count;
-        return result;
+        return (uint)count;
     }
 
     internal static unsafe std.NativeTimeline* UninitFill16(std.VectorBase* self, std.NativeTimeline* _Ptr, uint _Count, std.NativeTimeline* _Val)
     {
         UninitFillTimelines(_Ptr, _Count, _Val, (std.NativeCurveCopier*)self);
-        var result = (std.NativeTimeline*)((nint)_Ptr + (int)(_Count * 16u));
-        return result;
+        return (std.NativeTimeline*)((nint)_Ptr + (int)(_Count * 16u));
     }
 
     internal static unsafe uint GetMaxSize16(std.NativeCurveCopier* self)
@@ -388,8 +359,7 @@ internal partial class NativeHelpers
         {
             count = 1u;
         }
-        var result = count;
-        return result;
+        return count;
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -404,14 +374,12 @@ internal partial class NativeHelpers
         {
             flag = 0;
         }
-        var result = flag != 0;
-        return result;
+        return flag != 0;
     }
 
     internal static unsafe uint GetEventMaxSize(std.NativeTimeline* self)
     {
-        var result = GetEventMaxCount((std.NativeTrackCopier*)self);
-        return result;
+        return GetEventMaxCount((std.NativeTrackCopier*)self);
     }
 
     internal static unsafe void DestroyEventRange(std.NativeTimeline* self, dratavex.ParticleAnimationEvent* _First, dratavex.ParticleAnimationEvent* _Last)
@@ -431,22 +399,19 @@ internal partial class NativeHelpers
 
     internal static unsafe dratavex.ParticleAnimationEvent* AllocateEvents(std.NativeTrackCopier* self, uint _Count)
     {
-        var result = AllocateEventArray(_Count, 0);
-        return result;
+        return AllocateEventArray(_Count, 0);
     }
 
     internal static unsafe std.BlockIterator* AdvanceIterator(std.BlockIterator* self, int _Off)
     {
         AdvanceBy16((std.EventIterator*)self, _Off);
-        var result = self;
-        return result;
+        return self;
     }
 
     internal static unsafe std.EventVectorIterator* AdvanceEventIterator(std.EventVectorIterator* self, int _Off)
     {
         AdvanceByEvent((std.EventConstIterator*)self, _Off);
-        var result = self;
-        return result;
+        return self;
     }
 
     internal static unsafe std.EventConstIterator* SetEventPointer(std.EventConstIterator* self, dratavex.ParticleAnimationEvent* _Ptr)
@@ -458,8 +423,7 @@ internal partial class NativeHelpers
     internal static unsafe std.EventIterator* AdvanceBy16(std.EventIterator* self, int _Off)
     {
         *(int*)self += _Off * 16;
-        var result = self;
-        return result;
+        return self;
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -474,8 +438,7 @@ internal partial class NativeHelpers
         {
             flag = 0;
         }
-        var result = flag != 0;
-        return result;
+        return flag != 0;
     }
 
     internal static unsafe uint GetEventMaxCount(std.NativeTrackCopier* self)
@@ -490,33 +453,28 @@ internal partial class NativeHelpers
         {
             count = 1u;
         }
-        var result = count;
-        return result;
+        return count;
     }
 
     internal static unsafe std.EventConstIterator* AdvanceByEvent(std.EventConstIterator* self, int _Off)
     {
         *(int*)self += _Off * 44;
-        var result = self;
-        return result;
+        return self;
     }
 
     internal static unsafe dratavex.ParticleAnimation* FindAnimationByName(dratavex.NativeParticleCache* self, sbyte* identifier, sbyte* className)
     {
-        var result = FindCachedAnimation(self, identifier, className);
-        return result;
+        return FindCachedAnimation(self, identifier, className);
     }
 
     internal static unsafe dratavex.ParticleAnimationEvent* UninitCopyEvents(std.NativeTimeline* self, std.EventConstIterator _First, std.EventConstIterator _Last, dratavex.ParticleAnimationEvent* _Ptr)
     {
-        var result = UninitCopyEventRange(_First, _Last, _Ptr, (std.NativeTrackCopier*)self);
-        return result;
+        return UninitCopyEventRange(_First, _Last, _Ptr, (std.NativeTrackCopier*)self);
     }
 
     internal static unsafe std.NativeTimeline* CopyRange16(std.VectorBase* self, std.NativeTimeline* _First, std.NativeTimeline* _Last, std.NativeTimeline* _Ptr)
     {
-        var result = UninitCopyTimelines(_First, _Last, _Ptr, (std.NativeCurveCopier*)self);
-        return result;
+        return UninitCopyTimelines(_First, _Last, _Ptr, (std.NativeCurveCopier*)self);
     }
 
     internal static unsafe void UninitFillRange(std.NativeTimeline* _First, std.NativeTimeline* _Last, std.NativeTimeline* _Val)
@@ -526,8 +484,7 @@ internal partial class NativeHelpers
 
     internal static unsafe dratavex.ParticleAnimationEvent* CopyEventRange(std.NativeTimeline* self, dratavex.ParticleAnimationEvent* _First, dratavex.ParticleAnimationEvent* _Last, dratavex.ParticleAnimationEvent* _Ptr)
     {
-        var result = UninitCopyEventPointers(_First, _Last, _Ptr, (std.NativeTrackCopier*)self);
-        return result;
+        return UninitCopyEventPointers(_First, _Last, _Ptr, (std.NativeTrackCopier*)self);
     }
 
     internal static unsafe void FillEventRange(dratavex.ParticleAnimationEvent* _First, dratavex.ParticleAnimationEvent* _Last, dratavex.ParticleAnimationEvent* _Val)
@@ -538,28 +495,24 @@ internal partial class NativeHelpers
     internal static unsafe std.MapBase.iterator* CopyBeginMapIterator(std.MapBase* self, std.MapBase.iterator* output)
     {
         SetMapIteratorNode2(output, *GetMapHeadPtr(self));
-        var result = output;
-        return result;
+        return output;
     }
 
     internal static unsafe std.MapBase.iterator* CopyEndMapIterator(std.MapBase* self, std.MapBase.iterator* output)
     {
         SetMapIteratorNode2(output, *(std.StringMapTree._Node**)((nint)self + 4));
-        var result = output;
-        return result;
+        return output;
     }
 
     internal static unsafe std.MapEntry* DereferenceMapIterator(std.MapBase.iterator* self)
     {
-        var result = DereferenceIterator(self);
-        return result;
+        return DereferenceIterator(self);
     }
 
     internal static unsafe std.MapBase.const_iterator* IncrementConstIterator2(std.MapBase.const_iterator* self)
     {
         IncrementMapIterator(self);
-        var result = self;
-        return result;
+        return self;
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -574,64 +527,54 @@ internal partial class NativeHelpers
         {
             flag = 0;
         }
-        var result = flag != 0;
-        return result;
+        return flag != 0;
     }
 
     internal static unsafe sbyte* GetNodeColorPtr(std.StringMapTree._Node* _Pnode)
     {
-        var result = (sbyte*)((nint)_Pnode + NodeColorOffset);
-        return result;
+        return (sbyte*)((nint)_Pnode + NodeColorOffset);
     }
 
     internal static unsafe sbyte* GetNodeIsNilPtr(std.StringMapTree._Node* _Pnode)
     {
-        var result = (sbyte*)((nint)_Pnode + NodeIsNilOffset);
-        return result;
+        return (sbyte*)((nint)_Pnode + NodeIsNilOffset);
     }
 
     internal static unsafe dratavex.String* GetNodeKey3(std.StringMapTree._Node* _Pnode)
     {
-        var result = CastToString(GetNodeValue(_Pnode));
-        return result;
+        return CastToString(GetNodeValue(_Pnode));
     }
 
     internal static unsafe std.StringMapTree._Node** GetMapLeftPtr(std.StringMapTree._Node* _Pnode)
     {
-        var result = (std.StringMapTree._Node**)_Pnode;
-        return result;
+        return (std.StringMapTree._Node**)_Pnode;
     }
 
     internal static unsafe std.StringMapTree._Node** GetMapRightPtr(std.StringMapTree._Node* _Pnode)
     {
-        var result = (std.StringMapTree._Node**)((nint)_Pnode + NodeParentOffset);
-        return result;
+        return (std.StringMapTree._Node**)((nint)_Pnode + NodeParentOffset);
     }
 
     internal static unsafe std.StringMapTree._Node** GetMapParentPtr(std.StringMapTree._Node* _Pnode)
     {
-        var result = (std.StringMapTree._Node**)((nint)_Pnode + NodeRightOffset);
-        return result;
+        return (std.StringMapTree._Node**)((nint)_Pnode + NodeRightOffset);
     }
 
     internal static unsafe std.MapBase.iterator* LowerBoundIterator(std.MapBase* self, std.MapBase.iterator* output, dratavex.String* _Keyval)
     {
         SetMapIteratorNode2(output, FindMapLowerBound(self, _Keyval));
-        var result = output;
-        return result;
+        return output;
     }
 
     internal static unsafe std.MapRangePair* FindMapValue(std.MapBase* self, std.MapRangePair* output, dratavex.String* _Keyval)
     {
         EqualRange(self, output, _Keyval);
-        var result = output;
-        return result;
+        return output;
     }
 
     internal static unsafe std.StringMapTree._Node** GetMapHeadPtr(std.MapBase* self)
     {
-        var result = GetMapLeftPtr(*(std.StringMapTree._Node**)((nint)self + 4));
-        return result;
+        return GetMapLeftPtr(*(std.StringMapTree._Node**)((nint)self + 4));
     }
 
     internal static unsafe void RotateLeft(std.MapBase* self, std.StringMapTree._Node* _Wherenode)
@@ -667,8 +610,7 @@ internal partial class NativeHelpers
         {
             _Pnode = *GetMapParentPtr(_Pnode);
         }
-        var result = _Pnode;
-        return result;
+        return _Pnode;
     }
 
     internal static unsafe std.StringMapTree._Node* MaximumNode(std.StringMapTree._Node* _Pnode)
@@ -677,20 +619,17 @@ internal partial class NativeHelpers
         {
             _Pnode = *GetMapLeftPtr(_Pnode);
         }
-        var result = _Pnode;
-        return result;
+        return _Pnode;
     }
 
     internal static unsafe std.StringMapTree._Node** GetMapTailPtr(std.MapBase* self)
     {
-        var result = GetMapParentPtr(*(std.StringMapTree._Node**)((nint)self + 4));
-        return result;
+        return GetMapParentPtr(*(std.StringMapTree._Node**)((nint)self + 4));
     }
 
     internal static unsafe std.StringMapTree._Node** GetMapRootPtr(std.MapBase* self)
     {
-        var result = GetMapRightPtr(*(std.StringMapTree._Node**)((nint)self + 4));
-        return result;
+        return GetMapRightPtr(*(std.StringMapTree._Node**)((nint)self + 4));
     }
 
     internal static unsafe void RotateRight(std.MapBase* self, std.StringMapTree._Node* _Wherenode)
@@ -736,8 +675,7 @@ internal partial class NativeHelpers
 
     internal static unsafe std.MapEntry* DereferenceIterator(std.MapBase.iterator* self)
     {
-        var result = DereferenceConstIterator((std.MapBase.const_iterator*)self);
-        return result;
+        return DereferenceConstIterator((std.MapBase.const_iterator*)self);
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -752,8 +690,7 @@ internal partial class NativeHelpers
         {
             flag = 0;
         }
-        var result = flag != 0;
-        return result;
+        return flag != 0;
     }
 
     internal static unsafe void IncrementMapIterator(std.MapBase.const_iterator* self)
@@ -786,46 +723,39 @@ internal partial class NativeHelpers
 
     internal static unsafe std.StringMapTree._Node* GetNodePtr(std.MapBase.const_iterator* self)
     {
-        var result = *(std.StringMapTree._Node**)self;
-        return result;
+        return *(std.StringMapTree._Node**)self;
     }
 
     internal static unsafe std.StringSetTree._Node** GetSetLeftPtr(std.StringSetTree._Node* _Pnode)
     {
-        var result = (std.StringSetTree._Node**)_Pnode;
-        return result;
+        return (std.StringSetTree._Node**)_Pnode;
     }
 
     internal static unsafe std.StringSetTree._Node** GetSetRightPtr(std.StringSetTree._Node* _Pnode)
     {
-        var result = (std.StringSetTree._Node**)((nint)_Pnode + NodeParentOffset);
-        return result;
+        return (std.StringSetTree._Node**)((nint)_Pnode + NodeParentOffset);
     }
 
     internal static unsafe std.StringSetTree._Node** GetSetParentPtr(std.StringSetTree._Node* _Pnode)
     {
-        var result = (std.StringSetTree._Node**)((nint)_Pnode + NodeRightOffset);
-        return result;
+        return (std.StringSetTree._Node**)((nint)_Pnode + NodeRightOffset);
     }
 
     internal static unsafe std.SetBase2.iterator* CopyBeginSetIterator(std.SetBase2* self, std.SetBase2.iterator* output)
     {
         SetSetIteratorNode3(output, *GetSetHeadPtr(self));
-        var result = output;
-        return result;
+        return output;
     }
 
     internal static unsafe std.SetBase2.iterator* CopyEndSetIterator(std.SetBase2* self, std.SetBase2.iterator* output)
     {
         SetSetIteratorNode3(output, *(std.StringSetTree._Node**)((nint)self + 4));
-        var result = output;
-        return result;
+        return output;
     }
 
     internal static unsafe std.MapEntry* GetNodeValue(std.StringMapTree._Node* _Pnode)
     {
-        var result = (std.MapEntry*)((nint)_Pnode + NodeValueOffset);
-        return result;
+        return (std.MapEntry*)((nint)_Pnode + NodeValueOffset);
     }
 
     internal static unsafe std.StringMapTree._Node* FindMapLowerBound(std.MapBase* self, dratavex.String* _Keyval)
@@ -847,14 +777,12 @@ internal partial class NativeHelpers
                 node = *GetMapLeftPtr(node);
             }
         }
-        var result = bound;
-        return result;
+        return bound;
     }
 
     internal static unsafe dratavex.String* CastToString(std.MapEntry* _Val)
     {
-        var result = (dratavex.String*)_Val;
-        return result;
+        return (dratavex.String*)_Val;
     }
 
     internal static unsafe std.MapBase.const_iterator* SetConstIteratorNode2(std.MapBase.const_iterator* self, std.StringMapTree._Node* _Pnode)
@@ -865,14 +793,12 @@ internal partial class NativeHelpers
 
     internal static unsafe std.MapEntry* DereferenceConstIterator(std.MapBase.const_iterator* self)
     {
-        var result = GetNodeValue(*(std.StringMapTree._Node**)self);
-        return result;
+        return GetNodeValue(*(std.StringMapTree._Node**)self);
     }
 
     internal static unsafe std.StringSetTree._Node** GetSetHeadPtr(std.SetBase2* self)
     {
-        var result = GetSetLeftPtr(*(std.StringSetTree._Node**)((nint)self + 4));
-        return result;
+        return GetSetLeftPtr(*(std.StringSetTree._Node**)((nint)self + 4));
     }
 
     internal static unsafe std.SetBase2.iterator* SetSetIteratorNode3(std.SetBase2.iterator* self, std.StringSetTree._Node* _Pnode)
@@ -893,20 +819,17 @@ internal partial class NativeHelpers
         {
             flag = 0;
         }
-        var result = flag != 0;
-        return result;
+        return flag != 0;
     }
 
     internal static unsafe sbyte* GetSetNodeIsNil2(std.StringSetTree._Node* _Pnode)
     {
-        var result = (sbyte*)((nint)_Pnode + NodeIsNilOffset);
-        return result;
+        return (sbyte*)((nint)_Pnode + NodeIsNilOffset);
     }
 
     internal static unsafe std.StringSetTree._Node** GetSetTailPtr(std.SetBase2* self)
     {
-        var result = GetSetParentPtr(*(std.StringSetTree._Node**)((nint)self + 4));
-        return result;
+        return GetSetParentPtr(*(std.StringSetTree._Node**)((nint)self + 4));
     }
 
     internal static unsafe std.SetBase2.const_iterator* SetSetConstIteratorNode2(std.SetBase2.const_iterator* self, std.StringSetTree._Node* _Pnode)
@@ -917,26 +840,22 @@ internal partial class NativeHelpers
 
     internal static unsafe std.StringSetTree._Node* GetSetConstNode(std.SetBase2.const_iterator* self)
     {
-        var result = *(std.StringSetTree._Node**)self;
-        return result;
+        return *(std.StringSetTree._Node**)self;
     }
 
     internal static unsafe std._Nonscalar_ptr_iterator_tag GetPointerIteratorTag(dratavex.ParticleAnimationEvent** first, dratavex.ParticleAnimationEvent** last)
     {
-        std._Nonscalar_ptr_iterator_tag result = default;
-        return result;
+        return default;
     }
 
     internal static unsafe std.random_access_iterator_tag* IdentityRandomTag(std.random_access_iterator_tag* tag, std.NativeTimeline** first, std.NativeTimeline** last)
     {
-        var result = tag;
-        return result;
+        return tag;
     }
 
     internal static unsafe std._Nonscalar_ptr_iterator_tag GetPointerTag(std.NativeTimeline** first, std.NativeTimeline** last)
     {
-        std._Nonscalar_ptr_iterator_tag result = default;
-        return result;
+        return default;
     }
 
     internal static unsafe std.NativeTimeline* CopyNonscalar(std.NativeTimeline* _First, std.NativeTimeline* _Last, std.NativeTimeline* _Dest, std.random_access_iterator_tag iteratorTag, std._Nonscalar_ptr_iterator_tag pointerTag, std._Range_checked_iterator_tag checkedTag)
@@ -947,8 +866,7 @@ internal partial class NativeHelpers
             _Dest = (std.NativeTimeline*)((nint)_Dest + 16);
             _First = (std.NativeTimeline*)((nint)_First + 16);
         }
-        var result = _Dest;
-        return result;
+        return _Dest;
     }
 
     internal static unsafe void DestroyRange16(std.NativeTimeline* _First, std.NativeTimeline* _Last, std.NativeCurveCopier* _Al, std._Nonscalar_ptr_iterator_tag pointerTag)
@@ -971,8 +889,7 @@ internal partial class NativeHelpers
 
     internal static unsafe std._Swap_move_tag GetMoveTag(std.NativeTimeline** first)
     {
-        std._Swap_move_tag result = default;
-        return result;
+        return default;
     }
 
     internal static unsafe std.NativeTimeline* MoveBackward16(std.NativeTimeline* _First, std.NativeTimeline* _Last, std.NativeTimeline* _Dest, std.random_access_iterator_tag iteratorTag, std._Swap_move_tag moveTag, std._Range_checked_iterator_tag checkedTag)
@@ -983,20 +900,17 @@ internal partial class NativeHelpers
             _Dest = (std.NativeTimeline*)((nint)_Dest - 16);
             AssignEventVector(_Dest, _Last);
         }
-        var result = _Dest;
-        return result;
+        return _Dest;
     }
 
     internal static unsafe std.random_access_iterator_tag* IdentityRandom(std.random_access_iterator_tag* tag, dratavex.ParticleAnimationEvent** first, dratavex.ParticleAnimationEvent** last)
     {
-        var result = tag;
-        return result;
+        return tag;
     }
 
     internal static unsafe std._Undefined_move_tag GetUndefinedMoveTag(dratavex.ParticleAnimationEvent** first)
     {
-        std._Undefined_move_tag result = default;
-        return result;
+        return default;
     }
 
     internal static unsafe void DestroyEventRangeTagged(dratavex.ParticleAnimationEvent* _First, dratavex.ParticleAnimationEvent* _Last, std.NativeTrackCopier* _Al, std._Nonscalar_ptr_iterator_tag pointerTag)
@@ -1023,8 +937,7 @@ internal partial class NativeHelpers
         {
             delete(node);
         }
-        var result = (void*)node;
-        return result;
+        return (void*)node;
     }
 
     internal static unsafe void DestroyNodeValue4(std.StringMapTree._Node* node)
@@ -1054,8 +967,7 @@ internal partial class NativeHelpers
         {
             flag = 0;
         }
-        var result = flag != 0;
-        return result;
+        return flag != 0;
     }
 
     internal static unsafe std.NativeTimeline* AssignEventVector(std.NativeTimeline* self, std.NativeTimeline* _Right)
