@@ -31,19 +31,16 @@ internal unsafe partial class NativeHelpers {
         return _Pdnode;
     }
     internal static String* AsString(StringHolder* _Val) {
-        String* _Ret = (String*)_Val;
-        return _Ret;
+        return (String*)_Val;
     }
     internal static uint GetContainerMaxSize(TreeSet* b) {
         // Hands the size helper a pointer to byte 3 of the set. ComputeMaxSize never dereferences
         // its argument, so only the pointer value is passed along.
-        uint _Count = ComputeMaxSize((SizeProbe*)(((byte*)b) + 3));
-        return _Count;
+        return ComputeMaxSize((SizeProbe*)(((byte*)b) + 3));
     }
     internal static TreeSet.const_iterator* AdvanceTreeSetIterator(TreeSet.const_iterator* b) {
         IncrementTreeSetIterator(b);
-        TreeSet.const_iterator* _Ret = b;
-        return _Ret;
+        return b;
     }
     /// <summary>
     /// Returns a fixed element ceiling. The ternary clamps a zero limit up to 1, so callers never
@@ -51,12 +48,10 @@ internal unsafe partial class NativeHelpers {
     /// </summary>
     internal static uint ComputeMaxSize(SizeProbe* b) {
         uint ret = 119304647U;
-        uint _Count = (ret) > (0U) ? ret : 1U;
-        return _Count;
+        return (ret) > (0U) ? ret : 1U;
     }
     internal static TreeSetNode* AllocateTreeNodes(NodeAllocator2* b, uint _Count) {
-        TreeSetNode* _Head = AllocateTreeNodeStorage(_Count, 0);
-        return _Head;
+        return AllocateTreeNodeStorage(_Count, 0);
     }
     /// <summary>
     /// Steps a set iterator toward smaller keys, which is the reverse of the map and set increments
@@ -88,8 +83,7 @@ internal unsafe partial class NativeHelpers {
         }
     }
     internal static std.bidirectional_iterator_tag* GetIteratorCategory(std.bidirectional_iterator_tag* b, TreeSet.const_iterator* g) {
-        std.bidirectional_iterator_tag* _Deftag = b;
-        return _Deftag;
+        return b;
     }
     /// <summary>
     /// Writes the packed 32-bit clear colour straight into the render target at byte offset 116.
@@ -99,15 +93,13 @@ internal unsafe partial class NativeHelpers {
         *(uint*)(((byte*)b) + 116) = colour;
     }
     internal static RenderTarget* GetActiveRenderTarget(RenderTargetContainer* b) {
-        RenderTarget* _Object = *(RenderTarget**)(((byte*)b) + 52);
-        return _Object;
+        return *(RenderTarget**)(((byte*)b) + 52);
     }
     [global::System.Diagnostics.DebuggerStepThroughAttribute]
     internal static RenderTargetContainer* GetRenderTargetContainer() {
         // Returns the shared global container without a null check. A caller that runs before it
         // is set up gets null back.
-        RenderTargetContainer* _instance = renderTargetmanager;
-        return _instance;
+        return renderTargetmanager;
     }
     internal static void SetVector4(Vector4* b, float _x, float _y, float _z, float _w) {
         float* _Element = (float*)b;
@@ -125,8 +117,7 @@ internal unsafe partial class NativeHelpers {
         *(Light.Type*)(((byte*)b) + 1444) = lightType;
     }
     internal static Light.Type GetLightKind(Light* b) {
-        Light.Type ret = *(Light.Type*)(((byte*)b) + 1444);
-        return ret;
+        return *(Light.Type*)(((byte*)b) + 1444);
     }
     /// <summary>
     /// The flag is marshalled as a single byte (U1), which matches the one-byte store at offset
@@ -138,31 +129,27 @@ internal unsafe partial class NativeHelpers {
     [return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static bool IsMainLight(Light* b) {
         // Any non-zero byte counts as true, not only the value 1.
-        bool ret = *(((byte*)b) + 1448) != 0;
-        return ret;
+        return *(((byte*)b) + 1448) != 0;
     }
     /// <summary>
     /// The returned pointer points into the light itself, so writes through it change the light
     /// directly.
     /// </summary>
     internal static Vector3* GetLightPosition(Light* b) {
-        Vector3* ptr = (Vector3*)(((byte*)b) + 1452);
-        return ptr;
+        return (Vector3*)(((byte*)b) + 1452);
     }
     internal static void SetDiffuseColour(Light* b, float red, float green, float blue) {
         // Alpha is always forced to 1. Only the red, green and blue channels come from the caller.
         SetVector4((Vector4*)(((byte*)b) + 1464), red, green, blue, 1f);
     }
     internal static Vector4* GetDiffuseColour(Light* b) {
-        Vector4* ptr = (Vector4*)(((byte*)b) + 1464);
-        return ptr;
+        return (Vector4*)(((byte*)b) + 1464);
     }
     internal static void SetSpecularColour(Light* b, float red, float green, float blue) {
         SetVector4((Vector4*)(((byte*)b) + 1480), red, green, blue, 1f);
     }
     internal static Vector4* GetSpecularColour(Light* b) {
-        Vector4* ptr = (Vector4*)(((byte*)b) + 1480);
-        return ptr;
+        return (Vector4*)(((byte*)b) + 1480);
     }
     /// <summary>
     /// Destroys the list held at the start of the file object and returns the same pointer, so
@@ -174,13 +161,11 @@ internal unsafe partial class NativeHelpers {
     }
     [global::System.Diagnostics.DebuggerStepThroughAttribute]
     internal static MaterialContainer* GetMaterialContainer() {
-        MaterialContainer* _instance = m_materialContainer;
-        return _instance;
+        return m_materialContainer;
     }
     [global::System.Diagnostics.DebuggerStepThroughAttribute]
     internal static TextureContainer* GetTextureContainer() {
-        TextureContainer* _instance = m_textureContainer;
-        return _instance;
+        return m_textureContainer;
     }
     internal static void DisposeMaterialListBase(MaterialListBase* b) {
         DisposeNothing((MaterialAllocatorTag*)b);
@@ -238,8 +223,7 @@ internal unsafe partial class NativeHelpers {
         return b;
     }
     internal static uint GetMaterialCapacity(MaterialList* b) {
-        uint _Count = ComputeMaxMaterials((NativeCopyHelper*)b);
-        return _Count;
+        return ComputeMaxMaterials((NativeCopyHelper*)b);
     }
     internal static void DestroyMaterialRange(MaterialList* b, MaterialFile.loaded_material* _First, MaterialFile.loaded_material* _Last) {
         DestroyMaterialElements(_First, _Last, (NativeCopyHelper*)b, default(std._Nonscalar_ptr_iterator_tag));
@@ -255,16 +239,14 @@ internal unsafe partial class NativeHelpers {
         delete((void*)_Ptr);
     }
     internal static MaterialFile.loaded_material* AllocateMaterials(NativeCopyHelper* b, uint _Count) {
-        MaterialFile.loaded_material* _Head = AllocateMaterialStorage(_Count, 0);
-        return _Head;
+        return AllocateMaterialStorage(_Count, 0);
     }
     /// <summary>
     /// Uses the same fixed ceiling as ComputeMaxSize, with zero clamped to 1.
     /// </summary>
     internal static uint ComputeMaxMaterials(NativeCopyHelper* b) {
         uint ret = 119304647U;
-        uint _Count = (ret) > (0U) ? ret : 1U;
-        return _Count;
+        return (ret) > (0U) ? ret : 1U;
     }
     /// <summary>
     /// Begin is the head node's left link, which holds the smallest node. End is the head node
@@ -272,22 +254,18 @@ internal unsafe partial class NativeHelpers {
     /// </summary>
     internal static MapBase2.iterator* BeginMapIterator(MapBase2* b, MapBase2.iterator* g) {
         SetMapIteratorNode(g, *GetMapLeftmostLink(b));
-        MapBase2.iterator* _Tmp = g;
-        return _Tmp;
+        return g;
     }
     internal static MapBase2.iterator* EndMapIterator(MapBase2* b, MapBase2.iterator* g) {
         SetMapIteratorNode(g, *(MapNode**)(((byte*)b) + 4));
-        MapBase2.iterator* _Tmp = g;
-        return _Tmp;
+        return g;
     }
     internal static KeyValueStorage* GetMapIteratorValue(MapBase2.iterator* b) {
-        KeyValueStorage* ret = GetMapIteratorElement(b);
-        return ret;
+        return GetMapIteratorElement(b);
     }
     internal static MapBase2.const_iterator* AdvanceMapConstIterator(MapBase2.const_iterator* b) {
         IncrementMapConstIterator2(b);
-        MapBase2.const_iterator* _Ret = b;
-        return _Ret;
+        return b;
     }
     [return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static bool IsNotEqualMapIterator(MapBase2.const_iterator* b, MapBase2.const_iterator* _Right) {
@@ -304,28 +282,22 @@ internal unsafe partial class NativeHelpers {
     /// sentinel byte at 49. The walks in this section test byte 49.
     /// </summary>
     internal static sbyte* GetMapNodeColorFlag(MapNode* _Pnode) {
-        sbyte* ret = (sbyte*)(((byte*)_Pnode) + NodeColorOffset);
-        return ret;
+        return (sbyte*)(((byte*)_Pnode) + NodeColorOffset);
     }
     internal static sbyte* GetMapNodeNilFlag(MapNode* _Pnode) {
-        sbyte* ret = (sbyte*)(((byte*)_Pnode) + NodeIsNilOffset);
-        return ret;
+        return (sbyte*)(((byte*)_Pnode) + NodeIsNilOffset);
     }
     internal static String* GetMapNodeKey(MapNode* _Pnode) {
-        String* _Temp = AsKeyString(GetMapNodeValueRef(_Pnode));
-        return _Temp;
+        return AsKeyString(GetMapNodeValueRef(_Pnode));
     }
     internal static MapNode** GetMapNodeLeftLink(MapNode* _Pnode) {
-        MapNode** ret = (MapNode**)(_Pnode);
-        return ret;
+        return (MapNode**)(_Pnode);
     }
     internal static MapNode** GetMapNodeParentLink(MapNode* _Pnode) {
-        MapNode** ret = (MapNode**)(((byte*)_Pnode) + NodeParentOffset);
-        return ret;
+        return (MapNode**)(((byte*)_Pnode) + NodeParentOffset);
     }
     internal static MapNode** GetMapNodeRightLink(MapNode* _Pnode) {
-        MapNode** ret = (MapNode**)(((byte*)_Pnode) + NodeRightOffset);
-        return ret;
+        return (MapNode**)(((byte*)_Pnode) + NodeRightOffset);
     }
     /// <summary>
     /// Despite the name, this positions the iterator at the lower bound, which is the first key not
@@ -334,16 +306,14 @@ internal unsafe partial class NativeHelpers {
     /// </summary>
     internal static MapBase2.iterator* FindMapIterator(MapBase2* b, MapBase2.iterator* g, String* _Keyval) {
         SetMapIteratorNode(g, FindMapLowerBoundNode(b, _Keyval));
-        MapBase2.iterator* _Tmp = g;
-        return _Tmp;
+        return g;
     }
     /// <summary>
     /// The head node's left, parent and right links hold the leftmost node, the root and the
     /// rightmost node.
     /// </summary>
     internal static MapNode** GetMapLeftmostLink(MapBase2* b) {
-        MapNode** _Tmp = GetMapNodeLeftLink(*(MapNode**)(((byte*)b) + 4));
-        return _Tmp;
+        return GetMapNodeLeftLink(*(MapNode**)(((byte*)b) + 4));
     }
     /// <summary>
     /// Left rotation around _Wherenode: its right child takes its place, and _Wherenode becomes
@@ -373,23 +343,19 @@ internal unsafe partial class NativeHelpers {
         while (*GetMapNodeNilFlag(*GetMapNodeRightLink(_Pnode)) == 0) {
             _Pnode = *GetMapNodeRightLink(_Pnode);
         }
-        MapNode* _Parent = _Pnode;
-        return _Parent;
+        return _Pnode;
     }
     internal static MapNode* FindMapMinNode(MapNode* _Pnode) {
         while (*GetMapNodeNilFlag(*GetMapNodeLeftLink(_Pnode)) == 0) {
             _Pnode = *GetMapNodeLeftLink(_Pnode);
         }
-        MapNode* _Parent = _Pnode;
-        return _Parent;
+        return _Pnode;
     }
     internal static MapNode** GetMapRightmostLink(MapBase2* b) {
-        MapNode** _Tmp = GetMapNodeRightLink(*(MapNode**)(((byte*)b) + 4));
-        return _Tmp;
+        return GetMapNodeRightLink(*(MapNode**)(((byte*)b) + 4));
     }
     internal static MapNode** GetMapRootLink(MapBase2* b) {
-        MapNode** _Tmp = GetMapNodeParentLink(*(MapNode**)(((byte*)b) + 4));
-        return _Tmp;
+        return GetMapNodeParentLink(*(MapNode**)(((byte*)b) + 4));
     }
     /// <summary>
     /// Right rotation, the mirror image of EraseMapNode: the left child rises, and _Wherenode
@@ -429,8 +395,7 @@ internal unsafe partial class NativeHelpers {
         return b;
     }
     internal static KeyValueStorage* GetMapIteratorElement(MapBase2.iterator* b) {
-        KeyValueStorage* ret = GetMapConstIteratorElement((MapBase2.const_iterator*)b);
-        return ret;
+        return GetMapConstIteratorElement((MapBase2.const_iterator*)b);
     }
     [return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static bool IsEqualMapIterator(MapBase2.const_iterator* b, MapBase2.const_iterator* _Right) {
@@ -469,12 +434,10 @@ internal unsafe partial class NativeHelpers {
         }
     }
     internal static MapNode* GetMapConstIteratorNode(MapBase2.const_iterator* b) {
-        MapNode* _Tmp = *(MapNode**)b;
-        return _Tmp;
+        return *(MapNode**)b;
     }
     internal static KeyValueStorage* GetMapNodeValueRef(MapNode* _Pnode) {
-        KeyValueStorage* ret = (KeyValueStorage*)(((byte*)_Pnode) + NodeValueOffset);
-        return ret;
+        return (KeyValueStorage*)(((byte*)_Pnode) + NodeValueOffset);
     }
     /// <summary>
     /// Same lower-bound walk as FindLowerBound, but it tests the byte at offset 49 instead of 48.
@@ -497,20 +460,17 @@ internal unsafe partial class NativeHelpers {
     /// The key string is taken to sit at the very start of the node value, so a cast is enough.
     /// </summary>
     internal static String* AsKeyString(KeyValueStorage* _Val) {
-        String* _Ret = (String*)_Val;
-        return _Ret;
+        return (String*)_Val;
     }
     internal static MapBase2.const_iterator* SetMapConstIteratorNode(MapBase2.const_iterator* b, MapNode* _Pnode) {
         *(MapNode**)b = _Pnode;
         return b;
     }
     internal static KeyValueStorage* GetMapConstIteratorElement(MapBase2.const_iterator* b) {
-        KeyValueStorage* ret = GetMapNodeValueRef(*(MapNode**)b);
-        return ret;
+        return GetMapNodeValueRef(*(MapNode**)b);
     }
     internal static std._Nonscalar_ptr_iterator_tag GetMaterialIteratorCategory(MaterialFile.loaded_material** b, MaterialFile.loaded_material** g) {
-        std._Nonscalar_ptr_iterator_tag _Cat = default(std._Nonscalar_ptr_iterator_tag);
-        return _Cat;
+        return default(std._Nonscalar_ptr_iterator_tag);
     }
     internal static void DestroyMaterialElements(MaterialFile.loaded_material* _First, MaterialFile.loaded_material* _Last, NativeCopyHelper* _Al, std._Nonscalar_ptr_iterator_tag _Cat) {
         // Runs element destructors one by one in 36-byte steps. _Last must be reachable from
@@ -531,8 +491,7 @@ internal unsafe partial class NativeHelpers {
         if ((g & (1U)) != 0) {
             delete((void*)b);
         }
-        void* ret = (void*)(b);
-        return ret;
+        return (void*)(b);
     }
     internal static void DestroyMapNodeValue(MapNode* b) {
         DestroyMapNodeKey((KeyValueStorage*)(((byte*)b) + NodeValueOffset));
@@ -551,8 +510,7 @@ internal unsafe partial class NativeHelpers {
         if ((g & (1U)) != 0) {
             delete((void*)b);
         }
-        void* ret = (void*)(b);
-        return ret;
+        return (void*)(b);
     }
     internal static void DestroyMaterialName(MaterialFile.loaded_material* b) {
         // The material name string starts 4 bytes into each 36-byte entry. It is the only member
@@ -561,8 +519,7 @@ internal unsafe partial class NativeHelpers {
     }
     [global::System.Diagnostics.DebuggerStepThroughAttribute]
     internal static ModelContainer* GetModelContainer() {
-        ModelContainer* _instance = m_modelContainer;
-        return _instance;
+        return m_modelContainer;
     }
     /// <summary>
     /// These assignment stubs copy no state and just return the destination. The types they work on
@@ -601,22 +558,18 @@ internal unsafe partial class NativeHelpers {
     /// </summary>
     internal static SetBase.iterator* BeginSetIterator(SetBase* b, SetBase.iterator* g) {
         SetSetIteratorNode2(g, *GetSetLeftmostLink(b));
-        SetBase.iterator* _Tmp = g;
-        return _Tmp;
+        return g;
     }
     internal static SetBase.iterator* EndSetIterator(SetBase* b, SetBase.iterator* g) {
         SetSetIteratorNode2(g, *(SetNode**)(((byte*)b) + 4));
-        SetBase.iterator* _Tmp = g;
-        return _Tmp;
+        return g;
     }
     internal static SetKeyStorage* GetSetIteratorElement(SetBase.iterator* b) {
-        SetKeyStorage* ret = GetSetIteratorValue(b);
-        return ret;
+        return GetSetIteratorValue(b);
     }
     internal static SetBase.const_iterator* AdvanceSetConstIterator(SetBase.const_iterator* b) {
         IncrementSetConstIterator(b);
-        SetBase.const_iterator* _Ret = b;
-        return _Ret;
+        return b;
     }
     [return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static bool IsNotEqualSetIterator(SetBase.const_iterator* b, SetBase.const_iterator* _Right) {
@@ -629,37 +582,29 @@ internal unsafe partial class NativeHelpers {
         return _Temp;
     }
     internal static sbyte* GetSetNodeColorFlag(SetNode* _Pnode) {
-        sbyte* ret = (sbyte*)(((byte*)_Pnode) + NodeColorOffset);
-        return ret;
+        return (sbyte*)(((byte*)_Pnode) + NodeColorOffset);
     }
     internal static sbyte* GetSetNodeNilFlag(SetNode* _Pnode) {
-        sbyte* ret = (sbyte*)(((byte*)_Pnode) + NodeIsNilOffset);
-        return ret;
+        return (sbyte*)(((byte*)_Pnode) + NodeIsNilOffset);
     }
     internal static String* GetSetNodeKey2(SetNode* _Pnode) {
-        String* _Temp = AsSetKeyString(GetSetNodeValueRef(_Pnode));
-        return _Temp;
+        return AsSetKeyString(GetSetNodeValueRef(_Pnode));
     }
     internal static SetNode** GetSetNodeLeftLink(SetNode* _Pnode) {
-        SetNode** ret = (SetNode**)(_Pnode);
-        return ret;
+        return (SetNode**)(_Pnode);
     }
     internal static SetNode** GetSetNodeParentLink(SetNode* _Pnode) {
-        SetNode** ret = (SetNode**)(((byte*)_Pnode) + NodeParentOffset);
-        return ret;
+        return (SetNode**)(((byte*)_Pnode) + NodeParentOffset);
     }
     internal static SetNode** GetSetNodeRightLink(SetNode* _Pnode) {
-        SetNode** ret = (SetNode**)(((byte*)_Pnode) + NodeRightOffset);
-        return ret;
+        return (SetNode**)(((byte*)_Pnode) + NodeRightOffset);
     }
     internal static SetBase.iterator* FindSetIterator(SetBase* b, SetBase.iterator* g, String* _Keyval) {
         SetSetIteratorNode2(g, FindSetLowerBoundNode(b, _Keyval));
-        SetBase.iterator* _Tmp = g;
-        return _Tmp;
+        return g;
     }
     internal static SetNode** GetSetLeftmostLink(SetBase* b) {
-        SetNode** _Tmp = GetSetNodeLeftLink(*(SetNode**)(((byte*)b) + 4));
-        return _Tmp;
+        return GetSetNodeLeftLink(*(SetNode**)(((byte*)b) + 4));
     }
     internal static void EraseSetNode(SetBase* b, SetNode* _Wherenode) {
         SetNode* _Pnode = *GetSetNodeRightLink(_Wherenode);
@@ -682,23 +627,19 @@ internal unsafe partial class NativeHelpers {
         while (*GetSetNodeNilFlag(*GetSetNodeRightLink(_Pnode)) == 0) {
             _Pnode = *GetSetNodeRightLink(_Pnode);
         }
-        SetNode* _Parent = _Pnode;
-        return _Parent;
+        return _Pnode;
     }
     internal static SetNode* FindSetMinNode(SetNode* _Pnode) {
         while (*GetSetNodeNilFlag(*GetSetNodeLeftLink(_Pnode)) == 0) {
             _Pnode = *GetSetNodeLeftLink(_Pnode);
         }
-        SetNode* _Parent = _Pnode;
-        return _Parent;
+        return _Pnode;
     }
     internal static SetNode** GetSetRightmostLink(SetBase* b) {
-        SetNode** _Tmp = GetSetNodeRightLink(*(SetNode**)(((byte*)b) + 4));
-        return _Tmp;
+        return GetSetNodeRightLink(*(SetNode**)(((byte*)b) + 4));
     }
     internal static SetNode** GetSetRootLink(SetBase* b) {
-        SetNode** _Tmp = GetSetNodeParentLink(*(SetNode**)(((byte*)b) + 4));
-        return _Tmp;
+        return GetSetNodeParentLink(*(SetNode**)(((byte*)b) + 4));
     }
     internal static void EraseSetNodeMirrored(SetBase* b, SetNode* _Wherenode) {
         SetNode* _Pnode = *GetSetNodeLeftLink(_Wherenode);
@@ -728,8 +669,7 @@ internal unsafe partial class NativeHelpers {
         return b;
     }
     internal static SetKeyStorage* GetSetIteratorValue(SetBase.iterator* b) {
-        SetKeyStorage* ret = GetSetConstIteratorValue((SetBase.const_iterator*)b);
-        return ret;
+        return GetSetConstIteratorValue((SetBase.const_iterator*)b);
     }
     [return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static bool IsEqualSetIterator(SetBase.const_iterator* b, SetBase.const_iterator* _Right) {
@@ -763,12 +703,10 @@ internal unsafe partial class NativeHelpers {
         }
     }
     internal static SetNode* GetSetConstIteratorNode(SetBase.const_iterator* b) {
-        SetNode* _Tmp = *(SetNode**)b;
-        return _Tmp;
+        return *(SetNode**)b;
     }
     internal static SetKeyStorage* GetSetNodeValueRef(SetNode* _Pnode) {
-        SetKeyStorage* ret = (SetKeyStorage*)(((byte*)_Pnode) + NodeValueOffset);
-        return ret;
+        return (SetKeyStorage*)(((byte*)_Pnode) + NodeValueOffset);
     }
     /// <summary>
     /// Lower bound for sets. It returns the head when every key is less than _Keyval or the set is
@@ -788,16 +726,14 @@ internal unsafe partial class NativeHelpers {
         return _Pdnode;
     }
     internal static String* AsSetKeyString(SetKeyStorage* _Val) {
-        String* _Ret = (String*)_Val;
-        return _Ret;
+        return (String*)_Val;
     }
     internal static SetBase.const_iterator* SetSetConstIteratorNode(SetBase.const_iterator* b, SetNode* _Pnode) {
         *(SetNode**)b = _Pnode;
         return b;
     }
     internal static SetKeyStorage* GetSetConstIteratorValue(SetBase.const_iterator* b) {
-        SetKeyStorage* ret = GetSetNodeValueRef(*(SetNode**)b);
-        return ret;
+        return GetSetNodeValueRef(*(SetNode**)b);
     }
     internal static void DestroySetNodeEntry(SetNode* _Ptr) {
         DestroySetNodeAndFree(_Ptr, 0U);
@@ -811,8 +747,7 @@ internal unsafe partial class NativeHelpers {
         if ((g & (1U)) != 0) {
             delete((void*)b);
         }
-        void* ret = (void*)(b);
-        return ret;
+        return (void*)(b);
     }
     internal static void DestroySetNodeValue(SetNode* b) {
         DestroySetKeyString((SetKeyStorage*)(((byte*)b) + NodeValueOffset));
@@ -822,25 +757,21 @@ internal unsafe partial class NativeHelpers {
     }
     [global::System.Diagnostics.DebuggerStepThroughAttribute]
     internal static Render2DManager* GetRender2DManager() {
-        Render2DManager* _instance = render2dManager;
-        return _instance;
+        return render2dManager;
     }
     [global::System.Diagnostics.DebuggerStepThroughAttribute]
     internal static RenderTargetManager* GetRenderTargetManager() {
-        RenderTargetManager* _instance = m_renderTargetManager;
-        return _instance;
+        return m_renderTargetManager;
     }
     /// <summary>
     /// Width and height are stored as adjacent 32-bit values at byte offsets 92 and 96 of the
     /// texture.
     /// </summary>
     internal static uint GetTextureWidth(Texture* b) {
-        uint ret = *(uint*)(((byte*)b) + 92);
-        return ret;
+        return *(uint*)(((byte*)b) + 92);
     }
     internal static uint GetTextureHeight(Texture* b) {
-        uint ret = *(uint*)(((byte*)b) + 96);
-        return ret;
+        return *(uint*)(((byte*)b) + 96);
     }
     /// <summary>
     /// Queue nodes use the same layout and head-node rules as the map and set: begin is the
@@ -848,22 +779,18 @@ internal unsafe partial class NativeHelpers {
     /// </summary>
     internal static QueueBase.iterator* BeginQueueIterator(QueueBase* b, QueueBase.iterator* g) {
         SetQueueIteratorNode(g, *GetQueueLeftmostLink(b));
-        QueueBase.iterator* _Tmp = g;
-        return _Tmp;
+        return g;
     }
     internal static QueueBase.iterator* EndQueueIterator(QueueBase* b, QueueBase.iterator* g) {
         SetQueueIteratorNode(g, *(QueueNode**)(((byte*)b) + 4));
-        QueueBase.iterator* _Tmp = g;
-        return _Tmp;
+        return g;
     }
     internal static QueueKeyStorage* GetQueueIteratorValue(QueueBase.iterator* b) {
-        QueueKeyStorage* ret = GetQueueIteratorElement(b);
-        return ret;
+        return GetQueueIteratorElement(b);
     }
     internal static QueueBase.const_iterator* AdvanceQueueConstIterator(QueueBase.const_iterator* b) {
         IncrementQueueConstIterator(b);
-        QueueBase.const_iterator* _Ret = b;
-        return _Ret;
+        return b;
     }
     [return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static bool IsNotEqualQueueIterator(QueueBase.const_iterator* b, QueueBase.const_iterator* _Right) {
@@ -876,36 +803,28 @@ internal unsafe partial class NativeHelpers {
         return _Temp;
     }
     internal static sbyte* GetQueueNodeColorFlag(QueueNode* _Pnode) {
-        sbyte* ret = (sbyte*)(((byte*)_Pnode) + NodeColorOffset);
-        return ret;
+        return (sbyte*)(((byte*)_Pnode) + NodeColorOffset);
     }
     internal static sbyte* GetQueueNodeNilFlag(QueueNode* _Pnode) {
-        sbyte* ret = (sbyte*)(((byte*)_Pnode) + NodeIsNilOffset);
-        return ret;
+        return (sbyte*)(((byte*)_Pnode) + NodeIsNilOffset);
     }
     internal static String* GetQueueNodeKey(QueueNode* _Pnode) {
-        String* _Temp = AsQueueKeyString(GetQueueNodeValueRef(_Pnode));
-        return _Temp;
+        return AsQueueKeyString(GetQueueNodeValueRef(_Pnode));
     }
     internal static QueueNode** GetQueueNodeLeftLink(QueueNode* _Pnode) {
-        QueueNode** ret = (QueueNode**)(_Pnode);
-        return ret;
+        return (QueueNode**)(_Pnode);
     }
     internal static QueueNode** GetQueueNodeParentLink(QueueNode* _Pnode) {
-        QueueNode** ret = (QueueNode**)(((byte*)_Pnode) + NodeParentOffset);
-        return ret;
+        return (QueueNode**)(((byte*)_Pnode) + NodeParentOffset);
     }
     internal static QueueNode** GetQueueNodeRightLink(QueueNode* _Pnode) {
-        QueueNode** ret = (QueueNode**)(((byte*)_Pnode) + NodeRightOffset);
-        return ret;
+        return (QueueNode**)(((byte*)_Pnode) + NodeRightOffset);
     }
     internal static QueueBase.iterator* FindQueueIterator(QueueBase* b, QueueBase.iterator* g, String* _Keyval) {
         SetQueueIteratorNode(g, FindQueueLowerBoundNode(b, _Keyval));
-        QueueBase.iterator* _Tmp = g;
-        return _Tmp;
+        return g;
     }
     internal static QueueNode** GetQueueLeftmostLink(QueueBase* b) {
-        QueueNode** _Tmp = GetQueueNodeLeftLink(*(QueueNode**)(((byte*)b) + 4));
-        return _Tmp;
+        return GetQueueNodeLeftLink(*(QueueNode**)(((byte*)b) + 4));
     }
 }
