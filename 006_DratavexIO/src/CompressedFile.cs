@@ -2,6 +2,7 @@ using System;
 using System.Runtime.Serialization;
 using System.IO;
 using System.Windows.Forms;
+using ICSharpCode.SharpZipLib.Core;
 using ICSharpCode.SharpZipLib.Zip;
 using Dratavex.Utils;
 
@@ -119,16 +120,7 @@ namespace Dratavex.IO
                 // Buffer
                 byte[] buffer = new byte[entry.Size];
                 // Read into the buffer
-                int offset = 0;
-                while (offset < buffer.Length)
-                {
-                    int bytesRead = inputStream.Read(buffer, offset, buffer.Length - offset);
-                    if (bytesRead <= 0)
-                    {
-                        break;
-                    }
-                    offset += bytesRead;
-                }
+                StreamUtils.ReadFully(inputStream, buffer);
 
                 // Store the contents of the buffer into the final
                 // extracted file

@@ -5,6 +5,7 @@ namespace Dratavex.Resource
     using System.IO;
     using System.Runtime.CompilerServices;
 
+    using ICSharpCode.SharpZipLib.Core;
     using ICSharpCode.SharpZipLib.Zip;
 
 	public class ResourcePackageFile
@@ -270,16 +271,7 @@ namespace Dratavex.Resource
 				ZipEntry entry = input.GetNextEntry();
 
 				byte[] entryData = new byte[entry.Size];
-				int offset = 0;
-				while (offset < entryData.Length)
-				{
-					int bytesRead = input.Read(entryData, offset, entryData.Length - offset);
-					if (bytesRead <= 0)
-					{
-						break;
-					}
-					offset += bytesRead;
-				}
+				StreamUtils.ReadFully(input, entryData);
 
 				using (FileStream uncompressedOut = File.Create(pathName))
 				{
