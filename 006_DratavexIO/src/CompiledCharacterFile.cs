@@ -308,56 +308,10 @@ namespace Dratavex.IO
 			// Only extract from the created character file if there is a file to extract.
 			if (extractGuidList.Count > 0)
 			{
-				// Create a formatter that will be used to read the character file.
-				BinaryFormatter formatter = new BinaryFormatter();
-
 				// Only read the compressed data if it is not already in memory.
 				if (loadedPathName != "")
 				{
-					// Open the file that will be used as the source of extraction.
-					using (Stream stream = File.OpenRead(loadedPathName))
-					{
-						// Skip the version, the header fields and the thumbnail.
-						formatter.Deserialize(stream);
-						formatter.Deserialize(stream);
-						formatter.Deserialize(stream);
-						formatter.Deserialize(stream);
-						formatter.Deserialize(stream);
-						formatter.Deserialize(stream);
-						formatter.Deserialize(stream);
-						formatter.Deserialize(stream);
-
-						// Skip the character metrics.
-						formatter.Deserialize(stream);
-						formatter.Deserialize(stream);
-						formatter.Deserialize(stream);
-						formatter.Deserialize(stream);
-						formatter.Deserialize(stream);
-						formatter.Deserialize(stream);
-						formatter.Deserialize(stream);
-						formatter.Deserialize(stream);
-						formatter.Deserialize(stream);
-						formatter.Deserialize(stream);
-						formatter.Deserialize(stream);
-						formatter.Deserialize(stream);
-						formatter.Deserialize(stream);
-						formatter.Deserialize(stream);
-						formatter.Deserialize(stream);
-						formatter.Deserialize(stream);
-						formatter.Deserialize(stream);
-						formatter.Deserialize(stream);
-						formatter.Deserialize(stream);
-						formatter.Deserialize(stream);
-
-						// Read in the actually compiled file to get the compressed file data map out.
-						animationGuids = (Dictionary<CharacterAnimation, Guid>)formatter.Deserialize(stream);
-						formatter.Deserialize(stream);
-						formatter.Deserialize(stream);
-						formatter.Deserialize(stream);
-						formatter.Deserialize(stream);
-						compressedFileDataMap = (Dictionary<Guid, CompressedFile>)formatter.Deserialize(stream);
-						loadedPathName = "";
-					}
+					LoadCompressedFileDataMap();
 				}
 
 				// Extract each file in the list from the character file:
@@ -493,14 +447,49 @@ namespace Dratavex.IO
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void LoadCompressedFileDataMap()
 		{
+			// Create a formatter that will be used to read the character file.
 			BinaryFormatter formatter = new BinaryFormatter();
+			// Open the file that will be used as the source of extraction.
 			using (Stream stream = File.OpenRead(loadedPathName))
 			{
-				// Skip the version, header fields, metrics, animation guids, dependent guids and header maps.
-				for (int i = 0; i < 33; i++)
-				{
-					formatter.Deserialize(stream);
-				}
+				// Skip the version, the header fields and the thumbnail.
+				formatter.Deserialize(stream);
+				formatter.Deserialize(stream);
+				formatter.Deserialize(stream);
+				formatter.Deserialize(stream);
+				formatter.Deserialize(stream);
+				formatter.Deserialize(stream);
+				formatter.Deserialize(stream);
+				formatter.Deserialize(stream);
+
+				// Skip the character metrics.
+				formatter.Deserialize(stream);
+				formatter.Deserialize(stream);
+				formatter.Deserialize(stream);
+				formatter.Deserialize(stream);
+				formatter.Deserialize(stream);
+				formatter.Deserialize(stream);
+				formatter.Deserialize(stream);
+				formatter.Deserialize(stream);
+				formatter.Deserialize(stream);
+				formatter.Deserialize(stream);
+				formatter.Deserialize(stream);
+				formatter.Deserialize(stream);
+				formatter.Deserialize(stream);
+				formatter.Deserialize(stream);
+				formatter.Deserialize(stream);
+				formatter.Deserialize(stream);
+				formatter.Deserialize(stream);
+				formatter.Deserialize(stream);
+				formatter.Deserialize(stream);
+				formatter.Deserialize(stream);
+
+				// Read in the actually compiled file to get the compressed file data map out.
+				animationGuids = (Dictionary<CharacterAnimation, Guid>)formatter.Deserialize(stream);
+				formatter.Deserialize(stream);
+				formatter.Deserialize(stream);
+				formatter.Deserialize(stream);
+				formatter.Deserialize(stream);
 				compressedFileDataMap = (Dictionary<Guid, CompressedFile>)formatter.Deserialize(stream);
 				loadedPathName = "";
 			}

@@ -155,24 +155,7 @@ namespace Dratavex.IO
 
 			if ( extractIds.Count > 0 ) {
 				if ( compressedFileDataMap == null )
-				using ( Stream inFile = File.OpenRead( this.loadedPathName ) ) {
-					BinaryFormatter formatter = new BinaryFormatter();
-
-					//DO not forget to skip the version number
-					formatter.Deserialize( inFile );
-
-					formatter.Deserialize( inFile );
-					formatter.Deserialize( inFile );
-					formatter.Deserialize( inFile );
-					formatter.Deserialize( inFile );
-					formatter.Deserialize( inFile );
-					formatter.Deserialize( inFile );
-					formatter.Deserialize( inFile );
-					formatter.Deserialize( inFile );
-
-					compressedFileDataMap = (Dictionary<Guid, CompressedFile>)formatter.Deserialize( inFile );
-					loadedPathName = "";
-				}
+					LoadCompressedFileDataMap();
 
 				foreach ( Guid extractId in extractIds ) {
 					//Files are extracted to: pathname\\(enviro_guid)
@@ -182,6 +165,31 @@ namespace Dratavex.IO
 					compressedFileDataMap[extractId].Extract( saveName );
 					System.IO.File.SetLastWriteTime( saveName, DateTime.FromFileTime( compressedFileHeaderMap[extractId].LastWriteFileTime ) );
 				}
+			}
+		}
+
+		/// <summary>
+		/// Read the compressed file data map from the file the header was loaded from.
+		/// </summary>
+		private void LoadCompressedFileDataMap()
+		{
+			using ( Stream inFile = File.OpenRead( this.loadedPathName ) ) {
+				BinaryFormatter formatter = new BinaryFormatter();
+
+				//DO not forget to skip the version number
+				formatter.Deserialize( inFile );
+
+				formatter.Deserialize( inFile );
+				formatter.Deserialize( inFile );
+				formatter.Deserialize( inFile );
+				formatter.Deserialize( inFile );
+				formatter.Deserialize( inFile );
+				formatter.Deserialize( inFile );
+				formatter.Deserialize( inFile );
+				formatter.Deserialize( inFile );
+
+				compressedFileDataMap = (Dictionary<Guid, CompressedFile>)formatter.Deserialize( inFile );
+				loadedPathName = "";
 			}
 		}
 
@@ -200,12 +208,7 @@ namespace Dratavex.IO
 
 				//A header-only load still has to write the compressed data, so read it in first.
 				if ( compressedFileDataMap == null ) {
-					using ( Stream inFile = File.OpenRead( this.loadedPathName ) ) {
-						for ( int i = 0; i < 9; i++ ) {
-							formatter.Deserialize( inFile );
-						}
-						compressedFileDataMap = (Dictionary<Guid, CompressedFile>)formatter.Deserialize( inFile );
-					}
+					LoadCompressedFileDataMap();
 				}
 
 				using ( Stream outFile = File.Create( targetPathName ) ) {

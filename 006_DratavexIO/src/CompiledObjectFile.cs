@@ -246,36 +246,7 @@ namespace Dratavex.IO
 			// Read the compressed file data from the file the header was loaded from, unless already in memory
 			if (this.compressedFileDataMap == null)
 			{
-			BinaryFormatter iformatter = new BinaryFormatter();
-			Stream istream = File.OpenRead(this.loadedPathName);
-
-			try
-			{
-				// Read up to the compressed file data section
-				iformatter.Deserialize(istream); // 0
-				iformatter.Deserialize(istream); // 1 
-				iformatter.Deserialize(istream); // 2
-				iformatter.Deserialize(istream); // 3
-				iformatter.Deserialize(istream); // 4
-				iformatter.Deserialize(istream); // 5
-				iformatter.Deserialize(istream); // 6
-				iformatter.Deserialize(istream); // 7
-				iformatter.Deserialize(istream); // 8
-				iformatter.Deserialize(istream); // 9
-				iformatter.Deserialize(istream); // 10
-				iformatter.Deserialize(istream); // 11
-				iformatter.Deserialize(istream); // 12
-				iformatter.Deserialize(istream); // 13
-
-				// Read in the file data
-				this.compressedFileDataMap = (Dictionary<Guid, CompressedFile>)iformatter.Deserialize(istream);
-
-				this.loadedPathName = "";
-			}
-			finally
-			{
-				istream.Close();
-			}
+				LoadCompressedFileDataMap();
 			}
 
 			// If the guids are out of date, extract the files to the disk
@@ -313,6 +284,43 @@ namespace Dratavex.IO
 		}
 
 		/// <summary>
+		/// Reads the compressed file data map from the file the header was loaded from.
+		/// </summary>
+		private void LoadCompressedFileDataMap()
+		{
+			BinaryFormatter iformatter = new BinaryFormatter();
+			Stream istream = File.OpenRead(this.loadedPathName);
+
+			try
+			{
+				// Read up to the compressed file data section
+				iformatter.Deserialize(istream); // 0
+				iformatter.Deserialize(istream); // 1 
+				iformatter.Deserialize(istream); // 2
+				iformatter.Deserialize(istream); // 3
+				iformatter.Deserialize(istream); // 4
+				iformatter.Deserialize(istream); // 5
+				iformatter.Deserialize(istream); // 6
+				iformatter.Deserialize(istream); // 7
+				iformatter.Deserialize(istream); // 8
+				iformatter.Deserialize(istream); // 9
+				iformatter.Deserialize(istream); // 10
+				iformatter.Deserialize(istream); // 11
+				iformatter.Deserialize(istream); // 12
+				iformatter.Deserialize(istream); // 13
+
+				// Read in the file data
+				this.compressedFileDataMap = (Dictionary<Guid, CompressedFile>)iformatter.Deserialize(istream);
+
+				this.loadedPathName = "";
+			}
+			finally
+			{
+				istream.Close();
+			}
+		}
+
+		/// <summary>
 		/// Saves the current COF data to the specified pathname.
 		/// </summary>
 		/// <param name="targetPathName">The pathname to save the COF file to.</param>
@@ -327,14 +335,7 @@ namespace Dratavex.IO
 				// A header-only load still has to write the compressed data, so read it in first
 				if (this.compressedFileDataMap == null)
 				{
-					using (Stream istream = File.OpenRead(this.loadedPathName))
-					{
-						for (int i = 0; i < 14; i++)
-						{
-							binaryFormatter.Deserialize(istream);
-						}
-						this.compressedFileDataMap = (Dictionary<Guid, CompressedFile>)binaryFormatter.Deserialize(istream);
-					}
+					LoadCompressedFileDataMap();
 				}
 				using (Stream fileStream = File.Create(targetPathName))
 				{
