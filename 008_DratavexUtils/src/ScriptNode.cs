@@ -156,18 +156,18 @@ namespace Dratavex.Utils
         /// <param name="token">The token to be added.</param>
         private void AddToken(string token)
         {
-            // The float test runs first, and any text int.TryParse accepts also parses as a float.
-            // As a result, "42" becomes FLOAT and the INT branch below is never reached. Parsing
-            // uses the current culture, so "1,5" may or may not count as a number.
-            if (float.TryParse(token, out float fNumber))
-            {
-                tokens.Add(new Token(Token.TokenType.FLOAT, token));
-                return;
-            }
-
+            // The int test runs first, because any text int.TryParse accepts also parses as a
+            // float. As a result, "42" becomes INT and "1.5" becomes FLOAT. Parsing uses the
+            // current culture, so "1,5" may or may not count as a number.
             if (int.TryParse(token, out int iNumber))
             {
                 tokens.Add(new Token(Token.TokenType.INT, token));
+                return;
+            }
+
+            if (float.TryParse(token, out float fNumber))
+            {
+                tokens.Add(new Token(Token.TokenType.FLOAT, token));
                 return;
             }
 

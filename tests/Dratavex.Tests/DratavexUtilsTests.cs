@@ -63,7 +63,7 @@ namespace Dratavex.Tests
             ScriptNode child = root.Child;
             Assert.Same(root, child.Parent);
             Assert.Null(child.Next);
-            Assert.Equal(new[] { Token.TokenType.KEYWORD, Token.TokenType.STRING, Token.TokenType.FLOAT }, child.Tokens.Select(t => t.Type).ToArray());
+            Assert.Equal(new[] { Token.TokenType.KEYWORD, Token.TokenType.STRING, Token.TokenType.INT }, child.Tokens.Select(t => t.Type).ToArray());
             Assert.Equal("hello world", child[1].Value);
             Assert.Equal("x", root.Next.Line);
 
@@ -215,6 +215,14 @@ namespace Dratavex.Tests
 
             File.WriteAllBytes(path, Encoding.ASCII.GetBytes("MLOD"));
             Assert.Throws<FormatException>(() => new P3DFile(path));
+        }
+
+        [Fact]
+        public void WholeNumbersAreIntTokensAndDecimalsFloatTokens()
+        {
+            ScriptNode node = Parse("Repeat 3 0.5");
+
+            Assert.Equal(new[] { Token.TokenType.KEYWORD, Token.TokenType.INT, Token.TokenType.FLOAT }, node.Tokens.Select(t => t.Type).ToArray());
         }
     }
 }
