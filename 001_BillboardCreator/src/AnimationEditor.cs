@@ -532,6 +532,9 @@ namespace BillboardCreator
       // Removes from the model first and then from the control using the same SelectedIndex,
       // keeping both lists aligned. The Remove button is enabled only for an in-range selection.
       Animation.RemoveFrame(framesControl.SelectedIndex);
+      // Playback that was on the removed last frame goes on from the first, as it does at the end.
+      if (currentFrameIndex >= Animation.Frames.Count)
+        currentFrameIndex = 0;
 
       framesControl.Items.RemoveAt(framesControl.SelectedIndex);
       framesControl.Refresh();

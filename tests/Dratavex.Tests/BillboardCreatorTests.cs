@@ -282,5 +282,27 @@ namespace Dratavex.Tests
                 Assert.True(form.Visible);
             }
         }
+
+        [Fact]
+        public void RemovingThePlayingLastFrameKeepsPlaying()
+        {
+            var (bank, frames, walk) = Banks(TestPaths.NewTempDirectory(), Color.Red, Color.Blue);
+            using (var editor = Editor(bank, frames, walk))
+            {
+                var control = Get(editor, "framesControl");
+                Action tick = () => Call(editor, "updateTimer_Tick", null, EventArgs.Empty);
+
+                control.GetType().GetProperty("SelectedIndex").SetValue(control, 1);
+                Click(editor, "buttonPlay");
+                tick();
+                OnDialog(d => d.DialogResult = DialogResult.Yes);
+                Click(editor, "buttonRemove");
+                Assert.Single(Lengths(walk));
+
+                for (int i = 0; i < 12; i++)
+                    tick();
+                Assert.Equal(0, (int)Get(control, "SelectedIndex"));
+            }
+        }
     }
 }
