@@ -537,6 +537,8 @@ namespace BillboardCreator
         currentFrameIndex = 0;
 
       framesControl.Items.RemoveAt(framesControl.SelectedIndex);
+      // Set again so a selection left past the last frame is dropped (the setter makes it -1).
+      framesControl.SelectedIndex = framesControl.SelectedIndex;
       framesControl.Refresh();
 
       UpdateAnimationInfoLabels();

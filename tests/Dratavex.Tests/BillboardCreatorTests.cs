@@ -304,5 +304,25 @@ namespace Dratavex.Tests
                 Assert.Equal(0, (int)Get(control, "SelectedIndex"));
             }
         }
+
+        [Fact]
+        public void RemovingTheSelectedLastFrameLeavesNothingSelected()
+        {
+            var (bank, frames, walk) = Banks(TestPaths.NewTempDirectory(), Color.Red, Color.Blue);
+            using (var editor = Editor(bank, frames, walk))
+            {
+                var control = Get(editor, "framesControl");
+                control.GetType().GetProperty("SelectedIndex").SetValue(control, 1);
+                OnDialog(d => d.DialogResult = DialogResult.Yes);
+                Click(editor, "buttonRemove");
+
+                Assert.Equal(-1, (int)Get(control, "SelectedIndex"));
+                Assert.False(Ctl<TextBox>(editor, "textBoxFrameLength").Enabled);
+                Ctl<TextBox>(editor, "textBoxFrameLength").Text = "2";
+                Click(editor, "buttonPlay");
+                Call(editor, "updateTimer_Tick", null, EventArgs.Empty);
+                Assert.Equal(new[] { 1f }, Lengths(walk));
+            }
+        }
     }
 }
