@@ -83,9 +83,9 @@ namespace JalleNix
                 {
                     string equalToString;
                     if (caseProperty.SelectionIndex == 0)
-                        equalToString = String.Format("if CompareString( {0}, {1} ) = 0", string1, string2);
-                    else
                         equalToString = String.Format("if ICompareString( {0}, {1} ) = 0", string1, string2);
+                    else
+                        equalToString = String.Format("if CompareString( {0}, {1} ) = 0", string1, string2);
                     
                     items.Add(new ScriptCommand(equalToString));
                     // The braces go out as separate commands around the event, so the event runs
@@ -99,9 +99,9 @@ namespace JalleNix
                 {
                     string notEqualToString = "";
                     if (caseProperty.SelectionIndex == 0)
-                        notEqualToString = String.Format("if CompareString( {0}, {1} ) != 0", string1, string2);
-                    else
                         notEqualToString = String.Format("if ICompareString( {0}, {1} ) != 0", string1, string2);
+                    else
+                        notEqualToString = String.Format("if CompareString( {0}, {1} ) != 0", string1, string2);
 
                     items.Add(new ScriptCommand(notEqualToString));
                     items.Add(new ScriptCommand("{"));

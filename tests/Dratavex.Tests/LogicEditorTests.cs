@@ -541,5 +541,29 @@ namespace Dratavex.Tests
                 Assert.Contains(LearningJourneyFile.Load(journey.PathName, null, null, null, null, null, null).LogicVariables, variable => variable.Name == "points");
             });
         }
+
+        // A text compare set to ignore case tests its equal and not-equal outcomes with the
+        // case-insensitive compare, as its starts/ends/contains tests do; respecting case uses the
+        // plain compare.
+        [Fact]
+        public void CompareTextIgnoresCaseOnlyWhenAskedTo()
+        {
+            LogicDatabase database = NewDatabase();
+            StringCompareNode compare = Add<StringCompareNode>(database, 0, "Compare");
+            Wire(database, compare, "EqualTo", Add<PassThruNode>(database, 100, "Same"), "Pass");
+            Wire(database, compare, "NotEqualTo", Add<PassThruNode>(database, 200, "Other"), "Pass");
+            ((TextOrVariableProperty)compare.Properties.Find(property => property.Name == "String 1")).Value = "Yes";
+            ((TextOrVariableProperty)compare.Properties.Find(property => property.Name == "String 2")).Value = "yes";
+            SelectionProperty caseProperty = (SelectionProperty)compare.Properties.Find(property => property.Name == "Case");
+            foreach (int index in new[] { 0, 1 })
+            {
+                caseProperty.SelectionIndex = index;
+                ScriptItemCollection items = compare.GetActionScriptItems(JourneyExporter.Platform.Standalone, "Test", new VariableCollection(), database);
+                items.Resolve(JourneyExporter.Platform.Standalone, new VariableCollection(), database);
+                string compareName = index == 0 ? "ICompareString" : "CompareString";
+                Assert.Contains("if " + compareName + "( \"Yes\", \"yes\" ) = 0", items.ToString());
+                Assert.Contains("if " + compareName + "( \"Yes\", \"yes\" ) != 0", items.ToString());
+            }
+        }
     }
 }
