@@ -937,6 +937,8 @@ namespace JalleNix
                 LogFile.Add(ex.Message);
                 LogFile.Add(ex.StackTrace);
                 LogFile.Add("-------------------------------------------------------------");
+
+                MessageBox.Show(string.Format("Export failed: {0}", ex.Message), "Export Error");
             }
         }
 
@@ -1096,6 +1098,8 @@ namespace JalleNix
                 LogFile.Add(ex.Message);
                 LogFile.Add(ex.StackTrace);
                 LogFile.Add("-------------------------------------------------------------");
+
+                MessageBox.Show(string.Format("Export failed: {0}", ex.Message), "Export Error");
             }
         }
 

@@ -529,5 +529,32 @@ namespace Dratavex.Tests
                 Assert.Single(form.LocalePairing);
             }
         }
+
+        // A Java export that fails, here on a published file gone before the pack is built, tells
+        // the user so instead of ending as if it had succeeded.
+        [Fact]
+        public void FailedJavaExportIsReportedToTheUser()
+        {
+            TestPaths.InstallProgram();
+            Dratavex.Utils.LogFile.CreateLog(Path.Combine(TestPaths.NewTempDirectory(), "ToolLog.txt"));
+            string gone = Path.Combine(Application.StartupPath, "CScripts", "Common", "Gone.txt");
+            foreach (JourneyExporter.Platform platform in new[] { JourneyExporter.Platform.Internet_JavaApplet, JourneyExporter.Platform.Internet_JavaWebStart })
+            {
+                List<string> shown = new List<string>();
+                using (Timer timer = new Timer())
+                {
+                    timer.Interval = 50;
+                    timer.Tick += delegate
+                    {
+                        Form box = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && f.GetType().Name == "MessageBoxForm");
+                        if (box != null && box.DialogResult == DialogResult.None) { shown.Add(box.Text); box.DialogResult = DialogResult.OK; }
+                    };
+                    timer.Start();
+                    JourneyExporter.Export("Trip", TestPaths.NewTempDirectory() + Path.DirectorySeparatorChar, platform,
+                        new List<string> { gone }, new List<string>(), new Dictionary<string, string>(), false, null);
+                }
+                Assert.Equal(new[] { "Export Error" }, shown);
+            }
+        }
     }
 }
