@@ -33,6 +33,7 @@ namespace Dratavex.Asset
             try
             {
                 formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                formatter.Binder = new Dratavex.Utils.SavedFileBinder();
 
                 stream = File.Open(filePath, FileMode.Open);
 
@@ -74,6 +75,7 @@ namespace Dratavex.Asset
             try
             {
                 formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                formatter.Binder = new Dratavex.Utils.SavedFileBinder();
 
                 stream = File.Open(loadedFilePath, FileMode.Open);
 

@@ -89,6 +89,7 @@ namespace Dratavex.IO
 			using ( Stream inFile = File.OpenRead( pathName ) )
 			{
 				BinaryFormatter formatter	= new BinaryFormatter();
+				formatter.Binder			= new Dratavex.Utils.SavedFileBinder();
 
 				UInt32 version				= (UInt32)formatter.Deserialize( inFile );
 
@@ -175,6 +176,7 @@ namespace Dratavex.IO
 		{
 			using ( Stream inFile = File.OpenRead( this.loadedPathName ) ) {
 				BinaryFormatter formatter = new BinaryFormatter();
+				formatter.Binder = new Dratavex.Utils.SavedFileBinder();
 
 				//DO not forget to skip the version number
 				formatter.Deserialize( inFile );

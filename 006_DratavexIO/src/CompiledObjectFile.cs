@@ -144,6 +144,7 @@ namespace Dratavex.IO
 			{
 				stream = File.OpenRead(pathName);
 				binaryFormatter = new BinaryFormatter();
+				binaryFormatter.Binder = new SavedFileBinder();
 
 				// The first element is the version number, and must be checked before loading
 				uint version = (uint)binaryFormatter.Deserialize(stream);
@@ -289,6 +290,7 @@ namespace Dratavex.IO
 		private void LoadCompressedFileDataMap()
 		{
 			BinaryFormatter iformatter = new BinaryFormatter();
+			iformatter.Binder = new SavedFileBinder();
 			Stream istream = File.OpenRead(this.loadedPathName);
 
 			try

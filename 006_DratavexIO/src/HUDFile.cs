@@ -21,6 +21,7 @@ namespace Dratavex.IO
 			{
 				f = File.OpenRead(pathName);
 				bf = new BinaryFormatter();
+				bf.Binder = new SavedFileBinder();
 				file = new HUDFile();
 				// Assume file is valid if identity is readable.
 				// The deserializer will throw an exception if file is seriously corrupt.

@@ -20,6 +20,7 @@ namespace Dratavex.IO
         public static LayoutFile Load(string pathName)
         {
             BinaryFormatter formatter = new BinaryFormatter();
+            formatter.Binder = new SavedFileBinder();
             LayoutFile obj = new LayoutFile();
             Stream stream = File.OpenRead(pathName);
             try

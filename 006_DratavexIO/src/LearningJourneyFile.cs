@@ -520,6 +520,7 @@ namespace Dratavex.IO
 			using (Stream s = File.OpenRead(pathName))
 			{
 				BinaryFormatter f = new BinaryFormatter();
+				f.Binder = new SavedFileBinder();
 				file = (LearningJourneyFile)f.Deserialize(s);
 			}
 

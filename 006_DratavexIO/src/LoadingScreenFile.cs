@@ -23,6 +23,7 @@ namespace Dratavex.IO
         public static LoadingScreenFile Load(string pathName)
         {
             BinaryFormatter formatter = new BinaryFormatter();
+            formatter.Binder = new SavedFileBinder();
             LoadingScreenFile loadingScreenFile = new LoadingScreenFile();
             using (Stream stream = File.OpenRead(pathName))
             {

@@ -23,6 +23,7 @@ namespace Dratavex.IO
         public static LogicTemplateFile Load(string pathName)
         {
             BinaryFormatter binaryFormatter = new BinaryFormatter();
+            binaryFormatter.Binder = new Dratavex.Utils.SavedFileBinder();
             LogicTemplateFile templateFile = null;
 
             using (Stream s = File.OpenRead(pathName))

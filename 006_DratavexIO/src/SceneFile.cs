@@ -445,6 +445,7 @@ namespace Dratavex.IO
 			using (System.IO.Stream s = System.IO.File.OpenRead(pathName))
 			{
 				b = new BinaryFormatter();
+				b.Binder = new SavedFileBinder();
 				sceneFile = (SceneFile)b.Deserialize(s);														//deserialise
 				sceneFile.PathName = pathName;														//restore filename
 				s.Close();

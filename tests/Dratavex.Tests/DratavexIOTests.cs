@@ -268,5 +268,27 @@ namespace Dratavex.Tests
             Assert.Equal(Path.Combine(journeyDir, "Scenes", "Hall") + Path.DirectorySeparatorChar, RelativePath.RelativePathToAbsolutePath(relative, journeyDir));
             Assert.Throws<ArgumentException>(() => RelativePath.DetermineRelativePath("a/b", "c/d"));
         }
+
+        [Fact]
+        public void LayoutAndSceneFilesHoldingATypeTheyNeverSaveAreRejectedBeforeItIsBuilt()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            BinaryFormatter formatter = new BinaryFormatter();
+            string layoutPath = Path.Combine(dir, "odd.layout");
+            using (Stream stream = File.Create(layoutPath))
+            {
+                formatter.Serialize(stream, "LayoutFile");
+                formatter.Serialize(stream, "odd");
+                formatter.Serialize(stream, new Version(1, 2));
+            }
+            string scenePath = Path.Combine(dir, "odd.scene");
+            using (Stream stream = File.Create(scenePath))
+            {
+                formatter.Serialize(stream, new Version(1, 2));
+            }
+
+            Assert.Throws<System.Runtime.Serialization.SerializationException>(() => LayoutFile.Load(layoutPath));
+            Assert.Throws<System.Runtime.Serialization.SerializationException>(() => SceneFile.Load(scenePath, null, null, null, null, null, null, null, null, null));
+        }
     }
 }
