@@ -134,6 +134,7 @@ namespace Dratavex.IO
 			{
 				file = System.IO.File.OpenRead(pathName);
 				binFormatter = new BinaryFormatter();
+				binFormatter.Binder = new SavedFileBinder();
 				binFormatter.Context = new StreamingContext(StreamingContextStates.All, cbf);
 
 				uint version = (uint)binFormatter.Deserialize(file);
@@ -208,6 +209,7 @@ namespace Dratavex.IO
 			if (filesToPull.Count > 0)
 			{
 				BinaryFormatter binFormatter = new BinaryFormatter();
+				binFormatter.Binder = new SavedFileBinder();
 
 				using (Stream file = System.IO.File.OpenRead(this.loadedFilePath))
 				{

@@ -164,6 +164,7 @@ namespace Dratavex.IO
 
 			// Create a formatter that will be used to read the character file.
 			BinaryFormatter formatter = new BinaryFormatter();
+			formatter.Binder = new SavedFileBinder();
 
 			// Open the file.
 			using (Stream stream = File.OpenRead(pathName))
@@ -449,6 +450,7 @@ namespace Dratavex.IO
 		{
 			// Create a formatter that will be used to read the character file.
 			BinaryFormatter formatter = new BinaryFormatter();
+			formatter.Binder = new SavedFileBinder();
 			// Open the file that will be used as the source of extraction.
 			using (Stream stream = File.OpenRead(loadedPathName))
 			{

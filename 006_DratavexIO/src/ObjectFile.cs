@@ -92,6 +92,7 @@ namespace Dratavex.IO
             using (Stream stream = File.OpenRead(pathName))
             {
                 BinaryFormatter binaryFormatter = new BinaryFormatter();
+                binaryFormatter.Binder = new Dratavex.Utils.SavedFileBinder();
                 objectFile = new ObjectFile(pathName);
                 String fileID = (String)binaryFormatter.Deserialize(stream);
                 if (fileID != FileID)
