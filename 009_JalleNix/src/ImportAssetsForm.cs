@@ -610,7 +610,13 @@ namespace JalleNix
 								{
 									targetPath = Path.Combine(Application.StartupPath, "Characters", string.Format("{0} {1}.compiledcharacter", assetPackageData.Header.Name, assetGuid));
 								}
-								if (File.Exists(targetPath))
+								if (!this.IsInsideProgramFolder(targetPath))
+								{
+									import = false;
+									list.Add(assetGuid);
+									this.errorReport.AddError("Asset not imported", string.Format("Asset was not imported as its name \"{0}\" leads outside the program folder.", assetPackageData.Header.Name));
+								}
+								else if (File.Exists(targetPath))
 								{
 									DialogResult dialogResult = MessageBox.Show(string.Concat(new string[]
 									{
@@ -634,7 +640,13 @@ namespace JalleNix
 						else
 						{
 							targetPath = Path.Combine(Application.StartupPath, assetPackageData.Header.OriginalRelativePathName);
-							if (AssetManager.Instance.CompiledAssetPathNames.ContainsKey(assetGuid))
+							if (!this.IsInsideProgramFolder(targetPath))
+							{
+								import = false;
+								list.Add(assetGuid);
+								this.errorReport.AddError("Asset not imported", string.Format("Asset was not imported as its path \"{0}\" leads outside the program folder.", assetPackageData.Header.OriginalRelativePathName));
+							}
+							else if (AssetManager.Instance.CompiledAssetPathNames.ContainsKey(assetGuid))
 							{
 								string existingPath = AssetManager.Instance.CompiledAssetPathNames[assetGuid];
 								if (targetPath.ToLower() != existingPath.ToLower())
@@ -842,7 +854,26 @@ namespace JalleNix
 				this.errorReport.AddError("Unrecognised asset type", string.Format("\"{0}\" was not a recognised asset type.", asset.ToString()));
 				return false;
 			}
+			if (!this.IsInsideProgramFolder(destinationPath))
+			{
+				this.errorReport.AddError("Asset not imported", string.Format("\"{0}\" was not imported as its name leads outside the program folder.", Path.GetFileName(sourcePath)));
+				return false;
+			}
 			return this.SafeCopyFile(sourcePath, destinationPath);
+		}
+
+		// True when the path, resolved, lies inside the program folder; one that cannot be
+		// resolved does not.
+		private bool IsInsideProgramFolder(string path)
+		{
+			try
+			{
+				return Path.GetFullPath(path).StartsWith(Path.GetFullPath(Application.StartupPath).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase);
+			}
+			catch
+			{
+				return false;
+			}
 		}
 
 		private bool SafeCopyFile(string source, string destination)
