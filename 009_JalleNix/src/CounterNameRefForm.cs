@@ -157,17 +157,20 @@ namespace JalleNix
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void CounterNameRefForm_Load(object sender, EventArgs e)
         {
-            // Both current files must be open here; journey variables are listed before scene
-            // ones, and a name defined in both appears twice with its own context.
+            // Both current files must be open here; only whole number variables are counters.
+            // Journey variables are listed before scene ones, and a name defined in both appears
+            // twice with its own context.
             List<LogicVariableData> journeylist = MainForm.CurrentJourneyFile.LogicVariables;
             List<LogicVariableData> scenelist = MainForm.CurrentSceneFile.LogicVariables;
             foreach (LogicVariableData lvd in journeylist)
             {
-                AddCounterToList(lvd.Name, lvd.Context);
+                if (lvd.Type == LogicVariableData.VariableType.WholeNumber)
+                    AddCounterToList(lvd.Name, lvd.Context);
             }
             foreach (LogicVariableData lvd in scenelist)
             {
-                AddCounterToList(lvd.Name, lvd.Context);
+                if (lvd.Type == LogicVariableData.VariableType.WholeNumber)
+                    AddCounterToList(lvd.Name, lvd.Context);
             }
             // Nothing is selected right after loading, so this starts OK disabled.
             ValidateForm();
@@ -180,8 +183,8 @@ namespace JalleNix
             items[0] = name;
             items[1] = context.ToString();
             ListViewItem item1 = new ListViewItem(items);
-            // The Tag holds a new LogicVariableData built from the name and context and always
-            // typed as Counter, whatever the source variable's type; SelectedCounterName reads its
+            // The Tag holds a new LogicVariableData built from the name and context and typed as
+            // a counter (whole number), as the listed variables are; SelectedCounterName reads its
             // name back from here.
             item1.Tag = new LogicVariableData(context, name, LogicVariableData.VariableType.WholeNumber);
             listViewCounters.Items.Add(item1);

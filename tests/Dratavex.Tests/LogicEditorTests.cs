@@ -565,5 +565,46 @@ namespace Dratavex.Tests
                 Assert.Contains("if " + compareName + "( \"Yes\", \"yes\" ) != 0", items.ToString());
             }
         }
+
+        // The counter picker lists the whole number variables of the journey and the scene, not
+        // the text or decimal ones.
+        [Fact]
+        public void CounterPickerListsOnlyWholeNumberVariables()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            LearningJourneyFile journey = new LearningJourneyFile(Path.Combine(dir, "j.journey"), Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty);
+            SceneFile scene = new SceneFile(Guid.Empty, Path.Combine(dir, "one.scene"), "room.environment", "hero.character");
+            journey.LogicVariables.Add(new LogicVariableData(LogicVariableData.ContextType.Journey, "score", LogicVariableData.VariableType.WholeNumber));
+            journey.LogicVariables.Add(new LogicVariableData(LogicVariableData.ContextType.Journey, "playerName", LogicVariableData.VariableType.Text));
+            scene.LogicVariables.Add(new LogicVariableData(LogicVariableData.ContextType.Scene, "lives", LogicVariableData.VariableType.WholeNumber));
+            scene.LogicVariables.Add(new LogicVariableData(LogicVariableData.ContextType.Scene, "speed", LogicVariableData.VariableType.DecimalNumber));
+            typeof(MainForm).GetField("currentJourneyFile", Any).SetValue(null, journey);
+            typeof(MainForm).GetField("currentSceneFile", Any).SetValue(null, scene);
+            List<string> listed = new List<string>();
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms)
+                {
+                    if (!(form is CounterNameRefForm)) continue;
+                    timer.Stop();
+                    foreach (ListViewItem item in Find<ListView>(form).Items) listed.Add(item.Text);
+                    ((Button)form.CancelButton).PerformClick();
+                    return;
+                }
+            };
+            try
+            {
+                timer.Start();
+                Assert.Equal("none", new CounterNameRefEditor().EditValue(null, null, "none"));
+                Assert.Equal(new[] { "score", "lives" }, listed);
+            }
+            finally
+            {
+                timer.Dispose();
+                typeof(MainForm).GetField("currentJourneyFile", Any).SetValue(null, null);
+                typeof(MainForm).GetField("currentSceneFile", Any).SetValue(null, null);
+            }
+        }
     }
 }
