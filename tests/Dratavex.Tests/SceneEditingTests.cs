@@ -686,5 +686,24 @@ namespace Dratavex.Tests
                 }
             });
         }
+
+        // A scene camera whose settings were changed and that is deleted comes back with those
+        // settings on undo.
+        [Fact]
+        public void DeletedCameraGetsItsSettingsBackOnUndo()
+        {
+            WithOpenScene((mainForm, world, scene) =>
+            {
+                RenderableEntity sceneCamera = EntityContainer.CreateRenderableEntity("Camera1");
+                Field<CommandManager>(mainForm, "commandManager").DoCommand(new AddCameraCommand(world.SceneGraph, sceneCamera, mainForm, "AuthoringTool/Camera", AddCameraCommand.CreationMode.AddToSceneGraph));
+                CameraData settings = scene.CameraData["Camera1"];
+                settings.Distance = 12f;
+                Invoke(mainForm, "SelectEntity", sceneCamera);
+                Invoke(mainForm, "OnDeleteSelected", null, EventArgs.Empty);
+                Assert.False(scene.CameraData.ContainsKey("Camera1"));
+                Invoke(mainForm, "OnUndo", null, EventArgs.Empty);
+                Assert.Equal(12f, scene.CameraData["Camera1"].Distance);
+            });
+        }
     }
 }

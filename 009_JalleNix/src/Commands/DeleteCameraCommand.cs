@@ -20,6 +20,7 @@ namespace JalleNix
             private SceneGraph sceneGraph;
             private Node deletionEntity;
             private MainForm mainForm;
+            private CameraData cameraData;
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
@@ -39,7 +40,9 @@ namespace JalleNix
                 sceneGraph.RemoveChild(deletionEntity);
                 sceneGraph.RebuildOctree();
                 // Camera data is keyed by the node's name, so the node must keep the same name
-                // between Do and Undo for the entries to line up.
+                // between Do and Undo for the entries to line up. The entry is kept so that undo can
+                // put it back.
+                cameraData = MainForm.CurrentSceneFile.CameraData[deletionEntity.Name];
                 MainForm.CurrentSceneFile.CameraData.Remove(deletionEntity.Name);
             }
 
@@ -50,10 +53,8 @@ namespace JalleNix
                 sceneGraph.AddChild(deletionEntity);
                 sceneGraph.RebuildOctree();
 
-                // Undo adds fresh camera data of type FromTheoryNode instead of restoring the
-                // removed entry, so any other settings it held are not brought back.
-                CameraData camData = new CameraData(CameraData.CameraType.Tool);
-                MainForm.CurrentSceneFile.CameraData.Add(deletionEntity.Name, camData);
+                // Undo restores the removed entry, so the camera keeps the settings it held.
+                MainForm.CurrentSceneFile.CameraData.Add(deletionEntity.Name, cameraData);
             }
         }
 
