@@ -678,10 +678,9 @@ namespace JalleNix
 
                     ValidateBillboardBox();
 
-                    // The billboard buttons start disabled in the designer and are enabled here,
-                    // which overrides the state ValidateBillboardBox just set.
+                    // The browse button starts disabled in the designer and is enabled here; Resolve
+                    // keeps the state ValidateBillboardBox just set.
                     buttonBrowseBillboard.Enabled = true;
-                    buttonResolveBillboard.Enabled = true;
 
                     groupBoxBillboard.Visible = true;
                 }

@@ -705,5 +705,23 @@ namespace Dratavex.Tests
                 Assert.Equal(12f, scene.CameraData["Camera1"].Distance);
             });
         }
+
+        // A broken billboard picked in the dependency resolver with no file chosen cannot be
+        // resolved.
+        [Fact]
+        public void BillboardDependencyWithoutAFileCannotBeResolved()
+        {
+            SceneFile scene = new SceneFile(Guid.Empty, Path.Combine(TestPaths.NewTempDirectory(), "one.scene"), "room.environment", "hero.character");
+            System.Collections.Generic.List<BrokenSceneDependency> broken = new System.Collections.Generic.List<BrokenSceneDependency> { new BrokenSceneDependency("Billboards\\Tree.compiledbillboard") };
+            using (SceneDependencyResolver resolver = new SceneDependencyResolver(scene, broken))
+            {
+                resolver.Show();
+                TreeView tree = Field<TreeView>(resolver, "treeViewDependencies");
+                tree.SelectedNode = tree.Nodes["Billboards"].Nodes[0];
+                Assert.True(Field<Control>(resolver, "groupBoxBillboard").Visible);
+                Assert.Equal("", Field<TextBox>(resolver, "textBoxBillboardFilePath").Text);
+                Assert.False(Field<Button>(resolver, "buttonResolveBillboard").Enabled);
+            }
+        }
     }
 }
