@@ -82,11 +82,11 @@ namespace JalleNix
 
 		public static PointF Subtract(Point lhs, Point rhs)
 		{
-			// The result is rhs minus lhs, the reverse of the PointF overload. For example, lhs
-			// (1, 1) and rhs (4, 5) give (3, 4).
-			PointF p = new PointF((float) rhs.X, (float) rhs.Y);
-			p.X -= lhs.X;
-			p.Y -= lhs.Y;
+			// The result is lhs minus rhs, as in the PointF overload. For example, lhs (4, 5) and
+			// rhs (1, 1) give (3, 4).
+			PointF p = new PointF((float) lhs.X, (float) lhs.Y);
+			p.X -= rhs.X;
+			p.Y -= rhs.Y;
 
 			return p;
 		}
