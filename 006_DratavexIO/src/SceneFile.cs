@@ -738,7 +738,7 @@ namespace Dratavex.IO
 				d.Value.Extract(relativePathName);
 			}
 		} 
-		private static bool IsInsideFolder(string baseFolder, string pathName)
+		public static bool IsInsideFolder(string baseFolder, string pathName)
 		{
 			string basePath = Path.GetFullPath(baseFolder).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
 			string fullPath = Path.GetFullPath(pathName);

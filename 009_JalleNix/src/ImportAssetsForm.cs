@@ -610,7 +610,7 @@ namespace JalleNix
 								{
 									targetPath = Path.Combine(Application.StartupPath, "Characters", string.Format("{0} {1}.compiledcharacter", assetPackageData.Header.Name, assetGuid));
 								}
-								if (!this.IsInsideProgramFolder(targetPath))
+								if (!SceneFile.IsInsideFolder(Application.StartupPath, targetPath))
 								{
 									import = false;
 									list.Add(assetGuid);
@@ -640,7 +640,7 @@ namespace JalleNix
 						else
 						{
 							targetPath = Path.Combine(Application.StartupPath, assetPackageData.Header.OriginalRelativePathName);
-							if (!this.IsInsideProgramFolder(targetPath))
+							if (!SceneFile.IsInsideFolder(Application.StartupPath, targetPath))
 							{
 								import = false;
 								list.Add(assetGuid);
@@ -854,26 +854,12 @@ namespace JalleNix
 				this.errorReport.AddError("Unrecognised asset type", string.Format("\"{0}\" was not a recognised asset type.", asset.ToString()));
 				return false;
 			}
-			if (!this.IsInsideProgramFolder(destinationPath))
+			if (!SceneFile.IsInsideFolder(Application.StartupPath, destinationPath))
 			{
 				this.errorReport.AddError("Asset not imported", string.Format("\"{0}\" was not imported as its name leads outside the program folder.", Path.GetFileName(sourcePath)));
 				return false;
 			}
 			return this.SafeCopyFile(sourcePath, destinationPath);
-		}
-
-		// True when the path, resolved, lies inside the program folder; one that cannot be
-		// resolved does not.
-		private bool IsInsideProgramFolder(string path)
-		{
-			try
-			{
-				return Path.GetFullPath(path).StartsWith(Path.GetFullPath(Application.StartupPath).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase);
-			}
-			catch
-			{
-				return false;
-			}
 		}
 
 		private bool SafeCopyFile(string source, string destination)
