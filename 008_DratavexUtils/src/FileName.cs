@@ -113,15 +113,16 @@ namespace Dratavex.Utils
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string ReplaceInvalidFileNameCharacters(string fileName)
         {
-            // Replaces the characters below with '_' but leaves '/' and '\' so a full path can be
-            // passed in.
+            // Replaces the characters below with '_' but leaves '/' and '\', and the colon of a
+            // leading drive such as "C:\", so a full path can be passed in.
             string suggestedName = (string)fileName.Clone();
             suggestedName = suggestedName.Replace('\"', '_');
             suggestedName = suggestedName.Replace('<', '_');
             suggestedName = suggestedName.Replace('>', '_');
             suggestedName = suggestedName.Replace('|', '_');
             suggestedName = suggestedName.Replace('?', '_');
-            suggestedName = suggestedName.Replace(':', '_');
+            int driveLength = suggestedName.Length > 2 && char.IsLetter(suggestedName[0]) && suggestedName[1] == ':' && (suggestedName[2] == '\\' || suggestedName[2] == '/') ? 2 : 0;
+            suggestedName = suggestedName.Substring(0, driveLength) + suggestedName.Substring(driveLength).Replace(':', '_');
             suggestedName = suggestedName.Replace('*', '_');
 
             return suggestedName;

@@ -224,5 +224,11 @@ namespace Dratavex.Tests
 
             Assert.Equal(new[] { Token.TokenType.KEYWORD, Token.TokenType.INT, Token.TokenType.FLOAT }, node.Tokens.Select(t => t.Type).ToArray());
         }
+
+        [Fact]
+        public void ReplacingInvalidCharactersKeepsTheDriveOfAFullPath()
+        {
+            Assert.Equal(@"C:\Games\Tree_v2_.txt", FileName.ReplaceInvalidFileNameCharacters(@"C:\Games\Tree:v2?.txt"));
+        }
     }
 }
