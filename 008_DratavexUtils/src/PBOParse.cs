@@ -8,7 +8,7 @@ namespace Dratavex.Utils
     public class PBOParse
     {
         //Vars
-        public List<PBOEntry> Entries;
+        public List<PBOEntry> Entries = new List<PBOEntry>();
         public string Prefix;
         private uint DataStart;
         private FileStream fs;

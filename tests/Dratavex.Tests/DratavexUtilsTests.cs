@@ -230,5 +230,32 @@ namespace Dratavex.Tests
         {
             Assert.Equal(@"C:\Games\Tree_v2_.txt", FileName.ReplaceInvalidFileNameCharacters(@"C:\Games\Tree:v2?.txt"));
         }
+
+        /// <summary>A PBO with a "prefix" header and the given entries (name, packing method, unpacked size, stored bytes).</summary>
+        static string Pbo(string dir, params (string name, uint packing, uint size, byte[] data)[] entries)
+        {
+            string path = Path.Combine(dir, "addon.pbo");
+            using (var w = new BinaryWriter(File.Create(path), Encoding.ASCII))
+            {
+                Action<string> s = text => w.Write(Encoding.ASCII.GetBytes(text + "\0"));
+                s(""); w.Write(0x56657273u); w.Write(new byte[16]); s("prefix"); s("my\\addon"); s("");
+                foreach (var e in entries) { s(e.name); w.Write(e.packing); w.Write(e.size); w.Write(new byte[8]); w.Write((uint)e.data.Length); }
+                s(""); w.Write(new byte[20]);
+                foreach (var e in entries) w.Write(e.data);
+            }
+            return path;
+        }
+
+        [Fact]
+        public void PboEntryExtractsToTheFolder()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            var pbo = new PBOParse();
+            Assert.True(pbo.Parse(Pbo(dir, ("data\\a.txt", 0u, 0u, Encoding.ASCII.GetBytes("hello")))));
+            Assert.Equal("my\\addon", pbo.Prefix);
+            Assert.True(pbo.ExtractFile("data\\a.txt", dir));
+            pbo.Close();
+            Assert.Equal("hello", File.ReadAllText(Path.Combine(dir, "a.txt")));
+        }
     }
 }
