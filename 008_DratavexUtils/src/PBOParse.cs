@@ -166,8 +166,8 @@ namespace Dratavex.Utils
                         string writeFile = Path.Combine(writePath, leafName);
 
                         fs.Position = DataStart + entry.DataOffset;
-                        byte[] fileData = new byte[entry.Size];
-                        fileData = br.ReadBytes((int)entry.Size);
+                        byte[] fileData = new byte[entry.DataSize];
+                        fileData = br.ReadBytes((int)entry.DataSize);
 
                         FileStream fsnew;
                         try

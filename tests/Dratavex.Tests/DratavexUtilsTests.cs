@@ -257,5 +257,17 @@ namespace Dratavex.Tests
             pbo.Close();
             Assert.Equal("hello", File.ReadAllText(Path.Combine(dir, "a.txt")));
         }
+
+        [Fact]
+        public void PackedPboEntryExtractsOnlyItsOwnStoredBytes()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            byte[] packed = { 0xFF, 0x61, 0x62, 0x63 };
+            var pbo = new PBOParse();
+            pbo.Parse(Pbo(dir, ("b.bin", 0x43707273u, 10u, packed), ("c.txt", 0u, 0u, Encoding.ASCII.GetBytes("next!"))));
+            Assert.True(pbo.ExtractFile("b.bin", dir));
+            pbo.Close();
+            Assert.Equal(packed, File.ReadAllBytes(Path.Combine(dir, "b.bin")));
+        }
     }
 }
