@@ -224,5 +224,30 @@ namespace Dratavex.Tests
             Assert.False(report.HasErrors());
             ((IDisposable)report).Dispose();
         }
+
+        [Fact]
+        public void DdsLoadedAsDxt1OrDxt3SavesBackUnchanged()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            // 8x4: two blocks; a DXT3 block leads with 8 bytes of 4 bit alphas, a DXT1 block has none.
+            foreach (var (fourCC, alpha) in new[] { ("DXT1", new byte[0]), ("DXT3", new byte[] { 0x10, 0x32, 0x54, 0x76, 0x98, 0xBA, 0xDC, 0xFE }) })
+            {
+                string path = Path.Combine(dir, fourCC + ".dds"), saved = Path.Combine(dir, fourCC + "-saved.dds");
+                using (var w = new BinaryWriter(File.Create(path)))
+                {
+                    w.Write(System.Text.Encoding.ASCII.GetBytes("DDS "));
+                    w.Write(124u); w.Write(0x81007u); w.Write(4u); w.Write(8u); w.Write((uint)(2 * (8 + alpha.Length))); w.Write(new byte[52]);
+                    w.Write(32u); w.Write(4u); w.Write(System.Text.Encoding.ASCII.GetBytes(fourCC)); w.Write(new byte[20]); w.Write(0x1000u); w.Write(new byte[16]);
+                    foreach (uint indices in new[] { 0xE41BE41Bu, 0x1BE41BE4u })
+                    {
+                        w.Write(alpha); w.Write((ushort)0xF800); w.Write((ushort)0x001F); w.Write(indices);
+                    }
+                }
+
+                DDSFile dds = DDSFile.Load(path);
+                DDSFile.Save(saved, ref dds);
+                Assert.Equal(File.ReadAllBytes(path), File.ReadAllBytes(saved));
+            }
+        }
     }
 }

@@ -937,14 +937,26 @@ namespace Dratavex.Textures
             {
                 for (int y = 0; y < dds.yBlocks; y++)
                 {
-                    // DXT5 Block
-                    DXTAlphaBlock3BitLinear ab = dds.alphaBlocks[x];
-                    binWriter.Write(ab.Alpha0);
-                    binWriter.Write(ab.Alpha1);
-                    byte[] ss = new byte[6];
-                    for (int i = 0; i < 6; i++)
-                        ss[i] = (byte)(ab.Indices >> (8 * i));
-                    binWriter.Write(ss, 0, 6);
+                    // The alpha block the header's format has, as LoadBody reads it: none for
+                    // DXT1, explicit 4 bit alphas for DXT2/3, and the DXT5 block otherwise.
+                    if (dds.header.DdpfPixelFormat.FourCC == DXT2_FOURCC ||
+                        dds.header.DdpfPixelFormat.FourCC == DXT3_FOURCC)
+                    {
+                        DXTAlphaBlockExplicit ae = dds.alphaBlocksExplicit[x];
+                        for (int i = 0; i < 16; i += 2)
+                            binWriter.Write((byte)(ae.Alpha[i] | (ae.Alpha[i + 1] << 4)));
+                    }
+                    else if (dds.header.DdpfPixelFormat.FourCC != DXT1_FOURCC)
+                    {
+                        // DXT5 Block
+                        DXTAlphaBlock3BitLinear ab = dds.alphaBlocks[x];
+                        binWriter.Write(ab.Alpha0);
+                        binWriter.Write(ab.Alpha1);
+                        byte[] ss = new byte[6];
+                        for (int i = 0; i < 6; i++)
+                            ss[i] = (byte)(ab.Indices >> (8 * i));
+                        binWriter.Write(ss, 0, 6);
+                    }
 
                     DXTColourBlock cb = dds.colourBlocks[x];
                     binWriter.Write(cb.Colour0);
