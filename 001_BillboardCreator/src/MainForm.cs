@@ -231,8 +231,11 @@ namespace BillboardCreator
             {
                 List<string> tempFiles = new List<string>();
                 billboardFile = new CompiledBillboardFile(textBoxName.Text, textBoxDescription.Text);
+                // The thumbnail setter copies the image's bytes, so the image is disposed at once
+                // and leaves its file free to be written again.
                 if (File.Exists(pictureBoxPreview.ImageLocation))
-                    billboardFile.ThumbnailImage = Image.FromFile(pictureBoxPreview.ImageLocation);
+                    using (Image thumbnail = Image.FromFile(pictureBoxPreview.ImageLocation))
+                        billboardFile.ThumbnailImage = thumbnail;
 
                 Dictionary<Guid, Material> materialBank = new Dictionary<Guid, Material>();
 
