@@ -132,7 +132,7 @@ namespace JalleNix
 
             SplineData splineData = currentSceneFile.SplineData[entityToClone.Name];
 
-            using (NewSplineWizardForm form = new NewSplineWizardForm(NewSplineWizardForm.FormMode.Clone, "Path", splineData))
+            using (NewSplineWizardForm form = new NewSplineWizardForm(NewSplineWizardForm.FormMode.Clone, entityToClone.Name, splineData))
             {
                 if (form.ShowDialog() == DialogResult.OK)
                 {

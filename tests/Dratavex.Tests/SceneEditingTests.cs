@@ -723,5 +723,60 @@ namespace Dratavex.Tests
                 Assert.False(Field<Button>(resolver, "buttonResolveBillboard").Enabled);
             }
         }
+
+        // A path named Road1 in its wizard, drawn by clicks and saved: Edit > Clone... opens the
+        // clone wizard on the next free name after Road1, and Finish places the copy under it.
+        [Fact]
+        public void CloneWizardOnANamedPathSuggestsTheNextNameAfterIt()
+        {
+            string suggested = null;
+            Func<Form, bool> pathWizard = form =>
+            {
+                if (!(form is NewSplineWizardForm))
+                {
+                    return false;
+                }
+                if (form.Text == "Clone Path Wizard")
+                {
+                    suggested = Field<TextBox>(form, "textBoxName").Text;
+                }
+                else
+                {
+                    Field<TextBox>(form, "textBoxName").Text = "Road1";
+                }
+                Field<Button>(form, "buttonFinish").PerformClick();
+                return true;
+            };
+            Func<Form, bool> endPath = form =>
+            {
+                if (form.Text != "End Spline?")
+                {
+                    return false;
+                }
+                foreach (Control control in form.Controls)
+                {
+                    if (control is Button && control.Text == "Yes")
+                    {
+                        ((Button)control).PerformClick();
+                    }
+                }
+                return true;
+            };
+            WithOpenScene((mainForm, world, scene) =>
+            {
+                Control viewport = Field<Control>(mainForm, "viewport");
+                int x = viewport.ClientSize.Width / 2, y = viewport.ClientSize.Height * 3 / 4;
+                Invoke(mainForm, "OnCreateSpline", null, EventArgs.Empty);
+                Drag(mainForm, x - 150, y - 60, 0, 0);
+                Drag(mainForm, x + 150, y - 60, 0, 0);
+                Drag(mainForm, x + 150, y - 60, 0, 0);
+                ClickPicks(mainForm, x, y - 60, "Road1");
+                Invoke(mainForm, "OnSceneSave", null, EventArgs.Empty);
+
+                Invoke(mainForm, "OnCloneSelected", null, EventArgs.Empty);
+                Assert.Equal("Road2", suggested);
+                Assert.Equal(2, scene.SplineData["Road2"].Points.Count);
+            }, pathWizard, endPath);
+        }
     }
 }
