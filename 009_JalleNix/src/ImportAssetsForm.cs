@@ -573,6 +573,7 @@ namespace JalleNix
 					catch
 					{
 						this.errorReport.AddError("Failed to load asset package", string.Format("A problem occured while loading asset package \"{0}\".", package.Key.LoadedFilePath));
+						list.AddRange(package.Value);
 						continue;
 					}
 					foreach (Guid assetGuid in package.Value)

@@ -461,5 +461,55 @@ namespace Dratavex.Tests
             }
             finally { Directory.Delete(folder, true); CloseMainForm(); }
         }
+
+        // Import assets: a package cut short after its list of assets, as an unfinished copy
+        // leaves it, fails to load; its asset is shown red and not marked imported.
+        [Fact]
+        public void AssetOfAPackageThatFailsToLoadIsShownNotImported()
+        {
+            string source = NewCompiledObject();
+            string root = Path.GetDirectoryName(Path.GetDirectoryName(source)), package = Path.Combine(root, "cut.assets");
+            AssetPackageBuilder.Build(Dratavex.Error.ReportFactory.CreateReportForm(), root + "\\", new[] { source }, package);
+            byte[] bytes = File.ReadAllBytes(package);
+            Array.Resize(ref bytes, bytes.Length - 16);
+            File.WriteAllBytes(package, bytes);
+            MainForm mainForm = NewMainForm(TestPaths.NewTempDirectory());
+            FieldInfo instance = typeof(AssetManager).GetField("instance", Any);
+            object before = instance.GetValue(null);
+            string lastDirectory = JalleNix.Properties.Settings.Default.LastAssetDirectory;
+            new AssetManager();
+            bool driven = false, failed = false;
+            System.Drawing.Color shown = System.Drawing.Color.Empty;
+            string alreadyImported = null;
+            try
+            {
+                Answering(() => Call(mainForm, "OnImportAssets"), package, dialog =>
+                {
+                    if (!(dialog is ImportAssetsForm) || driven)
+                        return;
+                    driven = true;
+                    dialog.BeginInvoke((MethodInvoker)delegate
+                    {
+                        Call(dialog, "OnAddAssets");
+                        Call(dialog, "buttonSelectAll_Click");
+                        Call(dialog, "OnImport");
+                        failed = Field<Dratavex.Error.IReport>(dialog, "errorReport").HasErrors();
+                        ListViewItem item = Field<ListView>(dialog, "listViewAssets").Items[0];
+                        shown = item.BackColor;
+                        alreadyImported = item.SubItems[2].Text;
+                        Call(dialog, "OnDone");
+                    });
+                });
+                Assert.True(failed);
+                Assert.Equal(System.Drawing.Color.Red, shown);
+                Assert.Equal("False", alreadyImported);
+            }
+            finally
+            {
+                instance.SetValue(null, before);
+                JalleNix.Properties.Settings.Default.LastAssetDirectory = lastDirectory;
+                CloseMainForm();
+            }
+        }
     }
 }
