@@ -131,6 +131,13 @@ namespace JalleNix
 			// previous run and skip every compiled asset.
 			compiledAssetPathNames.Clear();
 
+			// The environment, character, object and video lists are only added to by their
+			// loaders, so they are emptied here too, or a second load would list every asset twice.
+			environmentFiles.Clear();
+			characterFiles.Clear();
+			objectFiles.Clear();
+			videoObjects.Clear();
+
 			//create the videos directory if it doesn't already exist
 			CreateVideosDirectory();
 

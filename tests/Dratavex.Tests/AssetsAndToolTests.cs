@@ -511,5 +511,30 @@ namespace Dratavex.Tests
                 CloseMainForm();
             }
         }
+
+        // The asset load the main window's start makes, run a second time, lists an environment
+        // placed beside the program once.
+        [Fact]
+        public void SecondAssetLoadListsEachEnvironmentOnce()
+        {
+            string name = "Room" + Guid.NewGuid().ToString("N");
+            string file = Path.Combine(Application.StartupPath, "Environments", name + ".environment");
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            new EnvironmentFile(file, name, "room.model", "room.geo", new List<string>(), "A room", null).Save();
+            FieldInfo instance = typeof(AssetManager).GetField("instance", Any);
+            object before = instance.GetValue(null);
+            try
+            {
+                AssetManager assets = new AssetManager();
+                assets.LoadAndReportErrors(Dratavex.Error.ReportFactory.CreateReportForm());
+                assets.LoadAndReportErrors(Dratavex.Error.ReportFactory.CreateReportForm());
+                Assert.Single(assets.EnvironmentFiles.FindAll(environment => environment.Name == name));
+            }
+            finally
+            {
+                File.Delete(file);
+                instance.SetValue(null, before);
+            }
+        }
     }
 }
