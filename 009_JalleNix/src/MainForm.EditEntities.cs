@@ -47,6 +47,7 @@ namespace JalleNix
 						Dratavex.Engine.EntityContainer.RenameEntity( entityToEdit, wizardForm.NewEntityName );
 
 						UpdateSelectedNodeDetails();
+						MarkCurrentSceneDirty(true);
 					}
 				}
 			}
@@ -139,6 +140,7 @@ namespace JalleNix
 
 						Dratavex.Engine.EntityContainer.RenameEntity( entityToEdit, wizardForm.NewEntityName );
 						UpdateSelectedNodeDetails();
+						MarkCurrentSceneDirty(true);
 					}
 				}
 			}
@@ -319,6 +321,7 @@ namespace JalleNix
 					
 					Dratavex.Engine.EntityContainer.RenameEntity( entityToEdit, wizardForm.NewEntityName );
 					UpdateSelectedNodeDetails();
+					MarkCurrentSceneDirty(true);
 				}	
 			}
 		}

@@ -778,5 +778,34 @@ namespace Dratavex.Tests
                 Assert.Equal(2, scene.SplineData["Road2"].Points.Count);
             }, pathWizard, endPath);
         }
+
+        // A saved scene camera renamed in its Edit wizard: Save writes the scene with the camera
+        // under its new name.
+        [Fact]
+        public void CameraRenamedInItsWizardIsSavedUnderTheNewName()
+        {
+            Func<Form, bool> rename = form =>
+            {
+                if (!(form is NewCameraWizardForm))
+                {
+                    return false;
+                }
+                Field<TextBox>(form, "textBoxName").Text = "Gate1";
+                Field<Button>(form, "buttonFinish").PerformClick();
+                return true;
+            };
+            WithOpenScene((mainForm, world, scene) =>
+            {
+                RenderableEntity sceneCamera = EntityContainer.CreateRenderableEntity("Camera1");
+                Field<CommandManager>(mainForm, "commandManager").DoCommand(new AddCameraCommand(world.SceneGraph, sceneCamera, mainForm, "AuthoringTool/Camera", AddCameraCommand.CreationMode.AddToSceneGraph));
+                Invoke(mainForm, "OnSceneSave", null, EventArgs.Empty);
+                Invoke(mainForm, "SelectEntity", sceneCamera);
+                Invoke(mainForm, "OnEditSelected", null, EventArgs.Empty);
+                Invoke(mainForm, "OnSceneSave", null, EventArgs.Empty);
+                SceneFile saved = SceneFile.Load(scene.PathName, null, null, null, null, null, null, null, null, null);
+                Assert.True(saved.CameraData.ContainsKey("Gate1"));
+                Assert.False(saved.CameraData.ContainsKey("Camera1"));
+            }, rename);
+        }
     }
 }
