@@ -46,10 +46,10 @@ namespace JalleNix
                 switch( platform )
                 {
                     case JourneyExporter.Platform.Standalone:
-                        // The property text is placed verbatim between the quotes of the
-                        // ShellExecute argument. For example, notepad.exe becomes ShellExecute(
-                        // "notepad.exe" ).
-                        scriptItems.Add( new ScriptCommand( string.Format( "ShellExecute( \"{0}\" )", commandLineProperty.Text ) ) );
+                        // The property text is placed between the quotes of the ShellExecute
+                        // argument, each quote in it escaped as \". For example, notepad.exe
+                        // becomes ShellExecute( "notepad.exe" ).
+                        scriptItems.Add( new ScriptCommand( string.Format( "ShellExecute( \"{0}\" )", commandLineProperty.Text.Replace( "\"", "\\\"" ) ) ) );
                         break;
                 }
 

@@ -606,5 +606,22 @@ namespace Dratavex.Tests
                 typeof(MainForm).GetField("currentSceneFile", Any).SetValue(null, null);
             }
         }
+
+        // A command line whose program path is quoted, typed into Shell execute's Command Line
+        // form, stays whole inside the exported ShellExecute argument, its quotes escaped.
+        [Fact]
+        public void ShellExecuteKeepsAQuotedProgramPathInsideItsArgument()
+        {
+            LogicDatabase database = NewDatabase();
+            ShellExecuteNode node = Add<ShellExecuteNode>(database, 0, "Run");
+            JourneyTests.Answering(DialogResult.OK, () => node.Properties[0].Edit(), form =>
+            {
+                Find<Dratavex.Theme.TextBox>(form).Text = "\"C:\\Program Files\\Viewer\\viewer.exe\" notes.txt";
+                form.BeginInvoke((Action)((Button)form.AcceptButton).PerformClick);
+            });
+            ScriptItemCollection items = node.GetActionScriptItems(JourneyExporter.Platform.Standalone, "Execute", new VariableCollection(), database);
+            items.Resolve(JourneyExporter.Platform.Standalone, new VariableCollection(), database);
+            Assert.Contains("ShellExecute( \"\\\"C:\\Program Files\\Viewer\\viewer.exe\\\" notes.txt\" )", items.ToString());
+        }
     }
 }
