@@ -128,7 +128,8 @@ namespace JalleNix
 				case "PerformOperation":
 				case "BuildString":
 					string	resultVarName	=	variableCollection.GetLogicVariable(stringVariableProperty.VariableName).Name;
-					string[] textAtoms	=	System.Text.RegularExpressions.Regex.Split(this.textProperty.Text,	"{}");
+					// Quotes in the text are escaped as \" so each piece stays inside its string literal.
+					string[] textAtoms	=	System.Text.RegularExpressions.Regex.Split(this.textProperty.Text.Replace("\"", "\\\""),	"{}");
 					for (int variableIndex = 0; variableIndex < textAtoms.Length-1; variableIndex++)
 					{
 						result.Add(new ScriptCommand(string.Format("AppendString({0}, \"{1}\")",	resultVarName,	textAtoms[variableIndex])));

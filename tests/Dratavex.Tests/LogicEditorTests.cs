@@ -623,5 +623,27 @@ namespace Dratavex.Tests
             items.Resolve(JourneyExporter.Platform.Standalone, new VariableCollection(), database);
             Assert.Contains("ShellExecute( \"\\\"C:\\Program Files\\Viewer\\viewer.exe\\\" notes.txt\" )", items.ToString());
         }
+
+        // Text typed into Text build's Text form with a quote in it is appended whole: each piece
+        // keeps its quotes, escaped, inside its AppendString literal.
+        [Fact]
+        public void TextBuildAppendsTextWithQuotesWhole()
+        {
+            LogicDatabase database = NewDatabase();
+            TextBuildNode node = Add<TextBuildNode>(database, 0, "Build");
+            JourneyTests.Answering(DialogResult.OK, () => node.Properties.Find(property => property.Name == "Text").Edit(), form =>
+            {
+                Find<Dratavex.Theme.TextBox>(form).Text = "Say \"hi\" to {}";
+                form.BeginInvoke((Action)((Button)form.AcceptButton).PerformClick);
+            });
+            ((VariableProperty)node.Properties.Find(property => property.Name == "Result")).VariableName = "greeting";
+            ((VariableProperty)node.Properties.Find(property => property.Name == "Variable 1")).VariableName = "visitor";
+            VariableCollection variables = new VariableCollection();
+            variables.RegisterLogicVariable("greeting", LogicVariableData.VariableType.Text);
+            variables.RegisterLogicVariable("visitor", LogicVariableData.VariableType.Text);
+            ScriptItemCollection items = node.GetActionScriptItems(JourneyExporter.Platform.Standalone, "BuildString", variables, database);
+            items.Resolve(JourneyExporter.Platform.Standalone, variables, database);
+            Assert.Contains("AppendString(" + variables.GetLogicVariable("greeting").Name + ", \"Say \\\"hi\\\" to \")", items.ToString());
+        }
     }
 }
