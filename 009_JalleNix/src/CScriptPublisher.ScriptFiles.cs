@@ -203,8 +203,8 @@ namespace JalleNix
 			// We need to clear out the logic variables before we run the game
 			foreach ( LogicVariableData logicVariable in learningJourneyFile.LogicVariables )
 			{
-				// add variable set to 0 to the start of the Main function
-				mainFunction.AddLine( string.Format( "{0}LogicVariableValue := 0", logicVariable.Name ) );
+				// add variable set to 0 (an empty string for text) to the start of the Main function
+				mainFunction.AddLine( string.Format( logicVariable.Type == LogicVariableData.VariableType.Text ? "{0}LogicVariableValue := \"\"" : "{0}LogicVariableValue := 0", logicVariable.Name ) );
 			}
 
 			mainFunction.AddLine( "Print( \"<<< Leaving Main() >>> \" )" );

@@ -542,5 +542,31 @@ namespace Dratavex.Tests
                 Uninstall();
             }
         }
+
+        // Job 1 with a journey text variable: the journey's main script declares it a string and
+        // clears it to empty text in Main.
+        [Fact]
+        public void JourneyTextVariableIsClearedToEmptyTextInMain()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            LearningJourneyFile journey = new LearningJourneyFile(Path.Combine(dir, "PubTrip.journey"), Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty);
+            Dratavex.Utils.LogFile.CreateLog(Path.Combine(dir, "ToolLog.txt"));
+            try
+            {
+                Recorder report = Install(dir);
+                journey.LogicVariables.Add(new LogicVariableData(LogicVariableData.ContextType.Journey, "Visitor", LogicVariableData.VariableType.Text));
+                Open(journey, NewScene(dir, journey, new InteractionManager()));
+
+                Assert.Empty(Publish());
+                Assert.DoesNotContain(report.Messages, m => !m.StartsWith("AddInfo"));
+                string main = Published("CScripts", "E9129F437EA040568BAE1CE6BFC6344F.cscript");
+                Assert.Contains("string VisitorLogicVariableValue", main);
+                Assert.Contains("VisitorLogicVariableValue := \"\"", main);
+            }
+            finally
+            {
+                Uninstall();
+            }
+        }
     }
 }
