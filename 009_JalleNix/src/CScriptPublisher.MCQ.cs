@@ -67,6 +67,9 @@ namespace JalleNix
 		{
 			int disambiguationID = 0;
 
+			// Each scene's loop needs its own camera shake update call
+			CameraShakeNode.cameraShakeUpdateCalled = false;
+
 			// Iterate through all our transition nodes
 			using( IEnumerator<ManipulateEntityNode> transitionNodeEnumerator = logicDatabase.ConnectedNodesOfType<ManipulateEntityNode>().GetEnumerator() )
 			{

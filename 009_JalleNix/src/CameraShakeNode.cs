@@ -50,10 +50,10 @@ namespace JalleNix
         }
 
         /// <summary>
-        /// Shared across every CameraShakeNode instance and never reset in this class, so only the
-        /// first node asked for loop items during the process emits the update call.
+        /// Shared across every CameraShakeNode instance, so only the first node asked for loop items
+        /// emits the update call; the publisher resets it before each scene's script is built.
         /// </summary>
-        static bool cameraShakeUpdateCalled = false;
+        internal static bool cameraShakeUpdateCalled = false;
 
         #region Static functions
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -568,5 +568,47 @@ namespace Dratavex.Tests
                 Uninstall();
             }
         }
+
+        // Job 1 with a camera shake at scene start, published twice in one session: each
+        // published script's loop updates the shake.
+        [Fact]
+        public void CameraShakeIsUpdatedInEveryPublish()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            LearningJourneyFile journey = new LearningJourneyFile(Path.Combine(dir, "PubTrip.journey"), Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty);
+            Dratavex.Utils.LogFile.CreateLog(Path.Combine(dir, "ToolLog.txt"));
+            try
+            {
+                Recorder report = Install(dir);
+                InteractionManager interactions = new InteractionManager();
+                SceneFile scene = NewScene(dir, journey, interactions);
+                scene.CameraData["Cam1"] = new CameraData(CameraData.CameraType.User);
+                typeof(MainForm).GetField("currentSceneFile", Any).SetValue(null, scene);
+                LogicDatabase logic = new LogicDatabase(interactions, MainForm.TheMainForm.NodeColourManager, LogicData.Context.RootLogic);
+                LogicStartNode start = new LogicStartNode(logic, new Point(0, 0), "Scene start");
+                CameraShakeNode shake = new CameraShakeNode(logic, new Point(0, 100), "Shake");
+                shake.Properties.OfType<EntityProperty>().Single().EntityName = "Cam1";
+                logic.AddNode(start);
+                logic.AddNode(shake);
+                logic.AddWire(new LogicWire("OnStart", "Start"), start.GetAnyCreationMarker(), shake.GetAnyCreationMarker());
+                scene.NodeData.Clear();
+                scene.WireData.Clear();
+                foreach (LogicWire wire in logic.Wires) scene.WireData.Add(wire.BuildSaveData(logic.Nodes));
+                foreach (LogicNode node in logic.Nodes) scene.NodeData.Add(node.BuildSaveData(logic.Wires));
+                Open(journey, scene);
+
+                for (int publish = 0; publish < 2; publish++)
+                {
+                    Assert.Empty(Publish());
+                    Assert.DoesNotContain(report.Messages, m => !m.StartsWith("AddInfo"));
+                    Assert.Contains("UpdateCameraShake()", Published("CScripts", "PubHall.cscript"));
+                }
+            }
+            finally
+            {
+                typeof(MainForm).GetField("currentSceneFile", Any).SetValue(null, null);
+                Uninstall();
+            }
+        }
     }
 }
