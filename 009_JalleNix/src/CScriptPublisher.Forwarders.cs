@@ -854,10 +854,6 @@ namespace JalleNix
 
                 eventFunction.AddLine("}"); ;
 
-                // The scene's init data is emitted again inside the event function, after the
-                // feedback branch, and it registers the scene's splines into the same collection a
-                // second time.
-                BuildScriptInitData(eventFunction, sf, logicDatabase, varCol);
                 // The current font and colour state is captured into locals, which "mcqgetstring"
                 // later uses to restore it.
                 eventFunction.AddLine("string fonttype=CLDCall(\"GetCurrentFontName\");");
