@@ -69,8 +69,11 @@ namespace JalleNix
         {
             ScriptItemCollection scriptItemCollection = new ScriptItemCollection();
             // The camera entity is looked up before the action name is checked, so an unknown
-            // action still needs a resolvable camera variable.
-            string toCameraId = variableCollection.GetEntityIDVariable(this.cameraProperty.PublishableEntityName).Name;
+            // action still needs a resolvable camera variable. The built-in player cameras map to
+            // their fixed global entities, as in the camera select node.
+            string toCameraId = this.cameraProperty.EntityName == "1st Person Player Camera" ? "g_firstPersonCameraEntity"
+                : this.cameraProperty.EntityName == "3rd Person Player Camera" ? "g_followCameraEntity"
+                : variableCollection.GetEntityIDVariable(this.cameraProperty.PublishableEntityName).Name;
 
             if (actionName == "Start")
             {

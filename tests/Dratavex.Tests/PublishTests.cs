@@ -610,5 +610,43 @@ namespace Dratavex.Tests
                 Uninstall();
             }
         }
+
+        // Job 1 with a camera shake on the 3rd person player camera, which the node's camera list
+        // offers: the scene publishes and the script shakes the follow camera.
+        [Fact]
+        public void CameraShakeOnThePlayerCameraIsPublished()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            LearningJourneyFile journey = new LearningJourneyFile(Path.Combine(dir, "PubTrip.journey"), Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty);
+            Dratavex.Utils.LogFile.CreateLog(Path.Combine(dir, "ToolLog.txt"));
+            try
+            {
+                Recorder report = Install(dir);
+                InteractionManager interactions = new InteractionManager();
+                SceneFile scene = NewScene(dir, journey, interactions);
+                typeof(MainForm).GetField("currentSceneFile", Any).SetValue(null, scene);
+                LogicDatabase logic = new LogicDatabase(interactions, MainForm.TheMainForm.NodeColourManager, LogicData.Context.RootLogic);
+                LogicStartNode start = new LogicStartNode(logic, new Point(0, 0), "Scene start");
+                CameraShakeNode shake = new CameraShakeNode(logic, new Point(0, 100), "Shake");
+                shake.Properties.OfType<EntityProperty>().Single().EntityName = "3rd Person Player Camera";
+                logic.AddNode(start);
+                logic.AddNode(shake);
+                logic.AddWire(new LogicWire("OnStart", "Start"), start.GetAnyCreationMarker(), shake.GetAnyCreationMarker());
+                scene.NodeData.Clear();
+                scene.WireData.Clear();
+                foreach (LogicWire wire in logic.Wires) scene.WireData.Add(wire.BuildSaveData(logic.Nodes));
+                foreach (LogicNode node in logic.Nodes) scene.NodeData.Add(node.BuildSaveData(logic.Wires));
+                Open(journey, scene);
+
+                Assert.Empty(Publish());
+                Assert.DoesNotContain(report.Messages, m => !m.StartsWith("AddInfo"));
+                Assert.Contains("StartCameraShake( g_followCameraEntity,", Published("CScripts", "PubHall.cscript"));
+            }
+            finally
+            {
+                typeof(MainForm).GetField("currentSceneFile", Any).SetValue(null, null);
+                Uninstall();
+            }
+        }
     }
 }
