@@ -656,6 +656,8 @@ namespace JalleNix
                         videoPaths.Add(pathAndFilename);
                     else if (filename.StartsWith("flash", true, null))
                         flashPaths.Add(pathAndFilename);
+                    else if (fileAliases.ContainsKey(pathAndFilename))
+                        packFileBuilder.AddFile(pathAndFilename, fileAliases[pathAndFilename]);
                     else if (pathAndFilename.Contains(System.Windows.Forms.Application.StartupPath))
                     {
                         packFileBuilder.AddFile(pathAndFilename);
@@ -814,6 +816,8 @@ namespace JalleNix
                         videoPaths.Add(pathAndFilename);
                     else if (filename.StartsWith("flash", true, null))
                         flashPaths.Add(pathAndFilename);
+                    else if (fileAliases.ContainsKey(pathAndFilename))
+                        packFileBuilder.AddFile(pathAndFilename, fileAliases[pathAndFilename]);
                     else if (pathAndFilename.Contains(System.Windows.Forms.Application.StartupPath))
                     {
                         packFileBuilder.AddFile(pathAndFilename);
@@ -995,6 +999,8 @@ namespace JalleNix
                         videoPaths.Add(pathAndFilename);
                     else if (filename.StartsWith("flash", true, null))
                         flashPaths.Add(pathAndFilename);
+                    else if (fileAliases.ContainsKey(pathAndFilename))
+                        packFileBuilder.AddFile(pathAndFilename, fileAliases[pathAndFilename]);
                     else if (pathAndFilename.Contains(System.Windows.Forms.Application.StartupPath))
                     {
                         packFileBuilder.AddFile(pathAndFilename);

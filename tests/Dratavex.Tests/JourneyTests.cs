@@ -556,5 +556,51 @@ namespace Dratavex.Tests
                 Assert.Equal(new[] { "Export Error" }, shown);
             }
         }
+
+        // Runs run while closing, and collecting the captions of, the message boxes it shows.
+        static List<string> MessageBoxCaptions(Action run)
+        {
+            List<string> shown = new List<string>();
+            using (Timer timer = new Timer())
+            {
+                timer.Interval = 50;
+                timer.Tick += delegate
+                {
+                    Form box = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && f.GetType().Name == "MessageBoxForm");
+                    if (box != null && box.DialogResult == DialogResult.None) { shown.Add(box.Text); box.DialogResult = DialogResult.OK; }
+                };
+                timer.Start();
+                run();
+            }
+            return shown;
+        }
+
+        // The internet exports pack a dependant file under the alias the publish gave it, as the
+        // standalone and iOS exports do, so a model the scene graph names under VBS2\userDir is found.
+        [Fact]
+        public void InternetExportPacksDependantFilesUnderTheirAliases()
+        {
+            TestPaths.InstallProgram();
+            Dratavex.Utils.LogFile.CreateLog(Path.Combine(TestPaths.NewTempDirectory(), "ToolLog.txt"));
+            string model = Path.Combine(Application.StartupPath, "VBS2", "importDir", "PBOExtract", "JourneyTests", "crate.p3d");
+            Directory.CreateDirectory(Path.GetDirectoryName(model));
+            File.WriteAllText(model, "crate");
+            DependencyCollection dependencies = new DependencyCollection(false);
+            dependencies.PushFileAliasPefix(@"VBS2\userDir\");
+            dependencies.AddDependantFile(model);
+            dependencies.PopFileAliasPefix();
+            foreach (JourneyExporter.Platform platform in new[] { JourneyExporter.Platform.Internet_Shockwave, JourneyExporter.Platform.Internet_JavaApplet, JourneyExporter.Platform.Internet_JavaWebStart })
+            {
+                string export = TestPaths.NewTempDirectory() + Path.DirectorySeparatorChar;
+                MessageBoxCaptions(() => JourneyExporter.Export("Trip", export, platform,
+                    new List<string>(dependencies.PathNames), new List<string>(), dependencies.FileAliases, false, null));
+                string pak = Path.Combine(TestPaths.NewTempDirectory(), "export.pak");
+                using (ICSharpCode.SharpZipLib.Zip.ZipFile zip = new ICSharpCode.SharpZipLib.Zip.ZipFile(Path.Combine(export, "packfiles", "generic.zip")))
+                using (Stream packed = zip.GetInputStream(zip.GetEntry("export.pak")))
+                using (FileStream file = File.Create(pak))
+                    packed.CopyTo(file);
+                Assert.Contains("VBS2/userDir/crate.p3d", PackFile.Load(pak).PackFileEntryHeaders.Select(entry => entry.RelativePathName.TrimEnd('\0')));
+            }
+        }
     }
 }
