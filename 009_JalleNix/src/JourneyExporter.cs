@@ -923,6 +923,10 @@ namespace JalleNix
 
 					progressReport.Step("");
                 }
+                else
+                {
+                    MessageBox.Show("Error creating zip file", "Unexpected Export Error", MessageBoxButtons.OK);
+                }
 
 
                 // Delete the videos and flash files then the export pak file as these files don't need to be shipped
@@ -1086,6 +1090,10 @@ namespace JalleNix
                     }
 
                     progressReport.Step("");
+                }
+                else
+                {
+                    MessageBox.Show("Error creating zip file", "Unexpected Export Error", MessageBoxButtons.OK);
                 }
 
                 // Delete the videos and flash files then the export pak file as these files don't need to be shipped

@@ -602,5 +602,24 @@ namespace Dratavex.Tests
                 Assert.Contains("VBS2/userDir/crate.p3d", PackFile.Load(pak).PackFileEntryHeaders.Select(entry => entry.RelativePathName.TrimEnd('\0')));
             }
         }
+
+        // A Java export whose archive cannot be made, here for a file left in its packfiles folder
+        // that another program holds open, tells the user so, as the Shockwave export does.
+        [Fact]
+        public void JavaExportThatCannotMakeItsArchiveIsReported()
+        {
+            TestPaths.InstallProgram();
+            Dratavex.Utils.LogFile.CreateLog(Path.Combine(TestPaths.NewTempDirectory(), "ToolLog.txt"));
+            foreach (JourneyExporter.Platform platform in new[] { JourneyExporter.Platform.Internet_JavaApplet, JourneyExporter.Platform.Internet_JavaWebStart })
+            {
+                string export = TestPaths.NewTempDirectory() + Path.DirectorySeparatorChar;
+                Directory.CreateDirectory(Path.Combine(export, "packfiles", "videos"));
+                using (new FileStream(Path.Combine(export, "packfiles", "videos", "intro.wmv"), FileMode.Create, FileAccess.ReadWrite, FileShare.None))
+                {
+                    Assert.Equal(new[] { "Unexpected Export Error" }, MessageBoxCaptions(() => JourneyExporter.Export("Trip", export, platform,
+                        new List<string>(), new List<string>(), new Dictionary<string, string>(), false, null)));
+                }
+            }
+        }
     }
 }
