@@ -28,6 +28,9 @@ namespace JalleNix
             DependencyCollection dependancyCollection, ScenePublisher.PublishContext publishContext, FontHandler fontHandler)
         {
             IProgressReport progressReport = null;
+            // A scene publish that fails or throws makes the whole publish fail, even when it
+            // reported no error.
+            bool published = true;
 
             errorReport.Clear();
             errorReport.AutoShowOnNewMessage(false);
@@ -106,7 +109,7 @@ namespace JalleNix
 
                     progressReport.Step(string.Format("Publishing scene \"{0}\"", sceneInfo.SceneName));
 
-                    ScenePublisher.PublishSceneFile(
+                    published &= ScenePublisher.PublishSceneFile(
                         publishContext,
                         platform, 
                         locale,
@@ -153,13 +156,15 @@ namespace JalleNix
                 progressReport.End();
 
                 LogFile.Add("Exception on journey publish \r\n {0}", ex.ToString());
+
+                published = false;
             }
 
             errorReport.AutoShowOnNewMessage(true);
             errorReport.ShowIfNotEmpty();
 
             // The result also counts errors reported during publishing, not only exceptions.
-            return !errorReport.HasErrors();
+            return published && !errorReport.HasErrors();
         }
 
         #endregion

@@ -621,5 +621,39 @@ namespace Dratavex.Tests
                 }
             }
         }
+
+        // A scene saved with the logic zoom 0 that new scenes had before they started at 1.
+        static void SaveWithZoomZero(string scenePath)
+        {
+            SceneFile scene = SceneFile.Load(scenePath, null, null, null, null, null, null, null, null, null);
+            scene.ZoomLevel = 0;
+            scene.Save(scenePath);
+        }
+
+        // A journey publish in which a scene's publish throws is no success, so the export that
+        // asked for it does not pack a half-published journey: here the config file the scene's
+        // world is written into is held open by another program, and then a scene's logic
+        // cannot be laid out.
+        [Fact]
+        public void JourneyPublishWhoseScenePublishThrowsFails()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            string trip = MakeJourney(dir, "Hall");
+            WithMainForm(delegate(MainForm mainForm)
+            {
+                Call(mainForm, "LoadJourney", trip);
+                MethodInfo publishJourney = typeof(MainForm).GetMethod("PublishJourney", Any, null, new[] { typeof(JourneyExporter.Platform), typeof(DependencyCollection), typeof(FontHandler) }, null);
+                Func<bool> publish = () => (bool)publishJourney.Invoke(mainForm, new object[] { JourneyExporter.Platform.Standalone, new DependencyCollection(false), new FontHandler("Trip") });
+                bool published = true;
+                using (new FileStream(Path.Combine(Application.StartupPath, "config.cfg"), FileMode.Open, FileAccess.Read, FileShare.None))
+                    Assert.Equal(new[] { "Exception!" }, MessageBoxCaptions(() => published = publish()));
+                Assert.False(published);
+
+                SaveWithZoomZero(Path.Combine(dir, "Trip", "Hall.scene"));
+                published = true;
+                Assert.Single(MessageBoxCaptions(() => published = publish()));
+                Assert.False(published);
+            });
+        }
     }
 }
