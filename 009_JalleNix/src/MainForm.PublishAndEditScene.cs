@@ -31,6 +31,7 @@ namespace JalleNix
             // A scene publish that fails or throws makes the whole publish fail, even when it
             // reported no error.
             bool published = true;
+            SceneFile savedSceneFile = null;
 
             errorReport.Clear();
             errorReport.AutoShowOnNewMessage(false);
@@ -78,17 +79,16 @@ namespace JalleNix
                 }
 
                 // Numbers written while publishing must use a decimal point whatever the user's
-                // culture is. This must be paired with RestoreLocale, and a thrown exception skips
-                // that call.
+                // culture is. This must be paired with RestoreLocale, which the catch below calls
+                // if a scene throws in the loop.
                 SetBritishLocale();
 
                 // The scene open in the editor is kept here because the loop below overwrites
                 // currentSceneFile, and it is reused for that scene so it is not loaded again from
                 // disk.
-                SceneFile savedSceneFile = currentSceneFile;
+                savedSceneFile = currentSceneFile;
                 // Reference validation stays off for the whole loop and is only turned back on
-                // after it; if a publish throws, it stays off, because the catch below does not
-                // restore it.
+                // after it, or by the catch below if a scene throws in it.
                 LogicDatabase.ValidateReferencesOnLoad = false;
 
                 // Each iteration points currentSceneFile, the logic manager and interactionManager
@@ -150,8 +150,23 @@ namespace JalleNix
             }
             catch (Exception ex)
             {
-                // If an exception is thrown after the broken-scene check, the locale, the
-                // reference validation flag and currentSceneFile may be left as the loop set them.
+                // A scene that throws in the loop skips the restore after it, so what the loop set
+                // is put back here as that restore does: reference validation, the scene being
+                // edited with its logic and interactions, and the culture.
+                if (!LogicDatabase.ValidateReferencesOnLoad)
+                {
+                    LogicDatabase.ValidateReferencesOnLoad = true;
+
+                    currentSceneFile = savedSceneFile;
+                    if (savedSceneFile != null)
+                    {
+                        UpdateLogicManager(savedSceneFile);
+                        interactionManager.InteractionData = CloneInteractionData(savedSceneFile.InteractionData);
+                    }
+
+                    RestoreLocale();
+                }
+
                 MessageBox.Show(ex.ToString());
                 progressReport.End();
 

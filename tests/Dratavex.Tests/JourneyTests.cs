@@ -655,5 +655,39 @@ namespace Dratavex.Tests
                 Assert.False(published);
             });
         }
+
+        // A journey publish in which a scene throws, here one saved with the logic zoom 0, puts
+        // back what it set for the publish: the scene open in the editor stays the current one
+        // with its logic, reference validation is on again and the culture is the user's.
+        [Fact]
+        public void JourneyPublishThatThrowsPutsBackTheEditedScene()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            string trip = MakeJourney(dir, "Hall", "Yard");
+            SaveWithZoomZero(Path.Combine(dir, "Trip", "Yard.scene"));
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                WithMainForm(delegate(MainForm mainForm)
+                {
+                    Call(mainForm, "LoadJourney", trip);
+                    TreeView explorer = Field<TreeView>(mainForm, "treeViewLJExplorer");
+                    explorer.SelectedNode = explorer.Nodes[0].Nodes[0];
+                    Answering(DialogResult.OK, () => Call(mainForm, "btnEditScene_Click", null, EventArgs.Empty));
+                    SceneFile hall = MainForm.CurrentSceneFile;
+                    Assert.Equal("Hall", hall.Name);
+
+                    Assert.Single(MessageBoxCaptions(() => Field<ToolStripMenuItem>(mainForm, "menuFilePublishLJ").PerformClick()));
+                    Assert.Same(hall, MainForm.CurrentSceneFile);
+                    Assert.True(mainForm.LogicDatabase.ValidateReferencesOnLoad);
+                    Assert.Equal("de-DE", System.Threading.Thread.CurrentThread.CurrentCulture.Name);
+                });
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
     }
 }
