@@ -264,6 +264,11 @@ namespace JalleNix
 
                                         theWorld.SceneGraph.RebuildOctree();
 
+                                        // The path's data takes the entity's rotation and scale,
+                                        // as a save does, so it can be cloned before a save.
+                                        currentSplineData.RotationAngles = (Dratavex.Maths.Vector3)currentSplineEntity.Rotation.Clone();
+                                        currentSplineData.Scale = (Dratavex.Maths.Vector3)currentSplineEntity.Scale.Clone();
+
                                         AddSplineCommand addSplineCommand = new AddSplineCommand(theWorld.SceneGraph, currentSplineEntity, currentSplineData, this, AddSplineCommand.CreationMode.AddToSceneGraph);
                                         commandManager.DoCommand(addSplineCommand);
 

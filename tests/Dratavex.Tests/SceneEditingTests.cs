@@ -724,7 +724,7 @@ namespace Dratavex.Tests
             }
         }
 
-        // A path named Road1 in its wizard, drawn by clicks and saved: Edit > Clone... opens the
+        // A path named Road1 in its wizard, drawn by clicks and not yet saved: Edit > Clone... opens the
         // clone wizard on the next free name after Road1, and Finish places the copy under it.
         [Fact]
         public void CloneWizardOnANamedPathSuggestsTheNextNameAfterIt()
@@ -771,7 +771,6 @@ namespace Dratavex.Tests
                 Drag(mainForm, x + 150, y - 60, 0, 0);
                 Drag(mainForm, x + 150, y - 60, 0, 0);
                 ClickPicks(mainForm, x, y - 60, "Road1");
-                Invoke(mainForm, "OnSceneSave", null, EventArgs.Empty);
 
                 Invoke(mainForm, "OnCloneSelected", null, EventArgs.Empty);
                 Assert.Equal("Road2", suggested);
