@@ -230,9 +230,9 @@ namespace Dratavex.Tests
             }
         }
 
-        // Tools > Import assets, answered with the file: adds it, selects all, imports and is done;
-        // true when the import reported errors.
-        static bool Import(Action open, string source)
+        // Tools > Import assets, answered with the file: adds it, selects all, imports, runs
+        // beforeDone on the dialog and is done; true when the import reported errors.
+        static bool Import(Action open, string source, Action<Form> beforeDone = null)
         {
             bool driven = false, failed = false;
             Answering(open, source, dialog =>
@@ -247,6 +247,8 @@ namespace Dratavex.Tests
                     Call(dialog, "buttonSelectAll_Click");
                     Call(dialog, "OnImport");
                     failed = Field<Dratavex.Error.IReport>(dialog, "errorReport").HasErrors();
+                    if (beforeDone != null)
+                        beforeDone(dialog);
                     Call(dialog, "OnDone");
                 });
             });
@@ -478,29 +480,16 @@ namespace Dratavex.Tests
             object before = instance.GetValue(null);
             string lastDirectory = JalleNix.Properties.Settings.Default.LastAssetDirectory;
             new AssetManager();
-            bool driven = false, failed = false;
             System.Drawing.Color shown = System.Drawing.Color.Empty;
             string alreadyImported = null;
             try
             {
-                Answering(() => Call(mainForm, "OnImportAssets"), package, dialog =>
+                Assert.True(Import(() => Call(mainForm, "OnImportAssets"), package, dialog =>
                 {
-                    if (!(dialog is ImportAssetsForm) || driven)
-                        return;
-                    driven = true;
-                    dialog.BeginInvoke((MethodInvoker)delegate
-                    {
-                        Call(dialog, "OnAddAssets");
-                        Call(dialog, "buttonSelectAll_Click");
-                        Call(dialog, "OnImport");
-                        failed = Field<Dratavex.Error.IReport>(dialog, "errorReport").HasErrors();
-                        ListViewItem item = Field<ListView>(dialog, "listViewAssets").Items[0];
-                        shown = item.BackColor;
-                        alreadyImported = item.SubItems[2].Text;
-                        Call(dialog, "OnDone");
-                    });
-                });
-                Assert.True(failed);
+                    ListViewItem item = Field<ListView>(dialog, "listViewAssets").Items[0];
+                    shown = item.BackColor;
+                    alreadyImported = item.SubItems[2].Text;
+                }));
                 Assert.Equal(System.Drawing.Color.Red, shown);
                 Assert.Equal("False", alreadyImported);
             }

@@ -540,19 +540,8 @@ namespace Dratavex.Tests
             string gone = Path.Combine(Application.StartupPath, "CScripts", "Common", "Gone.txt");
             foreach (JourneyExporter.Platform platform in new[] { JourneyExporter.Platform.Internet_JavaApplet, JourneyExporter.Platform.Internet_JavaWebStart })
             {
-                List<string> shown = new List<string>();
-                using (Timer timer = new Timer())
-                {
-                    timer.Interval = 50;
-                    timer.Tick += delegate
-                    {
-                        Form box = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && f.GetType().Name == "MessageBoxForm");
-                        if (box != null && box.DialogResult == DialogResult.None) { shown.Add(box.Text); box.DialogResult = DialogResult.OK; }
-                    };
-                    timer.Start();
-                    JourneyExporter.Export("Trip", TestPaths.NewTempDirectory() + Path.DirectorySeparatorChar, platform,
-                        new List<string> { gone }, new List<string>(), new Dictionary<string, string>(), false, null);
-                }
+                List<string> shown = MessageBoxCaptions(() => JourneyExporter.Export("Trip", TestPaths.NewTempDirectory() + Path.DirectorySeparatorChar, platform,
+                    new List<string> { gone }, new List<string>(), new Dictionary<string, string>(), false, null));
                 Assert.Equal(new[] { "Export Error" }, shown);
             }
         }

@@ -367,10 +367,7 @@ namespace Dratavex.Tests
                 logic.AddWire(new LogicWire("OnStart", "Start"), start.GetAnyCreationMarker(), quiz.GetAnyCreationMarker());
                 logic.AddWire(new LogicWire("OnInteractionComplete", "Test"), quiz.GetAnyCreationMarker(), compare.GetAnyCreationMarker());
                 logic.AddWire(new LogicWire("StartsWith", "Manipulate"), compare.GetAnyCreationMarker(), move.GetAnyCreationMarker());
-                scene.NodeData.Clear();
-                scene.WireData.Clear();
-                foreach (LogicWire wire in logic.Wires) scene.WireData.Add(wire.BuildSaveData(logic.Nodes));
-                foreach (LogicNode node in logic.Nodes) scene.NodeData.Add(node.BuildSaveData(logic.Wires));
+                SceneFileUpdater.UpdateSceneFileLogic(scene, logic);
                 Open(journey, scene);
 
                 Assert.Empty(Publish());
@@ -497,10 +494,7 @@ namespace Dratavex.Tests
                 display.InteractionName = "Greeting";
                 logic.AddNode(display);
                 logic.AddWire(new LogicWire("OnSet", "Display"), previous.GetAnyCreationMarker(), display.GetAnyCreationMarker());
-                scene.NodeData.Clear();
-                scene.WireData.Clear();
-                foreach (LogicWire wire in logic.Wires) scene.WireData.Add(wire.BuildSaveData(logic.Nodes));
-                foreach (LogicNode node in logic.Nodes) scene.NodeData.Add(node.BuildSaveData(logic.Wires));
+                SceneFileUpdater.UpdateSceneFileLogic(scene, logic);
                 Open(journey, scene);
 
                 Assert.Empty(Publish());
@@ -569,6 +563,24 @@ namespace Dratavex.Tests
             }
         }
 
+        // Opens a new scene, holding the user camera Cam1, whose start shakes the named camera.
+        static void OpenSceneWithShake(string dir, LearningJourneyFile journey, string camera)
+        {
+            InteractionManager interactions = new InteractionManager();
+            SceneFile scene = NewScene(dir, journey, interactions);
+            scene.CameraData["Cam1"] = new CameraData(CameraData.CameraType.User);
+            typeof(MainForm).GetField("currentSceneFile", Any).SetValue(null, scene);
+            LogicDatabase logic = new LogicDatabase(interactions, MainForm.TheMainForm.NodeColourManager, LogicData.Context.RootLogic);
+            LogicStartNode start = new LogicStartNode(logic, new Point(0, 0), "Scene start");
+            CameraShakeNode shake = new CameraShakeNode(logic, new Point(0, 100), "Shake");
+            shake.Properties.OfType<EntityProperty>().Single().EntityName = camera;
+            logic.AddNode(start);
+            logic.AddNode(shake);
+            logic.AddWire(new LogicWire("OnStart", "Start"), start.GetAnyCreationMarker(), shake.GetAnyCreationMarker());
+            SceneFileUpdater.UpdateSceneFileLogic(scene, logic);
+            Open(journey, scene);
+        }
+
         // Job 1 with a camera shake at scene start, published twice in one session: each
         // published script's loop updates the shake.
         [Fact]
@@ -580,22 +592,7 @@ namespace Dratavex.Tests
             try
             {
                 Recorder report = Install(dir);
-                InteractionManager interactions = new InteractionManager();
-                SceneFile scene = NewScene(dir, journey, interactions);
-                scene.CameraData["Cam1"] = new CameraData(CameraData.CameraType.User);
-                typeof(MainForm).GetField("currentSceneFile", Any).SetValue(null, scene);
-                LogicDatabase logic = new LogicDatabase(interactions, MainForm.TheMainForm.NodeColourManager, LogicData.Context.RootLogic);
-                LogicStartNode start = new LogicStartNode(logic, new Point(0, 0), "Scene start");
-                CameraShakeNode shake = new CameraShakeNode(logic, new Point(0, 100), "Shake");
-                shake.Properties.OfType<EntityProperty>().Single().EntityName = "Cam1";
-                logic.AddNode(start);
-                logic.AddNode(shake);
-                logic.AddWire(new LogicWire("OnStart", "Start"), start.GetAnyCreationMarker(), shake.GetAnyCreationMarker());
-                scene.NodeData.Clear();
-                scene.WireData.Clear();
-                foreach (LogicWire wire in logic.Wires) scene.WireData.Add(wire.BuildSaveData(logic.Nodes));
-                foreach (LogicNode node in logic.Nodes) scene.NodeData.Add(node.BuildSaveData(logic.Wires));
-                Open(journey, scene);
+                OpenSceneWithShake(dir, journey, "Cam1");
 
                 for (int publish = 0; publish < 2; publish++)
                 {
@@ -622,21 +619,7 @@ namespace Dratavex.Tests
             try
             {
                 Recorder report = Install(dir);
-                InteractionManager interactions = new InteractionManager();
-                SceneFile scene = NewScene(dir, journey, interactions);
-                typeof(MainForm).GetField("currentSceneFile", Any).SetValue(null, scene);
-                LogicDatabase logic = new LogicDatabase(interactions, MainForm.TheMainForm.NodeColourManager, LogicData.Context.RootLogic);
-                LogicStartNode start = new LogicStartNode(logic, new Point(0, 0), "Scene start");
-                CameraShakeNode shake = new CameraShakeNode(logic, new Point(0, 100), "Shake");
-                shake.Properties.OfType<EntityProperty>().Single().EntityName = "3rd Person Player Camera";
-                logic.AddNode(start);
-                logic.AddNode(shake);
-                logic.AddWire(new LogicWire("OnStart", "Start"), start.GetAnyCreationMarker(), shake.GetAnyCreationMarker());
-                scene.NodeData.Clear();
-                scene.WireData.Clear();
-                foreach (LogicWire wire in logic.Wires) scene.WireData.Add(wire.BuildSaveData(logic.Nodes));
-                foreach (LogicNode node in logic.Nodes) scene.NodeData.Add(node.BuildSaveData(logic.Wires));
-                Open(journey, scene);
+                OpenSceneWithShake(dir, journey, "3rd Person Player Camera");
 
                 Assert.Empty(Publish());
                 Assert.DoesNotContain(report.Messages, m => !m.StartsWith("AddInfo"));

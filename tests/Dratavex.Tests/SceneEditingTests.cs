@@ -548,27 +548,29 @@ namespace Dratavex.Tests
             }, PickFirstAndFinish("NewNPCWizardForm", "listBoxCharacters"), settings, confirm);
         }
 
+        // Answers "End Spline?" with Yes, so the path being drawn ends.
+        static readonly Func<Form, bool> EndPath = form =>
+        {
+            if (form.Text != "End Spline?")
+            {
+                return false;
+            }
+            foreach (Control control in form.Controls)
+            {
+                if (control is Button && control.Text == "Yes")
+                {
+                    ((Button)control).PerformClick();
+                }
+            }
+            return true;
+        };
+
         // A marker and a trigger volume made through their wizards are placed by clicks; a path is
         // drawn point by point and ends when a click lands by its last point and the author says so;
         // a click then picks each.
         [Fact]
         public void MarkerTriggerVolumeAndPathArePlacedByClicks()
         {
-            Func<Form, bool> endPath = form =>
-            {
-                if (form.Text != "End Spline?")
-                {
-                    return false;
-                }
-                foreach (Control control in form.Controls)
-                {
-                    if (control is Button && control.Text == "Yes")
-                    {
-                        ((Button)control).PerformClick();
-                    }
-                }
-                return true;
-            };
             WithOpenScene((mainForm, world, scene) =>
             {
                 Control viewport = Field<Control>(mainForm, "viewport");
@@ -589,7 +591,7 @@ namespace Dratavex.Tests
                 Assert.Equal(2, scene.SplineData["Path1"].Points.Count);
                 Assert.Equal("None", Field<object>(mainForm, "creationMode").ToString());
                 ClickPicks(mainForm, x, y - 60, "Path1");
-            }, Finish("NewMarkerWizardForm"), Finish("NewTriggerVolumeWizardForm"), Finish("NewSplineWizardForm"), endPath);
+            }, Finish("NewMarkerWizardForm"), Finish("NewTriggerVolumeWizardForm"), Finish("NewSplineWizardForm"), EndPath);
         }
 
         // The install beside the program that editing a scene needs: the data the build ships
@@ -747,21 +749,6 @@ namespace Dratavex.Tests
                 Field<Button>(form, "buttonFinish").PerformClick();
                 return true;
             };
-            Func<Form, bool> endPath = form =>
-            {
-                if (form.Text != "End Spline?")
-                {
-                    return false;
-                }
-                foreach (Control control in form.Controls)
-                {
-                    if (control is Button && control.Text == "Yes")
-                    {
-                        ((Button)control).PerformClick();
-                    }
-                }
-                return true;
-            };
             WithOpenScene((mainForm, world, scene) =>
             {
                 Control viewport = Field<Control>(mainForm, "viewport");
@@ -775,7 +762,7 @@ namespace Dratavex.Tests
                 Invoke(mainForm, "OnCloneSelected", null, EventArgs.Empty);
                 Assert.Equal("Road2", suggested);
                 Assert.Equal(2, scene.SplineData["Road2"].Points.Count);
-            }, pathWizard, endPath);
+            }, pathWizard, EndPath);
         }
 
         // A saved scene camera renamed in its Edit wizard: Save writes the scene with the camera
